@@ -12,7 +12,7 @@ create view if not exists V_QUERY_BGD_CKD_HWCKSB_INFO as select * from hwcksb_in
 -- 不达标存档: the archive rows (SC, WM)
 create table if not exists hwck_ba (hwckba_ID text, ba_date datetime, sb_date datetime, sb_ym text);
 create table if not exists ckba_info (ckba_ID text, ba_date datetime, sb_date datetime, sb_ym text);
--- the SC table choice's other tables, each read through its view (ObraRen DetailCollectingViewModel.3 QueryExecute_SC,
+-- the SC table choice's other tables, each read through its view (DetailCollectingViewModel.SCQueryAndDelete QueryExecute_SC,
 -- which groups the first five by ID, IEPORT_FLAG: cmdy_info above, cksh_info and bnsh_info below hold them too), shyd_fk's
 -- table ships with 042 (FeedbackReadIn.sql), the entities tshz_fb and jljg_info hold no field: the period the condition names
 create table if not exists cysm_info (cysm_ID text, KeyValue text, b_rmb_amt decimal, bgd_no text, cy_amt decimal, cy_bl decimal, dlzm_no text, i_rmb_amt decimal, sb_flag text, sb_no text, sb_ym text, inv_no text, i_usd_amt decimal, b_usd_amt decimal, cy_reason text, note text, sh_flag text, flag text, ID integer primary key, IEPORT_FLAG text);

@@ -1,4 +1,4 @@
-// The DBTS (统计表申报) tab view model: the fields its pieces (ObraRen DBTSViewModel.cs/.QueryAndInput/.NOSortAndLeftShow, 
+// The DBTS (统计表申报) tab view model: the fields its pieces (DBTSViewModel.BoundPropertiesAndColumns/.QueryAndInput/.NOSortAndLeftShow,
 // DBTSViewModel.Properties) read and that are declared nowhere, and the helpers their constructor and queries
 // call, written from what their results are used for.
 using System;

@@ -1,5 +1,5 @@
 // Helpers of DetailCollectingViewModel that the constructor piece (.Constructor), the table choice (.LoadView
-// LoadView, .WindowOpeners TableRadioChecked and its handlers, ObraRen .cs SetTabIndexAndTable / BuildGridColumns) call
+// LoadView, .WindowOpeners TableRadioChecked and its handlers, DetailCollectingViewModel.TableAndGridColumns SetTabIndexAndTable / BuildGridColumns) call
 // and that no piece declares, written as the DBTS and taxable-services constructors' helpers were: each does
 // the one job its uses show.
 using System;
@@ -101,7 +101,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>
-        /// 切换实体 (AsEntity's setter posts it): the field map (ObraRen .cs GetTableFields, which the archive and the
+        /// 切换实体 (AsEntity's setter posts it): the field map (.TableAndGridColumns GetTableFields, which the archive and the
         /// export read), the chosen table's columns, then .SettingAndQuery Query: its buttons, its search items, its rows from
         /// the first page
         /// </summary>
@@ -117,7 +117,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
         #endregion
 
-        #region table choice (.LoadView, .WindowOpeners, ObraRen .cs)
+        #region table choice (.LoadView, .WindowOpeners, .TableAndGridColumns)
         /// <summary>
         /// 表格列: the columns of the chosen table in the local database (DeclarationColumns: field, caption)
         /// become the grid's columns (BuildGridColumns)

@@ -4,7 +4,7 @@
 // Gaps/DetailCollectingViewModel.Choice.Gaps.cs)
 // - the command handlers the command properties of .RefreshAndCommands/.QueryAndCommands name and no built piece declares,
 //   each doing the job its name and command tell, through the pieces' own methods;
-// - the obfuscated helpers the ObraRen pieces call, typed and done as their uses show.
+// - the obfuscated helpers the pieces call, typed and done as their uses show.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,4 +1,4 @@
-// What the DBTS sheet import (ObraRen ImportDBTSViewModel, which the import window's worker, ImportViewModel.ImportWorker,
+// What the DBTS sheet import (ImportDBTSViewModel, which the import window's worker, ImportViewModel.ImportWorker,
 // hands the form "DBTS涉案物品处理情况登记表") is called by and names, and no file declares.
 using System.ComponentModel;
 using System.Data;

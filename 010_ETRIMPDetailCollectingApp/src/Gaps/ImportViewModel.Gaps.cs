@@ -1,5 +1,5 @@
 // Piece of ImportViewModel (the main screen's import window, opened by DetailCollectingViewModel.SearchAndImport ImportCom)
-// written for its built pieces (ObraRen .cs, .ImportWorker, .FieldValidation, .Commands, .FilePathAndImport): what they call and no piece declares.
+// written for its built pieces (.FieldsAndProperties, .ImportWorker, .FieldValidation, .Commands, .FilePathAndImport): what they call and no piece declares.
 // - the window's entity (EntityName, which its openers set) and the constructor's steps (RegisterValidation,
 //   InitializeEntityXml, LoadLocalDataDictionary's InvokeAction/GetActionOwner/LoadCodeCaches, ReadOptionFlag);
 // - the worker's obfuscated fields, under their names beside the fields they are (as 012's import does), and its helpers;

@@ -1,5 +1,5 @@
-// Gaps of the SC export (hwcksb_info) add/modify dialog: the members its pieces (ObraRen ModifyOrAddSCExportViewModel
-// .cs with .CodeAndPeriodChecks … .StaticSettings, ETRIMP .cs) use and no piece declares, written from their uses.
+// Gaps of the SC export (hwcksb_info) add/modify dialog: the members its pieces (ModifyOrAddSCExportViewModel
+// .FieldsAndProperties with .CodeAndPeriodChecks … .StaticSettings, and ModifyOrAddSCExportViewModel.cs) use and no piece declares, written from their uses.
 //   Handlers whose rule nothing shows (pb79qFa2k8, j3s93eWkTp, xD79AhGuHT, GXv9VUpvyq, PZ39M70WuJ, caA9WN28C5) report no
 //   finding and change nothing; the four the field dispatcher names by their check (…usd_hl_fv, …zssl_fv, …usd_amt_fv,
 //   …ywlx_note_fv) run those checks.

@@ -1,5 +1,5 @@
-// Members the main screen's table switch (ObraRen DetailCollectingViewModel.cs SetTabIndexAndTable) and the
-// subtotal window's view model (ObraRen SubtotalViewModel.cs) use on their neighbours and that no piece
+// Members the main screen's table switch (DetailCollectingViewModel.TableAndGridColumns SetTabIndexAndTable) and the
+// subtotal window's view model (SubtotalViewModel.Dialog.cs) use on their neighbours and that no piece
 // declares, each doing what its use shows.
 using System.Runtime.CompilerServices;
 

@@ -17,7 +17,7 @@ using TorvoNix;
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     /// <summary>
-    /// 导入备案表数据 (window Import): the main screen's import view model (ObraRen ImportViewModel), whose worker
+    /// 导入备案表数据 (window Import): the main screen's import view model (ImportViewModel), whose worker
     /// (ImportViewModel.ImportWorker worker_DoWork) writes the sheet into the table of the tab's entity (EntityName, "SC.gjys_sb" …)
     /// </summary>
     public class ImportBack : ImportViewModel

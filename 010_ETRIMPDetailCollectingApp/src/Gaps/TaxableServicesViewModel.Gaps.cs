@@ -1,4 +1,4 @@
-// The taxable-services (应税服务) tab view model: the fields its pieces (ObraRen TaxableServicesViewModel.cs,
+// The taxable-services (应税服务) tab view model: the fields its pieces (TaxableServicesViewModel.ColumnsAndList,
 // TaxableServicesViewModel.ConstructorAndFields) read and that are declared nowhere, the obfuscator's small call
 // helpers (each does the one call its uses show), and the constructor/query helpers, written from what
 // their results are used for. The numbered texts (HiddenString) go to the empty hidden-string
