@@ -5,9 +5,9 @@ using System.Data;
 using System.Linq;
 using System.Text;
 
-namespace AxqElm4Tq8LJjFLcVK
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
-    internal partial class dmOvcOZshJPCilRK1x : ObservableObject
+    internal partial class DetailImportViewModel : ObservableObject
     {
         /// <summary>
         /// Returns false with messages in EJs8aifyMi when the layout does not match, a value fails

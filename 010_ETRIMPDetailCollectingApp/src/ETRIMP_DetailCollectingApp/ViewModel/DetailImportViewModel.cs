@@ -15,12 +15,12 @@ using ElraDor.Helper;
 using WelveLio;
 using TorvoNix;
 
-namespace AxqElm4Tq8LJjFLcVK
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     /// <summary>
     /// 상세정보 수집 어플의 업무 중 자료 임포트 관련 Model
     /// </summary>
-    internal partial class dmOvcOZshJPCilRK1x : ObservableObject
+    internal partial class DetailImportViewModel : ObservableObject
     {
         #region 중간처리 메서드
         /// <summary>

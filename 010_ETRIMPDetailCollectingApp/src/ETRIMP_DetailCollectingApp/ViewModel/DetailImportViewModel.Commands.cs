@@ -10,9 +10,9 @@ using Microsoft.Win32;
 using EvmeBex;
 using ElraDor.Model;
 
-namespace AxqElm4Tq8LJjFLcVK
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
-    internal partial class dmOvcOZshJPCilRK1x : ObservableObject
+    internal partial class DetailImportViewModel : ObservableObject
     {
         #region 命令
         /// <summary>

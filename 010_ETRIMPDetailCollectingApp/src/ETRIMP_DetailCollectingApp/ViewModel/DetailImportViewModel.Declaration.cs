@@ -23,9 +23,9 @@ using Entities.ReceiveDoc;
 using Entities.TargetInfo;
 using ETRIMP_DetailCollectingApp.DLLogic;
 using DetailEntities;
-namespace AxqElm4Tq8LJjFLcVK
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
-    partial class dmOvcOZshJPCilRK1x : ObservableObject
+    partial class DetailImportViewModel : ObservableObject
     {
     }
 }
