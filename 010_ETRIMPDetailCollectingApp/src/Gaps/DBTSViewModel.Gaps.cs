@@ -37,14 +37,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private bool NjdoAHyh3m;
 
         /// <summary>实体属性(EntityProperty.xml) and the chosen entity's field definitions</summary>
-        private Dictionary<string, Dictionary<string, object>> shUoh1JSyL;
+        private Dictionary<string, Dictionary<string, object>> entityProperties;
         private Dictionary<string, Dictionary<string, string>> kvIotMelO4;
         private Dictionary<string, string> YVro2mcOnT;
         private readonly DetailCollectionBizLogic QpQF5DfNKo = new DetailCollectionBizLogic();
         private readonly DataBizLogic BxXF1raFo2 = new DataBizLogic();
 
         /// <summary>勾选的申报行, keyed by the row's unique key</summary>
-        private Dictionary<string, Selected> R8coxsE9LB = new Dictionary<string, Selected>();
+        private Dictionary<string, Selected> checkedRows = new Dictionary<string, Selected>();
 
         /// <summary>申报号生成的语句批</summary>
         private List<string> UeZoeSCQT1 = new List<string>();
@@ -139,11 +139,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <summary>字段来源: the entity's check definitions and table</summary>
         private void LlSQZVa6Q6(string entityName)
         {
-            if (shUoh1JSyL == null)
+            if (entityProperties == null)
             {
                 LoadEntityProperty();
             }
-            EntityAttribute = shUoh1JSyL == null ? null : QpQF5DfNKo.GetEntityColums(shUoh1JSyL, entityName);
+            EntityAttribute = entityProperties == null ? null : QpQF5DfNKo.GetEntityColums(entityProperties, entityName);
             TableName = entityName;
         }
 

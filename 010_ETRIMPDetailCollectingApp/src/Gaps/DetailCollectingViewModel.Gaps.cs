@@ -67,7 +67,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private ObservableCollection<ColumnTemp> zTXxe2nZlF;
         private bool fdxxtuJSEB, jwwxYWbU11;
         private bool oiTxhwKkBF;
-        private TalviFen.BizXMLLogic ttsY1ImhF2 = new TalviFen.BizXMLLogic();
+        private TalviFen.BizXMLLogic bizXmlLogic = new TalviFen.BizXMLLogic();
         /// <summary>the field map GetTableFields loads: the one EntityXml holds (the archive reads it as dicValueClassDataGrid)</summary>
         private Dictionary<string, Dictionary<string, object>> KVcYnrbZZ6
         {

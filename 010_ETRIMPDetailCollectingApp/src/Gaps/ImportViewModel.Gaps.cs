@@ -28,7 +28,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private string utG4hJ4yWt { get { return FilePath; } }
 
         /// <summary>the import's messages: a run with any is reported as failed (.FilePathAndImport _backgroundWorker_RunWorkerCompleted)</summary>
-        private readonly StringBuilder wggS16oRgi = new StringBuilder();
+        private readonly StringBuilder importMessages = new StringBuilder();
 
         private BackgroundWorker NvCSyCZdn9 { get { return _backgroundWorker; } set { _backgroundWorker = value; } }
 
@@ -39,10 +39,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private ETRIMP_BusinessLogic.BatchModifying r4TSPcq4yN { get { return _batchModifying; } }
 
         /// <summary>the entity the opener imports into (EntityName)</summary>
-        private string dk8SEmPSns;
+        private string importEntityName;
 
         /// <summary>the entity's fields (GWEXzkKFIE): by column, the key first; the key's name</summary>
-        private Dictionary<string, Dictionary<string, string>> hEASwcqW1K;
+        private Dictionary<string, Dictionary<string, string>> entityFields;
         private string nPSS5RywA1;
 
         /// <summary>the screen's auto-calculated and not imported fields of the entity</summary>
@@ -86,10 +86,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// </summary>
         public string EntityName
         {
-            get { return dk8SEmPSns; }
+            get { return importEntityName; }
             set
             {
-                dk8SEmPSns = value;
+                importEntityName = value;
                 SelectedEntityName = value;
             }
         }
@@ -172,13 +172,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             Selected entity = named != null ? (Selected)Activator.CreateInstance(named) : (Selected)DetailCollectingViewModel.instance.AsEntity;
             _selectedTableName = DetailCollectingViewModel.instance.GetEntityTableName(entity.GetType().Name);
             string key = entity.GetPrimaryKeyName() ?? string.Empty;
-            hEASwcqW1K = new Dictionary<string, Dictionary<string, string>> { { key, Field(key, string.Empty) } };
+            entityFields = new Dictionary<string, Dictionary<string, string>> { { key, Field(key, string.Empty) } };
             EntityAttribute = new Dictionary<string, Dictionary<string, string>>();
             foreach (DataRow column in new DataOperate().SqlQuery("select name, type from pragma_table_info(?)", new[] { _selectedTableName }).Tables[0].Rows)
             {
                 string name = column["name"].ToString();
                 if (name != key)
-                    hEASwcqW1K[name] = EntityAttribute[name] = Field(name, column["type"].ToString());
+                    entityFields[name] = EntityAttribute[name] = Field(name, column["type"].ToString());
             }
         }
 

@@ -21,7 +21,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class ModifyOrAddSCExportViewModel : AddUpdBaseVM
     {
-        private readonly ScExportData csx99GrS52 = new ScExportData();
+        private readonly ScExportData scExportData = new ScExportData();
         private readonly ScExportData yns97NOs5j = new ScExportData();
         private List<string> ppk9IsW9Eh = new List<string>();
         private bool ayt9cgVjl4;

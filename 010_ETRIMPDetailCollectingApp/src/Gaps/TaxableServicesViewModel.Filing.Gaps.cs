@@ -21,7 +21,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <summary>勾选的行 (the map SelectedCustomsCollection fills), under the name .BatchModifyImportExport reads</summary>
         private Dictionary<string, Selected> _SelectedDCRightModify
         {
-            get { return buqbKIP0nl; }
+            get { return checkedRows; }
         }
 
         /// <summary>显示的申报列 (column name -> caption, loaded with the tab's grid)</summary>

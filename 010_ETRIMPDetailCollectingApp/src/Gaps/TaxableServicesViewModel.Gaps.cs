@@ -38,7 +38,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private DataBizLogic VgabotJ25E;
 
         /// <summary>勾选的行, keyed by the row's unique key</summary>
-        private Dictionary<string, Selected> buqbKIP0nl = new Dictionary<string, Selected>();
+        private Dictionary<string, Selected> checkedRows = new Dictionary<string, Selected>();
 
         /// <summary>查询条件(筛选框的文本)</summary>
         private List<string> pXTLSdSNKw = new List<string>();

@@ -18,7 +18,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     public partial class TaxableServicesViewModel
     {
         /// <summary>重排序号的语句批 (WMNOSort/SCNOSort gather their statements here)</summary>
-        private List<string> JL4bmTTe8b = new List<string>();
+        private List<string> noSortStatements = new List<string>();
 
         /// <summary>异常记入日志</summary>
         private static void ManageCrashLog(Exception ex, string appName = "")

@@ -196,7 +196,7 @@ namespace ZaltaVik.ViewModel
                 // selection and Information in place.
                 FeedBackDataSelectItem = shfkList[0];
                 Information = FeedBackDataSelectItem;
-                ERLG2wkkSC = shfkList;
+                allAuditFeedback = shfkList;
             }
         }
         /// <summary>
@@ -220,7 +220,7 @@ namespace ZaltaVik.ViewModel
             {
                 FeedBackDataSelectItem = shfkList[0];
                 Information = FeedBackDataSelectItem;
-                ERLG2wkkSC = shfkList;
+                allAuditFeedback = shfkList;
             }
         }
 

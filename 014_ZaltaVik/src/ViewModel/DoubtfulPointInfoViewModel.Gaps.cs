@@ -30,7 +30,7 @@ namespace ZaltaVik.ViewModel
         /// <summary>省市名称 (CITYNO -> PROVINCENAME)</summary>
         private Dictionary<string, string> c2ulrpsHwo;
         /// <summary>全部审核反馈 (the list the query box filters)</summary>
-        private ObservableCollection<shyd_fk> ERLG2wkkSC;
+        private ObservableCollection<shyd_fk> allAuditFeedback;
         /// <summary>预申报出口明细 (备案号 check of area 632601)</summary>
         private ObservableCollection<ExportDetailDeclarationEntity> J72GoMlPDj;
 
@@ -47,7 +47,7 @@ namespace ZaltaVik.ViewModel
             Task.Factory.StartNew(() =>
             {
                 QueryDataList();
-                ERLG2wkkSC = shfkList;
+                allAuditFeedback = shfkList;
             });
         }
 

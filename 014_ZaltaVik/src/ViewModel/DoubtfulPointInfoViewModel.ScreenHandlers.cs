@@ -411,22 +411,22 @@ namespace ZaltaVik.ViewModel
             try
             {
                 // If nothing is loaded, shfkList keeps its previous content.
-                if (ERLG2wkkSC != null && ERLG2wkkSC.Count() > 0)
+                if (allAuditFeedback != null && allAuditFeedback.Count() > 0)
                 {
                     // The combo index picks the field: 0 批次号, 1 备案号, 2 报关单号, 3 selection state.
                     if (SelectCommboxIndex == 0)
                     {
-                        shfkList = new ObservableCollection<DetailEntities.SC.shyd_fk>(ERLG2wkkSC.Where(e => e.批次号 == QueryBgdNo));
+                        shfkList = new ObservableCollection<DetailEntities.SC.shyd_fk>(allAuditFeedback.Where(e => e.批次号 == QueryBgdNo));
                     }
 
                     if (SelectCommboxIndex == 1)
                     {
-                        shfkList = new ObservableCollection<DetailEntities.SC.shyd_fk>(ERLG2wkkSC.Where(e => e.备案号 == QueryBgdNo));
+                        shfkList = new ObservableCollection<DetailEntities.SC.shyd_fk>(allAuditFeedback.Where(e => e.备案号 == QueryBgdNo));
                     }
 
                     if (SelectCommboxIndex == 2)
                     {
-                        shfkList = new ObservableCollection<DetailEntities.SC.shyd_fk>(ERLG2wkkSC.Where(e => e.报关单号 == Convert.ToString(QueryBgdNo)));
+                        shfkList = new ObservableCollection<DetailEntities.SC.shyd_fk>(allAuditFeedback.Where(e => e.报关单号 == Convert.ToString(QueryBgdNo)));
                     }
 
                     if (SelectCommboxIndex == 3)
@@ -447,13 +447,13 @@ namespace ZaltaVik.ViewModel
                             selectState = 2;
                         }
 
-                        shfkList = new ObservableCollection<DetailEntities.SC.shyd_fk>(ERLG2wkkSC.Where(e => (e.IsSelect ? 1m : 0m) == selectState));
+                        shfkList = new ObservableCollection<DetailEntities.SC.shyd_fk>(allAuditFeedback.Where(e => (e.IsSelect ? 1m : 0m) == selectState));
                     }
 
                     // An empty query overrides any filter above and shows every loaded record.
                     if (string.IsNullOrEmpty(QueryBgdNo))
                     {
-                        shfkList = new ObservableCollection<DetailEntities.SC.shyd_fk>(ERLG2wkkSC);
+                        shfkList = new ObservableCollection<DetailEntities.SC.shyd_fk>(allAuditFeedback);
                     }
 
                     // Selects the first match and shows it; when nothing matches, the old

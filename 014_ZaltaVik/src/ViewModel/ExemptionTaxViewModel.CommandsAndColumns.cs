@@ -154,13 +154,13 @@ namespace ZaltaVik.ViewModel
 
             // The existing dictionary is cleared rather than replaced, so anything holding it sees
             // the new contents; when the load returns null it stays empty.
-            if (h9yNKiaQL1 != null)
+            if (columnHeaderConditions != null)
             {
-                h9yNKiaQL1.Clear();
+                columnHeaderConditions.Clear();
             }
             else
             {
-                h9yNKiaQL1 = new Dictionary<string, string>();
+                columnHeaderConditions = new Dictionary<string, string>();
             }
 
             if (progressColumnTables == null)
@@ -177,7 +177,7 @@ namespace ZaltaVik.ViewModel
             {
                 // Add throws on a duplicate key, so two configured rows with the same column key
                 // stop the load partway, leaving the rows read so far.
-                h9yNKiaQL1.Add(item[nameof(this.DeclarationProgressColumns)], item["Description"]);
+                columnHeaderConditions.Add(item[nameof(this.DeclarationProgressColumns)], item["Description"]);
             }
         }
         #endregion

@@ -39,7 +39,7 @@ namespace ZaltaVik.ViewModel
                 string errorInfo = string.Empty;
                 // message is filled by the call and is shown to the user only when the declaration
                 // fails.
-                if (RnCNV0inCL.Zhuan_ZSSB(kJ6ND3K0MW.GUID, kJ6ND3K0MW.ycsblsh_ID, kJ6ND3K0MW.ywlx, kJ6ND3K0MW.tabType, kJ6ND3K0MW.sb_ym, kJ6ND3K0MW.sb_pc, out message, out errorInfo))
+                if (declarationProgressBizLogic.Zhuan_ZSSB(kJ6ND3K0MW.GUID, kJ6ND3K0MW.ycsblsh_ID, kJ6ND3K0MW.ywlx, kJ6ND3K0MW.tabType, kJ6ND3K0MW.sb_ym, kJ6ND3K0MW.sb_pc, out message, out errorInfo))
                 {
                     if (IsSelnoLixEnabled())
                     {
@@ -158,7 +158,7 @@ namespace ZaltaVik.ViewModel
                     resultData.Add(StringResources.HiddenStrings.Get(42112), GlobalSystemParam.XTTSAISettings.EnterpriseAuthId);
                     resultData.Add(StringResources.HiddenStrings.Get(1332), kJ6ND3K0MW.skssqy_nsrsbh);
 
-                    var ydXXList = RnCNV0inCL.GetSyncYDBySbym(kJ6ND3K0MW.sbym);
+                    var ydXXList = declarationProgressBizLogic.GetSyncYDBySbym(kJ6ND3K0MW.sbym);
                     if (ydXXList != null && ydXXList.Count > 0)
                     {
                         DataTable dt = new DataTable();
@@ -171,7 +171,7 @@ namespace ZaltaVik.ViewModel
                             dt.Columns.Add(new DataColumn() { ColumnName = item.Key, Caption = item.Value });
                         }
 
-                        string generateFilePath = RnCNV0inCL.GetExportYDPath(ydXXList.ToList(), dt);
+                        string generateFilePath = declarationProgressBizLogic.GetExportYDPath(ydXXList.ToList(), dt);
                         // When export yields no path, nothing is sent on this branch,
                         // resultApiSelnoLix stays null, and the failure tip is shown.
                         if (false == string.IsNullOrEmpty(generateFilePath))
@@ -244,7 +244,7 @@ namespace ZaltaVik.ViewModel
                     if (resultApiSelnoLix != null && resultApiSelnoLix.ContainsKey(StringResources.HiddenStrings.Get(858)))
                     {
                         //获取的申报截图
-                        var shyd_fkList = RnCNV0inCL.GetYDNScreeshot(kJ6ND3K0MW.ycsb_id);
+                        var shyd_fkList = declarationProgressBizLogic.GetYDNScreeshot(kJ6ND3K0MW.ycsb_id);
                         Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
                             string info = StringResources.HiddenStrings.Get(9642) + shyd_fkList.skssqy_mc + StringResources.HiddenStrings.Get(43478) + shyd_fkList.skssqy_nsrsbh;

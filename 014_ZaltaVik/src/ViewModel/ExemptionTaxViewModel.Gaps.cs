@@ -21,10 +21,10 @@ namespace ZaltaVik.ViewModel
         private ElraDor.Helper.RelayCommand CscOEPP2f3;
 
         /// <summary>列头查询条件和 Header 对应 (filled by DeclarationProgressColumnsTable)</summary>
-        private Dictionary<string, string> h9yNKiaQL1;
+        private Dictionary<string, string> columnHeaderConditions;
 
         /// <summary>查询按钮倒计时定时器 (SearchTimer_Tick)</summary>
-        private DispatcherTimer M23N1kqlGD;
+        private DispatcherTimer searchTimer;
 
         /// <summary>查询倒计时 / 刷新倒计时 (values as ResetSearchBtn / ResetRefreshBtn set them)</summary>
         private int SGmNceIwFK = 60;
@@ -46,7 +46,7 @@ namespace ZaltaVik.ViewModel
         private Action ExecuteToOfficialDeclaration;
 
         /// <summary>申报处理任务业务逻辑 (the same instance as _declarationProgressBizLogic)</summary>
-        private DeclarationProgressBizLogic RnCNV0inCL
+        private DeclarationProgressBizLogic declarationProgressBizLogic
         {
             get { return _declarationProgressBizLogic; }
         }
@@ -104,7 +104,7 @@ namespace ZaltaVik.ViewModel
         private void TSFMViewModelInit()
         {
             DeclarationProgressColumnsTable();
-            DeclarationProgressColumns = h9yNKiaQL1;
+            DeclarationProgressColumns = columnHeaderConditions;
             parameterset();
             hvgSzK5AWh = CancelDeclaration;               // FlowCancelCommand: 注销 (.SubmitAndCancel)
             JoinLeftOutCommands();
@@ -115,9 +115,9 @@ namespace ZaltaVik.ViewModel
         /// <summary>The search countdown timer.</summary>
         private void InitializeControls()
         {
-            M23N1kqlGD = new DispatcherTimer();
-            M23N1kqlGD.Interval = new TimeSpan(0, 0, 0, 1);
-            M23N1kqlGD.Tick += new EventHandler(SearchTimer_Tick);
+            searchTimer = new DispatcherTimer();
+            searchTimer.Interval = new TimeSpan(0, 0, 0, 1);
+            searchTimer.Tick += new EventHandler(SearchTimer_Tick);
         }
 
         /// <summary>状态刷新: every _refreshStatusTime seconds the list is read again while no search runs.</summary>

@@ -136,7 +136,7 @@ namespace ZaltaVik.ViewModel
 				string[] sortFields =  { this.DeclarationProgressSorting };
 				// The list is built on this worker thread and only assigned to the grid inside the
 				// dispatcher callback, because bound collections must be set on the UI thread.
-				list = new ObservableCollection<YcsblshInfo>(this.RnCNV0inCL.GetYcsblshInfoYSOnCondition(
+				list = new ObservableCollection<YcsblshInfo>(this.declarationProgressBizLogic.GetYcsblshInfoYSOnCondition(
 						condition, 
 						null, 
 						pageSize, 
@@ -152,7 +152,7 @@ namespace ZaltaVik.ViewModel
             }
             else
 			{
-                var list = new ObservableCollection<YcsblshInfo>(this.RnCNV0inCL.GetYcsblshInfoZSOnCondition(condition, null, pageSize, currentPage, out displayCount, new[] { this.DeclarationProgressSorting }));
+                var list = new ObservableCollection<YcsblshInfo>(this.declarationProgressBizLogic.GetYcsblshInfoZSOnCondition(condition, null, pageSize, currentPage, out displayCount, new[] { this.DeclarationProgressSorting }));
                 Action loadSaveAction = delegate
                 {
                     ApplicationHelper.instance.SetStateProcess(0, "", false);
@@ -232,7 +232,7 @@ namespace ZaltaVik.ViewModel
                 // The online queries also pass SbYm and the status range "0-4" separately from the
                 // condition string.
                 var list = new ObservableCollection<YcsblshInfo>(
-                    this.RnCNV0inCL.GetYcsblshInfoYSOnline(condition, null, pageSize, currentPage,
+                    this.declarationProgressBizLogic.GetYcsblshInfoYSOnline(condition, null, pageSize, currentPage,
                         out displayCount, new[] {this.DeclarationProgressSorting},
                         SbYm, "0-4"));
                 Action loadSaveAction = () => this.CurrentDataSource.ItemsSourceRegistration = list;
@@ -241,7 +241,7 @@ namespace ZaltaVik.ViewModel
             else
             {
                 var list = new ObservableCollection<YcsblshInfo>(
-                    this.RnCNV0inCL.GetYcsblshInfoZSOnline(condition, null, pageSize, currentPage,
+                    this.declarationProgressBizLogic.GetYcsblshInfoZSOnline(condition, null, pageSize, currentPage,
                         out displayCount, new[] { this.DeclarationProgressSorting },
                         SbYm, "0-4", SDate.HasValue ? SDate.Value.ToString("yyyy-MM-dd") : null, EDate.HasValue ? EDate.Value.ToString("yyyy-MM-dd") : null, null));
                 Action loadSaveAction = () => this.CurrentDataSource.ItemsSourceDeclaration = list;
@@ -255,7 +255,7 @@ namespace ZaltaVik.ViewModel
             // The button is disabled first so a second click cannot start another search while the
             // timer runs. ResetSearchBtn re-enables it.
             this.SearchEnable = false;
-            this.M23N1kqlGD.Start();
+            this.searchTimer.Start();
         }
 
         /// <summary>
@@ -287,7 +287,7 @@ namespace ZaltaVik.ViewModel
             // The counter is reset to 60 before the timer stops, so the next StartSearch counts
             // down from the full value.
             this.SGmNceIwFK = 60;
-            this.M23N1kqlGD.Stop();
+            this.searchTimer.Stop();
         }
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

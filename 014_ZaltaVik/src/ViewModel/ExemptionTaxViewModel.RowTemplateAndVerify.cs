@@ -144,7 +144,7 @@ namespace ZaltaVik.ViewModel
         {
             // Without a saved current date nothing is filled in, so the month, run dates and
             // upload visibility keep whatever values they had before.
-            string currentDate = (string)RnCNV0inCL.GetS026Value("currentDate", "");
+            string currentDate = (string)declarationProgressBizLogic.GetS026Value("currentDate", "");
             if (string.IsNullOrWhiteSpace(currentDate))
             {
                 return;
@@ -154,7 +154,7 @@ namespace ZaltaVik.ViewModel
             {
                 // The declaration month is loaded only for a correction declaration, matching the
                 // only case in which HandlerVerify checks it.
-                SbYm = (string)RnCNV0inCL.GetS026Value("1_yearMonth", "");
+                SbYm = (string)declarationProgressBizLogic.GetS026Value("1_yearMonth", "");
             }
 
             // DateTime.Parse throws if the saved value is not a readable date; the start and end

@@ -43,7 +43,7 @@ namespace ZaltaVik.ViewModel
                 {
                     foreach (DataRow dr in ds.Tables[0].Rows)
                     {
-                        result.Add(Cd4di7eO7c.Upd_lj_tshz_fbfk(dr["kjdwsbbm"].ToString(), dr["qdfsmc"].ToString(), dr["sbsj"].ToString(), "sbsj", "SelMcfsbgbByYMB"));
+                        result.Add(bizLogic.Upd_lj_tshz_fbfk(dr["kjdwsbbm"].ToString(), dr["qdfsmc"].ToString(), dr["sbsj"].ToString(), "sbsj", "SelMcfsbgbByYMB"));
                     }
                 }
             }
@@ -96,7 +96,7 @@ namespace ZaltaVik.ViewModel
                     {
                         whereststr = "riqi";
                     }
-                    using (DataSet dt = Cd4di7eO7c.Get_Count_Ym(item.DbfName, sqlstr, whereststr))
+                    using (DataSet dt = bizLogic.Get_Count_Ym(item.DbfName, sqlstr, whereststr))
                     {
                         if (dt != null && dt.Tables.Count > 0 && dt.Tables[0].Rows.Count > 0)
                         {
@@ -146,7 +146,7 @@ namespace ZaltaVik.ViewModel
                         {
                             whereststr = "riqi";
                         }
-                        using (DataSet dt = Cd4di7eO7c.Get_Count_Ym(item.DbfName, sqlstr, whereststr))
+                        using (DataSet dt = bizLogic.Get_Count_Ym(item.DbfName, sqlstr, whereststr))
                         {
                             if (dt != null && dt.Tables.Count > 0 && dt.Tables[0].Rows.Count > 0)
                             {
@@ -179,7 +179,7 @@ namespace ZaltaVik.ViewModel
             else
             {
                 WzskfDataVisibility = Visibility.Collapsed;
-                Cd4di7eO7c.SetFeedBackResult(FeedBackResult.ToArray());
+                bizLogic.SetFeedBackResult(FeedBackResult.ToArray());
                 action = new Action(lJhKMG8JD);
                 // Invoke runs synchronously on the UI thread, so the result view is handled before
                 // the sends below start.
@@ -188,10 +188,10 @@ namespace ZaltaVik.ViewModel
             // The customer-info feedback runs first and the sending-record feedback second, with
             // the prompt information sent in between. This matches the two queries in
             // UpdateTshzFkData.
-            Cd4di7eO7c.FeedBackData("SelMckhxxByYMB", "");
+            bizLogic.FeedBackData("SelMckhxxByYMB", "");
             Fwgz7ue05.GetStaticData_SendPromptInformation(sbmin, "kjdwsbbm");
-            Cd4di7eO7c.FeedBackData("SelMcfsbgbByYMB", "");
-            Cd4di7eO7c.SendFeedBack();
+            bizLogic.FeedBackData("SelMcfsbgbByYMB", "");
+            bizLogic.SendFeedBack();
         }
 
         /// <summary>
@@ -212,7 +212,7 @@ namespace ZaltaVik.ViewModel
                 item.Num = Fwgz7ue05.Sel_Count(item.DbfName, "");
                 return true;
             }
-            using (DataSet ds = Cd4di7eO7c.Get_Count_Ym(item.DbfName, sqlstr, whereststr))
+            using (DataSet ds = bizLogic.Get_Count_Ym(item.DbfName, sqlstr, whereststr))
             {
                 if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
                 {

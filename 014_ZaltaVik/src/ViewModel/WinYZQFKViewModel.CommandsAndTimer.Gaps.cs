@@ -8,7 +8,7 @@ namespace ZaltaVik.ViewModel
         // the request/poll/download commands of the read-in's version (.CommandsAndTimer, .UpdateAndConfirm)
         private readonly YzqFeedbackRecordLogic LEGY8B6AE = new YzqFeedbackRecordLogic();
         private readonly ETRIMP_BusinessLogic.PlatformProcessing FkXD1XoGB = new ETRIMP_BusinessLogic.PlatformProcessing();
-        private System.Timers.Timer T9WdJSDFkx;
+        private System.Timers.Timer statusTimer;
         /// <summary>poll interval of the status timer, seconds</summary>
         private int YNrdXmVVQr = 10;
         /// <summary>id of the stored request record</summary>

@@ -94,7 +94,7 @@ namespace ZaltaVik.ViewModel {
                 if (statusList.First().Key == CommonKeyData.YzqFk_Back) {
                     // Once the feedback is back, polling stays off and the download runs only if
                     // the record update succeeded.
-                    T9WdJSDFkx.Enabled = false;
+                    statusTimer.Enabled = false;
                     yzqRecordInfo.Ctype = aj95SuC0l;
                     yzqRecordInfo.Templet = CommonKeyData.YzqTemplet_Back;
                     yzqRecordInfo.YZQFEEDBACKFLAG = CommonEnum.YZQFeedBackFlag.Success.ToString();
@@ -117,7 +117,7 @@ namespace ZaltaVik.ViewModel {
                     }
                 }
                 else {
-                    T9WdJSDFkx.Enabled = true;
+                    statusTimer.Enabled = true;
                 }
             }
             catch (Exception ex) {
@@ -239,7 +239,7 @@ namespace ZaltaVik.ViewModel {
             // The timer is disabled before querying so a slow query is not started again by the
             // next tick. QueryCommandExecute re-enables it only for a status that is neither back
             // nor no-back.
-            T9WdJSDFkx.Enabled = false;
+            statusTimer.Enabled = false;
             QueryCommandExecute();
         }
 
@@ -248,9 +248,9 @@ namespace ZaltaVik.ViewModel {
         /// </summary>
         private void StopStartupTimer() {
             // Stop and Dispose run only while the timer is enabled.
-            if (T9WdJSDFkx != null && T9WdJSDFkx.Enabled) {
-                T9WdJSDFkx.Stop();
-                T9WdJSDFkx.Dispose();
+            if (statusTimer != null && statusTimer.Enabled) {
+                statusTimer.Stop();
+                statusTimer.Dispose();
             }
         }
 

@@ -14,7 +14,7 @@ namespace ZaltaVik.ViewModel
 {
     public partial class WinYZQFKViewModel
     {
-        private readonly TalviFen.BizLogic Cd4di7eO7c = new TalviFen.BizLogic();
+        private readonly TalviFen.BizLogic bizLogic = new TalviFen.BizLogic();
         private readonly DradaZo.IntelligentBussinessInformationCheckScore Fwgz7ue05 = new DradaZo.IntelligentBussinessInformationCheckScore();
         private readonly DradaZo.IntelligentBussinessInformationCheckScore fkLogic = new DradaZo.IntelligentBussinessInformationCheckScore();
         /// <summary>the feedback summary's counts and totals (037 BizLogic: TsCount, SelectAllRAT_matData, SelectByts_AmtData)</summary>

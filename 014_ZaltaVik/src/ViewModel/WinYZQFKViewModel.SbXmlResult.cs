@@ -78,9 +78,9 @@ namespace ZaltaVik.ViewModel
                     DataRow row = dt.NewRow();
                     foreach (XmlNode item in xn)
                     {
-                        string columns = Cd4di7eO7c.ChangeColumnName(item.Name, dec.TabName);
-                        string column = Cd4di7eO7c.ChangeText(columns);
-                        column = Cd4di7eO7c.EditColumnName(column, dec.TabName);
+                        string columns = bizLogic.ChangeColumnName(item.Name, dec.TabName);
+                        string column = bizLogic.ChangeText(columns);
+                        column = bizLogic.EditColumnName(column, dec.TabName);
                         // Blank values and "无" are skipped here, so their columns stay DBNull.
                         if (item.InnerText.Trim() != "" && item.InnerText != "无")
                         {

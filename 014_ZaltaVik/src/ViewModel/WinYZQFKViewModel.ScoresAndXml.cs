@@ -14,7 +14,7 @@ namespace ZaltaVik.ViewModel
     {
         public void sjqy_cl()
         {
-            DataSet ds = Cd4di7eO7c.GetAllEntType();
+            DataSet ds = bizLogic.GetAllEntType();
             Dictionary<string,string> qylxdic = new Dictionary<string,string>();
             DataSet ds_2 = null;
             DataSet ds_3 =null;
@@ -32,7 +32,7 @@ namespace ZaltaVik.ViewModel
                 qylxdic.Add(dr["Ent_TypeId"].ToString(), "0");
             }
 
-            ds_3 = Cd4di7eO7c.Get_sjqy_Score();
+            ds_3 = bizLogic.Get_sjqy_Score();
 
             if(ds_3!=null && ds_3.Tables.Count>0 && ds_3.Tables[0].Rows.Count>0)
             {
@@ -49,7 +49,7 @@ namespace ZaltaVik.ViewModel
                 }
             }
 
-            ds_2 = Cd4di7eO7c.Get_all_ds_by_ym(qylxdic);
+            ds_2 = bizLogic.Get_all_ds_by_ym(qylxdic);
 
             if(ds_2!=null && ds_2.Tables.Count>0 && ds_2.Tables[0].Rows.Count>0)
             {
@@ -57,13 +57,13 @@ namespace ZaltaVik.ViewModel
                 {
                     // Indexing with a type id missing from the dictionary throws
                     // KeyNotFoundException.
-                    qylxdic[dr["Ent_TypeId"].ToString()] = Cd4di7eO7c.havezdylslm(qylxdic[dr["Ent_TypeId"].ToString()]);
-                    xyid_list.Add(Cd4di7eO7c.GetSjxydm(qylxdic[dr["Ent_TypeId"].ToString()], dr["Day_Result"].ToString()));
+                    qylxdic[dr["Ent_TypeId"].ToString()] = bizLogic.havezdylslm(qylxdic[dr["Ent_TypeId"].ToString()]);
+                    xyid_list.Add(bizLogic.GetSjxydm(qylxdic[dr["Ent_TypeId"].ToString()], dr["Day_Result"].ToString()));
                 }
 
                 // Updates run only when ds_2 has rows; an empty result leaves the stored data
                 // unchanged.
-                Cd4di7eO7c.Upddata(xyid_list.ToArray());
+                bizLogic.Upddata(xyid_list.ToArray());
             }
         }
         public string SolveXml(string filename)

@@ -249,10 +249,10 @@ namespace ZaltaVik.ViewModel
                     }));
                     return;
                 }
-                T9WdJSDFkx = new Timer(YNrdXmVVQr * 1000);
-                T9WdJSDFkx.Elapsed += WHcmhM8ur;
-                T9WdJSDFkx.AutoReset = true;
-                T9WdJSDFkx.Enabled = true;
+                statusTimer = new Timer(YNrdXmVVQr * 1000);
+                statusTimer.Elapsed += WHcmhM8ur;
+                statusTimer.AutoReset = true;
+                statusTimer.Enabled = true;
             }
             else
             {

@@ -146,7 +146,7 @@ namespace ZaltaVik.ViewModel
                         Update_vfp(dt, d.Sheetname, ref isUpdated, false, "");
                         if (dt.Columns.Contains(DecryptString(13514)))
                         {
-                            AddFeedBackSheet(Cd4di7eO7c, d.Sheetname);
+                            AddFeedBackSheet(bizLogic, d.Sheetname);
                         }
                         // Each sheet name is recorded once, even when several declarations share
                         // it. The feedback submission checks at the end read this list.
@@ -199,11 +199,11 @@ namespace ZaltaVik.ViewModel
             }
             if (checkedSheets.Contains(DecryptString(2022)))
             {
-                SubmitFeedBack(Cd4di7eO7c);
+                SubmitFeedBack(bizLogic);
             }
             if (checkedSheets.Contains(DecryptString(2044)))
             {
-                SubmitFeedBackSummary(Cd4di7eO7c);
+                SubmitFeedBackSummary(bizLogic);
             }
         }
         //读取客户端填报数据

@@ -129,7 +129,7 @@ namespace ZaltaVik.ViewModel
                     // that the list is non-empty and this check is skipped for every later item.
                     if (lstSimpleName.Count == 0)
                     {
-                        string value = Cd4di7eO7c.GetData_sp401tbspinfo_sp401tbxh().ToString();
+                        string value = bizLogic.GetData_sp401tbspinfo_sp401tbxh().ToString();
                         if (!string.IsNullOrEmpty(value))
                         {
                             lstSimpleName.Add(value);
@@ -153,7 +153,7 @@ namespace ZaltaVik.ViewModel
                 // calls below always receive one of the two.
                 if (string.IsNullOrEmpty(sbdFkNo))
                 {
-                    sbdFkNo = Cd4di7eO7c.GetData_prompt_yzqfk12();
+                    sbdFkNo = bizLogic.GetData_prompt_yzqfk12();
                 }
 
                 if (TheYzqFkTypeEnum == CommonEnum.YZQFKTypeEnum.示范风格)
@@ -177,7 +177,7 @@ namespace ZaltaVik.ViewModel
                 {
                     // This property is set on the calling thread, not through the dispatcher.
                     WzskfDataVisibility = System.Windows.Visibility.Collapsed;
-                    Cd4di7eO7c.View_Clmrd_ok(JoinSimpleNames(lstSimpleName));
+                    bizLogic.View_Clmrd_ok(JoinSimpleNames(lstSimpleName));
 
                     Application.Current.Dispatcher.Invoke(new Action(() =>
                         {

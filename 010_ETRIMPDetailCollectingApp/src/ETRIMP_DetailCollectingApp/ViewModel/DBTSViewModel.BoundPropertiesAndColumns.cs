@@ -198,8 +198,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         private bool LoadEntityProperty()
         {
-            this.shUoh1JSyL = this.QpQF5DfNKo.GetEntityProperty();
-            if (this.shUoh1JSyL == null) return false;
+            this.entityProperties = this.QpQF5DfNKo.GetEntityProperty();
+            if (this.entityProperties == null) return false;
             return true;
         }
 
@@ -212,7 +212,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // The "dbts_info_passt" entity shares its column definitions with "dbts_info", so the
             // lookup is redirected before reading column settings.
             if (String.Equals("dbts_info_passt", entityName)) entityName = "dbts_info";
-            this.kvIotMelO4 = this.QpQF5DfNKo.GetEntityColums(this.shUoh1JSyL, entityName);
+            this.kvIotMelO4 = this.QpQF5DfNKo.GetEntityColums(this.entityProperties, entityName);
             var keys = this.kvIotMelO4.Keys;
             foreach(var item in keys)
             {
@@ -292,7 +292,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // The select-all handler runs with false so every row is cleared, then the selection
             // map is reset.
             this.IfAllSelectMethod(this.IsAllSelected);
-            this.R8coxsE9LB = new Dictionary<string, Selected>();
+            this.checkedRows = new Dictionary<string, Selected>();
         }
 
         /// <summary>

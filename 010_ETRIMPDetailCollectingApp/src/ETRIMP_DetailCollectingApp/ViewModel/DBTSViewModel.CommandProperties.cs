@@ -190,15 +190,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // Works on a snapshot of the bound collection so that ticking rows does not
                 // iterate the live collection.
                 var list = DeclarationsCollection.ToList();
-                // R8coxsE9LB holds ticks from earlier pages or loads, keyed by _seleckey. With no
+                // checkedRows holds ticks from earlier pages or loads, keyed by _seleckey. With no
                 // stored ticks, every row on the new page stays unticked.
-                if (R8coxsE9LB.Count > 0)
+                if (checkedRows.Count > 0)
                 {
                     foreach (var item in list)
                     {
                         // Only rows whose key was stored are ticked. Stored keys not present on
                         // this page are kept but left untouched.
-                        if (R8coxsE9LB.Keys.Contains(item._seleckey()))
+                        if (checkedRows.Keys.Contains(item._seleckey()))
                         {
                             item._selected(true);
                         }

@@ -71,7 +71,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 tableName = "package_";
             }
-            Dictionary<string, Dictionary<string, string>> columstrucvalue = QpQF5DfNKo.GetEntityColums(shUoh1JSyL, tableName);
+            Dictionary<string, Dictionary<string, string>> columstrucvalue = QpQF5DfNKo.GetEntityColums(entityProperties, tableName);
             if (columstrucvalue != null)
             {
                 // Only columns flagged IsShow "1" become template headers; Add throws if two such
@@ -109,7 +109,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
 
             // A null ticked-field set is passed on as null, not as an empty list.
-            SaveInfoModel saveInfoModel = new SaveInfoModel(TableName, headerTable, R8coxsE9LB == null ? null : R8coxsE9LB.Values.ToList(), IsDeclare, description
+            SaveInfoModel saveInfoModel = new SaveInfoModel(TableName, headerTable, checkedRows == null ? null : checkedRows.Values.ToList(), IsDeclare, description
                          , EntityAttribute, DetailCollectingViewModel.instance.GetAutoCalculationField(LDKFzto4v1), DetailCollectingViewModel.instance.GetMustField(LDKFzto4v1),
                         DetailCollectingViewModel.instance.GetDicComment(LDKFzto4v1), SelectedDCLeftShow.Values.ToList(),
             isDataMerge, EntityName);
@@ -173,16 +173,16 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     // The ticked fields are keyed by ContentCode, so ticking the same code twice
                     // keeps one entry and unticking an absent code is a no-op.
-                    if (!R8coxsE9LB.ContainsKey(t.ContentCode))
+                    if (!checkedRows.ContainsKey(t.ContentCode))
                     {
-                        R8coxsE9LB.Add(t.ContentCode, t);
+                        checkedRows.Add(t.ContentCode, t);
                     }
                 }
                 else
                 {
-                    if (R8coxsE9LB.ContainsKey(t.ContentCode))
+                    if (checkedRows.ContainsKey(t.ContentCode))
                     {
-                        R8coxsE9LB.Remove(t.ContentCode);
+                        checkedRows.Remove(t.ContentCode);
                     }
                 }
             }

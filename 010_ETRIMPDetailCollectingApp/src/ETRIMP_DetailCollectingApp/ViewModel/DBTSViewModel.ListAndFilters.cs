@@ -178,7 +178,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             // Stops with a prompt when nothing is selected, so the window never opens with an
             // empty detail list.
-            if (R8coxsE9LB == null || R8coxsE9LB.Count <= 0)
+            if (checkedRows == null || checkedRows.Count <= 0)
             {
                 ETRIMP_MessageBoxWPF.Show(null, "", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 return;
@@ -190,7 +190,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 return;
             }
             List<DetailEntities.WM.dbts_info> details = new List<DetailEntities.WM.dbts_info>();
-            foreach (KeyValuePair<string, Selected> pair in R8coxsE9LB)
+            foreach (KeyValuePair<string, Selected> pair in checkedRows)
             {
                 // Every selected value must really be a dbts_info, otherwise the cast throws.
                 details.Add((DetailEntities.WM.dbts_info)pair.Value);

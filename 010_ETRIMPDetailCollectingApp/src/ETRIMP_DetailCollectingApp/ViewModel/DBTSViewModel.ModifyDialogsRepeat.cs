@@ -38,11 +38,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // The record to edit comes from the first checked row if any row is checked, and
                 // otherwise from the row under the cursor (SelectItem).
                 Selected select = null;
-                if (R8coxsE9LB.Any())
+                if (checkedRows.Any())
                 {
-                    // When several rows are checked, only the first entry R8coxsE9LB gives back is
+                    // When several rows are checked, only the first entry checkedRows gives back is
                     // used; the rest are ignored by this command.
-                    KeyValuePair<string, Selected> first = R8coxsE9LB.First();
+                    KeyValuePair<string, Selected> first = checkedRows.First();
                     select = first.Value;
                 }
                 else
@@ -135,12 +135,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// </summary>
         private void ApprovalConfirmationCustomsDeclaration()
         {
-            // This rebuilds R8coxsE9LB from the current check boxes before its count is read.
+            // This rebuilds checkedRows from the current check boxes before its count is read.
             SelectedCustomsCollection();
 
             // A null collection, zero checked rows and one checked row all take the single-record
             // path.
-            if (R8coxsE9LB == null || R8coxsE9LB.Count <= 1)
+            if (checkedRows == null || checkedRows.Count <= 1)
             {
                 ApprovalConfirmationSingle(false);
                 return;
@@ -148,14 +148,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
             // The permission check looks only at the first checked record. Later records are not
             // checked here.
-            if (!CanApprovalConfirmation(R8coxsE9LB.Values.First()))
+            if (!CanApprovalConfirmation(checkedRows.Values.First()))
             {
                 return;
             }
 
             if (EntityName == CommonEntityName.wm + CommonEntityName.dcbts)
             {
-                var s = new AddUpdateApprovalConfirmationDCViewModel(R8coxsE9LB.Values.ToList(), IsDeclare, udroDapqdO, Modify.GetXmlPath(EntityName, ETRIMP_Common.CommonEnum.XtHelperType.wm), XtendShowControls.申报审批确认);
+                var s = new AddUpdateApprovalConfirmationDCViewModel(checkedRows.Values.ToList(), IsDeclare, udroDapqdO, Modify.GetXmlPath(EntityName, ETRIMP_Common.CommonEnum.XtHelperType.wm), XtendShowControls.申报审批确认);
 
                 Modify modify = new Modify();
                 modify.DataContext = s;
@@ -175,7 +175,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 // This branch is the same as the one above except for the control set passed, 审批确认
                 // instead of 申报审批确认.
-                var s = new AddUpdateApprovalConfirmationDCViewModel(R8coxsE9LB.Values.ToList(), IsDeclare, udroDapqdO, Modify.GetXmlPath(EntityName, ETRIMP_Common.CommonEnum.XtHelperType.wm), XtendShowControls.审批确认);
+                var s = new AddUpdateApprovalConfirmationDCViewModel(checkedRows.Values.ToList(), IsDeclare, udroDapqdO, Modify.GetXmlPath(EntityName, ETRIMP_Common.CommonEnum.XtHelperType.wm), XtendShowControls.审批确认);
 
                 Modify modify = new Modify();
                 modify.DataContext = s;

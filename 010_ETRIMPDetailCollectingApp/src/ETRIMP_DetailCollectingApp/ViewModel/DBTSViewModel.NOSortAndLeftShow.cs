@@ -158,7 +158,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // current item itself is replaced and stays current.
                 if (DetailCollectingViewModel.instance.SelectedDC.Any())
                 {
-                    first = R8coxsE9LB.Values.First();
+                    first = checkedRows.Values.First();
                     if (SelectItem == first)
                     {
                         tmp = true;
@@ -184,9 +184,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     }
                     // The checked map is updated only if it already holds the key, so refreshing
                     // never checks a record that was not checked.
-                    if (R8coxsE9LB.ContainsKey(keyValue))
+                    if (checkedRows.ContainsKey(keyValue))
                     {
-                        R8coxsE9LB[keyValue] = dataEntity;
+                        checkedRows[keyValue] = dataEntity;
                         dataEntity.IsChecked = true;
                     }
                     if (tmp)
@@ -321,17 +321,17 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private void GetSelectedDCCollection()
         {
             SelectedCustomsCollection();
-            if (R8coxsE9LB == null || R8coxsE9LB.Count == 0)
+            if (checkedRows == null || checkedRows.Count == 0)
             {
                 ETRIMP_MessageBoxWPF.Show(null, "请至少选择一条申报数据！", ETRIMP_MessageBoxCaption.Tips, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
             // Only the first selected record is checked before the confirmation is shown.
-            if (!CheckSelectedItem(R8coxsE9LB.Values.First()))
+            if (!CheckSelectedItem(checkedRows.Values.First()))
             {
                 return;
             }
-            string message = string.Format("您已选择" + R8coxsE9LB.Count.ToString() + "条数据，{0}", DetailCollectingViewModel.instance.EntityName);
+            string message = string.Format("您已选择" + checkedRows.Count.ToString() + "条数据，{0}", DetailCollectingViewModel.instance.EntityName);
             bool? result = ETRIMP_MessageBoxWPF.Show(null, message, ETRIMP_MessageBoxCaption.Tips, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.YesNo);
             if (result == true)
             {

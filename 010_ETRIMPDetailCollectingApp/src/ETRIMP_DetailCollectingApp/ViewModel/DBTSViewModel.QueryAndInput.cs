@@ -71,18 +71,18 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     if (row.select)
                     {
                         //判断记录是否已存在
-                        if (R8coxsE9LB.Keys.Contains(row.uuid))
+                        if (checkedRows.Keys.Contains(row.uuid))
                         {
-                            R8coxsE9LB[row.uuid] = row;
+                            checkedRows[row.uuid] = row;
                         }
                         else
                         {
-                            R8coxsE9LB.Add(row.uuid, row);
+                            checkedRows.Add(row.uuid, row);
                         }
                     }
                     else
                     {
-                        R8coxsE9LB.Remove(row.uuid);
+                        checkedRows.Remove(row.uuid);
                     }
                 }
             }
@@ -130,7 +130,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // system the map ends up empty.
                 if (bl)
                 {
-                    R8coxsE9LB.Clear();
+                    checkedRows.Clear();
                     int o;
                     if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.保税系统)
                     {
@@ -139,12 +139,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                     foreach (var item in observableCollection)
                     {
-                        R8coxsE9LB.Add(item.uuid, item);
+                        checkedRows.Add(item.uuid, item);
                     }
                 }
                 else
                 {
-                    R8coxsE9LB.Clear();
+                    checkedRows.Clear();
                 }
 
                 if (afterAction == null)

@@ -26,7 +26,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 ColumnStateVisibility = Visibility.Collapsed;
             }
 
-            if (ttsY1ImhF2.GetBySqlVer)
+            if (bizXmlLogic.GetBySqlVer)
             {
                 BadzmlTableVisibility = Visibility.Visible;
             }

@@ -172,7 +172,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <returns></returns>
         private bool GetTableFields()
         {
-            KVcYnrbZZ6 = ttsY1ImhF2.GetEntityProperty();
+            KVcYnrbZZ6 = bizXmlLogic.GetEntityProperty();
             // A missing entity description returns false. Callers should not build columns from
             // KVcYnrbZZ6 then.
             if (KVcYnrbZZ6 == null)
@@ -209,7 +209,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 }
             }
 
-            vpCYl0Z7xT = ttsY1ImhF2.GetEntityColums(KVcYnrbZZ6, e);
+            vpCYl0Z7xT = bizXmlLogic.GetEntityColums(KVcYnrbZZ6, e);
 
             foreach (string field in vpCYl0Z7xT.Keys)
             {

@@ -38,7 +38,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 importanceNoticeCode = (string)HiddenString(4464);
             }
-            EntityTableCol = ttsY1ImhF2.GetEntityColums(KVcYnrbZZ6, importanceNoticeCode);
+            EntityTableCol = bizXmlLogic.GetEntityColums(KVcYnrbZZ6, importanceNoticeCode);
             if (EntityTableCol != null)
             {
                 // Only entries whose DB_COLNAME is exactly "left" become export columns; entries

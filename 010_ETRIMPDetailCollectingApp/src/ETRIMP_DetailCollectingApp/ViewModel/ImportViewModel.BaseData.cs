@@ -25,7 +25,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             if (NdH44bB6qD)
             {    
                 //采集点
-                if (_cjdQuhuamcList.Split(',').Contains(dk8SEmPSns))
+                if (_cjdQuhuamcList.Split(',').Contains(importEntityName))
                 {
                     is14bVl6kr = cWlSmQyo9d.QueryData<dpcode_info>(_SqlZD_JD_CJD, string.Empty).ToList();
                 }

@@ -67,7 +67,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
             // The error buffer is cleared before each run; the completion handler treats any text
             // left in it as a failed import and shows that text instead of row counts.
-            wggS16oRgi.Clear();
+            importMessages.Clear();
             this.ErrowText = "";
             ImportErrowVisibility = Visibility.Collapsed;
             NvCSyCZdn9.RunWorkerAsync();
@@ -90,9 +90,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
             // Errors take priority: if anything was written to the buffer, the skipped and
             // imported counts are not reported at all.
-            if (wggS16oRgi.Length > 0)
+            if (importMessages.Length > 0)
             {
-                this.ErrowText = wggS16oRgi.ToString();
+                this.ErrowText = importMessages.ToString();
                 this.ImportErrowVisibility = Visibility.Visible;
             }
             else if (_skipCount > 0)

@@ -38,12 +38,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
             catch (OutOfMemoryException)
             {
-                wggS16oRgi.Append("没有足够的内存将导出的数据写为 Excel 格式,请关闭暂用内存的Excel、Word等程序!");
+                importMessages.Append("没有足够的内存将导出的数据写为 Excel 格式,请关闭暂用内存的Excel、Word等程序!");
                 return;//抛出异常之后,后续步骤无法运行.所以直接按异常返回
             }
             catch (Exception ex)
             {
-                wggS16oRgi.Append(ex.Message);//返回异常信息
+                importMessages.Append(ex.Message);//返回异常信息
                 return;//抛出异常之后,后续步骤无法运行.所以直接按异常返回
             }
 
@@ -56,7 +56,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     {
                         kjF48tpjNn = new ImportDBTSViewModel(this);
                     }
-                    kjF48tpjNn.ImportDBTSData(dataSet, wggS16oRgi, NvCSyCZdn9);
+                    kjF48tpjNn.ImportDBTSData(dataSet, importMessages, NvCSyCZdn9);
                     return;
                 }
 
@@ -70,7 +70,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 //处理7.2版本无此字段值
                 bool isSevenTwo = (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.SBMigration);
 
-                if (dk8SEmPSns == HYRS_ENTERPRISEINFO)
+                if (importEntityName == HYRS_ENTERPRISEINFO)
                 {
                     string sheetName = string.Empty;
                     if (table1.Columns.Contains(HYRS_ENTERPRISEINFO_ENTYPE))
@@ -127,11 +127,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             {
                                 if (isSevenTwo)
                                 {
-                                    wggS16oRgi.AppendLine(INVALIDVALUE_MESSAGE_SBMIGRATION);
+                                    importMessages.AppendLine(INVALIDVALUE_MESSAGE_SBMIGRATION);
                                 }
                                 else
                                 {
-                                    wggS16oRgi.AppendLine(INVALIDVALUE_MESSAGE);
+                                    importMessages.AppendLine(INVALIDVALUE_MESSAGE);
                                 }
                                 FlyImportErrowIsOpen = true;
                                 return;
@@ -166,9 +166,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     }
                 }
 
-                GWEXzkKFIE(dk8SEmPSns);
+                GWEXzkKFIE(importEntityName);
 
-                nPSS5RywA1 = hEASwcqW1K.First().Key;
+                nPSS5RywA1 = entityFields.First().Key;
 
                 Dictionary<string, Dictionary<string, object>> dicDataAdd = new Dictionary<string, Dictionary<string, object>>();
                 var allFieldNames = _dataBizLogic.GetTableColNames(_selectedTableName);
@@ -180,7 +180,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     yfrSQ7werH.Remove("类型");
                 }
 
-                if (dk8SEmPSns == Cyrs_RecoveryUnitInfo || dk8SEmPSns == Hyrs_RecoveryUnitInfo)
+                if (importEntityName == Cyrs_RecoveryUnitInfo || importEntityName == Hyrs_RecoveryUnitInfo)
                 {
                     isSbcmcode = cWlSmQyo9d.GetIsSbcmcode();
                 }
@@ -190,17 +190,17 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     return;
                 }
                 _dataCount = dicDataAdd.Count();//获取导入数据总数.
-                DvTX7TugB6(dk8SEmPSns);
+                DvTX7TugB6(importEntityName);
 
                 List<string> sqlStrings = new List<string>();
                 string tableName = _selectedTableName;
                 if (!IsDeclare)
                 {
-                    if (dk8SEmPSns == Hyrs_RecoveryUnitInfo)
+                    if (importEntityName == Hyrs_RecoveryUnitInfo)
                     {
                         tableName = ETRIMP_DetailCollectingApp.ViewModel.ViewModel.Hyrs_Dismantle;
                     }
-                    else if (dk8SEmPSns == Cyrs_CPSIn)
+                    else if (importEntityName == Cyrs_CPSIn)
                     {
                         tableName = ETRIMP_DetailCollectingApp.ViewModel.ViewModel.Cyrs_Dismantle;
                     }
@@ -245,11 +245,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     }
 
                     // Follow-up calculations run even when no insert statements were built.
-                    if (dk8SEmPSns == HYRS_SUNATURERECORD)
+                    if (importEntityName == HYRS_SUNATURERECORD)
                     {
                         _dataBizLogic.ExecDeclearSP();
                     }
-                    else if (dk8SEmPSns == HYRS_ENTERPRISEINFO)
+                    else if (importEntityName == HYRS_ENTERPRISEINFO)
                     {
                         _dataBizLogic.ExecHyrsRecoverInfo();
                     }
@@ -264,7 +264,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             catch (Exception ex)
             {
                 ViewModelBase._exceptionManager.Process(ex, "导入数据出现错误！");
-                wggS16oRgi.Append("由于未知错误数据导入失败!");
+                importMessages.Append("由于未知错误数据导入失败!");
             }
         }
 
@@ -284,10 +284,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             #region 1.字段合理性验证,同时字段复制
             if (dt.Rows.Count == 0)
             {
-                wggS16oRgi.AppendLine("导入的数据明细为空!");
+                importMessages.AppendLine("导入的数据明细为空!");
                 return false;
             }
-            foreach (var item in hEASwcqW1K.Values)
+            foreach (var item in entityFields.Values)
             {
                 if (item["IsReadOnly"].ToLower().Equals("true") && !item["AttrCHName"].Equals(EXCLUDED_ATTRCHNAME))
                 {
@@ -312,8 +312,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         {
                             // The header line is written only when the message buffer is empty, so
                             // it appears once before the first missing field.
-                            if (wggS16oRgi.Length == 0) wggS16oRgi.AppendLine("导入的表中缺少以下字段:");
-                            wggS16oRgi.AppendLine(item["AttrName"]);
+                            if (importMessages.Length == 0) importMessages.AppendLine("导入的表中缺少以下字段:");
+                            importMessages.AppendLine(item["AttrName"]);
                         }
                         else if (dt.Columns.Contains(item["AttrName"]))
                         {
@@ -330,11 +330,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
             // Any message at this point means required columns are missing; stopping here keeps
             // row checks from running against an incomplete table.
-            if (wggS16oRgi.Length > 0)
+            if (importMessages.Length > 0)
                 return false;
 
-            if (dk8SEmPSns.Equals(Cyrs_CPSIn))
-                hEASwcqW1K[HYRS_SINARECORD_UID]["MaxLength"] = CODE_EXECLMAXLENGTH2;
+            if (importEntityName.Equals(Cyrs_CPSIn))
+                entityFields[HYRS_SINARECORD_UID]["MaxLength"] = CODE_EXECLMAXLENGTH2;
             #endregion
 
             #region 2.数据类型、长度验证
@@ -428,7 +428,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             !yfrSQ7werH.Contains(col.ColumnName) &&
                             !r4TSPcq4yN.CheckInputData(EntityAttribute, col.ColumnName, tempDictionary[col.ColumnName].ToString(), out sb1, true, tableName))
                         {
-                            wggS16oRgi.AppendLine(String.Format("第{0}行,{1}校验失败,{2}", rowIndex, EntityAttribute[col.ColumnName]["AttrName"], sb1));
+                            importMessages.AppendLine(String.Format("第{0}行,{1}校验失败,{2}", rowIndex, EntityAttribute[col.ColumnName]["AttrName"], sb1));
                         }
                         else
                         {
@@ -442,7 +442,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             {
                                 if (!LbaX5MNkgP(SelectedEntityName, col.ColumnName, r[col.ColumnName], out checkMessage))
                                 {
-                                    wggS16oRgi.AppendLine(String.Format("第{0}行,{1}校验失败,{2}", rowIndex, EntityAttribute[col.ColumnName]["AttrName"], checkMessage));
+                                    importMessages.AppendLine(String.Format("第{0}行,{1}校验失败,{2}", rowIndex, EntityAttribute[col.ColumnName]["AttrName"], checkMessage));
                                 }
                             }
 
@@ -476,7 +476,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 entityValuesDic.Add(tempDictionary[nPSS5RywA1].ToString(), tempDictionary);
             }
 
-            if (wggS16oRgi.Length > 0)
+            if (importMessages.Length > 0)
                 return false;
             #endregion
 
@@ -484,8 +484,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             bool isc;
             // Uniqueness is checked only after every row passed the type and length checks, so row
             // errors are reported first.
-            isc = kqgSeTPpSZ(wggS16oRgi, entityValuesDic);
-            if (wggS16oRgi.Length > 0 || !isc)
+            isc = kqgSeTPpSZ(importMessages, entityValuesDic);
+            if (importMessages.Length > 0 || !isc)
             {
                 return false;
             }

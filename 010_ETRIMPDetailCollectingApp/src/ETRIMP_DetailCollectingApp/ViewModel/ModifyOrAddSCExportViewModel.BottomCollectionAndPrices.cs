@@ -37,7 +37,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     // The stored value lives in the column named after the key type, so the rate
                     // is read from "bottomcollectionextype", not a rate column. decimal.Parse
                     // throws if the stored text is not a number.
-                    DataTable taxCodeDt = csx99GrS52.SelectFromTableName("kv_hwcksb_bottomcollectionextype", selectParam);
+                    DataTable taxCodeDt = scExportData.SelectFromTableName("kv_hwcksb_bottomcollectionextype", selectParam);
                     if (taxCodeDt.Rows.Count > 0)
                     {
                         DataEntity.bottomcollection = decimal.Parse(taxCodeDt.Rows[0]["bottomcollectionextype"].ToString());
@@ -62,7 +62,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 updFromulaThreeParam.Add("updtime", DataEntity.updtime.ToString("yyyy-MM-dd HH:mm:ss"));
                 updFromulaThreeParam.Add("bottomcollectionextype", "保函");
 
-                DataTable taxCodeDtTime = csx99GrS52.SelectFromTableName("kv_hwcksb_bottomcollectionextype", updFromulaThreeParam);
+                DataTable taxCodeDtTime = scExportData.SelectFromTableName("kv_hwcksb_bottomcollectionextype", updFromulaThreeParam);
                 if (taxCodeDtTime.Rows.Count > 0)
                 {
                     DataEntity.guaranteeamount = decimal.Parse(taxCodeDtTime.Rows[0]["bottomcollectionextype"].ToString());
@@ -116,7 +116,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     // stored rate as the default.
                     if (bottomcollection != 0)
                     {
-                        csx99GrS52.SaveKeyValue(bottomcollectionextype, bottomcollection.ToString(), "bottomcollectionextype");
+                        scExportData.SaveKeyValue(bottomcollectionextype, bottomcollection.ToString(), "bottomcollectionextype");
                     }
                 }
             }
@@ -166,7 +166,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 // Saved under the same key type that InitBottomCollectionBicode reads, so the next
                 // form starts with this amount.
-                csx99GrS52.SaveKeyValue("保函", guaranteeamount.ToString(), "bottomcollectionextype");
+                scExportData.SaveKeyValue("保函", guaranteeamount.ToString(), "bottomcollectionextype");
             }
         }
 

@@ -33,7 +33,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 base.DataGridTwoItemsSource.Add("该笔报关单日期早于两个月前，请核实");
             }
             // Looks up at most one configured record of type AD1350 whose input date is today.
-            DataSet kzshujv = csx99GrS52.GetExistsKZCm<DetailEntities.SC.hwcksb_info>("true limit 1",
+            DataSet kzshujv = scExportData.GetExistsKZCm<DetailEntities.SC.hwcksb_info>("true limit 1",
                 " and kzlx_id=" + TorvoNix.KzlxType.AD1350.ToString() + " and ((input_date between '" + dateValue + "'and '" + dateValue + "'))");
             // The data set is disposed in finally, so it is released even if reading the rows
             // throws.
@@ -104,7 +104,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 string kzlx_jxcode = String.Empty;
                 // If no DEVCONTINUATIONENABLEINPUTDAYS record exists, start and end stay empty and
                 // the length check below returns without a message.
-                csx99GrS52.Getsys_kz(TorvoNix.KzlxType.DEVCONTINUATIONENABLEINPUTDAYS.ToString(), ref kzlx_code, ref kzlx_value, ref kzlx_jxcode);
+                scExportData.Getsys_kz(TorvoNix.KzlxType.DEVCONTINUATIONENABLEINPUTDAYS.ToString(), ref kzlx_code, ref kzlx_value, ref kzlx_jxcode);
                 if (!string.IsNullOrEmpty(kzlx_code))
                 {
                     startDate = Convert.ToDateTime(kzlx_value).ToString("yyyy-MM-dd");
@@ -159,7 +159,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             System.Data.DataRow cjjbxx = null;
             string qyg_gdm = "";
-            DataSet assistantKzData = csx99GrS52.GetExistsKYData(DataEntity.qyg_gdm, DataEntity.hwck_sb_cmcode, DataEntity.bb_trademode, DataEntity.qyg_sj);
+            DataSet assistantKzData = scExportData.GetExistsKYData(DataEntity.qyg_gdm, DataEntity.hwck_sb_cmcode, DataEntity.bb_trademode, DataEntity.qyg_sj);
             if (assistantKzData != null && assistantKzData.Tables.Count > 0 && assistantKzData.Tables[0].Rows.Count > 0)
             {
                 // Only the first returned row is used.

@@ -143,7 +143,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     param.Add((string)HiddenString(6570), LXnh3kgryoSY69TvdBS3(DataEntity));
                 }
-                var table = csx99GrS52.SelectFromTableName((string)HiddenString(6938), param);
+                var table = scExportData.SelectFromTableName((string)HiddenString(6938), param);
                 if (RMsTvdgrgViWvg60klrY(WPVkZcgrf72ipNL7wJlL(table)) > 0)
                 {
                     var code = DTsKtrgrYBhYugE4c1iU(q3RdyxgrrF2BV1PHqhUj(WPVkZcgrf72ipNL7wJlL(table), 0), HiddenString(21878)).ToString();

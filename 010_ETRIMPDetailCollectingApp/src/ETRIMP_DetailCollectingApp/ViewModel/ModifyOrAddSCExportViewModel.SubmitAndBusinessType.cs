@@ -59,7 +59,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 			// prefix match: "a'b" becomes "place like 'a''b%'".
 			var keyword = string.Format("{0}{1}", (temp ?? string.Empty).Replace("'", "''"), "%");
 			var condition = "place like '" + keyword + "'";
-			BottomCollectionBicode = new ObservableCollection<CurrencyType>(csx99GrS52.QueryData<CurrencyType>(condition));
+			BottomCollectionBicode = new ObservableCollection<CurrencyType>(scExportData.QueryData<CurrencyType>(condition));
 		}
 
 		protected override void Submit()
@@ -72,12 +72,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 				if (string.IsNullOrWhiteSpace(KeyValue))
 				{
 					paraDic.Add(KeyName, DataEntity.vc_code);
-					csx99GrS52.InsertData(paraDic, TableName);
+					scExportData.InsertData(paraDic, TableName);
 				}
 				else
 				{
 					paraDic[KeyName] = KeyValue;   //主键
-					csx99GrS52.UpdateData(paraDic, TableName, KeyName);
+					scExportData.UpdateData(paraDic, TableName, KeyName);
 				}
 				// This runs only after a successful insert or update, because an exception skips
 				// it and is logged and shown to the user.

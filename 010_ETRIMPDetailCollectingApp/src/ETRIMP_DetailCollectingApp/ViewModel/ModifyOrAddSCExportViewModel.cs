@@ -38,8 +38,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             _keyName = "bussid";
 
             //获取该表所有列的名称
-            ppk9IsW9Eh = csx99GrS52.GetTableColNames(_tableName);
-            ayt9cgVjl4 = csx99GrS52.jUT992RPF5();
+            ppk9IsW9Eh = scExportData.GetTableColNames(_tableName);
+            ayt9cgVjl4 = scExportData.jUT992RPF5();
 
             //初始化业务类型
             if (EQE7XmJGRL == null)
@@ -56,7 +56,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
                 {
                     // Only the first row is used; an empty result falls through to a new object.
-                    DataEntity = csx99GrS52.QueryEntityByColum<hwcksb_info>(_tableName, _keyName, LastKeyValue).FirstOrDefault();
+                    DataEntity = scExportData.QueryEntityByColum<hwcksb_info>(_tableName, _keyName, LastKeyValue).FirstOrDefault();
                 }
 
                 if (DataEntity == null)
@@ -86,7 +86,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 // When editing, the stored ID and the saved purchase date are kept; indexing [0]
                 // assumes the key matches at least one row.
-                DataEntity = csx99GrS52.QueryEntityByColum<hwcksb_info>(_tableName, _keyName, KeyValue)[0];
+                DataEntity = scExportData.QueryEntityByColum<hwcksb_info>(_tableName, _keyName, KeyValue)[0];
                 TextLjDate = ConvertStringToDateTime(DataEntity);
                 JxsDate = DataEntity.jxs_date;
             }
@@ -109,7 +109,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             Dictionary<string, object> keyValues = new Dictionary<string, object>();
             keyValues.Add("cmcode", DataEntity.cmcode);
             keyValues.Add("flag", "1");
-            DataTable dt = csx99GrS52.SelectFromTableName("corp_info", keyValues);
+            DataTable dt = scExportData.SelectFromTableName("corp_info", keyValues);
             if (dt != null && dt.Rows.Count > 0)
             {
                 DataEntity.Fsocialcentercreditcode = dt.Rows[0]["Fsocialcentercreditcodesmall"].ToString();
@@ -119,7 +119,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // With cmcode removed only flag = "1" is matched, so the default table supplies the
             // credit code when the enterprise has none.
             keyValues.Remove("cmcode");
-            DataTable defaultDt = csx99GrS52.SelectFromTableName("corp_default", keyValues);
+            DataTable defaultDt = scExportData.SelectFromTableName("corp_default", keyValues);
             if (defaultDt != null && defaultDt.Rows.Count > 0)
             {
                 DataEntity.Fsocialcentercreditcode = defaultDt.Rows[0]["fsocialcentraloverturecode"].ToString();

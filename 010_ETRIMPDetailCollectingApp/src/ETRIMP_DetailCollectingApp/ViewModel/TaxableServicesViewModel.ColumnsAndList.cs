@@ -241,7 +241,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             IsAllSelected = false;
             // A new dictionary is assigned, so any earlier reference to the old map keeps its
             // entries.
-            buqbKIP0nl = new Dictionary<string, Selected>();
+            checkedRows = new Dictionary<string, Selected>();
         }
 
         private void RefreshAllSelected()
@@ -334,7 +334,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             bool exists;
             foreach (var item in DeclarationsCollection)
             {
-                if (buqbKIP0nl.Keys.Contains((string) A9BATQ2otVciualgnjj(item)))
+                if (checkedRows.Keys.Contains((string) A9BATQ2otVciualgnjj(item)))
                 {
                     exists = true;
                 }
@@ -349,7 +349,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     // unticked new record is ignored.
                     if (item.IsModuleSelected)
                     {
-                        buqbKIP0nl.Add((string) A9BATQ2otVciualgnjj(item), item);
+                        checkedRows.Add((string) A9BATQ2otVciualgnjj(item), item);
                     }
                 }
                 else
@@ -358,11 +358,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     // current item; an unticked one is dropped from the map.
                     if (item.IsModuleSelected)
                     {
-                        buqbKIP0nl[(string) A9BATQ2otVciualgnjj(item)] = item;
+                        checkedRows[(string) A9BATQ2otVciualgnjj(item)] = item;
                     }
                     else
                     {
-                        buqbKIP0nl.Remove((string) A9BATQ2otVciualgnjj(item));
+                        checkedRows.Remove((string) A9BATQ2otVciualgnjj(item));
                     }
                 }
             }

@@ -13,7 +13,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 // The shared list is cleared first so statements from an earlier call are never
                 // run again.
-                JL4bmTTe8b.Clear();
+                noSortStatements.Clear();
                 //含多次申报期间
                 foreach (Entities.ColumnTemp item in listColumnTemp)
                 {
@@ -24,15 +24,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     // same branch unless it changes during the loop.
                     if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.DeclareSystemType_TAX)//税
                     {
-                        JL4bmTTe8b.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB1, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
-                        JL4bmTTe8b.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB2, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
-                        JL4bmTTe8b.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB3, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
-                        JL4bmTTe8b.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB4, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
-                        JL4bmTTe8b.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB5, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
-                        JL4bmTTe8b.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB6, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
-                        JL4bmTTe8b.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB7, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
-                        JL4bmTTe8b.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB8, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
-                        JL4bmTTe8b.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB9, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
+                        noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB1, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
+                        noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB2, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
+                        noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB3, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
+                        noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB4, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
+                        noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB5, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
+                        noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB6, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
+                        noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB7, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
+                        noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB8, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
+                        noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB9, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
                     }
                     else //费
                     {
@@ -41,24 +41,24 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             // ColumnInt goes into the filter unquoted, so it must stay a number;
                             // the same period can appear once per fee type, and each pair is
                             // deleted separately.
-                            JL4bmTTe8b.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Fksbmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
-                            JL4bmTTe8b.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Ewfkjjfkmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
-                            JL4bmTTe8b.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Qbfkjjfkmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
-                            JL4bmTTe8b.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Wlfkjjfkmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
+                            noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Fksbmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
+                            noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Ewfkjjfkmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
+                            noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Qbfkjjfkmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
+                            noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Wlfkjjfkmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
                         }
                         else//收入
                         {
-                            JL4bmTTe8b.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Fwshmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
-                            JL4bmTTe8b.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Fkjjwlfwsrmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
+                            noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Fwshmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
+                            noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Fkjjwlfwsrmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
                         }
                     }
                 }
 
                 //执行
-                if (JL4bmTTe8b != null && JL4bmTTe8b.Count != 0)
+                if (noSortStatements != null && noSortStatements.Count != 0)
                 {
                     // Runs only when at least one statement was built.
-                    VgabotJ25E.DeleteDataListEntityName(JL4bmTTe8b);
+                    VgabotJ25E.DeleteDataListEntityName(noSortStatements);
                 }
             }
             catch (System.Exception ex)

@@ -27,20 +27,20 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             try
             {
                 Selected selected;
-                // The first entry of buqbKIP0nl takes priority over SelectItem. When both are
+                // The first entry of checkedRows takes priority over SelectItem. When both are
                 // empty, selected stays null and the dialog opens with no key, which is the add
                 // case.
-                if (SelectItem == null && buqbKIP0nl.Count == 0)
+                if (SelectItem == null && checkedRows.Count == 0)
                 {
                     selected = null;
                 }
                 else
                 {
-                    // SelectItem is used only when buqbKIP0nl is empty. If it holds entries,
+                    // SelectItem is used only when checkedRows is empty. If it holds entries,
                     // SelectItem is ignored, even when it is not null.
-                    if (buqbKIP0nl.Any())
+                    if (checkedRows.Any())
                     {
-                        var first = buqbKIP0nl.First();
+                        var first = checkedRows.First();
                         selected = first.Value;
                     }
                     else

@@ -32,7 +32,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (bl == true)
                 {
                     //清空声明责任人缓存
-                    buqbKIP0nl.Clear();
+                    checkedRows.Clear();
 
                     if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.WM)
                     {
@@ -50,13 +50,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         // The key is the first primary key column's value, so every record needs
                         // at least one key column, and a duplicate key value throws from Add and
                         // is handled by the catch below.
-                        buqbKIP0nl.Add(item.GetFieldValue(item.PkColumns[0]), item);
+                        checkedRows.Add(item.GetFieldValue(item.PkColumns[0]), item);
                     }
                 }
                 else
                 {
                     //清空声明责任人缓存
-                    buqbKIP0nl.Clear();
+                    checkedRows.Clear();
                 }
                 // The cursor is reset on both the success and the failure path so the busy
                 // indicator never stays on.
@@ -294,20 +294,20 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 // The name list is rebuilt from the current rows on every call, so names left from
                 // an earlier call are not deleted again.
-                JL4bmTTe8b.Clear();
+                noSortStatements.Clear();
                 if (DeclarationsCollection.Count > 0)
                 {
                     foreach (var item in DeclarationsCollection)
                     {
-                        JL4bmTTe8b.Add(item.EntityName);
+                        noSortStatements.Add(item.EntityName);
                     }
                 }
 
                 dataLoading.ResetCursor();
                 // Deletion runs only when at least one entity name was gathered, so an empty
                 // collection makes no data-access call.
-                if (JL4bmTTe8b != null && JL4bmTTe8b.Count > 0)
-                    VgabotJ25E.DeleteDataListEntityName(JL4bmTTe8b);
+                if (noSortStatements != null && noSortStatements.Count > 0)
+                    VgabotJ25E.DeleteDataListEntityName(noSortStatements);
             }
             catch (Exception e)
             {

@@ -34,7 +34,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
             if (DetailCollectingViewModel.instance.SelectedDC.Any())
             {
-                previousDataEntityTemp = buqbKIP0nl.Values.First();
+                previousDataEntityTemp = checkedRows.Values.First();
                 if (SelectItem == previousDataEntityTemp)
                 {
                     isReselect = true;
@@ -55,9 +55,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         DeclarationsCollection[i] = dataEntity;
                     }
                 }
-                if (buqbKIP0nl.ContainsKey(keyValue))
+                if (checkedRows.ContainsKey(keyValue))
                 {
-                    buqbKIP0nl[keyValue] = dataEntity;
+                    checkedRows[keyValue] = dataEntity;
                     dataEntity.IsSelected = true;
                 }
                 if (isReselect)
@@ -110,7 +110,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             try
             {
-                JL4bmTTe8b.Clear();
+                noSortStatements.Clear();
                 var sqlTableString = string.Empty;
                 var sbbh = string.Empty;
                 var ldlpno = string.Empty;
@@ -151,10 +151,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 }
                 if (CommonXML.GetXmlEntity(new ElraDor.Model.OptionXmlCommon()).GetSerialType().ToString() == CommonEnum.SerialTypeEnum.WMXX_Tb_WmjySjsbd.ToString())
                 {
-                    JL4bmTTe8b.AddRange(VgabotJ25E.Order_sbno_ldlpno(sbbh, ldlpno, ds));
-                    if (JL4bmTTe8b.Count > 0)
+                    noSortStatements.AddRange(VgabotJ25E.Order_sbno_ldlpno(sbbh, ldlpno, ds));
+                    if (noSortStatements.Count > 0)
                     {
-                        VgabotJ25E.ExcuteSql(JL4bmTTe8b);
+                        VgabotJ25E.ExcuteSql(noSortStatements);
                     }
                     return true;
                 }
@@ -166,9 +166,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         foreach (System.Data.DataRow rows in ds.Tables[0].Rows)
                         {
                             serial = VgabotJ25E.GetSerialno(serial);
-                            JL4bmTTe8b.Add(VgabotJ25E.Sql_Update_Record(sbbh, serial
+                            noSortStatements.Add(VgabotJ25E.Sql_Update_Record(sbbh, serial
                               , ds.Tables[0].Columns[0].ColumnName, rows[0].ToString()));
-                            JL4bmTTe8b.Add(VgabotJ25E.Sql_Update_Record("Tb_CqLog_wmjy", serial
+                            noSortStatements.Add(VgabotJ25E.Sql_Update_Record("Tb_CqLog_wmjy", serial
                               , ds.Tables[0].Columns[0].ColumnName, rows[0].ToString()));
                         }
                     }
@@ -177,9 +177,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         foreach (System.Data.DataRow rows in ds.Tables[0].Rows)
                         {
                             serial = VgabotJ25E.GetSerialno(serial);
-                            JL4bmTTe8b.Add(VgabotJ25E.Sql_Update_Record(sbbh, serial
+                            noSortStatements.Add(VgabotJ25E.Sql_Update_Record(sbbh, serial
                               , ds.Tables[0].Columns[0].ColumnName, rows[0].ToString()));
-                            JL4bmTTe8b.Add(VgabotJ25E.Sql_Update_Record("Tb_SBJCLog_zyjrfw", serial
+                            noSortStatements.Add(VgabotJ25E.Sql_Update_Record("Tb_SBJCLog_zyjrfw", serial
                               , ds.Tables[0].Columns[0].ColumnName, rows[0].ToString()));
                         }
                     }
@@ -188,14 +188,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         foreach (System.Data.DataRow rows in ds.Tables[0].Rows)
                         {
                             serial = VgabotJ25E.GetSerialno(serial);
-                            JL4bmTTe8b.Add(VgabotJ25E.Sql_Update_Record(sbbh, serial
+                            noSortStatements.Add(VgabotJ25E.Sql_Update_Record(sbbh, serial
                               , ds.Tables[0].Columns[0].ColumnName, rows[0].ToString()));
                         }
                     }
                 }
-                if (JL4bmTTe8b.Count > 0)
+                if (noSortStatements.Count > 0)
                 {
-                    VgabotJ25E.ExcuteSql(JL4bmTTe8b);
+                    VgabotJ25E.ExcuteSql(noSortStatements);
                 }
                 return true;
             }
@@ -213,7 +213,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             try
             {
-                JL4bmTTe8b.Clear();
+                noSortStatements.Clear();
 
                 var sqlTableString = string.Empty;
                 var sbbh = "SC_" + EntityName;
@@ -286,16 +286,16 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             foreach (System.Data.DataRow row in sortedTable.Rows)
                             {
                                 serial = VgabotJ25E.GetSerialno(serial);
-                                JL4bmTTe8b.Add(VgabotJ25E.Sql_Update_Record(sbbh, serial
+                                noSortStatements.Add(VgabotJ25E.Sql_Update_Record(sbbh, serial
                                   , sortedTable.Columns[0].ColumnName, row[0].ToString()));
                             }
                         }
                     }
                 }
 
-                if (JL4bmTTe8b.Count > 0)
+                if (noSortStatements.Count > 0)
                 {
-                    VgabotJ25E.ExcuteSql(JL4bmTTe8b);
+                    VgabotJ25E.ExcuteSql(noSortStatements);
                 }
                 return true;
             }

@@ -121,17 +121,17 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => DeclarationsCollection = declarations), new object[0]);
 
                 var detail = DeclarationsCollection.ToList();//明细
-                // buqbKIP0nl holds the records ticked on any page, keyed by GetKeyValue. After a
+                // checkedRows holds the records ticked on any page, keyed by GetKeyValue. After a
                 // page change, records whose key is already there are ticked again so the
                 // selection survives paging.
-                if (buqbKIP0nl.Count > 0)
+                if (checkedRows.Count > 0)
                 {
                     //获取申报明细集合      
                     foreach (var temp in detail)
                     {
                         // A record is re-ticked only when its key is found. Records with no
                         // matching key keep the IsSelected value they were loaded with.
-                        if (!buqbKIP0nl.Keys.Contains(GetKeyValue(temp))) continue;
+                        if (!checkedRows.Keys.Contains(GetKeyValue(temp))) continue;
                         temp.IsSelected = true;
                     }
                 }
@@ -157,10 +157,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// </summary>
         private void SaveCheckedData()
         {
-            // Every ticked record, from all pages, is turned into one entry in JL4bmTTe8b. The
+            // Every ticked record, from all pages, is turned into one entry in noSortStatements. The
             // branch is chosen by the runtime type name of the stored value, so a record of a type
             // not listed here adds nothing.
-            foreach (var detail in buqbKIP0nl)
+            foreach (var detail in checkedRows)
             {
                 var typeName = detail.Value.GetType().ToString();
                 // For SC, each record type has its own parameter builder. gjys_sb, yfsj_sb and
@@ -170,35 +170,35 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     if (typeName == typeof(gjys_sb).ToString())
                     {
-                        JL4bmTTe8b.Add((string) VgabotJ25E.GetDelSelectedSbList(typeName, GetGjysSbHormatParaString((gjys_sb) detail.Value)));
+                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedSbList(typeName, GetGjysSbHormatParaString((gjys_sb) detail.Value)));
                     }
                     else if (typeName == typeof(hkys_info).ToString())
                     {
-                        JL4bmTTe8b.Add((string) VgabotJ25E.GetDelSelectedList(typeName, GetHkysSbHormatParaString((hkys_info) detail.Value)));
+                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedList(typeName, GetHkysSbHormatParaString((hkys_info) detail.Value)));
                     }
                     else if (typeName == typeof(kyqd_info).ToString())
                     {
-                        JL4bmTTe8b.Add((string) VgabotJ25E.GetDelSelectedList(typeName, GetKyqdHormatParaString((kyqd_info) detail.Value)));
+                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedList(typeName, GetKyqdHormatParaString((kyqd_info) detail.Value)));
                     }
                     else if (typeName == typeof(tlhy_info).ToString())
                     {
-                        JL4bmTTe8b.Add((string) VgabotJ25E.GetDelSelectedList(typeName, GetTlhyHormatParaString((tlhy_info) detail.Value)));
+                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedList(typeName, GetTlhyHormatParaString((tlhy_info) detail.Value)));
                     }
                     else if (typeName == typeof(htys_info).ToString())
                     {
-                        JL4bmTTe8b.Add((string) VgabotJ25E.GetDelSelectedList(typeName, GetHtysHormatParaString((htys_info) detail.Value)));
+                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedList(typeName, GetHtysHormatParaString((htys_info) detail.Value)));
                     }
                     else if (typeName == typeof(htsk_info).ToString())
                     {
-                        JL4bmTTe8b.Add((string) VgabotJ25E.GetDelSelectedList(typeName, GetHtskHormatParaString((htsk_info) detail.Value)));
+                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedList(typeName, GetHtskHormatParaString((htsk_info) detail.Value)));
                     }
                     else if (typeName == typeof(yfsj_sb).ToString())
                     {
-                        JL4bmTTe8b.Add((string) VgabotJ25E.GetDelSelectedSbList(typeName, GetYfsjSbHormatParaString((yfsj_sb) detail.Value)));
+                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedSbList(typeName, GetYfsjSbHormatParaString((yfsj_sb) detail.Value)));
                     }
                     else if (typeName == typeof(syyk_sb).ToString())
                     {
-                        JL4bmTTe8b.Add((string) VgabotJ25E.GetDelSelectedSbList(typeName, GetSyykSbHormatParaString((syyk_sb) detail.Value)));
+                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedSbList(typeName, GetSyykSbHormatParaString((syyk_sb) detail.Value)));
                     }
                     // After an SC record is handled, the loop moves on so the WM branches below
                     // never see it.
@@ -211,27 +211,27 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     // them.
                     if (typeName == "DetailEntities.WM.lsck_info")
                     {
-                        JL4bmTTe8b.Add((string) VgabotJ25E.GetDelSelectedList(typeName, GetLsckHormatParaString((lsck_info) detail.Value)));
+                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedList(typeName, GetLsckHormatParaString((lsck_info) detail.Value)));
                         // When IsDeclare is set, a WM record adds two entries: one under its own
                         // type name and one under "logsdb_wm", both built from the same parameter
                         // string.
-                        JL4bmTTe8b.Add((string) VgabotJ25E.GetDelSelectedList("logsdb_wm", GetLsckHormatParaString((lsck_info) detail.Value)));
+                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedList("logsdb_wm", GetLsckHormatParaString((lsck_info) detail.Value)));
                     }
                     else if (typeName == "DetailEntities.WM.lsjh_info")
                     {
-                        JL4bmTTe8b.Add((string) VgabotJ25E.GetDelSelectedList(typeName, GetLsjhHormatParaString((lsjh_info) detail.Value)));
-                        JL4bmTTe8b.Add((string) VgabotJ25E.GetDelSelectedList("logsdb_wm", GetLsjhHormatParaString((lsjh_info) detail.Value)));
+                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedList(typeName, GetLsjhHormatParaString((lsjh_info) detail.Value)));
+                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedList("logsdb_wm", GetLsjhHormatParaString((lsjh_info) detail.Value)));
                     }
                     continue;
                 }
                 // When IsDeclare is not set, a WM record adds only the "logsdb_wm" entry.
                 if (typeName == "DetailEntities.WM.lsck_info")
                 {
-                    JL4bmTTe8b.Add((string) VgabotJ25E.GetDelSelectedList("logsdb_wm", GetLsckHormatParaString((lsck_info) detail.Value)));
+                    noSortStatements.Add((string) VgabotJ25E.GetDelSelectedList("logsdb_wm", GetLsckHormatParaString((lsck_info) detail.Value)));
                 }
                 else if (typeName == "DetailEntities.WM.lsjh_info")
                 {
-                    JL4bmTTe8b.Add((string) VgabotJ25E.GetDelSelectedList("logsdb_wm", GetLsjhHormatParaString((lsjh_info) detail.Value)));
+                    noSortStatements.Add((string) VgabotJ25E.GetDelSelectedList("logsdb_wm", GetLsjhHormatParaString((lsjh_info) detail.Value)));
                 }
             }
         }
