@@ -50,10 +50,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private List<string> UeZoeSCQT1 = new List<string>();
 
         /// <summary>查询条件(筛选框的文本)</summary>
-        private List<string> d2noLWxQeF = new List<string>();
+        private List<string> filterTexts = new List<string>();
 
         /// <summary>完成时间的查询区间 (nothing sets it, so the query takes the rows that have a completion time)</summary>
-        private DeclareTimeRange KNtod6w0qr;
+        private DeclareTimeRange completionTimeRange;
 
         /// <summary>申报完成时间的区间: the lower bound, and the upper bound the bonded system adds when given</summary>
         private class DeclareTimeRange

@@ -111,7 +111,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 return;
             string name = AsEntity.GetType().Name;
             // the entity's fields and attribute groups (Setting's search items), as the DBTS tab takes its own
-            EntityAttribute = GetTableFields() && KVcYnrbZZ6.ContainsKey(name) ? bizXmlLogic.GetEntityColums(KVcYnrbZZ6, name) : null;
+            EntityAttribute = GetTableFields() && tableFieldMap.ContainsKey(name) ? bizXmlLogic.GetEntityColums(tableFieldMap, name) : null;
             InitColumns(name);
             Query();
         }

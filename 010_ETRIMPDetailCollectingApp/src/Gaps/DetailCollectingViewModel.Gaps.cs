@@ -69,7 +69,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private bool oiTxhwKkBF;
         private TalviFen.BizXMLLogic bizXmlLogic = new TalviFen.BizXMLLogic();
         /// <summary>the field map GetTableFields loads: the one EntityXml holds (the archive reads it as dicValueClassDataGrid)</summary>
-        private Dictionary<string, Dictionary<string, object>> KVcYnrbZZ6
+        private Dictionary<string, Dictionary<string, object>> tableFieldMap
         {
             get { return _entityXml; }
             set { _entityXml = value; }

@@ -41,12 +41,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <summary>the entity the opener imports into (EntityName)</summary>
         private string importEntityName;
 
-        /// <summary>the entity's fields (GWEXzkKFIE): by column, the key first; the key's name</summary>
+        /// <summary>the entity's fields (LoadEntityFields): by column, the key first; the key's name</summary>
         private Dictionary<string, Dictionary<string, string>> entityFields;
         private string nPSS5RywA1;
 
         /// <summary>the screen's auto-calculated and not imported fields of the entity</summary>
-        private List<string> yfrSQ7werH;
+        private List<string> nonImportFields;
         private List<string> dtP4ZfsxQy;
 
         /// <summary>the fields taken in upper case (none named here)</summary>
@@ -166,7 +166,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// is read into the field of its name, and none is required (IsReadOnly "false": no setting names required fields).
         /// The entity is the one named with its edition ("SC.gjys_sb": the taxable tab's ImportBack), else the screen's chosen one
         /// </summary>
-        private void GWEXzkKFIE(string entityName)
+        private void LoadEntityFields(string entityName)
         {
             Type named = typeof(Selected).Assembly.GetType("DetailEntities." + entityName);
             Selected entity = named != null ? (Selected)Activator.CreateInstance(named) : (Selected)DetailCollectingViewModel.instance.AsEntity;

@@ -122,13 +122,13 @@ namespace ZaltaVik.ViewModel
 
             // The same dictionary instance is reused and emptied, so a repeated call does not add
             // keys a second time.
-            if (c2ulrpsHwo == null)
+            if (provinceNamesByCity == null)
             {
-                c2ulrpsHwo = new Dictionary<string, string>();
+                provinceNamesByCity = new Dictionary<string, string>();
             }
             else
             {
-                c2ulrpsHwo.Clear();
+                provinceNamesByCity.Clear();
             }
             if (tempNameDic != null)
             {
@@ -136,7 +136,7 @@ namespace ZaltaVik.ViewModel
                 {
                     // Add throws if two provinces share a CITYNO. Entries are keyed by CITYNO and
                     // map to the province name.
-                    c2ulrpsHwo.Add(item["CITYNO"], item["PROVINCENAME"]);
+                    provinceNamesByCity.Add(item["CITYNO"], item["PROVINCENAME"]);
                 }
             }
         }

@@ -28,11 +28,11 @@ namespace ZaltaVik.ViewModel
         /// <summary>审核反馈成果 (property Ds)</summary>
         private DataSet CVoGpuFM8U;
         /// <summary>省市名称 (CITYNO -> PROVINCENAME)</summary>
-        private Dictionary<string, string> c2ulrpsHwo;
+        private Dictionary<string, string> provinceNamesByCity;
         /// <summary>全部审核反馈 (the list the query box filters)</summary>
         private ObservableCollection<shyd_fk> allAuditFeedback;
         /// <summary>预申报出口明细 (备案号 check of area 632601)</summary>
-        private ObservableCollection<ExportDetailDeclarationEntity> J72GoMlPDj;
+        private ObservableCollection<ExportDetailDeclarationEntity> preDeclaredExportDetails;
 
         /// <summary>打印/查询后 logic (report codes, after-query count)</summary>
         private DeclarationProgressBizLogic chtlvuFRio

@@ -62,19 +62,19 @@ namespace ZaltaVik.ViewModel
                     {
                         TheBasicOffset = decimal.Parse(ds.Tables[0].Rows[0]["CanshuL"].ToString());
                     }
-                    J72GoMlPDj = new ObservableCollection<ExportDetailDeclarationEntity>(AyAlIVDquE.SelectYsbExportCollection<ExportDetailDeclarationEntity>());
+                    preDeclaredExportDetails = new ObservableCollection<ExportDetailDeclarationEntity>(AyAlIVDquE.SelectYsbExportCollection<ExportDetailDeclarationEntity>());
                     var bws = new ObservableCollection<shyd_fk>();
                     var zts = new ObservableCollection<shyd_fk>();
-                    if (J72GoMlPDj.Count() > 0)
+                    if (preDeclaredExportDetails.Count() > 0)
                     {
                         foreach (var item in fkCollection)
                         {
                             StringBuilder sb = new StringBuilder();
                             // With no record whose WarrantNo equals qksmValue, warrantno is null
                             // and the item is handled as a unique filing number.
-                            string warrantno = J72GoMlPDj.Where(e => e.WarrantNo.Equals(item.qksmValue)).Select(e => e.WarrantNo).FirstOrDefault();
+                            string warrantno = preDeclaredExportDetails.Where(e => e.WarrantNo.Equals(item.qksmValue)).Select(e => e.WarrantNo).FirstOrDefault();
 
-                            var warrant = J72GoMlPDj.Where(p => p.WarrantNo.Equals(item.qksmValue)).ToList();
+                            var warrant = preDeclaredExportDetails.Where(p => p.WarrantNo.Equals(item.qksmValue)).ToList();
                             decimal temppariyT;
                             // Only a filing number held by more than one record is checked; a
                             // unique one goes to bws.

@@ -79,8 +79,8 @@ namespace ZaltaVik.ViewModel
         private bool APTSLoxEVY()
         {
             if (SelectedDataItem != null)
-                kJ6ND3K0MW = SelectedDataItem;
-            if (kJ6ND3K0MW == null)
+                currentRecord = SelectedDataItem;
+            if (currentRecord == null)
             {
                 ShowTip("请选择一条数据！", true);
                 return false;

@@ -38,11 +38,11 @@ namespace ZaltaVik.ViewModel
                     webCommAdd.Method = "querydqdeclaresb";
                     webCommAdd.UnitID = GlobalSystemParam.XTTSAISettings.qyId.Trim();
                     webCommAdd.UnitIDList = GlobalSystemParam.XTTSAISettings.qyId.Split(',');
-                    webCommAdd.RandomNum = kJ6ND3K0MW.WDDID;
-                    webCommAdd.MsgType = kJ6ND3K0MW.MSG_TYPE;
+                    webCommAdd.RandomNum = currentRecord.WDDID;
+                    webCommAdd.MsgType = currentRecord.MSG_TYPE;
                     webCommAdd.Code = CommonEnum.SelnoLixAIMsgCode.kjgsqdcx.ToString();
                     webCommAdd.Info = "通知嘻嘻小图标回执";//UI线程推送消息
-                    webCommAdd.Wddh = kJ6ND3K0MW.WDDH;
+                    webCommAdd.Wddh = currentRecord.WDDH;
                     resultreceipt = _platformProcessing.XtaiInstantMessaging("postMultipleUserOrder", webCommAdd);
                     // Success means only that the reply holds a "result" key; its value is not
                     // checked.
@@ -85,13 +85,13 @@ namespace ZaltaVik.ViewModel
                 queryResult.bdQZsb0agy = new Dictionary<string, object>();
                 // Only the exact value "changluSp" picks that upload type; every other message
                 // type, including null, falls back to MDTQuery.
-                if (kJ6ND3K0MW.MSG_TYPE == "changluSp")
+                if (currentRecord.MSG_TYPE == "changluSp")
                 {
-                    queryResult.bdQZsb0agy = _platformProcessing.DQUploadSbData(kJ6ND3K0MW.WDDID.ToString(), CommonEnum.UploadEnum.changluSp.ToString());
+                    queryResult.bdQZsb0agy = _platformProcessing.DQUploadSbData(currentRecord.WDDID.ToString(), CommonEnum.UploadEnum.changluSp.ToString());
                 }
                 else
                 {
-                    queryResult.bdQZsb0agy = _platformProcessing.DQUploadSbData(kJ6ND3K0MW.WDDID.ToString(), CommonEnum.UploadEnum.MDTQuery.ToString());
+                    queryResult.bdQZsb0agy = _platformProcessing.DQUploadSbData(currentRecord.WDDID.ToString(), CommonEnum.UploadEnum.MDTQuery.ToString());
                 }
 
                 // As above, only the presence of the "result" key decides which action is queued.
@@ -179,10 +179,10 @@ namespace ZaltaVik.ViewModel
             // item stays in use.
             if (SelectedDataItem != null)
             {
-                kJ6ND3K0MW = SelectedDataItem;
+                currentRecord = SelectedDataItem;
             }
             // With neither a selection nor an earlier item there is nothing to confirm.
-            if (kJ6ND3K0MW == null)
+            if (currentRecord == null)
             {
                 return;
             }
@@ -190,7 +190,7 @@ namespace ZaltaVik.ViewModel
             if (App.HasTaxAPIWebService())
             {
                 WinConfirmDeclaration winConfirmDeclaration = new WinConfirmDeclaration();
-                ((WinConfirmDeclarationViewModel)winConfirmDeclaration.DataContext).SelectedDataItem = kJ6ND3K0MW;
+                ((WinConfirmDeclarationViewModel)winConfirmDeclaration.DataContext).SelectedDataItem = currentRecord;
                 // The list is queried again only when the dialog returns true; cancel or close
                 // leaves it as is.
                 if (winConfirmDeclaration.ShowDialog() == true)
@@ -296,9 +296,9 @@ namespace ZaltaVik.ViewModel
             // starts only when an item exists.
             if (SelectedDataItem != null)
             {
-                kJ6ND3K0MW = SelectedDataItem;
+                currentRecord = SelectedDataItem;
             }
-            if (kJ6ND3K0MW != null)
+            if (currentRecord != null)
             {
                 Task.Factory.StartNew(new Action(() => NYISFrFJ5f()));
             }

@@ -39,7 +39,7 @@ namespace ZaltaVik.ViewModel
                 string errorInfo = string.Empty;
                 // message is filled by the call and is shown to the user only when the declaration
                 // fails.
-                if (declarationProgressBizLogic.Zhuan_ZSSB(kJ6ND3K0MW.GUID, kJ6ND3K0MW.ycsblsh_ID, kJ6ND3K0MW.ywlx, kJ6ND3K0MW.tabType, kJ6ND3K0MW.sb_ym, kJ6ND3K0MW.sb_pc, out message, out errorInfo))
+                if (declarationProgressBizLogic.Zhuan_ZSSB(currentRecord.GUID, currentRecord.ycsblsh_ID, currentRecord.ywlx, currentRecord.tabType, currentRecord.sb_ym, currentRecord.sb_pc, out message, out errorInfo))
                 {
                     if (IsSelnoLixEnabled())
                     {
@@ -112,10 +112,10 @@ namespace ZaltaVik.ViewModel
             {
                 // Falls back to the previously selected item when nothing is selected now; if
                 // neither exists, the next line throws.
-                kJ6ND3K0MW = SelectedDataItem;
+                currentRecord = SelectedDataItem;
             }
-            vm.ycsblshInfo = kJ6ND3K0MW;
-            vm.ycsb_id = kJ6ND3K0MW.ycsb_id;
+            vm.ycsblshInfo = currentRecord;
+            vm.ycsb_id = currentRecord.ycsb_id;
             vm._ydType = YDType.MDT;
             win.DataContext = vm;
 
@@ -143,7 +143,7 @@ namespace ZaltaVik.ViewModel
             {
                 if (IsSelnoLixEnabled())
                 {
-                    Dictionary<string, object> uploadResult = _platformProcessing.XtaiUploadMXToJaldaza(kJ6ND3K0MW.skssqy_nsrsbh, kJ6ND3K0MW.sbym, kJ6ND3K0MW.ycsb_id, StringResources.HiddenStrings.Get(43110));
+                    Dictionary<string, object> uploadResult = _platformProcessing.XtaiUploadMXToJaldaza(currentRecord.skssqy_nsrsbh, currentRecord.sbym, currentRecord.ycsb_id, StringResources.HiddenStrings.Get(43110));
                     // A marker key in the upload result means the data was already uploaded; the
                     // method ends the push loading state and returns.
                     if (uploadResult.ContainsKey(StringResources.HiddenStrings.Get(894)))
@@ -154,11 +154,11 @@ namespace ZaltaVik.ViewModel
                     }
 
                     Dictionary<string, object> resultApiSelnoLix = null;
-                    System.Collections.Generic.Dictionary<string, object> resultData = new PlatformProcessing().XtaiUpdataLoadingAmt(kJ6ND3K0MW.skssqy_nsrsbh, "", ETRIMP_Common.CommonEnum.EnterpriseExportType.正常企业);
+                    System.Collections.Generic.Dictionary<string, object> resultData = new PlatformProcessing().XtaiUpdataLoadingAmt(currentRecord.skssqy_nsrsbh, "", ETRIMP_Common.CommonEnum.EnterpriseExportType.正常企业);
                     resultData.Add(StringResources.HiddenStrings.Get(42112), GlobalSystemParam.XTTSAISettings.EnterpriseAuthId);
-                    resultData.Add(StringResources.HiddenStrings.Get(1332), kJ6ND3K0MW.skssqy_nsrsbh);
+                    resultData.Add(StringResources.HiddenStrings.Get(1332), currentRecord.skssqy_nsrsbh);
 
-                    var ydXXList = declarationProgressBizLogic.GetSyncYDBySbym(kJ6ND3K0MW.sbym);
+                    var ydXXList = declarationProgressBizLogic.GetSyncYDBySbym(currentRecord.sbym);
                     if (ydXXList != null && ydXXList.Count > 0)
                     {
                         DataTable dt = new DataTable();
@@ -210,9 +210,9 @@ namespace ZaltaVik.ViewModel
                             webCommAddEntity.msgType = StringResources.HiddenStrings.Get(42132);
                             webCommAddEntity.entId = GlobalSystemParam.XTTSAISettings.EntId;
                             webCommAddEntity.baseObj = GlobalSystemParam.XTTSAISettings.BaseObj;
-                            webCommAddEntity.taxpayerId = kJ6ND3K0MW.skssqy_nsrsbh;
-                            webCommAddEntity.reqFormId = kJ6ND3K0MW.ycsb_id;
-                            webCommAddEntity.taxPeriod = kJ6ND3K0MW.sbym;
+                            webCommAddEntity.taxpayerId = currentRecord.skssqy_nsrsbh;
+                            webCommAddEntity.reqFormId = currentRecord.ycsb_id;
+                            webCommAddEntity.taxPeriod = currentRecord.sbym;
                             webCommAddEntity.reqFormIndex = ETRIMP_Common.CommonEnum.SelnoLixAIMsgCode.Msg14.ToString();
                             webCommAddEntity.custProp = fjInfo;
                             webCommAddEntity.dataMsg = webCommAddDataMsg;
@@ -230,9 +230,9 @@ namespace ZaltaVik.ViewModel
                         webCommAddEntity.msgType = StringResources.HiddenStrings.Get(42132);
                         webCommAddEntity.entId = GlobalSystemParam.XTTSAISettings.EntId;
                         webCommAddEntity.baseObj = GlobalSystemParam.XTTSAISettings.BaseObj;
-                        webCommAddEntity.taxpayerId = kJ6ND3K0MW.skssqy_nsrsbh;
-                        webCommAddEntity.reqFormId = kJ6ND3K0MW.ycsb_id;
-                        webCommAddEntity.taxPeriod = kJ6ND3K0MW.sbym;
+                        webCommAddEntity.taxpayerId = currentRecord.skssqy_nsrsbh;
+                        webCommAddEntity.reqFormId = currentRecord.ycsb_id;
+                        webCommAddEntity.taxPeriod = currentRecord.sbym;
                         webCommAddEntity.reqFormIndex = ETRIMP_Common.CommonEnum.SelnoLixAIMsgCode.Msg13.ToString();
                         webCommAddEntity.dataMsg = webCommAddDataMsg;
                         webCommAddEntity.wfTitle = StringResources.HiddenStrings.Get(42144);
@@ -244,7 +244,7 @@ namespace ZaltaVik.ViewModel
                     if (resultApiSelnoLix != null && resultApiSelnoLix.ContainsKey(StringResources.HiddenStrings.Get(858)))
                     {
                         //获取的申报截图
-                        var shyd_fkList = declarationProgressBizLogic.GetYDNScreeshot(kJ6ND3K0MW.ycsb_id);
+                        var shyd_fkList = declarationProgressBizLogic.GetYDNScreeshot(currentRecord.ycsb_id);
                         Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
                             string info = StringResources.HiddenStrings.Get(9642) + shyd_fkList.skssqy_mc + StringResources.HiddenStrings.Get(43478) + shyd_fkList.skssqy_nsrsbh;

@@ -39,7 +39,7 @@ namespace ZaltaVik.ViewModel
         private Action hvgSzK5AWh;
 
         /// <summary>当前处理的数据 (the row a command works on)</summary>
-        private YcsblshInfo kJ6ND3K0MW;
+        private YcsblshInfo currentRecord;
         private Action BZ5NduuSEL;
         private Action<System.Windows.Window> JqMN20DIbc;
         private Action ExecuteCheckDoubtfulPoint;

@@ -29,12 +29,12 @@ namespace ZaltaVik.ViewModel
                 // shown.
                 if (SelectedDataItem != null)
                 {
-                    kJ6ND3K0MW = SelectedDataItem;
+                    currentRecord = SelectedDataItem;
                 }
 
-                if (kJ6ND3K0MW != null)
+                if (currentRecord != null)
                 {
-                    bool? result = ETRIMP_MessageBoxWPF.Show(null, String.Format(ExemptionTaxTipsHelper.ExemptionTaxSubmission_ExecuteSubmission, kJ6ND3K0MW.YcsblshNo, ExemptionTaxTipsHelper.Common_SubmitD), ETRIMP_MessageBoxCaption.SystemTip, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.OKCancel);
+                    bool? result = ETRIMP_MessageBoxWPF.Show(null, String.Format(ExemptionTaxTipsHelper.ExemptionTaxSubmission_ExecuteSubmission, currentRecord.YcsblshNo, ExemptionTaxTipsHelper.Common_SubmitD), ETRIMP_MessageBoxCaption.SystemTip, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.OKCancel);
                     // The nullable result is compared to true, so both Cancel and a closed dialog
                     // (null) skip submission.
                     if (result == true)
@@ -59,12 +59,12 @@ namespace ZaltaVik.ViewModel
         {
             if (SelectedDataItem != null)
             {
-                kJ6ND3K0MW = SelectedDataItem;
+                currentRecord = SelectedDataItem;
             }
 
             // A chosen item without a declaration number is treated as no selection, and the user
             // is asked to pick a row.
-            if (kJ6ND3K0MW == null || String.IsNullOrEmpty(kJ6ND3K0MW.YcsblshNo))
+            if (currentRecord == null || String.IsNullOrEmpty(currentRecord.YcsblshNo))
             {
                 ETRIMP_MessageBoxWPF.Show(null, OnlineDeclarationExceptionHelper.Exception_DataSelectRequired, ETRIMP_MessageBoxCaption.SystemTip, ETRIMP_MessageBoxIcon.Stop, ETRIMP_MessageBoxButtons.OK);
                 return;
@@ -73,13 +73,13 @@ namespace ZaltaVik.ViewModel
             string errormsg = "";
             // Both branches build the same confirmation text, so the state check never changes the
             // prompt. The third Format argument has no placeholder and is ignored.
-            if (String.Equals("", kJ6ND3K0MW.YcsblshState))
+            if (String.Equals("", currentRecord.YcsblshState))
             {
-                errormsg = String.Format("确定要注销报关单{0}吗？", kJ6ND3K0MW.YcsblshNo, "");
+                errormsg = String.Format("确定要注销报关单{0}吗？", currentRecord.YcsblshNo, "");
             }
             else
             {
-                errormsg = String.Format("确定要注销报关单{0}吗？", kJ6ND3K0MW.YcsblshNo, "");
+                errormsg = String.Format("确定要注销报关单{0}吗？", currentRecord.YcsblshNo, "");
             }
 
             bool? result = ETRIMP_MessageBoxWPF.Show(null, errormsg, ETRIMP_MessageBoxCaption.SystemTip, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.OKCancel);

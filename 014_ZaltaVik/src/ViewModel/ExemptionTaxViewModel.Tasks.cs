@@ -27,7 +27,7 @@ namespace ZaltaVik.ViewModel
             Application.Current.Dispatcher.Invoke(new Action(BeginWait1));
             try
             {
-                Dictionary<string, string> result = _declarationPlatform.Submit(kJ6ND3K0MW.YcsblshNo);
+                Dictionary<string, string> result = _declarationPlatform.Submit(currentRecord.YcsblshNo);
                 if (HasMsgKey(result) && IsMsgSuccess(result))
                 {
                     Application.Current.Dispatcher.Invoke(new Action(ShowRejectSucceededMsg));
@@ -51,7 +51,7 @@ namespace ZaltaVik.ViewModel
             Application.Current.Dispatcher.Invoke(new Action(BeginWait2));
             try
             {
-                Dictionary<string, string> result = _declarationPlatform.CancelStaging(kJ6ND3K0MW.YcsblshNo);
+                Dictionary<string, string> result = _declarationPlatform.CancelStaging(currentRecord.YcsblshNo);
                 if (HasMsgKeyOnCancel(result) && IsMsgSuccessOnCancel(result))
                 {
                     Application.Current.Dispatcher.Invoke(new Action(ShowCancelStagingSucceeded));

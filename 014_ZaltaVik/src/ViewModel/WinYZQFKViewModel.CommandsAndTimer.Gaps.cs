@@ -12,7 +12,7 @@ namespace ZaltaVik.ViewModel
         /// <summary>poll interval of the status timer, seconds</summary>
         private int YNrdXmVVQr = 10;
         /// <summary>id of the stored request record</summary>
-        private string aj95SuC0l = string.Empty;
+        private string requestRecordId = string.Empty;
         private string GP0djre1Hu = string.Empty;
         private string uA9doWYNy6 = string.Empty;
         private System.Windows.Window JUidgDxOO5;

@@ -95,7 +95,7 @@ namespace ZaltaVik.ViewModel {
                     // Once the feedback is back, polling stays off and the download runs only if
                     // the record update succeeded.
                     statusTimer.Enabled = false;
-                    yzqRecordInfo.Ctype = aj95SuC0l;
+                    yzqRecordInfo.Ctype = requestRecordId;
                     yzqRecordInfo.Templet = CommonKeyData.YzqTemplet_Back;
                     yzqRecordInfo.YZQFEEDBACKFLAG = CommonEnum.YZQFeedBackFlag.Success.ToString();
                     yzqRecordInfo.DownFileName = CommonKeyData.YzqFileName_Back;
@@ -106,7 +106,7 @@ namespace ZaltaVik.ViewModel {
                     }
                 }
                 else if (statusList.First().Key == CommonKeyData.YzqFk_Noback) {
-                    yzqRecordInfo.Ctype = aj95SuC0l;
+                    yzqRecordInfo.Ctype = requestRecordId;
                     yzqRecordInfo.Templet = CommonKeyData.YzqTemplet_Noback;
                     yzqRecordInfo.YZQFEEDBACKFLAG = CommonEnum.YZQFeedBackFlag.Failed.ToString();
                     yzqRecordInfo.DownFileName = "";
@@ -184,7 +184,7 @@ namespace ZaltaVik.ViewModel {
                 }
 
                 YZQRecordInfo yzqrecordInfo = new YZQRecordInfo();
-                yzqrecordInfo.Ctype = aj95SuC0l;
+                yzqrecordInfo.Ctype = requestRecordId;
                 yzqrecordInfo.Templet = CommonKeyData.YzqTemplet_Download;
                 yzqrecordInfo.YZQFEEDBACKFLAG = CommonEnum.YZQFeedBackFlag.Success.ToString();
                 yzqrecordInfo.ErrMsg = strerr;

@@ -204,7 +204,7 @@ namespace ZaltaVik.ViewModel
                 LocalSbym = SbYm;
                 var yzqRecordInfo = new YZQRecordInfo();
                 yzqRecordInfo.ID = Guid.NewGuid().ToString("N");
-                aj95SuC0l = yzqRecordInfo.ID;
+                requestRecordId = yzqRecordInfo.ID;
                 yzqRecordInfo.SBYM = SbYm;
                 yzqRecordInfo.STATUS = "成功";
                 yzqRecordInfo.CONTENT = "反馈信息";

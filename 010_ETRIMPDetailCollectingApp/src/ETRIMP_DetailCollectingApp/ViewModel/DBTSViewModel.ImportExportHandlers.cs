@@ -96,9 +96,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
 
             string description = "";
-            if (KNtod6w0qr != null)
+            if (completionTimeRange != null)
             {
-                description = KNtod6w0qr.ClassName;
+                description = completionTimeRange.ClassName;
             }
 
             bool isDataMerge = true;

@@ -41,7 +41,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 Action callback = null;
 
                 //初始化页面
-                d2noLWxQeF = (from c in mrsoUprBn8 select c.ListBoxItemText).ToList();
+                filterTexts = (from c in mrsoUprBn8 select c.ListBoxItemText).ToList();
                 if (callback == null)
                 {
                     callback = new Action(RestoreScrollChangedAfterQuery);
@@ -252,9 +252,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // When active filter texts exist, they alone restrict the query and the date
             // conditions are skipped. Without filters, the date range and msgtype conditions are
             // used instead.
-            if (d2noLWxQeF.Count > 0)
+            if (filterTexts.Count > 0)
             {
-                str = ETRIMP_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(d2noLWxQeF, this.DeclarationColumns, new string[] { "CUSTOMS_CODE" }, null);
+                str = ETRIMP_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(filterTexts, this.DeclarationColumns, new string[] { "CUSTOMS_CODE" }, null);
                 // In declaration mode for the feedback types the builder can still be empty here,
                 // so the filter is added without a leading "and".
                 if (strBuilder.Length > 0)
@@ -271,7 +271,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
             else
             {
-                if (this.KNtod6w0qr != null)
+                if (this.completionTimeRange != null)
                 {
                     if (strBuilder.Length != 0)
                     {
@@ -279,11 +279,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     }
                     // The lower bound always applies. The upper bound is added only in the bonded
                     // system and only when the end text is non-empty.
-                    strBuilder.Append("declacompletetime >= " + this.KNtod6w0qr.DateTimePart());
+                    strBuilder.Append("declacompletetime >= " + this.completionTimeRange.DateTimePart());
 
-                    if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.保税系统 && !string.IsNullOrEmpty(this.KNtod6w0qr.FormatDateString()))
+                    if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.保税系统 && !string.IsNullOrEmpty(this.completionTimeRange.FormatDateString()))
                     {
-                        strBuilder.Append(" and declacompletetime <= " + this.KNtod6w0qr.FormatDateString());
+                        strBuilder.Append(" and declacompletetime <= " + this.completionTimeRange.FormatDateString());
                     }
                 }
                 else

@@ -172,10 +172,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <returns></returns>
         private bool GetTableFields()
         {
-            KVcYnrbZZ6 = bizXmlLogic.GetEntityProperty();
+            tableFieldMap = bizXmlLogic.GetEntityProperty();
             // A missing entity description returns false. Callers should not build columns from
-            // KVcYnrbZZ6 then.
-            if (KVcYnrbZZ6 == null)
+            // tableFieldMap then.
+            if (tableFieldMap == null)
             {
                 return false;
             }
@@ -209,7 +209,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 }
             }
 
-            vpCYl0Z7xT = bizXmlLogic.GetEntityColums(KVcYnrbZZ6, e);
+            vpCYl0Z7xT = bizXmlLogic.GetEntityColums(tableFieldMap, e);
 
             foreach (string field in vpCYl0Z7xT.Keys)
             {

@@ -38,7 +38,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 importanceNoticeCode = (string)HiddenString(4464);
             }
-            EntityTableCol = bizXmlLogic.GetEntityColums(KVcYnrbZZ6, importanceNoticeCode);
+            EntityTableCol = bizXmlLogic.GetEntityColums(tableFieldMap, importanceNoticeCode);
             if (EntityTableCol != null)
             {
                 // Only entries whose DB_COLNAME is exactly "left" become export columns; entries

@@ -166,7 +166,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     }
                 }
 
-                GWEXzkKFIE(importEntityName);
+                LoadEntityFields(importEntityName);
 
                 nPSS5RywA1 = entityFields.First().Key;
 
@@ -174,10 +174,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 var allFieldNames = _dataBizLogic.GetTableColNames(_selectedTableName);
 
                 //自动计算列不允许导入
-                yfrSQ7werH = DetailCollectingViewModel.instance.GetAutoCalculationField(SelectedEntityName);
-                if (GlobalSystemParam.IsStartDepartNumber && _entitesInSbcm.Split(',').Contains(SelectedEntityName) && yfrSQ7werH.Contains("类型"))
+                nonImportFields = DetailCollectingViewModel.instance.GetAutoCalculationField(SelectedEntityName);
+                if (GlobalSystemParam.IsStartDepartNumber && _entitesInSbcm.Split(',').Contains(SelectedEntityName) && nonImportFields.Contains("类型"))
                 {
-                    yfrSQ7werH.Remove("类型");
+                    nonImportFields.Remove("类型");
                 }
 
                 if (importEntityName == Cyrs_RecoveryUnitInfo || importEntityName == Hyrs_RecoveryUnitInfo)
@@ -425,7 +425,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                         if (!col.ColumnName.Equals(HYRS_ENTERPRISEINFO_APCODE) &&
                             !attrType.Contains(NOCHECK_ATTRTYPE) &&
-                            !yfrSQ7werH.Contains(col.ColumnName) &&
+                            !nonImportFields.Contains(col.ColumnName) &&
                             !r4TSPcq4yN.CheckInputData(EntityAttribute, col.ColumnName, tempDictionary[col.ColumnName].ToString(), out sb1, true, tableName))
                         {
                             importMessages.AppendLine(String.Format("第{0}行,{1}校验失败,{2}", rowIndex, EntityAttribute[col.ColumnName]["AttrName"], sb1));
