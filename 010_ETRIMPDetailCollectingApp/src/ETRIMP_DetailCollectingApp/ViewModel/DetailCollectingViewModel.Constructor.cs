@@ -28,40 +28,40 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // guard: the keys are hidden strings; an empty one (as here) means no table map (a second "" key would throw)
             ykUYPw1tI9 = string.IsNullOrEmpty(GetString(2002)) ? new System.Collections.Generic.Dictionary<string, string>() : new System.Collections.Generic.Dictionary<string, string>
             {
-                { (string)GetString(2002), (string)GetString(4154) },
-                { (string)GetString(4174), (string)GetString(4192) },
-                { (string)GetString(4212), (string)GetString(4230) },
-                { (string)GetString(4242), (string)GetString(4264) },
-                { (string)GetString(508), (string)GetString(4278) },
-                { (string)GetString(530), (string)GetString(4290) },
-                { (string)GetString(460), (string)GetString(4302) },
-                { (string)GetString(574), (string)GetString(4314) },
-                { (string)GetString(552), (string)GetString(4324) },
-                { (string)GetString(4334), (string)GetString(4352) },
-                { (string)GetString(4364), (string)GetString(4382) },
-                { (string)GetString(486), (string)GetString(4392) },
-                { (string)GetString(594), (string)GetString(4406) },
-                { (string)GetString(4418), (string)GetString(4436) },
-                { (string)GetString(1850), (string)GetString(4302) },
-                { (string)GetString(1912), (string)GetString(4452) },
-                { (string)GetString(1978), (string)GetString(4324) },
-                { (string)GetString(4464), (string)GetString(4230) },
-                { (string)GetString(4490), (string)GetString(4512) },
-                { (string)GetString(4524), (string)GetString(4546) },
-                { (string)GetString(4558), (string)GetString(4580) },
-                { (string)GetString(4592), (string)GetString(4436) },
-                { (string)GetString(4614), (string)GetString(4636) },
-                { (string)GetString(4654), (string)GetString(4676) },
-                { (string)GetString(4694), (string)GetString(4712) },
-                { (string)GetString(4740), (string)GetString(4762) },
-                { (string)GetString(4786), (string)GetString(4808) },
-                { (string)GetString(4842), (string)GetString(4864) },
-                { (string)GetString(4894), (string)GetString(4916) },
-                { (string)GetString(4936), (string)GetString(4958) },
-                { (string)GetString(4978), (string)GetString(4996) },
-                { (string)GetString(5022), (string)GetString(5040) }
+                { GetString(2002), GetString(4154) },
+                { GetString(4174), GetString(4192) },
+                { GetString(4212), GetString(4230) },
+                { GetString(4242), GetString(4264) },
+                { GetString(508), GetString(4278) },
+                { GetString(530), GetString(4290) },
+                { GetString(460), GetString(4302) },
+                { GetString(574), GetString(4314) },
+                { GetString(552), GetString(4324) },
+                { GetString(4334), GetString(4352) },
+                { GetString(4364), GetString(4382) },
+                { GetString(486), GetString(4392) },
+                { GetString(594), GetString(4406) },
+                { GetString(4418), GetString(4436) },
+                { GetString(1850), GetString(4302) },
+                { GetString(1912), GetString(4452) },
+                { GetString(1978), GetString(4324) },
+                { GetString(4464), GetString(4230) },
+                { GetString(4490), GetString(4512) },
+                { GetString(4524), GetString(4546) },
+                { GetString(4558), GetString(4580) },
+                { GetString(4592), GetString(4436) },
+                { GetString(4614), GetString(4636) },
+                { GetString(4654), GetString(4676) },
+                { GetString(4694), GetString(4712) },
+                { GetString(4740), GetString(4762) },
+                { GetString(4786), GetString(4808) },
+                { GetString(4842), GetString(4864) },
+                { GetString(4894), GetString(4916) },
+                { GetString(4936), GetString(4958) },
+                { GetString(4978), GetString(4996) },
+                { GetString(5022), GetString(5040) }
             };
-            _firstTabItemName = (string)GetString(5066);
+            _firstTabItemName = GetString(5066);
             Du5YJKCoHw = new TorvoNix.DataBizLogic();
             _detailCollectionBizLogic = new DradaZo.DetailCollectionBizLogic();
             _xmlManager = new ETRIMP_Common.CommonXmlManager();
@@ -77,10 +77,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // Stays true for the rest of construction and gates the export button check further
             // down.
             _isLoading = true;
-            _groupByField = (string)GetString(5078);
+            _groupByField = GetString(5078);
             Mr6xD3NjnO = new System.Collections.ObjectModel.ObservableCollection<string>();
-            _sortField = (string)GetString(5094);
-            qSbxu9tDda = new ElraDor.WPFControl.ListBoxItemClickWPF((string)GetString(5112));
+            _sortField = GetString(5094);
+            qSbxu9tDda = new ElraDor.WPFControl.ListBoxItemClickWPF(GetString(5112));
             JwaxXVIb63 = new System.Collections.ObjectModel.ObservableCollection<ElraDor.WPFControl.ListBoxItemClickWPF>();
             // Hidden rather than Collapsed, so this part keeps its layout space while invisible,
             // unlike the other parts.
@@ -130,18 +130,18 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // The status text defaults to empty and is replaced only when this check passes.
             if (IsStatusTextRequired())
             {
-                _statusText = (string)GetString(5124);
+                _statusText = GetString(5124);
             }
 
             //申报静态要素的是否显示部分，然后从标志类中判断系统的类型去加载相应的树形结构
             if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.报关)
             {
                 ColumnIntVisibility = System.Windows.Visibility.Collapsed;
-                CheckTable = (string)GetString(460);
-                LoadColumns((string)GetString(460));
+                CheckTable = GetString(460);
+                LoadColumns(GetString(460));
                 // Matches the ykUYPw1tI9 value for key 460, which was just loaded into
                 // CheckTable and LoadColumns.
-                TableName = (string)GetString(4302);
+                TableName = GetString(4302);
                 YMWidth = 180;
                 MatchingDocumentVisibily = System.Windows.Visibility.Collapsed;
                 CustomsDeclarationVisibily = System.Windows.Visibility.Visible;
@@ -154,11 +154,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             else if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.普通报关)
             {
                 ColumnIntVisibility = System.Windows.Visibility.Visible;
-                CheckTable = (string)GetString(1850);
-                LoadColumns((string)GetString(1850));
+                CheckTable = GetString(1850);
+                LoadColumns(GetString(1850));
                 // Matches the ykUYPw1tI9 value for key 1850, so TableName agrees with
                 // CheckTable in this branch too.
-                TableName = (string)GetString(4302);
+                TableName = GetString(4302);
                 YMWidth = 260;
                 MatchingDocumentVisibily = System.Windows.Visibility.Visible;
                 CustomsDeclarationVisibily = System.Windows.Visibility.Collapsed;
@@ -182,7 +182,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // the table pair 2002/4154 from ykUYPw1tI9.
             if (!IsTabInitialized())
             {
-                FirstTabItemName = (string)GetString(5158);
+                FirstTabItemName = GetString(5158);
                 SelectTag = GetString(5170);
                 SetDeclare(_DBTSViewModel, IsDeclare);
                 SetTableKey(_DBTSViewModel, GetString(2002));

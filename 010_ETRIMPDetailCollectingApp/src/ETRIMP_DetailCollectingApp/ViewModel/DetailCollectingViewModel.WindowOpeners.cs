@@ -36,7 +36,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.淘帐
                 && utmmeTg1XKYIfdZEJNM(HiddenString(4212), importanceNoticeCode))
             {
-                importanceNoticeCode = (string)HiddenString(4464);
+                importanceNoticeCode = HiddenString(4464);
             }
             EntityTableCol = bizXmlLogic.GetEntityColums(tableFieldMap, importanceNoticeCode);
             if (EntityTableCol != null)
@@ -106,18 +106,18 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         private void OpenFirstApplication()
         {
-            string importanceNoticeCode = (string)HiddenString(18528);
+            string importanceNoticeCode = HiddenString(18528);
             OpenApplication(importanceNoticeCode);
         }
 
         private void OpenSecondApplication()
         {
-            OpenApplication((string)HiddenString(18588));
+            OpenApplication(HiddenString(18588));
         }
 
         private void OpenThirdApplication()
         {
-            OpenApplication((string)HiddenString(18650));
+            OpenApplication(HiddenString(18650));
         }
 
         private void ColumnsAreaClick(ExCommandParameter e)
@@ -216,11 +216,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 entityName = (string)gKK9mYgbIobpnqTenr0(_asEntity.GetType());
             }
-            else if (SelectTag.Equals((string)HiddenString(6388)))
+            else if (SelectTag.Equals(HiddenString(6388)))
             {
                 entityName = (string)dxGDjlCkyhxaFQgUOyV(this.TaxableServicesViewModel);
             }
-            else if (SelectTag.Equals((string)HiddenString(5170)))
+            else if (SelectTag.Equals(HiddenString(5170)))
             {
                 entityName = (string)SOWdJ9CCk1I4DEUjawf(this.DBTSViewModel);
             }
