@@ -88,7 +88,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         }
                         else
                         {
-                            KssbWhere = (string)string.Format("IsKeSuoType==1", e[6].Replace('=', ','));
+                            KssbWhere = string.Format("IsKeSuoType==1", e[6].Replace('=', ','));
                         }
 
                         // The clear-filter control is shown only while at least one chip exists.
@@ -132,7 +132,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         }
                         else
                         {
-                            KssbWhere = (string)string.Format("IsKeSuoType==1", e[6].Replace('=', ','));
+                            KssbWhere = string.Format("IsKeSuoType==1", e[6].Replace('=', ','));
                         }
 
                         EmptyFilterVisibility = ListBoxItems.Any() ? Visibility.Visible : Visibility.Hidden;
