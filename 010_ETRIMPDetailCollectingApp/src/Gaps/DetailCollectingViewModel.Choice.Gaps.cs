@@ -151,85 +151,85 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             FillDataGridState();
         }
 
-        private static object XuHL5orhyxedDgi1JJn(RadioButton button)
+        private static object GetButtonTag(RadioButton button)
         {
             return button.Tag;
         }
 
-        private static object lOxRtCCrUpdM76ZpLfu(RadioButton button)
+        private static object GetButtonContent(RadioButton button)
         {
             return button.Content;
         }
 
         /// <summary>the element under the mouse (where the click started)</summary>
-        private static object EcGn9ECgQnv0EpKqaFG()
+        private static object GetElementUnderMouse()
         {
             return Mouse.DirectlyOver;
         }
 
         /// <summary>勾选变化后: the select-all box follows the ticks</summary>
-        private void s3ul0iLsH()
+        private void UpdateSelectAllBox()
         {
             AllSelected();
         }
 
-        private static void BwRw2YkBIl3kllrjbtP(Window window, object dataContext)
+        private static void SetWindowDataContext(Window window, object dataContext)
         {
             window.DataContext = dataContext;
         }
 
-        private static string hkMcMIryrUD4ZDWPpgP(ColumnTemp period)
+        private static string GetPeriodDate(ColumnTemp period)
         {
             return period.ColumnDate;
         }
 
-        private static string jbTg3hrFbA1td7FbNtT(ColumnTemp period)
+        private static string GetPeriodColumnInt(ColumnTemp period)
         {
             return period.ColumnInt;
         }
 
-        private static string dxGDjlCkyhxaFQgUOyV(TaxableServicesViewModel vm)
+        private static string GetTaxableEntityName(TaxableServicesViewModel vm)
         {
             return vm.EntityName;
         }
 
-        private static string SOWdJ9CCk1I4DEUjawf(DBTSViewModel vm)
+        private static string GetDbtsEntityName(DBTSViewModel vm)
         {
             return vm.EntityName;
         }
 
-        private static void e93PUTCcJw9PkhGZwoc(SubtotalViewModel vm, bool isDeclare)
+        private static void SetSubtotalIsDeclare(SubtotalViewModel vm, bool isDeclare)
         {
             vm.IsSB = isDeclare;
         }
 
-        private static void CxquSiC3STeLCxXVjHf(SubtotalViewModel vm, string period)
+        private static void SetSubtotalPeriod(SubtotalViewModel vm, string period)
         {
             vm.QurreySBYM = period;
         }
 
-        private static void kTfFdDCKYV0EUUauMwN(SubtotalViewModel vm, string batch)
+        private static void SetSubtotalBatch(SubtotalViewModel vm, string batch)
         {
             vm.QurreySBNO = batch;
         }
 
-        private void M4p9oRCVsxASOp3uZ2N(SubtotalViewModel vm, string condition)
+        private void SetSubtotalFilter(SubtotalViewModel vm, string condition)
         {
             vm.FilterCondition = condition;
             vm.FilterParameters = Du5YJKCoHw.ConditionParameters; // every value of the condition's ? marks, in their order (the periods', the number search's "bgd_no like ?")
         }
 
-        private static void mcI6GfCTnBp8tQhG4oI(SubtotalViewModel vm, string tableName)
+        private static void SetSubtotalTableName(SubtotalViewModel vm, string tableName)
         {
             vm.TableName = tableName;
         }
 
-        private static void LxxG7aCJugnMvtBTsfp(SubtotalViewModel vm)
+        private static void InitialSubtotal(SubtotalViewModel vm)
         {
             vm.Initial();
         }
 
-        private void SweKsxrV5yrTfHpNiZw(Exception ex)
+        private void ReportException(Exception ex)
         {
             ExceptionMethod(ex);
         }

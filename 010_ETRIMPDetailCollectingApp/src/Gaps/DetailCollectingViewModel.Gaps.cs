@@ -142,17 +142,17 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             item.RemoveClick += handler;
         }
 
-        private static string gKK9mYgbIobpnqTenr0(Type type)
+        private static string TypeNameOf(Type type)
         {
             return type.Name;
         }
 
-        private static bool utmmeTg1XKYIfdZEJNM(string first, string second)
+        private static bool SameText(string first, string second)
         {
             return first == second;
         }
 
-        private static bool fWPpWwgTI5PXIlsYwy8(string first, string second)
+        private static bool TextEquals(string first, string second)
         {
             return first == second;
         }

@@ -54,18 +54,18 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>the business logic under the names the pieces read (the same objects the constructor made)</summary>
-        private static void fdtaTO2SI4tjjHWVg3j(TaxableServicesViewModel vm)
+        private static void ShareBizLogics(TaxableServicesViewModel vm)
         {
             vm.VgabotJ25E = vm.dataBizLogic;
             vm.sLQbiJ4O5g = vm.detailCollectionBizLogic;
         }
 
-        private static bool k4TvdM2RhpiOxN14g8Z(DataBizLogic logic)
+        private static bool HasZeroTaxRate(DataBizLogic logic)
         {
             return logic.IsHaveZeroTaxRate();
         }
 
-        private static void opEyyD2Fhd4MbDwObnk(ListBoxItemClickWPF item, ListBoxItemClickWPF.RemoveClickHandle handler)
+        private static void AddRemoveClickHandler(ListBoxItemClickWPF item, ListBoxItemClickWPF.RemoveClickHandle handler)
         {
             item.RemoveClick += handler;
         }
@@ -144,12 +144,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             return row.IsModuleSelected;
         }
 
-        private static object A9BATQ2otVciualgnjj(Selected row)
+        private static object GetRowUniqueKey(Selected row)
         {
             return row.GetUniqueKey();
         }
 
-        private static void OimWug2B6O5R4l0P3ci(Exception ex, object title)
+        private static void WriteErrorLog(Exception ex, object title)
         {
             CommonFunctions.WriteLog(Convert.ToString(title));
             CommonFunctions.WriteLog(ex);
@@ -160,123 +160,123 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             return StringResources.HiddenStrings.Get(index);
         }
 
-        private static void jWNJhl2UDJZXEWj5VQl(TaxableServicesViewModel vm, object propertyName)
+        private static void NotifyPropertyChanged(TaxableServicesViewModel vm, object propertyName)
         {
             vm.RaisePropertyChanged(Convert.ToString(propertyName));
         }
 
-        private static bool E8rrIS21ev2FEJfFpMJ(DetailCollectingViewModel vm)
+        private static bool GetNeedIdfa(DetailCollectingViewModel vm)
         {
             return vm.NeedIdfa;
         }
 
-        private static void BwJe0K22uUnnADUyAv8(DetailCollectingViewModel vm, bool value)
+        private static void SetNeedIdfa(DetailCollectingViewModel vm, bool value)
         {
             vm.NeedIdfa = value;
         }
 
-        private static bool NfwbDP2XYdnU9QaQVvK(string value)
+        private static bool IsNullOrEmptyText(string value)
         {
             return string.IsNullOrEmpty(value);
         }
 
-        private static bool X9onHx2uAv5FG3u66G3(string a, object b)
+        private static bool TextEqualsValue(string a, object b)
         {
             return string.Equals(a, Convert.ToString(b));
         }
 
-        private static bool fBAK282IkgmftF0YmIU(string a, object b)
+        private static bool TextMatchesValue(string a, object b)
         {
             return string.Equals(a, Convert.ToString(b));
         }
 
-        private static void iYgo6r2i0nByugg3CnB(Dictionary<string, string> map)
+        private static void ClearStringMap(Dictionary<string, string> map)
         {
             map.Clear();
         }
 
-        private static void iWDvwF2PeC3LMLjanTk(ObservableCollection<ColumnTemp> columns)
+        private static void ClearColumns(ObservableCollection<ColumnTemp> columns)
         {
             columns.Clear();
         }
 
-        private static void yf7I5A2mTEICetqlu1a(Dictionary<string, ColumnTemp> map)
+        private static void ClearColumnMap(Dictionary<string, ColumnTemp> map)
         {
             map.Clear();
         }
 
-        private static int yODa1T2OHSKnmtPmAv0(ObservableCollection<DataGridColumn> columns)
+        private static int CountGridColumns(ObservableCollection<DataGridColumn> columns)
         {
             return columns.Count;
         }
 
-        private static int tCEVrx2wMHWGd0IMWid(ObservableCollection<ColumnTemp> columns)
+        private static int CountColumns(ObservableCollection<ColumnTemp> columns)
         {
             return columns.Count;
         }
 
-        private static int CMKpUb26i8JCGk9mg0t(ObservableCollection<Selected> rows)
+        private static int CountRows(ObservableCollection<Selected> rows)
         {
             return rows.Count;
         }
 
-        private static object b3BjZ92dQhEtvEFCZPN(string xaml)
+        private static object ParseXaml(string xaml)
         {
             return XamlReader.Parse(xaml);
         }
 
-        private static void GlUqY92n1EHxsvTft2t(FrameworkElement element, object dataContext)
+        private static void SetDataContext(FrameworkElement element, object dataContext)
         {
             element.DataContext = dataContext;
         }
 
-        private static void dUMhuI2lRRpSCJ7Gbud(FrameworkElement element, DependencyProperty property, BindingBase binding)
+        private static void SetElementBinding(FrameworkElement element, DependencyProperty property, BindingBase binding)
         {
             element.SetBinding(property, binding);
         }
 
-        private static void n0J8Wc2a9ovQvPhwbO3(DataGridColumn column, object header)
+        private static void SetColumnHeader(DataGridColumn column, object header)
         {
             column.Header = header;
         }
 
-        private static void yIsyG929QYWYK1y876V(DataGridColumn column, DataTemplate template)
+        private static void SetColumnHeaderTemplate(DataGridColumn column, DataTemplate template)
         {
             column.HeaderTemplate = template;
         }
 
-        private static void fHyb5E2hXxM7CYJGQEP(DataGridBoundColumn column, BindingBase binding)
+        private static void SetColumnBinding(DataGridBoundColumn column, BindingBase binding)
         {
             column.Binding = binding;
         }
 
-        private static void OKYclB2ea8Z88nFiqgP(DataGridColumn column, bool readOnly)
+        private static void SetColumnReadOnly(DataGridColumn column, bool readOnly)
         {
             column.IsReadOnly = readOnly;
         }
 
-        private static string Kb43Zt24KW2lgStULRB(DataGridColumn column)
+        private static string GetSortMemberPath(DataGridColumn column)
         {
             return column.SortMemberPath;
         }
 
-        private static BindingBase ITGcuR2tB6eb2ms1Mlf(DataGridColumn column)
+        private static BindingBase GetColumnBinding(DataGridColumn column)
         {
             DataGridBoundColumn bound = column as DataGridBoundColumn;
             return bound == null ? null : bound.Binding;
         }
 
-        private static void WARqKM28CwdPgS0Q5Z5(BindingBase binding, object format)
+        private static void SetStringFormat(BindingBase binding, object format)
         {
             binding.StringFormat = Convert.ToString(format);
         }
 
-        private static Application Nuys6K2vtuAwO2h2Ybx()
+        private static Application GetCurrentApplication()
         {
             return Application.Current;
         }
 
-        private static Dispatcher jfgvbX2Mu1YEMGafQ07(Application app)
+        private static Dispatcher GetDispatcher(Application app)
         {
             return app.Dispatcher;
         }

@@ -42,7 +42,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             foreach (var entry in SelectedDC)
             {
                 position++;
-                if ((string)gKK9mYgbIobpnqTenr0(((object)entry.Value).GetType()) == (string)HiddenString(460))
+                if ((string)TypeNameOf(((object)entry.Value).GetType()) == (string)HiddenString(460))
                 {
                     lastDeclarationIndex = position;
                 }
@@ -55,11 +55,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 index++;
                 // This is evaluated before the null check below. A record whose type name is null
                 // still becomes lastTypeName.
-                lastTypeName = (string)gKK9mYgbIobpnqTenr0(((object)item.Value).GetType());
+                lastTypeName = (string)TypeNameOf(((object)item.Value).GetType());
 
                 if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.SC)
                 {
-                    string typeName = (string)gKK9mYgbIobpnqTenr0(((object)item.Value).GetType());
+                    string typeName = (string)TypeNameOf(((object)item.Value).GetType());
                     if (typeName == null)
                     {
                         continue;
@@ -155,7 +155,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     // Same type dispatch as the SC branch, but for the WM entity set. Types that
                     // match no branch queue nothing.
-                    string typeName = (string)gKK9mYgbIobpnqTenr0(((object)item.Value).GetType());
+                    string typeName = (string)TypeNameOf(((object)item.Value).GetType());
                     if (typeName == null)
                     {
                         continue;
@@ -213,7 +213,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // record has one of two specific types.
             if (oiTxhwKkBF)
             {
-                if (fWPpWwgTI5PXIlsYwy8(lastTypeName, HiddenString(1850)))
+                if (TextEquals(lastTypeName, HiddenString(1850)))
                 {
                     // The DataSet is disposed on leaving the block. Flags are set only when the
                     // first table exists and has at least one row.
@@ -227,7 +227,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         }
                     }
                 }
-                else if (fWPpWwgTI5PXIlsYwy8(lastTypeName, HiddenString(1912)))
+                else if (TextEquals(lastTypeName, HiddenString(1912)))
                 {
                     // The invoice lists are loaded once, before the row loop. pairedInvoices stays
                     // null unless IsHaveDZPDFunction is set, and every later use is guarded by
@@ -254,7 +254,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                 IEnumerable<Invoice> rowInvoices = orderInvoices.Where(rowMatch.HFO5gAjODQ);
                                 // Every First() call re-runs the Where query. Only the first
                                 // matching invoice is used.
-                                if (rowInvoices.Count() > 0 && utmmeTg1XKYIfdZEJNM(FJXOOVkRx5uJLyssIeT(rowInvoices.First()), HiddenString(13970)))
+                                if (rowInvoices.Count() > 0 && SameText(FJXOOVkRx5uJLyssIeT(rowInvoices.First()), HiddenString(13970)))
                                 {
                                     FqixLSHaUT.Add((string)fcBA8wkF0KghVjyAEXR(Du5YJKCoHw, hpMdgZkbtd8SY2KI2bp(rowInvoices.First()), RpX32ykNUPJSf9OXq4e(rowInvoices.First()), false));
                                     if (GlobalSystemParam.FENTALIXCompanyUsing)
@@ -266,7 +266,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                 if (GlobalSystemParam.IsHaveDZPDFunction)
                                 {
                                     IEnumerable<Invoice> rowPaired = pairedInvoices.Where(rowMatch.IPH58Z0sMh);
-                                    if (rowPaired.Any() && fWPpWwgTI5PXIlsYwy8(FJXOOVkRx5uJLyssIeT(rowPaired.First()), HiddenString(13970)))
+                                    if (rowPaired.Any() && TextEquals(FJXOOVkRx5uJLyssIeT(rowPaired.First()), HiddenString(13970)))
                                     {
                                         FqixLSHaUT.Add((string)fl1LE3kd8dYvP1mwuoY(Du5YJKCoHw, ne8u0Yk265WaPc2R0XH(rowPaired.First()), false));
                                     }
@@ -299,7 +299,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
             else
             {
-                if (fWPpWwgTI5PXIlsYwy8(lastTypeName, HiddenString(1850)))
+                if (TextEquals(lastTypeName, HiddenString(1850)))
                 {
                     // The table is disposed after its rows are projected into the flag statement.
                     // A null table queues nothing.
@@ -311,7 +311,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         }
                     }
                 }
-                else if (fWPpWwgTI5PXIlsYwy8(lastTypeName, HiddenString(1912)))
+                else if (TextEquals(lastTypeName, HiddenString(1912)))
                 {
                     IList<Invoice> matchedInvoices = Du5YJKCoHw.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(13024), Sx1xRySXKQ));
                     IList<Invoice> pairedInvoices = null;
@@ -360,7 +360,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                                     // Status is checked after the amount update, and again re-runs
                                     // the Where query on the adjusted list.
-                                    if (utmmeTg1XKYIfdZEJNM(FJXOOVkRx5uJLyssIeT(rowInvoices.First()), HiddenString(13970)))
+                                    if (SameText(FJXOOVkRx5uJLyssIeT(rowInvoices.First()), HiddenString(13970)))
                                     {
                                         FqixLSHaUT.Add((string)fcBA8wkF0KghVjyAEXR(Du5YJKCoHw, hpMdgZkbtd8SY2KI2bp(rowInvoices.First()), RpX32ykNUPJSf9OXq4e(rowInvoices.First()), false));
                                         if (GlobalSystemParam.FENTALIXCompanyUsing)
@@ -390,7 +390,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                             // tax.
                                             nd7fR5kSYA05c4ojvB0(paired, wYco6akEJnLo3R1M75C(pairedAmount, 0m) ? 0m : pairedAmount);
                                             rUvYOnkxrFPwTuqdSs4(paired, wYco6akEJnLo3R1M75C(pairedTax, 0m) ? 0m : pairedTax);
-                                            if (utmmeTg1XKYIfdZEJNM(FJXOOVkRx5uJLyssIeT(paired), HiddenString(13970)))
+                                            if (SameText(FJXOOVkRx5uJLyssIeT(paired), HiddenString(13970)))
                                             {
                                                 FqixLSHaUT.Add((string)fl1LE3kd8dYvP1mwuoY(Du5YJKCoHw, ne8u0Yk265WaPc2R0XH(paired), false));
                                             }

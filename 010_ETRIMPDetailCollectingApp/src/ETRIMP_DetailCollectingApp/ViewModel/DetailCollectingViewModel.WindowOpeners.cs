@@ -30,11 +30,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
             SelectedCustomsCollection();
             columnNames = new Dictionary<string, string>();
-            importanceNoticeCode = (string)gKK9mYgbIobpnqTenr0(AsEntity.GetType());
+            importanceNoticeCode = (string)TypeNameOf(AsEntity.GetType());
             // In the 淘帐 declare system, a matching entity code is swapped for another one, and
             // every later lookup of columns, required fields and comments uses the swapped code.
             if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.淘帐
-                && utmmeTg1XKYIfdZEJNM(HiddenString(4212), importanceNoticeCode))
+                && SameText(HiddenString(4212), importanceNoticeCode))
             {
                 importanceNoticeCode = HiddenString(4464);
             }
@@ -69,7 +69,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             customsImportanceCodeValue = "";
             if (fMYYELmrjs != null)
             {
-                customsImportanceCodeValue = (string)hkMcMIryrUD4ZDWPpgP(fMYYELmrjs);
+                customsImportanceCodeValue = (string)GetPeriodDate(fMYYELmrjs);
             }
             isEntInner = true;
             // A merge button column with zero width means that feature is hidden, so the export is
@@ -89,7 +89,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 oiTxhwKkBF,
                 customsImportanceCodeValue,
                 EntityAttribute,
-                instance.GetAutoCalculationField((string)gKK9mYgbIobpnqTenr0(AsEntity.GetType())),
+                instance.GetAutoCalculationField((string)TypeNameOf(AsEntity.GetType())),
                 instance.GetMustField(importanceNoticeCode),
                 instance.GetDicComment(importanceNoticeCode),
                 SelectedDCLeftShow.Values.ToList(),
@@ -97,7 +97,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 , importanceNoticeCode);
 
             export = new Export();
-            BwRw2YkBIl3kllrjbtP(export, Vwq);
+            SetWindowDataContext(export, Vwq);
             // Owner is the main window if it is open, otherwise null, and the dialog then has no
             // owner.
             export.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting);
@@ -122,7 +122,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         private void ColumnsAreaClick(ExCommandParameter e)
         {
-            DependencyObject source = EcGn9ECgQnv0EpKqaFG() as DependencyObject;
+            DependencyObject source = GetElementUnderMouse() as DependencyObject;
             if (!(source is CheckBox))
             {
                 source = ControlHelper.GetParentObject<CheckBox>(source);
@@ -159,9 +159,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // Only these entity and button pairs turn off the account-books interface, and
                 // only in the 淘帐 system; every other case keeps it on.
                 if ((AsEntity is DetailEntities.WM.PurchaseDetailDeclarationEntity
-                        && fWPpWwgTI5PXIlsYwy8(XuHL5orhyxedDgi1JJn(e).ToString(), HiddenString(1850)))
+                        && TextEquals(GetButtonTag(e).ToString(), HiddenString(1850)))
                     || (AsEntity is DetailEntities.WM.ExportDetailDeclarationEntity
-                        && fWPpWwgTI5PXIlsYwy8(XuHL5orhyxedDgi1JJn(e).ToString(), HiddenString(1912))))
+                        && TextEquals(GetButtonTag(e).ToString(), HiddenString(1912))))
                 {
                     IsAccountBooksInterface = false;
                 }
@@ -169,8 +169,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             LL7KJ4tjG(IsAccountBooksInterface);
             // TableName must be set before the next call, which works with the newly chosen
             // button's value.
-            TableName = lOxRtCCrUpdM76ZpLfu(e).ToString();
-            C1UwaDfqg(XuHL5orhyxedDgi1JJn(e).ToString());
+            TableName = GetButtonContent(e).ToString();
+            C1UwaDfqg(GetButtonTag(e).ToString());
         }
 
         /// <summary>
@@ -200,7 +200,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 }
             }
             // This runs on every event, including ones whose source is not a check box.
-            s3ul0iLsH();
+            UpdateSelectAllBox();
         }
 
         private void ApplySelectAll()
@@ -214,15 +214,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             string entityName;
             if (SelectTag.Equals(HiddenString(4146)))
             {
-                entityName = (string)gKK9mYgbIobpnqTenr0(_asEntity.GetType());
+                entityName = (string)TypeNameOf(_asEntity.GetType());
             }
             else if (SelectTag.Equals(HiddenString(6388)))
             {
-                entityName = (string)dxGDjlCkyhxaFQgUOyV(this.TaxableServicesViewModel);
+                entityName = (string)GetTaxableEntityName(this.TaxableServicesViewModel);
             }
             else if (SelectTag.Equals(HiddenString(5170)))
             {
-                entityName = (string)SOWdJ9CCk1I4DEUjawf(this.DBTSViewModel);
+                entityName = (string)GetDbtsEntityName(this.DBTSViewModel);
             }
             else
             {
@@ -242,20 +242,20 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             SubtotalUI = new Subtotal();
             SubtotalUI.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting);
             svm = (SubtotalViewModel)SubtotalUI.DataContext;
-            e93PUTCcJw9PkhGZwoc(svm, IsDeclare);
+            SetSubtotalIsDeclare(svm, IsDeclare);
             // Without a chosen item, the subtotal view gets no item values and keeps its own
             // defaults.
             if (ImportanceCommanCollectionItem != null)
             {
-                CxquSiC3STeLCxXVjHf(svm, hkMcMIryrUD4ZDWPpgP(ImportanceCommanCollectionItem));
-                kTfFdDCKYV0EUUauMwN(svm, jbTg3hrFbA1td7FbNtT(ImportanceCommanCollectionItem));
+                SetSubtotalPeriod(svm, GetPeriodDate(ImportanceCommanCollectionItem));
+                SetSubtotalBatch(svm, GetPeriodColumnInt(ImportanceCommanCollectionItem));
             }
             // Filter input is passed only while the filter area is shown.
             // the filter items' texts again, as QueryData takes them (the grid's query empties them when the number's filter applies)
-            if (EmptyFilterVisibility == Visibility.Visible) { MbQx6b9SYb = JwaxXVIb63.Select(lt0hXKWl9F).ToList(); M4p9oRCVsxASOp3uZ2N(svm, InputCollection()); }
+            if (EmptyFilterVisibility == Visibility.Visible) { MbQx6b9SYb = JwaxXVIb63.Select(lt0hXKWl9F).ToList(); SetSubtotalFilter(svm, InputCollection()); }
             svm.ColumnsDecalre = ColumnsDecalre;
-            mcI6GfCTnBp8tQhG4oI(svm, gKK9mYgbIobpnqTenr0(_asEntity.GetType()));
-            LxxG7aCJugnMvtBTsfp(svm);
+            SetSubtotalTableName(svm, TypeNameOf(_asEntity.GetType()));
+            InitialSubtotal(svm);
             SubtotalUI.ShowDialog();
         }
         //  excel文件导出
@@ -267,7 +267,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             try
             { SaveBadzDataExcel(); }
             catch (Exception msg)
-            { SweKsxrV5yrTfHpNiZw(msg); }
+            { ReportException(msg); }
         }
 
 

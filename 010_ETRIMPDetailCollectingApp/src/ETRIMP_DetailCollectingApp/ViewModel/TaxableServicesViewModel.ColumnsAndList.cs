@@ -25,7 +25,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         public Visibility EmptyFilterVisibility
         {
             get { return CouLXnmyas; }
-            set { CouLXnmyas = value; jWNJhl2UDJZXEWj5VQl(this, HiddenString(5848)); }
+            set { CouLXnmyas = value; NotifyPropertyChanged(this, HiddenString(5848)); }
         }
 
         public string DeclarationSorting
@@ -37,19 +37,19 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         public int PageCurrent
         {
             get { return T9RL4vITDW; }
-            set { T9RL4vITDW = value; jWNJhl2UDJZXEWj5VQl(this, HiddenString(5936)); }
+            set { T9RL4vITDW = value; NotifyPropertyChanged(this, HiddenString(5936)); }
         }
 
         public int PageSize
         {
             get { return HPYL6NDi8m; }
-            set { HPYL6NDi8m = value; jWNJhl2UDJZXEWj5VQl(this, HiddenString(5962)); }
+            set { HPYL6NDi8m = value; NotifyPropertyChanged(this, HiddenString(5962)); }
         }
 
         public int NMax
         {
             get { return XL3LgXsGwY; }
-            set { XL3LgXsGwY = value; jWNJhl2UDJZXEWj5VQl(this, HiddenString(5982)); }
+            set { XL3LgXsGwY = value; NotifyPropertyChanged(this, HiddenString(5982)); }
         }
 
         public IList<int> PageSizeList
@@ -89,7 +89,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             if (EwlbEdxaff != null)
             {
-                iYgo6r2i0nByugg3CnB(EwlbEdxaff);
+                ClearStringMap(EwlbEdxaff);
             }
             else
             {
@@ -100,7 +100,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // Only metadata rows that pass the check below become columns; the rest are skipped.
             foreach (var key in t6kblnE6H3.Keys)
             {
-                if (!X9onHx2uAv5FG3u66G3(t6kblnE6H3[key][(string) HiddenString(6412)], HiddenString(6434)))
+                if (!TextEqualsValue(t6kblnE6H3[key][(string) HiddenString(6412)], HiddenString(6434)))
                     continue;
                 DeclarationColumns.Add(t6kblnE6H3[key][(string) HiddenString(6446)].ToString(),
                     t6kblnE6H3[key][(string) HiddenString(6458)]);
@@ -124,25 +124,25 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             templateXaml.Append(HiddenString(41184));
             templateXaml.Append(HiddenString(41480));
 
-            cellTemplate = (DataTemplate) b3BjZ92dQhEtvEFCZPN(templateXaml.ToString());
+            cellTemplate = (DataTemplate) ParseXaml(templateXaml.ToString());
 
             headerCheckBox = new CheckBox();
 
             // The header checkbox is given this view model so its command and IsChecked bindings
             // resolve against it.
-            GlUqY92n1EHxsvTft2t(headerCheckBox, this);
+            SetDataContext(headerCheckBox, this);
 
-            dUMhuI2lRRpSCJ7Gbud(headerCheckBox, System.Windows.Controls.Primitives.ButtonBase.CommandProperty,
+            SetElementBinding(headerCheckBox, System.Windows.Controls.Primitives.ButtonBase.CommandProperty,
                 new System.Windows.Data.Binding((string) HiddenString(41514)));
 
-            dUMhuI2lRRpSCJ7Gbud(headerCheckBox, System.Windows.Controls.Primitives.ToggleButton.IsCheckedProperty,
+            SetElementBinding(headerCheckBox, System.Windows.Controls.Primitives.ToggleButton.IsCheckedProperty,
                 new System.Windows.Data.Binding((string) HiddenString(5644)));
 
             column = new DataGridTemplateColumn();
 
-            n0J8Wc2a9ovQvPhwbO3(column, headerCheckBox);
+            SetColumnHeader(column, headerCheckBox);
 
-            yIsyG929QYWYK1y876V(column, cellTemplate);
+            SetColumnHeaderTemplate(column, cellTemplate);
 
             // This column has to be added first, because LoadGridColumns keeps index 0.
             GridColumnsCollection.Add(column);
@@ -156,7 +156,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // Columns are removed from the last one down to index 1, so removals never shift the
             // ones still to visit and column 0, the select-all checkbox column from
             // AddCheckBoxColumn, is kept.
-            var index = yODa1T2OHSKnmtPmAv0(GridColumnsCollection) - 1;
+            var index = CountGridColumns(GridColumnsCollection) - 1;
             // If the grid holds only the checkbox column or is empty, the loop does nothing.
             while (index >= 1)
             {
@@ -169,16 +169,16 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             foreach (KeyValuePair<string, string> item in DeclarationColumns)
             {
                 textColumn = new DataGridTextColumn();
-                n0J8Wc2a9ovQvPhwbO3(textColumn, item.Value);
-                fHyb5E2hXxM7CYJGQEP(textColumn, new System.Windows.Data.Binding(item.Key));
-                OKYclB2ea8Z88nFiqgP(textColumn, true);
+                SetColumnHeader(textColumn, item.Value);
+                SetColumnBinding(textColumn, new System.Windows.Data.Binding(item.Key));
+                SetColumnReadOnly(textColumn, true);
                 column = textColumn;
 
                 // Columns whose header matches either value get the extra setting below.
-                if (fBAK282IkgmftF0YmIU(Kb43Zt24KW2lgStULRB(column).ToString(), HiddenString(6504)) ||
-                    fBAK282IkgmftF0YmIU(Kb43Zt24KW2lgStULRB(column).ToString(), HiddenString(6512)))
+                if (TextMatchesValue(GetSortMemberPath(column).ToString(), HiddenString(6504)) ||
+                    TextMatchesValue(GetSortMemberPath(column).ToString(), HiddenString(6512)))
                 {
-                    WARqKM28CwdPgS0Q5Z5(ITGcuR2tB6eb2ms1Mlf(column), HiddenString(6520));
+                    SetStringFormat(GetColumnBinding(column), HiddenString(6520));
                 }
 
                 GridColumnsCollection.Add(column);
@@ -193,8 +193,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             restoreState.F6ywiIsYyv = this;
             restoreState.stwwFGFSBc = ImportanceCommanCollectionItem;
             restoreState.iaDwombMNW = ImportanceCommanCollectionIndex;
-            iWDvwF2PeC3LMLjanTk(ColumnsDecalre);
-            yf7I5A2mTEICetqlu1a(SelectedDCLeftShow);
+            ClearColumns(ColumnsDecalre);
+            ClearColumnMap(SelectedDCLeftShow);
             // Systems other than SC take one loader; SC picks the declared or undeclared loader
             // from isDec.
             if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.报关)
@@ -212,9 +212,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
             // With fields loaded, the selection restore is queued on the dispatcher; with an empty
             // but non-null list the query runs at once; a null list does nothing.
-            if (tCEVrx2wMHWGd0IMWid(ColumnsDecalre) > 0)
+            if (CountColumns(ColumnsDecalre) > 0)
             {
-                var dispatcher = jfgvbX2Mu1YEMGafQ07(Nuys6K2vtuAwO2h2Ybx());
+                var dispatcher = GetDispatcher(GetCurrentApplication());
                 WXbMwb2HmqsdgUk6iZs(dispatcher, new Action(restoreState.YMiwQpR1sm), new object[0]);
             }
             else if (ColumnsDecalre != null)
@@ -248,7 +248,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             // The header box is ticked only when the page has at least one record and none are
             // unticked, so an empty page never counts as all selected.
-            if (DeclarationsCollection.Count(A8VUkN9SL3) == 0 && CMKpUb26i8JCGk9mg0t(DeclarationsCollection) > 0)
+            if (DeclarationsCollection.Count(A8VUkN9SL3) == 0 && CountRows(DeclarationsCollection) > 0)
             {
                 IsAllSelected = true;
                 return;
@@ -271,7 +271,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 // With no entity name the method returns before the selection, columns or data are
                 // touched.
-                if (NfwbDP2XYdnU9QaQVvK(EntityName))
+                if (IsNullOrEmptyText(EntityName))
                 {
                     return;
                 }
@@ -289,7 +289,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 // Errors are passed to the handler and not rethrown, so the view model stays
                 // usable.
-                OimWug2B6O5R4l0P3ci(ex, HiddenString(6662));
+                WriteErrorLog(ex, HiddenString(6662));
             }
         }
 
@@ -318,7 +318,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
             catch (Exception ex)
             {
-                OimWug2B6O5R4l0P3ci(ex, HiddenString(6662));
+                WriteErrorLog(ex, HiddenString(6662));
             }
         }
 
@@ -329,12 +329,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             // Merges the current page into the selection map keyed by each record's key, so
             // selections made on earlier pages survive paging.
-            if (CMKpUb26i8JCGk9mg0t(DeclarationsCollection) <= 0)
+            if (CountRows(DeclarationsCollection) <= 0)
                 return;
             bool exists;
             foreach (var item in DeclarationsCollection)
             {
-                if (checkedRows.Keys.Contains((string) A9BATQ2otVciualgnjj(item)))
+                if (checkedRows.Keys.Contains((string) GetRowUniqueKey(item)))
                 {
                     exists = true;
                 }
@@ -349,7 +349,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     // unticked new record is ignored.
                     if (item.IsModuleSelected)
                     {
-                        checkedRows.Add((string) A9BATQ2otVciualgnjj(item), item);
+                        checkedRows.Add((string) GetRowUniqueKey(item), item);
                     }
                 }
                 else
@@ -358,11 +358,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     // current item; an unticked one is dropped from the map.
                     if (item.IsModuleSelected)
                     {
-                        checkedRows[(string) A9BATQ2otVciualgnjj(item)] = item;
+                        checkedRows[(string) GetRowUniqueKey(item)] = item;
                     }
                     else
                     {
-                        checkedRows.Remove((string) A9BATQ2otVciualgnjj(item));
+                        checkedRows.Remove((string) GetRowUniqueKey(item));
                     }
                 }
             }

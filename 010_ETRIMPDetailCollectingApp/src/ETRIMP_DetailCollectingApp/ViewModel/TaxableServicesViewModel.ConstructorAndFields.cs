@@ -72,11 +72,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
             // This runs after dataBizLogic is created at the top of the constructor, because the
             // zero-rate lookup on the next line reads from it.
-            fdtaTO2SI4tjjHWVg3j(this);
-            isHaveZeroTaxRate = k4TvdM2RhpiOxN14g8Z(dataBizLogic);
+            ShareBizLogics(this);
+            isHaveZeroTaxRate = HasZeroTaxRate(dataBizLogic);
             // The remove-click handler is attached before the early return below, so it is in
             // place even when loading stops there.
-            opEyyD2Fhd4MbDwObnk(listBoxItemClick, new ListBoxItemClickWPF.RemoveClickHandle(this.dFiUTHTUSA));
+            AddRemoveClickHandler(listBoxItemClick, new ListBoxItemClickWPF.RemoveClickHandle(this.dFiUTHTUSA));
 
             // When this check fails the constructor stops here: no declaration list is loaded,
             // CheckTable, EntityName and TableName keep their initial values, and the static
@@ -190,7 +190,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 checkTable = value;
-                jWNJhl2UDJZXEWj5VQl(this, HiddenString(5398));
+                NotifyPropertyChanged(this, HiddenString(5398));
             }
         }
         /// <summary>
@@ -205,7 +205,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 isAllSelectedLeftShow = value;
-                jWNJhl2UDJZXEWj5VQl(this, HiddenString(6196));
+                NotifyPropertyChanged(this, HiddenString(6196));
             }
         }
         public DetailEntities.Selected SelectItem
@@ -217,7 +217,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 selectItem = value;
-                jWNJhl2UDJZXEWj5VQl(this, HiddenString(3192));
+                NotifyPropertyChanged(this, HiddenString(3192));
             }
         }
         /// <summary>
@@ -232,7 +232,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 isHaveZeroTaxRate = value;
-                jWNJhl2UDJZXEWj5VQl(this, HiddenString(40830));
+                NotifyPropertyChanged(this, HiddenString(40830));
             }
         }
         /// <summary>
@@ -247,7 +247,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 scFormVisibily = value;
-                jWNJhl2UDJZXEWj5VQl(this, HiddenString(40868));
+                NotifyPropertyChanged(this, HiddenString(40868));
             }
         }
         /// <summary>
@@ -262,7 +262,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 btnNoSortVisibility = value;
-                jWNJhl2UDJZXEWj5VQl(this, HiddenString(3706));
+                NotifyPropertyChanged(this, HiddenString(3706));
             }
         }
 
@@ -278,7 +278,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 groupByCurrentNum = value;
-                jWNJhl2UDJZXEWj5VQl(this, HiddenString(5296));
+                NotifyPropertyChanged(this, HiddenString(5296));
             }
         }
         public int YMWidth
@@ -290,7 +290,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 ymWidth = value;
-                jWNJhl2UDJZXEWj5VQl(this, HiddenString(3174));
+                NotifyPropertyChanged(this, HiddenString(3174));
             }
         }
         /// <summary>
@@ -305,7 +305,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 showDataCurrentNum = value;
-                jWNJhl2UDJZXEWj5VQl(this, HiddenString(5334));
+                NotifyPropertyChanged(this, HiddenString(5334));
             }
         }
         /// <summary>
@@ -320,7 +320,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 columnIntVisibility = value;
-                jWNJhl2UDJZXEWj5VQl(this, HiddenString(6022));
+                NotifyPropertyChanged(this, HiddenString(6022));
             }
         }
 
@@ -429,7 +429,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 importanceCommanCollectionItem = value;
-                jWNJhl2UDJZXEWj5VQl(this, HiddenString(5470));
+                NotifyPropertyChanged(this, HiddenString(5470));
             }
         }
         public int ImportanceCommanCollectionIndex
@@ -441,7 +441,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 importanceCommanCollectionIndex = value;
-                jWNJhl2UDJZXEWj5VQl(this, HiddenString(5534));
+                NotifyPropertyChanged(this, HiddenString(5534));
             }
         }
         /// <summary>
@@ -471,15 +471,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 // Evaluation short-circuits, so the instance is only dereferenced when it is not
                 // null.
-                return null == DetailCollectingViewModel.instance || E8rrIS21ev2FEJfFpMJ(DetailCollectingViewModel.instance);
+                return null == DetailCollectingViewModel.instance || GetNeedIdfa(DetailCollectingViewModel.instance);
             }
             set
             {
                 if (null != DetailCollectingViewModel.instance)
                 {
-                    BwJe0K22uUnnADUyAv8(DetailCollectingViewModel.instance, value);
+                    SetNeedIdfa(DetailCollectingViewModel.instance, value);
                 }
-                jWNJhl2UDJZXEWj5VQl(this, HiddenString(3940));
+                NotifyPropertyChanged(this, HiddenString(3940));
             }
         }
         /// <summary>
@@ -494,7 +494,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 isAllSelected = value;
-                jWNJhl2UDJZXEWj5VQl(this, HiddenString(5644));
+                NotifyPropertyChanged(this, HiddenString(5644));
             }
         }
 
@@ -510,7 +510,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 waitImg = value;
-                jWNJhl2UDJZXEWj5VQl(this, HiddenString(202));
+                NotifyPropertyChanged(this, HiddenString(202));
             }
         }
         /// <summary>
@@ -525,7 +525,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 searchItem = value;
-                jWNJhl2UDJZXEWj5VQl(this, HiddenString(5674));
+                NotifyPropertyChanged(this, HiddenString(5674));
             }
         }
 
@@ -541,7 +541,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 searchWatermark = value;
-                jWNJhl2UDJZXEWj5VQl(this, HiddenString(5740));
+                NotifyPropertyChanged(this, HiddenString(5740));
             }
         }
 
@@ -557,7 +557,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 searchVis = value;
-                jWNJhl2UDJZXEWj5VQl(this, HiddenString(5774));
+                NotifyPropertyChanged(this, HiddenString(5774));
             }
         }
         /// <summary>
@@ -572,7 +572,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 queryBgdNo = value;
-                jWNJhl2UDJZXEWj5VQl(this, HiddenString(5796));
+                NotifyPropertyChanged(this, HiddenString(5796));
             }
         }
         #endregion
