@@ -135,7 +135,7 @@ namespace ZaltaVik.ViewModel
         }
 
         /// <summary>勾选后: the header box follows the records' boxes.</summary>
-        private void Mbx2all9iW()
+        private void UpdateHeaderCheckBox()
         {
             IfAllSelectQksm();
         }

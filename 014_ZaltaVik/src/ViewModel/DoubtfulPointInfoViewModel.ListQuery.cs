@@ -165,7 +165,7 @@ namespace ZaltaVik.ViewModel
             }
 
             // This runs after every transfer event, whether or not it came from a CheckBox.
-            Mbx2all9iW();
+            UpdateHeaderCheckBox();
         }
     }
 }

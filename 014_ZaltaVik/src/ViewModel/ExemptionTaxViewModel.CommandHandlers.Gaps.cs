@@ -44,39 +44,39 @@ namespace ZaltaVik.ViewModel
         }
 
         // 申单小图标单击查询
-        private void mauNHsSUuL() { WaitImg = true; }
-        private void rNvNASL0hy() { ShowTip("查询成功！", false); }
-        private void O46Nharwu4() { ShowTip("查询失败！", true); }
-        private void Bm6NqWZhhG() { WaitImg = false; }
-        private void icpNbkvkNP() { WaitImg = false; }
-        private void TsSNp5qt5H() { MDTQuery(); }
+        private void BeginIconQueryWait() { WaitImg = true; }
+        private void ShowIconQuerySucceeded() { ShowTip("查询成功！", false); }
+        private void ShowIconQueryFailed() { ShowTip("查询失败！", true); }
+        private void EndIconQueryWait() { WaitImg = false; }
+        private void EndIconQueryWaitOnError() { WaitImg = false; }
+        private void RequeryAfterIconQueryError() { MDTQuery(); }
 
         // 海关申报返回
-        private void bYkNUWxTTb() { WaitImg = true; }
-        private void i7INujm8B5()
+        private void BeginDeclarationReturnWait() { WaitImg = true; }
+        private void ShowDeclarationReturnFailed()
         {
             WaitImg = false;
             ShowErrorMessage("海关申报返回失败。");
         }
-        private void nV9NT3Xu6t() { WaitImg = false; }
-        private void O08NLWfVX5() { MDTQuery(); }
+        private void EndDeclarationReturnWait() { WaitImg = false; }
+        private void RequeryAfterDeclarationReturn() { MDTQuery(); }
 
         // 申报截图打印: busy while the page loads; 20 s after it has loaded it is printed.
-        private void sH6N9jiweq() { WaitImg = true; }
-        private void uNPN4vC3RH()
+        private void BeginScreenshotPrintWait() { WaitImg = true; }
+        private void PrintScreenshot()
         {
             webBrowser1.Print();
             WaitImg = false;
         }
 
         /// <summary>执行: reads the list from the tax office again.</summary>
-        private void FA7S1b6Sw6() { MDTOnlineQuery(); }
+        private void RunOnlineQuery() { MDTOnlineQuery(); }
 
         /// <summary>申报确认 without the tax API: the row goes to formal declaration.</summary>
-        private void QLnScUUOHy() { DeclareExemptionTax(); }
+        private void DeclareWithoutTaxApi() { DeclareExemptionTax(); }
 
         /// <summary>a row to work on: the selection, else the row worked on before</summary>
-        private bool APTSLoxEVY()
+        private bool EnsureCurrentRecord()
         {
             if (SelectedDataItem != null)
                 currentRecord = SelectedDataItem;
@@ -89,13 +89,13 @@ namespace ZaltaVik.ViewModel
         }
 
         /// <summary>小图标回执单查</summary>
-        private void bJUSVKSZeC() { Cmd_XiaodanLook(); }
+        private void RunXiaodanLook() { Cmd_XiaodanLook(); }
 
         /// <summary>发送海关回执单查请求</summary>
-        private void fGfSgDakHJ() { Cmd_GDQuery(); }
+        private void RunGDQuery() { Cmd_GDQuery(); }
 
         /// <summary>启动任务: the chosen row is pushed (united agent).</summary>
-        private void NYISFrFJ5f() { UnitedAgentExemptionTax(); }
+        private void RunUnitedAgentExemptionTax() { UnitedAgentExemptionTax(); }
 
         private static void ShowTip(string text, bool isError)
         {

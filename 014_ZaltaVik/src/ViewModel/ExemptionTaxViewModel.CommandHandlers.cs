@@ -25,7 +25,7 @@ namespace ZaltaVik.ViewModel
             WebCommAddEntity webCommAdd = null;
             // BeginInvoke returns at once. The short pause gives the UI thread a window to run the
             // queued action before the blocking service call below.
-            App.Current.Dispatcher.BeginInvoke(new Action(mauNHsSUuL));
+            App.Current.Dispatcher.BeginInvoke(new Action(BeginIconQueryWait));
             Thread.Sleep(80);
 
             try
@@ -48,14 +48,14 @@ namespace ZaltaVik.ViewModel
                     // checked.
                     if (resultreceipt.ContainsKey("result"))
                     {
-                        App.Current.Dispatcher.BeginInvoke(new Action(rNvNASL0hy));
+                        App.Current.Dispatcher.BeginInvoke(new Action(ShowIconQuerySucceeded));
                     }
                     else
                     {
-                        App.Current.Dispatcher.BeginInvoke(new Action(O46Nharwu4));
+                        App.Current.Dispatcher.BeginInvoke(new Action(ShowIconQueryFailed));
                     }
                     // This runs after either branch, whatever the reply.
-                    App.Current.Dispatcher.BeginInvoke(new Action(Bm6NqWZhhG));
+                    App.Current.Dispatcher.BeginInvoke(new Action(EndIconQueryWait));
                 }
             }
             catch (Exception ex)
@@ -63,8 +63,8 @@ namespace ZaltaVik.ViewModel
                 // On failure two further actions are queued on the UI thread after the message
                 // box.
                 ex.ShowTipMsgBox("获取测试化自动申报链接项失败。失败原因：");
-                App.Current.Dispatcher.BeginInvoke(new Action(icpNbkvkNP));
-                App.Current.Dispatcher.BeginInvoke(new Action(TsSNp5qt5H));
+                App.Current.Dispatcher.BeginInvoke(new Action(EndIconQueryWaitOnError));
+                App.Current.Dispatcher.BeginInvoke(new Action(RequeryAfterIconQueryError));
             }
         }
 
@@ -75,7 +75,7 @@ namespace ZaltaVik.ViewModel
         {
             // The busy action is queued first, with the same short pause as the icon query, before
             // the blocking upload call.
-            App.Current.Dispatcher.BeginInvoke(new Action(bYkNUWxTTb));
+            App.Current.Dispatcher.BeginInvoke(new Action(BeginDeclarationReturnWait));
             Thread.Sleep(80);
 
             try
@@ -101,20 +101,20 @@ namespace ZaltaVik.ViewModel
                 }
                 else
                 {
-                    App.Current.Dispatcher.BeginInvoke(new Action(i7INujm8B5));
+                    App.Current.Dispatcher.BeginInvoke(new Action(ShowDeclarationReturnFailed));
                 }
             }
             catch (Exception ex)
             {
                 ex.ShowTipMsgBox("海关申报返回失败。失败原因：");
-                App.Current.Dispatcher.BeginInvoke(new Action(nV9NT3Xu6t));
-                App.Current.Dispatcher.BeginInvoke(new Action(O08NLWfVX5));
+                App.Current.Dispatcher.BeginInvoke(new Action(EndDeclarationReturnWait));
+                App.Current.Dispatcher.BeginInvoke(new Action(RequeryAfterDeclarationReturn));
             }
         }
 
         public void GetGDUrlPrint()
         {
-            App.Current.Dispatcher.BeginInvoke(new Action(sH6N9jiweq));
+            App.Current.Dispatcher.BeginInvoke(new Action(BeginScreenshotPrintWait));
 
             try
             {
@@ -160,7 +160,7 @@ namespace ZaltaVik.ViewModel
                 Thread.Sleep(20000);
 
                 // After the pause the follow-up action is marshalled back to the UI thread.
-                App.Current.Dispatcher.BeginInvoke(new Action(uNPN4vC3RH));
+                App.Current.Dispatcher.BeginInvoke(new Action(PrintScreenshot));
             }
             catch (Exception ex)
             {
@@ -170,7 +170,7 @@ namespace ZaltaVik.ViewModel
 
         private void Cmd_Execute()
         {
-            FA7S1b6Sw6();
+            RunOnlineQuery();
         }
 
         private void Cmd_ConfirmDeclaration()
@@ -206,7 +206,7 @@ namespace ZaltaVik.ViewModel
                 if (result == true)
                 {
                     // The work runs on the thread pool, so this handler returns at once.
-                    Task.Factory.StartNew(new Action(() => QLnScUUOHy()));
+                    Task.Factory.StartNew(new Action(() => DeclareWithoutTaxApi()));
                 }
             }
         }
@@ -217,9 +217,9 @@ namespace ZaltaVik.ViewModel
         private void Cmd_XiaodanReceiptLook()
         {
             // Both calls run only when this check passes.
-            if (APTSLoxEVY())
+            if (EnsureCurrentRecord())
             {
-                bJUSVKSZeC();
+                RunXiaodanLook();
                 MDTOnlineQuery();
             }
         }
@@ -230,9 +230,9 @@ namespace ZaltaVik.ViewModel
         private void Cmd_GDQueryhzdsend()
         {
             // Both calls run only when this check passes.
-            if (APTSLoxEVY())
+            if (EnsureCurrentRecord())
             {
-                fGfSgDakHJ();
+                RunGDQuery();
                 MDTQuery();
             }
         }
@@ -300,7 +300,7 @@ namespace ZaltaVik.ViewModel
             }
             if (currentRecord != null)
             {
-                Task.Factory.StartNew(new Action(() => NYISFrFJ5f()));
+                Task.Factory.StartNew(new Action(() => RunUnitedAgentExemptionTax()));
             }
         }
     }

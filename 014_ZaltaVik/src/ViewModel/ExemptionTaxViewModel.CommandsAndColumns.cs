@@ -8,12 +8,12 @@ namespace ZaltaVik.ViewModel
     {
         public ElraDor.Helper.RelayCommand QueryCommand
         {
-            get { return pjwONU5uBn ?? (pjwONU5uBn = new ElraDor.Helper.RelayCommand(n7PSvi53Ly)); }
+            get { return pjwONU5uBn ?? (pjwONU5uBn = new ElraDor.Helper.RelayCommand(ExecuteQuery)); }
         }
 
         public ElraDor.Helper.RelayCommand RefreshCommand
         {
-            get { return BDKOOGELrw ?? (BDKOOGELrw = new ElraDor.Helper.RelayCommand(YtgSK40plF)); }
+            get { return BDKOOGELrw ?? (BDKOOGELrw = new ElraDor.Helper.RelayCommand(ExecuteRefresh)); }
         }
 
         /// <summary>
@@ -22,7 +22,7 @@ namespace ZaltaVik.ViewModel
         /// </summary>
         public System.Windows.Input.ICommand PageCurrentChanged
         {
-            get { return new ElraDor.Helper.RelayCommand(YkES84x4Gn); }
+            get { return new ElraDor.Helper.RelayCommand(ExecutePageChanged); }
         }
 
         public ElraDor.Helper.RelayCommand YZQCommand

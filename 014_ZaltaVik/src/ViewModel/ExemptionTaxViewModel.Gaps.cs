@@ -71,7 +71,7 @@ namespace ZaltaVik.ViewModel
         }
 
         /// <summary>查询: the search countdown, then the query on the tax platform.</summary>
-        private void n7PSvi53Ly()
+        private void ExecuteQuery()
         {
             if (!HandlerVerify())
             {
@@ -82,14 +82,14 @@ namespace ZaltaVik.ViewModel
         }
 
         /// <summary>刷新: the refresh countdown, then the tab's list read again.</summary>
-        private void YtgSK40plF()
+        private void ExecuteRefresh()
         {
             StartRefresh();
             TabQuery();
         }
 
         /// <summary>翻页</summary>
-        private void YkES84x4Gn()
+        private void ExecutePageChanged()
         {
             TabQuery();
         }

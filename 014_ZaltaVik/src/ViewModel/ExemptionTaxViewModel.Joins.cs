@@ -11,10 +11,10 @@ namespace ZaltaVik.ViewModel
             Bw2SkS9QXM = Cmd_YZQFK;                       // YZQCommand: 放行指令反馈 (WinYZQFK)
             VJPSDInprq = ShowDoubtfulPointInfo;           // DetectJQCommand: 申报预检 -> 存疑问题
             OmuS5HUZ1s = Cmd_ConfirmDeclaration;          // SBNoticeCommand: 申报确认
-            BZ5NduuSEL = () => { if (APTSLoxEVY()) System.Threading.Tasks.Task.Factory.StartNew(Cmd_GDQuery); };  // DQUploadCommand: 电子底单上传 (DQUploadSbData; the row it works on, then the blocking call off the UI thread)
+            BZ5NduuSEL = () => { if (EnsureCurrentRecord()) System.Threading.Tasks.Task.Factory.StartNew(Cmd_GDQuery); };  // DQUploadCommand: 电子底单上传 (DQUploadSbData; the row it works on, then the blocking call off the UI thread)
             JqMN20DIbc = window => GetGDUrlPrint();       // PrintscreenCommand: 申报截图打印
             ExecuteCheckDoubtfulPoint = ShowDoubtfulPointInfo;
-            ExecuteToOfficialDeclaration = () => { if (APTSLoxEVY()) System.Threading.Tasks.Task.Factory.StartNew(DeclareExemptionTax); };  // 转正式申报: the chosen row first, as .SubmitAndCancel's checks take it
+            ExecuteToOfficialDeclaration = () => { if (EnsureCurrentRecord()) System.Threading.Tasks.Task.Factory.StartNew(DeclareExemptionTax); };  // 转正式申报: the chosen row first, as .SubmitAndCancel's checks take it
         }
     }
 }

@@ -180,7 +180,7 @@ namespace ZaltaVik.ViewModel
             {
                 WzskfDataVisibility = Visibility.Collapsed;
                 bizLogic.SetFeedBackResult(FeedBackResult.ToArray());
-                action = new Action(lJhKMG8JD);
+                action = new Action(ShowPeriodFeedbackResult);
                 // Invoke runs synchronously on the UI thread, so the result view is handled before
                 // the sends below start.
                 Application.Current.Dispatcher.Invoke(action, new object[0]);

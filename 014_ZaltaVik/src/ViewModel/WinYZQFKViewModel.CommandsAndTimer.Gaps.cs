@@ -23,7 +23,7 @@ namespace ZaltaVik.ViewModel
 
         private System.Timers.ElapsedEventHandler WHcmhM8ur { get { return CoStartupTimer_Elapsed; } }
 
-        private bool GKXGQpx3p()
+        private bool RunDataStatusChanged()
         {
             return DataStatusChangedCommandExecute();
         }

@@ -155,7 +155,7 @@ namespace ZaltaVik.ViewModel
         }
 
         /// <summary>.CollectionPeriodFeedback Zs_dyfk_cl: the result view of a period feedback (the tables and counts)</summary>
-        private void lJhKMG8JD()
+        private void ShowPeriodFeedbackResult()
         {
             ShowFeedbackResult();
         }

@@ -65,16 +65,16 @@ namespace ZaltaVik.ViewModel
 
         // .WindowAndAlerts: the window's callbacks
         /// <summary>closing and logout stop the status poll</summary>
-        private void XonSc80Ef() { StopStartupTimer(); }
-        private void dT7jFpVeF() { StopStartupTimer(); }
+        private void StopPollOnClose() { StopStartupTimer(); }
+        private void StopPollOnLogout() { StopStartupTimer(); }
         /// <summary>the view is refreshed: the download history</summary>
-        private void cewoQMcr4() { RefreshCommandExecute(); }
+        private void RefreshDownloadHistory() { RefreshCommandExecute(); }
 
-        private static void vXKUv4VOH2w4abtWRAH(ObservableCollection<CertificationFeedBackEnties> list) { list.Clear(); }
-        private static void lA6TPhVBecCeCXb5Vom(ObservableCollection<CertificationFeedBackDataColumn> list) { list.Clear(); }
+        private static void ClearFeedbackEntities(ObservableCollection<CertificationFeedBackEnties> list) { list.Clear(); }
+        private static void ClearFeedbackColumns(ObservableCollection<CertificationFeedBackDataColumn> list) { list.Clear(); }
 
         /// <summary>the download folder of the feedback kind, closing the message's bracket</summary>
-        private static string pLdl59VsY4AGaw9OxgU(BatchModifying settings, string kind)
+        private static string DownloadFolderText(BatchModifying settings, string kind)
         {
             return settings.DownloadFolder(kind) + "）";
         }

@@ -194,7 +194,7 @@ namespace ZaltaVik.ViewModel
             try
             {
                 JUidgDxOO5 = e;
-                if (!GKXGQpx3p())
+                if (!RunDataStatusChanged())
                 {
                     return;
                 }

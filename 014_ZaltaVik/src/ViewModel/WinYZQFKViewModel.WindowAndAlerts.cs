@@ -20,7 +20,7 @@ namespace ZaltaVik.ViewModel
     {
         /// <summary>
         /// While IsHavingNow is true the close request is ignored: no dialog result is set and
-        /// XonSc80Ef is not run.
+        /// StopPollOnClose is not run.
         /// </summary>
         private void Window_Closing(Window win)
         {
@@ -30,7 +30,7 @@ namespace ZaltaVik.ViewModel
             // window to set a result on.
             if (win != null)
                 win.DialogResult = false;
-            this.XonSc80Ef();
+            this.StopPollOnClose();
         }
 
         /// <summary>
@@ -43,18 +43,18 @@ namespace ZaltaVik.ViewModel
         }
 
         /// <summary>
-        /// Both text fields are emptied before dT7jFpVeF runs, so that call sees the cleared state.
+        /// Both text fields are emptied before StopPollOnLogout runs, so that call sees the cleared state.
         /// </summary>
         private void logoutFunciton()
         {
             this.FkxxText = string.Empty;
             this.ZtText = string.Empty;
-            this.dT7jFpVeF();
+            this.StopPollOnLogout();
         }
 
         private void DataRefeshView()
         {
-            this.cewoQMcr4();
+            this.RefreshDownloadHistory();
         }
 
         /// <summary>
@@ -95,7 +95,7 @@ namespace ZaltaVik.ViewModel
         {
             // The message is cut off after the opening bracket; the text from the helper call on
             // FaSdHecSpK is appended directly, so any closing text must come from that helper.
-            ETRIMP_MessageBoxWPF.Show((MetroWindow)null, string.Concat("未能下载金二平台回传核注结果反馈文件，ు请核实系统参数设置界面下载文件目录（", pLdl59VsY4AGaw9OxgU(new BatchModifying(), this.FaSdHecSpK)), ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.确定);
+            ETRIMP_MessageBoxWPF.Show((MetroWindow)null, string.Concat("未能下载金二平台回传核注结果反馈文件，ు请核实系统参数设置界面下载文件目录（", DownloadFolderText(new BatchModifying(), this.FaSdHecSpK)), ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.确定);
         }
 
         /// <summary>
@@ -186,14 +186,14 @@ namespace ZaltaVik.ViewModel
         /// </summary>
         private void AfterProssed()
         {
-            vXKUv4VOH2w4abtWRAH(this.FkDataTableText);
-            lA6TPhVBecCeCXb5Vom(this.ListShowHZ);
+            ClearFeedbackEntities(this.FkDataTableText);
+            ClearFeedbackColumns(this.ListShowHZ);
         }
 
         private void RefeshFinish()
         {
-            vXKUv4VOH2w4abtWRAH(this.FkDataTableText);
-            lA6TPhVBecCeCXb5Vom(this.ListShowHZ);
+            ClearFeedbackEntities(this.FkDataTableText);
+            ClearFeedbackColumns(this.ListShowHZ);
         }
 
         private void YZQSaveFinish()
@@ -203,11 +203,11 @@ namespace ZaltaVik.ViewModel
 
         /// <summary>
         /// Unlike the other save-finish handlers, this one leaves IsDownLoadFinish unchanged and
-        /// only passes the feedback table to vXKUv4VOH2w4abtWRAH.
+        /// only passes the feedback table to ClearFeedbackEntities.
         /// </summary>
         private void YZQSaveExceptionFinish()
         {
-            vXKUv4VOH2w4abtWRAH(this.FkDataTableText);
+            ClearFeedbackEntities(this.FkDataTableText);
         }
 
         private void YZQSaveFinishAlert()
