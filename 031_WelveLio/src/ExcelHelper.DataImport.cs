@@ -59,10 +59,10 @@ namespace WelveLio
 
                 OleDbDataAdapter myCommand = new OleDbDataAdapter(sqlStr, myConn);
 
-                DataSet Workbook2 = new DataSet();
-                myCommand.Fill(Workbook2, tableName);
+                DataSet sheetData = new DataSet();
+                myCommand.Fill(sheetData, tableName);
                 myCommand.Dispose();
-                RemoveUnneededColumns(Workbook2.Tables[0]);
+                RemoveUnneededColumns(sheetData.Tables[0]);
                 Dictionary<string, string> oldColumName = new Dictionary<string, string>();
                 // A throwaway instance is created only so its public properties can be listed. T
                 // needs a public parameterless constructor.
@@ -83,24 +83,24 @@ namespace WelveLio
                     }
                 }
 
-                var cc = Workbook2.Tables[0].Columns.Count;
+                var cc = sheetData.Tables[0].Columns.Count;
                 for (int ColumnIndex = 0; ColumnIndex < cc; ColumnIndex++)
                 {
                     // Every column in the sheet must match a configured BannerName after trimming.
                     // One unknown header aborts the whole import through the catch below.
-                    if (!oldColumName.ContainsKey(Workbook2.Tables[0].Columns[ColumnIndex].ColumnName.Trim()))
+                    if (!oldColumName.ContainsKey(sheetData.Tables[0].Columns[ColumnIndex].ColumnName.Trim()))
                     {
-                        throw new Exception("数据库字段" + Workbook2.Tables[0].Columns[ColumnIndex].ColumnName.Trim() + "不存在！");
+                        throw new Exception("数据库字段" + sheetData.Tables[0].Columns[ColumnIndex].ColumnName.Trim() + "不存在！");
                     }
                     else
                     {
                         var val = string.Empty;
-                        var oneValue = oldColumName.TryGetValue(Workbook2.Tables[0].Columns[ColumnIndex].ColumnName.Trim(), out val);
+                        var oneValue = oldColumName.TryGetValue(sheetData.Tables[0].Columns[ColumnIndex].ColumnName.Trim(), out val);
                         // The sheet column is renamed to the property name, so later lookups by
                         // val reach this column. oldColumName is still needed to recover the
                         // header text for messages.
-                        Workbook2.Tables[0].Columns[ColumnIndex].ColumnName = val;
-                        var rowType = Workbook2.Tables[0].Columns[ColumnIndex].DataType;
+                        sheetData.Tables[0].Columns[ColumnIndex].ColumnName = val;
+                        var rowType = sheetData.Tables[0].Columns[ColumnIndex].DataType;
                         var newType = typeof(string);
                         switch (ColumItems[val]["ColumType"])
                         {
@@ -139,20 +139,20 @@ namespace WelveLio
                             DataColumn newColumn = new DataColumn();
                             newColumn.ColumnName = (val + "__TempValue");
                             newColumn.DataType = newType;
-                            Workbook2.Tables[0].Columns.Add(newColumn);
+                            sheetData.Tables[0].Columns.Add(newColumn);
 
                             if (newType == typeof(string))
                             {
-                                for (int j1 = 0; j1 < Workbook2.Tables[0].Rows.Count; j1++)
+                                for (int j1 = 0; j1 < sheetData.Tables[0].Rows.Count; j1++)
                                 {
-                                    Workbook2.Tables[0].Rows[j1][val + "__TempValue"] = Workbook2.Tables[0].Rows[j1][val].ToString();
+                                    sheetData.Tables[0].Rows[j1][val + "__TempValue"] = sheetData.Tables[0].Rows[j1][val].ToString();
                                 }
                             }
                             else if (newType == typeof(DateTime))
                             {
-                                for (int j1 = 0; j1 < Workbook2.Tables[0].Rows.Count; j1++)
+                                for (int j1 = 0; j1 < sheetData.Tables[0].Rows.Count; j1++)
                                 {
-                                    var oneValues = Workbook2.Tables[0].Rows[j1][val].ToString().Trim();
+                                    var oneValues = sheetData.Tables[0].Rows[j1][val].ToString().Trim();
                                     try
                                     {
                                         // Empty date cells are skipped, so the typed column stays
@@ -166,7 +166,7 @@ namespace WelveLio
                                             // The reported row is the 1-based index among data
                                             // rows. The header row is not counted.
                                             errItem1.ExcelErrRow = j1 + 1;
-                                            errItem1.ExcelErrColumn = Workbook2.Tables[0].Columns[ColumnIndex].ColumnName.Trim();
+                                            errItem1.ExcelErrColumn = sheetData.Tables[0].Columns[ColumnIndex].ColumnName.Trim();
                                             errItem1.ErrInfo = "第" + errItem1.ExcelErrRow + "行数据[" + oneKeys.ToString() + "]格式错误(日期格式为：2000/01/01或2000-01-01或20000101)！";
                                             errItems.Add(errItem1);
                                             continue;
@@ -177,7 +177,7 @@ namespace WelveLio
                                             // yyyyMMdd. For example, "20000101" becomes
                                             // "2000-01-01".
                                             oneValues = oneValues.Substring(0, 4) + "-" + oneValues.Substring(4, 2) + "-" + oneValues.Substring(6, 2);
-                                            Workbook2.Tables[0].Rows[j1][val + "__TempValue"] = Convert.ToDateTime(oneValues);
+                                            sheetData.Tables[0].Rows[j1][val + "__TempValue"] = Convert.ToDateTime(oneValues);
                                         }
                                         else if (oneValues.Length >= 8 && oneValues.Length < 10 && oneValues.Contains("-"))
                                         {
@@ -185,7 +185,7 @@ namespace WelveLio
                                             // "2000-1-1", is passed straight to
                                             // Convert.ToDateTime. That call uses the current
                                             // culture.
-                                            Workbook2.Tables[0].Rows[j1][val + "__TempValue"] = Convert.ToDateTime(oneValues);
+                                            sheetData.Tables[0].Rows[j1][val + "__TempValue"] = Convert.ToDateTime(oneValues);
                                         }
                                         else if (oneValues.Length >= 10)
                                         {
@@ -198,18 +198,18 @@ namespace WelveLio
                                             DateTime parsedDate;
                                             if (DateTime.TryParse(oneValues, out parsedDate))
                                             {
-                                                Workbook2.Tables[0].Rows[j1][val + "__TempValue"] = parsedDate.Date;
+                                                sheetData.Tables[0].Rows[j1][val + "__TempValue"] = parsedDate.Date;
                                             }
                                             else
                                             {
                                                 oneValues = oneValues.Substring(0, 4) + "-" + oneValues.Substring(5, 2) + "-" + oneValues.Substring(8, 2);
-                                                Workbook2.Tables[0].Rows[j1][val + "__TempValue"] = Convert.ToDateTime(oneValues);
+                                                sheetData.Tables[0].Rows[j1][val + "__TempValue"] = Convert.ToDateTime(oneValues);
                                             }
                                         }
                                         else
                                         {
-                                            oneValues = DateTime.FromOADate(Convert.ToInt32(Workbook2.Tables[0].Rows[j1][val])).ToString("d");
-                                            Workbook2.Tables[0].Rows[j1][val + "__TempValue"] = Convert.ToDateTime(oneValues);
+                                            oneValues = DateTime.FromOADate(Convert.ToInt32(sheetData.Tables[0].Rows[j1][val])).ToString("d");
+                                            sheetData.Tables[0].Rows[j1][val + "__TempValue"] = Convert.ToDateTime(oneValues);
                                         }
                                     }
                                     catch (Exception ex1)
@@ -217,7 +217,7 @@ namespace WelveLio
                                         var oneKeys1 = oldColumName.First(m => m.Value == val).Key;
                                         ExcelImportErrorInfo errItem2 = new ExcelImportErrorInfo();
                                         errItem2.ExcelErrRow = j1 + 1;
-                                        errItem2.ExcelErrColumn = Workbook2.Tables[0].Columns[ColumnIndex].ColumnName.Trim();
+                                        errItem2.ExcelErrColumn = sheetData.Tables[0].Columns[ColumnIndex].ColumnName.Trim();
                                         errItem2.ErrInfo = "第" + errItem2.ExcelErrRow + "行数据[" + oneKeys1.ToString() + "]格式错误(日期格式为：2000/01/01或2000-01-01或20000101)！";
                                         errItems.Add(errItem2);
                                     }
@@ -225,20 +225,20 @@ namespace WelveLio
                             }
                             else if (newType == typeof(int))
                             {
-                                for (int j1 = 0; j1 < Workbook2.Tables[0].Rows.Count; j1++)
+                                for (int j1 = 0; j1 < sheetData.Tables[0].Rows.Count; j1++)
                                 {
                                     try
                                     {
                                         // An empty cell makes Convert.ToInt32 throw on "", so
                                         // blank cells in int columns are reported as type errors.
-                                        Workbook2.Tables[0].Rows[j1][val + "__TempValue"] = Convert.ToInt32(Workbook2.Tables[0].Rows[j1][val].ToString());
+                                        sheetData.Tables[0].Rows[j1][val + "__TempValue"] = Convert.ToInt32(sheetData.Tables[0].Rows[j1][val].ToString());
                                     }
                                     catch (Exception ex1)
                                     {
                                         var oneKeys = oldColumName.First(m => m.Value == val).Key;
                                         ExcelImportErrorInfo errItem2 = new ExcelImportErrorInfo();
                                         errItem2.ExcelErrRow = j1 + 1;
-                                        errItem2.ExcelErrColumn = Workbook2.Tables[0].Columns[ColumnIndex].ColumnName.Trim();
+                                        errItem2.ExcelErrColumn = sheetData.Tables[0].Columns[ColumnIndex].ColumnName.Trim();
                                         errItem2.ErrInfo = "第" + errItem2.ExcelErrRow + "行数据[" + oneKeys.ToString() + "]类型错误(应为整数类型)！";
                                         errItems.Add(errItem2);
                                     }
@@ -246,7 +246,7 @@ namespace WelveLio
                             }                            
                             else if (newType == typeof(decimal))
                             {
-                                for (int j1 = 0; j1 < Workbook2.Tables[0].Rows.Count; j1++)
+                                for (int j1 = 0; j1 < sheetData.Tables[0].Rows.Count; j1++)
                                 {
                                     try
                                     {
@@ -255,11 +255,11 @@ namespace WelveLio
                                             // The text form is tried first. If that fails, the raw
                                             // cell object is converted, and only a second failure
                                             // is logged as an error.
-                                            Workbook2.Tables[0].Rows[j1][val + "__TempValue"] = Convert.ToDecimal(Workbook2.Tables[0].Rows[j1][val].ToString());
+                                            sheetData.Tables[0].Rows[j1][val + "__TempValue"] = Convert.ToDecimal(sheetData.Tables[0].Rows[j1][val].ToString());
                                         }
                                         catch
                                         {
-                                            Workbook2.Tables[0].Rows[j1][val + "__TempValue"] = Convert.ToDecimal(Workbook2.Tables[0].Rows[j1][val]);
+                                            sheetData.Tables[0].Rows[j1][val + "__TempValue"] = Convert.ToDecimal(sheetData.Tables[0].Rows[j1][val]);
                                         }
                                     }
                                     catch (Exception ex1)
@@ -267,7 +267,7 @@ namespace WelveLio
                                         var oneKeys = oldColumName.First(m => m.Value == val).Key;
                                         ExcelImportErrorInfo errItem2 = new ExcelImportErrorInfo();
                                         errItem2.ExcelErrRow = j1 + 1;
-                                        errItem2.ExcelErrColumn = Workbook2.Tables[0].Columns[ColumnIndex].ColumnName.Trim();
+                                        errItem2.ExcelErrColumn = sheetData.Tables[0].Columns[ColumnIndex].ColumnName.Trim();
                                         errItem2.ErrInfo = "第" + errItem2.ExcelErrRow + "行数据[" + oneKeys.ToString() + "]类型错误(应为整数类型)！";
                                         errItems.Add(errItem2);
                                     }
@@ -278,9 +278,9 @@ namespace WelveLio
                             // The loop at 279 then swaps each copy in.
                             colDateTimeList.Add(val);
                         }
-                        for (int j1 = 0; j1 < Workbook2.Tables[0].Rows.Count; j1++)
+                        for (int j1 = 0; j1 < sheetData.Tables[0].Rows.Count; j1++)
                         {
-                            var oneValues = Workbook2.Tables[0].Rows[j1][val].ToString().Trim();
+                            var oneValues = sheetData.Tables[0].Rows[j1][val].ToString().Trim();
                             // Length is measured in bytes of Encoding.Default, which matches the
                             // message's rule that one Chinese character counts as two. A limit of
                             // -1 turns the check off.
@@ -289,7 +289,7 @@ namespace WelveLio
                                 var oneKeys = oldColumName.First(m => m.Value == val).Key;
                                 ExcelImportErrorInfo errItem2 = new ExcelImportErrorInfo();
                                 errItem2.ExcelErrRow = j1 + 1;
-                                errItem2.ExcelErrColumn = Workbook2.Tables[0].Columns[ColumnIndex].ColumnName.Trim();
+                                errItem2.ExcelErrColumn = sheetData.Tables[0].Columns[ColumnIndex].ColumnName.Trim();
                                 errItem2.ErrInfo = "第" + errItem2.ExcelErrRow + "行数据[" + oneKeys.ToString() + "]应该小于" + colLength + "个字长度(1个汉字=2个字长)！";
                                 errItems.Add(errItem2);
                             }
@@ -298,7 +298,7 @@ namespace WelveLio
                                 var oneKeys = oldColumName.First(m => m.Value == val).Key;
                                 ExcelImportErrorInfo errItem2 = new ExcelImportErrorInfo();
                                 errItem2.ExcelErrRow = j1 + 1;
-                                errItem2.ExcelErrColumn = Workbook2.Tables[0].Columns[ColumnIndex].ColumnName.Trim();
+                                errItem2.ExcelErrColumn = sheetData.Tables[0].Columns[ColumnIndex].ColumnName.Trim();
                                 errItem2.ErrInfo = "第" + errItem2.ExcelErrRow + "行数据[" + oneKeys.ToString() + "]应该等于" + colLength + "个字长度(1个汉字=2个字长)！";
                                 errItems.Add(errItem2);
                             }
@@ -326,7 +326,7 @@ namespace WelveLio
                                             var oneKeys = oldColumName.First(m => m.Value == val).Key;
                                             ExcelImportErrorInfo errItem2 = new ExcelImportErrorInfo();
                                             errItem2.ExcelErrRow = j1 + 1;
-                                            errItem2.ExcelErrColumn = Workbook2.Tables[0].Columns[ColumnIndex].ColumnName.Trim();
+                                            errItem2.ExcelErrColumn = sheetData.Tables[0].Columns[ColumnIndex].ColumnName.Trim();
                                             errItem2.ErrInfo = "第" + errItem2.ExcelErrRow + "行数据[" + oneKeys.ToString() + "]数据类型错误(应为浮点型):" + oneLenCompare;
                                             errItems.Add(errItem2);
                                         }
@@ -343,17 +343,17 @@ namespace WelveLio
                 // under the property name.
                 for (int j = 0; j < colDateTimeList.Count; j++)
                 {
-                    Workbook2.Tables[0].Columns.Remove(colDateTimeList[j]);
-                    Workbook2.Tables[0].Columns[colDateTimeList[j] + "__TempValue"].ColumnName = colDateTimeList[j];
+                    sheetData.Tables[0].Columns.Remove(colDateTimeList[j]);
+                    sheetData.Tables[0].Columns[colDateTimeList[j] + "__TempValue"].ColumnName = colDateTimeList[j];
                 }
                 // colVisible receives only columns that exist in ColumItems. Because Add is used,
                 // a key the caller already supplied would throw.
-                foreach (DataColumn column in Workbook2.Tables[0].Columns)
+                foreach (DataColumn column in sheetData.Tables[0].Columns)
                 {
                     if (ColumItems.ContainsKey(column.ColumnName))
                         colVisible.Add(column.ColumnName, ColumItems[column.ColumnName]["BannerName"]);
                 }
-                outList = MapTableToList<T>(Workbook2.Tables[0], oldColumName);
+                outList = MapTableToList<T>(sheetData.Tables[0], oldColumName);
             }
             catch (Exception ex)
             {
