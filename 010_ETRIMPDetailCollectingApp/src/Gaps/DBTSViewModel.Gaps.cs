@@ -20,21 +20,21 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class DBTSViewModel : ObservableObject
     {
-        private bool H0ToX51EJU;
-        private bool GndoS9IaoD;
-        private string ASpo4KU0BD;
-        private string EZBo6cbCnP;
-        private Visibility n8jog2jqTY;
-        private string N9Wo83XxdT;
-        private string RKloVsoK57;
-        private ObservableCollection<ListBoxItemClickWPF> mrsoUprBn8 = new ObservableCollection<ListBoxItemClickWPF>();
-        private Visibility EX8obR4vaR;
-        private int NjToZw4VGQ = 1;
-        private int MpioRkn7nZ = 200;
-        private int KDko34vOoq;
+        private bool isAllSelected;
+        private bool waitImg;
+        private string _searchItem;
+        private string searchWatermark;
+        private Visibility searchVis;
+        private string queryBgdNo;
+        private string declarationSorting;
+        private ObservableCollection<ListBoxItemClickWPF> _listBoxItems = new ObservableCollection<ListBoxItemClickWPF>();
+        private Visibility emptyFilterVisibility;
+        private int pageCurrent = 1;
+        private int _pageSize = 200;
+        private int nMax;
         private IList<int> rDooqiuTK5 = new List<int>();
-        private DataGridLength OE3oH3GZwX;
-        private bool NjdoAHyh3m;
+        private DataGridLength btnDataMergeWidth;
+        private bool isAllSelectedLeftShow;
 
         /// <summary>实体属性(EntityProperty.xml) and the chosen entity's field definitions</summary>
         private Dictionary<string, Dictionary<string, object>> entityProperties;

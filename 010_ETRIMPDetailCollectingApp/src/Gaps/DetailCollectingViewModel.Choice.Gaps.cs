@@ -24,7 +24,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <summary>申报表 (key: the table's LoadView name, value: its caption) the table choice lists</summary>
         public Dictionary<string, string> TableNameMap
         {
-            get { return ykUYPw1tI9; }
+            get { return tableNameMap; }
         }
 
         #region constructor (.Constructor)

@@ -45,21 +45,21 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         // obfuscated fields (backing fields of the properties in .SCQueryAndDelete and others)
         private TorvoNix.DataBizLogic Du5YJKCoHw;
-        private Dictionary<string, string> ykUYPw1tI9;
+        private Dictionary<string, string> tableNameMap;
         private ObservableCollection<ListBoxItemClickWPF> JwaxXVIb63;
         private ObservableCollection<DataGridColumn> SVLYKSnIst;
-        private ObservableCollection<Selected> lntxWn3GsV;
+        private ObservableCollection<Selected> allSelectedCollection;
         private ListBoxItemClickWPF qSbxu9tDda;
         private int L6Ux89C78k;
         private int kJkxgPpuTs;
         private List<string> FqixLSHaUT = new List<string>();
         private Visibility AAPxNp7pjQ, AfvxAliSNn, Lh0xHHWVCa, Nq6xSlEuHw, Phbx49itqk, oDcxbbQybq, ynZxd9o3Ai;
         private DataGridLength KuixMua6Cf;
-        private string LOXxfFJ9FP, Nh5xOS8DyY, TPqxve2JKW, eBMx2ilcq2, oXjxxIwEKL, yeuxpMCTHH;
-        private ObservableCollection<string> Mr6xD3NjnO = new ObservableCollection<string>();
+        private string LOXxfFJ9FP, Nh5xOS8DyY, _declarationSorting, eBMx2ilcq2, oXjxxIwEKL, yeuxpMCTHH;
+        private ObservableCollection<string> searchItemDataSouce = new ObservableCollection<string>();
         private int Tr9xj6429y;
         private ColumnTemp fMYYELmrjs;
-        private Dictionary<string, string> n25Yru1cXe;
+        private Dictionary<string, string> declarationColumns;
         private IList<int> oSdxU8bE4K;
         private int oXiYzksXl4;
         private bool yiexV4fesK;

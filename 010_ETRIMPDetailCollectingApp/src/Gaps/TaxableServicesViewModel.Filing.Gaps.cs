@@ -36,7 +36,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <summary>实体属性 (EntityProperty.xml, read by the tab's LoadEntityProperty)</summary>
         private Dictionary<string, Dictionary<string, object>> DataDic
         {
-            get { return P7Obn0XYvu; }
+            get { return _dataDic; }
         }
 
         /// <summary>实体编码: the entity the tab lists, as its column load names it</summary>

@@ -24,14 +24,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class TaxableServicesViewModel
     {
-        private ObservableCollection<ListBoxItemClickWPF> X4iLuicu7r;
+        private ObservableCollection<ListBoxItemClickWPF> listBoxItems;
         private Visibility CouLXnmyas;
         private string ScELUaBhLj;
-        private int T9RL4vITDW;
-        private int HPYL6NDi8m;
-        private int XL3LgXsGwY;
+        private int _pageCurrent;
+        private int _pageSize;
+        private int nMax;
         private IList<int> P2uL8gePWF;
-        private Dictionary<string, Dictionary<string, object>> P7Obn0XYvu;
+        private Dictionary<string, Dictionary<string, object>> _dataDic;
         private Dictionary<string, Dictionary<string, string>> t6kblnE6H3;
         private Dictionary<string, string> EwlbEdxaff;
         private DetailCollectionBizLogic sLQbiJ4O5g;
@@ -46,11 +46,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <summary>初始化对象: the obfuscated fields take their starting values</summary>
         private void YMroie2bWMwfVI2r2Pv()
         {
-            X4iLuicu7r = new ObservableCollection<ListBoxItemClickWPF>();
+            listBoxItems = new ObservableCollection<ListBoxItemClickWPF>();
             P2uL8gePWF = new List<int>();
             EwlbEdxaff = new Dictionary<string, string>();
-            T9RL4vITDW = 1;
-            HPYL6NDi8m = 200;
+            _pageCurrent = 1;
+            _pageSize = 200;
         }
 
         /// <summary>the business logic under the names the pieces read (the same objects the constructor made)</summary>

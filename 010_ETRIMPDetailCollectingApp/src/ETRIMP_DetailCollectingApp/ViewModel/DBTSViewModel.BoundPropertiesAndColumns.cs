@@ -57,8 +57,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// </summary>
         public bool IsAllSelected
         {
-            get { return H0ToX51EJU; }
-            set { H0ToX51EJU = value; RaisePropertyChanged("IsAllSelected"); }
+            get { return isAllSelected; }
+            set { isAllSelected = value; RaisePropertyChanged("IsAllSelected"); }
         }
 
         /// <summary>
@@ -66,8 +66,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// </summary>
         public bool WaitImg
         {
-            get { return GndoS9IaoD; }
-            set { GndoS9IaoD = value; RaisePropertyChanged("WaitImg"); }
+            get { return waitImg; }
+            set { waitImg = value; RaisePropertyChanged("WaitImg"); }
         }
 
         /// <summary>
@@ -75,14 +75,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// </summary>
         public string SearchItem
         {
-            get { return ASpo4KU0BD; }
-            set { ASpo4KU0BD = value; RaisePropertyChanged("SearchItem"); }
+            get { return _searchItem; }
+            set { _searchItem = value; RaisePropertyChanged("SearchItem"); }
         }
 
         public string SearchWatermark
         {
-            get { return EZBo6cbCnP; }
-            set { EZBo6cbCnP = value; RaisePropertyChanged("SearchWatermark"); }
+            get { return searchWatermark; }
+            set { searchWatermark = value; RaisePropertyChanged("SearchWatermark"); }
         }
 
         /// <summary>
@@ -90,8 +90,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// </summary>
         public Visibility SearchVis
         {
-            get { return n8jog2jqTY; }
-            set { n8jog2jqTY = value; RaisePropertyChanged("SearchVis"); }
+            get { return searchVis; }
+            set { searchVis = value; RaisePropertyChanged("SearchVis"); }
         }
 
         /// <summary>
@@ -99,8 +99,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// </summary>
         public string QueryBgdNo
         {
-            get { return N9Wo83XxdT; }
-            set { N9Wo83XxdT = value; RaisePropertyChanged("QueryBgdNo"); }
+            get { return queryBgdNo; }
+            set { queryBgdNo = value; RaisePropertyChanged("QueryBgdNo"); }
         }
 
         /// <summary>
@@ -108,8 +108,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// </summary>
         public string DeclarationSorting
         {
-            get { return RKloVsoK57; }
-            set { RKloVsoK57 = value; }
+            get { return declarationSorting; }
+            set { declarationSorting = value; }
         }
 
         /// <summary>
@@ -117,14 +117,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// </summary>
         public ObservableCollection<ListBoxItemClickWPF> ListBoxItems
         {
-            get { return mrsoUprBn8; }
-            set { mrsoUprBn8 = value; RaisePropertyChanged("ListBoxItems"); }
+            get { return _listBoxItems; }
+            set { _listBoxItems = value; RaisePropertyChanged("ListBoxItems"); }
         }
 
         public Visibility EmptyFilterVisibility
         {
-            get { return EX8obR4vaR; }
-            set { EX8obR4vaR = value; RaisePropertyChanged("EmptyFilterVisibility"); }
+            get { return emptyFilterVisibility; }
+            set { emptyFilterVisibility = value; RaisePropertyChanged("EmptyFilterVisibility"); }
         }
 
         /// <summary>
@@ -132,8 +132,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// </summary>
         public int PageCurrent
         {
-            get { return NjToZw4VGQ; }
-            set { NjToZw4VGQ = value; RaisePropertyChanged("PageCurrent"); }
+            get { return pageCurrent; }
+            set { pageCurrent = value; RaisePropertyChanged("PageCurrent"); }
         }
 
         /// <summary>
@@ -141,8 +141,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// </summary>
         public int PageSize
         {
-            get { return MpioRkn7nZ; }
-            set { MpioRkn7nZ = value; RaisePropertyChanged("PageSize"); }
+            get { return _pageSize; }
+            set { _pageSize = value; RaisePropertyChanged("PageSize"); }
         }
 
         /// <summary>
@@ -150,8 +150,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// </summary>
         public int NMax
         {
-            get { return KDko34vOoq; }
-            set { KDko34vOoq = value; RaisePropertyChanged("NMax"); }
+            get { return nMax; }
+            set { nMax = value; RaisePropertyChanged("NMax"); }
         }
 
         /// <summary>
@@ -180,8 +180,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// </summary>
         public DataGridLength BtnDataMergeWidth
         {
-            get { return OE3oH3GZwX; }
-            set { OE3oH3GZwX = value; RaisePropertyChanged("BtnDataMergeWidth"); }
+            get { return btnDataMergeWidth; }
+            set { btnDataMergeWidth = value; RaisePropertyChanged("BtnDataMergeWidth"); }
         }
 
         /// <summary>
@@ -189,10 +189,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// </summary>
         public bool IsAllSelectedLeftShow
         {
-            get { return NjdoAHyh3m; }
+            get { return isAllSelectedLeftShow; }
             set
             {
-                NjdoAHyh3m = value; RaisePropertyChanged("IsAllSelectedLeftShow");
+                isAllSelectedLeftShow = value; RaisePropertyChanged("IsAllSelectedLeftShow");
             }
         }
 

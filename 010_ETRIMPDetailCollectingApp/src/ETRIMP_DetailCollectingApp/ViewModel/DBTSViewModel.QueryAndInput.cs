@@ -41,7 +41,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 Action callback = null;
 
                 //初始化页面
-                filterTexts = (from c in mrsoUprBn8 select c.ListBoxItemText).ToList();
+                filterTexts = (from c in _listBoxItems select c.ListBoxItemText).ToList();
                 if (callback == null)
                 {
                     callback = new Action(RestoreScrollChangedAfterQuery);

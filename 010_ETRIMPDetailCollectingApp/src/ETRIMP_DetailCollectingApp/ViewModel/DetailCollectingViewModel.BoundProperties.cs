@@ -79,8 +79,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// </summary>
         public ObservableCollection<Selected> AllSelectedCollection
         {
-            set { lntxWn3GsV = value; }
-            get { return lntxWn3GsV; }
+            set { allSelectedCollection = value; }
+            get { return allSelectedCollection; }
         }
 
         /// <summary>
@@ -102,8 +102,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             // Keyed by column number, holding the display name. Replacing the dictionary raises no
             // change notice.
-            set { n25Yru1cXe = value; }
-            get { return n25Yru1cXe; }
+            set { declarationColumns = value; }
+            get { return declarationColumns; }
         }
 
 
@@ -242,10 +242,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// </summary>
         public ObservableCollection<string> SearchItemDataSouce
         {
-            get { return Mr6xD3NjnO; }
+            get { return searchItemDataSouce; }
             set
             {
-                Mr6xD3NjnO = value;
+                searchItemDataSouce = value;
                 RaisePropertyChanged("SearchItemDataSouce");
             }
         }
@@ -340,10 +340,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             // Setting the sort column raises no change notice, so nothing bound to it refreshes on
             // its own.
-            get { return TPqxve2JKW; }
+            get { return _declarationSorting; }
             set
             {
-                TPqxve2JKW = value;
+                _declarationSorting = value;
             }
         }
 

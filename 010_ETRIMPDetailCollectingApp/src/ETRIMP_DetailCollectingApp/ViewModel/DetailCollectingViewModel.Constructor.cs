@@ -26,7 +26,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // repeated key, so the keys must stay distinct. Values may repeat: 460 and 1850 both
             // map to 4302.
             // guard: the keys are hidden strings; an empty one (as here) means no table map (a second "" key would throw)
-            ykUYPw1tI9 = string.IsNullOrEmpty(GetString(2002)) ? new System.Collections.Generic.Dictionary<string, string>() : new System.Collections.Generic.Dictionary<string, string>
+            tableNameMap = string.IsNullOrEmpty(GetString(2002)) ? new System.Collections.Generic.Dictionary<string, string>() : new System.Collections.Generic.Dictionary<string, string>
             {
                 { GetString(2002), GetString(4154) },
                 { GetString(4174), GetString(4192) },
@@ -66,19 +66,19 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             _detailCollectionBizLogic = new DradaZo.DetailCollectionBizLogic();
             _xmlManager = new ETRIMP_Common.CommonXmlManager();
             _entityXml = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, object>>();
-            lntxWn3GsV = new System.Collections.ObjectModel.ObservableCollection<DetailEntities.Selected>();
+            allSelectedCollection = new System.Collections.ObjectModel.ObservableCollection<DetailEntities.Selected>();
             // SelectedDC and SelectedDCLeftShow are set through their properties, not fields, so
             // any logic in those setters runs during construction.
             SelectedDC = new System.Collections.Generic.Dictionary<string, DetailEntities.Selected>();
             SVLYKSnIst = new System.Collections.ObjectModel.ObservableCollection<System.Windows.Controls.DataGridColumn>();
-            n25Yru1cXe = new System.Collections.Generic.Dictionary<string, string>();
+            declarationColumns = new System.Collections.Generic.Dictionary<string, string>();
             fMYYELmrjs = new Entities.ColumnTemp();
             zTXxe2nZlF = new System.Collections.ObjectModel.ObservableCollection<Entities.ColumnTemp>();
             // Stays true for the rest of construction and gates the export button check further
             // down.
             _isLoading = true;
             _groupByField = GetString(5078);
-            Mr6xD3NjnO = new System.Collections.ObjectModel.ObservableCollection<string>();
+            searchItemDataSouce = new System.Collections.ObjectModel.ObservableCollection<string>();
             _sortField = GetString(5094);
             qSbxu9tDda = new ElraDor.WPFControl.ListBoxItemClickWPF(GetString(5112));
             JwaxXVIb63 = new System.Collections.ObjectModel.ObservableCollection<ElraDor.WPFControl.ListBoxItemClickWPF>();
@@ -139,7 +139,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 ColumnIntVisibility = System.Windows.Visibility.Collapsed;
                 CheckTable = GetString(460);
                 LoadColumns(GetString(460));
-                // Matches the ykUYPw1tI9 value for key 460, which was just loaded into
+                // Matches the tableNameMap value for key 460, which was just loaded into
                 // CheckTable and LoadColumns.
                 TableName = GetString(4302);
                 YMWidth = 180;
@@ -156,7 +156,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 ColumnIntVisibility = System.Windows.Visibility.Visible;
                 CheckTable = GetString(1850);
                 LoadColumns(GetString(1850));
-                // Matches the ykUYPw1tI9 value for key 1850, so TableName agrees with
+                // Matches the tableNameMap value for key 1850, so TableName agrees with
                 // CheckTable in this branch too.
                 TableName = GetString(4302);
                 YMWidth = 260;
@@ -179,7 +179,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
 
             // When no tab has been set up yet, the first tab and the DBTS view model default to
-            // the table pair 2002/4154 from ykUYPw1tI9.
+            // the table pair 2002/4154 from tableNameMap.
             if (!IsTabInitialized())
             {
                 FirstTabItemName = GetString(5158);

@@ -59,7 +59,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
             // Runs after the list is filled, so the first option is selected by default whenever
             // the backing list and the one just filled are the same.
-            SearchItem = Mr6xD3NjnO[0];
+            SearchItem = searchItemDataSouce[0];
         }
         #endregion
 

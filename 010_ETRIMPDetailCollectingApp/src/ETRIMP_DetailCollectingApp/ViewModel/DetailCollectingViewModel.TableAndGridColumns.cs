@@ -58,8 +58,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     checktable = CheckTable;
                     CheckTable = e[1];
                     // The lookup throws KeyNotFoundException for a table name missing from
-                    // ykUYPw1tI9. That exception is caught below.
-                    TableName = ykUYPw1tI9[CheckTable];
+                    // tableNameMap. That exception is caught below.
+                    TableName = tableNameMap[CheckTable];
 
                     // The declared form of the tag carries more parts. e[3] and e[4] are always
                     // read, then e[5] when e[3] contains "2", otherwise e[6]. So the tag needs at
@@ -189,14 +189,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <param name="e"></param>
         private void InputProvinceCity(string e = "ExportDetailDeclarationEntity")
         {
-            if (n25Yru1cXe == null)
+            if (declarationColumns == null)
             {
-                n25Yru1cXe = new Dictionary<string, string>();
+                declarationColumns = new Dictionary<string, string>();
             }
 
-            if (n25Yru1cXe != null)
+            if (declarationColumns != null)
             {
-                n25Yru1cXe.Clear();
+                declarationColumns.Clear();
             }
 
             // In GST-version mode, the heavy-oil entity's columns come from its input variant

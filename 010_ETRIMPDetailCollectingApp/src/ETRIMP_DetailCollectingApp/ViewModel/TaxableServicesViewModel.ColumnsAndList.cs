@@ -18,8 +18,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     {
         public ObservableCollection<ListBoxItemClickWPF> ListBoxItems
         {
-            get { return X4iLuicu7r; }
-            set { X4iLuicu7r = value; RaisePropertyChanged(StringResources.HiddenStrings.Get(5820)); }
+            get { return listBoxItems; }
+            set { listBoxItems = value; RaisePropertyChanged(StringResources.HiddenStrings.Get(5820)); }
         }
 
         public Visibility EmptyFilterVisibility
@@ -36,20 +36,20 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         public int PageCurrent
         {
-            get { return T9RL4vITDW; }
-            set { T9RL4vITDW = value; NotifyPropertyChanged(this, HiddenString(5936)); }
+            get { return _pageCurrent; }
+            set { _pageCurrent = value; NotifyPropertyChanged(this, HiddenString(5936)); }
         }
 
         public int PageSize
         {
-            get { return HPYL6NDi8m; }
-            set { HPYL6NDi8m = value; NotifyPropertyChanged(this, HiddenString(5962)); }
+            get { return _pageSize; }
+            set { _pageSize = value; NotifyPropertyChanged(this, HiddenString(5962)); }
         }
 
         public int NMax
         {
-            get { return XL3LgXsGwY; }
-            set { XL3LgXsGwY = value; NotifyPropertyChanged(this, HiddenString(5982)); }
+            get { return nMax; }
+            set { nMax = value; NotifyPropertyChanged(this, HiddenString(5982)); }
         }
 
         public IList<int> PageSizeList
@@ -73,10 +73,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         private bool LoadEntityProperty()
         {
-            P7Obn0XYvu = sLQbiJ4O5g.GetEntityProperty();
+            _dataDic = sLQbiJ4O5g.GetEntityProperty();
             // A null result makes this return false; any non-null result, even an empty one,
             // returns true.
-            if (P7Obn0XYvu == null)
+            if (_dataDic == null)
             {
                 return false;
             }
@@ -96,7 +96,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 EwlbEdxaff = new Dictionary<string, string>();
             }
 
-            t6kblnE6H3 = sLQbiJ4O5g.GetEntityColums(P7Obn0XYvu, tableName);
+            t6kblnE6H3 = sLQbiJ4O5g.GetEntityColums(_dataDic, tableName);
             // Only metadata rows that pass the check below become columns; the rest are skipped.
             foreach (var key in t6kblnE6H3.Keys)
             {
@@ -310,7 +310,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // The list items are projected into a new list at this point, so later changes to
                 // ListBoxItems do not change this query.
                 pXTLSdSNKw =
-                    X4iLuicu7r.Select(bxQUP3p4JI).ToList();
+                    listBoxItems.Select(bxQUP3p4JI).ToList();
 
                 callback = BY1U0Gr4tm;
                 // Results are handled in the callback, not after this call returns.
