@@ -1,6 +1,6 @@
 // Piece of DetailCollectingViewModel written for the pieces brought in with it:
 // (the screen's query condition InputCollection is .InputCollectionAndBadData's own now; its names stand in
-// Gaps/DetailCollectingViewModel.InputCollection.Gaps.cs; the constructor is piece .Constructor, its helpers in
+// Gaps/DetailCollectingViewModel.InputCollection.Gaps.cs; the constructor is DetailCollectingViewModel.Constructor.cs, its helpers in
 // Gaps/DetailCollectingViewModel.Choice.Gaps.cs)
 // - the command handlers the command properties of .RefreshAndCommands/.QueryAndCommands name and no built piece declares,
 //   each doing the job its name and command tell, through the pieces' own methods;

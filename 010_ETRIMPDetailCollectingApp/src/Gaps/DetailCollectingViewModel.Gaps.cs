@@ -18,7 +18,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class DetailCollectingViewModel : ObservableObject
     {
-        // fields set by the constructor (piece .Constructor) and read by the property pieces
+        // fields set by the constructor (DetailCollectingViewModel.Constructor.cs) and read by the property pieces
         private Visibility _partVisibility1, _partVisibility2, _partVisibility3, _partVisibility4, _partVisibility5,
             _partVisibility6, _partVisibility7, _partVisibility8, _partVisibility9, _partVisibility10,
             _partVisibility11, _partVisibility12, _partVisibility13, _partVisibility14;

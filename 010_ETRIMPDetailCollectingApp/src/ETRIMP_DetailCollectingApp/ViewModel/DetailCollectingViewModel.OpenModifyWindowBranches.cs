@@ -16,7 +16,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     public partial class DetailCollectingViewModel : ObservableObject
     {
         /// <summary>
-        /// The branches of OpenModifyWindow (piece .OpenModifyWindow) whose dialogs cannot be built, moved aside: the SC tax table
+        /// The branches of OpenModifyWindow (DetailCollectingViewModel.OpenModifyWindow.cs) whose dialogs cannot be built, moved aside: the SC tax table
         /// (nsb_info), the WM export and the WM purchase dialogs.
         /// </summary>
         private void OpenModifyWindowBranches(Selected selected)
