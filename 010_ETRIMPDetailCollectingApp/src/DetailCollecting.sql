@@ -12,7 +12,7 @@ create view if not exists V_QUERY_BGD_CKD_HWCKSB_INFO as select * from hwcksb_in
 -- 不达标存档: the archive rows (SC, WM)
 create table if not exists hwck_ba (hwckba_ID text, ba_date datetime, sb_date datetime, sb_ym text);
 create table if not exists ckba_info (ckba_ID text, ba_date datetime, sb_date datetime, sb_ym text);
--- the SC table choice's other tables, each read through its view (ObraRen DetailCollectingViewModel.3 QueryExecute_SC,
+-- the SC table choice's other tables, each read through its view (DetailCollectingViewModel.SCQueryAndDelete QueryExecute_SC,
 -- which groups the first five by ID, IEPORT_FLAG: cmdy_info above, cksh_info and bnsh_info below hold them too), shyd_fk's
 -- table ships with 042 (FeedbackReadIn.sql), the entities tshz_fb and jljg_info hold no field: the period the condition names
 create table if not exists cysm_info (cysm_ID text, KeyValue text, b_rmb_amt decimal, bgd_no text, cy_amt decimal, cy_bl decimal, dlzm_no text, i_rmb_amt decimal, sb_flag text, sb_no text, sb_ym text, inv_no text, i_usd_amt decimal, b_usd_amt decimal, cy_reason text, note text, sh_flag text, flag text, ID integer primary key, IEPORT_FLAG text);
@@ -84,7 +84,7 @@ create table if not exists D_fpxx_nsrlx (FPCODE_ID text, FP_DM text, BP_NO text,
 create table if not exists wSBXT_sbtemp_dtl (wSBXT_sbtemp_dtl_ID text);
 create table if not exists tbBihl (sb_ym text, bicode text, hl decimal, isactive int);
 create table if not exists bgbm_info (sfz_y text);
--- the entry dialogs' checks and lookups that no line above ships (issue 58 item 9): the declared months the SC cysm,
+-- the entry dialogs' checks and lookups that no line above ships: the declared months the SC cysm,
 -- bnsh, cksh and cmdy dialogs count (sc_sb_info, declare_info, wft_bgd1_info) and the declarations the cysm dialog looks
 -- its numbers up in (sc_bgd_info); the table the WM cmdy dialog saves into (AddUpdCmdyInfoViewModel: the WM cmdy_info
 -- entity's columns); the monthly rates each dialog reads for a currency and a month (SC bnsh bilv_jsrq, WM cksh

@@ -1,5 +1,5 @@
-// The DBTS (统计表申报) tab view model: the fields its pieces (ObraRen DBTSViewModel.cs/.2/.3, ETRIMP
-// DBTSViewModel.2) read and that are declared nowhere, and the helpers their constructor and queries
+// The DBTS (统计表申报) tab view model: the fields its pieces (DBTSViewModel.BoundPropertiesAndColumns/.QueryAndInput/.NOSortAndLeftShow,
+// DBTSViewModel.Properties) read and that are declared nowhere, and the helpers their constructor and queries
 // call, written from what their results are used for.
 using System;
 using System.Collections.Generic;
@@ -20,40 +20,40 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class DBTSViewModel : ObservableObject
     {
-        private bool H0ToX51EJU;
-        private bool GndoS9IaoD;
-        private string ASpo4KU0BD;
-        private string EZBo6cbCnP;
-        private Visibility n8jog2jqTY;
-        private string N9Wo83XxdT;
-        private string RKloVsoK57;
-        private ObservableCollection<ListBoxItemClickWPF> mrsoUprBn8 = new ObservableCollection<ListBoxItemClickWPF>();
-        private Visibility EX8obR4vaR;
-        private int NjToZw4VGQ = 1;
-        private int MpioRkn7nZ = 200;
-        private int KDko34vOoq;
+        private bool isAllSelected;
+        private bool waitImg;
+        private string _searchItem;
+        private string searchWatermark;
+        private Visibility searchVis;
+        private string queryBgdNo;
+        private string declarationSorting;
+        private ObservableCollection<ListBoxItemClickWPF> _listBoxItems = new ObservableCollection<ListBoxItemClickWPF>();
+        private Visibility emptyFilterVisibility;
+        private int pageCurrent = 1;
+        private int _pageSize = 200;
+        private int nMax;
         private IList<int> rDooqiuTK5 = new List<int>();
-        private DataGridLength OE3oH3GZwX;
-        private bool NjdoAHyh3m;
+        private DataGridLength btnDataMergeWidth;
+        private bool isAllSelectedLeftShow;
 
         /// <summary>实体属性(EntityProperty.xml) and the chosen entity's field definitions</summary>
-        private Dictionary<string, Dictionary<string, object>> shUoh1JSyL;
+        private Dictionary<string, Dictionary<string, object>> entityProperties;
         private Dictionary<string, Dictionary<string, string>> kvIotMelO4;
         private Dictionary<string, string> YVro2mcOnT;
         private readonly DetailCollectionBizLogic QpQF5DfNKo = new DetailCollectionBizLogic();
         private readonly DataBizLogic BxXF1raFo2 = new DataBizLogic();
 
         /// <summary>勾选的申报行, keyed by the row's unique key</summary>
-        private Dictionary<string, Selected> R8coxsE9LB = new Dictionary<string, Selected>();
+        private Dictionary<string, Selected> checkedRows = new Dictionary<string, Selected>();
 
         /// <summary>申报号生成的语句批</summary>
         private List<string> UeZoeSCQT1 = new List<string>();
 
         /// <summary>查询条件(筛选框的文本)</summary>
-        private List<string> d2noLWxQeF = new List<string>();
+        private List<string> filterTexts = new List<string>();
 
         /// <summary>完成时间的查询区间 (nothing sets it, so the query takes the rows that have a completion time)</summary>
-        private DeclareTimeRange KNtod6w0qr;
+        private DeclareTimeRange completionTimeRange;
 
         /// <summary>申报完成时间的区间: the lower bound, and the upper bound the bonded system adds when given</summary>
         private class DeclareTimeRange
@@ -139,11 +139,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <summary>字段来源: the entity's check definitions and table</summary>
         private void LlSQZVa6Q6(string entityName)
         {
-            if (shUoh1JSyL == null)
+            if (entityProperties == null)
             {
                 LoadEntityProperty();
             }
-            EntityAttribute = shUoh1JSyL == null ? null : QpQF5DfNKo.GetEntityColums(shUoh1JSyL, entityName);
+            EntityAttribute = entityProperties == null ? null : QpQF5DfNKo.GetEntityColums(entityProperties, entityName);
             TableName = entityName;
         }
 

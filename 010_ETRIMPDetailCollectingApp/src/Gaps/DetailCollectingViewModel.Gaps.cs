@@ -1,7 +1,7 @@
 // Fields and small obfuscator helpers of DetailCollectingViewModel that its pieces use and that are
 // declared in no piece. Each is typed as its uses need; a helper has a body only where its uses show
 // its job (a property get/set, a string comparison, a dispatcher call). The numbered text accessors
-// GetString / mbsYeL09GGLPFnpJwd go to the empty hidden-string provider (string.Empty).
+// GetString / HiddenString go to the empty hidden-string provider (string.Empty).
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -18,7 +18,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class DetailCollectingViewModel : ObservableObject
     {
-        // fields set by the constructor (piece .2) and read by the property pieces
+        // fields set by the constructor (DetailCollectingViewModel.Constructor.cs) and read by the property pieces
         private Visibility _partVisibility1, _partVisibility2, _partVisibility3, _partVisibility4, _partVisibility5,
             _partVisibility6, _partVisibility7, _partVisibility8, _partVisibility9, _partVisibility10,
             _partVisibility11, _partVisibility12, _partVisibility13, _partVisibility14;
@@ -43,23 +43,23 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private string _showDataCurrentNum;
         private Visibility _ltTextShow;
 
-        // obfuscated fields (backing fields of the properties in ObraRen .3 and others)
+        // obfuscated fields (backing fields of the properties in .SCQueryAndDelete and others)
         private TorvoNix.DataBizLogic Du5YJKCoHw;
-        private Dictionary<string, string> ykUYPw1tI9;
+        private Dictionary<string, string> tableNameMap;
         private ObservableCollection<ListBoxItemClickWPF> JwaxXVIb63;
         private ObservableCollection<DataGridColumn> SVLYKSnIst;
-        private ObservableCollection<Selected> lntxWn3GsV;
+        private ObservableCollection<Selected> allSelectedCollection;
         private ListBoxItemClickWPF qSbxu9tDda;
         private int L6Ux89C78k;
         private int kJkxgPpuTs;
         private List<string> FqixLSHaUT = new List<string>();
         private Visibility AAPxNp7pjQ, AfvxAliSNn, Lh0xHHWVCa, Nq6xSlEuHw, Phbx49itqk, oDcxbbQybq, ynZxd9o3Ai;
         private DataGridLength KuixMua6Cf;
-        private string LOXxfFJ9FP, Nh5xOS8DyY, TPqxve2JKW, eBMx2ilcq2, oXjxxIwEKL, yeuxpMCTHH;
-        private ObservableCollection<string> Mr6xD3NjnO = new ObservableCollection<string>();
+        private string LOXxfFJ9FP, Nh5xOS8DyY, _declarationSorting, eBMx2ilcq2, oXjxxIwEKL, yeuxpMCTHH;
+        private ObservableCollection<string> searchItemDataSouce = new ObservableCollection<string>();
         private int Tr9xj6429y;
         private ColumnTemp fMYYELmrjs;
-        private Dictionary<string, string> n25Yru1cXe;
+        private Dictionary<string, string> declarationColumns;
         private IList<int> oSdxU8bE4K;
         private int oXiYzksXl4;
         private bool yiexV4fesK;
@@ -67,9 +67,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private ObservableCollection<ColumnTemp> zTXxe2nZlF;
         private bool fdxxtuJSEB, jwwxYWbU11;
         private bool oiTxhwKkBF;
-        private TalviFen.BizXMLLogic ttsY1ImhF2 = new TalviFen.BizXMLLogic();
+        private TalviFen.BizXMLLogic bizXmlLogic = new TalviFen.BizXMLLogic();
         /// <summary>the field map GetTableFields loads: the one EntityXml holds (the archive reads it as dicValueClassDataGrid)</summary>
-        private Dictionary<string, Dictionary<string, object>> KVcYnrbZZ6
+        private Dictionary<string, Dictionary<string, object>> tableFieldMap
         {
             get { return _entityXml; }
             set { _entityXml = value; }
@@ -82,12 +82,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         // numbered hidden-string accessors: the empty lookup provider
         private static string GetString(int index)
         {
-            return SxuSJoZZI4TCidj5AGO.DEaEZhZslc5ldvqKa70.ny4l5DgUEA(index);
+            return StringResources.HiddenStrings.Get(index);
         }
 
-        private static string mbsYeL09GGLPFnpJwd(int index)
+        private static string HiddenString(int index)
         {
-            return SxuSJoZZI4TCidj5AGO.DEaEZhZslc5ldvqKa70.ny4l5DgUEA(index);
+            return StringResources.HiddenStrings.Get(index);
         }
 
         // obfuscator wrappers whose uses show the job
@@ -142,17 +142,17 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             item.RemoveClick += handler;
         }
 
-        private static string gKK9mYgbIobpnqTenr0(Type type)
+        private static string TypeNameOf(Type type)
         {
             return type.Name;
         }
 
-        private static bool utmmeTg1XKYIfdZEJNM(string first, string second)
+        private static bool SameText(string first, string second)
         {
             return first == second;
         }
 
-        private static bool fWPpWwgTI5PXIlsYwy8(string first, string second)
+        private static bool TextEquals(string first, string second)
         {
             return first == second;
         }

@@ -1,5 +1,5 @@
-// Piece of ImportViewModel (the main screen's import window, opened by ETRIMP DetailCollectingViewModel.11 ImportCom)
-// written for its built pieces (ObraRen .cs, .2, .3, .6, ETRIMP .2): what they call and no piece declares.
+// Piece of ImportViewModel (the main screen's import window, opened by DetailCollectingViewModel.SearchAndImport ImportCom)
+// written for its built pieces (.FieldsAndProperties, .ImportWorker, .FieldValidation, .Commands, .FilePathAndImport): what they call and no piece declares.
 // - the window's entity (EntityName, which its openers set) and the constructor's steps (RegisterValidation,
 //   InitializeEntityXml, LoadLocalDataDictionary's InvokeAction/GetActionOwner/LoadCodeCaches, ReadOptionFlag);
 // - the worker's obfuscated fields, under their names beside the fields they are (as 012's import does), and its helpers;
@@ -27,8 +27,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <summary>the chosen file</summary>
         private string utG4hJ4yWt { get { return FilePath; } }
 
-        /// <summary>the import's messages: a run with any is reported as failed (ETRIMP .2 _backgroundWorker_RunWorkerCompleted)</summary>
-        private readonly StringBuilder wggS16oRgi = new StringBuilder();
+        /// <summary>the import's messages: a run with any is reported as failed (.FilePathAndImport _backgroundWorker_RunWorkerCompleted)</summary>
+        private readonly StringBuilder importMessages = new StringBuilder();
 
         private BackgroundWorker NvCSyCZdn9 { get { return _backgroundWorker; } set { _backgroundWorker = value; } }
 
@@ -39,14 +39,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private ETRIMP_BusinessLogic.BatchModifying r4TSPcq4yN { get { return _batchModifying; } }
 
         /// <summary>the entity the opener imports into (EntityName)</summary>
-        private string dk8SEmPSns;
+        private string importEntityName;
 
-        /// <summary>the entity's fields (GWEXzkKFIE): by column, the key first; the key's name</summary>
-        private Dictionary<string, Dictionary<string, string>> hEASwcqW1K;
+        /// <summary>the entity's fields (LoadEntityFields): by column, the key first; the key's name</summary>
+        private Dictionary<string, Dictionary<string, string>> entityFields;
         private string nPSS5RywA1;
 
         /// <summary>the screen's auto-calculated and not imported fields of the entity</summary>
-        private List<string> yfrSQ7werH;
+        private List<string> nonImportFields;
         private List<string> dtP4ZfsxQy;
 
         /// <summary>the fields taken in upper case (none named here)</summary>
@@ -86,10 +86,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// </summary>
         public string EntityName
         {
-            get { return dk8SEmPSns; }
+            get { return importEntityName; }
             set
             {
-                dk8SEmPSns = value;
+                importEntityName = value;
                 SelectedEntityName = value;
             }
         }
@@ -141,13 +141,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         #endregion
 
         #region the worker's helpers
-        /// <summary>数据导入 starts the import (ETRIMP .2 Import)</summary>
+        /// <summary>数据导入 starts the import (.FilePathAndImport Import)</summary>
         private void wClXIWHIHq()
         {
             Import();
         }
 
-        /// <summary>the worker's body (ObraRen .2 worker_DoWork)</summary>
+        /// <summary>the worker's body (.ImportWorker worker_DoWork)</summary>
         private void _backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             worker_DoWork(sender, e);
@@ -166,19 +166,19 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// is read into the field of its name, and none is required (IsReadOnly "false": no setting names required fields).
         /// The entity is the one named with its edition ("SC.gjys_sb": the taxable tab's ImportBack), else the screen's chosen one
         /// </summary>
-        private void GWEXzkKFIE(string entityName)
+        private void LoadEntityFields(string entityName)
         {
             Type named = typeof(Selected).Assembly.GetType("DetailEntities." + entityName);
             Selected entity = named != null ? (Selected)Activator.CreateInstance(named) : (Selected)DetailCollectingViewModel.instance.AsEntity;
             _selectedTableName = DetailCollectingViewModel.instance.GetEntityTableName(entity.GetType().Name);
             string key = entity.GetPrimaryKeyName() ?? string.Empty;
-            hEASwcqW1K = new Dictionary<string, Dictionary<string, string>> { { key, Field(key, string.Empty) } };
+            entityFields = new Dictionary<string, Dictionary<string, string>> { { key, Field(key, string.Empty) } };
             EntityAttribute = new Dictionary<string, Dictionary<string, string>>();
             foreach (DataRow column in new DataOperate().SqlQuery("select name, type from pragma_table_info(?)", new[] { _selectedTableName }).Tables[0].Rows)
             {
                 string name = column["name"].ToString();
                 if (name != key)
-                    hEASwcqW1K[name] = EntityAttribute[name] = Field(name, column["type"].ToString());
+                    entityFields[name] = EntityAttribute[name] = Field(name, column["type"].ToString());
             }
         }
 
@@ -210,7 +210,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             return messages.Length == 0;
         }
 
-        /// <summary>the field check of the worker's rows (ObraRen .3 ValidateFieldValue)</summary>
+        /// <summary>the field check of the worker's rows (.FieldValidation ValidateFieldValue)</summary>
         private bool LbaX5MNkgP(string importType, string fieldName, object value, out string message)
         {
             return ValidateFieldValue(importType, fieldName, value, out message);
@@ -219,7 +219,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     }
 
     /// <summary>
-    /// The tables the worker writes another product's kinds to when not declaring (ObraRen ImportViewModel.2 names them
+    /// The tables the worker writes another product's kinds to when not declaring (ImportViewModel.ImportWorker names them
     /// ETRIMP_DetailCollectingApp.ViewModel.ViewModel.*): their names stand nowhere, empty as the kinds' constants
     /// </summary>
     internal static class ViewModel
@@ -243,7 +243,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     }
 
     /// <summary>
-    /// The import window's result texts (ETRIMP ImportViewModel.2: Util.GetString(UIconstant.*, counts)): their resource
+    /// The import window's result texts (ImportViewModel.FilePathAndImport: Util.GetString(UIconstant.*, counts)): their resource
     /// table stands nowhere, so, as the hidden-string lookups, GetString holds no strings and returns string.Empty
     /// </summary>
     internal static class Util

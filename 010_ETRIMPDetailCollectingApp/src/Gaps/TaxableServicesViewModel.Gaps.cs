@@ -1,7 +1,7 @@
-// The taxable-services (应税服务) tab view model: the fields its pieces (ObraRen TaxableServicesViewModel.cs,
-// ETRIMP TaxableServicesViewModel.2) read and that are declared nowhere, the obfuscator's small call
+// The taxable-services (应税服务) tab view model: the fields its pieces (TaxableServicesViewModel.ColumnsAndList,
+// TaxableServicesViewModel.ConstructorAndFields) read and that are declared nowhere, the obfuscator's small call
 // helpers (each does the one call its uses show), and the constructor/query helpers, written from what
-// their results are used for. The numbered texts (pDYkwt2Ai8WoNgoUnyv) go to the empty hidden-string
+// their results are used for. The numbered texts (HiddenString) go to the empty hidden-string
 // provider (string.Empty).
 using System;
 using System.Collections.Generic;
@@ -24,21 +24,21 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class TaxableServicesViewModel
     {
-        private ObservableCollection<ListBoxItemClickWPF> X4iLuicu7r;
+        private ObservableCollection<ListBoxItemClickWPF> listBoxItems;
         private Visibility CouLXnmyas;
         private string ScELUaBhLj;
-        private int T9RL4vITDW;
-        private int HPYL6NDi8m;
-        private int XL3LgXsGwY;
+        private int _pageCurrent;
+        private int _pageSize;
+        private int nMax;
         private IList<int> P2uL8gePWF;
-        private Dictionary<string, Dictionary<string, object>> P7Obn0XYvu;
+        private Dictionary<string, Dictionary<string, object>> _dataDic;
         private Dictionary<string, Dictionary<string, string>> t6kblnE6H3;
         private Dictionary<string, string> EwlbEdxaff;
         private DetailCollectionBizLogic sLQbiJ4O5g;
         private DataBizLogic VgabotJ25E;
 
         /// <summary>勾选的行, keyed by the row's unique key</summary>
-        private Dictionary<string, Selected> buqbKIP0nl = new Dictionary<string, Selected>();
+        private Dictionary<string, Selected> checkedRows = new Dictionary<string, Selected>();
 
         /// <summary>查询条件(筛选框的文本)</summary>
         private List<string> pXTLSdSNKw = new List<string>();
@@ -46,26 +46,26 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <summary>初始化对象: the obfuscated fields take their starting values</summary>
         private void YMroie2bWMwfVI2r2Pv()
         {
-            X4iLuicu7r = new ObservableCollection<ListBoxItemClickWPF>();
+            listBoxItems = new ObservableCollection<ListBoxItemClickWPF>();
             P2uL8gePWF = new List<int>();
             EwlbEdxaff = new Dictionary<string, string>();
-            T9RL4vITDW = 1;
-            HPYL6NDi8m = 200;
+            _pageCurrent = 1;
+            _pageSize = 200;
         }
 
         /// <summary>the business logic under the names the pieces read (the same objects the constructor made)</summary>
-        private static void fdtaTO2SI4tjjHWVg3j(TaxableServicesViewModel vm)
+        private static void ShareBizLogics(TaxableServicesViewModel vm)
         {
             vm.VgabotJ25E = vm.dataBizLogic;
             vm.sLQbiJ4O5g = vm.detailCollectionBizLogic;
         }
 
-        private static bool k4TvdM2RhpiOxN14g8Z(DataBizLogic logic)
+        private static bool HasZeroTaxRate(DataBizLogic logic)
         {
             return logic.IsHaveZeroTaxRate();
         }
 
-        private static void opEyyD2Fhd4MbDwObnk(ListBoxItemClickWPF item, ListBoxItemClickWPF.RemoveClickHandle handler)
+        private static void AddRemoveClickHandler(ListBoxItemClickWPF item, ListBoxItemClickWPF.RemoveClickHandle handler)
         {
             item.RemoveClick += handler;
         }
@@ -103,7 +103,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <summary>
         /// 查询后: the page of the tab's rows is read and the wait shade goes. The rows are the entity's
         /// own table ("SC.gjys_sb" -> gjys_sb) of the chosen period (ColumnTemp.ToFilterString), all
-        /// periods when none is chosen. (ETRIMP TaxableServicesViewModel.3's QueryExecute reads *_Q views
+        /// periods when none is chosen. (TaxableServicesViewModel.QueriesAndDelete's QueryExecute reads *_Q views
         /// and SQLHelper clauses that stand nowhere; it is not built.)
         /// </summary>
         private void BY1U0Gr4tm()
@@ -144,139 +144,139 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             return row.IsModuleSelected;
         }
 
-        private static object A9BATQ2otVciualgnjj(Selected row)
+        private static object GetRowUniqueKey(Selected row)
         {
             return row.GetUniqueKey();
         }
 
-        private static void OimWug2B6O5R4l0P3ci(Exception ex, object title)
+        private static void WriteErrorLog(Exception ex, object title)
         {
             CommonFunctions.WriteLog(Convert.ToString(title));
             CommonFunctions.WriteLog(ex);
         }
 
-        private static object pDYkwt2Ai8WoNgoUnyv(int index)
+        private static object HiddenString(int index)
         {
-            return SxuSJoZZI4TCidj5AGO.DEaEZhZslc5ldvqKa70.ny4l5DgUEA(index);
+            return StringResources.HiddenStrings.Get(index);
         }
 
-        private static void jWNJhl2UDJZXEWj5VQl(TaxableServicesViewModel vm, object propertyName)
+        private static void NotifyPropertyChanged(TaxableServicesViewModel vm, object propertyName)
         {
             vm.RaisePropertyChanged(Convert.ToString(propertyName));
         }
 
-        private static bool E8rrIS21ev2FEJfFpMJ(DetailCollectingViewModel vm)
+        private static bool GetNeedIdfa(DetailCollectingViewModel vm)
         {
             return vm.NeedIdfa;
         }
 
-        private static void BwJe0K22uUnnADUyAv8(DetailCollectingViewModel vm, bool value)
+        private static void SetNeedIdfa(DetailCollectingViewModel vm, bool value)
         {
             vm.NeedIdfa = value;
         }
 
-        private static bool NfwbDP2XYdnU9QaQVvK(string value)
+        private static bool IsNullOrEmptyText(string value)
         {
             return string.IsNullOrEmpty(value);
         }
 
-        private static bool X9onHx2uAv5FG3u66G3(string a, object b)
+        private static bool TextEqualsValue(string a, object b)
         {
             return string.Equals(a, Convert.ToString(b));
         }
 
-        private static bool fBAK282IkgmftF0YmIU(string a, object b)
+        private static bool TextMatchesValue(string a, object b)
         {
             return string.Equals(a, Convert.ToString(b));
         }
 
-        private static void iYgo6r2i0nByugg3CnB(Dictionary<string, string> map)
+        private static void ClearStringMap(Dictionary<string, string> map)
         {
             map.Clear();
         }
 
-        private static void iWDvwF2PeC3LMLjanTk(ObservableCollection<ColumnTemp> columns)
+        private static void ClearColumns(ObservableCollection<ColumnTemp> columns)
         {
             columns.Clear();
         }
 
-        private static void yf7I5A2mTEICetqlu1a(Dictionary<string, ColumnTemp> map)
+        private static void ClearColumnMap(Dictionary<string, ColumnTemp> map)
         {
             map.Clear();
         }
 
-        private static int yODa1T2OHSKnmtPmAv0(ObservableCollection<DataGridColumn> columns)
+        private static int CountGridColumns(ObservableCollection<DataGridColumn> columns)
         {
             return columns.Count;
         }
 
-        private static int tCEVrx2wMHWGd0IMWid(ObservableCollection<ColumnTemp> columns)
+        private static int CountColumns(ObservableCollection<ColumnTemp> columns)
         {
             return columns.Count;
         }
 
-        private static int CMKpUb26i8JCGk9mg0t(ObservableCollection<Selected> rows)
+        private static int CountRows(ObservableCollection<Selected> rows)
         {
             return rows.Count;
         }
 
-        private static object b3BjZ92dQhEtvEFCZPN(string xaml)
+        private static object ParseXaml(string xaml)
         {
             return XamlReader.Parse(xaml);
         }
 
-        private static void GlUqY92n1EHxsvTft2t(FrameworkElement element, object dataContext)
+        private static void SetDataContext(FrameworkElement element, object dataContext)
         {
             element.DataContext = dataContext;
         }
 
-        private static void dUMhuI2lRRpSCJ7Gbud(FrameworkElement element, DependencyProperty property, BindingBase binding)
+        private static void SetElementBinding(FrameworkElement element, DependencyProperty property, BindingBase binding)
         {
             element.SetBinding(property, binding);
         }
 
-        private static void n0J8Wc2a9ovQvPhwbO3(DataGridColumn column, object header)
+        private static void SetColumnHeader(DataGridColumn column, object header)
         {
             column.Header = header;
         }
 
-        private static void yIsyG929QYWYK1y876V(DataGridColumn column, DataTemplate template)
+        private static void SetColumnHeaderTemplate(DataGridColumn column, DataTemplate template)
         {
             column.HeaderTemplate = template;
         }
 
-        private static void fHyb5E2hXxM7CYJGQEP(DataGridBoundColumn column, BindingBase binding)
+        private static void SetColumnBinding(DataGridBoundColumn column, BindingBase binding)
         {
             column.Binding = binding;
         }
 
-        private static void OKYclB2ea8Z88nFiqgP(DataGridColumn column, bool readOnly)
+        private static void SetColumnReadOnly(DataGridColumn column, bool readOnly)
         {
             column.IsReadOnly = readOnly;
         }
 
-        private static string Kb43Zt24KW2lgStULRB(DataGridColumn column)
+        private static string GetSortMemberPath(DataGridColumn column)
         {
             return column.SortMemberPath;
         }
 
-        private static BindingBase ITGcuR2tB6eb2ms1Mlf(DataGridColumn column)
+        private static BindingBase GetColumnBinding(DataGridColumn column)
         {
             DataGridBoundColumn bound = column as DataGridBoundColumn;
             return bound == null ? null : bound.Binding;
         }
 
-        private static void WARqKM28CwdPgS0Q5Z5(BindingBase binding, object format)
+        private static void SetStringFormat(BindingBase binding, object format)
         {
             binding.StringFormat = Convert.ToString(format);
         }
 
-        private static Application Nuys6K2vtuAwO2h2Ybx()
+        private static Application GetCurrentApplication()
         {
             return Application.Current;
         }
 
-        private static Dispatcher jfgvbX2Mu1YEMGafQ07(Application app)
+        private static Dispatcher GetDispatcher(Application app)
         {
             return app.Dispatcher;
         }
@@ -296,7 +296,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             dispatcher.Invoke(callback);
         }
 
-        /// <summary>申报/未申报状态 (DetailCollectingViewModel.8 hands the screen's mode on)</summary>
+        /// <summary>申报/未申报状态 (DetailCollectingViewModel.RefreshAndCommands hands the screen's mode on)</summary>
         public void GriViewState(bool isDeclare)
         {
             IsDeclare = isDeclare;

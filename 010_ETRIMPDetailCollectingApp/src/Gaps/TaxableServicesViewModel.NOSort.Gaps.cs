@@ -1,4 +1,4 @@
-// Written for the build: what ObraRen TaxableServicesViewModel.2 (RefreshCollection, QueryData(sender, e, item),
+// Written for the build: what TaxableServicesViewModel.RefreshAndNOSort (RefreshCollection, QueryData(sender, e, item),
 // WMNOSort/SCNOSort) reads and no file declares. The row reads are extension members over the row interface,
 // served from the row itself; the renumbering calls point at DataBizLogic's serial helpers (GetNextSerialNo,
 // GetSqlStatementForDeclaration) under the names the piece calls. The batch goes through ExcuteSql(List<string>),
@@ -18,7 +18,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     public partial class TaxableServicesViewModel
     {
         /// <summary>重排序号的语句批 (WMNOSort/SCNOSort gather their statements here)</summary>
-        private List<string> JL4bmTTe8b = new List<string>();
+        private List<string> noSortStatements = new List<string>();
 
         /// <summary>异常记入日志</summary>
         private static void ManageCrashLog(Exception ex, string appName = "")

@@ -21,18 +21,18 @@ namespace ZaltaVik.ViewModel
 {
     public partial class DoubtfulPointInfoViewModel
     {
-        /// <summary>疑点数据的逻辑 (created in the static constructor, .17)</summary>
+        /// <summary>疑点数据的逻辑 (created in the static constructor, .ListQuery)</summary>
         private static IntelligentBussinessInformationCheckScore AyAlIVDquE;
-        /// <summary>报文规范逻辑 (created in the static constructor, .17)</summary>
+        /// <summary>报文规范逻辑 (created in the static constructor, .ListQuery)</summary>
         private static IntelligentReportDataCheckLogic GyRlBMWvns;
         /// <summary>审核反馈成果 (property Ds)</summary>
         private DataSet CVoGpuFM8U;
         /// <summary>省市名称 (CITYNO -> PROVINCENAME)</summary>
-        private Dictionary<string, string> c2ulrpsHwo;
+        private Dictionary<string, string> provinceNamesByCity;
         /// <summary>全部审核反馈 (the list the query box filters)</summary>
-        private ObservableCollection<shyd_fk> ERLG2wkkSC;
+        private ObservableCollection<shyd_fk> allAuditFeedback;
         /// <summary>预申报出口明细 (备案号 check of area 632601)</summary>
-        private ObservableCollection<ExportDetailDeclarationEntity> J72GoMlPDj;
+        private ObservableCollection<ExportDetailDeclarationEntity> preDeclaredExportDetails;
 
         /// <summary>打印/查询后 logic (report codes, after-query count)</summary>
         private DeclarationProgressBizLogic chtlvuFRio
@@ -47,11 +47,11 @@ namespace ZaltaVik.ViewModel
             Task.Factory.StartNew(() =>
             {
                 QueryDataList();
-                ERLG2wkkSC = shfkList;
+                allAuditFeedback = shfkList;
             });
         }
 
-        /// <summary>疑点处理: the screen's feedback records go to the doubt-handling dialog (ShowDoubtHandling, .18), which nothing opened.</summary>
+        /// <summary>疑点处理: the screen's feedback records go to the doubt-handling dialog (ShowDoubtHandling, .DoubtHandlingAndMessages), which nothing opened.</summary>
         public System.Windows.Input.ICommand DoubtHandlingCommand
         {
             get { return new ElraDor.Helper.RelayCommand(() => ShowDoubtHandling(shfkList.ToList())); }
@@ -135,7 +135,7 @@ namespace ZaltaVik.ViewModel
         }
 
         /// <summary>勾选后: the header box follows the records' boxes.</summary>
-        private void Mbx2all9iW()
+        private void UpdateHeaderCheckBox()
         {
             IfAllSelectQksm();
         }

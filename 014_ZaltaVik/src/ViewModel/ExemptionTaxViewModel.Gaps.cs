@@ -2,7 +2,7 @@
 // other pieces: the obfuscated command handlers joined to the methods that do each command's job, the
 // timers and counters the Tick handlers use, the hidden-string proxy, and the small helpers the
 // constructor and the queries call. Handlers whose job stands only in a piece still left out
-// (.5, .6) are joined in ExemptionTaxViewModel.Joins.cs, left out with those pieces.
+// (.ExemptionDeclarations, .CommandHandlers) are joined in ExemptionTaxViewModel.Joins.cs, left out with those pieces.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -21,10 +21,10 @@ namespace ZaltaVik.ViewModel
         private ElraDor.Helper.RelayCommand CscOEPP2f3;
 
         /// <summary>列头查询条件和 Header 对应 (filled by DeclarationProgressColumnsTable)</summary>
-        private Dictionary<string, string> h9yNKiaQL1;
+        private Dictionary<string, string> columnHeaderConditions;
 
         /// <summary>查询按钮倒计时定时器 (SearchTimer_Tick)</summary>
-        private DispatcherTimer M23N1kqlGD;
+        private DispatcherTimer searchTimer;
 
         /// <summary>查询倒计时 / 刷新倒计时 (values as ResetSearchBtn / ResetRefreshBtn set them)</summary>
         private int SGmNceIwFK = 60;
@@ -32,21 +32,21 @@ namespace ZaltaVik.ViewModel
 
         private int _statusElapsed;
 
-        // Handlers of the commands of their own job left out with .5/.6/.7 (see ExemptionTaxViewModel.Joins.cs).
+        // Handlers of the commands of their own job left out with .ExemptionDeclarations/.CommandHandlers/.SubmitAndCancel (see ExemptionTaxViewModel.Joins.cs).
         private Action Bw2SkS9QXM;
         private Action VJPSDInprq;
         private Action OmuS5HUZ1s;
         private Action hvgSzK5AWh;
 
         /// <summary>当前处理的数据 (the row a command works on)</summary>
-        private YcsblshInfo kJ6ND3K0MW;
+        private YcsblshInfo currentRecord;
         private Action BZ5NduuSEL;
         private Action<System.Windows.Window> JqMN20DIbc;
         private Action ExecuteCheckDoubtfulPoint;
         private Action ExecuteToOfficialDeclaration;
 
         /// <summary>申报处理任务业务逻辑 (the same instance as _declarationProgressBizLogic)</summary>
-        private DeclarationProgressBizLogic RnCNV0inCL
+        private DeclarationProgressBizLogic declarationProgressBizLogic
         {
             get { return _declarationProgressBizLogic; }
         }
@@ -65,13 +65,13 @@ namespace ZaltaVik.ViewModel
             get { return _currentDataSource ?? (_currentDataSource = new DeclarationDataSource(this)); }
         }
 
-        private static string NbTG0UUQMgu4SuxUIqU(int id)
+        private static string HiddenString(int id)
         {
-            return p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(id);
+            return StringResources.HiddenStrings.Get(id);
         }
 
         /// <summary>查询: the search countdown, then the query on the tax platform.</summary>
-        private void n7PSvi53Ly()
+        private void ExecuteQuery()
         {
             if (!HandlerVerify())
             {
@@ -82,14 +82,14 @@ namespace ZaltaVik.ViewModel
         }
 
         /// <summary>刷新: the refresh countdown, then the tab's list read again.</summary>
-        private void YtgSK40plF()
+        private void ExecuteRefresh()
         {
             StartRefresh();
             TabQuery();
         }
 
         /// <summary>翻页</summary>
-        private void YkES84x4Gn()
+        private void ExecutePageChanged()
         {
             TabQuery();
         }
@@ -104,9 +104,9 @@ namespace ZaltaVik.ViewModel
         private void TSFMViewModelInit()
         {
             DeclarationProgressColumnsTable();
-            DeclarationProgressColumns = h9yNKiaQL1;
+            DeclarationProgressColumns = columnHeaderConditions;
             parameterset();
-            hvgSzK5AWh = CancelDeclaration;               // FlowCancelCommand: 注销 (.7)
+            hvgSzK5AWh = CancelDeclaration;               // FlowCancelCommand: 注销 (.SubmitAndCancel)
             JoinLeftOutCommands();
         }
 
@@ -115,9 +115,9 @@ namespace ZaltaVik.ViewModel
         /// <summary>The search countdown timer.</summary>
         private void InitializeControls()
         {
-            M23N1kqlGD = new DispatcherTimer();
-            M23N1kqlGD.Interval = new TimeSpan(0, 0, 0, 1);
-            M23N1kqlGD.Tick += new EventHandler(SearchTimer_Tick);
+            searchTimer = new DispatcherTimer();
+            searchTimer.Interval = new TimeSpan(0, 0, 0, 1);
+            searchTimer.Tick += new EventHandler(SearchTimer_Tick);
         }
 
         /// <summary>状态刷新: every _refreshStatusTime seconds the list is read again while no search runs.</summary>
