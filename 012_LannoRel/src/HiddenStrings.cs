@@ -9,7 +9,7 @@ internal static class Eeyv0bu5LPQ0hxMlLTH
     }
 }
 
-// The same lookup under the name the supplier tab (InvoiceNotificationGhsViewModel.7) calls: string.Empty, no decoder.
+// The same lookup under the name the supplier tab (InvoiceNotificationGhsViewModel.TabsAndQuery) calls: string.Empty, no decoder.
 internal static class StringResourceHelper
 {
     internal static string idRVAJwYyN(int index) => string.Empty;

@@ -1,4 +1,4 @@
-// Written for the build: the decompiled pair types of the red-letter write list (InvoiceNotificationHZWriteViewModel.7's
+// Written for the build: the decompiled pair types of the red-letter write list (InvoiceNotificationHZWriteViewModel.DetailImport's
 // join helpers pair a declaration row with its adjustment code or commodity code).
 namespace LannoRel.ViewModel
 {

@@ -17,7 +17,7 @@ namespace LannoRel.ViewModel
             /// <summary>the tick under the notice query tab's name</summary>
             public bool ischecked { get { return row.Selected; } set { row.Selected = value; } }
 
-            /// <summary>the tick and the row key under the names the query tab's declaration/notice lists use (.7)</summary>
+            /// <summary>the tick and the row key under the names the query tab's declaration/notice lists use (InvoiceNotificationQueryViewModel.DeclarationQuery)</summary>
             public bool ChkSelect { get { return row.Selected; } set { row.Selected = value; } }
 
             public object Key { get { return row.GetPrimaryKeyValue(); } }

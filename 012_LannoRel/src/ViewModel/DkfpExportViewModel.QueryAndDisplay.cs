@@ -203,7 +203,7 @@ namespace LannoRel.ViewModel
             try
             {
                 List<fkdw_fp> khInfoColleciton = (object)_invoice.SelectKhInfo<fkdw_fp>() as List<fkdw_fp>;
-                // The export rows are made by FpmxExport (.10), one per declaration, split document and invoice.
+                // The export rows are made by FpmxExport (.InvoiceDetailExport), one per declaration, split document and invoice.
                 List<GuidanceInvoiceCkbgdFpModel> fpRows = new List<GuidanceInvoiceCkbgdFpModel>();
                 FpmxExport(dtSysinf, guidanceInvoiceCkbgd, fpRows, khInfoColleciton);
                 Application.Current.Dispatcher.Invoke(new System.Action(() => fpRows.ForEach(r => CollectionsDkfp.Add(r))));

@@ -275,7 +275,7 @@ namespace LannoRel.ViewModel
             }
         }
 
-        /// <summary>The remark command (.4 CustomRemarkCommand): .6 DetailExecute opens the custom-remark window for the ticked rows.</summary>
+        /// <summary>The remark command (CustomRemarkCommand in .Commands): DetailExecute in .ExportImportFilter opens the custom-remark window for the ticked rows.</summary>
         private void DoCustomRemarkCommand()
         {
             DetailExecute();
@@ -316,7 +316,7 @@ namespace LannoRel.ViewModel
 
     public partial class DkfpDisplayDataViewModel
     {
-        // The dispatcher actions of the loads, in the order their twins stand in .4.
+        // The dispatcher actions of the loads, in the order their twins stand in .GridHandlers.
         private void vYMK9nLKGN() { ShowWaitImg(); }
         private void kTgKT5mEw7() { ShowWaitImgAgain(); }
         private void kxtKUjWnye() { HideWaitImg(); }

@@ -146,7 +146,7 @@ namespace LannoRel.ViewModel
                     mCYAW6LqqS = false;
                 }
 
-                // The full path: the import (.5) copies the file from it and reads it.
+                // The full path: the import (.ColumnsAndHeaderCheck) copies the file from it and reads it.
                 BrowseDataImportPathText = openFileDialog.FileName;
 
                 //preview err mssage

@@ -1,4 +1,4 @@
-// Written for the build: what the list import's built pieces (.cs, .7, .8) and its openers call and
+// Written for the build: what the list import's built pieces (.cs, .FlyPanels, .Declaration) and its openers call and
 // no piece declares: the checking prompts, the verify and import steps over the chosen Excel file,
 // the certificate-row refresh, the column setup the hub asks for and the reset before a new import.
 using System;
@@ -93,7 +93,7 @@ namespace LannoRel.ViewModel
             }
         }
 
-        /// <summary>imports the chosen file: .5 copies it into the import folder and starts the worker, which runs fp_read_cl</summary>
+        /// <summary>imports the chosen file: .ColumnsAndHeaderCheck copies it into the import folder and starts the worker, which runs fp_read_cl</summary>
         private void DataImportExecute(Window window)
         {
             if (_barInitWorker.IsBusy || string.IsNullOrWhiteSpace(BrowseDataImportPathText))
@@ -233,13 +233,13 @@ namespace LannoRel.ViewModel
             VisibilityPrompt = Visibility.Visible;
         }
 
-        /// <summary>the check of the chosen file: .2 LoadImportData reads it and maps its headers (DataImport), writing nothing</summary>
+        /// <summary>the check of the chosen file: LoadImportData (.ReadData) reads it and maps its headers (DataImport), writing nothing</summary>
         private void VerifyImportData()
         {
             LoadImportData();
         }
 
-        /// <summary>the import of the chosen file: .2 LoadImportData reads and checks it, then .4 Import writes its rows</summary>
+        /// <summary>the import of the chosen file: LoadImportData (.ReadData) reads and checks it, then Import (.ImportAndInitialize) writes its rows</summary>
         private void fp_read_cl()
         {
             lMSA6Im74N = null;
@@ -332,7 +332,7 @@ namespace LannoRel.ViewModel
         internal const string InvoiceControlDC = "InvoiceControlDC";
     }
 
-    /// <summary>the signed-in user as the import reads it. The import (.2 LoadImportData) reads the user's code only as the
+    /// <summary>the signed-in user as the import reads it. The import (LoadImportData in .ReadData) reads the user's code only as the
     /// name of its column settings (013 XmlFile\EntityField.xml, Entities.InvoiceEntities/数据导入: each column's 标题 is the
     /// template's header). Nothing in this edition signs a user in (ETRIMP_Common.SysInformation.UserName is set by
     /// nothing), so the code is a fixed key: the name of the shipped settings' section, not a user's</summary>

@@ -1,4 +1,4 @@
-// Written for the build: what the VAT invoice import's built pieces (.cs, .4, .6, .8) call and no
+// Written for the build: what the VAT invoice import's built pieces (.cs, .ListViewColumns, .ColumnsAndDetection, .WindowActions) call and no
 // piece declares: the obfuscated names of its own fields (bound to the named fields they stand for,
 // or declared beside them), its commands, the file choice, the unmatched-row load, and the columns
 // the hub hands it.
@@ -60,7 +60,7 @@ namespace LannoRel.ViewModel
         /// <summary>the rows read from the chosen workbook</summary>
         private System.Data.DataTable pePae7AR4N { get { return _importDataTable; } set { _importDataTable = value; } }
 
-        // the handlers .2 binds, under their obfuscated names
+        // the handlers .ImportOperation binds, under their obfuscated names
         private void mhoksD8Bnp() { ShowBorderThickness(); }
 
         private void JtMknkutkc() { InfoDetect(); }
@@ -150,7 +150,7 @@ namespace LannoRel.ViewModel
             }
         }
 
-        // the check-detail XML reader (.7 fp_read_cl): the file read (the working copy), the store it reads and writes
+        // the check-detail XML reader (fp_read_cl in .InvoiceReadProcessing): the file read (the working copy), the store it reads and writes
         // (invoiceBizLogic = _invoiceBizLogic), what it counts, and whether invoices already kept are overwritten
         private string sFileName { get { return ocQPf4a6mL; } }
         private InvoiceBizLogic invoiceBizLogic { get { return _invoiceBizLogic; } }
@@ -160,7 +160,7 @@ namespace LannoRel.ViewModel
         private int repeatCount;
         private int importedCount;
 
-        /// <summary>runs, in one transaction, the statements whose texts .7 joined (built with their values by SpecialGsFPGLRules
+        /// <summary>runs, in one transaction, the statements whose texts .InvoiceReadProcessing joined (built with their values by SpecialGsFPGLRules
         /// and 013's GetInvoiceXmlData, kept in the store's Joined); how many ran</summary>
         private static int WriteToXMLFileData(InvoiceBizLogic store, string statements)
         {
@@ -169,7 +169,7 @@ namespace LannoRel.ViewModel
         }
 
         /// <summary>the statement, with its values, that keeps a checked invoice (Efi_M013, in force; its id is the table's own
-        /// number and fp_no the invoice number, as .7 reads them back)</summary>
+        /// number and fp_no the invoice number, as .InvoiceReadProcessing reads them back)</summary>
         private static string SpecialGsFPGLRules(InvoiceBizLogic store, VatInvoice invoice)
         {
             return store.Joined.Add("insert into Efi_M013 (PZ_NUMBER, fp_no, ZP_NUMBER, fp_date, seller, amount, tax, check_date, check_code, IntState) values (?, ?, ?, ?, ?, ?, ?, ?, ?, '1')",
@@ -297,7 +297,7 @@ namespace SeldaLix
 
 namespace LannoRel.ViewModel
 {
-    /// <summary>Written for the build: the import's name for the export invoice type, whose column rules .3 DataImport applies
+    /// <summary>Written for the build: the import's name for the export invoice type, whose column rules DataImport (.DataImport) applies
     /// to it only (the header row ReadData finds, the invoice-amount and quantity columns), as the list import's DataImport
     /// applies its own to 出口发票; VAT invoice rows carry none of those columns.</summary>
     internal static class CurrentEntityType

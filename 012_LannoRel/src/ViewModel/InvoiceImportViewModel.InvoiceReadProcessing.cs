@@ -408,7 +408,7 @@ namespace LannoRel.ViewModel
                     {
                         LoggerFactory.LogCreateStream(ex.StackTrace);
                         // The message box is shown through the application dispatcher, so it runs
-                        // on the UI thread (the overload .2 uses, which Mono also has).
+                        // on the UI thread (the overload .ImportOperation uses, which Mono also has).
                         Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
                             MessageBoxHelper.Error("请重新登录,修复错误!");

@@ -15,7 +15,7 @@ namespace LannoRel.ViewModel
     /// (T2Us7G2y3r = mSearchKeyItem 始发港, AbGsnlPARE = mSearchTypeItem 供应商), the typed filter values
     /// (w05se6xMfQ = mFilterValues) read from the shown chips (MnOsY2H5c2 = ListBoxItems), the entity
     /// description (BBns8vG6Aj), its columns (cgHsLeLnaN) and the dynamic-column map (CSJsKkrv6r); the page
-    /// query under its other names (jXqcGWmyNi, GetLimitData = the paged QueryData of .2) and the select-all
+    /// query under its other names (jXqcGWmyNi, GetLimitData = the paged QueryData of .ColumnsAndQuery) and the select-all
     /// refresh after a load (lyyceop8Pn = RefreshViewData).
     /// </summary>
     public partial class InvoiceNotificationGhsViewModel

@@ -401,7 +401,7 @@ namespace LannoRel.ViewModel{
 		/// 申报表 Bind 新增
 		/// </summary>
 		public ICommand BtnAddCommand{
-			// The add opener (.5) reads the Tag "2", the modify/double-click opener (.4) the tab's Tag "供货商修改":
+			// The add opener (.CommandHandlers) reads the Tag "2", the modify/double-click opener (.SelectionEditExport) the tab's Tag "供货商修改":
 			// add runs under its own Tag and gives the tab's back.
 			get { return new RelayCommand<object>(p => { var tabTag = SelectTag; SelectTag = "2"; AddCustomsNotificationRecord(p); SelectTag = tabTag; });}
 		}

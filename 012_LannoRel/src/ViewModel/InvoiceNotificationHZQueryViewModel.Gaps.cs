@@ -26,8 +26,8 @@ namespace LannoRel.ViewModel
     /// Written for the build: the members of the red-letter query tab (开票通知书红字单查询) that its pieces use and
     /// none declares. The obfuscated fields stand for the entity description (BnvMAtMbj7, from GetEntityProperty),
     /// its columns (XXHM4Dlj4e, from GetEntityColums), the shown-column map (kqGMtx4sxv) and the typed filter texts
-    /// (UePl8vf9ul, read from the shown filter chips); XMOOkVRT2f is the page query of .3 (QueryExecuteData) and
-    /// DB5ObUfT6m the select-all refresh after a load. The command handlers of .2 do the tab's work through the
+    /// (UePl8vf9ul, read from the shown filter chips); XMOOkVRT2f is the page query of .QuerySetup (QueryExecuteData) and
+    /// DB5ObUfT6m the select-all refresh after a load. The command handlers of .PropertiesAndCommands do the tab's work through the
     /// pieces' own methods (QueryData, OpenUpdateForm, DeleteData, SelectedCustomsCollection ...).
     /// </summary>
     public partial class InvoiceNotificationHZQueryViewModel
@@ -144,7 +144,7 @@ namespace LannoRel.ViewModel
             return !DesignerProperties.GetIsInDesignMode(new DependencyObject());
         }
 
-        /// <summary>The tick-all box: the shown rows follow it, and the selection takes every row of every page (.16).</summary>
+        /// <summary>The tick-all box: the shown rows follow it, and the selection takes every row of every page (.WindowFocus).</summary>
         private void CheckAllItems()
         {
             isChecked = IsAllSelected;
@@ -252,7 +252,7 @@ namespace LannoRel.ViewModel
             }
         }
 
-        /// <summary>The sending of the selected notices by e-mail (its worker is in .14).</summary>
+        /// <summary>The sending of the selected notices by e-mail (its worker is in .EmailWorkerAndFilters).</summary>
         private void SendEmail()
         {
             SendEmailWorker worker = new SendEmailWorker();
@@ -265,20 +265,20 @@ namespace LannoRel.ViewModel
             Task.Factory.StartNew(worker.SendEmail).ContinueWith(worker.OnSendEmailCompleted);
         }
 
-        /// <summary>The send's attachments: the folder, then the reports zipped per supplier and one mail each (.7).</summary>
+        /// <summary>The send's attachments: the folder, then the reports zipped per supplier and one mail each (.NotificationEmails).</summary>
         private bool PrepareEmailAttachments(string tempFiles, List<EmailModel> emailModels, StringBuilder msg)
         {
             System.IO.Directory.CreateDirectory(tempFiles);
             return CreateNotificationEmails(tempFiles, emailModels, msg);
         }
 
-        /// <summary>The selected forms are processed after their status check (the worker is in .14).</summary>
+        /// <summary>The selected forms are processed after their status check (the worker is in .EmailWorkerAndFilters).</summary>
         private void CreateInvoice()
         {
             ProcessSelectedRecords(true);
         }
 
-        /// <summary>The selected forms are processed without the status check (the worker is in .14).</summary>
+        /// <summary>The selected forms are processed without the status check (the worker is in .EmailWorkerAndFilters).</summary>
         private void Recover()
         {
             ProcessSelectedRecords(false);

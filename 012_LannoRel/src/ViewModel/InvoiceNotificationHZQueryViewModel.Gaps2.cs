@@ -12,8 +12,8 @@ using DataGridColumn = System.Windows.Controls.DataGridColumn;
 namespace LannoRel.ViewModel
 {
     /// <summary>
-    /// The red-letter query tab's backing fields that its piece .2 (properties and constructor) reads and sets and no piece
-    /// declares; typed as .2 uses them.
+    /// The red-letter query tab's backing fields that its piece .PropertiesAndCommands (properties and constructor) reads and sets and no piece
+    /// declares; typed as .PropertiesAndCommands uses them.
     /// </summary>
     public partial class InvoiceNotificationHZQueryViewModel
     {

@@ -1,8 +1,8 @@
 namespace LannoRel.ViewModel
 {
     /// <summary>
-    /// Written for the build: the constants the red-letter tab's e-mail piece (InvoiceNotificationHZQueryViewModel.7) reads, which stand
-    /// nowhere else. Values are taken from the notice tab's DoSend (InvoiceNotificationQueryViewModel.4), which does the same job with
+    /// Written for the build: the constants the red-letter tab's e-mail piece (InvoiceNotificationHZQueryViewModel.NotificationEmails) reads, which stand
+    /// nowhere else. Values are taken from the notice tab's DoSend (InvoiceNotificationQueryViewModel.PreReviewAndSend), which does the same job with
     /// literal values, where it shows them; otherwise from the names.
     /// </summary>
     internal static class Global
@@ -47,7 +47,7 @@ namespace LannoRel.ViewModel
         public const string CONST_tzd = "Excel";
     }
 
-    /// <summary>Written for the build: the separator the e-mail piece (.7) puts between an address and a phone, a bank and an account.</summary>
+    /// <summary>Written for the build: the separator the e-mail piece (.NotificationEmails) puts between an address and a phone, a bank and an account.</summary>
     internal static class ConstKey
     {
         public const string SPLITSTR_BLANK = " ";

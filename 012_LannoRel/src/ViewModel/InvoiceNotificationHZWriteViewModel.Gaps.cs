@@ -17,7 +17,7 @@ namespace LannoRel.ViewModel
 {
     /// <summary>
     /// Written for the build: the list members of the red-letter write tab (冲红发票选择) that its pieces use and
-    /// none declares: the notice rows (DeclarationsCollection of .13), the red-letter lines of the chosen notice
+    /// none declares: the notice rows (DeclarationsCollection of .BindingProperties), the red-letter lines of the chosen notice
     /// (DeclarationsHzdCollection), the seller-invoice rows (DeclarationsFpDetailCollection), the invoice being
     /// written (DataEntity, a zzsfp) with its error flags (ErrorEntity), the ticked rows, the paging and the filter
     /// chips. Obfuscated names bound to the named ones: creETFDc4P/BHTEUTm9xB = the backing fields of

@@ -80,7 +80,7 @@ namespace LannoRel.ViewModel
             RaisePropertyChanged(propertyName);
         }
 
-        /// <summary>the mails of a send: DoSend (.4) adds one per taxpayer, with its zipped notices attached</summary>
+        /// <summary>the mails of a send: DoSend (.PreReviewAndSend) adds one per taxpayer, with its zipped notices attached</summary>
         private List<EmailModel> CreateEmailModel(string tempFiles)
         {
             Directory.CreateDirectory(tempFiles);
@@ -127,7 +127,7 @@ namespace LannoRel.ViewModel
             return CreateReport(directory);
         }
 
-        /// <summary>one mail send of the chosen rows (.5 SendReport): the reports and mails are made (DoSend), sent,
+        /// <summary>one mail send of the chosen rows (SendReport in .ExcelExportAndSendReport): the reports and mails are made (DoSend), sent,
         /// the folder removed, and the result shown</summary>
         private class SendEmailContext
         {

@@ -7,7 +7,7 @@ using Entities.WM.RiskControlEntities;
 namespace LannoRel.ViewModel
 {
     /// <summary>
-    /// Written for the build: what the query tab's .7 piece (declaration/notice queries, the new-notice dialog) uses and
+    /// Written for the build: what the query tab's .DeclarationQuery piece (declaration/notice queries, the new-notice dialog) uses and
     /// none declares: the chosen supplier's name, the parent's period choice (SearchItem), the error log, the selection summaries.
     /// </summary>
     public partial class InvoiceNotificationQueryViewModel

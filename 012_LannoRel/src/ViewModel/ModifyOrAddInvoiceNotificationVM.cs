@@ -5,7 +5,7 @@ namespace LannoRel.ViewModel
 {
     /// <summary>
     /// 新增/修改开票通知书窗口（WPF_ModifyOrAddInvoiceNotification）的视图模型：
-    /// 承载开票通知书录入视图模型 AddedValuetaxKpTzdViewModel（written from InvoiceNotificationQueryViewModel.7's use; not in the first commit）
+    /// 承载开票通知书录入视图模型 AddedValuetaxKpTzdViewModel（written from InvoiceNotificationQueryViewModel.DeclarationQuery's use; not in the first commit）
     /// </summary>
     public class ModifyOrAddInvoiceNotificationVM : AddUpdBaseVM
     {
