@@ -1,5 +1,5 @@
 -- Tables of ElraDor's shared windows (SQLite) that no other schema defines, in the plainest form the code implies.
--- The options window's save (OptionViewModel.3 SaveOptionInfo, the 保存 button) writes three settings tables through
+-- The options window's save (OptionViewModel.Saving SaveOptionInfo, the 保存 button) writes three settings tables through
 -- 008 DataOperate.Update(table, values), "UPDATE <table> SET ..." with no WHERE: the table's one row, shipped here.
 -- Their columns are those the save names: BaseData_SetOption the general and matching options, BaseData_SetAppInfo the
 -- declaration mode, BaseData_SetGuideBillingOption the guide-billing options (saved while that page shows).

@@ -35,7 +35,7 @@ namespace ElraDor.Model
             get { return _IsTaxRebate; }
             set { _IsTaxRebate = value; RaisePropertyChanged("IsTaxRebate"); }
         }
-        /// <summary>whether the check item is ticked (TelriRix ExportAgentProveConfirmVM.7 SplxCommandMethods: picks the update with or without code and is saved under Name)</summary>
+        /// <summary>whether the check item is ticked (TelriRix ExportAgentProveConfirmVM.GridEditingAndCmname SplxCommandMethods: picks the update with or without code and is saved under Name)</summary>
         private bool _ckqk;
         public bool ckqk
         {
