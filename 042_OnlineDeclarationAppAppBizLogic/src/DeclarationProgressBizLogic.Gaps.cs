@@ -1,7 +1,7 @@
 // Members and helpers the DeclarationProgressBizLogic pieces call but that stand nowhere in the
 // repository, written from their callers. The SQL texts here are the plainest ones their names and
 // callers imply (table and column names from the pieces' own SQL and YcsblshInfo). Where a caller
-// hands a statement on whole (the .9 update pieces), values are quoted with the pieces' own escaping;
+// hands a statement on whole (the update pieces of .AcceptanceAndFormalInsert), values are quoted with the pieces' own escaping;
 // the single statements below take their values as positional parameters (008 DataOperate.SqlQuery /
 // SqlExecuteNonQuery).
 using System;
@@ -241,7 +241,7 @@ namespace OnlineDeclarationAppAppBizLogic
             return "insert into YCSBLSH(YCSBLSH_ID,A0_287_1) values(?,?)";
         }
 
-        /// <summary>The uploaded business's row: ZLZT holds the count Update_bktgYdCount (.7) keeps, none yet; the business
+        /// <summary>The uploaded business's row: ZLZT holds the count Update_bktgYdCount (.CloudAndSigning) keeps, none yet; the business
         /// type names no column of the table.</summary>
         internal string InsertYBDataLSHByPC(string ywId, string ywType, List<string> values)
         {

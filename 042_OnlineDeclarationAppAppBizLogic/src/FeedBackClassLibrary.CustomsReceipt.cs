@@ -1,4 +1,4 @@
-// The updates 014's customs-reply read (WinYZQFKViewModel.5 Read_SCNewXML) runs on this logic after the reply's
+// The updates 014's customs-reply read (WinYZQFKViewModel.SCNewXmlRead Read_SCNewXML) runs on this logic after the reply's
 // tables are saved; they stand nowhere in the repository: written from that caller, in the plainest SQL its names
 // imply. Each copies what a reply table brought (saved under its message name, see FeedbackReadIn.sql) into the
 // local declaration file d_dec_file (or d_jd), matched on srccode; values go in as parameters.

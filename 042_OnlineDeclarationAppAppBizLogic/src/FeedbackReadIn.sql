@@ -1,4 +1,4 @@
--- Tables 014's customs-reply read (ZaltaVik WinYZQFKViewModel.5, 042 FeedBackClassLibrary/IntelligentBussinessInformationCheckScore
+-- Tables 014's customs-reply read (ZaltaVik WinYZQFKViewModel.SCNewXmlRead, 042 FeedBackClassLibrary/IntelligentBussinessInformationCheckScore
 -- .CustomsReceipt.cs, 037 BizLogic.EntScore.cs, 011 IntelligentReportDataCheckLogic.FeedbackReadIn.cs) writes or updates and no
 -- schema in the repository defines (SQLite), in the plainest form their SQL implies. Reply tables are saved under their
 -- message names, one row per record, with the declaration's srccode.

@@ -1,5 +1,5 @@
-// Members 014's customs-reply read (WinYZQFKViewModel.5 Read_SCNewXML) calls on this logic and that stand nowhere
-// in the repository, written from that caller (and the read-in's ShowException, .18): the rows of a reply table, and the statement re-saving one row's
+// Members 014's customs-reply read (WinYZQFKViewModel.SCNewXmlRead Read_SCNewXML) calls on this logic and that stand nowhere
+// in the repository, written from that caller (and the read-in's ShowException, WinYZQFKViewModel.XmlFeedbackUpdate): the rows of a reply table, and the statement re-saving one row's
 // converted code by its key, its values beside it (the caller collects them for UpdateNsbData, whose list runs them as parameters).
 using System.Data;
 
@@ -16,7 +16,7 @@ namespace OnlineDeclarationAppAppBizLogic
             return dao.Query(sql);
         }
 
-        /// <summary>logs a failed step of the feedback read-in under its message (WinYZQFKViewModel.18)</summary>
+        /// <summary>logs a failed step of the feedback read-in under its message (WinYZQFKViewModel.XmlFeedbackUpdate)</summary>
         public static void ShowException(System.Exception e, string message)
         {
             ElraDor.LogTools.LogHelper.WriteLog(e, message);
