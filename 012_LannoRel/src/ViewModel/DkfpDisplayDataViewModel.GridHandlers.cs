@@ -19,7 +19,7 @@ namespace LannoRel.ViewModel
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static bool IsMatchingEntry(Dictionary<string, string> b)
         {
-            return b[Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(618)].Equals(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(640));
+            return b[StringResources.HiddenStrings.Get(618)].Equals(StringResources.HiddenStrings.Get(640));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -75,20 +75,20 @@ namespace LannoRel.ViewModel
 
             // Grid column paths that differ from the query's sort field names are mapped here; any
             // other path is used as the sort field unchanged.
-            if (memberPath == FNWs8ByZTGTK2fZPpAS(19938)) orderName = FNWs8ByZTGTK2fZPpAS(4838);
-            else if (memberPath == FNWs8ByZTGTK2fZPpAS(19960)) orderName = FNWs8ByZTGTK2fZPpAS(20094);
-            else if (memberPath == FNWs8ByZTGTK2fZPpAS(19982)) orderName = FNWs8ByZTGTK2fZPpAS(20110);
-            else if (memberPath == FNWs8ByZTGTK2fZPpAS(20002)) orderName = FNWs8ByZTGTK2fZPpAS(20124);
-            else if (memberPath == FNWs8ByZTGTK2fZPpAS(20026)) orderName = FNWs8ByZTGTK2fZPpAS(20140);
-            else if (memberPath == FNWs8ByZTGTK2fZPpAS(20056)) orderName = FNWs8ByZTGTK2fZPpAS(20152);
-            else if (memberPath == FNWs8ByZTGTK2fZPpAS(20076)) orderName = FNWs8ByZTGTK2fZPpAS(2252);
+            if (memberPath == HiddenString(19938)) orderName = HiddenString(4838);
+            else if (memberPath == HiddenString(19960)) orderName = HiddenString(20094);
+            else if (memberPath == HiddenString(19982)) orderName = HiddenString(20110);
+            else if (memberPath == HiddenString(20002)) orderName = HiddenString(20124);
+            else if (memberPath == HiddenString(20026)) orderName = HiddenString(20140);
+            else if (memberPath == HiddenString(20056)) orderName = HiddenString(20152);
+            else if (memberPath == HiddenString(20076)) orderName = HiddenString(2252);
 
             if (col.Column.SortDirection == ListSortDirection.Ascending)
             {
                 // A previous ascending sort on the column means this click sorts descending; the
                 // sort field gets a suffix, unless the mapped field is empty, in which case no
                 // sort is sent.
-                DeclarationSorting = orderName.Length < 1 ? "" : orderName + FNWs8ByZTGTK2fZPpAS(9330);
+                DeclarationSorting = orderName.Length < 1 ? "" : orderName + HiddenString(9330);
                 col.Column.SortDirection = ListSortDirection.Descending;
             }
             else
@@ -113,7 +113,7 @@ namespace LannoRel.ViewModel
                     var model = ((CheckBox)args.TargetObject).DataContext as GuidanceInvoiceCkbgdFpModel;
                     // The export-invoice layout keys a ticked row by three fields, so one
                     // bgd_no/fp_no pair can appear once per file_name.
-                    string key = model.bgd_no + FNWs8ByZTGTK2fZPpAS(13140) + model.fp_no + FNWs8ByZTGTK2fZPpAS(13140) + model.file_name;
+                    string key = model.bgd_no + HiddenString(13140) + model.fp_no + HiddenString(13140) + model.file_name;
                     if (model.IsChecked)
                     {
                         // The ContainsKey check keeps a repeated ticked notification from throwing
@@ -133,7 +133,7 @@ namespace LannoRel.ViewModel
                     var model = ((CheckBox)args.TargetObject).DataContext as GuindanceInvoiceCkbgdFpZzModel;
                     // The other layout keys rows by bgd_no and fp_no only, so two rows sharing
                     // both map to one entry in SelectedDC.
-                    string key = model.bgd_no + FNWs8ByZTGTK2fZPpAS(13140) + model.fp_no;
+                    string key = model.bgd_no + HiddenString(13140) + model.fp_no;
                     if (model.IsChecked)
                     {
                         if (!SelectedDC.ContainsKey(key))

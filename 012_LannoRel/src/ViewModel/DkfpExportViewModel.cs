@@ -35,7 +35,7 @@ namespace LannoRel.ViewModel
         private readonly InvoiceDataLogic _invoice;
 
         // hidden-string lookup called by the pieces (tables absent: returns string.Empty, decodes nothing)
-        private static string FNWs8ByZTGTK2fZPpAS(int index) => string.Empty;
+        private static string HiddenString(int index) => string.Empty;
 
         private IList<zdkpsysinf_info> _zdkpsysinf = null;
 

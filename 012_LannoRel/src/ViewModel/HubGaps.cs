@@ -233,10 +233,10 @@ namespace LannoRel.ViewModel
             var fp = row as GuidanceInvoiceCkbgdFpModel;
             if (fp != null)
             {
-                return fp.bgd_no + FNWs8ByZTGTK2fZPpAS(13140) + fp.fp_no + FNWs8ByZTGTK2fZPpAS(13140) + fp.file_name;
+                return fp.bgd_no + HiddenString(13140) + fp.fp_no + HiddenString(13140) + fp.file_name;
             }
             var zz = (GuindanceInvoiceCkbgdFpZzModel)row;
-            return zz.bgd_no + FNWs8ByZTGTK2fZPpAS(13140) + zz.fp_no;
+            return zz.bgd_no + HiddenString(13140) + zz.fp_no;
         }
 
         private void UpdateAllSelectedState()

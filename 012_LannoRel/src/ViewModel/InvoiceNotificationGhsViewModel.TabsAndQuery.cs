@@ -106,7 +106,7 @@ namespace LannoRel.ViewModel
                     {
                         WaitImg = false;
                     }));
-                    CommonFunctions.WriteExceptionLog(ex, StringResourceHelper.idRVAJwYyN(5848));
+                    CommonFunctions.WriteExceptionLog(ex, StringResourceHelper.Get(5848));
                 }
             }));
         }

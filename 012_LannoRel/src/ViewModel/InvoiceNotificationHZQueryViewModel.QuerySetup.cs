@@ -65,23 +65,23 @@ namespace LannoRel.ViewModel
         private bool GetListBoxColumn()
         {
             // 所有属性实体
-            this.BnvMAtMbj7 = this._bizLogic.GetEntityProperty(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(562));
+            this.BnvMAtMbj7 = this._bizLogic.GetEntityProperty(StringResources.HiddenStrings.Get(562));
             if (this.BnvMAtMbj7 == null)
             {
                 return false;
             }
 
-            this.QueryColumns.Add(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(2238), Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(5028));
+            this.QueryColumns.Add(StringResources.HiddenStrings.Get(2238), StringResources.HiddenStrings.Get(5028));
 
-            this.QueryColumns.Add(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(2252), Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(5040));
+            this.QueryColumns.Add(StringResources.HiddenStrings.Get(2252), StringResources.HiddenStrings.Get(5040));
 
-            this.QueryColumns.Add(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(5052), Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(5070));
+            this.QueryColumns.Add(StringResources.HiddenStrings.Get(5052), StringResources.HiddenStrings.Get(5070));
 
-            this.QueryColumns.Add(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(5086), Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(5108));
+            this.QueryColumns.Add(StringResources.HiddenStrings.Get(5086), StringResources.HiddenStrings.Get(5108));
 
-            this.QueryColumns.Add(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(4926), Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(4948));
+            this.QueryColumns.Add(StringResources.HiddenStrings.Get(4926), StringResources.HiddenStrings.Get(4948));
 
-            this.QueryColumns.Add(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(5120), Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(5138));
+            this.QueryColumns.Add(StringResources.HiddenStrings.Get(5120), StringResources.HiddenStrings.Get(5138));
 
             return true;
         }
@@ -96,14 +96,14 @@ namespace LannoRel.ViewModel
             var checkBox = new DefinedDataGridCheckBoxColumn();
             
             //绑定数据行的全选取消事件
-            var checkout = new Binding(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(598));
+            var checkout = new Binding(StringResources.HiddenStrings.Get(598));
             checkout.Mode = BindingMode.TwoWay;
             checkout.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
             checkout.ValidatesOnDataErrors = true;
             checkBox.Binding = checkout;
 
             //绑定表头的全选取消事件
-            var checkroot = new Binding(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(106));
+            var checkroot = new Binding(StringResources.HiddenStrings.Get(106));
             checkroot.Source = this;
             checkBox.HeaderBinding = checkroot;
             checkBox.CheckAll = this.CheckAll;
@@ -130,9 +130,9 @@ namespace LannoRel.ViewModel
             }
             foreach(var key in this.XXHM4Dlj4e.Keys)
             {
-                if (this.XXHM4Dlj4e[key][Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(618)].Equals(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(640)))
+                if (this.XXHM4Dlj4e[key][StringResources.HiddenStrings.Get(618)].Equals(StringResources.HiddenStrings.Get(640)))
                 {
-                    this.DeclarationColumns.Add(this.XXHM4Dlj4e[key][Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(652)].ToString(), this.XXHM4Dlj4e[key][Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(664)]);
+                    this.DeclarationColumns.Add(this.XXHM4Dlj4e[key][StringResources.HiddenStrings.Get(652)].ToString(), this.XXHM4Dlj4e[key][StringResources.HiddenStrings.Get(664)]);
                 }
             }
         }
@@ -145,13 +145,13 @@ namespace LannoRel.ViewModel
             var list = new ObservableCollection<ParentClass>();
             // 查询系统自身的数据/方式列表查询
             var sSelectTag = SelectTag.ToString();
-            if (sSelectTag == Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(5856))
+            if (sSelectTag == StringResources.HiddenStrings.Get(5856))
             {
-                if (Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(770) != strWhere)
+                if (StringResources.HiddenStrings.Get(770) != strWhere)
                 {
-                    list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<ckbgd>(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(26242), strWhere, null, pageSize, currentPage, out displayCount, null));
+                    list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<ckbgd>(StringResources.HiddenStrings.Get(26242), strWhere, null, pageSize, currentPage, out displayCount, null));
                     //单证准备查询
-                    DeclarationsCollectionYsc = new ObservableCollection<kp_tzd>(_bizDataLogic.QueryAllData<kp_tzd>(YscKpData, Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(27562)));
+                    DeclarationsCollectionYsc = new ObservableCollection<kp_tzd>(_bizDataLogic.QueryAllData<kp_tzd>(YscKpData, StringResources.HiddenStrings.Get(27562)));
                     IsyscAllSelected = false;
                     IfAllYscHzdSelectMethod(false);
                 }
@@ -159,23 +159,23 @@ namespace LannoRel.ViewModel
                 {
                     list = new ObservableCollection<ParentClass>();
                     //单证准备查询
-                    DeclarationsCollectionYsc = new ObservableCollection<kp_tzd>(_bizDataLogic.QueryAllData<kp_tzd>(YscKpData, Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(27562)));
+                    DeclarationsCollectionYsc = new ObservableCollection<kp_tzd>(_bizDataLogic.QueryAllData<kp_tzd>(YscKpData, StringResources.HiddenStrings.Get(27562)));
                     IsyscAllSelected = false;
                     IfAllYscHzdSelectMethod(false);
                 }
             }
-            else if (sSelectTag == Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(5874))
+            else if (sSelectTag == StringResources.HiddenStrings.Get(5874))
             {
-                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<kp_tzd>(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, out displayCount, null));
+                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<kp_tzd>(StringResources.HiddenStrings.Get(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, out displayCount, null));
             }
-            else if (sSelectTag == Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(5892))
+            else if (sSelectTag == StringResources.HiddenStrings.Get(5892))
             {
-                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<kp_tzd>(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, out displayCount, null));
+                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<kp_tzd>(StringResources.HiddenStrings.Get(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, out displayCount, null));
 
                 // 读取到的清单中如果有数据，则默认查询第一条记录的Detail数据
                 if(list != null && list.Count > 0)
                 {
-                    DeclarationsCollectionBgd = new ObservableCollection<kp_tzd_glxx>(_bizDataLogic.QueryData<kp_tzd_glxx>(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(65), string.Format(CommonSqls.CreateInvoiceDataDetailsSearchSql, ((kp_tzd)list[0]).kp_tzd_id)));
+                    DeclarationsCollectionBgd = new ObservableCollection<kp_tzd_glxx>(_bizDataLogic.QueryData<kp_tzd_glxx>(StringResources.HiddenStrings.Get(65), string.Format(CommonSqls.CreateInvoiceDataDetailsSearchSql, ((kp_tzd)list[0]).kp_tzd_id)));
 
                     // 将是否全选的标识设为TRUE
                     IshzdAllSelected = true;
@@ -188,13 +188,13 @@ namespace LannoRel.ViewModel
                     IfAllhzdSelectMethod(false);
                 }
             }
-            else if (sSelectTag == Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(5914))
+            else if (sSelectTag == StringResources.HiddenStrings.Get(5914))
             {
-                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<kp_hzd>(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, out displayCount, null));
+                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<kp_hzd>(StringResources.HiddenStrings.Get(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, out displayCount, null));
             }
-            else if (sSelectTag == Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(5936))
+            else if (sSelectTag == StringResources.HiddenStrings.Get(5936))
             {
-                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<ghs>(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, out displayCount, null));
+                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<ghs>(StringResources.HiddenStrings.Get(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, out displayCount, null));
             }
             return list;
         }
@@ -208,9 +208,9 @@ namespace LannoRel.ViewModel
             var list = new ObservableCollection<kp_tzd_glxx>();
 
             var sSelectTag = SelectTag.ToString();
-            if (sSelectTag == Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(5892))
+            if (sSelectTag == StringResources.HiddenStrings.Get(5892))
             {
-                list = new ObservableCollection<kp_tzd_glxx>(this._bizDataLogic.QueryData<kp_tzd_glxx>(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(65), string.Format(CommonSqls.CreateInvoiceDataDetailsSearchSql, ((kp_tzd)SelectItem).kp_tzd_id)));
+                list = new ObservableCollection<kp_tzd_glxx>(this._bizDataLogic.QueryData<kp_tzd_glxx>(StringResources.HiddenStrings.Get(65), string.Format(CommonSqls.CreateInvoiceDataDetailsSearchSql, ((kp_tzd)SelectItem).kp_tzd_id)));
             }
             return list;
         }
@@ -222,24 +222,24 @@ namespace LannoRel.ViewModel
         public string InputCollection()
         {
             var whereCause = new StringBuilder();
-            whereCause.Append(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(770));
+            whereCause.Append(StringResources.HiddenStrings.Get(770));
             for (var i = this.UePl8vf9ul.Count - 1; i >= 0; i--)
             {
-                var parames = this.UePl8vf9ul[i].Split(new[] {Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(27586)},
+                var parames = this.UePl8vf9ul[i].Split(new[] {StringResources.HiddenStrings.Get(27586)},
                                                        StringSplitOptions.None);
-                if (parames.Length > 1 && parames[0] == Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(5070))
+                if (parames.Length > 1 && parames[0] == StringResources.HiddenStrings.Get(5070))
                 {
                     this.UePl8vf9ul.Remove(this.UePl8vf9ul[i]);
-                    whereCause.Append(string.Format(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(27596),
+                    whereCause.Append(string.Format(StringResources.HiddenStrings.Get(27596),
                                                     parames[1].Replace("'", "''"),
-                                                    Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(2096)));
+                                                    StringResources.HiddenStrings.Get(2096)));
                 }
             }
 
             var strWhere = AdvancedFilter.GetStrWhereByShowTextAndCols(this.UePl8vf9ul, this.QueryColumns, null, null);
             if (strWhere.Length > 1)
             {
-                whereCause.Append(string.Format(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(6216),
+                whereCause.Append(string.Format(StringResources.HiddenStrings.Get(6216),
                                                 strWhere));
             }
             return whereCause.ToString();

@@ -258,7 +258,7 @@ namespace LannoRel.ViewModel
         internal static class FilterEn
         {
             // hidden-string lookup (tables absent): returns string.Empty, decodes nothing
-            internal static string esLWFaIDxCgrxZ(int index)
+            internal static string Get(int index)
             {
                 return string.Empty;
             }

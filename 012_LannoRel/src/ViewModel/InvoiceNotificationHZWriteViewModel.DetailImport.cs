@@ -300,12 +300,12 @@ namespace LannoRel.ViewModel
 
         private static bool ContainsFilterKey(Dictionary<string, string> b)
         {
-            return b.ContainsKey(ReportFilter.FilterEn.esLWFaIDxCgrxZ(618));
+            return b.ContainsKey(ReportFilter.FilterEn.Get(618));
         }
 
         private static bool FilterKeyMatches(Dictionary<string, string> b)
         {
-            return b[ReportFilter.FilterEn.esLWFaIDxCgrxZ(618)].Equals(ReportFilter.FilterEn.esLWFaIDxCgrxZ(640));
+            return b[ReportFilter.FilterEn.Get(618)].Equals(ReportFilter.FilterEn.Get(640));
         }
 
         private static bool IsUncheckedItem(object b)

@@ -67,7 +67,7 @@ namespace LannoRel.ViewModel
                 && !string.IsNullOrEmpty(DataEntity.fpdm) && !string.IsNullOrEmpty(DataEntity.fphm))
             {
                 string fp = DataEntity.fpdm + DataEntity.fphm;
-                var kp_Fp = _bizDataLogic.QueryEntityByColum<kp_hzd>(c4DNFKYjA3UK02JSkug(6730), c4DNFKYjA3UK02JSkug(6754), fp);
+                var kp_Fp = _bizDataLogic.QueryEntityByColum<kp_hzd>(HiddenString(6730), HiddenString(6754), fp);
                 if (kp_Fp.Count > 0)
                 {
                     // An existing stored record passes only when an invoice is selected, its
@@ -118,7 +118,7 @@ namespace LannoRel.ViewModel
         /// </summary>
         private void AdjustCalcSeAmount(string value, string setvalue)
         {
-            if (value == c4DNFKYjA3UK02JSkug(6782) && !string.IsNullOrEmpty(setvalue))
+            if (value == HiddenString(6782) && !string.IsNullOrEmpty(setvalue))
             {
                 decimal ykQnt = 0;
                 DeclarationsFpDetailCollection.ToList().ForEach(u =>
@@ -151,7 +151,7 @@ namespace LannoRel.ViewModel
                 SelectItemKp_tzd.KCJE = System.Math.Round(SelectItemKp_tzd.BHSJE * SelectItemKp_tzd.KCL / 100, 2);
             }
 
-            if (value == c4DNFKYjA3UK02JSkug(6798) && !string.IsNullOrEmpty(setvalue))
+            if (value == HiddenString(6798) && !string.IsNullOrEmpty(setvalue))
             {
                 SelectItemKp_tzd.BHSJE = System.Math.Round(SelectItemKp_tzd.XMSL * Convert.ToDecimal(setvalue), 2);
                 SelectItemKp_tzd.SE = System.Math.Round(SelectItemKp_tzd.BHSJE * Convert.ToDecimal(SelectItemKp_tzd.SL) / 100, 2);
@@ -159,7 +159,7 @@ namespace LannoRel.ViewModel
                 SelectItemKp_tzd.KCJE = System.Math.Round(SelectItemKp_tzd.BHSJE * SelectItemKp_tzd.KCL / 100, 2);
             }
 
-            if (value == c4DNFKYjA3UK02JSkug(2326) && !string.IsNullOrEmpty(setvalue))
+            if (value == HiddenString(2326) && !string.IsNullOrEmpty(setvalue))
             {
                 // Here the edited value is the net amount itself, so each figure derives from it
                 // and not from the stored BHSJE.
@@ -168,7 +168,7 @@ namespace LannoRel.ViewModel
                 SelectItemKp_tzd.KCJE = System.Math.Round(Convert.ToDecimal(setvalue) * SelectItemKp_tzd.KCL / 100, 2);
             }
 
-            if (value == c4DNFKYjA3UK02JSkug(6808) && !string.IsNullOrEmpty(setvalue))
+            if (value == HiddenString(6808) && !string.IsNullOrEmpty(setvalue))
             {
                 // Changing the rate changes only tax and total. The deduction does not depend on
                 // the rate.
@@ -176,7 +176,7 @@ namespace LannoRel.ViewModel
                 SelectItemKp_tzd.HJ = System.Math.Round(SelectItemKp_tzd.BHSJE + SelectItemKp_tzd.SE, 2);
             }
 
-            if (value == c4DNFKYjA3UK02JSkug(6816) && !string.IsNullOrEmpty(setvalue))
+            if (value == HiddenString(6816) && !string.IsNullOrEmpty(setvalue))
             {
                 SelectItemKp_tzd.KCJE = System.Math.Round(SelectItemKp_tzd.BHSJE * Convert.ToDecimal(setvalue) / 100, 2);
             }

@@ -35,7 +35,7 @@ namespace LannoRel.ViewModel
     public partial class InvoiceNotificationHZWriteViewModel : ObservableObject
     {
         // hidden-string lookup called by the pieces (tables absent: returns string.Empty, decodes nothing)
-        private static string c4DNFKYjA3UK02JSkug(int index) => string.Empty;
+        private static string HiddenString(int index) => string.Empty;
 
         /// <summary>
         /// 查询数据
