@@ -4,11 +4,11 @@ namespace ElraDor
     /// Stand-in for the obfuscator's hidden-string table lookup that the callers name but the
     /// repository lacks. It holds no strings and no decoder: every lookup returns string.Empty.
     /// </summary>
-    internal static class pK9Z2TUAKRZTwDxsIcb
+    internal static class StringResources
     {
-        internal static class dVC8kTUUZTXnP19ggIr
+        internal static class HiddenStrings
         {
-            internal static string O01IoRIxl1(int id)
+            internal static string Get(int id)
             {
                 return string.Empty;
             }

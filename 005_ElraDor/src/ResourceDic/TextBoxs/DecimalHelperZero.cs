@@ -118,7 +118,7 @@ namespace ElraDor.ResourceDic.TextBoxs
         }
         internal static object GetString(int d)
         {
-            return pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(d);
+            return StringResources.HiddenStrings.Get(d);
         }
         internal static void InitializeRuntime()
         {

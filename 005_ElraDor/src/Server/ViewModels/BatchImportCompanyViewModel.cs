@@ -95,7 +95,7 @@ namespace ElraDor.Server.ViewModels
         public string ExportDriectoryText
         {
             get { return m_ExportDirectory; }
-            set { m_ExportDirectory = value; RaisePropertyChanged(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(8722)); }
+            set { m_ExportDirectory = value; RaisePropertyChanged(StringResources.HiddenStrings.Get(8722)); }
         }
 
         /// <summary>
@@ -124,7 +124,7 @@ namespace ElraDor.Server.ViewModels
         public Visibility ProgressBarVisibility
         {
             get { return m_ProgressBarVisibility; }
-            set { m_ProgressBarVisibility = value; RaisePropertyChanged(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(8764)); }
+            set { m_ProgressBarVisibility = value; RaisePropertyChanged(StringResources.HiddenStrings.Get(8764)); }
         }
 
         /// <summary>
@@ -134,7 +134,7 @@ namespace ElraDor.Server.ViewModels
         public Visibility ImportErrowVisibility
         {
             get { return m_ImportErrowVisibility; }
-            set { m_ImportErrowVisibility = value; RaisePropertyChanged(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(13798)); }
+            set { m_ImportErrowVisibility = value; RaisePropertyChanged(StringResources.HiddenStrings.Get(13798)); }
         }
 
         /// <summary>
@@ -144,7 +144,7 @@ namespace ElraDor.Server.ViewModels
         public string DownloadStatus
         {
             get { return m_DownloadStatus; }
-            set { m_DownloadStatus = value; RaisePropertyChanged(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(13844)); }
+            set { m_DownloadStatus = value; RaisePropertyChanged(StringResources.HiddenStrings.Get(13844)); }
         }
 
         /// <summary>
@@ -154,7 +154,7 @@ namespace ElraDor.Server.ViewModels
         public string ErrowText
         {
             get { return m_ErrowText; }
-            set { m_ErrowText = value; RaisePropertyChanged(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(13876)); }
+            set { m_ErrowText = value; RaisePropertyChanged(StringResources.HiddenStrings.Get(13876)); }
         }
 
         /// <summary>
@@ -164,7 +164,7 @@ namespace ElraDor.Server.ViewModels
         public string FilePath
         {
             get { return m_FilePath; }
-            set { m_FilePath = value; RaisePropertyChanged(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(13898)); }
+            set { m_FilePath = value; RaisePropertyChanged(StringResources.HiddenStrings.Get(13898)); }
         }
         /// <summary>
         /// 错误提示是否打开
@@ -173,7 +173,7 @@ namespace ElraDor.Server.ViewModels
         public bool FlyImportErrowIsOpen
         {
             get { return m_FlyImportErrowIsOpen; }
-            set { m_FlyImportErrowIsOpen = value; RaisePropertyChanged(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(13918)); }
+            set { m_FlyImportErrowIsOpen = value; RaisePropertyChanged(StringResources.HiddenStrings.Get(13918)); }
         }
 
         /// <summary>
@@ -183,7 +183,7 @@ namespace ElraDor.Server.ViewModels
         public string ImportDataRowsMsg
         {
             get { return m_ImportDataRowsMsg; }
-            set { m_ImportDataRowsMsg = value; RaisePropertyChanged(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(13962)); }
+            set { m_ImportDataRowsMsg = value; RaisePropertyChanged(StringResources.HiddenStrings.Get(13962)); }
         }
 
         /// <summary>
@@ -201,8 +201,8 @@ namespace ElraDor.Server.ViewModels
             // from that thread.
             System.Data.DataTable exportTable = null;
 
-            DownloadStatus = pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14000);
-            LoadTemplateColumns(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14016));
+            DownloadStatus = StringResources.HiddenStrings.Get(14000);
+            LoadTemplateColumns(StringResources.HiddenStrings.Get(14016));
 
             exportTable = new System.Data.DataTable();
             if (HeaderTextColums != null && HeaderTextColums.Count > 0)
@@ -227,7 +227,7 @@ namespace ElraDor.Server.ViewModels
 
             if (null != exportTable)
             {
-                string sheetName = pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14038);//just one sheet
+                string sheetName = StringResources.HiddenStrings.Get(14038);//just one sheet
                 // The directory text is replaced by whatever the export returns. On failure that
                 // is the error tip text, which the notice then shows as its explanation.
                 ExportDriectoryText = DataExport(exportTable, sheetName);
@@ -249,8 +249,8 @@ namespace ElraDor.Server.ViewModels
             }
             catch (Exception ex)
             {
-                CommonFunctions.WriteExceptionLog(ex, pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14060));
-                DownloadStatus = pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14082);
+                CommonFunctions.WriteExceptionLog(ex, StringResources.HiddenStrings.Get(14060));
+                DownloadStatus = StringResources.HiddenStrings.Get(14082);
                 return GlobalSystemParam.ErrTipsText;
             }
         }
@@ -267,15 +267,15 @@ namespace ElraDor.Server.ViewModels
             // Dictionary.Add throws on a duplicate key.
             HeaderTextColums.Clear();
 
-            entiteColums = new CommonXmlManager().LoadEntitiesDictionary(entityName, pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(3204));
+            entiteColums = new CommonXmlManager().LoadEntitiesDictionary(entityName, StringResources.HiddenStrings.Get(3204));
             if (entiteColums == null || entiteColums.Count == 0)
                 return;
 
-            foreach (Dictionary<string, string> dic in entiteColums.Values.Where(c => c.ContainsKey(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(3276)) && c[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(3276)].Equals(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(3298))))
+            foreach (Dictionary<string, string> dic in entiteColums.Values.Where(c => c.ContainsKey(StringResources.HiddenStrings.Get(3276)) && c[StringResources.HiddenStrings.Get(3276)].Equals(StringResources.HiddenStrings.Get(3298))))
             {
                 // Maps the field name to its caption. Field names become column names and captions
                 // become the headers of the exported sheet.
-                HeaderTextColums.Add(dic[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(8846)], dic[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(3204)]);
+                HeaderTextColums.Add(dic[StringResources.HiddenStrings.Get(8846)], dic[StringResources.HiddenStrings.Get(3204)]);
             }
         }
 
@@ -290,7 +290,7 @@ namespace ElraDor.Server.ViewModels
                 return;
             // The dictionary indexer throws if the entity or its table-name entry is missing. The
             // import's catch then turns that into the fixed error.
-            m_TableName = m_EntityXml[entityName][pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(8932)].ToString();
+            m_TableName = m_EntityXml[entityName][StringResources.HiddenStrings.Get(8932)].ToString();
             m_EntityAttribute = new CommonXmlManager().GetEntityColums(m_EntityXml, entityName);
         }
 
@@ -314,7 +314,7 @@ namespace ElraDor.Server.ViewModels
                 }
                 // A path that already ends with the export suffix is used unchanged, and the
                 // directory is not created for it.
-                if (directory.EndsWith(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14098)))
+                if (directory.EndsWith(StringResources.HiddenStrings.Get(14098)))
                 {
                     ExportDriectoryText = directory;
                     return directory;
@@ -323,13 +323,13 @@ namespace ElraDor.Server.ViewModels
                 string fTPExportDirectory;
                 // Appends one of two suffixes depending on how the configured path ends, so that
                 // exactly one separator comes before the folder name.
-                if (directory.EndsWith(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(2090)))
+                if (directory.EndsWith(StringResources.HiddenStrings.Get(2090)))
                 {
-                    fTPExportDirectory = directory + pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14108);
+                    fTPExportDirectory = directory + StringResources.HiddenStrings.Get(14108);
                 }
                 else
                 {
-                    fTPExportDirectory = directory + pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14098);
+                    fTPExportDirectory = directory + StringResources.HiddenStrings.Get(14098);
                 }
                 if (!Directory.Exists(fTPExportDirectory))
                 {
@@ -387,7 +387,7 @@ namespace ElraDor.Server.ViewModels
         {
             this.ErrowText = "";
             OpenFileDialog fileDialog = new OpenFileDialog();
-            fileDialog.Filter = pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14116);
+            fileDialog.Filter = StringResources.HiddenStrings.Get(14116);
             fileDialog.Multiselect = false;
             this.FilePath = "";
             if (fileDialog.ShowDialog() == true)
@@ -425,7 +425,7 @@ namespace ElraDor.Server.ViewModels
                 ImportErrowVisibility = Visibility.Visible;
                 return;
             }
-            ImportDataRowsMsg = string.Format(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14206), m_ImportCount);
+            ImportDataRowsMsg = string.Format(StringResources.HiddenStrings.Get(14206), m_ImportCount);
             System.Windows.Application.Current.Dispatcher.Invoke(new System.Action(ShowImportResult));
         }
         private void OnImportDoWork(object sender, DoWorkEventArgs e)
@@ -450,7 +450,7 @@ namespace ElraDor.Server.ViewModels
             {
                 Dictionary<string, Dictionary<string, object>> dicData = null;
 
-                LoadEntityInfo(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14016));
+                LoadEntityInfo(StringResources.HiddenStrings.Get(14016));
                 // The primary key is taken to be the first entry of the entity attributes, so the
                 // order of the attribute definitions matters.
                 m_PrimaryKeyName = m_EntityAttribute.First().Key;
@@ -458,7 +458,7 @@ namespace ElraDor.Server.ViewModels
                 // These are the real table columns. Only keys that appear in this list are kept
                 // for the insert.
                 List<string> HeadArrTypeName = exchangeRateHelper.GetTableColNames(m_TableName);
-                string remarkColumn = pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14236);
+                string remarkColumn = StringResources.HiddenStrings.Get(14236);
 
                 // Before validation, each row's remark cell is rewritten from one fixed text to
                 // another, so the checks and the insert see the stored form rather than the text
@@ -468,13 +468,13 @@ namespace ElraDor.Server.ViewModels
                     if (dr[remarkColumn] == null)
                         continue;
 
-                    if (dr[remarkColumn].ToString() == pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14248))
+                    if (dr[remarkColumn].ToString() == StringResources.HiddenStrings.Get(14248))
                     {
-                        dr[remarkColumn] = pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(1614);
+                        dr[remarkColumn] = StringResources.HiddenStrings.Get(1614);
                     }
-                    else if (dr[remarkColumn].ToString() == pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14260))
+                    else if (dr[remarkColumn].ToString() == StringResources.HiddenStrings.Get(14260))
                     {
-                        dr[remarkColumn] = pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(9154);
+                        dr[remarkColumn] = StringResources.HiddenStrings.Get(9154);
                     }
                 }
                 if (CheckData(ds.Tables[0], dicData))
@@ -482,7 +482,7 @@ namespace ElraDor.Server.ViewModels
                     // Reset here and set to the validated row count only once the insert reports
                     // affected rows. It is the number shown in the success notice.
                     m_ImportCount = 0;
-                    CheckUniformCode(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14016));
+                    CheckUniformCode(StringResources.HiddenStrings.Get(14016));
                     List<string> sqlList = new List<string>();
                     string tableName = m_TableName;
                     foreach (Dictionary<string, object> dic in dicData.Values)
@@ -514,33 +514,33 @@ namespace ElraDor.Server.ViewModels
                                     // The database name is the same two-field join used for the
                                     // duplicate check. It is passed through a global that the
                                     // following call reads.
-                                    GlobalSystemParam.CreateSeverDBName = dic[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14272)].ToString() + dic[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14288)].ToString();
-                                    exchangeRateHelper.CommonMethod("", pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14308), "", null);
+                                    GlobalSystemParam.CreateSeverDBName = dic[StringResources.HiddenStrings.Get(14272)].ToString() + dic[StringResources.HiddenStrings.Get(14288)].ToString();
+                                    exchangeRateHelper.CommonMethod("", StringResources.HiddenStrings.Get(14308), "", null);
 
                                     // When the global error message equals the given text, the
                                     // database is dropped if its name passes the character check,
                                     // the message is reset so the next company starts clean, and
                                     // setup moves on to the next company.
-                                    if (GlobalSystemParam.ErrServersMessage == pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14330))
+                                    if (GlobalSystemParam.ErrServersMessage == StringResources.HiddenStrings.Get(14330))
                                     {
                                         // The name is joined into the SQL text, so it is used only
                                         // if it contains nothing but letters, digits and
                                         // underscores.
                                         if (IsSafeDatabaseName(GlobalSystemParam.CreateSeverDBName))
-                                            exchangeRateHelper.ExcuteSql(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14352) + GlobalSystemParam.CreateSeverDBName + pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14456));
+                                            exchangeRateHelper.ExcuteSql(StringResources.HiddenStrings.Get(14352) + GlobalSystemParam.CreateSeverDBName + StringResources.HiddenStrings.Get(14456));
                                         GlobalSystemParam.ErrServersMessage = "";
                                         continue;
                                     }
 
                                     // A successful copy finishes this company. On failure the
                                     // database is dropped and the common call is repeated.
-                                    bool isSuc = exchangeRateHelper.CopyDLDBFile(int.Parse(dic[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14462)].ToString()), dic[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14272)].ToString(), dic[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14288)].ToString());
+                                    bool isSuc = exchangeRateHelper.CopyDLDBFile(int.Parse(dic[StringResources.HiddenStrings.Get(14462)].ToString()), dic[StringResources.HiddenStrings.Get(14272)].ToString(), dic[StringResources.HiddenStrings.Get(14288)].ToString());
                                     if (isSuc)
                                         continue;
 
                                     if (IsSafeDatabaseName(GlobalSystemParam.CreateSeverDBName))
-                                        exchangeRateHelper.ExcuteSql(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14352) + GlobalSystemParam.CreateSeverDBName + pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14456));
-                                    exchangeRateHelper.CommonMethod("", pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14308), "", null);
+                                        exchangeRateHelper.ExcuteSql(StringResources.HiddenStrings.Get(14352) + GlobalSystemParam.CreateSeverDBName + StringResources.HiddenStrings.Get(14456));
+                                    exchangeRateHelper.CommonMethod("", StringResources.HiddenStrings.Get(14308), "", null);
                                 }
                             }
                         }
@@ -556,7 +556,7 @@ namespace ElraDor.Server.ViewModels
             {
                 // Any failure during validation or saving is reported as one fixed message, and
                 // the exception detail is discarded.
-                this.errorBuilder.Append(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14474));
+                this.errorBuilder.Append(StringResources.HiddenStrings.Get(14474));
             }
 
         }
@@ -594,31 +594,31 @@ namespace ElraDor.Server.ViewModels
             CommonFunctions.RemoveEmpty(dt);
             if (dt.Rows.Count == 0)
             {
-                errorBuilder.AppendLine(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14488));
+                errorBuilder.AppendLine(StringResources.HiddenStrings.Get(14488));
                 return false;
             }
 
             foreach (Dictionary<string, string> attribute in m_EntityAttribute.Values)
             {
-                if (attribute[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(3276)].ToLower().Equals(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(3298)) && !attribute[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(8846)].Equals(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14536)))
+                if (attribute[StringResources.HiddenStrings.Get(3276)].ToLower().Equals(StringResources.HiddenStrings.Get(3298)) && !attribute[StringResources.HiddenStrings.Get(8846)].Equals(StringResources.HiddenStrings.Get(14536)))
                 {
                     // A required column missing from the file is listed by its caption. The
                     // heading line is added only while the builder is still empty, so it appears
                     // once, above the first missing column.
-                    if (!dt.Columns.Contains(attribute[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(3204)]))
+                    if (!dt.Columns.Contains(attribute[StringResources.HiddenStrings.Get(3204)]))
                     {
                         if (errorBuilder.Length == 0)
                         {
-                            errorBuilder.AppendLine(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14560));
+                            errorBuilder.AppendLine(StringResources.HiddenStrings.Get(14560));
                         }
-                        errorBuilder.AppendLine(attribute[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(3204)]);
+                        errorBuilder.AppendLine(attribute[StringResources.HiddenStrings.Get(3204)]);
                     }
                     else
                     {
                         // Renames the caption column to its field name. All later lookups, the
                         // attribute checks and the insert key use field names, so this must run
                         // before the row loop.
-                        dt.Columns[attribute[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(3204)]].ColumnName = attribute[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(8846)];
+                        dt.Columns[attribute[StringResources.HiddenStrings.Get(3204)]].ColumnName = attribute[StringResources.HiddenStrings.Get(8846)];
                     }
                 }
             }
@@ -630,7 +630,7 @@ namespace ElraDor.Server.ViewModels
             }
 
             /****002.数据库中是否已经存在要导入的信息***/
-            DataSet dsss = exchangeRateHelper.SelectData(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14586));
+            DataSet dsss = exchangeRateHelper.SelectData(StringResources.HiddenStrings.Get(14586));
             List<string> sqlNames = new List<string>();
             List<string> sqlCodes = new List<string>();
             if (dsss != null && dsss.Tables[0] != null && dsss.Tables[0].Rows.Count > 0)
@@ -640,17 +640,17 @@ namespace ElraDor.Server.ViewModels
                     // An existing company is keyed by joining two fields with no separator. The
                     // same pair is joined again below for each imported row and later forms the
                     // per-company database name.
-                    sqlNames.Add(dr[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14272)].ToString() + dr[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14288)].ToString());
-                    sqlCodes.Add(dr[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14640)].ToString());
+                    sqlNames.Add(dr[StringResources.HiddenStrings.Get(14272)].ToString() + dr[StringResources.HiddenStrings.Get(14288)].ToString());
+                    sqlCodes.Add(dr[StringResources.HiddenStrings.Get(14640)].ToString());
                 }
             }
-            DataSet dsss2x = exchangeRateHelper.SelectData(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14658));
+            DataSet dsss2x = exchangeRateHelper.SelectData(StringResources.HiddenStrings.Get(14658));
             List<string> sqlidss = new List<string>();
             if (dsss2x != null && dsss2x.Tables[0] != null && dsss2x.Tables[0].Rows.Count > 0)
             {
                 foreach (DataRow dr in dsss2x.Tables[0].Rows)
                 {
-                    sqlidss.Add(dr[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14712)].ToString());
+                    sqlidss.Add(dr[StringResources.HiddenStrings.Get(14712)].ToString());
                 }
             }
 
@@ -669,7 +669,7 @@ namespace ElraDor.Server.ViewModels
                     dr[dc.ColumnName] = dr[dc.ColumnName].ToString().Trim();//去收尾空格
                     if (!IsSystemColumn(entityName, dc.ColumnName) && EntityAttribute.ContainsKey(dc.ColumnName))
                     {//过滤系统列值
-                        string checkType = EntityAttribute[dc.ColumnName][pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(3044)];
+                        string checkType = EntityAttribute[dc.ColumnName][StringResources.HiddenStrings.Get(3044)];
                         // Guards against adding the same field twice when two columns map to the
                         // same name.
                         if (!cmpDic.Keys.Contains(dc.ColumnName))
@@ -685,44 +685,44 @@ namespace ElraDor.Server.ViewModels
                         }
                         // The value must be one of the ids read by the second query; otherwise the
                         // row is reported with its row number and caption.
-                        if (dc.ColumnName == pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14740) && !sqlidss.Contains(dr[dc.ColumnName].ToString()))
+                        if (dc.ColumnName == StringResources.HiddenStrings.Get(14740) && !sqlidss.Contains(dr[dc.ColumnName].ToString()))
                         {
-                            errorBuilder.AppendLine(string.Format(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14750), j, EntityAttribute[dc.ColumnName][pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(3204)], pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14786)));
+                            errorBuilder.AppendLine(string.Format(StringResources.HiddenStrings.Get(14750), j, EntityAttribute[dc.ColumnName][StringResources.HiddenStrings.Get(3204)], StringResources.HiddenStrings.Get(14786)));
                         }
                         //校验关键值不能出现重复
-                        if (dc.ColumnName == pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14640) && sqlCodes.Contains(dr[dc.ColumnName].ToString()))
+                        if (dc.ColumnName == StringResources.HiddenStrings.Get(14640) && sqlCodes.Contains(dr[dc.ColumnName].ToString()))
                         {
-                            errorBuilder.AppendLine(string.Format(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14750), j, EntityAttribute[dc.ColumnName][pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(3204)], pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14806)));
+                            errorBuilder.AppendLine(string.Format(StringResources.HiddenStrings.Get(14750), j, EntityAttribute[dc.ColumnName][StringResources.HiddenStrings.Get(3204)], StringResources.HiddenStrings.Get(14806)));
                         }
-                        if (dc.ColumnName == pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14640))
+                        if (dc.ColumnName == StringResources.HiddenStrings.Get(14640))
                             sqlCodes.Add(dr[dc.ColumnName].ToString());
                         // The cell text must occur within a fixed list string. Later it is passed
                         // to int.Parse when the company database is copied.
-                        if (dc.ColumnName == pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14462) && !pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14832).Contains(dr[dc.ColumnName].ToString()))
+                        if (dc.ColumnName == StringResources.HiddenStrings.Get(14462) && !StringResources.HiddenStrings.Get(14832).Contains(dr[dc.ColumnName].ToString()))
                         {
-                            errorBuilder.AppendLine(string.Format(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14750), j, EntityAttribute[dc.ColumnName][pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(3204)], pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14858)));
+                            errorBuilder.AppendLine(string.Format(StringResources.HiddenStrings.Get(14750), j, EntityAttribute[dc.ColumnName][StringResources.HiddenStrings.Get(3204)], StringResources.HiddenStrings.Get(14858)));
                         }
 
                         //校验值的数据格式
-                        if (!checkType.Contains(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14882)) && !batchModifying.CheckInputData(EntityAttribute, dc.ColumnName, cmpDic[dc.ColumnName].ToString(), out errMes,
+                        if (!checkType.Contains(StringResources.HiddenStrings.Get(14882)) && !batchModifying.CheckInputData(EntityAttribute, dc.ColumnName, cmpDic[dc.ColumnName].ToString(), out errMes,
                             true, entityName))
                         {
-                            errorBuilder.AppendLine(string.Format(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14750), j, EntityAttribute[dc.ColumnName][pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(3204)], errMes));
+                            errorBuilder.AppendLine(string.Format(StringResources.HiddenStrings.Get(14750), j, EntityAttribute[dc.ColumnName][StringResources.HiddenStrings.Get(3204)], errMes));
                         }
                     }
                 }
                 // A row whose joined name pair already exists is reported and never reaches
                 // dicData, so it gets no key and is not inserted.
-                if (sqlNames.Contains(dr[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14272)].ToString() + dr[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14288)].ToString()))
+                if (sqlNames.Contains(dr[StringResources.HiddenStrings.Get(14272)].ToString() + dr[StringResources.HiddenStrings.Get(14288)].ToString()))
                 {
-                    errorBuilder.AppendLine(string.Format(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14888), j, pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14910)));
+                    errorBuilder.AppendLine(string.Format(StringResources.HiddenStrings.Get(14888), j, StringResources.HiddenStrings.Get(14910)));
                 }
                 else
                 {
                     // Each accepted row gets a new GUID as its primary key and is stored under
                     // that key, so dicData never holds duplicate keys.
-                    sqlNames.Add(dr[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14272)].ToString() + dr[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14288)].ToString());
-                    cmpDic.Add(m_PrimaryKeyName, Guid.NewGuid().ToString(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(3768)));
+                    sqlNames.Add(dr[StringResources.HiddenStrings.Get(14272)].ToString() + dr[StringResources.HiddenStrings.Get(14288)].ToString());
+                    cmpDic.Add(m_PrimaryKeyName, Guid.NewGuid().ToString(StringResources.HiddenStrings.Get(3768)));
                     dicData.Add(cmpDic[m_PrimaryKeyName].ToString(), cmpDic);
                 }
             }
@@ -804,16 +804,16 @@ namespace ElraDor.Server.ViewModels
         {
             WinLowerRightMsg win = new WinLowerRightMsg(true);
             LowerRightMsgViewModel vm = win.DataContext as LowerRightMsgViewModel;
-            vm.Title = pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14966);
+            vm.Title = StringResources.HiddenStrings.Get(14966);
             // The success text is chosen only when the status contains the marker text. Any other
             // status shows a warning, and the explanation link is disabled.
-            if (DownloadStatus.Contains(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14978)))
+            if (DownloadStatus.Contains(StringResources.HiddenStrings.Get(14978)))
             {
-                vm.Text = pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14990);
+                vm.Text = StringResources.HiddenStrings.Get(14990);
             }
             else
             {
-                vm.Text = pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(15004);
+                vm.Text = StringResources.HiddenStrings.Get(15004);
                 vm.ShowState = ShowState.Warning;
                 vm.IsEnableClick = false;
             }
@@ -834,7 +834,7 @@ namespace ElraDor.Server.ViewModels
         {
             WinLowerRightMsg win = new WinLowerRightMsg(true);
             LowerRightMsgViewModel vm = win.DataContext as LowerRightMsgViewModel;
-            vm.Title = pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(15018);
+            vm.Title = StringResources.HiddenStrings.Get(15018);
             vm.Text = ImportDataRowsMsg;
 
             win.Show();
