@@ -454,7 +454,7 @@ namespace ETRIMP_Common
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static string GetLocalizedText(int id)
         {
-            return ResourceStrings.StringTable.Bpkyhbdp2t(id);
+            return ResourceStrings.StringTable.Get(id);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

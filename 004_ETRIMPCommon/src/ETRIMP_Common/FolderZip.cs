@@ -61,7 +61,7 @@ namespace ETRIMP_Common
             string relativePath = dirPath.Replace(rootPath, "");
             if (relativePath != "")
             {
-                relativePath = relativePath.Replace(ResourceStrings.StringTable.Bpkyhbdp2t(70), ResourceStrings.StringTable.Bpkyhbdp2t(64)) + ResourceStrings.StringTable.Bpkyhbdp2t(64);
+                relativePath = relativePath.Replace(ResourceStrings.StringTable.Get(70), ResourceStrings.StringTable.Get(64)) + ResourceStrings.StringTable.Get(64);
             }
             int index1;
             for (index1 = 0; index1 < strArray1.Length; ++index1)
@@ -91,7 +91,7 @@ namespace ETRIMP_Common
                 string str2 = str1.Replace(rootPath, "");
                 // A directory entry is written before recursing, so empty subfolders still appear
                 // in the archive.
-                ZipEntry zipEntry = new ZipEntry(str2.Replace(ResourceStrings.StringTable.Bpkyhbdp2t(70), ResourceStrings.StringTable.Bpkyhbdp2t(64)) + ResourceStrings.StringTable.Bpkyhbdp2t(64));
+                ZipEntry zipEntry = new ZipEntry(str2.Replace(ResourceStrings.StringTable.Get(70), ResourceStrings.StringTable.Get(64)) + ResourceStrings.StringTable.Get(64));
                 zipoutputstream.PutNextEntry(zipEntry);
                 zipOutputDirectory(rootPath, str1, zipoutputstream, bytes);
             }
@@ -138,7 +138,7 @@ namespace ETRIMP_Common
                     flag = fileName != string.Empty;
                     if (flag)  
                     {
-                        using (FileStream fileStream = File.Create(extractPath + zipEntry.Name.Replace(ResourceStrings.StringTable.Bpkyhbdp2t(64), ResourceStrings.StringTable.Bpkyhbdp2t(70))))  
+                        using (FileStream fileStream = File.Create(extractPath + zipEntry.Name.Replace(ResourceStrings.StringTable.Get(64), ResourceStrings.StringTable.Get(70))))  
                         {
                             bool flag2;
                             do

@@ -268,7 +268,7 @@ namespace ETRIMP_Common
             }
             catch (Exception exp)
             {
-                CommonFunctions.WriteExceptionLog(exp, ResourceStrings.StringTable.Bpkyhbdp2t(148388));
+                CommonFunctions.WriteExceptionLog(exp, ResourceStrings.StringTable.Get(148388));
                 return null;
             }
         }

@@ -30,7 +30,7 @@ namespace SolriRix
             bool flag = false;
             foreach (Process process in pro)
             {
-                if ((process.ProcessName + StringTable.Bpkyhbdp2t(159612)).IndexOf(processName, StringComparison.OrdinalIgnoreCase) != -1)
+                if ((process.ProcessName + StringTable.Get(159612)).IndexOf(processName, StringComparison.OrdinalIgnoreCase) != -1)
                 {
 
                     flag = true;
@@ -55,7 +55,7 @@ namespace SolriRix
             Process[] pro = Process.GetProcesses();//获取已开启的所有进程
             foreach (Process process in pro)
             {
-                if ((process.ProcessName + StringTable.Bpkyhbdp2t(159612)).IndexOf(pName, StringComparison.OrdinalIgnoreCase) != -1)
+                if ((process.ProcessName + StringTable.Get(159612)).IndexOf(pName, StringComparison.OrdinalIgnoreCase) != -1)
                 {
                     process.Kill();
                 }
