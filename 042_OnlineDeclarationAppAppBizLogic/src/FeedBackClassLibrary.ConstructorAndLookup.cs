@@ -30,7 +30,7 @@ namespace OnlineDeclarationAppAppBizLogic
 
         internal static string LookupText(int id)
         {
-            return (string)StringTable.HoJaNMOsvS(id);
+            return (string)StringTable.Get(id);
         }
 
         /// <summary>

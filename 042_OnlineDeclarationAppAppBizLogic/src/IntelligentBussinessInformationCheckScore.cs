@@ -13,30 +13,30 @@ dao.ExecuteSql((string)ETRIMP_BusinessLogic.SimplifyMergeTax.Upd_tshz_lj(keyname
         }
         public DataSet Get_DbtsCount_Ym(string tabName) 
         {
-string strsql = StringResources.StringTable.HoJaNMOsvS(0) + tabName + StringResources.StringTable.HoJaNMOsvS(62);
+string strsql = StringResources.StringTable.Get(0) + tabName + StringResources.StringTable.Get(62);
 return (DataSet)dao.Query(strsql);
 
         }
         public System.Collections.ObjectModel.ObservableCollection<T> ReadAuditingFeedbackWMQksmDataList<T>()
         {
-            string strSql = StringResources.StringTable.HoJaNMOsvS(76);
+            string strSql = StringResources.StringTable.Get(76);
             System.Collections.Generic.IList<T> list = dao.QueryData<T>(strSql);
             System.Collections.ObjectModel.ObservableCollection<T> ocList = new System.Collections.ObjectModel.ObservableCollection<T>(list);
             return ocList;
         }
         public DataSet SelectTssbYsbSbym()
         {
-            string strsql = StringResources.StringTable.HoJaNMOsvS(366);
+            string strsql = StringResources.StringTable.Get(366);
             return (DataSet)dao.Query(strsql);
         }
         public System.Collections.Generic.IList<T> SelectYsbExportCollection<T>()
         {
-            string strSql = StringResources.StringTable.HoJaNMOsvS(456);
+            string strSql = StringResources.StringTable.Get(456);
             return dao.QueryData<T>(strSql);
         }
         public System.Collections.ObjectModel.ObservableCollection<T> ReadYcsbList<T>(string glId)
         {
-            string strSql = StringResources.StringTable.HoJaNMOsvS(1362);
+            string strSql = StringResources.StringTable.Get(1362);
             System.Collections.Generic.IList<T> list = dao.QueryData<T>(strSql);
             System.Collections.ObjectModel.ObservableCollection<T> ocList = new System.Collections.ObjectModel.ObservableCollection<T>(list);
             return ocList;
@@ -44,7 +44,7 @@ return (DataSet)dao.Query(strsql);
         public System.Collections.ObjectModel.ObservableCollection<T> ReadYcsbItems<T>( string glId)
         {
 
-            string strSql = StringResources.StringTable.HoJaNMOsvS(1672);
+            string strSql = StringResources.StringTable.Get(1672);
 
             System.Collections.Generic.IList<T> list = dao.QueryData<T>(strSql);
             System.Collections.ObjectModel.ObservableCollection<T> ocList = new System.Collections.ObjectModel.ObservableCollection<T>(list);
@@ -60,9 +60,9 @@ return (DataSet)dao.Query(strsql);
         }
         public DataSet Sel_DataSet(string tabName, string args = "")
         {
-            string strsql = StringResources.StringTable.HoJaNMOsvS(2030) + tabName;
+            string strsql = StringResources.StringTable.Get(2030) + tabName;
             if (args != null && args.Length > 0)
-                strsql += StringResources.StringTable.HoJaNMOsvS(2062) + args;
+                strsql += StringResources.StringTable.Get(2062) + args;
             return (DataSet)dao.Query(strsql);
         }
       
@@ -71,11 +71,11 @@ return (DataSet)dao.Query(strsql);
 
 object[] obj = new object[] 
                     {
-                        StringResources.StringTable.HoJaNMOsvS(2080),
+                        StringResources.StringTable.Get(2080),
 sjfpl,
-StringResources.StringTable.HoJaNMOsvS(2138),
+StringResources.StringTable.Get(2138),
 sb_ym,
-StringResources.StringTable.HoJaNMOsvS(2194)
+StringResources.StringTable.Get(2194)
                     };
             string strSql = string.Concat(obj);
             int rdg = dao.ExecuteSql(strSql);
@@ -86,13 +86,13 @@ StringResources.StringTable.HoJaNMOsvS(2194)
         {
             object[] obj = new object[] 
                     {
-                        StringResources.StringTable.HoJaNMOsvS(2200),
+                        StringResources.StringTable.Get(2200),
 Guid.NewGuid(),
-StringResources.StringTable.HoJaNMOsvS(2310),
+StringResources.StringTable.Get(2310),
 sb_ym,
-StringResources.StringTable.HoJaNMOsvS(2310),
+StringResources.StringTable.Get(2310),
 sjfpl,
-StringResources.StringTable.HoJaNMOsvS(2320)
+StringResources.StringTable.Get(2320)
                     };
             string strSql = string.Concat(obj);
             int rdg = dao.ExecuteSql(strSql);
@@ -100,48 +100,48 @@ StringResources.StringTable.HoJaNMOsvS(2320)
         }
         public void Upd_fk_path(string path) 
         {
-            string strSql = StringResources.StringTable.HoJaNMOsvS(2328) + path + StringResources.StringTable.HoJaNMOsvS(2400);
+            string strSql = StringResources.StringTable.Get(2328) + path + StringResources.StringTable.Get(2400);
             dao.ExecuteSql(strSql);
         }
         public DataSet ReadSystemMessageData()
         {
-            string strSql = StringResources.StringTable.HoJaNMOsvS(2508);
+            string strSql = StringResources.StringTable.Get(2508);
             return (DataSet)dao.Query(strSql);
         }
         public void Upd_sysinf_mdtFlag(string m_dzbq_mdt, string m_xxbq_mdt)
         {
-            string strsql = StringResources.StringTable.HoJaNMOsvS(2566) +
-                m_dzbq_mdt + StringResources.StringTable.HoJaNMOsvS(2640) + m_xxbq_mdt + StringResources.StringTable.HoJaNMOsvS(2668);
+            string strsql = StringResources.StringTable.Get(2566) +
+                m_dzbq_mdt + StringResources.StringTable.Get(2640) + m_xxbq_mdt + StringResources.StringTable.Get(2668);
             dao.ExecuteSql(strsql);
         }
         public int Sel_TabCount(string tabName, string args = "")
         {
-            string strsql = StringResources.StringTable.HoJaNMOsvS(2778) + tabName;
+            string strsql = StringResources.StringTable.Get(2778) + tabName;
             if (args != "")
-                strsql += StringResources.StringTable.HoJaNMOsvS(2062) + args;
+                strsql += StringResources.StringTable.Get(2062) + args;
             return int.Parse(dao.UserDefineExecuteScalar(strsql).ToString());
         }
         public int InsertTypedRecord(decimal sjfpl,string sb_ym,string type = "")
         { 
             object[] obj = new object[] 
                     {
-                        StringResources.StringTable.HoJaNMOsvS(2200),
+                        StringResources.StringTable.Get(2200),
 Guid.NewGuid(),
-StringResources.StringTable.HoJaNMOsvS(2310),
+StringResources.StringTable.Get(2310),
 sb_ym,
-StringResources.StringTable.HoJaNMOsvS(2310),
+StringResources.StringTable.Get(2310),
 sjfpl,
-StringResources.StringTable.HoJaNMOsvS(2320)
+StringResources.StringTable.Get(2320)
                     };
             string strSql = string.Concat(obj);
-            if (type == StringResources.StringTable.HoJaNMOsvS(2824))
-            strSql = StringResources.StringTable.HoJaNMOsvS(2832) + strSql;
+            if (type == StringResources.StringTable.Get(2824))
+            strSql = StringResources.StringTable.Get(2832) + strSql;
             int rdg = dao.ExecuteSql(strSql);
             return int.Parse(rdg.ToString());
         }
         public void GetRdxxValue(string colName, ref string colValue)
         {
-            System.Data.DataSet ds = Sel_DataSet(StringResources.StringTable.HoJaNMOsvS(2882), StringResources.StringTable.HoJaNMOsvS(2908));
+            System.Data.DataSet ds = Sel_DataSet(StringResources.StringTable.Get(2882), StringResources.StringTable.Get(2908));
             
             try
             {
@@ -162,34 +162,34 @@ StringResources.StringTable.HoJaNMOsvS(2320)
         }
         public void UpdateTaxpayerInfo(string cpcode, string nsrdj_no, string shxy_no) 
         {
-            string sql = StringResources.StringTable.HoJaNMOsvS(2934) + cpcode + StringResources.StringTable.HoJaNMOsvS(3004)
-+ nsrdj_no + StringResources.StringTable.HoJaNMOsvS(3032) + shxy_no + StringResources.StringTable.HoJaNMOsvS(2400);
+            string sql = StringResources.StringTable.Get(2934) + cpcode + StringResources.StringTable.Get(3004)
++ nsrdj_no + StringResources.StringTable.Get(3032) + shxy_no + StringResources.StringTable.Get(2400);
             dao.ExecuteSql(sql);
         }
         public string Sel_col_min(string tabName, string colName, string args = "")
         {
-            string strSql = StringResources.StringTable.HoJaNMOsvS(3058) + colName + StringResources.StringTable.HoJaNMOsvS(3084) + tabName;
+            string strSql = StringResources.StringTable.Get(3058) + colName + StringResources.StringTable.Get(3084) + tabName;
             if (args.Length > 0)
-                strSql += StringResources.StringTable.HoJaNMOsvS(2062) + args;
+                strSql += StringResources.StringTable.Get(2062) + args;
             return dao.UserDefineExecuteScalar(strSql).ToString();
         }
         public void Set_fklx_fkym(string fklx, string fkym)
         {
-            string strSql = StringResources.StringTable.HoJaNMOsvS(3102) + fklx + StringResources.StringTable.HoJaNMOsvS(3168) + fkym + StringResources.StringTable.HoJaNMOsvS(2400);
+            string strSql = StringResources.StringTable.Get(3102) + fklx + StringResources.StringTable.Get(3168) + fkym + StringResources.StringTable.Get(2400);
 
             dao.ExecuteSql(strSql);
         }
         public void Fk_UpdateShxy_No(string shxy_no)
         {
-            string strSql = StringResources.StringTable.HoJaNMOsvS(3188) + shxy_no + StringResources.StringTable.HoJaNMOsvS(2194);
+            string strSql = StringResources.StringTable.Get(3188) + shxy_no + StringResources.StringTable.Get(2194);
             dao.ExecuteSql(strSql);
         }
         public bool wzhqy_check()
         {
             bool retflag = false;
-            string kzlx = StringResources.StringTable.HoJaNMOsvS(3264);
-            if (Sel_TabCount(StringResources.StringTable.HoJaNMOsvS(3278),
-                StringResources.StringTable.HoJaNMOsvS(3304) + kzlx + StringResources.StringTable.HoJaNMOsvS(2194)) > 0)
+            string kzlx = StringResources.StringTable.Get(3264);
+            if (Sel_TabCount(StringResources.StringTable.Get(3278),
+                StringResources.StringTable.Get(3304) + kzlx + StringResources.StringTable.Get(2194)) > 0)
             {
                 string flag = string.Empty, st_date = string.Empty, end_date = string.Empty;
                 Getsys_kz(kzlx, ref flag, ref st_date, ref end_date);
@@ -198,9 +198,9 @@ StringResources.StringTable.HoJaNMOsvS(2320)
                     now >= Convert.ToDateTime(st_date) &&
                     now <= Convert.ToDateTime(end_date))
                 {
-                    dao.ExecuteSql(StringResources.StringTable.HoJaNMOsvS(3326));
+                    dao.ExecuteSql(StringResources.StringTable.Get(3326));
                 }
-                else dao.ExecuteSql(StringResources.StringTable.HoJaNMOsvS(3404));
+                else dao.ExecuteSql(StringResources.StringTable.Get(3404));
                 retflag = true;
             }
 
@@ -208,28 +208,28 @@ StringResources.StringTable.HoJaNMOsvS(2320)
         }
         public void Getsys_kz(string kzlx, ref string flag, ref string st_date, ref string end_date)
         {
-            string strSql = StringResources.StringTable.HoJaNMOsvS(3482) + kzlx + StringResources.StringTable.HoJaNMOsvS(3498);
-            if (kzlx == StringResources.StringTable.HoJaNMOsvS(3552) || kzlx == StringResources.StringTable.HoJaNMOsvS(3572))
+            string strSql = StringResources.StringTable.Get(3482) + kzlx + StringResources.StringTable.Get(3498);
+            if (kzlx == StringResources.StringTable.Get(3552) || kzlx == StringResources.StringTable.Get(3572))
             {
-                strSql = StringResources.StringTable.HoJaNMOsvS(3592);
+                strSql = StringResources.StringTable.Get(3592);
             }
-            if (kzlx == StringResources.StringTable.HoJaNMOsvS(3710))
+            if (kzlx == StringResources.StringTable.Get(3710))
             {
-                string sysdate = DateTime.Now.ToString(StringResources.StringTable.HoJaNMOsvS(3726));
-                strSql = StringResources.StringTable.HoJaNMOsvS(3750) + sysdate + StringResources.StringTable.HoJaNMOsvS(3796) + sysdate + StringResources.StringTable.HoJaNMOsvS(3838);
+                string sysdate = DateTime.Now.ToString(StringResources.StringTable.Get(3726));
+                strSql = StringResources.StringTable.Get(3750) + sysdate + StringResources.StringTable.Get(3796) + sysdate + StringResources.StringTable.Get(3838);
             }
-            DataSet ds = Sel_DataSet(StringResources.StringTable.HoJaNMOsvS(3278), strSql);
+            DataSet ds = Sel_DataSet(StringResources.StringTable.Get(3278), strSql);
             try
             {
                 if (ds != null && ds.Tables.Count != 0 && ds.Tables[0].Rows.Count != 0)
                 {
-                    flag = ds.Tables[0].Rows[0][StringResources.StringTable.HoJaNMOsvS(3870)].ToString();
-                    st_date = ds.Tables[0].Rows[0][StringResources.StringTable.HoJaNMOsvS(3882)].ToString();
-                    end_date = ds.Tables[0].Rows[0][StringResources.StringTable.HoJaNMOsvS(3900)].ToString();
+                    flag = ds.Tables[0].Rows[0][StringResources.StringTable.Get(3870)].ToString();
+                    st_date = ds.Tables[0].Rows[0][StringResources.StringTable.Get(3882)].ToString();
+                    end_date = ds.Tables[0].Rows[0][StringResources.StringTable.Get(3900)].ToString();
                 }
                 else
                 {
-                    flag = StringResources.StringTable.HoJaNMOsvS(3920);
+                    flag = StringResources.StringTable.Get(3920);
                     st_date = "";
                     end_date = "";
                 }
@@ -241,7 +241,7 @@ StringResources.StringTable.HoJaNMOsvS(2320)
         }
         public bool StrToBool(string str)
         {
-            if (str == StringResources.StringTable.HoJaNMOsvS(3926))
+            if (str == StringResources.StringTable.Get(3926))
                 return true;
             return false;
         }
@@ -252,20 +252,20 @@ StringResources.StringTable.HoJaNMOsvS(2320)
             for (int i = 0; i < dt.Columns.Count; i++)
             {
                 if (dt.Columns[i].ColumnName.Length > 10) continue;
-                if (usage == "" || (usage == StringResources.StringTable.HoJaNMOsvS(3932) && i > 0))
+                if (usage == "" || (usage == StringResources.StringTable.Get(3932) && i > 0))
                 {
-                    if (dt.Columns[i].ColumnName.IndexOf(StringResources.StringTable.HoJaNMOsvS(3944)) > -1) continue;
-                    if (dt.Columns[i].ColumnName == StringResources.StringTable.HoJaNMOsvS(3952)) continue;
-                    if (dt.Columns[i].ColumnName == StringResources.StringTable.HoJaNMOsvS(3970)) continue;
-                    if (dt.Columns[i].ColumnName == StringResources.StringTable.HoJaNMOsvS(3994)) continue;
+                    if (dt.Columns[i].ColumnName.IndexOf(StringResources.StringTable.Get(3944)) > -1) continue;
+                    if (dt.Columns[i].ColumnName == StringResources.StringTable.Get(3952)) continue;
+                    if (dt.Columns[i].ColumnName == StringResources.StringTable.Get(3970)) continue;
+                    if (dt.Columns[i].ColumnName == StringResources.StringTable.Get(3994)) continue;
                 }
-                if (dt.Columns[i].Caption.IndexOf(StringResources.StringTable.HoJaNMOsvS(4012)) >= 0) continue;
+                if (dt.Columns[i].Caption.IndexOf(StringResources.StringTable.Get(4012)) >= 0) continue;
                 if (strSql == "")
                 {
                     strSql = dt.Columns[i].ColumnName;
                     continue;
                 }
-                strSql = strSql + StringResources.StringTable.HoJaNMOsvS(4018) + dt.Columns[i].ColumnName;
+                strSql = strSql + StringResources.StringTable.Get(4018) + dt.Columns[i].ColumnName;
             }
             return strSql;
         }
@@ -275,7 +275,7 @@ StringResources.StringTable.HoJaNMOsvS(2320)
             System.Text.StringBuilder sbSql = new System.Text.StringBuilder();
             for (int i = 0; i < dt.Columns.Count; i++)
             {
-                if (dt.Columns[i].ColumnName == StringResources.StringTable.HoJaNMOsvS(4024))
+                if (dt.Columns[i].ColumnName == StringResources.StringTable.Get(4024))
                 {
                     continue;
                 }
@@ -283,16 +283,16 @@ StringResources.StringTable.HoJaNMOsvS(2320)
                 {
                     continue;
                 }
-                if (dt.Columns[i].Caption.IndexOf(StringResources.StringTable.HoJaNMOsvS(4012)) >= 0) continue;
-                if (dt.Columns[i].Caption.IndexOf(StringResources.StringTable.HoJaNMOsvS(4042)) != -1) continue;
+                if (dt.Columns[i].Caption.IndexOf(StringResources.StringTable.Get(4012)) >= 0) continue;
+                if (dt.Columns[i].Caption.IndexOf(StringResources.StringTable.Get(4042)) != -1) continue;
                 if (sbSql.Length != 0)
                 {
-                    sbSql.Append(StringResources.StringTable.HoJaNMOsvS(4018) + dt.Columns[i].ColumnName);
+                    sbSql.Append(StringResources.StringTable.Get(4018) + dt.Columns[i].ColumnName);
                     continue;
                 }
                 sbSql.Append(dt.Columns[i].ColumnName);
             }
-            sbSql.Append(StringResources.StringTable.HoJaNMOsvS(4048));
+            sbSql.Append(StringResources.StringTable.Get(4048));
             return sbSql.ToString();
         }
 
@@ -302,7 +302,7 @@ StringResources.StringTable.HoJaNMOsvS(2320)
             DataTable dt = dr.Table;
             for (int i = 0; i < dt.Columns.Count; i++)
             {
-                if (dt.Columns[i].ColumnName == StringResources.StringTable.HoJaNMOsvS(4024))
+                if (dt.Columns[i].ColumnName == StringResources.StringTable.Get(4024))
                 {
                     continue;
                 }
@@ -310,37 +310,37 @@ StringResources.StringTable.HoJaNMOsvS(2320)
                 {
                     continue;
                 }
-                if (dt.Columns[i].Caption.IndexOf(StringResources.StringTable.HoJaNMOsvS(4012)) >= 0) continue;//不添加标题
-                if (dt.Columns[i].Caption.IndexOf(StringResources.StringTable.HoJaNMOsvS(4042)) != -1) continue;
-                if (sbSql.Length > 0) { sbSql.Append(StringResources.StringTable.HoJaNMOsvS(4018)); }
+                if (dt.Columns[i].Caption.IndexOf(StringResources.StringTable.Get(4012)) >= 0) continue;//不添加标题
+                if (dt.Columns[i].Caption.IndexOf(StringResources.StringTable.Get(4042)) != -1) continue;
+                if (sbSql.Length > 0) { sbSql.Append(StringResources.StringTable.Get(4018)); }
                 Type colType = dt.Columns[i].DataType;
                 if (colType == typeof(string))
                 {
-                    sbSql.Append(StringResources.StringTable.HoJaNMOsvS(2194) + Replace(dr[i].ToString().Trim()) + StringResources.StringTable.HoJaNMOsvS(2194));
+                    sbSql.Append(StringResources.StringTable.Get(2194) + Replace(dr[i].ToString().Trim()) + StringResources.StringTable.Get(2194));
                 }
                 else if (colType == typeof(int) || colType == typeof(long) || colType == typeof(decimal))
                 {
                     if (dr[i].ToString() == "")
                     {
-                        sbSql.Append(StringResources.StringTable.HoJaNMOsvS(3920));
+                        sbSql.Append(StringResources.StringTable.Get(3920));
                         continue;
                     }
                     sbSql.Append(dr[i].ToString());
                 }
                 else if (colType == typeof(DateTime))
                 {
-                    if (dr[i].ToString().Trim() == "" || dr[i].ToString().Trim() == StringResources.StringTable.HoJaNMOsvS(4072))
+                    if (dr[i].ToString().Trim() == "" || dr[i].ToString().Trim() == StringResources.StringTable.Get(4072))
                     {
-                        sbSql.Append(StringResources.StringTable.HoJaNMOsvS(4114));
+                        sbSql.Append(StringResources.StringTable.Get(4114));
                         continue;
                     }
                     DateTime dtval = Convert.ToDateTime(dr[i].ToString().Trim());
                     if (dtval.Year == 1899)
                     {
-                        sbSql.Append(StringResources.StringTable.HoJaNMOsvS(4114));
+                        sbSql.Append(StringResources.StringTable.Get(4114));
                         continue;
                     }
-                    sbSql.Append(StringResources.StringTable.HoJaNMOsvS(2194) + Convert.ToDateTime(dr[i].ToString()).ToString(StringResources.StringTable.HoJaNMOsvS(3726)) + StringResources.StringTable.HoJaNMOsvS(2194));
+                    sbSql.Append(StringResources.StringTable.Get(2194) + Convert.ToDateTime(dr[i].ToString()).ToString(StringResources.StringTable.Get(3726)) + StringResources.StringTable.Get(2194));
                 }
                 else if (colType == typeof(bool))//布尔型转化
                 {
@@ -351,7 +351,7 @@ StringResources.StringTable.HoJaNMOsvS(2320)
                     sbSql.Append(dr[i].ToString());
                 }
             }
-            sbSql.Append(StringResources.StringTable.HoJaNMOsvS(4126));
+            sbSql.Append(StringResources.StringTable.Get(4126));
             return sbSql.ToString();
         }
 
@@ -362,9 +362,9 @@ StringResources.StringTable.HoJaNMOsvS(2320)
         /// <returns></returns>
         public string BoolToStr(string str)
         {
-            if (str.ToUpper() == StringResources.StringTable.HoJaNMOsvS(4136))
-                return StringResources.StringTable.HoJaNMOsvS(3926);
-            return StringResources.StringTable.HoJaNMOsvS(3920);
+            if (str.ToUpper() == StringResources.StringTable.Get(4136))
+                return StringResources.StringTable.Get(3926);
+            return StringResources.StringTable.Get(3920);
         }
         /// <summary>
         /// 替换SQL语句中的引号
@@ -373,7 +373,7 @@ StringResources.StringTable.HoJaNMOsvS(2320)
         /// <returns></returns>
         public string Replace(string SqlStr)
         {
-            return SqlStr.Replace(StringResources.StringTable.HoJaNMOsvS(2194), StringResources.StringTable.HoJaNMOsvS(4148));
+            return SqlStr.Replace(StringResources.StringTable.Get(2194), StringResources.StringTable.Get(4148));
         }
 
         /// <summary>
@@ -383,7 +383,7 @@ StringResources.StringTable.HoJaNMOsvS(2320)
         /// <returns></returns>
         public string Del_sql_tab(string tabname)
         {
-            string strsql = StringResources.StringTable.HoJaNMOsvS(4156) + tabname;
+            string strsql = StringResources.StringTable.Get(4156) + tabname;
             return strsql;
         }
         /// <summary>
@@ -401,19 +401,19 @@ StringResources.StringTable.HoJaNMOsvS(2320)
             {
                 if (wazdbts)
                 {
-                    strsql = StringResources.StringTable.HoJaNMOsvS(4156)
-                        + tabname + StringResources.StringTable.HoJaNMOsvS(4184)
-                        + sb_ym + StringResources.StringTable.HoJaNMOsvS(4220)
-                        + sb_pc + StringResources.StringTable.HoJaNMOsvS(4360)
-                        + tabname + StringResources.StringTable.HoJaNMOsvS(4312);
+                    strsql = StringResources.StringTable.Get(4156)
+                        + tabname + StringResources.StringTable.Get(4184)
+                        + sb_ym + StringResources.StringTable.Get(4220)
+                        + sb_pc + StringResources.StringTable.Get(4360)
+                        + tabname + StringResources.StringTable.Get(4312);
                 }
                 else
                 {
-                    strsql = StringResources.StringTable.HoJaNMOsvS(4156)
-                        + tabname + StringResources.StringTable.HoJaNMOsvS(4184)
-                        + sb_ym + StringResources.StringTable.HoJaNMOsvS(4220)
-                        + sb_pc + StringResources.StringTable.HoJaNMOsvS(4254)
-                        + tabname + StringResources.StringTable.HoJaNMOsvS(4312);
+                    strsql = StringResources.StringTable.Get(4156)
+                        + tabname + StringResources.StringTable.Get(4184)
+                        + sb_ym + StringResources.StringTable.Get(4220)
+                        + sb_pc + StringResources.StringTable.Get(4254)
+                        + tabname + StringResources.StringTable.Get(4312);
                 }
                 return strsql;
             }
@@ -425,7 +425,7 @@ StringResources.StringTable.HoJaNMOsvS(2320)
         /// <returns></returns>
         public DataSet Sel_shyc_bgd()
         {
-            string strSql = StringResources.StringTable.HoJaNMOsvS(4416);
+            string strSql = StringResources.StringTable.Get(4416);
 
             return (DataSet)dao.Query(strSql);
         }
@@ -440,17 +440,17 @@ StringResources.StringTable.HoJaNMOsvS(2320)
             strsqllist = new string[dt.Rows.Count];
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                strsqllist[i] = StringResources.StringTable.HoJaNMOsvS(4582)
-                    + Guid.NewGuid().ToString(StringResources.StringTable.HoJaNMOsvS(4684))
-                    + StringResources.StringTable.HoJaNMOsvS(2310)
-                    + dt.Rows[i][StringResources.StringTable.HoJaNMOsvS(4690)].ToString().Trim()
-                    + StringResources.StringTable.HoJaNMOsvS(2320);
+                strsqllist[i] = StringResources.StringTable.Get(4582)
+                    + Guid.NewGuid().ToString(StringResources.StringTable.Get(4684))
+                    + StringResources.StringTable.Get(2310)
+                    + dt.Rows[i][StringResources.StringTable.Get(4690)].ToString().Trim()
+                    + StringResources.StringTable.Get(2320);
             }
             dao.UserDefineExecute(strsqllist.ToList<string>());
         }
         public void UpdateCbJcRange(string max, string min)
         {
-            string strsql = StringResources.StringTable.HoJaNMOsvS(4706) + max + StringResources.StringTable.HoJaNMOsvS(4784) + min + StringResources.StringTable.HoJaNMOsvS(2194);
+            string strsql = StringResources.StringTable.Get(4706) + max + StringResources.StringTable.Get(4784) + min + StringResources.StringTable.Get(2194);
 
             dao.ExecuteSql(strsql);
         }
@@ -516,7 +516,7 @@ StringResources.StringTable.HoJaNMOsvS(2320)
         /// <returns></returns>
         public string Check_sb_Max_Col(string colname, string tabname, params string[] qual)
         {
-            string sql = StringResources.StringTable.HoJaNMOsvS(4818) + colname + StringResources.StringTable.HoJaNMOsvS(3084) + tabname + (qual.Length == 0 || qual[0] == null ? "" : StringResources.StringTable.HoJaNMOsvS(2062) + qual[0]);
+            string sql = StringResources.StringTable.Get(4818) + colname + StringResources.StringTable.Get(3084) + tabname + (qual.Length == 0 || qual[0] == null ? "" : StringResources.StringTable.Get(2062) + qual[0]);
             return dao.GetDataScalar(sql).ToString();
         }
 
@@ -530,14 +530,14 @@ StringResources.StringTable.HoJaNMOsvS(2320)
         /// <returns></returns>
         public string UpdateLinkedRecord(string tabName, string sb_ym, string keyValue, string keyName = "tshz_fk_ID")
         {
-            string sql = StringResources.StringTable.HoJaNMOsvS(4844) + tabName + StringResources.StringTable.HoJaNMOsvS(4862)
-            + tabName + StringResources.StringTable.HoJaNMOsvS(5030)
-            + tabName + StringResources.StringTable.HoJaNMOsvS(5110) + sb_ym + StringResources.StringTable.HoJaNMOsvS(5142)
-      + ETRIMP_Common.CommonFunctions.ToInt(sb_ym.Substring(0, 4)).ToString() + StringResources.StringTable.HoJaNMOsvS(5174)
-      + tabName + StringResources.StringTable.HoJaNMOsvS(5030)
-      + tabName + StringResources.StringTable.HoJaNMOsvS(5110) + sb_ym + StringResources.StringTable.HoJaNMOsvS(5142)
-      + ETRIMP_Common.CommonFunctions.ToInt(sb_ym.Substring(0, 4)).ToString() + StringResources.StringTable.HoJaNMOsvS(5390)
-      + keyName + StringResources.StringTable.HoJaNMOsvS(5462) + keyValue + StringResources.StringTable.HoJaNMOsvS(2194);
+            string sql = StringResources.StringTable.Get(4844) + tabName + StringResources.StringTable.Get(4862)
+            + tabName + StringResources.StringTable.Get(5030)
+            + tabName + StringResources.StringTable.Get(5110) + sb_ym + StringResources.StringTable.Get(5142)
+      + ETRIMP_Common.CommonFunctions.ToInt(sb_ym.Substring(0, 4)).ToString() + StringResources.StringTable.Get(5174)
+      + tabName + StringResources.StringTable.Get(5030)
+      + tabName + StringResources.StringTable.Get(5110) + sb_ym + StringResources.StringTable.Get(5142)
+      + ETRIMP_Common.CommonFunctions.ToInt(sb_ym.Substring(0, 4)).ToString() + StringResources.StringTable.Get(5390)
+      + keyName + StringResources.StringTable.Get(5462) + keyValue + StringResources.StringTable.Get(2194);
             return sql;
         }/// <summary>
          /// 主键更新的申报成分修改
@@ -553,7 +553,7 @@ StringResources.StringTable.HoJaNMOsvS(2320)
         /// <param name="fklx">防路径</param>
         public void Set_dzcode(string fklx)
         {
-            string strSql = StringResources.StringTable.HoJaNMOsvS(5474) + fklx + StringResources.StringTable.HoJaNMOsvS(2400);
+            string strSql = StringResources.StringTable.Get(5474) + fklx + StringResources.StringTable.Get(2400);
 
             dao.ExecuteSql(strSql);
         }
@@ -575,7 +575,7 @@ StringResources.StringTable.HoJaNMOsvS(2320)
         /// <returns></returns>
         public DataSet SelectHwcksbSb_pcData(string ldlp_no, string sb_no)
         {
-            string strSql = string.Format(StringResources.StringTable.HoJaNMOsvS(5544), ldlp_no, sb_no);
+            string strSql = string.Format(StringResources.StringTable.Get(5544), ldlp_no, sb_no);
             return (DataSet)dao.Query(strSql);
         }
         /// <summary>
@@ -586,7 +586,7 @@ StringResources.StringTable.HoJaNMOsvS(2320)
         /// <returns></returns>
         public DataSet SelectTssb_Keys(string keys, string ldlp_no)
         {
-            string strSql = StringResources.StringTable.HoJaNMOsvS(6064) + keys + StringResources.StringTable.HoJaNMOsvS(6158) + ldlp_no + StringResources.StringTable.HoJaNMOsvS(2194);
+            string strSql = StringResources.StringTable.Get(6064) + keys + StringResources.StringTable.Get(6158) + ldlp_no + StringResources.StringTable.Get(2194);
             return (DataSet)dao.Query(strSql);
         }
         /// <summary>

@@ -9,7 +9,7 @@ namespace StringResources
             return string.Empty;
         }
 
-        internal static string HoJaNMOsvS(int id)
+        internal static string Get(int id)
         {
             return string.Empty;
         }
