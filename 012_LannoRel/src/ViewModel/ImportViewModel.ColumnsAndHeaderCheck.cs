@@ -147,7 +147,7 @@ namespace LannoRel.ViewModel
             njoA8ETvow.Clear();
             ibYAMrXucM = "";
             uTCAltEviw = "";
-            X5JAOfqcu7 = wEBACLiMAt;
+            DataImportPathSheet = wEBACLiMAt;
             eyYAXwQbNM = nEiAZDj061 = 0;
             try
             {
@@ -158,22 +158,22 @@ namespace LannoRel.ViewModel
                     {
                         // Only the first extracted entry is used; any failure, including an empty
                         // result, is reported as the source file missing.
-                        ibYAMrXucM = ETRIMP_Common.FolderZip.unZipFile(X5JAOfqcu7, uTCAltEviw, false)[0];
+                        ibYAMrXucM = ETRIMP_Common.FolderZip.unZipFile(DataImportPathSheet, uTCAltEviw, false)[0];
                     }
                     catch (Exception)
                     {
-                        Lr5AJmfPQO.Append("压缩包中未找到对应的发票源文件");
+                        ErrorBuilder.Append("压缩包中未找到对应的发票源文件");
                         return;
                     }
                     // Joins with "\\" instead of Path.Combine.
-                    X5JAOfqcu7 = uTCAltEviw + "\\" + ibYAMrXucM;
+                    DataImportPathSheet = uTCAltEviw + "\\" + ibYAMrXucM;
                 }
                 else
                 {
                     // Copies into the working folder under the same file name, overwriting any
                     // earlier copy.
-                    X5JAOfqcu7 = System.IO.Path.Combine(GetBlinkPath.It.GetInModelPath(), wEBACLiMAt.Substring(wEBACLiMAt.LastIndexOf("\\", StringComparison.Ordinal) + 1));
-                    System.IO.File.Copy(wEBACLiMAt, X5JAOfqcu7, true);
+                    DataImportPathSheet = System.IO.Path.Combine(GetBlinkPath.It.GetInModelPath(), wEBACLiMAt.Substring(wEBACLiMAt.LastIndexOf("\\", StringComparison.Ordinal) + 1));
+                    System.IO.File.Copy(wEBACLiMAt, DataImportPathSheet, true);
                 }
 
                 gNBAjRItt9.RunWorkerAsync();//启动另外线程
@@ -181,7 +181,7 @@ namespace LannoRel.ViewModel
             catch (Exception exc)
             {
                 Console.WriteLine(exc.ToString());
-                Lr5AJmfPQO.Append("导入失败");
+                ErrorBuilder.Append("导入失败");
                 IsImportSuccess = false;
             }
             return;

@@ -108,7 +108,7 @@ namespace LannoRel.ViewModel
         /// </summary>
         private void BrowseDataImportPathExecute()
         {
-            Lr5AJmfPQO.Clear();
+            ErrorBuilder.Clear();
 
             OpenFileDialog openFileDialog = new OpenFileDialog();
             if (this._theCurrentEntityType != default(TheCurrentEntityType))
@@ -134,7 +134,7 @@ namespace LannoRel.ViewModel
                     // is not reached from this dialog.
                     if (files.Count() > 1)
                     {
-                        Lr5AJmfPQO.AppendLine("Only a single file can be imported.");
+                        ErrorBuilder.AppendLine("Only a single file can be imported.");
                         this.BrowseDataImportPathText = "";
 
                         //show path bar
@@ -185,7 +185,7 @@ namespace LannoRel.ViewModel
             }
             else if (extension == ".xlsx")
             {
-                ApplicaionSetBox(X5JAOfqcu7);
+                ApplicaionSetBox(DataImportPathSheet);
             }
         }
 

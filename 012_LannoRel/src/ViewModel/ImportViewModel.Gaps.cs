@@ -20,15 +20,15 @@ namespace LannoRel.ViewModel
     public partial class ImportViewModel
     {
         // the piece's own fields under their obfuscated names (or declared beside them)
-        private StringBuilder Lr5AJmfPQO { get { return _errorBuilder; } }
+        private StringBuilder ErrorBuilder { get { return _errorBuilder; } }
 
         private StringBuilder _errorMessage { get { return _errorBuilder; } }
 
-        private DataTable lMSA6Im74N { get { return _importDataTable; } set { _importDataTable = value; } }
+        private DataTable ImportDataTable { get { return _importDataTable; } set { _importDataTable = value; } }
 
-        private InvoiceBizLogic z8NAk2hqO2 { get { return _bizLogic; } }
+        private InvoiceBizLogic BizLogic { get { return _bizLogic; } }
 
-        private InvoiceDataLogic C7UAm10jE3 { get { return _dataLogic; } }
+        private InvoiceDataLogic DataLogic { get { return _dataLogic; } }
 
         private ObservableCollection<ckbgd_fpzz> vOeATob5qH { get { return _fpzzCollection; } }
 
@@ -40,7 +40,7 @@ namespace LannoRel.ViewModel
 
         private string wEBACLiMAt { get { return _browseDataImportPathText; } }
 
-        private string X5JAOfqcu7 { get { return _dataImportPathSheet; } set { _dataImportPathSheet = value; } }
+        private string DataImportPathSheet { get { return _dataImportPathSheet; } set { _dataImportPathSheet = value; } }
 
         private int eyYAXwQbNM { get { return _importRowCount; } set { _importRowCount = value; } }
 
@@ -134,7 +134,7 @@ namespace LannoRel.ViewModel
             IsOpenFlyFpzz = _fpzzCollection.Count > 0;
         }
 
-        /// <summary>writes the rows DataImport mapped (lMSA6Im74N, columns named after T's properties) into the list's table
+        /// <summary>writes the rows DataImport mapped (ImportDataTable, columns named after T's properties) into the list's table
         /// (tabName, else the entity's name) in one batch, skipping the pass columns</summary>
         private void ImportData<T>()
         {
@@ -144,16 +144,16 @@ namespace LannoRel.ViewModel
             }
             try
             {
-                eyYAXwQbNM = InsertImportRows(C7UAm10jE3, lMSA6Im74N, _importPassColumns, tabName);
-                nEiAZDj061 = lMSA6Im74N.Rows.Count - eyYAXwQbNM;
+                eyYAXwQbNM = InsertImportRows(DataLogic, ImportDataTable, _importPassColumns, tabName);
+                nEiAZDj061 = ImportDataTable.Rows.Count - eyYAXwQbNM;
                 if (nEiAZDj061 > 0)
                 {
-                    Lr5AJmfPQO.Append("导入失败：" + tabName + "未写入数据");
+                    ErrorBuilder.Append("导入失败：" + tabName + "未写入数据");
                 }
             }
             catch (Exception ex)
             {
-                Lr5AJmfPQO.Append("导入失败：" + ex.Message);
+                ErrorBuilder.Append("导入失败：" + ex.Message);
             }
         }
 
@@ -242,9 +242,9 @@ namespace LannoRel.ViewModel
         /// <summary>the import of the chosen file: LoadImportData (.ReadData) reads and checks it, then Import (.ImportAndInitialize) writes its rows</summary>
         private void fp_read_cl()
         {
-            lMSA6Im74N = null;
+            ImportDataTable = null;
             LoadImportData();
-            if (Lr5AJmfPQO.Length == 0 && lMSA6Im74N != null)
+            if (ErrorBuilder.Length == 0 && ImportDataTable != null)
             {
                 Import();
             }

@@ -55,10 +55,10 @@ namespace LannoRel.ViewModel
                 default:
                     break;
             }
-            // After importing, a non-empty Lr5AJmfPQO marks the import as failed. An entity type
-            // that has no case imports nothing and is still reported as successful when Lr5AJmfPQO
+            // After importing, a non-empty ErrorBuilder marks the import as failed. An entity type
+            // that has no case imports nothing and is still reported as successful when ErrorBuilder
             // is empty.
-            if (Lr5AJmfPQO.Length != 0)
+            if (ErrorBuilder.Length != 0)
             {
 
                 IsImportSuccess = false;
@@ -73,7 +73,7 @@ namespace LannoRel.ViewModel
 
 
             StringBuilder sb = new StringBuilder();
-            var enumerableFpdInsertData = lMSA6Im74N.AsEnumerable();
+            var enumerableFpdInsertData = ImportDataTable.AsEnumerable();
             // Imported rows are grouped by the pair of itemno and zyfpno, so one group holds all
             // detail rows of one item on one invoice.
             var grouped = from r in enumerableFpdInsertData
@@ -82,7 +82,7 @@ namespace LannoRel.ViewModel
 
             // Only the distinct zyfpno keys are passed, so stored rows are fetched per invoice
             // number and not per item.
-            var dt = C7UAm10jE3.GetFpdDataByZyfpNoItemNo(grouped.Select(t => t.Key.zyfpno).ToList());
+            var dt = DataLogic.GetFpdDataByZyfpNoItemNo(grouped.Select(t => t.Key.zyfpno).ToList());
 
             // The finally block disposes the fetched table even when matching throws.
             try

@@ -104,7 +104,7 @@ namespace LannoRel.ViewModel
             try
             {
                 ErrowDetailVisibility = Visibility.Collapsed;
-                Lr5AJmfPQO.Clear();
+                ErrorBuilder.Clear();
                 IsOpenFlyFpzz = false;
 
                 IList<ExcelImportErrorInfo> errorMessageList = new List<ExcelImportErrorInfo>();
@@ -117,14 +117,14 @@ namespace LannoRel.ViewModel
                     {
                         switch (_theCurrentEntityType)
                         {
-                            case TheCurrentEntityType.自制发票: lMSA6Im74N = DataImport<Entities.InvoiceEntities.ckbgd_fpzz>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, GuidanceOfInvoiceViewModel.instance.IsClientOrSupplier), ref errorMessageList); break;
-                            case TheCurrentEntityType.出口发票: lMSA6Im74N = DataImport<Entities.InvoiceEntities.OutwardInvoice>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, true), ref errorMessageList); break;
-                            case TheCurrentEntityType.增值税发票: lMSA6Im74N = DataImport<Entities.InvoiceEntities.VatInvoice>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, true), ref errorMessageList); break;
-                            case TheCurrentEntityType.消费税票: lMSA6Im74N = DataImport<Entities.InvoiceEntities.ConsumptionTaxInvoice>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, true), ref errorMessageList); break;
-                            case TheCurrentEntityType.进货分批单: lMSA6Im74N = DataImport<Entities.InvoiceEntities.BatchDocumentsInvoice>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, true), ref errorMessageList); break;
-                            case TheCurrentEntityType.客户信息: lMSA6Im74N = DataImport<Entities.InvoiceEntities.fkdw_fp>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, GuidanceOfInvoiceViewModel.instance.IsClientOrSupplier), ref errorMessageList); break;
-                            case TheCurrentEntityType.供货商信息: lMSA6Im74N = DataImport<Entities.WM.RiskControlEntities.ghs>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, true), ref errorMessageList); break;
-                            case TheCurrentEntityType.商品信息: lMSA6Im74N = DataImport<Entities.InvoiceEntities.cmcode_fp>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, GuidanceOfInvoiceViewModel.instance.IsClientOrSupplier), ref errorMessageList); break;
+                            case TheCurrentEntityType.自制发票: ImportDataTable = DataImport<Entities.InvoiceEntities.ckbgd_fpzz>(sheetData, BizLogic.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, GuidanceOfInvoiceViewModel.instance.IsClientOrSupplier), ref errorMessageList); break;
+                            case TheCurrentEntityType.出口发票: ImportDataTable = DataImport<Entities.InvoiceEntities.OutwardInvoice>(sheetData, BizLogic.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, true), ref errorMessageList); break;
+                            case TheCurrentEntityType.增值税发票: ImportDataTable = DataImport<Entities.InvoiceEntities.VatInvoice>(sheetData, BizLogic.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, true), ref errorMessageList); break;
+                            case TheCurrentEntityType.消费税票: ImportDataTable = DataImport<Entities.InvoiceEntities.ConsumptionTaxInvoice>(sheetData, BizLogic.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, true), ref errorMessageList); break;
+                            case TheCurrentEntityType.进货分批单: ImportDataTable = DataImport<Entities.InvoiceEntities.BatchDocumentsInvoice>(sheetData, BizLogic.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, true), ref errorMessageList); break;
+                            case TheCurrentEntityType.客户信息: ImportDataTable = DataImport<Entities.InvoiceEntities.fkdw_fp>(sheetData, BizLogic.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, GuidanceOfInvoiceViewModel.instance.IsClientOrSupplier), ref errorMessageList); break;
+                            case TheCurrentEntityType.供货商信息: ImportDataTable = DataImport<Entities.WM.RiskControlEntities.ghs>(sheetData, BizLogic.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, true), ref errorMessageList); break;
+                            case TheCurrentEntityType.商品信息: ImportDataTable = DataImport<Entities.InvoiceEntities.cmcode_fp>(sheetData, BizLogic.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, GuidanceOfInvoiceViewModel.instance.IsClientOrSupplier), ref errorMessageList); break;
                             // These entity types have no import here; they fall through with no
                             // data and no error.
                             case TheCurrentEntityType.进口税单: break;
@@ -138,7 +138,7 @@ namespace LannoRel.ViewModel
                     }
                     else
                     {
-                        Lr5AJmfPQO.Append("导入的发票excel中没有表数据");
+                        ErrorBuilder.Append("导入的发票excel中没有表数据");
                         this.IsImportSuccess = false;
                         return;
                     }
@@ -149,16 +149,16 @@ namespace LannoRel.ViewModel
                     {
                         // A line break is added only between messages, so the text has no leading
                         // blank line.
-                        if (Lr5AJmfPQO.Length > 0)
+                        if (ErrorBuilder.Length > 0)
                         {
-                            Lr5AJmfPQO.AppendLine();
+                            ErrorBuilder.AppendLine();
                         }
-                        Lr5AJmfPQO.Append(item.ErrorColInfo);
+                        ErrorBuilder.Append(item.ErrorColInfo);
                     }
                 }
                 // Any collected message, whether from a missing sheet or from import errors, marks
                 // the import as failed and stops before invoices are prepared.
-                if (Lr5AJmfPQO.Length > 0)
+                if (ErrorBuilder.Length > 0)
                 {
                     this.IsImportSuccess = false;
                     return;
@@ -176,14 +176,14 @@ namespace LannoRel.ViewModel
 
                 if (_theCurrentEntityType == TheCurrentEntityType.自制发票)
                 {
-                    using (DataTable dt_mx = C7UAm10jE3.ckbgd_fpzz_Mingxi())
+                    using (DataTable dt_mx = DataLogic.ckbgd_fpzz_Mingxi())
                     {
                         if (dt_mx.Rows.Count > 0)
                         {
                             // Pairs each imported invoice with its detail rows by fpbs. Detail
                             // rows without a cmcode are skipped, and each remaining detail row
                             // adds one entry.
-                            var groupChildren = from b in lMSA6Im74N.AsEnumerable()
+                            var groupChildren = from b in ImportDataTable.AsEnumerable()
                                                 from c in dt_mx.AsEnumerable().Where(c => c.Field<decimal>("fpbs") == b.Field<decimal>("fpbs"))
                                                 where !string.IsNullOrEmpty(c.Field<string>("cmcode"))
                                                 select new
@@ -210,7 +210,7 @@ namespace LannoRel.ViewModel
                             // Invoices with no detail row at all, matched on fpbs as a string,
                             // still get one entry with blank commodity fields, so every imported
                             // invoice can be edited by hand.
-                            var groupChildren2 = lMSA6Im74N.AsEnumerable().GroupJoin(dt_mx.AsEnumerable(), y => y.Field<decimal>("fpbs").ToString(), z => z.Field<decimal>("fpbs").ToString(), (x, y) => new { a = x, b = y }).Where(xx => xx.b.FirstOrDefault() == null).Select(xx => new { fpbs = xx.a.Field<decimal>("fpbs").ToString(), CurrencyCode = "", Invoiceniimbercustoms = "", CommodityTaxNumber = "" });
+                            var groupChildren2 = ImportDataTable.AsEnumerable().GroupJoin(dt_mx.AsEnumerable(), y => y.Field<decimal>("fpbs").ToString(), z => z.Field<decimal>("fpbs").ToString(), (x, y) => new { a = x, b = y }).Where(xx => xx.b.FirstOrDefault() == null).Select(xx => new { fpbs = xx.a.Field<decimal>("fpbs").ToString(), CurrencyCode = "", Invoiceniimbercustoms = "", CommodityTaxNumber = "" });
 
                             foreach (var xx in groupChildren2)
                             {
@@ -238,11 +238,11 @@ namespace LannoRel.ViewModel
             {
                 // A newline is added only if earlier messages exist, so the error text reads as a
                 // list.
-                if (Lr5AJmfPQO.Length > 0)
+                if (ErrorBuilder.Length > 0)
                 {
-                    Lr5AJmfPQO.AppendLine();
+                    ErrorBuilder.AppendLine();
                 }
-                Lr5AJmfPQO.Append("载入导入数据时发生错误!");
+                ErrorBuilder.Append("载入导入数据时发生错误!");
                 this.IsImportSuccess = false;
                 // For a type load failure, the distinct loader messages are listed, because the
                 // outer message alone does not say which types failed.

@@ -74,7 +74,7 @@ namespace LannoRel.ViewModel
                 fpczRecord.zt = 2;
                 fpczRecord.fpsl = xonyW9p8ue == 0 ? rApyo3nCQg : rApyo3nCQg + xonyW9p8ue;
 
-                if (GcIykRyF7u.UpdateFpczRecord(fpczRecord))
+                if (SsiDataLogic.UpdateFpczRecord(fpczRecord))
                 {
                     FkxxText = "";
                     ZtText = string.Format("结果获取成功:",
@@ -163,7 +163,7 @@ namespace LannoRel.ViewModel
 
         private void DzInfoDetect(object sender, ElapsedEventArgs e)
         {
-            QmCyRFa73n.Enabled = false;
+            QueryTimer.Enabled = false;
             QueryDownloadStatus();
         }
 
@@ -178,7 +178,7 @@ namespace LannoRel.ViewModel
 
                 if ("000000000000000000000000000000000000".Equals(dicResult.First().Key))
                 {
-                    QmCyRFa73n.Enabled = false;
+                    QueryTimer.Enabled = false;
                     DownLoad();
                     return;
                 }
@@ -186,7 +186,7 @@ namespace LannoRel.ViewModel
                 if ("111111111111111111111111111111111111".Equals(dicResult.First().Key))
                     return;
 
-                QmCyRFa73n.Enabled = true;
+                QueryTimer.Enabled = true;
             }
             catch (Exception e)
             {
@@ -246,7 +246,7 @@ namespace LannoRel.ViewModel
                     sqlist.AddRange(updateList);
 
                 if (sqlist.Count > 0)
-                    GcIykRyF7u.ExcuteSql(sqlist);
+                    SsiDataLogic.ExcuteSql(sqlist);
             }
             catch (Exception e)
             {
@@ -300,7 +300,7 @@ namespace LannoRel.ViewModel
                 fpczRecord.czlx = 1;
                 fpczRecord.fpsl = 0;
 
-                if (!GcIykRyF7u.InsertFpczRecord(fpczRecord))
+                if (!SsiDataLogic.InsertFpczRecord(fpczRecord))
                 {
                     return;
                 }

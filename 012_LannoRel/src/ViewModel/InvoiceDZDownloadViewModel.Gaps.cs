@@ -15,8 +15,8 @@ namespace LannoRel.ViewModel
     /// <summary>
     /// Written for the build: the members of the ledger (e-invoice) download (底账下载) that its pieces use and none
     /// declares. The obfuscated fields are bound to the named ones they stand for: llwympKKfM = ssiBizLogic (the tax-service
-    /// calls), GcIykRyF7u = ssiDataBll, W60f7aaSf7 = platformServiceNoLogin (the CA check, kept in force), sSvybSsPr5 =
-    /// statusTimer (result poll), QmCyRFa73n = queryTimer (status poll), tcdyP6ynqG = downCount (poll seconds),
+    /// calls), SsiDataLogic = ssiDataBll, PlatformServiceNoLogin = platformServiceNoLogin (the CA check, kept in force), sSvybSsPr5 =
+    /// statusTimer (result poll), QueryTimer = queryTimer (status poll), DownCount = downCount (poll seconds),
     /// NK0ya6QrIy = the company code (GlobalSystemParam.Cpcode), fevfrHCn4R / YdNfsFwSRS / oE6fcbZZSH = the dates typed
     /// (SDateText / EDateText); the handlers to the pieces' methods: EVWfOYvJPJ = DTimer_Elapsed, c7NfMjCe4M = DzInfoDetect,
     /// hsVf5LkJG9 = ReadDownloadResult, x7sfCQGDJZ = UpdateSpotInvoiceInfo (the package read in), To5fRBwdQu =
@@ -27,11 +27,11 @@ namespace LannoRel.ViewModel
     public partial class InvoiceDZDownloadViewModel
     {
         private InvoiceBizLogic llwympKKfM { get { return ssiBizLogic; } }
-        private InvoiceDataLogic GcIykRyF7u { get { return ssiDataBll; } }
-        private PlatformProcessing W60f7aaSf7 { get { return platformServiceNoLogin; } }
+        private InvoiceDataLogic SsiDataLogic { get { return ssiDataBll; } }
+        private PlatformProcessing PlatformServiceNoLogin { get { return platformServiceNoLogin; } }
         private System.Timers.Timer sSvybSsPr5 { get { return statusTimer; } set { statusTimer = value; } }
-        private System.Timers.Timer QmCyRFa73n { get { return queryTimer; } set { queryTimer = value; } }
-        private int tcdyP6ynqG { get { return downCount; } }
+        private System.Timers.Timer QueryTimer { get { return queryTimer; } set { queryTimer = value; } }
+        private int DownCount { get { return downCount; } }
         private string NK0ya6QrIy { get { return GlobalSystemParam.Cpcode; } }
         private string fevfrHCn4R { get { return SDateText; } }
         private string YdNfsFwSRS { get { return SDateText; } }
@@ -114,7 +114,7 @@ namespace LannoRel.ViewModel
         /// <summary>the statement that stores a downloaded invoice</summary>
         private string SVBfGoP8kL(VatInvoice invoice)
         {
-            return GcIykRyF7u.GetInsertInvoiceSql(invoice);
+            return SsiDataLogic.GetInsertInvoiceSql(invoice);
         }
 
         private static void ReadInvoiceXml(DataSet ds, Stream stream)

@@ -39,7 +39,7 @@ namespace LannoRel.ViewModel
             bool isStart;
             bool isEnd;
             string errmsg=string.Empty;
-            if (W60f7aaSf7.BizCheckCaPwd(out errmsg))
+            if (PlatformServiceNoLogin.BizCheckCaPwd(out errmsg))
             {
                 HkslJe9o80Bl7K0dJFc(llwympKKfM, NK0ya6QrIy, fevfrHCn4R, oE6fcbZZSH);
                 if (!GlobalSystemParam.FpDownLoadUseHX)
@@ -53,9 +53,9 @@ namespace LannoRel.ViewModel
                         llwympKKfM.DZDZ_UP(XP5NNf9GmFDlEp51dfZ(dStart).ToString("DATE_FORMAT"), QaXaGf9hUFPp0pQq7m7(dEnd).ToString("DATE_FORMAT"), "", out xj5y0eTycS);
                     }
                 }
-                // The interval is in milliseconds, so tcdyP6ynqG counts seconds; a value of 30
+                // The interval is in milliseconds, so DownCount counts seconds; a value of 30
                 // gives a 30000 ms tick.
-                sSvybSsPr5 = new System.Timers.Timer(tcdyP6ynqG * 1000);
+                sSvybSsPr5 = new System.Timers.Timer(DownCount * 1000);
                 sSvybSsPr5.Elapsed += new ElapsedEventHandler(EVWfOYvJPJ);
                 // AutoReset keeps the timer firing every interval until it is stopped, and Elapsed
                 // runs on a thread-pool thread, not the UI thread.
@@ -65,10 +65,10 @@ namespace LannoRel.ViewModel
                 // call above, so both run or neither does.
                 if (!GlobalSystemParam.FpDownLoadUseHX)
                 {
-                    QmCyRFa73n = new System.Timers.Timer(tcdyP6ynqG * 1000);
-                    QmCyRFa73n.Elapsed += new ElapsedEventHandler(c7NfMjCe4M);
-                    QmCyRFa73n.AutoReset = true;
-                    QmCyRFa73n.Enabled = true;
+                    QueryTimer = new System.Timers.Timer(DownCount * 1000);
+                    QueryTimer.Elapsed += new ElapsedEventHandler(c7NfMjCe4M);
+                    QueryTimer.AutoReset = true;
+                    QueryTimer.Enabled = true;
                 }
             }
             else
@@ -123,7 +123,7 @@ namespace LannoRel.ViewModel
         private string PostInvoiceInformation(Entities.InvoiceEntities.VatInvoice f)
         {
 
-            string responseFromServer = GcIykRyF7u.QuerysuceseReportView(f);
+            string responseFromServer = SsiDataLogic.QuerysuceseReportView(f);
             return responseFromServer;
 
         }

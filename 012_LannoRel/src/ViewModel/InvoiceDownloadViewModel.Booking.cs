@@ -26,11 +26,11 @@ namespace LannoRel.ViewModel
                 // the method returns at the empty check below.
                 if (GlobalSystemParam.InvoiceDWType == CommonEnum.InvoiceDownLoadSource.Netinv)
                 {
-                    result = igl3aKm2Gb.Fp_Sel(F7630DBWAe);
+                    result = BizLogic.Fp_Sel(F7630DBWAe);
                 }
                 else if (GlobalSystemParam.InvoiceDWType == CommonEnum.InvoiceDownLoadSource.ZZS)
                 {
-                    result = igl3aKm2Gb.XFSFP_CX(HOr353BPBV);
+                    result = BizLogic.XFSFP_CX(HOr353BPBV);
                 }
 
                 // A null or empty result means there is nothing to act on, and sIr3RZk1LM is left
@@ -60,7 +60,7 @@ namespace LannoRel.ViewModel
                         resultinfo.ID = 0;
                     }
 
-                    if (resultinfo != null && pAG3P6v6F3.YKRLBook(resultinfo))
+                    if (resultinfo != null && DataLogic.YKRLBook(resultinfo))
                     {
                         Action action2 = this.Search;
                         // Search runs through the application dispatcher; Invoke blocks until it

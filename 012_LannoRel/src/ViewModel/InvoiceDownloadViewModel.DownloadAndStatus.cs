@@ -49,7 +49,7 @@ namespace LannoRel.ViewModel
                switch (GlobalSystemParam.InvoiceDWType)
                {
                    case ETRIMP_Common.CommonEnum.InvoiceDownLoadSource.电子发票服务平台:
-                       xmlResult = igl3aKm2Gb.DownLoad_YSBY(F7630DBWAe, out yxdetOxSbV, out QVleAlYphn);
+                       xmlResult = BizLogic.DownLoad_YSBY(F7630DBWAe, out yxdetOxSbV, out QVleAlYphn);
                        break;
                    case ETRIMP_Common.CommonEnum.InvoiceDownLoadSource.国家税务总局密钥服务:
                        xmlResult = XFSFP_XZ();
@@ -79,7 +79,7 @@ namespace LannoRel.ViewModel
                    case ETRIMP_Common.CommonEnum.InvoiceDownLoadSource.国家税务总局密钥服务:
                        if (!string.IsNullOrEmpty(xmlResult))
                        {
-                           xfsfp = igl3aKm2Gb.xfsDzXmlToList(xmlResult, null)?.Select(XfsfpDzOf).ToList();
+                           xfsfp = BizLogic.xfsDzXmlToList(xmlResult, null)?.Select(XfsfpDzOf).ToList();
                        }
                        break;
                }
@@ -96,7 +96,7 @@ namespace LannoRel.ViewModel
                    if (lstSql.Count > 0)
                    {
                        //插入发票抬头表
-                       KN33jHVLBU = pAG3P6v6F3.ExcuteSql(lstSql);
+                       KN33jHVLBU = DataLogic.ExcuteSql(lstSql);
                    }
                }
 
@@ -112,7 +112,7 @@ namespace LannoRel.ViewModel
                record.RECORDID = gkd3WrLIY2;
                record.ZT = 2;
                record.FPSL = bT43Q0QRYi == 0 ? KN33jHVLBU : KN33jHVLBU + bT43Q0QRYi;
-               if (pAG3P6v6F3.t_fpcz_record_update(record))
+               if (DataLogic.t_fpcz_record_update(record))
                {
                    FkxxText = "下载完成且入库成功！";
                    switch (GlobalSystemParam.InvoiceDWType)
@@ -180,7 +180,7 @@ namespace LannoRel.ViewModel
                 string id = string.Empty;
                 string time = string.Empty;
                 //筛选发票
-                Dictionary<string, String> lst = igl3aKm2Gb.XFSFP_XZ(this.HOr353BPBV);
+                Dictionary<string, String> lst = BizLogic.XFSFP_XZ(this.HOr353BPBV);
                 if (lst != null && lst.Count > 0)
                 {
                     KeyValuePair<string, string> first = lst.First();
@@ -196,7 +196,7 @@ namespace LannoRel.ViewModel
                             time = json.SelectToken("Time").ToString();
                             if (json != null && !string.IsNullOrEmpty(time) && !string.IsNullOrEmpty(id))
                             {
-                                return igl3aKm2Gb.DownLoad(id, time);
+                                return BizLogic.DownLoad(id, time);
                             }
                         }
                     }
@@ -308,7 +308,7 @@ namespace LannoRel.ViewModel
                 med.DWLX = 0;
                 med.FPTYPE = 1;
                 med.FPSL = 0;
-                if (pAG3P6v6F3.t_fpcz_record_insert(med))
+                if (DataLogic.t_fpcz_record_insert(med))
                 {
                     FkxxText = "下载条件设置成功！";
                     ZtText = "新增成功";

@@ -14,8 +14,8 @@ namespace LannoRel.ViewModel
 {
     /// <summary>
     /// Written for the build: the members of the invoice download (发票下载) that its pieces use and none declares.
-    /// The obfuscated fields are bound to the named ones they stand for: igl3aKm2Gb = _BizLogic (the tax-service
-    /// calls), NYUeYGfgFP = _platProcessor (the CA check, kept in force), pAG3P6v6F3 = _DataLogic, sIr3RZk1LM =
+    /// The obfuscated fields are bound to the named ones they stand for: BizLogic = _BizLogic (the tax-service
+    /// calls), NYUeYGfgFP = _platProcessor (the CA check, kept in force), DataLogic = _DataLogic, sIr3RZk1LM =
     /// _timer (the booking poll), F7630DBWAe = the company code (GlobalSystemParam.Cpcode), YDPe2jAp1P / Uxder6YStD =
     /// the start/end dates typed (SDateText / EDateText); the handlers to the pieces' methods: NPrewR00Mo =
     /// InitializeInvoiceTypeDatasource (the download), OcyeLiAZqt = CheckCaAndStartPolling, hBVeRGU7WU = CheckData,
@@ -24,9 +24,9 @@ namespace LannoRel.ViewModel
     /// </summary>
     public partial class InvoiceDownloadViewModel
     {
-        private InvoiceBizLogic igl3aKm2Gb { get { return _BizLogic; } }
+        private InvoiceBizLogic BizLogic { get { return _BizLogic; } }
         private PlatformProcessing NYUeYGfgFP { get { return _platProcessor; } }
-        private InvoiceDataLogic pAG3P6v6F3 { get { return _DataLogic; } }
+        private InvoiceDataLogic DataLogic { get { return _DataLogic; } }
         private System.Timers.Timer sIr3RZk1LM { get { return _timer; } set { _timer = value; } }
         private string F7630DBWAe { get { return GlobalSystemParam.Cpcode; } }
         private string YDPe2jAp1P { get { return SDateText; } }

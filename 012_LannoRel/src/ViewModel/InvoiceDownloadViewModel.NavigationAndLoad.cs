@@ -73,7 +73,7 @@ namespace LannoRel.ViewModel
 
             if (GlobalSystemParam.InvoiceDWType == CommonEnum.InvoiceDownLoadSource.FPKJ)
             {
-                igl3aKm2Gb.XFSFP_UP(F7630DBWAe, YDPe2jAp1P, Uxder6YStD, out HOr353BPBV);
+                BizLogic.XFSFP_UP(F7630DBWAe, YDPe2jAp1P, Uxder6YStD, out HOr353BPBV);
             }
             else if (GlobalSystemParam.InvoiceDWType == CommonEnum.InvoiceDownLoadSource.WebService)
             {
@@ -82,7 +82,7 @@ namespace LannoRel.ViewModel
                 // subtracting one day moves to that month's last day, and the format keeps only
                 // year and month, so "202403" gives "202403".
                 string rq = Convert.ToDateTime(Uxder6YStD.Substring(0, 4) + "-" + Uxder6YStD.Substring(4, 2) + " ").AddMonths(1).AddDays(-1d).ToString("yyyyMM");
-                igl3aKm2Gb.XFSFP_UP(F7630DBWAe, YDPe2jAp1P + "=", rq, out HOr353BPBV);
+                BizLogic.XFSFP_UP(F7630DBWAe, YDPe2jAp1P + "=", rq, out HOr353BPBV);
             }
 
             // 轮询计时器。用于设置请求频率

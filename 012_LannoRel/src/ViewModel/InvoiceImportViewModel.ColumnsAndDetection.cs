@@ -221,7 +221,7 @@ namespace LannoRel.ViewModel
                             sqlList.Add(sql);
                         });
 
-                        RHcap9mqVp.ExcuteSql(sqlList);
+                        DataLogic.ExcuteSql(sqlList);
 
                         //检验过的数据将其移除
                         this.fh3aDymGVW.RemoveRange(0, ETRIMP_Common.GlobalSystemParam.FpInfoDetectMaxCount);
@@ -247,7 +247,7 @@ namespace LannoRel.ViewModel
                             sqlList.Add(sql);
                         });
 
-                        RHcap9mqVp.ExcuteSql(sqlList);
+                        DataLogic.ExcuteSql(sqlList);
                     }
                 }
 
@@ -266,7 +266,7 @@ namespace LannoRel.ViewModel
         private void BeginCodeCheck()
         {
             // Returns early so a second click while the worker runs cannot start it twice.
-            if (this.zDqaLX6a4I != null && this.zDqaLX6a4I.IsBusy)
+            if (this.Worker != null && this.Worker.IsBusy)
             {
                 return;
             }
@@ -275,8 +275,8 @@ namespace LannoRel.ViewModel
                 return;
             }
             this.ErrowDetailVisibility = Visibility.Collapsed;
-            this.lg5Py2nt6O.Clear();
-            this.KJDP1MMlBK.Clear();
+            this.ImportDataList.Clear();
+            this.ImportDataCollections.Clear();
             this.pfFPI49wCU = "";
             this.qxuPEc99Av = "";
             this.ocQPf4a6mL = this.kveaUj7PI4;
@@ -322,7 +322,7 @@ namespace LannoRel.ViewModel
                     File.Copy(this.kveaUj7PI4, this.ocQPf4a6mL, true);
                 }
                 //开始校验
-                this.zDqaLX6a4I.RunWorkerAsync();
+                this.Worker.RunWorkerAsync();
             }
             catch (Exception ex)
             {

@@ -25,17 +25,17 @@ namespace LannoRel.ViewModel
         // the piece's own fields under their obfuscated names
         private StringBuilder yjnavxfoFR { get { return stringBuilder; } }
 
-        private BackgroundWorker zDqaLX6a4I { get { return _worker; } set { _worker = value; } }
+        private BackgroundWorker Worker { get { return _worker; } set { _worker = value; } }
 
         private string kveaUj7PI4 { get { return _browseDataImportPathText; } }
 
-        private List<VatInvoice> lg5Py2nt6O { get { return _importDataList; } set { _importDataList = value; } }
+        private List<VatInvoice> ImportDataList { get { return _importDataList; } set { _importDataList = value; } }
 
-        private System.Collections.ObjectModel.ObservableCollection<VatInvoice> KJDP1MMlBK { get { return _importDataCollections; } set { _importDataCollections = value; } }
+        private System.Collections.ObjectModel.ObservableCollection<VatInvoice> ImportDataCollections { get { return _importDataCollections; } set { _importDataCollections = value; } }
 
         private InvoiceBizLogic RixaSpSFXN { get { return _invoiceBizLogic; } }
 
-        private InvoiceDataLogic RHcap9mqVp { get { return _invoiceDataLogic; } }
+        private InvoiceDataLogic DataLogic { get { return _invoiceDataLogic; } }
 
         private string ygdPgDojhc { get { return _failReason; } set { _failReason = value; } }
 
@@ -58,7 +58,7 @@ namespace LannoRel.ViewModel
         private bool HXHPdnMInL;
 
         /// <summary>the rows read from the chosen workbook</summary>
-        private System.Data.DataTable pePae7AR4N { get { return _importDataTable; } set { _importDataTable = value; } }
+        private System.Data.DataTable ImportDataTable { get { return _importDataTable; } set { _importDataTable = value; } }
 
         // the handlers .ImportOperation binds, under their obfuscated names
         private void mhoksD8Bnp() { ShowBorderThickness(); }
@@ -138,15 +138,15 @@ namespace LannoRel.ViewModel
             _importRowsThrough = 0;
             _importRowsError = 0;
             fh3aDymGVW.Clear();
-            if (pePae7AR4N == null || zDqaLX6a4I.CancellationPending)
+            if (ImportDataTable == null || Worker.CancellationPending)
             {
                 return;
             }
-            _importRowsThrough = ImportViewModel.InsertImportRows(RHcap9mqVp, pePae7AR4N, _importPassColumns, tabName);
-            _importRowsError = pePae7AR4N.Rows.Count - _importRowsThrough;
-            if (_importRowsThrough > 0 && _theCurrentEntityType == TheCurrentEntityType.增值税发票 && pePae7AR4N.Columns.Contains("fp_no"))
+            _importRowsThrough = ImportViewModel.InsertImportRows(DataLogic, ImportDataTable, _importPassColumns, tabName);
+            _importRowsError = ImportDataTable.Rows.Count - _importRowsThrough;
+            if (_importRowsThrough > 0 && _theCurrentEntityType == TheCurrentEntityType.增值税发票 && ImportDataTable.Columns.Contains("fp_no"))
             {
-                fh3aDymGVW.AddRange(pePae7AR4N.Rows.Cast<System.Data.DataRow>().Select(r => r["fp_no"].ToString()).Where(n => n.Length > 0));
+                fh3aDymGVW.AddRange(ImportDataTable.Rows.Cast<System.Data.DataRow>().Select(r => r["fp_no"].ToString()).Where(n => n.Length > 0));
             }
         }
 

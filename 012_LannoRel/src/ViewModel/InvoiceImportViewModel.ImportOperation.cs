@@ -75,11 +75,11 @@ namespace LannoRel.ViewModel
         {
             get
             {
-                return lg5Py2nt6O;
+                return ImportDataList;
             }
             set
             {
-                lg5Py2nt6O = value;
+                ImportDataList = value;
             }
         }
 
@@ -90,11 +90,11 @@ namespace LannoRel.ViewModel
         {
             get
             {
-                return KJDP1MMlBK;
+                return ImportDataCollections;
             }
             set
             {
-                KJDP1MMlBK = value;
+                ImportDataCollections = value;
             }
         }
 
@@ -105,11 +105,11 @@ namespace LannoRel.ViewModel
         {
             // A new worker is created on every call, so calling this more than once leaves earlier
             // workers with their handlers still attached.
-            zDqaLX6a4I = new BackgroundWorker();
-            this.zDqaLX6a4I.DoWork += new DoWorkEventHandler(FpBGWkr_DoWork);
-            this.zDqaLX6a4I.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.BackgroundWorker_RunWorkerCompleted);
-            this.zDqaLX6a4I.WorkerReportsProgress = true;
-            this.zDqaLX6a4I.WorkerSupportsCancellation = true;
+            Worker = new BackgroundWorker();
+            this.Worker.DoWork += new DoWorkEventHandler(FpBGWkr_DoWork);
+            this.Worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.BackgroundWorker_RunWorkerCompleted);
+            this.Worker.WorkerReportsProgress = true;
+            this.Worker.WorkerSupportsCancellation = true;
         }
         /// <summary>
         /// 单击导入按钮开始处理后台线程
@@ -333,14 +333,14 @@ namespace LannoRel.ViewModel
                     switch (this._theCurrentEntityType)
                     {
                         case TheCurrentEntityType.客户信息:
-                            this.pePae7AR4N = this.DataImport<fkdw_fp>(
+                            this.ImportDataTable = this.DataImport<fkdw_fp>(
                                 ds
                                 , RixaSpSFXN.GetEntityColums(
                                     InvoiceViewModel.instance.FpEntityAttribute, "fkdw_fp", true)
                                 , ref error_info_lis);
                             break;
                         case TheCurrentEntityType.商品信息:
-                            this.pePae7AR4N = this.DataImport<cmcode_fp>(
+                            this.ImportDataTable = this.DataImport<cmcode_fp>(
                                 ds
                                 , RixaSpSFXN.GetEntityColums(
                                     InvoiceViewModel.instance.FpEntityAttribute, "cmcode_fp", true)
@@ -350,21 +350,21 @@ namespace LannoRel.ViewModel
                             switch (_theCurrentEntityType)
                             {
                                 case TheCurrentEntityType.消费税票:
-                                    this.pePae7AR4N = DataImport<ConsumptionTaxInvoice>(
+                                    this.ImportDataTable = DataImport<ConsumptionTaxInvoice>(
                                         ds
                                         , RixaSpSFXN.GetEntityColums(
                                             InvoiceViewModel.instance.FpEntityAttribute, "xfs_fp", true),
                                         ref error_info_lis);
                                     break;
                                 case TheCurrentEntityType.出口发票:
-                                    this.pePae7AR4N = DataImport<OutwardInvoice>(
+                                    this.ImportDataTable = DataImport<OutwardInvoice>(
                                         ds
                                         , RixaSpSFXN.GetEntityColums(
                                             InvoiceViewModel.instance.FpEntityAttribute, "ck_fp", true),
                                         ref error_info_lis);
                                     break;
                                 case TheCurrentEntityType.增值税发票:
-                                    this.pePae7AR4N = DataImport<VatInvoice>(
+                                    this.ImportDataTable = DataImport<VatInvoice>(
                                         ds, RixaSpSFXN.GetEntityColums(
                                             InvoiceViewModel.instance.FpEntityAttribute, "vat_fp", true) //获取字段类型
                                         , ref error_info_lis);

@@ -52,9 +52,9 @@ namespace LannoRel.ViewModel
             }
             // The null and busy checks let the dialog close even when no check is running.
             // CancelAsync only asks the worker to stop and does not wait for it.
-            if (zDqaLX6a4I != null && zDqaLX6a4I.IsBusy)
+            if (Worker != null && Worker.IsBusy)
             {
-                this.zDqaLX6a4I.CancelAsync();
+                this.Worker.CancelAsync();
             }
             if (obj != null)
             {
@@ -66,7 +66,7 @@ namespace LannoRel.ViewModel
         {
             // A second start while the worker is busy is ignored, because RunWorkerAsync on a busy
             // worker throws.
-            if (zDqaLX6a4I != null && zDqaLX6a4I.IsBusy)
+            if (Worker != null && Worker.IsBusy)
             {
                 return;
             }
@@ -83,7 +83,7 @@ namespace LannoRel.ViewModel
             SetCheckStatusIco();
             DownItem = DownItem.设置条件;
             CheckStatus = CheckStatus.Proceed;
-            zDqaLX6a4I.RunWorkerAsync();
+            Worker.RunWorkerAsync();
         }
         #endregion
 

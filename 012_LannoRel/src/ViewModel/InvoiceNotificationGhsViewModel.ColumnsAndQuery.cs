@@ -166,7 +166,7 @@ namespace LannoRel.ViewModel
                 return;
             }
             //选择字段
-            w05se6xMfQ = MnOsY2H5c2.Select(m => m.ItemText).ToList();
+            FilterValues = MnOsY2H5c2.Select(m => m.ItemText).ToList();
             Action ChangeQuery = () =>
             {
                 LoadPageData();
@@ -230,7 +230,7 @@ namespace LannoRel.ViewModel
             string strDtaWhere = ""; //文本框输入的字段 条件
 
             strSqlCondition.Append("");
-            strDtaWhere = AdvancedFilter.GetStrWhereByShowTextAndCols(w05se6xMfQ, DeclarationColumns, null);
+            strDtaWhere = AdvancedFilter.GetStrWhereByShowTextAndCols(FilterValues, DeclarationColumns, null);
             // A result of zero or one character is treated as no condition, so an empty string is
             // returned.
             if (strDtaWhere.Length > 1)

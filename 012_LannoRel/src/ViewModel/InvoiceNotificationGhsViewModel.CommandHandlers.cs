@@ -90,12 +90,12 @@ namespace LannoRel.ViewModel
                 {
                     if (SearchContent == "始发港")
                     {
-                        T2Us7G2y3r.Header = String.Format("始发港：{0}", QueryContent);
+                        SearchKeyItem.Header = String.Format("始发港：{0}", QueryContent);
                         // The same filter chip is reused, so repeating a search of the same kind
                         // replaces its header and never adds a second chip.
-                        if (!ListBoxItems.Contains(T2Us7G2y3r))
+                        if (!ListBoxItems.Contains(SearchKeyItem))
                         {
-                            ListBoxItems.Add(T2Us7G2y3r);
+                            ListBoxItems.Add(SearchKeyItem);
                         }
                     }
                     else if (SearchContent == "供应商")

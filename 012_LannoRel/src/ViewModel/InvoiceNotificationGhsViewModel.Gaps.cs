@@ -12,8 +12,8 @@ namespace LannoRel.ViewModel
     /// <summary>
     /// Written for the build: the members of the supplier tab (供货商信息) that its pieces use and none
     /// declares. The obfuscated fields are bound to the named ones they stand for: the two filter chips
-    /// (T2Us7G2y3r = mSearchKeyItem 始发港, AbGsnlPARE = mSearchTypeItem 供应商), the typed filter values
-    /// (w05se6xMfQ = mFilterValues) read from the shown chips (MnOsY2H5c2 = ListBoxItems), the entity
+    /// (SearchKeyItem = mSearchKeyItem 始发港, AbGsnlPARE = mSearchTypeItem 供应商), the typed filter values
+    /// (FilterValues = mFilterValues) read from the shown chips (MnOsY2H5c2 = ListBoxItems), the entity
     /// description (BBns8vG6Aj), its columns (cgHsLeLnaN) and the dynamic-column map (CSJsKkrv6r); the page
     /// query under its other names (jXqcGWmyNi, GetLimitData = the paged QueryData of .ColumnsAndQuery) and the select-all
     /// refresh after a load (lyyceop8Pn = RefreshViewData).
@@ -24,9 +24,9 @@ namespace LannoRel.ViewModel
         private Dictionary<string, Dictionary<string, string>> cgHsLeLnaN;
         private Dictionary<string, string> CSJsKkrv6r;
 
-        private ListBoxItemClickWPF T2Us7G2y3r { get { return mSearchKeyItem; } }
+        private ListBoxItemClickWPF SearchKeyItem { get { return mSearchKeyItem; } }
         private ListBoxItemClickWPF AbGsnlPARE { get { return mSearchTypeItem; } }
-        private List<string> w05se6xMfQ { get { return mFilterValues; } set { mFilterValues = value; } }
+        private List<string> FilterValues { get { return mFilterValues; } set { mFilterValues = value; } }
         private ObservableCollection<ListBoxItemClickWPF> MnOsY2H5c2 { get { return ListBoxItems; } }
 
         /// <summary>The record count of the last page query (the pager's maximum).</summary>

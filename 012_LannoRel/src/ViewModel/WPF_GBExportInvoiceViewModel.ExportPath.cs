@@ -11,7 +11,7 @@ namespace LannoRel.ViewModel
         /// </summary>
         public void LoadPath()
         {
-            ExportPath = (string)ge3CiYxVwo.GetVariableValue(VariableLibrary.PrintdocumentSavePath);
+            ExportPath = (string)DataLogic.GetVariableValue(VariableLibrary.PrintdocumentSavePath);
             if (String.IsNullOrEmpty(JAJCFb8sQM))
             {
                 ExportPath = GetDataExportPath();

@@ -24,7 +24,7 @@ namespace LannoRel.ViewModel
         }
 
         // the piece's own members under their obfuscated names
-        private InvoiceDataLogic ge3CiYxVwo { get { return _invoiceDataLogic; } }
+        private InvoiceDataLogic DataLogic { get { return _invoiceDataLogic; } }
 
         private List<GuidanceInvoiceCkbgdFpModel> DFXCjdZpKD { get { return _dataCollection; } }
 
@@ -32,7 +32,7 @@ namespace LannoRel.ViewModel
 
         private Window yLKCRcuehM { get { return _windows; } set { _windows = value; } }
 
-        private BackgroundWorker M0cCoW7pr5 { get { return _worker; } }
+        private BackgroundWorker Worker { get { return _worker; } }
 
         /// <summary>The row checks run when the selected rows are exported (not the whole-list way).</summary>
         private bool h8aCQ9OVkP { get { return !ExportWay; } }

@@ -42,11 +42,11 @@ namespace LannoRel.ViewModel
 
         private void CancelExport(Window window)
         {
-            if (M0cCoW7pr5 != null && iuWRP2l9GRjguYo6bN4(M0cCoW7pr5))
+            if (Worker != null && iuWRP2l9GRjguYo6bN4(Worker))
             {
                 // Cancels only a running worker; the window still closes with a false result
                 // either way.
-                M0cCoW7pr5.CancelAsync();
+                Worker.CancelAsync();
             }
             if (window != null)
             {
@@ -72,7 +72,7 @@ namespace LannoRel.ViewModel
                     ShowErrorText = (string)StringResources.HiddenStrings.Get(25764);
                     return;
                 }
-                DkfpExportViewModel.instance.ZdkpSysinf = ge3CiYxVwo.QueryData<zdkpsysinf_info>("sel_zdkpsysinf", "");
+                DkfpExportViewModel.instance.ZdkpSysinf = DataLogic.QueryData<zdkpsysinf_info>("sel_zdkpsysinf", "");
                 // Only the first settings row is read; an empty result throws here.
                 if (!DkfpExportViewModel.instance.ZdkpSysinf.First().xml_flag
                     && string.IsNullOrEmpty((string)gUvxcJXbtOBSt41tsET(DkfpExportViewModel.instance.ZdkpSysinf.First())))
@@ -81,7 +81,7 @@ namespace LannoRel.ViewModel
                     return;
                 }
             }
-            this.ExportPath = (string)AiYertXOh95FfvTTS2N(ge3CiYxVwo);
+            this.ExportPath = (string)AiYertXOh95FfvTTS2N(DataLogic);
             // Falls back to the default export path when the stored one is empty.
             if (string.IsNullOrEmpty(JAJCFb8sQM))
             {

@@ -102,7 +102,7 @@ namespace LannoRel.ViewModel
                     builderNxd.Remove(0, 1);
                 }
 
-                DataSet ds = ge3CiYxVwo.GetGBExportData(builderBgd.ToString(), builderNxd.ToString());
+                DataSet ds = DataLogic.GetGBExportData(builderBgd.ToString(), builderNxd.ToString());
 
                 #endregion
 
@@ -140,7 +140,7 @@ namespace LannoRel.ViewModel
                         string jykm = string.Empty, dp = string.Empty, dljgdm = string.Empty, dljgmc = string.Empty;
                         string ssjgdm = string.Empty, ssjgjc = string.Empty, qyztdm = string.Empty, qyztmc = string.Empty;
                         string xh = string.Empty, rjbbh = string.Empty, rjmc = string.Empty, rjwwmc = string.Empty;
-                        using (DataTable sDataTable = ge3CiYxVwo.GetExportInfo())
+                        using (DataTable sDataTable = DataLogic.GetExportInfo())
                         {
 
                             // Only the first settings row is used. With no row, every
@@ -210,7 +210,7 @@ namespace LannoRel.ViewModel
 
                         // If the agent query returns no tables, the SSJGDM through XH columns stay
                         // empty on every row.
-                        using (DataSet sDataSetAll = ge3CiYxVwo.ExecuteDataSet("hz_user_configure_taxpayer_interface", "AGENT_LOAD"))
+                        using (DataSet sDataSetAll = DataLogic.ExecuteDataSet("hz_user_configure_taxpayer_interface", "AGENT_LOAD"))
                         {
                             if (sDataSetAll != null && sDataSetAll.Tables.Count > 0)
                             {
