@@ -39,7 +39,7 @@ namespace ElraDor.ViewModel
                 {
                     sqlclientparm = "SELECT t.JbrbgId, t.WebAPIServiceMode, t.SQLCommandTimeOut,t.OCommandTimeOutVal, t.OWJYConvertCarryDigit, t.OWJYConvertCarryMode, t.IsAutomaticDeleteContract,t.UseFastTableMode,t.IsUseLastSoftGuideCoParam,t.IsUserUniqueTableId FROM t_clientservice t  WHERE t.ClientServiceId = 0 ";
                 }
-                var dataSet = SCe1qdgKg1.QueryDataSet(sqlclientparm);
+                var dataSet = _optionsDataOperate.QueryDataSet(sqlclientparm);
                 // This assumes a row with ClientServiceId 0 exists. If it doesn't, the exception
                 // goes to the message box at line 183 and none of the later settings are loaded.
                 var dataSetRow = dataSet.Tables[0].Rows[0];
@@ -48,36 +48,36 @@ namespace ElraDor.ViewModel
                 // TryParse leaves the flag false for any text that isn't "True" or "False", such
                 // as "1" or an empty value.
                 bool.TryParse(dataSetRow["JbrbgId"].ToString(), out isHhcb);
-                this.iEukzCI4Y7.IsHhcb = isHhcb;
+                this._customsOption.IsHhcb = isHhcb;
 
                 bool isHls;
                 bool.TryParse(dataSetRow["WebAPIServiceMode"].ToString(), out isHls);
-                this.iEukzCI4Y7.IsWebAPIService = isHls;
+                this._customsOption.IsWebAPIService = isHls;
 
                 bool idBasedOnTax;
                 if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.GUANGZHOUGUANQU)
                 {
                     bool.TryParse(dataSetRow["OWJYConvertCarryDigit"].ToString(), out idBasedOnTax);
-                    this.AmFknBGuIi.IsBasedOnTax = idBasedOnTax;
-                    this.iEukzCI4Y7.SQLCommandTimeOut = dataSetRow["OCommandTimeOutVal"].ToString();
+                    this._generalSettings.IsBasedOnTax = idBasedOnTax;
+                    this._customsOption.SQLCommandTimeOut = dataSetRow["OCommandTimeOutVal"].ToString();
                 }
                 else
                 {
-                    this.iEukzCI4Y7.SQLCommandTimeOut = dataSetRow["SQLCommandTimeOut"].ToString();
+                    this._customsOption.SQLCommandTimeOut = dataSetRow["SQLCommandTimeOut"].ToString();
                     bool.TryParse(dataSetRow["OWJYConvertCarryDigit"].ToString(), out idBasedOnTax);
-                    this.AmFknBGuIi.IsBasedOnTax = idBasedOnTax;
-                    this.AmFknBGuIi.OwjyConvertCarryDigit =
+                    this._generalSettings.IsBasedOnTax = idBasedOnTax;
+                    this._generalSettings.OwjyConvertCarryDigit =
                         Convert.ToInt16(dataSetRow["OWJYConvertCarryDigit"].ToString());
-                    this.AmFknBGuIi.OwjyConvertCarryMode =
+                    this._generalSettings.OwjyConvertCarryMode =
                         Convert.ToInt16(dataSetRow["OWJYConvertCarryMode"].ToString());
                     // All matching-document flags are cleared first, so that only the option
                     // picked by UseFastTableMode below is true after a reload.
-                    this.N6y1AHxV3S.IsForbidMatchingDocuments = false;
-                    this.N6y1AHxV3S.IsReplaceNoMatchDocuments = false;
-                    this.N6y1AHxV3S.IsForbidSecondeWarehouse = false;
-                    this.N6y1AHxV3S.IsFillPreEntryNumber = false;
-                    this.N6y1AHxV3S.IsTaxCodeVerification = false;
-                    this.N6y1AHxV3S.IsContractValueDivValue = false;
+                    this._matchingDocumentsOption.IsForbidMatchingDocuments = false;
+                    this._matchingDocumentsOption.IsReplaceNoMatchDocuments = false;
+                    this._matchingDocumentsOption.IsForbidSecondeWarehouse = false;
+                    this._matchingDocumentsOption.IsFillPreEntryNumber = false;
+                    this._matchingDocumentsOption.IsTaxCodeVerification = false;
+                    this._matchingDocumentsOption.IsContractValueDivValue = false;
 
                     // UseFastTableMode selects exactly one matching-documents option. Values 1 to
                     // 6 map to the cases below, and any other number, including 0, forbids
@@ -86,77 +86,77 @@ namespace ElraDor.ViewModel
                     switch (Convert.ToInt16(dataSetRow["UseFastTableMode"].ToString()))
                     {
                         case 1:
-                            this.N6y1AHxV3S.IsReplaceNoMatchDocuments = true;
+                            this._matchingDocumentsOption.IsReplaceNoMatchDocuments = true;
                             break;
                         case 2:
-                            this.N6y1AHxV3S.IsForbidSecondeWarehouse = true;
+                            this._matchingDocumentsOption.IsForbidSecondeWarehouse = true;
                             break;
                         case 3:
-                            this.N6y1AHxV3S.IsFillPreEntryNumber = true;
+                            this._matchingDocumentsOption.IsFillPreEntryNumber = true;
                             if (!string.IsNullOrEmpty(dataSetRow["UseFastTableMode"].ToString()))
                             {
                                 // The value is padded to two characters with '0', for example "5"
                                 // becomes "05".
-                                this.N6y1AHxV3S.HammerTemplateItem =
+                                this._matchingDocumentsOption.HammerTemplateItem =
                                     BusinessHelper.SetStringFillChar(dataSetRow["IsUseLastSoftGuideCoParam"].ToString(),
                                         2, '0');
                             }
 
                             break;
                         case 4:
-                            this.N6y1AHxV3S.IsTaxCodeVerification = true;
+                            this._matchingDocumentsOption.IsTaxCodeVerification = true;
                             break;
                         case 5:
-                            this.N6y1AHxV3S.IsContractValueDivValue = true;
-                            this.N6y1AHxV3S.ExceedContractNoVal =
+                            this._matchingDocumentsOption.IsContractValueDivValue = true;
+                            this._matchingDocumentsOption.ExceedContractNoVal =
                                 dataSetRow["IsUseLastSoftGuideCoParam"].ToString();
                             break;
                         case 6:
-                            this.N6y1AHxV3S.IsUseUniqueSeqNoToGuide = true;
+                            this._matchingDocumentsOption.IsUseUniqueSeqNoToGuide = true;
                             // The value is padded to two characters the same way, for example "3"
                             // becomes "03".
-                            this.N6y1AHxV3S.UseUniqueSeqNoOMonth =
+                            this._matchingDocumentsOption.UseUniqueSeqNoOMonth =
                                 BusinessHelper.SetStringFillChar(dataSetRow["IsUseLastSoftGuideCoParam"].ToString(),
                                     2, '0');
                             break;
                         default:
-                            this.N6y1AHxV3S.IsForbidMatchingDocuments = true;
+                            this._matchingDocumentsOption.IsForbidMatchingDocuments = true;
                             break;
                     }
                 }
 
-                this.AmFknBGuIi.JbrbgId = dataSetRow["JbrbgId"].ToString();
+                this._generalSettings.JbrbgId = dataSetRow["JbrbgId"].ToString();
 
                 // If a row with ClientServiceId, ClientId and EnterpriseId all 0 exists,
                 // subscription is on. The check below can still turn it on and switch off the
                 // common parameters.
-                if (SCe1qdgKg1.GetDataAmount("t_clientservice", "ClientServiceId = 0 AND ClientId = 0 AND EnterpriseId = 0") > 0)
+                if (_optionsDataOperate.GetDataAmount("t_clientservice", "ClientServiceId = 0 AND ClientId = 0 AND EnterpriseId = 0") > 0)
                 {
-                    this.AmFknBGuIi.IsSubscribe = true;
+                    this._generalSettings.IsSubscribe = true;
                 }
                 else
                 {
-                    this.AmFknBGuIi.IsSubscribe = false;
+                    this._generalSettings.IsSubscribe = false;
                 }
 
                 // When this count is 0, the value from line 118 is kept and the common parameters
                 // are used.
-                if (this.SCe1qdgKg1.GetDataAmount("t_clientservice",
+                if (this._optionsDataOperate.GetDataAmount("t_clientservice",
                         "ClientServiceId = " + DateTime.Now.ToString("yyyy-MM-dd") + " AND ClientId = " + DateTime.Now.ToString("yyyy-MM-dd") + " AND EnterpriseId = ") > 0)
                 {
-                    this.AmFknBGuIi.IsSubscribe = true;
-                    this.AmFknBGuIi.IsUseCommonParam = false;
+                    this._generalSettings.IsSubscribe = true;
+                    this._generalSettings.IsUseCommonParam = false;
                 }
                 else
                 {
-                    this.AmFknBGuIi.IsUseCommonParam = true;
+                    this._generalSettings.IsUseCommonParam = true;
                 }
 
                 #region 加载费率折算信息设置
 
                 var zdkpSettingModelLists =
                     new List<ZdkpSettingModel>(
-                        this.SCe1qdgKg1.QueryData<ZdkpSettingModel>("SELECT * FROM t_zdkpsetting"));
+                        this._optionsDataOperate.QueryData<ZdkpSettingModel>("SELECT * FROM t_zdkpsetting"));
                 // Only the first non-null setting is applied. The break at line 166 leaves the
                 // loop after one pass, and the finally block still disposes the exchange-rate data
                 // set when that happens.
@@ -164,10 +164,10 @@ namespace ElraDor.ViewModel
                 {
                     if (zdkpSettingModel != null)
                     {
-                        this.E4C14X8O4p.ZdkpSettingModels = zdkpSettingModel;
+                        this._guideBillingSettings.ZdkpSettingModels = zdkpSettingModel;
                         // Initialization records sort first, then the newest currency time, and
                         // LIMIT 0,1 keeps only that one row.
-                        var exchangeRateDataSet = (DataSet)this.SCe1qdgKg1.QueryDataSet("SELECT t.* FROM tp_exchangerate t ORDER BY t.E_R_IfInitialization DESC, t.E_R_CurrencyTime DESC LIMIT 0,1");
+                        var exchangeRateDataSet = (DataSet)this._optionsDataOperate.QueryDataSet("SELECT t.* FROM tp_exchangerate t ORDER BY t.E_R_IfInitialization DESC, t.E_R_CurrencyTime DESC LIMIT 0,1");
                         try
                         {
                             if (exchangeRateDataSet != null &&
@@ -175,13 +175,13 @@ namespace ElraDor.ViewModel
                             {
                                 if (exchangeRateDataSet.Tables[0].Rows.Count > 0)
                                 {
-                                    this.E4C14X8O4p.ZdkpSettingModels.Zdkp_AddUpPrice =
+                                    this._guideBillingSettings.ZdkpSettingModels.Zdkp_AddUpPrice =
                                         exchangeRateDataSet.Tables[0].Rows[0]["E_R_AddUpPrice"].ToString();
                                     // An account-number price that is already set is kept. It is
                                     // only filled from the exchange-rate row when empty.
-                                    if (string.IsNullOrEmpty(this.E4C14X8O4p.ZdkpSettingModels.Zdkp_AccountNoAddUpPrice))
+                                    if (string.IsNullOrEmpty(this._guideBillingSettings.ZdkpSettingModels.Zdkp_AccountNoAddUpPrice))
                                     {
-                                        this.E4C14X8O4p.ZdkpSettingModels.Zdkp_AccountNoAddUpPrice =
+                                        this._guideBillingSettings.ZdkpSettingModels.Zdkp_AccountNoAddUpPrice =
                                             exchangeRateDataSet.Tables[0].Rows[0]["E_R_AccountNoAddUnitPrice"].ToString();
                                     }
                                 }
@@ -202,7 +202,7 @@ namespace ElraDor.ViewModel
                 // billing guide setting exists.
                 bool isValidSJXY;
                 bool.TryParse(dataSetRow["IsUseLastSoftGuideCoParam"].ToString(), out isValidSJXY);
-                this.AmFknBGuIi.IsValidSJXY = isValidSJXY;
+                this._generalSettings.IsValidSJXY = isValidSJXY;
             }
             catch (Exception exception)
             {

@@ -29,7 +29,7 @@ namespace ElraDor.ViewModel
             object[] t = {  this.GeneralSettingsModel,this.CustomsModel,
                                 this.CertificationModel, this.MatchingDocumentsModel,
                                 this.DetailCollectionModel, this.RiskControlSettingsViewModels,
-                                LEe1GRNmDt.ReadOptionXml()[6],
+                                _optionXmlCommon.ReadOptionXml()[6],
                                 this.GuideBillingSettingsViewModels,this.FTCSSettingsViewModel};
 
             // Any exception past this point skips the rest of the setup. The catch still hides the

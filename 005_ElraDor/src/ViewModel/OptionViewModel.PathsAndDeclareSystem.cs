@@ -22,12 +22,12 @@ namespace ElraDor.ViewModel
         {
             try
             {
-                foreach (DataCheckTdcodeModel dataCheckTdcode in iEukzCI4Y7.DataCheckTdcodeModels)
+                foreach (DataCheckTdcodeModel dataCheckTdcode in _customsOption.DataCheckTdcodeModels)
                 {
                     // Only checked items are written. Unchecked items keep whatever value is
                     // already stored.
                     if (!dataCheckTdcode.isSetting) continue;
-                    LEe1GRNmDt.SaveXml(dataCheckTdcode.tdcode, dataCheckTdcode.isSetting.ToString());
+                    _optionXmlCommon.SaveXml(dataCheckTdcode.tdcode, dataCheckTdcode.isSetting.ToString());
                 }
 
             }
@@ -51,7 +51,7 @@ namespace ElraDor.ViewModel
             // path is kept.
             if (folderBrowserDialog.SelectedPath != string.Empty)
             {
-                AmFknBGuIi.CountingPlatformExportPath = folderBrowserDialog.SelectedPath;
+                _generalSettings.CountingPlatformExportPath = folderBrowserDialog.SelectedPath;
             }
         }
 
@@ -115,25 +115,25 @@ namespace ElraDor.ViewModel
             // If not, the export path is cleared and the watermark stays empty.
             if (!CheckTssbPath(frmFolderBrowser.SelectedPath + ConstantString.InnerXmlPath))
             {
-                AmFknBGuIi.DeclareSystemExportPath = "";
+                _generalSettings.DeclareSystemExportPath = "";
                 return;
             }
             if (LoadApplication(frmFolderBrowser.SelectedPath))
             {
                 // Versionsvergleich compares the version LoadApplication read from the chosen
-                // folder and may update Ulq1BbwltT by ref. DealAndChk later passes that value to
+                // folder and may update _copyDeclarePlugin by ref. DealAndChk later passes that value to
                 // PlatformPluginProcessing, so this call must run before the options are saved.
-                if (new PlatformProcessing().Versionsvergleich(u2f1RHT8dm, ref Ulq1BbwltT))
+                if (new PlatformProcessing().Versionsvergleich(_declareSystemDbVersion, ref _copyDeclarePlugin))
                 {
-                    AmFknBGuIi.DeclareSystemExportPath = frmFolderBrowser.SelectedPath;
+                    _generalSettings.DeclareSystemExportPath = frmFolderBrowser.SelectedPath;
                     Sbljts = String.Empty;
                     return;
                 }
                 DeclareSysPathWatermark = "申报系统版本不一致";
-                AmFknBGuIi.DeclareSystemExportPath = "";
+                _generalSettings.DeclareSystemExportPath = "";
                 return;
             }
-            AmFknBGuIi.DeclareSystemExportPath = "";
+            _generalSettings.DeclareSystemExportPath = "";
             // When LoadApplication set DefaultFind (a version query returned nothing), that
             // message is kept. Only other failures, such as a company mismatch or an exception,
             // show the invalid-path text.
@@ -154,7 +154,7 @@ namespace ElraDor.ViewModel
                 const string strSql = ConstantString.SelectMaxVerionSql;
 
                 //本地版本
-                DataSet returnDataSetFirst = SCe1qdgKg1.ReturnDataSet(strSql);
+                DataSet returnDataSetFirst = _optionsDataOperate.ReturnDataSet(strSql);
 
                 //查找本地版本
                 DataOperate dataOperate = new DataOperate(string.Format("Data Source={0}\\{1}", path,
@@ -180,7 +180,7 @@ namespace ElraDor.ViewModel
 
                     // The version is taken from the selected folder's database, not the current
                     // one.
-                    u2f1RHT8dm = returnDataSetBak.Tables[0].Rows[0]["VersionNo"].ToString();
+                    _declareSystemDbVersion = returnDataSetBak.Tables[0].Rows[0]["VersionNo"].ToString();
                     return true;
                 }
 
@@ -232,15 +232,15 @@ namespace ElraDor.ViewModel
                 UpdRemoteDeclaration();
 
                 // 创建申报平台版本文件
-                if (!string.IsNullOrWhiteSpace(AmFknBGuIi.DeclareSystemExportPath))
+                if (!string.IsNullOrWhiteSpace(_generalSettings.DeclareSystemExportPath))
                 {
-                    // Ulq1BbwltT holds the value set during the last successful folder check in
+                    // _copyDeclarePlugin holds the value set during the last successful folder check in
                     // ChooseFtpPath.
-                    new PlatformProcessing().PlatformPluginProcessing(AmFknBGuIi.DeclareSystemExportPath, Ulq1BbwltT, "");
+                    new PlatformProcessing().PlatformPluginProcessing(_generalSettings.DeclareSystemExportPath, _copyDeclarePlugin, "");
                 }
-                else if (!string.IsNullOrWhiteSpace(AmFknBGuIi.CountingPlatformExportPath))
+                else if (!string.IsNullOrWhiteSpace(_generalSettings.CountingPlatformExportPath))
                 {
-                    new PlatformProcessing().PlatformPluginProcessing(AmFknBGuIi.CountingPlatformExportPath, false);
+                    new PlatformProcessing().PlatformPluginProcessing(_generalSettings.CountingPlatformExportPath, false);
                 }
             }
             catch (Exception ex)
@@ -261,13 +261,13 @@ namespace ElraDor.ViewModel
             //查找本地版本
             if (!string.IsNullOrWhiteSpace(path))
             {
-                manufacturingOrForeignTrade = SCe1qdgKg1.ExecuteScalar(path,
+                manufacturingOrForeignTrade = _optionsDataOperate.ExecuteScalar(path,
                     ETRIMP_Common.GlobalSystemParam.LocalBaseName, strSql);
 
             }
             else
             {
-                manufacturingOrForeignTrade = SCe1qdgKg1.ExecuteScalar(strSql);
+                manufacturingOrForeignTrade = _optionsDataOperate.ExecuteScalar(strSql);
             }
 
             // A null result or an empty string returns "". Otherwise a value containing IntQ
@@ -310,7 +310,7 @@ namespace ElraDor.ViewModel
                 if (GlobalSystemParam.CurrentLoginStatus ==
                     ETRIMP_Common.CommonEnum.LoginStatus.组织模式)
                 {
-                    string xml = SCe1qdgKg1.ReadXML();
+                    string xml = _optionsDataOperate.ReadXML();
                     xDoc.LoadXml(xml);
                 }
                 else
@@ -327,7 +327,7 @@ namespace ElraDor.ViewModel
                     .Attributes["path"].Value;
 
                 // 导入的界面控件
-                AmFknBGuIi.ServerExportPath = AmFknBGuIi.DeclareSystemExportPath = serverExportPath;
+                _generalSettings.ServerExportPath = _generalSettings.DeclareSystemExportPath = serverExportPath;
             }
             catch (Exception ex)
             {
@@ -350,13 +350,13 @@ namespace ElraDor.ViewModel
                 if (GlobalSystemParam.CurrentLoginStatus ==
                     ETRIMP_Common.CommonEnum.LoginStatus.组织模式)
                 {
-                    string xml = SCe1qdgKg1.ReadXML();
+                    string xml = _optionsDataOperate.ReadXML();
                     xDoc.LoadXml(xml);
                     // In organization mode the edited xml goes back to the server through
                     // InsertOperationData and the local file is not touched.
                     xDoc.SelectSingleNode("uploadDownload/declareSystemExportPath").Attributes["path"].Value =
-                        AmFknBGuIi.DeclareSystemExportPath;
-                    SCe1qdgKg1.SaveXML(xDoc.OuterXml);
+                        _generalSettings.DeclareSystemExportPath;
+                    _optionsDataOperate.SaveXML(xDoc.OuterXml);
                 }
                 else
                 {
@@ -366,7 +366,7 @@ namespace ElraDor.ViewModel
                     }
 
                     xDoc.SelectSingleNode("uploadDownload/declareSystemExportPath").Attributes["path"].Value =
-                        AmFknBGuIi.DeclareSystemExportPath;
+                        _generalSettings.DeclareSystemExportPath;
 
                     // Outside organization mode the edited document overwrites the local settings
                     // file.
@@ -394,7 +394,7 @@ namespace ElraDor.ViewModel
                 if (GlobalSystemParam.CurrentLoginStatus ==
                     ETRIMP_Common.CommonEnum.LoginStatus.组织模式)
                 {
-                    string xml = SCe1qdgKg1.ReadXML();
+                    string xml = _optionsDataOperate.ReadXML();
                     xDoc.LoadXml(xml);
                 }
                 else
@@ -406,7 +406,7 @@ namespace ElraDor.ViewModel
                 }
 
                 // 默认少申得税商品
-                AmFknBGuIi.IsDefaultDeclarationSlightly =
+                _generalSettings.IsDefaultDeclarationSlightly =
                     xDoc.SelectSingleNode("remoteDeclaration/isDefaultDeclarationSlightly")
                         .Attributes["value"].Value;
             }
@@ -434,7 +434,7 @@ namespace ElraDor.ViewModel
 
                 // A missing node throws here, and the catch logs it, so the file is not saved.
                 xDoc.SelectSingleNode("remoteDeclaration/isDefaultDeclarationSlightly").Attributes["value"].Value =
-                    AmFknBGuIi.IsDefaultDeclarationSlightly;
+                    _generalSettings.IsDefaultDeclarationSlightly;
 
                 xDoc.Save(xmlPath);
             }

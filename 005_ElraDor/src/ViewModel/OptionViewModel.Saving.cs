@@ -37,51 +37,51 @@ namespace ElraDor.ViewModel
                 // keeps no match options.
                 if (GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.StandAlone)
                 {
-                    dicOption.Add("decr_querytimeout", AmFknBGuIi.RequestTimeout);
+                    dicOption.Add("decr_querytimeout", _generalSettings.RequestTimeout);
                     //海关汇总统计数据生成日期
-                    dicOption.Add("customs_summary_date", AmFknBGuIi.SummaryStatisticsDate);
-                    dicOption.Add("UserCode", AmFknBGuIi.UserCode ?? "");
-                    dicOption.Add("AutoUpdate", AmFknBGuIi.IsAutoUpdate == true ? 1 : 0);
+                    dicOption.Add("customs_summary_date", _generalSettings.SummaryStatisticsDate);
+                    dicOption.Add("UserCode", _generalSettings.UserCode ?? "");
+                    dicOption.Add("AutoUpdate", _generalSettings.IsAutoUpdate == true ? 1 : 0);
                     // Only the first checked match option is written, in this order; with none
                     // checked the mode is "N".
-                    if (N6y1AHxV3S.IsMatchAll == true)
+                    if (_matchingDocumentsOption.IsMatchAll == true)
                         dicOption.Add("MatchMode", "Y");
-                    else if (N6y1AHxV3S.IsMatchByInvoice == true)
+                    else if (_matchingDocumentsOption.IsMatchByInvoice == true)
                         dicOption.Add("MatchMode", "I");
-                    else if (N6y1AHxV3S.IsMatchByMonth == true)
+                    else if (_matchingDocumentsOption.IsMatchByMonth == true)
                     {
                         dicOption.Add("MatchMode", "M");
                         // Month and day are left-padded to two digits, e.g. "3" becomes "03"; a
                         // null value would throw here and abort the whole save.
-                        dicOption.Add("MatchMonth", N6y1AHxV3S.MatchMonth.PadLeft(2, '0'));
+                        dicOption.Add("MatchMonth", _matchingDocumentsOption.MatchMonth.PadLeft(2, '0'));
                     }
-                    else if (N6y1AHxV3S.IsMatchByContract == true)
+                    else if (_matchingDocumentsOption.IsMatchByContract == true)
                         dicOption.Add("MatchMode", "C");
-                    else if (N6y1AHxV3S.IsMatchByCustomsNo == true)
+                    else if (_matchingDocumentsOption.IsMatchByCustomsNo == true)
                     {
                         dicOption.Add("MatchMode", "B");
-                        dicOption.Add("CustomsNo", N6y1AHxV3S.CustomsNo);
+                        dicOption.Add("CustomsNo", _matchingDocumentsOption.CustomsNo);
                     }
-                    else if (N6y1AHxV3S.IsMatchByDay == true)
+                    else if (_matchingDocumentsOption.IsMatchByDay == true)
                     {
                         dicOption.Add("MatchMode", "D");
-                        dicOption.Add("MatchDay", N6y1AHxV3S.MatchDay.PadLeft(2, '0'));
+                        dicOption.Add("MatchDay", _matchingDocumentsOption.MatchDay.PadLeft(2, '0'));
                     }
                     else
                         dicOption.Add("MatchMode", "N");
-                    dicOption.Add("CustomsPath", iEukzCI4Y7.CustomsPath ?? "");
+                    dicOption.Add("CustomsPath", _customsOption.CustomsPath ?? "");
                 }
                 else
                 {
-                    dicOption.Add("AutoUpdate", AmFknBGuIi.IsAutoUpdate == true ? 1 : 0);
-                    dicOption.Add("UserCode", AmFknBGuIi.UserCode ?? "");
-                    dicOption.Add("CustomsDataPath", iEukzCI4Y7.CustomsPath ?? "");
+                    dicOption.Add("AutoUpdate", _generalSettings.IsAutoUpdate == true ? 1 : 0);
+                    dicOption.Add("UserCode", _generalSettings.UserCode ?? "");
+                    dicOption.Add("CustomsDataPath", _customsOption.CustomsPath ?? "");
                 }
                 // The guide-billing set is filled and saved only while its panel is visible, so
                 // hidden options keep their stored values.
                 if (GuideBillingSettingsVisibility == Visibility.Visible)
                 {
-                    var guideBilling = E4C14X8O4p.GuideBillingModel;
+                    var guideBilling = _guideBillingSettings.GuideBillingModel;
                     dicGuideBilling.Add("TradeMode", guideBilling.TradeMode);
                     dicGuideBilling.Add("TransMode", guideBilling.TransMode);
                     dicGuideBilling.Add("TradeCountry", guideBilling.TradeCountry);
@@ -100,29 +100,29 @@ namespace ElraDor.ViewModel
                     dicGuideBilling.Add("PriceRate", guideBilling.PriceRate);
                     // With neither radio button checked, no "CheckGoodsName" key is added at all;
                     // "MergeAll" below behaves the same way.
-                    if (E4C14X8O4p.IsCheckGoodsName == true)
+                    if (_guideBillingSettings.IsCheckGoodsName == true)
                         dicGuideBilling.Add("CheckGoodsName", 1);
-                    else if (E4C14X8O4p.IsNotCheckGoodsName == true)
+                    else if (_guideBillingSettings.IsNotCheckGoodsName == true)
                         dicGuideBilling.Add("CheckGoodsName", 0);
                     // A checked no-separator option stores an empty string; every other state
                     // stores "|".
-                    if (E4C14X8O4p.IsNoSeparator == true)
+                    if (_guideBillingSettings.IsNoSeparator == true)
                         dicGuideBilling.Add("Separator", "");
                     else
                         dicGuideBilling.Add("Separator", "|");
-                    if (E4C14X8O4p.IsMergeAll == true)
+                    if (_guideBillingSettings.IsMergeAll == true)
                         dicGuideBilling.Add("MergeAll", "Y");
-                    else if (E4C14X8O4p.IsNotMerge == true)
+                    else if (_guideBillingSettings.IsNotMerge == true)
                         dicGuideBilling.Add("MergeAll", "N");
-                    dicGuideBilling.Add("CheckSpec", E4C14X8O4p.IsCheckSpec == true ? "Y" : "N");
-                    dicGuideBilling.Add("CheckBrand", E4C14X8O4p.IsCheckBrand == true ? "Y" : "N");
-                    dicGuideBilling.Add("SpecSeparator", E4C14X8O4p.SpecSeparator);
-                    dicGuideBilling.Add("CheckElement", E4C14X8O4p.IsCheckElement == true ? "Y" : "N");
-                    dicGuideBilling.Add("CheckModel", E4C14X8O4p.IsCheckModel == true ? "Y" : "N");
-                    dicGuideBilling.Add("CheckUnit", E4C14X8O4p.IsCheckUnit == true ? "Y" : "N");
+                    dicGuideBilling.Add("CheckSpec", _guideBillingSettings.IsCheckSpec == true ? "Y" : "N");
+                    dicGuideBilling.Add("CheckBrand", _guideBillingSettings.IsCheckBrand == true ? "Y" : "N");
+                    dicGuideBilling.Add("SpecSeparator", _guideBillingSettings.SpecSeparator);
+                    dicGuideBilling.Add("CheckElement", _guideBillingSettings.IsCheckElement == true ? "Y" : "N");
+                    dicGuideBilling.Add("CheckModel", _guideBillingSettings.IsCheckModel == true ? "Y" : "N");
+                    dicGuideBilling.Add("CheckUnit", _guideBillingSettings.IsCheckUnit == true ? "Y" : "N");
                 }
                 // Using customs data pairs flag 1 with mode "A"; otherwise flag 0 with mode "Y".
-                if (iEukzCI4Y7.IsUseCustomsData == true)
+                if (_customsOption.IsUseCustomsData == true)
                 {
                     dicOption.Add("UseCustomsData", 1);
                     dicOption.Add("CustomsDataMode", "A");
@@ -132,23 +132,23 @@ namespace ElraDor.ViewModel
                     dicOption.Add("UseCustomsData", 0);
                     dicOption.Add("CustomsDataMode", "Y");
                 }
-                dicOption.Add("CustomsCheck", iEukzCI4Y7.IsCustomsCheck == true ? 1 : 0);
+                dicOption.Add("CustomsCheck", _customsOption.IsCustomsCheck == true ? 1 : 0);
                 //保存申报模式
-                appInfo.Add("AutoOnlineDeclare", AmFknBGuIi.IsInnerDeclare == true ? 1 : 0);
+                appInfo.Add("AutoOnlineDeclare", _generalSettings.IsInnerDeclare == true ? 1 : 0);
                 // "blabber_line" is 1 only when auto mode is on and the no-declare option is off;
                 // the no-declare option wins when both are set.
-                if (AmFknBGuIi.NoDeclareToBlabber == true)
+                if (_generalSettings.NoDeclareToBlabber == true)
                     dicOption.Add("blabber_line", 0);
-                else if (AmFknBGuIi.IsAutoBlabber == true)
+                else if (_generalSettings.IsAutoBlabber == true)
                     dicOption.Add("blabber_line", 1);
                 else
                     dicOption.Add("blabber_line", 0);
                 // Option, app-info and guide-billing procedures run in this order inside one try,
                 // without a shared transaction.
-                SCe1qdgKg1.Update("BaseData_SetOption", dicOption);
-                SCe1qdgKg1.Update("BaseData_SetAppInfo", appInfo);
+                _optionsDataOperate.Update("BaseData_SetOption", dicOption);
+                _optionsDataOperate.Update("BaseData_SetAppInfo", appInfo);
                 if (GuideBillingSettingsVisibility == Visibility.Visible)
-                    SCe1qdgKg1.Update("BaseData_SetGuideBillingOption", dicGuideBilling);
+                    _optionsDataOperate.Update("BaseData_SetGuideBillingOption", dicGuideBilling);
             }
             catch (Exception ex)
             {
@@ -168,27 +168,27 @@ namespace ElraDor.ViewModel
             // The slot order is the order handed to SaveOptionXml; keep it when adding or moving a
             // model.
             var optionModels = new object[8];
-            optionModels[0] = AmFknBGuIi;
-            optionModels[1] = iEukzCI4Y7;
-            optionModels[2] = zs41UrWTP1;
-            optionModels[3] = N6y1AHxV3S;
-            optionModels[4] = YgV1867HA3;
-            optionModels[5] = Vo71tVFIPO;
-            optionModels[6] = E4C14X8O4p;
+            optionModels[0] = _generalSettings;
+            optionModels[1] = _customsOption;
+            optionModels[2] = _certificationOption;
+            optionModels[3] = _matchingDocumentsOption;
+            optionModels[4] = _detailCollectionOption;
+            optionModels[5] = _riskControlSettings;
+            optionModels[6] = _guideBillingSettings;
             optionModels[7] = FTCSSettingsViewModel;
-            LEe1GRNmDt.SaveOptionXml(optionModels);
+            _optionXmlCommon.SaveOptionXml(optionModels);
             // Only admin and super-admin roles with a non-empty path turn on the shared path;
             // every other case turns it off for this session.
             if ((GlobalSystemParam.UserRight == CommonEnum.UserRights.SuperAdmin || GlobalSystemParam.UserRight == CommonEnum.UserRights.Admin)
-                && !string.IsNullOrEmpty(AmFknBGuIi.SharePath))
+                && !string.IsNullOrEmpty(_generalSettings.SharePath))
             {
                 GlobalSystemParam.IsUseSharePath = true;
                 // Adds a trailing backslash when missing, e.g. "D:\share" becomes "D:\share\", so
                 // later file names can be appended directly.
-                if (AmFknBGuIi.SharePath.Substring(AmFknBGuIi.SharePath.Length - 1) == "\\")
-                    GlobalSystemParam.SharePath = AmFknBGuIi.SharePath;
+                if (_generalSettings.SharePath.Substring(_generalSettings.SharePath.Length - 1) == "\\")
+                    GlobalSystemParam.SharePath = _generalSettings.SharePath;
                 else
-                    GlobalSystemParam.SharePath = AmFknBGuIi.SharePath + "\\";
+                    GlobalSystemParam.SharePath = _generalSettings.SharePath + "\\";
             }
             else
             {
@@ -197,7 +197,7 @@ namespace ElraDor.ViewModel
             // Default rates are written only by the rate manager in the stand-alone edition; the
             // rate list and check boxes below are saved in every edition.
             if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.StandAlone && GlobalSystemParam.IsRateManager)
-                LEe1GRNmDt.SaveRateXml(RateModel.DefaultRates);
+                _optionXmlCommon.SaveRateXml(RateModel.DefaultRates);
             SaveRateOption();
             qnXkTxWTvl();
         }
@@ -211,13 +211,13 @@ namespace ElraDor.ViewModel
             {
                 // The rate list is saved before the per-option flags; an exception stops the
                 // remaining flags and is only logged.
-                LEe1GRNmDt.SaveRateList(RateModel.RateList);
+                _optionXmlCommon.SaveRateList(RateModel.RateList);
                 //保存修改后的汇率
                 foreach (var option in RateModel.RateCheckBoxs)
                 {
                     // Each check box is stored as its bool text, "True" or "False", at the node
                     // path given by its name.
-                    LEe1GRNmDt.SaveSpecificEleValueByNodePath(option.Name, option.IsChecked.ToString());
+                    _optionXmlCommon.SaveSpecificEleValueByNodePath(option.Name, option.IsChecked.ToString());
                 }
             }
             catch (Exception ex)

@@ -21,7 +21,7 @@ namespace ElraDor.ViewModel
     {
         static OptionViewModel()
         {
-            LEe1GRNmDt = new ElraDor.Model.OptionXmlCommon();
+            _optionXmlCommon = new ElraDor.Model.OptionXmlCommon();
         }
 
         /// <summary>
@@ -36,21 +36,21 @@ namespace ElraDor.ViewModel
             {
                 // This runs before any check, so the startup setting is applied even if the save
                 // is later rejected.
-                SetAutoStartup(AmFknBGuIi.StartupSetting.IsEnabled);
+                SetAutoStartup(_generalSettings.StartupSetting.IsEnabled);
                 // A save path that is not ready is prepared here. It is never reported as an
                 // error.
-                if (!IsPathReady(AmFknBGuIi.SavePath))
+                if (!IsPathReady(_generalSettings.SavePath))
                 {
-                    PreparePath(AmFknBGuIi.SavePath);
+                    PreparePath(_generalSettings.SavePath);
                 }
                 // A backup days value of zero counts as empty, but only while automatic backup is
                 // enabled.
-                if (AmFknBGuIi.IsAutoBackup && AmFknBGuIi.BackupDays == 0)
+                if (_generalSettings.IsAutoBackup && _generalSettings.BackupDays == 0)
                 {
                     ETRIMP_MessageBoxWPF.Show(null, Tips.备份天数不能为空, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     hasError = true;
                 }
-                if (string.IsNullOrEmpty(AmFknBGuIi.BackupSetting.BackupPath))
+                if (string.IsNullOrEmpty(_generalSettings.BackupSetting.BackupPath))
                 {
                     ETRIMP_MessageBoxWPF.Show(null, Tips.备份路径不能为空, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     hasError = true;
@@ -140,14 +140,14 @@ namespace ElraDor.ViewModel
                 // The forwarding base check applies only while that panel is visible, forwarding
                 // is turned on and the guide billing menu is selected. At least one of the two
                 // bases must then be chosen.
-                if (GuideBillingSettingsVisibility == Visibility.Visible && E4C14X8O4p.IsTransmitToOtherBase && SelectedOptionMenu == OptionMenu.GuideBilling
-                    && !E4C14X8O4p.IsTransmitToFirstBase && !E4C14X8O4p.IsTransmitToSecondBase)
+                if (GuideBillingSettingsVisibility == Visibility.Visible && _guideBillingSettings.IsTransmitToOtherBase && SelectedOptionMenu == OptionMenu.GuideBilling
+                    && !_guideBillingSettings.IsTransmitToFirstBase && !_guideBillingSettings.IsTransmitToSecondBase)
                 {
                     ETRIMP_MessageBoxWPF.Show(null, Tips.请选择转发基地, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     hasError = true;
                 }
 
-                if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.上海版 && N6y1AHxV3S.IsMatchingDocumentsData && string.IsNullOrEmpty(N6y1AHxV3S.MatchingDocumentsPath))
+                if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.上海版 && _matchingDocumentsOption.IsMatchingDocumentsData && string.IsNullOrEmpty(_matchingDocumentsOption.MatchingDocumentsPath))
                 {
                     ETRIMP_MessageBoxWPF.Show(null, Tips.请选择随附单证保存路径, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     hasError = true;

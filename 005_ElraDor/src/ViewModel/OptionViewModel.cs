@@ -466,23 +466,23 @@ namespace ElraDor.ViewModel
         /// The settings the save writes back (SaveAllOption, in SaveOptionXml's slot order); they
         /// are the objects the screen shows (SettingInitialize).
         /// </summary>
-        private GeneralSettingsOptionModel AmFknBGuIi;
-        private CustomsOptionXmlModel iEukzCI4Y7;
-        private CertificationOptionXmlModel zs41UrWTP1;
-        private MatchingDocumentsOptionModel N6y1AHxV3S;
-        private DetailCollectionOptionModel YgV1867HA3;
-        private RiskControlSettingsViewModel Vo71tVFIPO;
-        private GuideBillingSettingsViewModel E4C14X8O4p;
-        private readonly DataOperate SCe1qdgKg1 = new DataOperate();
-        private static OptionXmlCommon LEe1GRNmDt;
+        private GeneralSettingsOptionModel _generalSettings;
+        private CustomsOptionXmlModel _customsOption;
+        private CertificationOptionXmlModel _certificationOption;
+        private MatchingDocumentsOptionModel _matchingDocumentsOption;
+        private DetailCollectionOptionModel _detailCollectionOption;
+        private RiskControlSettingsViewModel _riskControlSettings;
+        private GuideBillingSettingsViewModel _guideBillingSettings;
+        private readonly DataOperate _optionsDataOperate = new DataOperate();
+        private static OptionXmlCommon _optionXmlCommon;
         /// <summary>
         /// 所选申报系统数据库的版本（LoadApplication）
         /// </summary>
-        private string u2f1RHT8dm;
+        private string _declareSystemDbVersion;
         /// <summary>
         /// 是否复制申报插件（Versionsvergleich 给出，UpdPlatformVersionFile 使用）
         /// </summary>
-        private bool Ulq1BbwltT;
+        private bool _copyDeclarePlugin;
 
         /// <summary>
         /// These actions are static, so every OptionViewModel shares them. Setting one from one

@@ -24,14 +24,14 @@ namespace ElraDor.ViewModel
         /// </summary>
         private void SettingInitialize()
         {
-            object[] options = LEe1GRNmDt.ReadOptionXml();
-            GeneralSettingsModel = AmFknBGuIi = (GeneralSettingsOptionModel)options[0];
-            CustomsModel = iEukzCI4Y7 = (CustomsOptionXmlModel)options[1];
-            CertificationModel = zs41UrWTP1 = (CertificationOptionXmlModel)options[2];
-            MatchingDocumentsModel = N6y1AHxV3S = (MatchingDocumentsOptionModel)options[3];
-            DetailCollectionModel = YgV1867HA3 = (DetailCollectionOptionModel)options[4];
-            RiskControlSettingsViewModels = Vo71tVFIPO = (RiskControlSettingsViewModel)options[5];
-            GuideBillingSettingsViewModels = E4C14X8O4p = (GuideBillingSettingsViewModel)options[7];
+            object[] options = _optionXmlCommon.ReadOptionXml();
+            GeneralSettingsModel = _generalSettings = (GeneralSettingsOptionModel)options[0];
+            CustomsModel = _customsOption = (CustomsOptionXmlModel)options[1];
+            CertificationModel = _certificationOption = (CertificationOptionXmlModel)options[2];
+            MatchingDocumentsModel = _matchingDocumentsOption = (MatchingDocumentsOptionModel)options[3];
+            DetailCollectionModel = _detailCollectionOption = (DetailCollectionOptionModel)options[4];
+            RiskControlSettingsViewModels = _riskControlSettings = (RiskControlSettingsViewModel)options[5];
+            GuideBillingSettingsViewModels = _guideBillingSettings = (GuideBillingSettingsViewModel)options[7];
             FTCSSettingsViewModel = (FTCSSettingsViewModel)options[8];
             RateModel = new RateOptionModel();
             RateModel.SetRateBoxsItem();
