@@ -56,15 +56,15 @@ namespace ETRIMP_Common
                 {
                     // Each restore-list entry is built from two values of the info object, joined
                     // by the same helper used to join paths elsewhere in this method.
-                    oldfiles.Add((string)bb9j57IQPTnTcSXBFwa(oqgl4kLrnoTWhwikI3C(info), aBZIDmLyQKBvZsXgWIa(info)));
+                    oldfiles.Add((string)bb9j57IQPTnTcSXBFwa(GetInfoFileName(info), GetInfoFileExt(info)));
                 }
             }
 
             // Source Folder Name
-            folderName = (string)j0cRXCI7UatNgOlPDgl(sources_path, KpURopQ1XIb1UiCSynl(sources_path, GetLocalizedText(145396)) + 1);
+            folderName = (string)SubstringFrom(sources_path, LastIndexOfString(sources_path, GetLocalizedText(145396)) + 1);
 
             // Full Path : Destination
-            if (KpURopQ1XIb1UiCSynl(destinations_path, GetLocalizedText(145396)) == (HOIZwaIs7HiNdncsTrm(destinations_path) - 1))
+            if (LastIndexOfString(destinations_path, GetLocalizedText(145396)) == (StringLength(destinations_path) - 1))
             {
                 // Both branches build the destination path. They differ only in whether a
                 // separator text is inserted between destinations_path and folderName.
@@ -76,7 +76,7 @@ namespace ETRIMP_Common
             }
 
             // Read Entry List : Source Directory
-            subFoldersEntries = (string[])CYROwwLdYd1LbHGGGZf(sources_path);
+            subFoldersEntries = (string[])GetFileSystemEntries(sources_path);
 
             // Entry Loop
             for (int tt = 0; tt < subFoldersEntries.Length; tt++)
@@ -84,12 +84,12 @@ namespace ETRIMP_Common
                 string subFolders = subFoldersEntries[tt];
 
                 // Restore List Check
-                if (u9NwcULIDAGANv7CQJl(oldfiles) > 0)
+                if (ListCount(oldfiles) > 0)
                 {
                     // The name taken from the entry is compared with exact, case-sensitive
                     // List.Contains. Restore-list entries must be written the same way or the
                     // entry is skipped.
-                    isExist = oldfiles.Contains((string)p8eNygIc8Koy7R8c19f(subFolders, HOIZwaIs7HiNdncsTrm(sources_path) + 1, HOIZwaIs7HiNdncsTrm(subFolders) - HOIZwaIs7HiNdncsTrm(sources_path) - 1));
+                    isExist = oldfiles.Contains((string)SubstringOf(subFolders, StringLength(sources_path) + 1, StringLength(subFolders) - StringLength(sources_path) - 1));
 
                     if (isExist == false)
                     {
@@ -98,21 +98,21 @@ namespace ETRIMP_Common
                 }
 
                 // Directory check
-                isExist = hLeaPwiWhvrR8lphHZG(subFolders);
+                isExist = DirectoryExists(subFolders);
 
                 if (isExist)
                 {
                     // Folder : New Path
-                    rename_path = (string)ww5WAKI2A6KxwXWCWPC(label1Text, GetLocalizedText(145396), j0cRXCI7UatNgOlPDgl(subFolders, KpURopQ1XIb1UiCSynl(subFolders, GetLocalizedText(145396)) + 1));
+                    rename_path = (string)ww5WAKI2A6KxwXWCWPC(label1Text, GetLocalizedText(145396), SubstringFrom(subFolders, LastIndexOfString(subFolders, GetLocalizedText(145396)) + 1));
                     // Swaps a 17-character segment that starts just after the last occurrence of a
                     // marker text. String.Replace changes every occurrence of that segment in the
                     // path, not only the one located here.
-                    rename_path = (string)ReplaceString(rename_path, p8eNygIc8Koy7R8c19f(rename_path, KpURopQ1XIb1UiCSynl(rename_path, GetLocalizedText(148422)) + 1, 17), GetLocalizedText(148436));
+                    rename_path = (string)ReplaceString(rename_path, SubstringOf(rename_path, LastIndexOfString(rename_path, GetLocalizedText(148422)) + 1, 17), GetLocalizedText(148436));
 
                     // Create Directory
-                    if (hLeaPwiWhvrR8lphHZG(rename_path) == false)
+                    if (DirectoryExists(rename_path) == false)
                     {
-                        wQ4ogrQ7GcgKYWAN2oy(rename_path);
+                        CreateDirectory(rename_path);
                     }
 
                     // Recursive Call
@@ -122,26 +122,26 @@ namespace ETRIMP_Common
                     // checked against oldfiles.
                     args[0] = subFolders;
                     args[1] = label1Text;
-                    TOgEfpLQ78o6qvWSusE(args);
+                    CallCopyRestoreDirectory(args);
                 }
                 else
                 {
                     // File : New Path
-                    rename_path = (string)j0cRXCI7UatNgOlPDgl(subFolders, KpURopQ1XIb1UiCSynl(subFolders, GetLocalizedText(145396)) + 1);
+                    rename_path = (string)SubstringFrom(subFolders, LastIndexOfString(subFolders, GetLocalizedText(145396)) + 1);
                     // Same 17-character segment swap as for folders, applied to the destination
                     // folder so that files land under the same renamed directory as their sibling
                     // subfolders.
-                    targetDir = (string)ReplaceString(label1Text, p8eNygIc8Koy7R8c19f(label1Text, KpURopQ1XIb1UiCSynl(label1Text, GetLocalizedText(148422)) + 1, 17), GetLocalizedText(148436));
+                    targetDir = (string)ReplaceString(label1Text, SubstringOf(label1Text, LastIndexOfString(label1Text, GetLocalizedText(148422)) + 1, 17), GetLocalizedText(148436));
                     rename_path = (string)ww5WAKI2A6KxwXWCWPC(targetDir, GetLocalizedText(145396), rename_path);
 
                     // Create Directory
-                    if (hLeaPwiWhvrR8lphHZG(targetDir) == false)
+                    if (DirectoryExists(targetDir) == false)
                     {
-                        wQ4ogrQ7GcgKYWAN2oy(targetDir);
+                        CreateDirectory(targetDir);
                     }
 
                     // File Copy (Overwrite)
-                    PjhevsQmCwx6fcHnUns(subFolders, rename_path, true);
+                    CopyFile(subFolders, rename_path, true);
                 }
             }
         }
@@ -162,16 +162,16 @@ namespace ETRIMP_Common
             bool b_isExist = false;
 
             // Full Path
-            fullDir = (string)bb9j57IQPTnTcSXBFwa(r0SIt0Q2suIByv0P6CL(leOFAjIf2iIOMMEPQIc()), dirName);
+            fullDir = (string)bb9j57IQPTnTcSXBFwa(GetBaseDirectory(GetCurrentDomain()), dirName);
 
             // 존재여부 확인
-            b_isExist = hLeaPwiWhvrR8lphHZG(fullDir);
+            b_isExist = DirectoryExists(fullDir);
 
             // 존재하지 않을 경우...
             if (b_isExist == false)
             {
                 // Directory Create
-                wQ4ogrQ7GcgKYWAN2oy(fullDir);
+                CreateDirectory(fullDir);
             }
 
             // Get Directory
@@ -211,22 +211,22 @@ namespace ETRIMP_Common
 
             // Characters are compared one by one by their value, with no culture rules. The first
             // difference decides the result.
-            for (subPos = 0; subPos < HOIZwaIs7HiNdncsTrm(str1); subPos++)
+            for (subPos = 0; subPos < StringLength(str1); subPos++)
             {
                 // Second String is shorter
-                if (subPos == HOIZwaIs7HiNdncsTrm(str2))
+                if (subPos == StringLength(str2))
                 {
                     rtnValue = 1;
                     return rtnValue;
                 }
 
-                if (MEjDheIHuRburb5maqY(str1, subPos) > MEjDheIHuRburb5maqY(str2, subPos))
+                if (CharAt(str1, subPos) > CharAt(str2, subPos))
                 {
                     rtnValue = 1;
                     return rtnValue;
                 }
 
-                if (MEjDheIHuRburb5maqY(str1, subPos) < MEjDheIHuRburb5maqY(str2, subPos))
+                if (CharAt(str1, subPos) < CharAt(str2, subPos))
                 {
                     rtnValue = -1;
                     return rtnValue;
@@ -234,7 +234,7 @@ namespace ETRIMP_Common
             }
 
             // Length Check
-            if (HOIZwaIs7HiNdncsTrm(str1) >= HOIZwaIs7HiNdncsTrm(str2))
+            if (StringLength(str1) >= StringLength(str2))
             {
                 rtnValue = 0;
             }
@@ -262,7 +262,7 @@ namespace ETRIMP_Common
             bool mExist;
 
             // File Exist : Rar...
-            mExist = VoYp0SQdFZc4NQCc2vf(TargetFile);
+            mExist = FileExists(TargetFile);
 
             // File Exist Check
             if (mExist == false)
@@ -273,26 +273,26 @@ namespace ETRIMP_Common
             }
 
             // Target Directory Exist Check
-            mExist = hLeaPwiWhvrR8lphHZG(fileDir);
+            mExist = DirectoryExists(fileDir);
 
             // Target Directory Check
             if (mExist == false)
             {
-                wQ4ogrQ7GcgKYWAN2oy(fileDir);
+                CreateDirectory(fileDir);
             }
 
             wunrar = new UnRAR();
 
             try
             {
-                zLbT15LLOlksg19va23(wunrar, fileDir);                                   // Target Directory
-                hk7FkHLstoi0V6eDbWs(wunrar, TargetFile, UnRAR.OpenMode.Extract);       // Package File
+                SetUnrarDestinationPath(wunrar, fileDir);                                   // Target Directory
+                OpenUnrar(wunrar, TargetFile, UnRAR.OpenMode.Extract);       // Package File
 
                 // Keeps going until the reader reports that no further entry is available. An
                 // exception in any step ends extraction and is reported as false.
-                while (Tt0eirLpEjxjOXKHpUV(wunrar))
+                while (ReadUnrarHeader(wunrar))
                 {
-                    tHXayiLHnA8uCiF3PJs(wunrar);
+                    ExtractUnrar(wunrar);
                 }
 
                 // True is set only after every entry has been processed without an exception.
@@ -308,8 +308,8 @@ namespace ETRIMP_Common
             {
                 if (wunrar != null)
                 {
-                    wIXwWZLJvP6fDrlUXIc(wunrar);
-                    aOsV7LLEWxNpYDqkvbb(wunrar);
+                    CloseUnrar(wunrar);
+                    DisposeUnrar(wunrar);
                 }
             }
 
@@ -429,14 +429,14 @@ namespace ETRIMP_Common
         public static bool PortInUse(int port)
         {
             bool rtnValue = false;
-            var ipProperties = (IPGlobalProperties) nGg6SULtP3CjjMMLWpw();
-            IPEndPoint[] ip = (IPEndPoint[]) z7yeaMLjDLavk0wjh5n(ipProperties);
+            var ipProperties = (IPGlobalProperties) GetIPGlobalProperties();
+            IPEndPoint[] ip = (IPEndPoint[]) GetActiveTcpListeners(ipProperties);
 
             // Only the endpoints returned by the properties call are checked. The first matching
             // port ends the scan.
             for (int ii = 0; ii < ip.Length ; ii++)
             {
-                if (WXvVqELK8oHa0wZTk7a(ip[ii]) == port)
+                if (GetEndPointPort(ip[ii]) == port)
                 {
                     rtnValue = true;
                     break;
@@ -531,73 +531,73 @@ namespace ETRIMP_Common
         internal static object ww5WAKI2A6KxwXWCWPC(object value, object second, object third) => string.Concat((string)value, (string)second, (string)third);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object oqgl4kLrnoTWhwikI3C(object info) => ((Entities.khda_info)info).file_name;
+        internal static object GetInfoFileName(object info) => ((Entities.khda_info)info).file_name;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object aBZIDmLyQKBvZsXgWIa(object info) => ((Entities.khda_info)info).file_ext;
+        internal static object GetInfoFileExt(object info) => ((Entities.khda_info)info).file_ext;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object j0cRXCI7UatNgOlPDgl(object value, int startIndex) => ((string)value).Substring(startIndex);
+        internal static object SubstringFrom(object value, int startIndex) => ((string)value).Substring(startIndex);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object p8eNygIc8Koy7R8c19f(object value, int startIndex, int length) => ((string)value).Substring(startIndex, length);
+        internal static object SubstringOf(object value, int startIndex, int length) => ((string)value).Substring(startIndex, length);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int KpURopQ1XIb1UiCSynl(object value, object part) => ((string)value).LastIndexOf((string)part);
+        internal static int LastIndexOfString(object value, object part) => ((string)value).LastIndexOf((string)part);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int HOIZwaIs7HiNdncsTrm(object value) => ((string)value).Length;
+        internal static int StringLength(object value) => ((string)value).Length;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static char MEjDheIHuRburb5maqY(object value, int index) => ((string)value)[index];
+        internal static char CharAt(object value, int index) => ((string)value)[index];
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool e3Q6jGILUNLdJqfAMKU(object value) => string.IsNullOrEmpty((string)value);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object CYROwwLdYd1LbHGGGZf(object path) => Directory.GetFileSystemEntries((string)path);
+        internal static object GetFileSystemEntries(object path) => Directory.GetFileSystemEntries((string)path);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int u9NwcULIDAGANv7CQJl(object list) => ((List<string>)list).Count;
+        internal static int ListCount(object list) => ((List<string>)list).Count;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool hLeaPwiWhvrR8lphHZG(object path) => Directory.Exists((string)path);
+        internal static bool DirectoryExists(object path) => Directory.Exists((string)path);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool VoYp0SQdFZc4NQCc2vf(object path) => File.Exists((string)path);
+        internal static bool FileExists(object path) => File.Exists((string)path);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object wQ4ogrQ7GcgKYWAN2oy(object path) => Directory.CreateDirectory((string)path);
+        internal static object CreateDirectory(object path) => Directory.CreateDirectory((string)path);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void TOgEfpLQ78o6qvWSusE(object[] args) => CopyRestoreDirectory(args);
+        internal static void CallCopyRestoreDirectory(object[] args) => CopyRestoreDirectory(args);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void PjhevsQmCwx6fcHnUns(object source, object destination, bool overwrite) => File.Copy((string)source, (string)destination, overwrite);
+        internal static void CopyFile(object source, object destination, bool overwrite) => File.Copy((string)source, (string)destination, overwrite);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object leOFAjIf2iIOMMEPQIc() => AppDomain.CurrentDomain;
+        internal static object GetCurrentDomain() => AppDomain.CurrentDomain;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object r0SIt0Q2suIByv0P6CL(object domain) => ((AppDomain)domain).BaseDirectory;
+        internal static object GetBaseDirectory(object domain) => ((AppDomain)domain).BaseDirectory;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void zLbT15LLOlksg19va23(object unrar, object destinationPath) => ((UnRAR)unrar).DestinationPath = (string)destinationPath;
+        internal static void SetUnrarDestinationPath(object unrar, object destinationPath) => ((UnRAR)unrar).DestinationPath = (string)destinationPath;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void hk7FkHLstoi0V6eDbWs(object unrar, object archivePath, UnRAR.OpenMode openMode) => ((UnRAR)unrar).Open((string)archivePath, openMode);
+        internal static void OpenUnrar(object unrar, object archivePath, UnRAR.OpenMode openMode) => ((UnRAR)unrar).Open((string)archivePath, openMode);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool Tt0eirLpEjxjOXKHpUV(object unrar) => ((UnRAR)unrar).ReadHeader();
+        internal static bool ReadUnrarHeader(object unrar) => ((UnRAR)unrar).ReadHeader();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void tHXayiLHnA8uCiF3PJs(object unrar) => ((UnRAR)unrar).Extract();
+        internal static void ExtractUnrar(object unrar) => ((UnRAR)unrar).Extract();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void wIXwWZLJvP6fDrlUXIc(object unrar) => ((UnRAR)unrar).Close();
+        internal static void CloseUnrar(object unrar) => ((UnRAR)unrar).Close();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void aOsV7LLEWxNpYDqkvbb(object unrar) => ((UnRAR)unrar).Dispose();
+        internal static void DisposeUnrar(object unrar) => ((UnRAR)unrar).Dispose();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void Wj1mIOIYNX0NIGuCvJw(Exception ex, object appName) => WriteExceptionLog(ex, (string)appName);
@@ -618,13 +618,13 @@ namespace ETRIMP_Common
         internal static object ANnuCOLcHEure4YJoAn() => string.Empty;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object nGg6SULtP3CjjMMLWpw() => IPGlobalProperties.GetIPGlobalProperties();
+        internal static object GetIPGlobalProperties() => IPGlobalProperties.GetIPGlobalProperties();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object z7yeaMLjDLavk0wjh5n(object properties) => ((IPGlobalProperties)properties).GetActiveTcpListeners();
+        internal static object GetActiveTcpListeners(object properties) => ((IPGlobalProperties)properties).GetActiveTcpListeners();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int WXvVqELK8oHa0wZTk7a(object endPoint) => ((IPEndPoint)endPoint).Port;
+        internal static int GetEndPointPort(object endPoint) => ((IPEndPoint)endPoint).Port;
         #endregion
     }
 }
