@@ -36,7 +36,7 @@ namespace ETRIMP_Common
 		/// </summary>
 		private static string GetResourceString(int p_Id)
 		{
-			return (string)ResourceStrings.StringTable.Get(p_Id);
+			return ResourceStrings.StringTable.Get(p_Id);
 		}
 		/// <summary>
 		/// 实际转换过程

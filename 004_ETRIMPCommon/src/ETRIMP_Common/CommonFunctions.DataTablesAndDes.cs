@@ -27,8 +27,8 @@ namespace ETRIMP_Common
             string chk_code;
             length = sb_no.Length;
 
-            if (sb_no == (string)GetLocalizedText(148152))
-                return (string)GetLocalizedText(148172);
+            if (sb_no == GetLocalizedText(148152))
+                return GetLocalizedText(148172);
 
             if (char.IsDigit(sb_no[0]))
             {
@@ -36,7 +36,7 @@ namespace ETRIMP_Common
                 if (next.ToString().Length <= length)
                     chk_code = next.ToString().PadLeft(length, '0');
                 else
-                    chk_code = ((string)GetLocalizedText(137974)).PadRight(length, '0');
+                    chk_code = GetLocalizedText(137974).PadRight(length, '0');
                 return chk_code;
             }
 
@@ -45,7 +45,7 @@ namespace ETRIMP_Common
             if (length == 1)
             {
                 if (upper_letter == 'Z')
-                    return (string)GetLocalizedText(148144);
+                    return GetLocalizedText(148144);
                 upper_letter++;
                 return upper_letter.ToString();
             }
@@ -56,7 +56,7 @@ namespace ETRIMP_Common
             if (sbno_nocal.Length <= temp_code.Length)
                 chk_code = upper_letter + sbno_nocal.PadLeft(length - 1, '0');
             else if (upper_letter == 'Z')
-                chk_code = ((string)GetLocalizedText(148144)).PadRight(length + 1, '0');
+                chk_code = GetLocalizedText(148144).PadRight(length + 1, '0');
             else
             {
                 upper_letter++;
@@ -131,8 +131,8 @@ namespace ETRIMP_Common
                             if (entityproperty.DataType == typeof(DateTime) && row[entityproperty] != DBNull.Value)
                             {
                                 string date = Convert.ToDateTime(row[entityproperty].ToString()).ToString("yyyy-MM-dd");
-                                string separator = (string)GetLocalizedText(35090);
-                                if (((string)GetLocalizedText(148240)).Contains(separator + date + separator))
+                                string separator = GetLocalizedText(35090);
+                                if (GetLocalizedText(148240).Contains(separator + date + separator))
                                 {
                                     row[entityproperty] = DBNull.Value;
                                 }

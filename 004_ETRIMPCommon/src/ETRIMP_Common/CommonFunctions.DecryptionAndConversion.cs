@@ -65,7 +65,7 @@ namespace ETRIMP_Common
             string functionReturnValue = null;
             bool isNegative = false;
             // 负数先去掉符号
-            if (LowerMoney.Trim().Substring(0, 1) == (string)GetLocalizedText(146052))
+            if (LowerMoney.Trim().Substring(0, 1) == GetLocalizedText(146052))
             {
                 LowerMoney = LowerMoney.Trim().Remove(0, 1);
                 isNegative = true;
@@ -79,16 +79,16 @@ namespace ETRIMP_Common
             // IndexOf > 0 means a separator after the first character. One digit after it gets a
             // character appended, and no separator at all gets a suffix, so the string has a
             // fixed-width tail before the walk starts.
-            if (LowerMoney.IndexOf((string)GetLocalizedText(656)) > 0)
+            if (LowerMoney.IndexOf(GetLocalizedText(656)) > 0)
             {
-                if (LowerMoney.IndexOf((string)GetLocalizedText(656)) == LowerMoney.Length - 2)
+                if (LowerMoney.IndexOf(GetLocalizedText(656)) == LowerMoney.Length - 2)
                 {
-                    LowerMoney = LowerMoney + (string)GetLocalizedText(662);
+                    LowerMoney = LowerMoney + GetLocalizedText(662);
                 }
             }
             else
             {
-                LowerMoney = LowerMoney + (string)GetLocalizedText(147134);
+                LowerMoney = LowerMoney + GetLocalizedText(147134);
             }
             strLower = LowerMoney;
             iTemp = 1;
@@ -99,59 +99,59 @@ namespace ETRIMP_Common
                 // A character that matches none of the branches keeps the strUpart from the
                 // previous position, so the input must contain only the characters listed.
                 string digit = strLower.Substring(strLower.Length - iTemp, 1);
-                if (digit == (string)GetLocalizedText(656))
+                if (digit == GetLocalizedText(656))
                 {
-                    strUpart = (string)GetLocalizedText(147144);
+                    strUpart = GetLocalizedText(147144);
                 }
-                else if (digit == (string)GetLocalizedText(662))
+                else if (digit == GetLocalizedText(662))
                 {
-                    strUpart = (string)GetLocalizedText(630);
+                    strUpart = GetLocalizedText(630);
                 }
-                else if (digit == (string)GetLocalizedText(688))
+                else if (digit == GetLocalizedText(688))
                 {
-                    strUpart = (string)GetLocalizedText(694);
+                    strUpart = GetLocalizedText(694);
                 }
-                else if (digit == (string)GetLocalizedText(700))
+                else if (digit == GetLocalizedText(700))
                 {
-                    strUpart = (string)GetLocalizedText(706);
+                    strUpart = GetLocalizedText(706);
                 }
-                else if (digit == (string)GetLocalizedText(712))
+                else if (digit == GetLocalizedText(712))
                 {
-                    strUpart = (string)GetLocalizedText(718);
+                    strUpart = GetLocalizedText(718);
                 }
-                else if (digit == (string)GetLocalizedText(724))
+                else if (digit == GetLocalizedText(724))
                 {
-                    strUpart = (string)GetLocalizedText(730);
+                    strUpart = GetLocalizedText(730);
                 }
-                else if (digit == (string)GetLocalizedText(736))
+                else if (digit == GetLocalizedText(736))
                 {
-                    strUpart = (string)GetLocalizedText(742);
+                    strUpart = GetLocalizedText(742);
                 }
-                else if (digit == (string)GetLocalizedText(748))
+                else if (digit == GetLocalizedText(748))
                 {
-                    strUpart = (string)GetLocalizedText(754);
+                    strUpart = GetLocalizedText(754);
                 }
-                else if (digit == (string)GetLocalizedText(760))
+                else if (digit == GetLocalizedText(760))
                 {
-                    strUpart = (string)GetLocalizedText(766);
+                    strUpart = GetLocalizedText(766);
                 }
-                else if (digit == (string)GetLocalizedText(772))
+                else if (digit == GetLocalizedText(772))
                 {
-                    strUpart = (string)GetLocalizedText(778);
+                    strUpart = GetLocalizedText(778);
                 }
-                else if (digit == (string)GetLocalizedText(784))
+                else if (digit == GetLocalizedText(784))
                 {
-                    strUpart = (string)GetLocalizedText(790);
+                    strUpart = GetLocalizedText(790);
                 }
 
                 // 加上单位
                 switch (iTemp)
                 {
                     case 1:
-                        strUpart = strUpart + (string)GetLocalizedText(874);
+                        strUpart = strUpart + GetLocalizedText(874);
                         break;
                     case 2:
-                        strUpart = strUpart + (string)GetLocalizedText(862);
+                        strUpart = strUpart + GetLocalizedText(862);
                         break;
                     case 3:
                         // Positions 3 and 4 add no unit. Positions 5–8, 9–12 and 13–16 repeat the
@@ -163,40 +163,40 @@ namespace ETRIMP_Common
                         strUpart = strUpart + "";
                         break;
                     case 5:
-                        strUpart = strUpart + (string)GetLocalizedText(838);
+                        strUpart = strUpart + GetLocalizedText(838);
                         break;
                     case 6:
-                        strUpart = strUpart + (string)GetLocalizedText(826);
+                        strUpart = strUpart + GetLocalizedText(826);
                         break;
                     case 7:
-                        strUpart = strUpart + (string)GetLocalizedText(814);
+                        strUpart = strUpart + GetLocalizedText(814);
                         break;
                     case 8:
-                        strUpart = strUpart + (string)GetLocalizedText(624);
+                        strUpart = strUpart + GetLocalizedText(624);
                         break;
                     case 9:
-                        strUpart = strUpart + (string)GetLocalizedText(838);
+                        strUpart = strUpart + GetLocalizedText(838);
                         break;
                     case 10:
-                        strUpart = strUpart + (string)GetLocalizedText(826);
+                        strUpart = strUpart + GetLocalizedText(826);
                         break;
                     case 11:
-                        strUpart = strUpart + (string)GetLocalizedText(814);
+                        strUpart = strUpart + GetLocalizedText(814);
                         break;
                     case 12:
-                        strUpart = strUpart + (string)GetLocalizedText(636);
+                        strUpart = strUpart + GetLocalizedText(636);
                         break;
                     case 13:
-                        strUpart = strUpart + (string)GetLocalizedText(838);
+                        strUpart = strUpart + GetLocalizedText(838);
                         break;
                     case 14:
-                        strUpart = strUpart + (string)GetLocalizedText(826);
+                        strUpart = strUpart + GetLocalizedText(826);
                         break;
                     case 15:
-                        strUpart = strUpart + (string)GetLocalizedText(814);
+                        strUpart = strUpart + GetLocalizedText(814);
                         break;
                     case 16:
-                        strUpart = strUpart + (string)GetLocalizedText(624);
+                        strUpart = strUpart + GetLocalizedText(624);
                         break;
                     default:
                         strUpart = strUpart + "";
@@ -209,52 +209,52 @@ namespace ETRIMP_Common
             }
 
             // 整理多余的零和单位
-            strUpper = strUpper.Replace((string)GetLocalizedText(147150), (string)GetLocalizedText(630));
-            strUpper = strUpper.Replace((string)GetLocalizedText(147158), (string)GetLocalizedText(630));
-            strUpper = strUpper.Replace((string)GetLocalizedText(147166), (string)GetLocalizedText(630));
-            strUpper = strUpper.Replace((string)GetLocalizedText(147174), (string)GetLocalizedText(630));
-            strUpper = strUpper.Replace((string)GetLocalizedText(608), (string)GetLocalizedText(630));
-            strUpper = strUpper.Replace((string)GetLocalizedText(147184), (string)GetLocalizedText(880));
-            strUpper = strUpper.Replace((string)GetLocalizedText(147196), (string)GetLocalizedText(880));
-            strUpper = strUpper.Replace((string)GetLocalizedText(147204), (string)GetLocalizedText(630));
-            strUpper = strUpper.Replace((string)GetLocalizedText(147212), (string)GetLocalizedText(147228));
-            strUpper = strUpper.Replace((string)GetLocalizedText(147236), (string)GetLocalizedText(147228));
-            strUpper = strUpper.Replace((string)GetLocalizedText(147250), (string)GetLocalizedText(636));
-            strUpper = strUpper.Replace((string)GetLocalizedText(147262), (string)GetLocalizedText(147274));
-            strUpper = strUpper.Replace((string)GetLocalizedText(147282), (string)GetLocalizedText(636));
-            strUpper = strUpper.Replace((string)GetLocalizedText(642), (string)GetLocalizedText(624));
-            strUpper = strUpper.Replace((string)GetLocalizedText(147290), (string)GetLocalizedText(147144));
-            strUpper = strUpper.Replace((string)GetLocalizedText(608), (string)GetLocalizedText(630));
+            strUpper = strUpper.Replace(GetLocalizedText(147150), GetLocalizedText(630));
+            strUpper = strUpper.Replace(GetLocalizedText(147158), GetLocalizedText(630));
+            strUpper = strUpper.Replace(GetLocalizedText(147166), GetLocalizedText(630));
+            strUpper = strUpper.Replace(GetLocalizedText(147174), GetLocalizedText(630));
+            strUpper = strUpper.Replace(GetLocalizedText(608), GetLocalizedText(630));
+            strUpper = strUpper.Replace(GetLocalizedText(147184), GetLocalizedText(880));
+            strUpper = strUpper.Replace(GetLocalizedText(147196), GetLocalizedText(880));
+            strUpper = strUpper.Replace(GetLocalizedText(147204), GetLocalizedText(630));
+            strUpper = strUpper.Replace(GetLocalizedText(147212), GetLocalizedText(147228));
+            strUpper = strUpper.Replace(GetLocalizedText(147236), GetLocalizedText(147228));
+            strUpper = strUpper.Replace(GetLocalizedText(147250), GetLocalizedText(636));
+            strUpper = strUpper.Replace(GetLocalizedText(147262), GetLocalizedText(147274));
+            strUpper = strUpper.Replace(GetLocalizedText(147282), GetLocalizedText(636));
+            strUpper = strUpper.Replace(GetLocalizedText(642), GetLocalizedText(624));
+            strUpper = strUpper.Replace(GetLocalizedText(147290), GetLocalizedText(147144));
+            strUpper = strUpper.Replace(GetLocalizedText(608), GetLocalizedText(630));
 
             // 去掉开头多余的字符
-            if (strUpper.Substring(0, 1) == (string)GetLocalizedText(147144))
+            if (strUpper.Substring(0, 1) == GetLocalizedText(147144))
             {
                 strUpper = strUpper.Substring(1, strUpper.Length - 1);
             }
-            if (strUpper.Substring(0, 1) == (string)GetLocalizedText(630))
+            if (strUpper.Substring(0, 1) == GetLocalizedText(630))
             {
                 strUpper = strUpper.Substring(1, strUpper.Length - 1);
             }
-            if (strUpper.Substring(0, 1) == (string)GetLocalizedText(862))
+            if (strUpper.Substring(0, 1) == GetLocalizedText(862))
             {
                 strUpper = strUpper.Substring(1, strUpper.Length - 1);
             }
-            if (strUpper.Substring(0, 1) == (string)GetLocalizedText(874))
+            if (strUpper.Substring(0, 1) == GetLocalizedText(874))
             {
                 strUpper = strUpper.Substring(1, strUpper.Length - 1);
             }
             // If the string still starts with this character after stripping, the whole result is
             // replaced by a fixed text.
-            if (strUpper.Substring(0, 1) == (string)GetLocalizedText(880))
+            if (strUpper.Substring(0, 1) == GetLocalizedText(880))
             {
-                strUpper = (string)GetLocalizedText(147298);
+                strUpper = GetLocalizedText(147298);
             }
             functionReturnValue = strUpper;
 
             if (isNegative)
             {
                 // The sign was removed before conversion and is added back only as a prefix here.
-                return (string)GetLocalizedText(650) + functionReturnValue;
+                return GetLocalizedText(650) + functionReturnValue;
             }
             return functionReturnValue;
         }

@@ -262,7 +262,7 @@ namespace ETRIMP_Common
             }
 
             System.Text.StringBuilder retbl = new System.Text.StringBuilder();
-            rt = rt.Replace((string)GetLocalizedText(145648), (string)GetLocalizedText(145656));
+            rt = rt.Replace(GetLocalizedText(145648), GetLocalizedText(145656));
 
             // The template marks values with '☆'. Each piece up to the next '☆' holds a tag's
             // opening text and its value, and the following piece begins with the tag name.
@@ -275,23 +275,23 @@ namespace ETRIMP_Common
                 celFlag = false;
                 // If the next piece has no closing delimiter, one is appended temporarily so the
                 // tag name can be cut out. It is stripped again after this piece is written.
-                if (info[cnt + 1].IndexOf((string)GetLocalizedText(145538)) < 0)
+                if (info[cnt + 1].IndexOf(GetLocalizedText(145538)) < 0)
                 {
-                    info[cnt + 1] = info[cnt + 1] + (string)GetLocalizedText(145538);
+                    info[cnt + 1] = info[cnt + 1] + GetLocalizedText(145538);
                     celFlag = true;
                 }
 
-                tagName = info[cnt + 1].Substring(0, info[cnt + 1].IndexOf((string)GetLocalizedText(145538)));
+                tagName = info[cnt + 1].Substring(0, info[cnt + 1].IndexOf(GetLocalizedText(145538)));
                 tmpSt = "";
                 sttr = "";
 
-                if (info[cnt].IndexOf((string)GetLocalizedText(145520) + tagName + (string)GetLocalizedText(145538)) >= 0)
+                if (info[cnt].IndexOf(GetLocalizedText(145520) + tagName + GetLocalizedText(145538)) >= 0)
                 {
                     // The 2 added to the tag name length covers the opening text around the tag
                     // name, which is assumed to be two characters long. Everything after that is
                     // the raw value and gets escaped.
-                    tmpSt = info[cnt].Substring(0, info[cnt].IndexOf((string)GetLocalizedText(145520) + tagName + (string)GetLocalizedText(145538)) + tagName.Length + 2);
-                    sttr = info[cnt].Substring(info[cnt].IndexOf((string)GetLocalizedText(145520) + tagName + (string)GetLocalizedText(145538)) + tagName.Length + 2);
+                    tmpSt = info[cnt].Substring(0, info[cnt].IndexOf(GetLocalizedText(145520) + tagName + GetLocalizedText(145538)) + tagName.Length + 2);
+                    sttr = info[cnt].Substring(info[cnt].IndexOf(GetLocalizedText(145520) + tagName + GetLocalizedText(145538)) + tagName.Length + 2);
                 }
                 else
                 {
@@ -305,12 +305,12 @@ namespace ETRIMP_Common
                 {
                     // The '☆' removed by Split is written back, since this piece's tag was
                     // complete.
-                    retbl.Append(tmpSt + sttr + (string)GetLocalizedText(145648));
+                    retbl.Append(tmpSt + sttr + GetLocalizedText(145648));
                     continue;
                 }
 
                 retbl.Append(tmpSt + sttr);
-                info[cnt + 1] = info[cnt + 1].Substring(0, info[cnt + 1].IndexOf((string)GetLocalizedText(145538)));
+                info[cnt + 1] = info[cnt + 1].Substring(0, info[cnt + 1].IndexOf(GetLocalizedText(145538)));
             }
             // The last piece never starts a pair, so it is appended as it stands.
             retbl.Append(info[info.Length - 1]);
@@ -332,26 +332,26 @@ namespace ETRIMP_Common
             }
 
             //既にエスケープされている場合は一旦元に戻す
-            if (input.IndexOf((string)GetLocalizedText(145488)) > -1
-                || input.IndexOf((string)GetLocalizedText(145508)) > -1
-                || input.IndexOf((string)GetLocalizedText(145526)) > -1
-                || input.IndexOf((string)GetLocalizedText(145566)) > -1
-                || input.IndexOf((string)GetLocalizedText(145466)) > -1)
+            if (input.IndexOf(GetLocalizedText(145488)) > -1
+                || input.IndexOf(GetLocalizedText(145508)) > -1
+                || input.IndexOf(GetLocalizedText(145526)) > -1
+                || input.IndexOf(GetLocalizedText(145566)) > -1
+                || input.IndexOf(GetLocalizedText(145466)) > -1)
             {
-                input = input.ToString().Replace((string)GetLocalizedText(145488), (string)GetLocalizedText(145502));
-                input = input.ToString().Replace((string)GetLocalizedText(145508), (string)GetLocalizedText(145520));
-                input = input.ToString().Replace((string)GetLocalizedText(145526), (string)GetLocalizedText(145538));
-                input = input.ToString().Replace((string)GetLocalizedText(145566), (string)GetLocalizedText(145662));
-                input = input.ToString().Replace((string)GetLocalizedText(145466), (string)GetLocalizedText(145668));
+                input = input.ToString().Replace(GetLocalizedText(145488), GetLocalizedText(145502));
+                input = input.ToString().Replace(GetLocalizedText(145508), GetLocalizedText(145520));
+                input = input.ToString().Replace(GetLocalizedText(145526), GetLocalizedText(145538));
+                input = input.ToString().Replace(GetLocalizedText(145566), GetLocalizedText(145662));
+                input = input.ToString().Replace(GetLocalizedText(145466), GetLocalizedText(145668));
             }
 
             // The first replacement must run before the others, because the later replacement
             // values contain the character it replaces.
-            input = input.ToString().Replace((string)GetLocalizedText(145502), (string)GetLocalizedText(145488));
-            input = input.ToString().Replace((string)GetLocalizedText(145520), (string)GetLocalizedText(145508));
-            input = input.ToString().Replace((string)GetLocalizedText(145538), (string)GetLocalizedText(145526));
-            input = input.ToString().Replace((string)GetLocalizedText(145662), (string)GetLocalizedText(145566));
-            input = input.ToString().Replace((string)GetLocalizedText(145668), (string)GetLocalizedText(145466));
+            input = input.ToString().Replace(GetLocalizedText(145502), GetLocalizedText(145488));
+            input = input.ToString().Replace(GetLocalizedText(145520), GetLocalizedText(145508));
+            input = input.ToString().Replace(GetLocalizedText(145538), GetLocalizedText(145526));
+            input = input.ToString().Replace(GetLocalizedText(145662), GetLocalizedText(145566));
+            input = input.ToString().Replace(GetLocalizedText(145668), GetLocalizedText(145466));
 
             r = input;
             return r;
@@ -367,7 +367,7 @@ namespace ETRIMP_Common
 
         public static bool isNumberic(this string str)
         {
-            Regex reg = new Regex((string)GetLocalizedText(145676)); //数値のみ
+            Regex reg = new Regex(GetLocalizedText(145676)); //数値のみ
             bool ret = true;
 
             // An empty string counts as numeric. A null string is passed to IsMatch.
@@ -396,8 +396,8 @@ namespace ETRIMP_Common
         {
             try
             {
-                DateTime sd = DateTime.ParseExact(StartDate, (string)GetLocalizedText(145690), null);
-                DateTime ed = DateTime.ParseExact(EndDate, (string)GetLocalizedText(145690), null);
+                DateTime sd = DateTime.ParseExact(StartDate, GetLocalizedText(145690), null);
+                DateTime ed = DateTime.ParseExact(EndDate, GetLocalizedText(145690), null);
 
                 DateTime oneYear = sd.AddYears(1);
                 // The result is true only when the end date is exactly the day before the same
