@@ -30,7 +30,7 @@ namespace OnlineDeclarationAppAppBizLogic
 
         internal static string LookupText(int id)
         {
-            return (string)StringTable.Get(id);
+            return StringTable.Get(id);
         }
 
         /// <summary>

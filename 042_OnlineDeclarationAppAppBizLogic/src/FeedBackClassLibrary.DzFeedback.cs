@@ -23,13 +23,13 @@ namespace OnlineDeclarationAppAppBizLogic
             var strDzColumn = string.Empty;
             // When a column is absent its name stays empty, and the later filter leaves that
             // column out.
-            if (((DataSet)GetDs(dec)).Tables[0].Columns.Contains((string)LookupText(25776)))
+            if (((DataSet)GetDs(dec)).Tables[0].Columns.Contains(LookupText(25776)))
             {
-                strLsColumn = (string)LookupText(25776);
+                strLsColumn = LookupText(25776);
             }
-            if (((DataSet)GetDs(dec)).Tables[0].Columns.Contains((string)LookupText(25794)))
+            if (((DataSet)GetDs(dec)).Tables[0].Columns.Contains(LookupText(25794)))
             {
-                strDzColumn = (string)LookupText(25794);
+                strDzColumn = LookupText(25794);
             }
             DataSet dszb_fk = Get_dzfk_ds(sb_ym, str_sb, str_bdbh_fk, str_tabmean, strLsColumn, strDzColumn);
             if (dszb_fk != null && dszb_fk.Tables.Count > 0 && dszb_fk.Tables[0].Rows.Count > 0)
@@ -41,15 +41,15 @@ namespace OnlineDeclarationAppAppBizLogic
                 {
                     // Rows whose status matches neither value queue no statement, though they were
                     // already merged into dsfkdif.
-                    if (dr[(string)LookupText(25822)].ToString() == (string)LookupText(25982))
+                    if (dr[LookupText(25822)].ToString() == LookupText(25982))
                     {
                         // Statements go into the shared static listSql_Fk, so they pile up across
                         // calls until something else clears or runs that list.
-                        ETRIMP_Common.SysInformation.listSql_Fk.Add(Get_Del_Sql_dz(str_sb, str_bdbh_fk, dr[(string)LookupText(25776)].ToString(), dr[(string)LookupText(25794)].ToString(), strLsColumn, strDzColumn));
+                        ETRIMP_Common.SysInformation.listSql_Fk.Add(Get_Del_Sql_dz(str_sb, str_bdbh_fk, dr[LookupText(25776)].ToString(), dr[LookupText(25794)].ToString(), strLsColumn, strDzColumn));
                     }
-                    else if (dr[(string)LookupText(25822)].ToString() == (string)LookupText(26004))
+                    else if (dr[LookupText(25822)].ToString() == LookupText(26004))
                     {
-                        ETRIMP_Common.SysInformation.listSql_Fk.Add(Get_Ins_Sql_dz(str_sb, str_bdbh_fk, dr[(string)LookupText(25776)].ToString(), dr[(string)LookupText(25794)].ToString(), strLsColumn, strDzColumn));
+                        ETRIMP_Common.SysInformation.listSql_Fk.Add(Get_Ins_Sql_dz(str_sb, str_bdbh_fk, dr[LookupText(25776)].ToString(), dr[LookupText(25794)].ToString(), strLsColumn, strDzColumn));
                     }
                 }
             }
@@ -65,24 +65,24 @@ namespace OnlineDeclarationAppAppBizLogic
                 return dsfkdif;
             if (ds_dzbmc.Tables[0].Rows.Count <= 0)
                 return dsfkdif;
-            Dictionary<string, string> dic_con = Get_Control_By_Name(str_sb, (string)LookupText(26540), "");
-            if (ds_dzbmc.Tables[0].Columns.Contains((string)LookupText(26550)))
+            Dictionary<string, string> dic_con = Get_Control_By_Name(str_sb, LookupText(26540), "");
+            if (ds_dzbmc.Tables[0].Columns.Contains(LookupText(26550)))
             {
                 // Dictionary.Add throws if Get_Control_By_Name already returned this key, and the
                 // same holds for the keys added below.
-                dic_con.Add((string)LookupText(26550), (string)LookupText(26550));
+                dic_con.Add(LookupText(26550), LookupText(26550));
             }
-            if (str_sb == (string)LookupText(26566))
+            if (str_sb == LookupText(26566))
             {
-                dic_con.Add((string)LookupText(26620), (string)LookupText(26620));
+                dic_con.Add(LookupText(26620), LookupText(26620));
             }
-            if (str_sb == (string)LookupText(26636))
+            if (str_sb == LookupText(26636))
             {
-                dic_con.Add((string)LookupText(26662), (string)LookupText(26662));
+                dic_con.Add(LookupText(26662), LookupText(26662));
             }
-            if (ds_dzbmc.Tables[0].Columns.Contains((string)LookupText(26678)))
+            if (ds_dzbmc.Tables[0].Columns.Contains(LookupText(26678)))
             {
-                dic_con.Add((string)LookupText(26678), (string)LookupText(26678));
+                dic_con.Add(LookupText(26678), LookupText(26678));
             }
             for (int k = 0; k < ds_dzbmc.Tables[0].Rows.Count; k++)
             {
@@ -91,7 +91,7 @@ namespace OnlineDeclarationAppAppBizLogic
                 {
                     // The filter is built from LookupText pieces around the row's value; the value
                     // is inserted as text, so a quote in it changes the expression.
-                    str_filter = string.Concat((string)LookupText(26690), ds_dzbmc.Tables[0].Rows[k][(string)LookupText(25776)].ToString(), (string)LookupText(2194));
+                    str_filter = string.Concat(LookupText(26690), ds_dzbmc.Tables[0].Rows[k][LookupText(25776)].ToString(), LookupText(2194));
                 }
                 if (strDzColumn.Length > 0)
                 {
@@ -99,9 +99,9 @@ namespace OnlineDeclarationAppAppBizLogic
                     {
                         // The joining text is added only when both column parts are present, so a
                         // filter with one column has no leading connector.
-                        str_filter = str_filter + (string)LookupText(26704);
+                        str_filter = str_filter + LookupText(26704);
                     }
-                    str_filter = string.Concat(str_filter, (string)LookupText(26718), ds_dzbmc.Tables[0].Rows[k][(string)LookupText(25794)].ToString(), (string)LookupText(2194));
+                    str_filter = string.Concat(str_filter, LookupText(26718), ds_dzbmc.Tables[0].Rows[k][LookupText(25794)].ToString(), LookupText(2194));
                 }
                 // The Select result is discarded, so this loop only checks that each filter string
                 // parses; an invalid filter throws here. An empty filter selects all rows.

@@ -19,11 +19,11 @@ namespace OnlineDeclarationAppAppBizLogic
 
             string[] t = new string[5];
 
-            t[0] = (string)LookupText(4844);
+            t[0] = LookupText(4844);
             t[1] = tabName;
-            t[2] = (string)LookupText(43258);
+            t[2] = LookupText(43258);
             t[3] = sb_ym;
-            t[4] = (string)LookupText(10730);
+            t[4] = LookupText(10730);
 
             sqlStr = string.Concat(t);
 
@@ -44,11 +44,11 @@ namespace OnlineDeclarationAppAppBizLogic
 
             string[] t = new string[5];
 
-            t[0] = (string)LookupText(4844);
+            t[0] = LookupText(4844);
             t[1] = tabName;
-            t[2] = (string)LookupText(43448);
+            t[2] = LookupText(43448);
             t[3] = fkName;
-            t[4] = (string)LookupText(43690);
+            t[4] = LookupText(43690);
 
             sqlStr = string.Concat(t);
 
@@ -65,31 +65,31 @@ namespace OnlineDeclarationAppAppBizLogic
         {
             string sqlStr = string.Empty;
 
-            string separator = (string)LookupText(4018);
-            if (((string)LookupText(43700)).Contains(separator + tabName + separator))
+            string separator = LookupText(4018);
+            if (LookupText(43700).Contains(separator + tabName + separator))
             {
                 return "";
             }
 
             string[] t = new string[5];
 
-            t[0] = (string)LookupText(4844);
+            t[0] = LookupText(4844);
             t[1] = tabName;
-            t[2] = (string)LookupText(43916);
+            t[2] = LookupText(43916);
             t[3] = sb_ym;
-            t[4] = (string)LookupText(10730);
+            t[4] = LookupText(10730);
 
             sqlStr = string.Concat(t);
 
-            if (tabName == (string)LookupText(25936))
+            if (tabName == LookupText(25936))
             {
                 string[] t2 = new string[5];
 
-                t2[0] = (string)LookupText(4844);
+                t2[0] = LookupText(4844);
                 t2[1] = tabName;
-                t2[2] = (string)LookupText(44106);
+                t2[2] = LookupText(44106);
                 t2[3] = sb_ym;
-                t2[4] = (string)LookupText(10730);
+                t2[4] = LookupText(10730);
 
                 sqlStr = string.Concat(t2);
             }
@@ -114,11 +114,11 @@ namespace OnlineDeclarationAppAppBizLogic
             string[] str = new string[6];
 
             str[0] = tSql;
-            str[1] = (string)LookupText(44272);
+            str[1] = LookupText(44272);
             str[2] = sbtab;
-            str[3] = (string)LookupText(44292);
+            str[3] = LookupText(44292);
             str[4] = sb_ym;
-            str[5] = (string)LookupText(44462);
+            str[5] = LookupText(44462);
 
             tSql = String.Concat(str);
 
@@ -137,8 +137,8 @@ namespace OnlineDeclarationAppAppBizLogic
         {
             string tSql = string.Empty;
 
-            tSql = (string)LookupText(44472);
-            tSql += (string)LookupText(44950);
+            tSql = LookupText(44472);
+            tSql += LookupText(44950);
 
             dataOperate.ExecuteSql(tSql);
         }
@@ -176,16 +176,16 @@ namespace OnlineDeclarationAppAppBizLogic
 
             if (sb_ym != "")
             {
-                ymCondition = (string)LookupText(24346) + sb_ym + (string)LookupText(2194);
+                ymCondition = LookupText(24346) + sb_ym + LookupText(2194);
             }
 
             string[] str = new string[5];
 
-            str[0] = (string)LookupText(4844);
+            str[0] = LookupText(4844);
             str[1] = tabName;
-            str[2] = (string)LookupText(46574);
+            str[2] = LookupText(46574);
             str[3] = ymCondition;
-            str[4] = (string)LookupText(46996);
+            str[4] = LookupText(46996);
 
             tSql = String.Concat(str);
 
@@ -206,22 +206,22 @@ namespace OnlineDeclarationAppAppBizLogic
             string tSql = string.Empty;
 
             String[] sbHZInfoArr = new String[]{
-                (string)LookupText(4844), tabName,
-                (string)LookupText(4862), tabName,
-                (string)LookupText(47006), ss_year,
-                (string)LookupText(47042), tabName,
-                (string)LookupText(5110), sb_ym,
-                (string)LookupText(5142),
+                LookupText(4844), tabName,
+                LookupText(4862), tabName,
+                LookupText(47006), ss_year,
+                LookupText(47042), tabName,
+                LookupText(5110), sb_ym,
+                LookupText(5142),
                 Convert.ToInt32(sb_ym.Substring(0, 4)).ToString(),//年
-                (string)LookupText(5174), tabName,
-                (string)LookupText(47006), ss_year,
-                (string)LookupText(47042), tabName,
-                (string)LookupText(5110), sb_ym,
-                (string)LookupText(5142),
+                LookupText(5174), tabName,
+                LookupText(47006), ss_year,
+                LookupText(47042), tabName,
+                LookupText(5110), sb_ym,
+                LookupText(5142),
                 Convert.ToInt32(sb_ym.Substring(0, 4)).ToString(),//年
-                (string)LookupText(5390), keyName,
-                (string)LookupText(5462), keyValue,
-                (string)LookupText(2194)
+                LookupText(5390), keyName,
+                LookupText(5462), keyValue,
+                LookupText(2194)
             };
 
             tSql = String.Concat(sbHZInfoArr);
@@ -236,48 +236,48 @@ namespace OnlineDeclarationAppAppBizLogic
             string tSql = string.Empty;
 
             String[] firstArr = new String[]{
-                (string)LookupText(4844), sbtab,
-                (string)LookupText(47120), sqtab,
-                (string)LookupText(47292), sbtab,
-                (string)LookupText(47324), sbtab,
-                (string)LookupText(47364), sb_ym,
-                (string)LookupText(47434), sbtab,
-                (string)LookupText(47456), sbtab,
-                (string)LookupText(47478), sqtab,
-                (string)LookupText(47558), sb_ym,
-                (string)LookupText(47620)
+                LookupText(4844), sbtab,
+                LookupText(47120), sqtab,
+                LookupText(47292), sbtab,
+                LookupText(47324), sbtab,
+                LookupText(47364), sb_ym,
+                LookupText(47434), sbtab,
+                LookupText(47456), sbtab,
+                LookupText(47478), sqtab,
+                LookupText(47558), sb_ym,
+                LookupText(47620)
             };
 
             tSql = String.Concat(firstArr);
 
             String[] secondArr = new String[]{
                 tSql,
-                (string)LookupText(4844), sbtab,
-                (string)LookupText(47632), sqtab,
-                (string)LookupText(47292), sbtab,
-                (string)LookupText(47324), sbtab,
-                (string)LookupText(47804), sb_ym,
-                (string)LookupText(47434), sbtab,
-                (string)LookupText(47456), sbtab,
-                (string)LookupText(47478), sqtab,
-                (string)LookupText(47874), sb_ym,
-                (string)LookupText(47620)
+                LookupText(4844), sbtab,
+                LookupText(47632), sqtab,
+                LookupText(47292), sbtab,
+                LookupText(47324), sbtab,
+                LookupText(47804), sb_ym,
+                LookupText(47434), sbtab,
+                LookupText(47456), sbtab,
+                LookupText(47478), sqtab,
+                LookupText(47874), sb_ym,
+                LookupText(47620)
             };
 
             tSql = String.Concat(secondArr);
 
             String[] thirdArr = new String[]{
                 tSql,
-                (string)LookupText(4844), sbtab,
-                (string)LookupText(47936), sqtab,
-                (string)LookupText(47292), sbtab,
-                (string)LookupText(47324), sbtab,
-                (string)LookupText(48112), sb_ym,
-                (string)LookupText(47434), sbtab,
-                (string)LookupText(47456), sbtab,
-                (string)LookupText(47478), sqtab,
-                (string)LookupText(48184), sb_ym,
-                (string)LookupText(47620)
+                LookupText(4844), sbtab,
+                LookupText(47936), sqtab,
+                LookupText(47292), sbtab,
+                LookupText(47324), sbtab,
+                LookupText(48112), sb_ym,
+                LookupText(47434), sbtab,
+                LookupText(47456), sbtab,
+                LookupText(47478), sqtab,
+                LookupText(48184), sb_ym,
+                LookupText(47620)
             };
 
             tSql = String.Concat(thirdArr);

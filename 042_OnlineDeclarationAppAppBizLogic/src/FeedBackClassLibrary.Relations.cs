@@ -151,7 +151,7 @@ namespace OnlineDeclarationAppAppBizLogic
 
         private string Text(int id)
         {
-            return (string)LookupText(id);
+            return LookupText(id);
         }
 
         private static bool IsSafeSqlToken(string value)

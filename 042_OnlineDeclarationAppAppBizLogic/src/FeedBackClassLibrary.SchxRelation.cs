@@ -55,22 +55,22 @@ namespace OnlineDeclarationAppAppBizLogic
                     // When fkNew is set, one of the row values is left out of the filter, which
                     // widens the match.
                     if (fkNew)
-                        sql += LookupText(29292) + EscapeSqlText(dr_sb[(string)LookupText(25722)]) + LookupText(27524) + EscapeSqlText(dr_sb[(string)LookupText(27554)]) + LookupText(2194);
+                        sql += LookupText(29292) + EscapeSqlText(dr_sb[LookupText(25722)]) + LookupText(27524) + EscapeSqlText(dr_sb[LookupText(27554)]) + LookupText(2194);
                     else
-                        sql += LookupText(29292) + EscapeSqlText(dr_sb[(string)LookupText(25722)]) + LookupText(27472) + EscapeSqlText(dr_sb[(string)LookupText(27506)]) + LookupText(27524) + EscapeSqlText(dr_sb[(string)LookupText(27554)]) + LookupText(2194);
+                        sql += LookupText(29292) + EscapeSqlText(dr_sb[LookupText(25722)]) + LookupText(27472) + EscapeSqlText(dr_sb[LookupText(27506)]) + LookupText(27524) + EscapeSqlText(dr_sb[LookupText(27554)]) + LookupText(2194);
                     break;
                 case 1:
                 case 2:
                 case 3:
                 case 4:
                 case 5:
-                    sql += LookupText(29292) + EscapeSqlText(dr_sb[(string)LookupText(25722)]) + LookupText(2194);
+                    sql += LookupText(29292) + EscapeSqlText(dr_sb[LookupText(25722)]) + LookupText(2194);
                     break;
                 case 6:
-                    sql += LookupText(29292) + EscapeSqlText(dr_sb[(string)LookupText(25722)]) + LookupText(32182) + EscapeSqlText(dr_sb[(string)LookupText(27652)]) + LookupText(2194);
+                    sql += LookupText(29292) + EscapeSqlText(dr_sb[LookupText(25722)]) + LookupText(32182) + EscapeSqlText(dr_sb[LookupText(27652)]) + LookupText(2194);
                     break;
                 case 7:
-                    sql += LookupText(29448) + EscapeSqlText(dr_sb[(string)LookupText(25990)]) + LookupText(26030) + EscapeSqlText(dr_sb[(string)LookupText(26060)]) + LookupText(2194);
+                    sql += LookupText(29448) + EscapeSqlText(dr_sb[LookupText(25990)]) + LookupText(26030) + EscapeSqlText(dr_sb[LookupText(26060)]) + LookupText(2194);
                     break;
                 case 8:
                 case 9:
@@ -82,30 +82,30 @@ namespace OnlineDeclarationAppAppBizLogic
                     // Dates are formatted with a fixed format string rather than escaped; a null
                     // or unparseable value in dr_sb makes Convert.ToDateTime throw before any SQL
                     // is returned.
-                    sql += LookupText(29312) + Convert.ToDateTime(dr_sb[(string)LookupText(26796)]).ToString((string)LookupText(3726)) + LookupText(2194);
+                    sql += LookupText(29312) + Convert.ToDateTime(dr_sb[LookupText(26796)]).ToString(LookupText(3726)) + LookupText(2194);
                     break;
                 case 15:
-                    sql += LookupText(29312) + Convert.ToDateTime(dr_sb[(string)LookupText(26796)]).ToString((string)LookupText(3726)) + LookupText(27590) + EscapeSqlText(dr_sb[(string)LookupText(25748)]) + LookupText(2194);
+                    sql += LookupText(29312) + Convert.ToDateTime(dr_sb[LookupText(26796)]).ToString(LookupText(3726)) + LookupText(27590) + EscapeSqlText(dr_sb[LookupText(25748)]) + LookupText(2194);
                     break;
                 case 16:
-                    sql += LookupText(29292) + EscapeSqlText(dr_sb[(string)LookupText(25722)]) + LookupText(27670) + EscapeSqlText(dr_sb[(string)LookupText(27700)]) + LookupText(27590) + EscapeSqlText(dr_sb[(string)LookupText(25748)]) + LookupText(2194);
+                    sql += LookupText(29292) + EscapeSqlText(dr_sb[LookupText(25722)]) + LookupText(27670) + EscapeSqlText(dr_sb[LookupText(27700)]) + LookupText(27590) + EscapeSqlText(dr_sb[LookupText(25748)]) + LookupText(2194);
                     break;
                 case 17:
-                    sql += LookupText(29292) + EscapeSqlText(dr_sb[(string)LookupText(25722)]) + LookupText(27670) + EscapeSqlText(dr_sb[(string)LookupText(27700)])
-                        + LookupText(27714) + EscapeSqlText(dr_sb[(string)LookupText(4690)]) + LookupText(32216) + EscapeSqlText(dr_sb[(string)LookupText(27778)])
-                        + LookupText(32250) + EscapeSqlText(dr_sb[(string)LookupText(27828)]) + LookupText(32284) + EscapeSqlText(dr_sb[(string)LookupText(27878)]) + LookupText(2194);
+                    sql += LookupText(29292) + EscapeSqlText(dr_sb[LookupText(25722)]) + LookupText(27670) + EscapeSqlText(dr_sb[LookupText(27700)])
+                        + LookupText(27714) + EscapeSqlText(dr_sb[LookupText(4690)]) + LookupText(32216) + EscapeSqlText(dr_sb[LookupText(27778)])
+                        + LookupText(32250) + EscapeSqlText(dr_sb[LookupText(27828)]) + LookupText(32284) + EscapeSqlText(dr_sb[LookupText(27878)]) + LookupText(2194);
                     break;
                 case 18:
-                    sql += LookupText(29292) + EscapeSqlText(dr_sb[(string)LookupText(25722)]) + LookupText(27590) + EscapeSqlText(dr_sb[(string)LookupText(25748)]) + LookupText(27896) + EscapeSqlText(dr_sb[(string)LookupText(27926)]) + LookupText(2194);
+                    sql += LookupText(29292) + EscapeSqlText(dr_sb[LookupText(25722)]) + LookupText(27590) + EscapeSqlText(dr_sb[LookupText(25748)]) + LookupText(27896) + EscapeSqlText(dr_sb[LookupText(27926)]) + LookupText(2194);
                     break;
                 case 19:
-                    sql += LookupText(29292) + EscapeSqlText(dr_sb[(string)LookupText(25722)]) + LookupText(27670) + EscapeSqlText(dr_sb[(string)LookupText(27700)])
-                        + LookupText(27940) + EscapeSqlText(dr_sb[(string)LookupText(27970)]) + LookupText(27984) + EscapeSqlText(dr_sb[(string)LookupText(28014)]) + LookupText(2194);
+                    sql += LookupText(29292) + EscapeSqlText(dr_sb[LookupText(25722)]) + LookupText(27670) + EscapeSqlText(dr_sb[LookupText(27700)])
+                        + LookupText(27940) + EscapeSqlText(dr_sb[LookupText(27970)]) + LookupText(27984) + EscapeSqlText(dr_sb[LookupText(28014)]) + LookupText(2194);
                     break;
                 default:
                     // col_sb_ym goes into the statement as a column name without escaping, and
                     // also selects the value read from dr_sb, so it must be a column of that row.
-                    sql += LookupText(30050) + col_sb_ym + LookupText(28028) + EscapeSqlText(dr_sb[col_sb_ym]) + LookupText(27590) + EscapeSqlText(dr_sb[(string)LookupText(25748)]) + LookupText(2194);
+                    sql += LookupText(30050) + col_sb_ym + LookupText(28028) + EscapeSqlText(dr_sb[col_sb_ym]) + LookupText(27590) + EscapeSqlText(dr_sb[LookupText(25748)]) + LookupText(2194);
                     break;
             }
             return sql;

@@ -51,10 +51,10 @@ namespace OnlineDeclarationAppAppBizLogic
                 case 10:
                 case 11:
                 case 12:
-                    strSql = strSql + LookupText(29312) + ParseDateTime(sb_ym).ToString((string)LookupText(3726)) + LookupText(2194);
+                    strSql = strSql + LookupText(29312) + ParseDateTime(sb_ym).ToString(LookupText(3726)) + LookupText(2194);
                     break;
                 case 13:
-                    strSql = strSql + LookupText(29312) + ParseDateTime(sb_ym).ToString((string)LookupText(3726)) + LookupText(27590) + EscapeSql(sb_no) + LookupText(2194);
+                    strSql = strSql + LookupText(29312) + ParseDateTime(sb_ym).ToString(LookupText(3726)) + LookupText(27590) + EscapeSql(sb_no) + LookupText(2194);
                     break;
                 case 14:
                     strSql = strSql + LookupText(29336) + fkTab + LookupText(29442);
@@ -112,10 +112,10 @@ namespace OnlineDeclarationAppAppBizLogic
                 case 10:
                 case 11:
                 case 12:
-                    strSql = strSql + LookupText(29312) + ParseDateTime(sb_ym).ToString((string)LookupText(3726)) + LookupText(2194);
+                    strSql = strSql + LookupText(29312) + ParseDateTime(sb_ym).ToString(LookupText(3726)) + LookupText(2194);
                     break;
                 case 13:
-                    strSql = strSql + LookupText(29312) + ParseDateTime(sb_ym).ToString((string)LookupText(3726)) + LookupText(27590) + EscapeSql(sb_no) + LookupText(2194);
+                    strSql = strSql + LookupText(29312) + ParseDateTime(sb_ym).ToString(LookupText(3726)) + LookupText(27590) + EscapeSql(sb_no) + LookupText(2194);
                     break;
                 case 14:
                     strSql = strSql + LookupText(29336) + sbTab + LookupText(29442);
@@ -142,25 +142,25 @@ namespace OnlineDeclarationAppAppBizLogic
         private static Dictionary<string, Int32> CreateSwitchKey()
         {
             Dictionary<string, Int32> switchKey = new Dictionary<string, Int32>(19);
-            switchKey.Add((string)LookupText(27080), 0);
-            switchKey.Add((string)LookupText(26814), 1);
-            switchKey.Add((string)LookupText(26974), 2);
-            switchKey.Add((string)LookupText(26838), 3);
-            switchKey.Add((string)LookupText(27106), 4);
-            switchKey.Add((string)LookupText(27128), 5);
-            switchKey.Add((string)LookupText(27154), 6);
-            switchKey.Add((string)LookupText(27180), 7);
-            switchKey.Add((string)LookupText(27206), 8);
-            switchKey.Add((string)LookupText(27232), 9);
-            switchKey.Add((string)LookupText(27258), 10);
-            switchKey.Add((string)LookupText(27302), 11);
-            switchKey.Add((string)LookupText(27328), 12);
-            switchKey.Add((string)LookupText(27354), 13);
-            switchKey.Add((string)LookupText(27380), 14);
-            switchKey.Add((string)LookupText(25936), 15);
-            switchKey.Add((string)LookupText(27402), 16);
-            switchKey.Add((string)LookupText(27428), 17);
-            switchKey.Add((string)LookupText(27036), 18);
+            switchKey.Add(LookupText(27080), 0);
+            switchKey.Add(LookupText(26814), 1);
+            switchKey.Add(LookupText(26974), 2);
+            switchKey.Add(LookupText(26838), 3);
+            switchKey.Add(LookupText(27106), 4);
+            switchKey.Add(LookupText(27128), 5);
+            switchKey.Add(LookupText(27154), 6);
+            switchKey.Add(LookupText(27180), 7);
+            switchKey.Add(LookupText(27206), 8);
+            switchKey.Add(LookupText(27232), 9);
+            switchKey.Add(LookupText(27258), 10);
+            switchKey.Add(LookupText(27302), 11);
+            switchKey.Add(LookupText(27328), 12);
+            switchKey.Add(LookupText(27354), 13);
+            switchKey.Add(LookupText(27380), 14);
+            switchKey.Add(LookupText(25936), 15);
+            switchKey.Add(LookupText(27402), 16);
+            switchKey.Add(LookupText(27428), 17);
+            switchKey.Add(LookupText(27036), 18);
             return switchKey;
         }
 
