@@ -19,11 +19,11 @@ namespace ElraDor
     /// Stand-in for the obfuscator's runtime initialiser that the callers name but the repository
     /// lacks; it has nothing to initialise.
     /// </summary>
-    internal static class AdhY24UFFgALOLO7eV2
+    internal static class AppBootstrap
     {
-        internal static class DFgFd1UgZ7n625lGGNZ
+        internal static class Bootstrapper
         {
-            internal static void qlVboMkzfqxhc()
+            internal static void Initialize()
             {
             }
         }

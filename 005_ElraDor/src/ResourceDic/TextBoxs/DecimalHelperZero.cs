@@ -122,7 +122,7 @@ namespace ElraDor.ResourceDic.TextBoxs
         }
         internal static void InitializeRuntime()
         {
-            AdhY24UFFgALOLO7eV2.DFgFd1UgZ7n625lGGNZ.qlVboMkzfqxhc();
+            AppBootstrap.Bootstrapper.Initialize();
         }
     }
 }
