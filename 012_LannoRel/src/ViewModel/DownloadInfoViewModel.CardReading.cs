@@ -20,11 +20,11 @@ namespace LannoRel.ViewModel
         /// </summary>
         public void readCard()
         {
-            // Removes HC4HrNe14d from the first item's text before the new line is logged, so only
+            // Removes newestLogMark from the first item's text before the new line is logged, so only
             // the newest entry carries it.
-            SdDownInfoItems.First().Info = SdDownInfoItems.First().Info.Replace(HC4HrNe14d, "");
+            SdDownInfoItems.First().Info = SdDownInfoItems.First().Info.Replace(newestLogMark, "");
             SdDownloadInfo d = new SdDownloadInfo();
-            d.Info = DateTime.Now.ToLongTimeString() + ":" + "检测到SD卡,开始加载Contoso系统..." + HC4HrNe14d;
+            d.Info = DateTime.Now.ToLongTimeString() + ":" + "检测到SD卡,开始加载Contoso系统..." + newestLogMark;
             d.Files = "";
             SingleTonLogList(d);
 
@@ -80,28 +80,28 @@ namespace LannoRel.ViewModel
 
         void _wb_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
-            ttHH2gx8Tb.Clear();
+            cardPageResult.Clear();
             System.Windows.Forms.WebBrowser wb = (System.Windows.Forms.WebBrowser)sender;
             wb.ScriptErrorsSuppressed = true;
             // Calls the page's getImageUrl with three arguments. Exactly "success" means logged
             // in, any text containing "error" means the site refused, other text means no card
             // info, and null means the page or script could not be reached.
-            object watb = wb.Document.InvokeScript("getImageUrl", new string[] { fa6HtdrxnU, lXYHAemebo, dlsHGlAvP9 });
+            object watb = wb.Document.InvokeScript("getImageUrl", new string[] { fa6HtdrxnU, lXYHAemebo, CardPassword });
             if (watb != null)
             {
                 if (watb.ToString() == "success")
                 {
-                    ttHH2gx8Tb["RESULT"] = watb.ToString();
-                    ttHH2gx8Tb["BOX_NO"] = wb.Document.InvokeScript("getBoxNo").ToString();
-                    ttHH2gx8Tb["TOTAL"] = wb.Document.InvokeScript("getTotal").ToString();
-                    EihH3wKkbk = ttHH2gx8Tb["PWD"] = wb.Document.InvokeScript("getPwd").ToString();
+                    cardPageResult["RESULT"] = watb.ToString();
+                    cardPageResult["BOX_NO"] = wb.Document.InvokeScript("getBoxNo").ToString();
+                    cardPageResult["TOTAL"] = wb.Document.InvokeScript("getTotal").ToString();
+                    EihH3wKkbk = cardPageResult["PWD"] = wb.Document.InvokeScript("getPwd").ToString();
                     isLogin = true;
                 }
                 else if (watb.ToString().Contains("error"))
                 {
                     //网站主动关闭
                     SdDownInfoItems.First().Files = "无";
-                    SdDownInfoItems.First().Info = SdDownInfoItems.First().Info.Replace(HC4HrNe14d, "");
+                    SdDownInfoItems.First().Info = SdDownInfoItems.First().Info.Replace(newestLogMark, "");
                     Thread.Sleep(1000);
                     DownResult = "读取失败";
                     DownInfo = "网站主动关闭";
@@ -115,7 +115,7 @@ namespace LannoRel.ViewModel
                     DSdItem = DownSdItem.下载结束;
                     CheckSdStatus = CheckSdStatus.Error;
 
-                    string logText = DateTime.Now + ":html 驱动锁页失败，服务器验证失败." + dlsHGlAvP9;
+                    string logText = DateTime.Now + ":html 驱动锁页失败，服务器验证失败." + CardPassword;
                     LogHelper.Write(logText, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DownloadLog.txt"));
                     ErrorMessage = watb.ToString().Replace("error:", "");
                     IsShowCardPwd = Visibility.Visible;
@@ -123,7 +123,7 @@ namespace LannoRel.ViewModel
                 else
                 {
                     SdDownInfoItems.First().Files = "无";
-                    SdDownInfoItems.First().Info = SdDownInfoItems.First().Info.Replace(HC4HrNe14d, "");
+                    SdDownInfoItems.First().Info = SdDownInfoItems.First().Info.Replace(newestLogMark, "");
                     Thread.Sleep(1000);
                     DownResult = "读取失败";
                     DownInfo = "网站无实体卡信息";
@@ -140,7 +140,7 @@ namespace LannoRel.ViewModel
             else
             {
                 SdDownInfoItems.First().Files = "无";
-                SdDownInfoItems.First().Info = SdDownInfoItems.First().Info.Replace(HC4HrNe14d, "");
+                SdDownInfoItems.First().Info = SdDownInfoItems.First().Info.Replace(newestLogMark, "");
                 Thread.Sleep(1000);
                 DownResult = "读取失败";
                 this.DownInfo = "SD卡被拔掉或者文件无法打开";
@@ -295,7 +295,7 @@ namespace LannoRel.ViewModel
         public void doCmd()
         {
             SdDownloadInfo startInfo = new SdDownloadInfo();
-            startInfo.Info = DateTime.Now.ToLongTimeString() + ":开始下载..." + HC4HrNe14d;
+            startInfo.Info = DateTime.Now.ToLongTimeString() + ":开始下载..." + newestLogMark;
             startInfo.Files = "";
             SingleTonLogList(startInfo);
 
@@ -331,7 +331,7 @@ namespace LannoRel.ViewModel
                 }
             }
 
-            SdDownInfoItems.First().Info = SdDownInfoItems.First().Info.Replace(HC4HrNe14d, "");
+            SdDownInfoItems.First().Info = SdDownInfoItems.First().Info.Replace(newestLogMark, "");
             SdDownloadInfo endInfo = new SdDownloadInfo();
             endInfo.Info = DateTime.Now.ToLongTimeString() + ":下载完成,共下载" + downCount + "个文件.";
             endInfo.Files = "";

@@ -16,18 +16,18 @@ namespace LannoRel.ViewModel
     public partial class DownloadInfoViewModel
     {
         /// <summary>the mark the newest log line carries (taken off the line before it when a new one comes)</summary>
-        private string HC4HrNe14d = " ←";
+        private string newestLogMark = " ←";
 
-        private string SdInfoItemId { get { return HC4HrNe14d; } }
+        private string SdInfoItemId { get { return newestLogMark; } }
 
         /// <summary>the card password (cached or entered)</summary>
-        private string dlsHGlAvP9 { get { return _cardPwd; } set { _cardPwd = value; } }
+        private string CardPassword { get { return _cardPwd; } set { _cardPwd = value; } }
 
         /// <summary>the download command in progress (CMD_KEY, TABLENAME, dates)</summary>
-        private Dictionary<string, string> PTLHsa6KeX = new Dictionary<string, string>();
+        private Dictionary<string, string> downloadCommand = new Dictionary<string, string>();
 
         /// <summary>what the card page returned (RESULT, BOX_NO, TOTAL, PWD)</summary>
-        private Dictionary<string, string> ttHH2gx8Tb = new Dictionary<string, string>();
+        private Dictionary<string, string> cardPageResult = new Dictionary<string, string>();
 
         /// <summary>the login page's hidden fields (execution, lt, verification code) and the card's answers posted with the login</summary>
         private string lXYHAemebo = string.Empty;
@@ -58,7 +58,7 @@ namespace LannoRel.ViewModel
         /// <summary>an invoice already saved is checked against the declaration upload too</summary>
         private bool QueryViaUploadBGDStatus = false;
 
-        private void l0dHk8pBCy(SdDownloadInfo info)
+        private void AddToLogList(SdDownloadInfo info)
         {
             SingleTonLogList(info);
         }

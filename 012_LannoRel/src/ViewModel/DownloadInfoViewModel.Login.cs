@@ -26,7 +26,7 @@ namespace LannoRel.ViewModel
             RepeatItems.Clear();
             SdDownInfoItems.Clear();
             string key = new InvoiceDataLogic().GetCacheKey();
-            dlsHGlAvP9 = new InvoiceDataLogic().SDGetInvoiceCacheMapKeyValue(key);
+            CardPassword = new InvoiceDataLogic().SDGetInvoiceCacheMapKeyValue(key);
             downCount = 0;
             downSdCount = 0;
             CheckSdStatus = CheckSdStatus.Wait;
@@ -37,7 +37,7 @@ namespace LannoRel.ViewModel
 
             // With no cached card password and none entered, the card password box is shown and
             // nothing starts.
-            if (string.IsNullOrWhiteSpace(dlsHGlAvP9) && string.IsNullOrWhiteSpace(cdPwd))
+            if (string.IsNullOrWhiteSpace(CardPassword) && string.IsNullOrWhiteSpace(cdPwd))
             {
                 ErrorMessage = ERROR_Msg.Logon_No;
                 IsShowCardPwd = Visibility.Visible;
@@ -46,7 +46,7 @@ namespace LannoRel.ViewModel
             // The card login is checked again only when a password was entered and it differs from
             // the cached one after trimming. Otherwise the cached value is reused.
             if (!string.IsNullOrWhiteSpace(cdPwd) &&
-                (string.IsNullOrWhiteSpace(dlsHGlAvP9) || dlsHGlAvP9.Trim() != cdPwd.Trim()))
+                (string.IsNullOrWhiteSpace(CardPassword) || CardPassword.Trim() != cdPwd.Trim()))
             {
                 int i = new InvoiceDataLogic().SDGetLoginStatu(cdPwd);
                 // A status of zero or less means the login failed. The cached password then stays
@@ -56,7 +56,7 @@ namespace LannoRel.ViewModel
                     ErrorMessage = ERROR_Msg.Logon_No;
                     return;
                 }
-                dlsHGlAvP9 = cdPwd;
+                CardPassword = cdPwd;
             }
 
             if (IsSd)
@@ -68,8 +68,8 @@ namespace LannoRel.ViewModel
                     ErrorMessage = ERROR_Msg.Bgd_Error;
                     return;
                 }
-                PTLHsa6KeX[InvoiceConstant.CMD_KEY] = InvoiceConstant.CMD_DOWN_SD_CNINVOINFO;
-                PTLHsa6KeX["TABLENAME"] = Bgd;
+                downloadCommand[InvoiceConstant.CMD_KEY] = InvoiceConstant.CMD_DOWN_SD_CNINVOINFO;
+                downloadCommand["TABLENAME"] = Bgd;
             }
             else
             {
@@ -80,24 +80,24 @@ namespace LannoRel.ViewModel
                     ErrorMessage = ERROR_Msg.Date_Error;
                     return;
                 }
-                PTLHsa6KeX[InvoiceConstant.CMD_KEY] = InvoiceConstant.CMD_DOWN_REALTIME_INFO;
-                PTLHsa6KeX[InvoiceConstant.CMD_PARAM_SDATE] = SDate.ToString(InvoiceConstant.DATE_FORMAT);
-                PTLHsa6KeX[InvoiceConstant.CMD_PARAM_EDATE] = EDate.ToString(InvoiceConstant.DATE_FORMAT);
+                downloadCommand[InvoiceConstant.CMD_KEY] = InvoiceConstant.CMD_DOWN_REALTIME_INFO;
+                downloadCommand[InvoiceConstant.CMD_PARAM_SDATE] = SDate.ToString(InvoiceConstant.DATE_FORMAT);
+                downloadCommand[InvoiceConstant.CMD_PARAM_EDATE] = EDate.ToString(InvoiceConstant.DATE_FORMAT);
             }
 
             m_cmds.Clear();
             // Command key 1 adds a single test-mode command for the table. Key 2 passes the
             // parameters to datePreDeal. Any other key adds no command.
-            switch (Convert.ToInt32(PTLHsa6KeX[InvoiceConstant.CMD_KEY]))
+            switch (Convert.ToInt32(downloadCommand[InvoiceConstant.CMD_KEY]))
             {
                 case 1:
                     Dictionary<string, string> m_CompeletParameter = new Dictionary<string, string>();
                     m_CompeletParameter["testmode"] = InvoiceConstant.CMD_PARAM_TRUE;
-                    m_CompeletParameter["TABLENAME"] = PTLHsa6KeX["TABLENAME"];
+                    m_CompeletParameter["TABLENAME"] = downloadCommand["TABLENAME"];
                     m_cmds.Add(m_CompeletParameter);
                     break;
                 case 2:
-                    datePreDeal(PTLHsa6KeX);
+                    datePreDeal(downloadCommand);
                     break;
             }
 
@@ -121,12 +121,12 @@ namespace LannoRel.ViewModel
         {
             // SdDownInfoItems must already hold at least one item, because First() throws on an
             // empty list. The marker text is stripped from that item before a new one is added.
-            SdDownInfoItems.First().Message = SdDownInfoItems.First().Message.Replace(HC4HrNe14d, "");
+            SdDownInfoItems.First().Message = SdDownInfoItems.First().Message.Replace(newestLogMark, "");
 
             SdDownloadInfo downinfo = new SdDownloadInfo();
-            downinfo.Message = DateTime.Now.ToLongTimeString() + ERROR_Msg.VerificationCode_Error + HC4HrNe14d;
+            downinfo.Message = DateTime.Now.ToLongTimeString() + ERROR_Msg.VerificationCode_Error + newestLogMark;
             downinfo.ErrorTime = "";
-            l0dHk8pBCy(downinfo);
+            AddToLogList(downinfo);
 
             string url = InvoiceConstant.INV_REQUEST_URL_READ;
             HttpWebResponse wresponse = HttpHelper.CreateGetHttpResponse(url, null, null, null);
@@ -182,7 +182,7 @@ namespace LannoRel.ViewModel
             m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FIELD_LT, fa6HtdrxnU);
             m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FIELD_EXECUTION, lXYHAemebo);
             m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FILE_PASSWORD, "");
-            m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FILE_KEYPASS, dlsHGlAvP9);
+            m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FILE_KEYPASS, CardPassword);
             m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FILE_Submit_key, InvoiceConstant.INV_LOGIN_FILE_Submit_value);
 
             string res = "";
@@ -247,12 +247,12 @@ namespace LannoRel.ViewModel
             web.Dispose();
 
             Message = Message + DateTime.Now.ToLongTimeString() + ERROR_Msg.SendToGKText;
-            SdDownInfoItems.First().Message = SdDownInfoItems.First().Message.Replace(HC4HrNe14d, "");
+            SdDownInfoItems.First().Message = SdDownInfoItems.First().Message.Replace(newestLogMark, "");
 
             SdDownloadInfo downinfo = new SdDownloadInfo();
-            downinfo.Message = DateTime.Now.ToLongTimeString() + ERROR_Msg.Login_Succeed + HC4HrNe14d + InvoiceConstant.INV_MSG_SUFFIX;
+            downinfo.Message = DateTime.Now.ToLongTimeString() + ERROR_Msg.Login_Succeed + newestLogMark + InvoiceConstant.INV_MSG_SUFFIX;
             downinfo.ErrorTime = "";
-            l0dHk8pBCy(downinfo);
+            AddToLogList(downinfo);
 
             return true;
         }

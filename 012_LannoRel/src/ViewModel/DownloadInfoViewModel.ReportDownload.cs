@@ -26,14 +26,14 @@ namespace LannoRel.ViewModel
                 {
                     string id = dr["InvoiceCode"].ToString();
 
-                    // HC4HrNe14d is stripped from the current first entry before a new entry
+                    // newestLogMark is stripped from the current first entry before a new entry
                     // ending with it is added. This keeps it on only one entry.
-                    SdDownInfoItems.First().SdTime = SdDownInfoItems.First().SdTime.Replace(HC4HrNe14d, "");
+                    SdDownInfoItems.First().SdTime = SdDownInfoItems.First().SdTime.Replace(newestLogMark, "");
 
                     SdDownloadInfo sdInfo = new SdDownloadInfo();
-                    sdInfo.SdTime = DateTime.Now.ToLongTimeString() + ",开始下载数电发票：" + id + HC4HrNe14d;
+                    sdInfo.SdTime = DateTime.Now.ToLongTimeString() + ",开始下载数电发票：" + id + newestLogMark;
                     sdInfo.Result = "";
-                    l0dHk8pBCy(sdInfo);
+                    AddToLogList(sdInfo);
 
                     bool isC = false;//是否合并
                     // checkItemExist also sets isC, which is passed through to saving. An invoice
@@ -301,7 +301,7 @@ namespace LannoRel.ViewModel
                     // Zero inserted rows marks the entry with an error but does not add the code
                     // to FailItems. Only the exception path below does that.
                     SdDownInfoItems.First().Result = EventLogHelper.ErrorSave;
-                    SdDownInfoItems.First().SdTime = SdDownInfoItems.First().SdTime.Replace(HC4HrNe14d, "");
+                    SdDownInfoItems.First().SdTime = SdDownInfoItems.First().SdTime.Replace(newestLogMark, "");
                     return;
                 }
 
@@ -314,7 +314,7 @@ namespace LannoRel.ViewModel
                 EventLogHelper.Debug(ecc.StackTrace);
 
                 SdDownInfoItems.First().Result = EventLogHelper.ErrorSave;
-                SdDownInfoItems.First().SdTime = SdDownInfoItems.First().SdTime.Replace(HC4HrNe14d, "");
+                SdDownInfoItems.First().SdTime = SdDownInfoItems.First().SdTime.Replace(newestLogMark, "");
 
                 // FailItems stays free of duplicates when the same code fails more than once.
                 if (!FailItems.Contains(id))
@@ -335,12 +335,12 @@ namespace LannoRel.ViewModel
             string resultStr = "";
             try
             {
-                SdDownInfoItems.First().SdTime = SdDownInfoItems.First().SdTime.Replace(HC4HrNe14d, "");
+                SdDownInfoItems.First().SdTime = SdDownInfoItems.First().SdTime.Replace(newestLogMark, "");
 
                 SdDownloadInfo sdInfo = new SdDownloadInfo();
-                sdInfo.SdTime = DateTime.Now.ToLongTimeString() + ",开始下载数电发票：" + id + HC4HrNe14d;
+                sdInfo.SdTime = DateTime.Now.ToLongTimeString() + ",开始下载数电发票：" + id + newestLogMark;
                 sdInfo.Result = "";
-                l0dHk8pBCy(sdInfo);
+                AddToLogList(sdInfo);
 
                 bool isC = false;//是否合并
                 bool rs = checkItemExist(id, ref isC);//检查发票是否已经保存

@@ -82,7 +82,7 @@ namespace LannoRel.ViewModel
                     else
                     {
                         SdDownInfoItems.First().SdDownStatus = "Failure";
-                        SdDownInfoItems.First().SdDownInfo = SdDownInfoItems.First().SdDownInfo.Replace(HC4HrNe14d, "");
+                        SdDownInfoItems.First().SdDownInfo = SdDownInfoItems.First().SdDownInfo.Replace(newestLogMark, "");
                     }
 
 
@@ -99,7 +99,7 @@ namespace LannoRel.ViewModel
             {                
                 Message += DateTime.Now.ToLongTimeString() + "——补录失败！"+"\r\n";
                 SdDownInfoItems.First().SdDownStatus = "Failure";
-                SdDownInfoItems.First().SdDownInfo = SdDownInfoItems.First().SdDownInfo.Replace(HC4HrNe14d, "");
+                SdDownInfoItems.First().SdDownInfo = SdDownInfoItems.First().SdDownInfo.Replace(newestLogMark, "");
                 // The body is parsed again here. If the body itself was not valid JSON, or "data"
                 // has no AIS_DOC_NO, this throws out of the handler after the status is already
                 // set to Failure.

@@ -37,7 +37,7 @@ namespace LannoRel.ViewModel
         {
             try
             {
-                var resultIn = llwympKKfM.DownLoad_YSBY(NK0ya6QrIy, out nOOfAL3YYF, out jqDf4vNZbt);
+                var resultIn = llwympKKfM.DownLoad_YSBY(NK0ya6QrIy, out serviceAnswerText, out serviceAnswerState);
 
                 if (resultIn == null)
                 {
@@ -70,30 +70,30 @@ namespace LannoRel.ViewModel
                 }
 
                 var fpczRecord = new t_fpcz_record();
-                fpczRecord.lsh = FGZyiipeJh;
+                fpczRecord.lsh = downloadRecordId;
                 fpczRecord.zt = 2;
-                fpczRecord.fpsl = xonyW9p8ue == 0 ? rApyo3nCQg : rApyo3nCQg + xonyW9p8ue;
+                fpczRecord.fpsl = storedEarlier == 0 ? storedThisRun : storedThisRun + storedEarlier;
 
                 if (SsiDataLogic.UpdateFpczRecord(fpczRecord))
                 {
                     FkxxText = "";
                     ZtText = string.Format("结果获取成功:",
-                        xonyW9p8ue == 0 ? rApyo3nCQg.ToString() : (rApyo3nCQg + xonyW9p8ue).ToString(),
-                        PgpyIyWjIq);
+                        storedEarlier == 0 ? storedThisRun.ToString() : (storedThisRun + storedEarlier).ToString(),
+                        alreadyStored);
                     ZtText = ZtText + fpJsonStr;
                     DownResult = "";
                     DownInfo = ZtText;
                     IsFlyDownloadResult = true;
                     IsFlyInfoDetect = false;
-                    IsDisplayDetailsButton = PgpyIyWjIq > 0 ? Visibility.Visible : Visibility.Collapsed;
+                    IsDisplayDetailsButton = alreadyStored > 0 ? Visibility.Visible : Visibility.Collapsed;
                     CheckStatus = CheckStatus.Succeed;
                     DownItem = DownItem.下载结束;
                     CheckStatus = CheckStatus.Succeed;
                     ResultPic = Visibility.Visible;
                 }
 
-                rApyo3nCQg = 0;
-                xonyW9p8ue = 0;
+                storedThisRun = 0;
+                storedEarlier = 0;
             }
             catch (Exception e)
             {
@@ -171,7 +171,7 @@ namespace LannoRel.ViewModel
         {
             try
             {
-                var dicResult = llwympKKfM.DZDZ_CX(xj5y0eTycS);
+                var dicResult = llwympKKfM.DZDZ_CX(serviceRequestId);
 
                 if (dicResult == null || !dicResult.Any())
                     return;
@@ -201,7 +201,7 @@ namespace LannoRel.ViewModel
                 JObject fpCzJson = null;
                 string msg = string.Empty;
                 string checkCode = string.Empty;
-                var dicBaseDownLoad = llwympKKfM.DZDZ_XZ(xj5y0eTycS);
+                var dicBaseDownLoad = llwympKKfM.DZDZ_XZ(serviceRequestId);
 
                 if (dicBaseDownLoad == null || dicBaseDownLoad.Count <= 0)
                     return;
@@ -210,7 +210,7 @@ namespace LannoRel.ViewModel
                 if (!string.Equals(kvFirst.Key, "000000000000000000000000000000000000"))
                     return;
 
-                xj5y0eTycS = "";
+                serviceRequestId = "";
 
                 var dataJarr = (JArray)JsonConvert.DeserializeObject(dicBaseDownLoad.First().Value);
                 if (dataJarr.Count <= 0)
@@ -292,7 +292,7 @@ namespace LannoRel.ViewModel
 
                 var fpczRecord = new t_fpcz_record();
                 fpczRecord.lsh = DateTime.Now.ToString("yyyyMMddHHmmssfff");
-                FGZyiipeJh = fpczRecord.lsh;
+                downloadRecordId = fpczRecord.lsh;
                 fpczRecord.qsrq = fevfrHCn4R;
                 fpczRecord.jzrq = oE6fcbZZSH;
                 fpczRecord.zt = 0;

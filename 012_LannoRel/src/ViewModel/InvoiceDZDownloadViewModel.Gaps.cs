@@ -38,16 +38,16 @@ namespace LannoRel.ViewModel
         private string oE6fcbZZSH { get { return EDateText; } }
 
         /// <summary>the tax service's request id of the running download</summary>
-        private string xj5y0eTycS = string.Empty;
+        private string serviceRequestId = string.Empty;
         /// <summary>the download record's id</summary>
-        private string FGZyiipeJh = string.Empty;
+        private string downloadRecordId = string.Empty;
         /// <summary>the tax service's answer text and state</summary>
-        private string nOOfAL3YYF = string.Empty;
-        private string jqDf4vNZbt = string.Empty;
+        private string serviceAnswerText = string.Empty;
+        private string serviceAnswerState = string.Empty;
         /// <summary>invoices stored by this run / by an earlier part of it / already stored</summary>
-        private int rApyo3nCQg;
-        private int xonyW9p8ue;
-        private int PgpyIyWjIq;
+        private int storedThisRun;
+        private int storedEarlier;
+        private int alreadyStored;
 
         private int _invalidCount;
         private int _repeatCount;
@@ -100,7 +100,7 @@ namespace LannoRel.ViewModel
         /// <summary>the request for the months typed (its id kept for the polls)</summary>
         private void HkslJe9o80Bl7K0dJFc(InvoiceBizLogic biz, string companyCode, string start, string end)
         {
-            biz.XFSFP_UP(companyCode, start, end, out xj5y0eTycS);
+            biz.XFSFP_UP(companyCode, start, end, out serviceRequestId);
         }
 
         /// <summary>the package came back: the download step is done, reading in starts</summary>

@@ -50,7 +50,7 @@ namespace LannoRel.ViewModel
                     isEnd = DateTime.TryParseExact(oE6fcbZZSH, "yyyy/MM/dd", DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None, out dEnd);
                     if (isStart && isEnd)
                     {
-                        llwympKKfM.DZDZ_UP(XP5NNf9GmFDlEp51dfZ(dStart).ToString("DATE_FORMAT"), QaXaGf9hUFPp0pQq7m7(dEnd).ToString("DATE_FORMAT"), "", out xj5y0eTycS);
+                        llwympKKfM.DZDZ_UP(XP5NNf9GmFDlEp51dfZ(dStart).ToString("DATE_FORMAT"), QaXaGf9hUFPp0pQq7m7(dEnd).ToString("DATE_FORMAT"), "", out serviceRequestId);
                     }
                 }
                 // The interval is in milliseconds, so DownCount counts seconds; a value of 30

@@ -55,7 +55,7 @@ namespace LannoRel.ViewModel
                         // sIr3RZk1LM is disabled before the record is built and booked.
                         this.sIr3RZk1LM.Enabled = false;
                         resultinfo = new t_fpcz_record();
-                        resultinfo.OP = gkd3WrLIY2;
+                        resultinfo.OP = downloadRecordId;
                         resultinfo.State = 1;
                         resultinfo.ID = 0;
                     }

@@ -49,7 +49,7 @@ namespace LannoRel.ViewModel
                switch (GlobalSystemParam.InvoiceDWType)
                {
                    case ETRIMP_Common.CommonEnum.InvoiceDownLoadSource.电子发票服务平台:
-                       xmlResult = BizLogic.DownLoad_YSBY(F7630DBWAe, out yxdetOxSbV, out QVleAlYphn);
+                       xmlResult = BizLogic.DownLoad_YSBY(F7630DBWAe, out serviceAnswerText, out serviceAnswerState);
                        break;
                    case ETRIMP_Common.CommonEnum.InvoiceDownLoadSource.国家税务总局密钥服务:
                        xmlResult = XFSFP_XZ();
@@ -96,7 +96,7 @@ namespace LannoRel.ViewModel
                    if (lstSql.Count > 0)
                    {
                        //插入发票抬头表
-                       KN33jHVLBU = DataLogic.ExcuteSql(lstSql);
+                       storedThisRun = DataLogic.ExcuteSql(lstSql);
                    }
                }
 
@@ -109,19 +109,19 @@ namespace LannoRel.ViewModel
                }
 
                t_fpcz_record record = new t_fpcz_record();
-               record.RECORDID = gkd3WrLIY2;
+               record.RECORDID = downloadRecordId;
                record.ZT = 2;
-               record.FPSL = bT43Q0QRYi == 0 ? KN33jHVLBU : KN33jHVLBU + bT43Q0QRYi;
+               record.FPSL = storedEarlier == 0 ? storedThisRun : storedThisRun + storedEarlier;
                if (DataLogic.t_fpcz_record_update(record))
                {
                    FkxxText = "下载完成且入库成功！";
                    switch (GlobalSystemParam.InvoiceDWType)
                    {
                        case ETRIMP_Common.CommonEnum.InvoiceDownLoadSource.电子发票服务平台:
-                           ZtText = String.Format("下载完成！共新下载发票总数 {0}张  合计下载发票总数 {1}张", bT43Q0QRYi == 0 ? KN33jHVLBU.ToString() : (KN33jHVLBU + bT43Q0QRYi).ToString(), pCj3dQufFH);
+                           ZtText = String.Format("下载完成！共新下载发票总数 {0}张  合计下载发票总数 {1}张", storedEarlier == 0 ? storedThisRun.ToString() : (storedThisRun + storedEarlier).ToString(), pCj3dQufFH);
                            break;
                        case ETRIMP_Common.CommonEnum.InvoiceDownLoadSource.国家税务总局密钥服务:
-                           ZtText = String.Format("下载完成！本次发票总数 {0}张", KN33jHVLBU);
+                           ZtText = String.Format("下载完成！本次发票总数 {0}张", storedThisRun);
                            break;
                    }
                    ProgressBarVisibility = Visibility.Hidden;
@@ -144,8 +144,8 @@ namespace LannoRel.ViewModel
                    CheckStatus = CheckStatus.Succeed;
                    ResultPic = Visibility.Visible;
                }
-               KN33jHVLBU = 0;
-               bT43Q0QRYi = 0;
+               storedThisRun = 0;
+               storedEarlier = 0;
            }
            catch (Exception ex)
            {
@@ -301,7 +301,7 @@ namespace LannoRel.ViewModel
 
                 Entities.InvoiceEntities.t_fpcz_record med = new Entities.InvoiceEntities.t_fpcz_record();
                 med.RECORDID = DateTime.Now.ToString("yyyyMMddHHmmss");
-                gkd3WrLIY2 = med.RECORDID;
+                downloadRecordId = med.RECORDID;
                 med.STARTDATE = YDPe2jAp1P;
                 med.ENDDATE = Uxder6YStD;
                 med.ZT = 0;

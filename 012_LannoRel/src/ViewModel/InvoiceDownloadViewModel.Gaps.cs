@@ -35,16 +35,16 @@ namespace LannoRel.ViewModel
         /// <summary>the tax service's request id of the running download</summary>
         private string HOr353BPBV = string.Empty;
         /// <summary>the download record's id (t_fpcz_record.RECORDID)</summary>
-        private string gkd3WrLIY2 = string.Empty;
+        private string downloadRecordId = string.Empty;
         /// <summary>invoices stored by this run / by an earlier part of it / in all</summary>
-        private int KN33jHVLBU;
-        private int bT43Q0QRYi;
+        private int storedThisRun;
+        private int storedEarlier;
         private int pCj3dQufFH;
         /// <summary>seconds between two polls of the booking</summary>
-        private int xRd3bBWCLO = 5;
+        private int pollSeconds = 5;
         /// <summary>the tax service's answer text and state of a download</summary>
-        private string yxdetOxSbV = string.Empty;
-        private string QVleAlYphn = string.Empty;
+        private string serviceAnswerText = string.Empty;
+        private string serviceAnswerState = string.Empty;
 
         private string resultType = string.Empty;
         private string exceptionText = string.Empty;

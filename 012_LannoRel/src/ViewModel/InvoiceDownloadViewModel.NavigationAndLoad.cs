@@ -86,7 +86,7 @@ namespace LannoRel.ViewModel
             }
 
             // 轮询计时器。用于设置请求频率
-            sIr3RZk1LM = new Timer(xRd3bBWCLO * 1000);
+            sIr3RZk1LM = new Timer(pollSeconds * 1000);
             sIr3RZk1LM.Elapsed += new ElapsedEventHandler(PollcpySend);
             sIr3RZk1LM.AutoReset = true;
             sIr3RZk1LM.Enabled = true;

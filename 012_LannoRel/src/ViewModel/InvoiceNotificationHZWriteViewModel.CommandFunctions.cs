@@ -99,26 +99,26 @@ namespace LannoRel.ViewModel
                     // same column replaces its text and it is added to ListBoxItems at most once.
                     if (ColumnName == "EntryId")
                     {
-                        l9kEWaeJW4.Content = string.Format("报关单号 包含 \"{0}\"", QueryContent);
-                        if (!ListBoxItems.Contains(l9kEWaeJW4))
+                        entryIdFilterItem.Content = string.Format("报关单号 包含 \"{0}\"", QueryContent);
+                        if (!ListBoxItems.Contains(entryIdFilterItem))
                         {
-                            ListBoxItems.Add(l9kEWaeJW4);
+                            ListBoxItems.Add(entryIdFilterItem);
                         }
                     }
                     else if (ColumnName == "Supplier")
                     {
-                        CUKEjOWmNO.Content = string.Format("运输公司 包含 \"{0}\"", QueryContent);
-                        if (!ListBoxItems.Contains(CUKEjOWmNO))
+                        supplierFilterItem.Content = string.Format("运输公司 包含 \"{0}\"", QueryContent);
+                        if (!ListBoxItems.Contains(supplierFilterItem))
                         {
-                            ListBoxItems.Add(CUKEjOWmNO);
+                            ListBoxItems.Add(supplierFilterItem);
                         }
                     }
                     else if (ColumnName == "Remark")
                     {
-                        tSjEQZnb1C.Content = string.Format("备注合同号 包含 \"{0}\"", QueryContent);
-                        if (!ListBoxItems.Contains(tSjEQZnb1C))
+                        remarkFilterItem.Content = string.Format("备注合同号 包含 \"{0}\"", QueryContent);
+                        if (!ListBoxItems.Contains(remarkFilterItem))
                         {
-                            ListBoxItems.Add(tSjEQZnb1C);
+                            ListBoxItems.Add(remarkFilterItem);
                         }
                     }
                 }

@@ -23,8 +23,8 @@ namespace LannoRel.ViewModel
     /// chips. Obfuscated names bound to the named ones: creETFDc4P/BHTEUTm9xB = the backing fields of
     /// DeclarationsCollectionBgd/IshzdAllSelected, gIgEHECMJo = the quantity still open per line key,
     /// YKwE9EsL2P = the notice ids gathered for the detail query, TomE68qJYY = the entered invoice is matched,
-    /// l9kEWaeJW4/CUKEjOWmNO/tSjEQZnb1C = the three filter chips, AVAEixTvSX = ListBoxItems,
-    /// siREa4mUEU = the chips' tags, UHtIALokLB = the red-letter query arguments.
+    /// entryIdFilterItem/supplierFilterItem/remarkFilterItem = the three filter chips, AVAEixTvSX = ListBoxItems,
+    /// siREa4mUEU = the chips' tags, redLetterQueryArguments = the red-letter query arguments.
     /// </summary>
     public partial class InvoiceNotificationHZWriteViewModel
     {
@@ -65,12 +65,12 @@ namespace LannoRel.ViewModel
         private bool requestSuccess;
         private HzWaitCodeWriteRuleViewModel hzWaitCodeWriteRuleViewModel;
         private List<string> siREa4mUEU = new List<string>();
-        private readonly ListBoxItemClickWPF l9kEWaeJW4 = new ListBoxItemClickWPF { Tag = "EntryId" };
-        private readonly ListBoxItemClickWPF CUKEjOWmNO = new ListBoxItemClickWPF { Tag = "Supplier" };
-        private readonly ListBoxItemClickWPF tSjEQZnb1C = new ListBoxItemClickWPF { Tag = "Remark" };
+        private readonly ListBoxItemClickWPF entryIdFilterItem = new ListBoxItemClickWPF { Tag = "EntryId" };
+        private readonly ListBoxItemClickWPF supplierFilterItem = new ListBoxItemClickWPF { Tag = "Supplier" };
+        private readonly ListBoxItemClickWPF remarkFilterItem = new ListBoxItemClickWPF { Tag = "Remark" };
         private IEnumerable<ListBoxItemClickWPF> AVAEixTvSX { get { return ListBoxItems; } }
         /// <summary>red-letter query arguments (column → value)</summary>
-        private Dictionary<string, string> UHtIALokLB = new Dictionary<string, string>();
+        private Dictionary<string, string> redLetterQueryArguments = new Dictionary<string, string>();
         /// <summary>query conditions of the tab (column → value)</summary>
         public Dictionary<string, string> QueryDic = new Dictionary<string, string>();
         /// <summary>the filterable columns (name → caption)</summary>

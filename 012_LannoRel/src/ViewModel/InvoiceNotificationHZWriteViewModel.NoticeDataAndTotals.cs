@@ -147,7 +147,7 @@ namespace LannoRel.ViewModel
             {
                 SbInputData.Append(ConditionPrefix);
             }
-            foreach (var dataDic in UHtIALokLB)
+            foreach (var dataDic in redLetterQueryArguments)
             {
                 SbInputData.AppendFormat(ConditionFormat,
                             dataDic.Key, dataDic.Value);
