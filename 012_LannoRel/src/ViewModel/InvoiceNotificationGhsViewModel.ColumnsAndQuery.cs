@@ -71,8 +71,8 @@ namespace LannoRel.ViewModel
         /// <returns></returns>
         private bool SetEntityPropertySource()
         {
-            BBns8vG6Aj = _bizLogic.GetEntityProperty("xe_entity_extension");
-            if (BBns8vG6Aj == null)
+            entityProperty = _bizLogic.GetEntityProperty("xe_entity_extension");
+            if (entityProperty == null)
             {
                 // False means no "xe_entity_extension" property source was found, so no column
                 // mappings can be built from it.
@@ -116,35 +116,35 @@ namespace LannoRel.ViewModel
         {
             // If no columns come back, the method returns here and leaves both dictionaries as
             // they were.
-            cgHsLeLnaN = _bizLogic.GetEntityColums(BBns8vG6Aj, reportSource, true);
-            if (cgHsLeLnaN == null)
+            entityColumns = _bizLogic.GetEntityColums(entityProperty, reportSource, true);
+            if (entityColumns == null)
             {
                 return;
             }
-            if (CSJsKkrv6r == null)
+            if (dynamicColumns == null)
             {
-                CSJsKkrv6r = new Dictionary<string, string>();
+                dynamicColumns = new Dictionary<string, string>();
             }
             else
             {
                 // The existing instance is cleared rather than replaced, so anything already
                 // holding it sees the emptied content.
-                CSJsKkrv6r.Clear();
+                dynamicColumns.Clear();
             }
     
 
-            foreach (string colName in cgHsLeLnaN.Keys)
+            foreach (string colName in entityColumns.Keys)
             {
                 // Columns whose col_source is "E" are skipped, so only the other sources reach
                 // DeclarationColumns.
-                if (cgHsLeLnaN[colName]["col_source"].Equals("E"))
+                if (entityColumns[colName]["col_source"].Equals("E"))
                 {
                     continue;
                 }
 
                 // Maps the extended column name to the column name; InputCollection uses this
                 // mapping to build the filter.
-                DeclarationColumns.Add(cgHsLeLnaN[colName]["extended_column_name"].ToString(), cgHsLeLnaN[colName]["col_name"]);
+                DeclarationColumns.Add(entityColumns[colName]["extended_column_name"].ToString(), entityColumns[colName]["col_name"]);
             }
         }
         /// <summary>
@@ -166,7 +166,7 @@ namespace LannoRel.ViewModel
                 return;
             }
             //选择字段
-            FilterValues = MnOsY2H5c2.Select(m => m.ItemText).ToList();
+            FilterValues = FilterChips.Select(m => m.ItemText).ToList();
             Action ChangeQuery = () =>
             {
                 LoadPageData();

@@ -100,10 +100,10 @@ namespace LannoRel.ViewModel
                     }
                     else if (SearchContent == "供应商")
                     {
-                        AbGsnlPARE.Header = String.Format("供应商：{0}", QueryContent);
-                        if (!ListBoxItems.Contains(AbGsnlPARE))
+                        SearchTypeItem.Header = String.Format("供应商：{0}", QueryContent);
+                        if (!ListBoxItems.Contains(SearchTypeItem))
                         {
-                            ListBoxItems.Add(AbGsnlPARE);
+                            ListBoxItems.Add(SearchTypeItem);
                         }
                     }
                 }

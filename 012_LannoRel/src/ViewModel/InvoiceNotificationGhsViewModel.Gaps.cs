@@ -12,27 +12,27 @@ namespace LannoRel.ViewModel
     /// <summary>
     /// Written for the build: the members of the supplier tab (供货商信息) that its pieces use and none
     /// declares. The obfuscated fields are bound to the named ones they stand for: the two filter chips
-    /// (SearchKeyItem = mSearchKeyItem 始发港, AbGsnlPARE = mSearchTypeItem 供应商), the typed filter values
-    /// (FilterValues = mFilterValues) read from the shown chips (MnOsY2H5c2 = ListBoxItems), the entity
-    /// description (BBns8vG6Aj), its columns (cgHsLeLnaN) and the dynamic-column map (CSJsKkrv6r); the page
-    /// query under its other names (jXqcGWmyNi, GetLimitData = the paged QueryData of .ColumnsAndQuery) and the select-all
-    /// refresh after a load (lyyceop8Pn = RefreshViewData).
+    /// (SearchKeyItem = mSearchKeyItem 始发港, SearchTypeItem = mSearchTypeItem 供应商), the typed filter values
+    /// (FilterValues = mFilterValues) read from the shown chips (FilterChips = ListBoxItems), the entity
+    /// description (entityProperty), its columns (entityColumns) and the dynamic-column map (dynamicColumns); the page
+    /// query under its other names (QueryPage, GetLimitData = the paged QueryData of .ColumnsAndQuery) and the select-all
+    /// refresh after a load (RefreshAfterLoad = RefreshViewData).
     /// </summary>
     public partial class InvoiceNotificationGhsViewModel
     {
-        private Dictionary<string, Dictionary<string, object>> BBns8vG6Aj;
-        private Dictionary<string, Dictionary<string, string>> cgHsLeLnaN;
-        private Dictionary<string, string> CSJsKkrv6r;
+        private Dictionary<string, Dictionary<string, object>> entityProperty;
+        private Dictionary<string, Dictionary<string, string>> entityColumns;
+        private Dictionary<string, string> dynamicColumns;
 
         private ListBoxItemClickWPF SearchKeyItem { get { return mSearchKeyItem; } }
-        private ListBoxItemClickWPF AbGsnlPARE { get { return mSearchTypeItem; } }
+        private ListBoxItemClickWPF SearchTypeItem { get { return mSearchTypeItem; } }
         private List<string> FilterValues { get { return mFilterValues; } set { mFilterValues = value; } }
-        private ObservableCollection<ListBoxItemClickWPF> MnOsY2H5c2 { get { return ListBoxItems; } }
+        private ObservableCollection<ListBoxItemClickWPF> FilterChips { get { return ListBoxItems; } }
 
         /// <summary>The record count of the last page query (the pager's maximum).</summary>
         public int TotalCount { get { return NMax; } set { NMax = value; } }
 
-        private ObservableCollection<ParentClass> jXqcGWmyNi(string condition, int pageSize, int currentPage, out int displayCount)
+        private ObservableCollection<ParentClass> QueryPage(string condition, int pageSize, int currentPage, out int displayCount)
         {
             return QueryData(condition, pageSize, currentPage, out displayCount);
         }
@@ -42,7 +42,7 @@ namespace LannoRel.ViewModel
             return QueryData(condition, pageSize, currentPage, out displayCount);
         }
 
-        private void lyyceop8Pn()
+        private void RefreshAfterLoad()
         {
             RefreshViewData();
         }
@@ -56,7 +56,7 @@ namespace LannoRel.ViewModel
         /// <summary>The tab can set up its entity only when the entity description was found.</summary>
         private bool CanInitialize()
         {
-            return BBns8vG6Aj != null;
+            return entityProperty != null;
         }
 
         /// <summary>A new entity type: its columns are built again.</summary>
@@ -76,7 +76,7 @@ namespace LannoRel.ViewModel
         private void LoadDeclarationColumns(string tableName)
         {
             DeclarationColumns.Clear();
-            if (BBns8vG6Aj != null || SetEntityPropertySource())
+            if (entityProperty != null || SetEntityPropertySource())
             {
                 CreateGridColums(tableName);
             }
@@ -85,9 +85,9 @@ namespace LannoRel.ViewModel
         /// <summary>The dynamic-column map is emptied before the columns are made again.</summary>
         private void ClearDynamicColumn()
         {
-            if (CSJsKkrv6r != null)
+            if (dynamicColumns != null)
             {
-                CSJsKkrv6r.Clear();
+                dynamicColumns.Clear();
             }
         }
 

@@ -58,7 +58,7 @@ namespace LannoRel.ViewModel
                     var tempCollection = new System.Collections.ObjectModel.ObservableCollection<ParentClass>();
                     // nMax receives the total record count, which drives the paging buttons rather
                     // than the size of this page.
-                    tempCollection = jXqcGWmyNi(InputCollection(), PageSize, PageCurrent, out nMax);
+                    tempCollection = QueryPage(InputCollection(), PageSize, PageCurrent, out nMax);
                     // Invoke is synchronous, so DeclarationsCollection already holds the new page
                     // when the selection flags below are applied.
                     Application.Current.Dispatcher.Invoke(
@@ -92,7 +92,7 @@ namespace LannoRel.ViewModel
                         SelectedDC.Clear();
                     }
                     ModifyViewData();
-                    lyyceop8Pn();
+                    RefreshAfterLoad();
                     Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
                         WaitImg = false;

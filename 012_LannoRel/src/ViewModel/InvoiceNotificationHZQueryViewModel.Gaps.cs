@@ -24,24 +24,24 @@ namespace LannoRel.ViewModel
 {
     /// <summary>
     /// Written for the build: the members of the red-letter query tab (开票通知书红字单查询) that its pieces use and
-    /// none declares. The obfuscated fields stand for the entity description (BnvMAtMbj7, from GetEntityProperty),
-    /// its columns (XXHM4Dlj4e, from GetEntityColums), the shown-column map (kqGMtx4sxv) and the typed filter texts
-    /// (UePl8vf9ul, read from the shown filter chips); XMOOkVRT2f is the page query of .QuerySetup (QueryExecuteData) and
-    /// DB5ObUfT6m the select-all refresh after a load. The command handlers of .PropertiesAndCommands do the tab's work through the
+    /// none declares. The obfuscated fields stand for the entity description (entityProperty, from GetEntityProperty),
+    /// its columns (entityColumns, from GetEntityColums), the shown-column map (shownColumns) and the typed filter texts
+    /// (filterTexts, read from the shown filter chips); QueryExecutePage is the page query of .QuerySetup (QueryExecuteData) and
+    /// RefreshSelectAll the select-all refresh after a load. The command handlers of .PropertiesAndCommands do the tab's work through the
     /// pieces' own methods (QueryData, OpenUpdateForm, DeleteData, SelectedCustomsCollection ...).
     /// </summary>
     public partial class InvoiceNotificationHZQueryViewModel
     {
-        private Dictionary<string, string> kqGMtx4sxv;
-        private Dictionary<string, Dictionary<string, string>> XXHM4Dlj4e;
-        private Dictionary<string, Dictionary<string, object>> BnvMAtMbj7;
+        private Dictionary<string, string> shownColumns;
+        private Dictionary<string, Dictionary<string, string>> entityColumns;
+        private Dictionary<string, Dictionary<string, object>> entityProperty;
 
         /// <summary>The show texts of the filter chips (InputCollection reads and trims it), renewed whenever a chip is added or removed.</summary>
-        private List<string> UePl8vf9ul = new List<string>();
+        private List<string> filterTexts = new List<string>();
 
         private void RefreshFilterTexts(ListBoxItemClickWPF removed)
         {
-            UePl8vf9ul = ListBoxItems.Where(i => i != removed).Select(i => i.ShowText).ToList();
+            filterTexts = ListBoxItems.Where(i => i != removed).Select(i => i.ShowText).ToList();
         }
 
         /// <summary>The select-all state kept across pages.</summary>
@@ -85,7 +85,7 @@ namespace LannoRel.ViewModel
             }
         }
 
-        private ObservableCollection<ParentClass> XMOOkVRT2f(string strWhere, int pageSize, int currentPage, out int displayCount)
+        private ObservableCollection<ParentClass> QueryExecutePage(string strWhere, int pageSize, int currentPage, out int displayCount)
         {
             return QueryExecuteData(strWhere, pageSize, currentPage, out displayCount);
         }
@@ -95,7 +95,7 @@ namespace LannoRel.ViewModel
             return QueryExecuteData(strWhere, pageSize, currentPage, out displayCount);
         }
 
-        private void DB5ObUfT6m()
+        private void RefreshSelectAll()
         {
             Application.Current.Dispatcher.Invoke(new Action(SwitchIfSelectAll));
         }
@@ -110,7 +110,7 @@ namespace LannoRel.ViewModel
         private void LoadQueryConfigFrom(string entityTypeName)
         {
             DeclarationColumns.Clear();
-            if (BnvMAtMbj7 == null && !GetListBoxColumn())
+            if (entityProperty == null && !GetListBoxColumn())
             {
                 return;
             }

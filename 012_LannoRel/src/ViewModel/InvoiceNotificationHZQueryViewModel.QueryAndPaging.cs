@@ -62,7 +62,7 @@ namespace LannoRel.ViewModel
                      ObservableCollection<Entities.ParentClass> tempCollection = new ObservableCollection<Entities.ParentClass>();
                      // nMax receives the total record count for the pager, while tempCollection
                      // holds only the requested page.
-                     tempCollection = this.XMOOkVRT2f(this.InputCollection(), this.PageSize, this.PageCurrent, out nMax);
+                     tempCollection = this.QueryExecutePage(this.InputCollection(), this.PageSize, this.PageCurrent, out nMax);
 
 
                      Application.Current.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Background,
@@ -108,7 +108,7 @@ namespace LannoRel.ViewModel
 
                      this.ModifyViewData();
 
-                     this.DB5ObUfT6m();
+                     this.RefreshSelectAll();
 
 
                      Application.Current.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Background,
@@ -172,7 +172,7 @@ namespace LannoRel.ViewModel
                         Thread.Sleep(80);
                         int nMax = 0;
                         ObservableCollection<Entities.ParentClass> tempCollection = new ObservableCollection<Entities.ParentClass>();
-                        tempCollection = this.XMOOkVRT2f(this.InputCollection(), this.PageSize, this.PageCurrent, out nMax);
+                        tempCollection = this.QueryExecutePage(this.InputCollection(), this.PageSize, this.PageCurrent, out nMax);
 
                         Application.Current.Dispatcher.Invoke(
                             new Action(delegate
@@ -203,7 +203,7 @@ namespace LannoRel.ViewModel
 
 
                         this.ModifyViewData();
-                        this.DB5ObUfT6m();
+                        this.RefreshSelectAll();
                         Application.Current.Dispatcher.Invoke(
                              new Action(delegate
                              {

@@ -65,8 +65,8 @@ namespace LannoRel.ViewModel
         private bool GetListBoxColumn()
         {
             // 所有属性实体
-            this.BnvMAtMbj7 = this._bizLogic.GetEntityProperty(StringResources.HiddenStrings.Get(562));
-            if (this.BnvMAtMbj7 == null)
+            this.entityProperty = this._bizLogic.GetEntityProperty(StringResources.HiddenStrings.Get(562));
+            if (this.entityProperty == null)
             {
                 return false;
             }
@@ -115,24 +115,24 @@ namespace LannoRel.ViewModel
         /// </summary>
         private void DataOperate(string tableName = "ghs")
         {
-            if (this.kqGMtx4sxv != null)
+            if (this.shownColumns != null)
             {
-                this.kqGMtx4sxv.Clear();
+                this.shownColumns.Clear();
             }
             else
             {
-                this.kqGMtx4sxv = new Dictionary<string, string>();
+                this.shownColumns = new Dictionary<string, string>();
             }
-            this.XXHM4Dlj4e = this._bizLogic.GetEntityColums(this.BnvMAtMbj7, tableName, true);
-            if (this.XXHM4Dlj4e == null)
+            this.entityColumns = this._bizLogic.GetEntityColums(this.entityProperty, tableName, true);
+            if (this.entityColumns == null)
             {
                 return;
             }
-            foreach(var key in this.XXHM4Dlj4e.Keys)
+            foreach(var key in this.entityColumns.Keys)
             {
-                if (this.XXHM4Dlj4e[key][StringResources.HiddenStrings.Get(618)].Equals(StringResources.HiddenStrings.Get(640)))
+                if (this.entityColumns[key][StringResources.HiddenStrings.Get(618)].Equals(StringResources.HiddenStrings.Get(640)))
                 {
-                    this.DeclarationColumns.Add(this.XXHM4Dlj4e[key][StringResources.HiddenStrings.Get(652)].ToString(), this.XXHM4Dlj4e[key][StringResources.HiddenStrings.Get(664)]);
+                    this.DeclarationColumns.Add(this.entityColumns[key][StringResources.HiddenStrings.Get(652)].ToString(), this.entityColumns[key][StringResources.HiddenStrings.Get(664)]);
                 }
             }
         }
@@ -223,20 +223,20 @@ namespace LannoRel.ViewModel
         {
             var whereCause = new StringBuilder();
             whereCause.Append(StringResources.HiddenStrings.Get(770));
-            for (var i = this.UePl8vf9ul.Count - 1; i >= 0; i--)
+            for (var i = this.filterTexts.Count - 1; i >= 0; i--)
             {
-                var parames = this.UePl8vf9ul[i].Split(new[] {StringResources.HiddenStrings.Get(27586)},
+                var parames = this.filterTexts[i].Split(new[] {StringResources.HiddenStrings.Get(27586)},
                                                        StringSplitOptions.None);
                 if (parames.Length > 1 && parames[0] == StringResources.HiddenStrings.Get(5070))
                 {
-                    this.UePl8vf9ul.Remove(this.UePl8vf9ul[i]);
+                    this.filterTexts.Remove(this.filterTexts[i]);
                     whereCause.Append(string.Format(StringResources.HiddenStrings.Get(27596),
                                                     parames[1].Replace("'", "''"),
                                                     StringResources.HiddenStrings.Get(2096)));
                 }
             }
 
-            var strWhere = AdvancedFilter.GetStrWhereByShowTextAndCols(this.UePl8vf9ul, this.QueryColumns, null, null);
+            var strWhere = AdvancedFilter.GetStrWhereByShowTextAndCols(this.filterTexts, this.QueryColumns, null, null);
             if (strWhere.Length > 1)
             {
                 whereCause.Append(string.Format(StringResources.HiddenStrings.Get(6216),

@@ -19,7 +19,7 @@ namespace LannoRel.ViewModel
     /// <summary>
     /// Written for the build: the list members of the invoicing-notice query tab (开票通知书查询) that its
     /// pieces use and none declares: the notice rows (kp_tzd) of the built condition, paged; the ticked rows
-    /// by key; the filter chips. Obfuscated name bound to the named one: l1EwydtO7E = the chips' texts
+    /// by key; the filter chips. Obfuscated name bound to the named one: chipTexts = the chips' texts
     /// ("column==value") that InputCollection turns into the condition (it removes the ones it handles itself,
     /// so it is refilled before each query).
     /// </summary>
@@ -37,7 +37,7 @@ namespace LannoRel.ViewModel
         protected readonly InvoiceDataLogic _bizDataLogic = new InvoiceDataLogic();
 
         /// <summary>the chips' texts of the current query</summary>
-        private List<string> l1EwydtO7E = new List<string>();
+        private List<string> chipTexts = new List<string>();
 
         /// <summary>column captions by column name, for the generic filter</summary>
         public Dictionary<string, string> QueryColumns = new Dictionary<string, string>();
@@ -100,7 +100,7 @@ namespace LannoRel.ViewModel
         public Dictionary<string, decimal> Bgd_noSumQnt = new Dictionary<string, decimal>();
 
         /// <summary>the buyers the notice can go to, read for the ticked declarations</summary>
-        private ObservableCollection<Kp_Tzd_Ghs> u1MwWcdPM5;
+        private ObservableCollection<Kp_Tzd_Ghs> noticeBuyers;
 
         ObservableCollection<Kp_Tzd_Ghs> _bottomCollectionGxht = new ObservableCollection<Kp_Tzd_Ghs>();
         public ObservableCollection<Kp_Tzd_Ghs> BottomCollectionGxht { get { return _bottomCollectionGxht; } set { _bottomCollectionGxht = value; RaisePropertyChanged("BottomCollectionGxht"); } }
@@ -115,7 +115,7 @@ namespace LannoRel.ViewModel
         private void ResetQueryConditions()
         {
             ListBoxItems.Clear();
-            l1EwydtO7E.Clear();
+            chipTexts.Clear();
             EmptyFilterVisibility = Visibility.Collapsed;
             PageCurrent = 1;
             ClearCheckBox();
@@ -265,7 +265,7 @@ namespace LannoRel.ViewModel
 
         public void QueryData(Action done)
         {
-            l1EwydtO7E = ListBoxItems.Select(b => b.ShowText).Where(t => !string.IsNullOrEmpty(t)).ToList();
+            chipTexts = ListBoxItems.Select(b => b.ShowText).Where(t => !string.IsNullOrEmpty(t)).ToList();
             string condition = InputCollection();
             WaitImg = true;
             Task.Factory.StartNew(() =>
@@ -296,7 +296,7 @@ namespace LannoRel.ViewModel
         private void ClearCheckItem(string entityType)
         {
             ListBoxItems.Clear();
-            l1EwydtO7E.Clear();
+            chipTexts.Clear();
         }
 
         /// <summary>the clear-filter control follows the chips left</summary>

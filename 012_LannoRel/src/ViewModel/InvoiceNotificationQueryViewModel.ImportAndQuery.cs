@@ -117,27 +117,27 @@ namespace LannoRel.ViewModel
                 // Each list holds quoted, comma-joined values, and the trailing comma is cut off
                 // here before both lists go into the supplier query. For example, two distinct
                 // xydef1 values A and B become 'A','B'.
-                u1MwWcdPM5 = new ObservableCollection<Kp_Tzd_Ghs>(_bizDataLogic.QueryData<Kp_Tzd_Ghs>(string.Empty
+                noticeBuyers = new ObservableCollection<Kp_Tzd_Ghs>(_bizDataLogic.QueryData<Kp_Tzd_Ghs>(string.Empty
                    , string.Format(CommonSqls.CreateInvoiceSelectGhsSql, bgdnoKPwhere.Remove(bgdnoKPwhere.Length - 1, 1).ToString(), bgdyesKPwhere.Remove(bgdyesKPwhere.Length - 1, 1).ToString())));
-                if (u1MwWcdPM5 != null && u1MwWcdPM5.Count() > 0)
+                if (noticeBuyers != null && noticeBuyers.Count() > 0)
                 {
                     // Rows named "空白" are kept out of the list shown to the user, but they still
                     // count in the checks below.
-                    this.BottomCollectionGxht = new ObservableCollection<Kp_Tzd_Ghs>(u1MwWcdPM5.Where(b => b.nsrmc != "空白").ToList<Kp_Tzd_Ghs>());
+                    this.BottomCollectionGxht = new ObservableCollection<Kp_Tzd_Ghs>(noticeBuyers.Where(b => b.nsrmc != "空白").ToList<Kp_Tzd_Ghs>());
                     // Preselection order: first the first supplier whose nsrmc is neither "自定义",
                     // "空白" nor empty. Failing that, the first one that is neither "空白" nor empty. If
                     // neither exists, the bottom list is emptied so nothing can be chosen.
-                    if (u1MwWcdPM5.Count(b => b.nsrmc != "自定义" && b.nsrmc != "空白" && !string.IsNullOrEmpty(b.nsrmc)) > 0)
+                    if (noticeBuyers.Count(b => b.nsrmc != "自定义" && b.nsrmc != "空白" && !string.IsNullOrEmpty(b.nsrmc)) > 0)
                     {
-                        var infoa = new { nsrmc = u1MwWcdPM5.Where(b => b.nsrmc != "自定义" && b.nsrmc != "空白" && !string.IsNullOrEmpty(b.nsrmc)).First().nsrmc };
+                        var infoa = new { nsrmc = noticeBuyers.Where(b => b.nsrmc != "自定义" && b.nsrmc != "空白" && !string.IsNullOrEmpty(b.nsrmc)).First().nsrmc };
                         this.BottomCollectionSelectedItemGhs = this.BottomCollectionGxht.Where(b => b.nsrmc == infoa.nsrmc).First();
                     }
-                    else if (u1MwWcdPM5.Count(b => b.nsrmc != "空白" && !string.IsNullOrEmpty(b.nsrmc)) > 0)
+                    else if (noticeBuyers.Count(b => b.nsrmc != "空白" && !string.IsNullOrEmpty(b.nsrmc)) > 0)
                     {
-                        var info = new { nsrmc = u1MwWcdPM5.Where(b => b.nsrmc != "空白" && !string.IsNullOrEmpty(b.nsrmc)).First().nsrmc };
+                        var info = new { nsrmc = noticeBuyers.Where(b => b.nsrmc != "空白" && !string.IsNullOrEmpty(b.nsrmc)).First().nsrmc };
                         this.BottomCollectionSelectedItemGhs = this.BottomCollectionGxht.Where(b => b.nsrmc == info.nsrmc).First();
                     }
-                    else if (u1MwWcdPM5.Count(b => b.nsrmc != "空白" && !string.IsNullOrEmpty(b.nsrmc)) <= 0)
+                    else if (noticeBuyers.Count(b => b.nsrmc != "空白" && !string.IsNullOrEmpty(b.nsrmc)) <= 0)
                     {
                         this.BottomCollectionGxht.Clear();
                     }

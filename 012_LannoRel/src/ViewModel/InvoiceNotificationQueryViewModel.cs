@@ -33,9 +33,9 @@ namespace LannoRel.ViewModel
             sqlBuilder.Append("where 1=1 ");
             // Walks the list backwards so that removing an entry does not shift the indexes still
             // to be visited.
-            for (index = l1EwydtO7E.Count - 1; index >= 0; index--)
+            for (index = chipTexts.Count - 1; index >= 0; index--)
             {
-                conditionParts = l1EwydtO7E[index].Split(new string[]{ "=="}, StringSplitOptions.None);
+                conditionParts = chipTexts[index].Split(new string[]{ "=="}, StringSplitOptions.None);
 
                 if (conditionParts.Length > 1)
                 {
@@ -43,7 +43,7 @@ namespace LannoRel.ViewModel
                     {
                         // The "gjz" entries are turned into SQL here and removed, so the generic
                         // filter builder below never sees them.
-                        l1EwydtO7E.Remove(l1EwydtO7E[index]);
+                        chipTexts.Remove(chipTexts[index]);
                         if (conditionParts[1].Equals("<="))
                         {
                             sqlBuilder.Append(" and scmc >= 1440.0000 ");
@@ -62,7 +62,7 @@ namespace LannoRel.ViewModel
                 }
             }
             // Built from what is left in the list after the "gjz" entries are removed.
-            filterWhere = ETRIMP_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(l1EwydtO7E, QueryColumns);
+            filterWhere = ETRIMP_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(chipTexts, QueryColumns);
 
             // The generic part is joined with "and" after "where 1=1 " and any "and ..." clauses,
             // so the result is valid whichever steps appended text.
