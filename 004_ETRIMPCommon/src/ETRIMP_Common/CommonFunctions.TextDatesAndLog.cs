@@ -243,8 +243,7 @@ namespace ETRIMP_Common
             {
                 resultStr = CommonGlobal.Three_DES_Prefix;
             }
-            string resultStr2 = resultStr;
-            return resultStr2;
+            return resultStr;
         }
         /// <summary>
         /// 获取每个月的第一个或者最后一个星期的日期，根据addDay 来计算

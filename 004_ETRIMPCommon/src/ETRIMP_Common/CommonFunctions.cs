@@ -297,8 +297,7 @@ namespace ETRIMP_Common
             DateTime t1 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1, 0, 0, 0, 0));
             long lTime = (time.Ticks - t1.Ticks) / 10000;
 
-            long result = lTime;
-            return result;
+            return lTime;
         }
 
         #endregion
@@ -344,8 +343,7 @@ namespace ETRIMP_Common
             byte[] stringArray = new byte[1];
             stringArray[0] = (byte)num;
 
-            string asciiString = ascii.GetString(stringArray);
-            return asciiString;
+            return ascii.GetString(stringArray);
         }
 
         #endregion
