@@ -25,8 +25,7 @@ namespace ElraDor.ViewModel
             // always gets non-null lists unless a caller has set a property to null.
             settings = settings ?? ExportSettings.None;
 
-            var result = eh.DataInvoiceOutput(dt, sheetName, true, entityXml, settings.OptionalProperties, settings.MustProperties, settings.Comments);
-            return result;
+            return eh.DataInvoiceOutput(dt, sheetName, true, entityXml, settings.OptionalProperties, settings.MustProperties, settings.Comments);
 
         }
         /// <summary>

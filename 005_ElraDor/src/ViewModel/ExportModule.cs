@@ -24,8 +24,7 @@ namespace ElraDor.ViewModel
             // Null settings fall back to the shared None instance.
             settings = settings ?? ExportSettings.None;
 
-            var result = eh.DataOutput(dt, fileName, true, entityXml, settings.OptionalProperties, settings.MustProperties, settings.Comments);
-            return result;
+            return eh.DataOutput(dt, fileName, true, entityXml, settings.OptionalProperties, settings.MustProperties, settings.Comments);
 
         }
         /// <summary>

@@ -23,8 +23,7 @@ namespace ElraDor.ResourceDic.Combobox
 
             // The cast cannot fail because PropValue always returns a string; a null item has
             // already returned empty.
-            string s = (string)PropValue(itemsControl, item, displayMemberPath);
-            return s;
+            return (string)PropValue(itemsControl, item, displayMemberPath);
         }
 
         private static string PropValue(object itemsControl, object item, object displayMemberPath)

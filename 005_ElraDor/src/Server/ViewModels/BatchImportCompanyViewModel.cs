@@ -744,8 +744,7 @@ namespace ElraDor.Server.ViewModels
 
         private List<string> CheckUniformCode(string uniformcodeId)
         {
-            List<string> returnData = new List<string>();
-            return returnData;
+            return new List<string>();
         }
         #region 互动界面事件
         /// <summary>
