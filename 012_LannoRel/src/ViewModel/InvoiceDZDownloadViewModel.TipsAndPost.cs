@@ -123,8 +123,7 @@ namespace LannoRel.ViewModel
         private string PostInvoiceInformation(Entities.InvoiceEntities.VatInvoice f)
         {
 
-            string responseFromServer = SsiDataLogic.QuerysuceseReportView(f);
-            return responseFromServer;
+            return SsiDataLogic.QuerysuceseReportView(f);
 
         }
 

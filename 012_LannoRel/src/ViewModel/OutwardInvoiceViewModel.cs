@@ -634,8 +634,7 @@ namespace LannoRel.ViewModel
         public ObservableCollection<OutwardInvoice> QueryAll(string condition, int pageSize, int currentPage, out int displayCount)
         {
 
-            ObservableCollection<OutwardInvoice> tempCollection = new ObservableCollection<OutwardInvoice>(InvoiceDataLogic.GetBgdDataOnConditionGroupby<OutwardInvoice>(tabName, condition, "", pageSize, currentPage, out displayCount, new string[] { DeclarationSorting }));
-            return tempCollection;
+            return new ObservableCollection<OutwardInvoice>(InvoiceDataLogic.GetBgdDataOnConditionGroupby<OutwardInvoice>(tabName, condition, "", pageSize, currentPage, out displayCount, new string[] { DeclarationSorting }));
 
         }
 
