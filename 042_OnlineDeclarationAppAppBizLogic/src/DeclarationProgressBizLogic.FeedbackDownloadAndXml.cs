@@ -258,8 +258,7 @@ public partial class DeclarationProgressBizLogic
     [MethodImpl(MethodImplOptions.NoInlining)]
     public string Del_sql_tab(string tabname)
     {
-        string del_tab = "drop table " + tabname;
-        return del_tab;
+        return "drop table " + tabname;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -42,8 +42,7 @@ namespace OnlineDeclarationAppAppBizLogic
                 where += "nvl(" + col_item_no + ",0) = '" + EscapeSqlLiteral(item_no) + "'";
             }
 
-            string sqllist = @"delete from " + sbTab + @" where " + where;
-            return sqllist;
+            return @"delete from " + sbTab + @" where " + where;
         }
         /// <summary>
         /// 获取dz表和dz_fk表插入数据

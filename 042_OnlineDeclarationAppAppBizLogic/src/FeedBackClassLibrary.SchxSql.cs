@@ -14,8 +14,7 @@ namespace OnlineDeclarationAppAppBizLogic
             strSql += fk_tab + LookupText(28880) + EscapeSql(tabname) + LookupText(28930);
             strSql += fk_tab + LookupText(29130) + sb_tab + LookupText(29240);
 
-            DataSet ds = dataOperate.ExecuteDataSet(strSql);
-            return ds;
+            return dataOperate.ExecuteDataSet(strSql);
         }
 
         //2016-12-23按申报类型删除下属表数据

@@ -21,8 +21,7 @@ return (DataSet)dao.Query(strsql);
         {
             string strSql = StringResources.StringTable.Get(76);
             System.Collections.Generic.IList<T> list = dao.QueryData<T>(strSql);
-            System.Collections.ObjectModel.ObservableCollection<T> ocList = new System.Collections.ObjectModel.ObservableCollection<T>(list);
-            return ocList;
+            return new System.Collections.ObjectModel.ObservableCollection<T>(list);
         }
         public DataSet SelectTssbYsbSbym()
         {
@@ -38,8 +37,7 @@ return (DataSet)dao.Query(strsql);
         {
             string strSql = StringResources.StringTable.Get(1362);
             System.Collections.Generic.IList<T> list = dao.QueryData<T>(strSql);
-            System.Collections.ObjectModel.ObservableCollection<T> ocList = new System.Collections.ObjectModel.ObservableCollection<T>(list);
-            return ocList;
+            return new System.Collections.ObjectModel.ObservableCollection<T>(list);
         }
         public System.Collections.ObjectModel.ObservableCollection<T> ReadYcsbItems<T>( string glId)
         {
@@ -47,8 +45,7 @@ return (DataSet)dao.Query(strsql);
             string strSql = StringResources.StringTable.Get(1672);
 
             System.Collections.Generic.IList<T> list = dao.QueryData<T>(strSql);
-            System.Collections.ObjectModel.ObservableCollection<T> ocList = new System.Collections.ObjectModel.ObservableCollection<T>(list);
-            return ocList;
+            return new System.Collections.ObjectModel.ObservableCollection<T>(list);
         }
         public bool Get_Sql_Query(System.Collections.Generic.List<string> strlist)
         {
@@ -383,8 +380,7 @@ StringResources.StringTable.Get(2320)
         /// <returns></returns>
         public string Del_sql_tab(string tabname)
         {
-            string strsql = StringResources.StringTable.Get(4156) + tabname;
-            return strsql;
+            return StringResources.StringTable.Get(4156) + tabname;
         }
         /// <summary>
         /// 更新申报决策表，外贸专用
