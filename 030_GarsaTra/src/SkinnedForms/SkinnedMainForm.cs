@@ -150,7 +150,7 @@ namespace SkinnedForms
 
     private static string GetResourceString(int index)
     {
-      return (string) Localization.ResourceLookup.jbDekMLIlQ(index);
+      return (string) Localization.ResourceLookup.Get(index);
     }
 
     public class WindowStyleHelper

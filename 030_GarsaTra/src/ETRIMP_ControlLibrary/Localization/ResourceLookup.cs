@@ -12,7 +12,7 @@ namespace Localization
             return string.Empty;
         }
 
-        internal static object jbDekMLIlQ(int index)
+        internal static object Get(int index)
         {
             return string.Empty;
         }

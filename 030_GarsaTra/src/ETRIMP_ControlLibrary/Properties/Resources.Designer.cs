@@ -49,7 +49,7 @@ namespace ETRIMP_ControlLibrary.Properties {
         ///   Returns the resource key stored at the given position of the program's key table.
         /// </summary>
         internal static string GetResourceKey(int offset) {
-            return (string)Localization.ResourceLookup.jbDekMLIlQ(offset);
+            return (string)Localization.ResourceLookup.Get(offset);
         }
         
         /// <summary>
