@@ -269,7 +269,7 @@ namespace ElraDor.ResourceDic.DatePicker
             if (this.Popup_Month != null)
                 this.Popup_Month.IsOpen = false;
 
-            temp = JoinYearMonth(Year.ToString(), ((string)this.Month.ToString()).PadLeft(2, '0'));
+            temp = JoinYearMonth(Year.ToString(), this.Month.ToString().PadLeft(2, '0'));
             // The same string is passed as both the old and the new value, so this runs the sync
             // directly and does not raise TextChanged.
             OnValueChanged(temp, temp);
