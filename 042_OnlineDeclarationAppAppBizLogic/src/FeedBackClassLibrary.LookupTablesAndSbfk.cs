@@ -15,11 +15,11 @@ namespace OnlineDeclarationAppAppBizLogic
 		{
 			string temp = string.Concat(new string[]
 			{
-				LookupText(32356), tabMean, LookupText(32378), col_sb_ym, LookupText(33454), sb_tab,
-				LookupText(2062), col_sb_ym, LookupText(28028), sb_ym, LookupText(33600), col_sb_ym,
-				LookupText(33616), col_sb_ym, LookupText(33666), fk_tab, LookupText(33696), tabMean,
-				LookupText(32378), col_sb_ym, LookupText(33744), fk_tab, LookupText(2062), col_sb_ym,
-				LookupText(33616), col_sb_ym, LookupText(33666), sb_tab, LookupText(29442)
+				(string)LookupText(32356), tabMean, (string)LookupText(32378), col_sb_ym, (string)LookupText(33454), sb_tab,
+				(string)LookupText(2062), col_sb_ym, (string)LookupText(28028), sb_ym, (string)LookupText(33600), col_sb_ym,
+				(string)LookupText(33616), col_sb_ym, (string)LookupText(33666), fk_tab, (string)LookupText(33696), tabMean,
+				(string)LookupText(32378), col_sb_ym, (string)LookupText(33744), fk_tab, (string)LookupText(2062), col_sb_ym,
+				(string)LookupText(33616), col_sb_ym, (string)LookupText(33666), sb_tab, (string)LookupText(29442)
 			});
 
 			if (sb_tab == null)
@@ -30,28 +30,28 @@ namespace OnlineDeclarationAppAppBizLogic
 			if (LookupTables.TextIndexMap == null)
 			{
 				System.Collections.Generic.Dictionary<string, int> map = new System.Collections.Generic.Dictionary<string, int>(22);
-				map.Add(LookupText(26872), 0);
-				map.Add(LookupText(26756), 1);
-				map.Add(LookupText(33890), 2);
-				map.Add(LookupText(27080), 3);
-				map.Add(LookupText(26814), 4);
-				map.Add(LookupText(26974), 5);
-				map.Add(LookupText(27106), 6);
-				map.Add(LookupText(27128), 7);
-				map.Add(LookupText(27380), 8);
-				map.Add(LookupText(26838), 9);
-				map.Add(LookupText(27402), 10);
-				map.Add(LookupText(33916), 11);
-				map.Add(LookupText(27154), 12);
-				map.Add(LookupText(27232), 13);
-				map.Add(LookupText(27180), 14);
-				map.Add(LookupText(27206), 15);
-				map.Add(LookupText(27258), 16);
-				map.Add(LookupText(27302), 17);
-				map.Add(LookupText(27328), 18);
-				map.Add(LookupText(27354), 19);
-				map.Add(LookupText(27428), 20);
-				map.Add(LookupText(27036), 21);
+				map.Add((string)LookupText(26872), 0);
+				map.Add((string)LookupText(26756), 1);
+				map.Add((string)LookupText(33890), 2);
+				map.Add((string)LookupText(27080), 3);
+				map.Add((string)LookupText(26814), 4);
+				map.Add((string)LookupText(26974), 5);
+				map.Add((string)LookupText(27106), 6);
+				map.Add((string)LookupText(27128), 7);
+				map.Add((string)LookupText(27380), 8);
+				map.Add((string)LookupText(26838), 9);
+				map.Add((string)LookupText(27402), 10);
+				map.Add((string)LookupText(33916), 11);
+				map.Add((string)LookupText(27154), 12);
+				map.Add((string)LookupText(27232), 13);
+				map.Add((string)LookupText(27180), 14);
+				map.Add((string)LookupText(27206), 15);
+				map.Add((string)LookupText(27258), 16);
+				map.Add((string)LookupText(27302), 17);
+				map.Add((string)LookupText(27328), 18);
+				map.Add((string)LookupText(27354), 19);
+				map.Add((string)LookupText(27428), 20);
+				map.Add((string)LookupText(27036), 21);
 				LookupTables.TextIndexMap = map;
 			}
 
@@ -69,16 +69,16 @@ namespace OnlineDeclarationAppAppBizLogic
 						{
 							temp = string.Concat(new string[]
 							{
-								temp, LookupText(33942), tabMean, LookupText(33986), sb_tab,
-								LookupText(34172), sb_ym, LookupText(34210), fk_tab, LookupText(33696),
-								tabMean, LookupText(34318), fk_tab, LookupText(34534), sb_tab,
-								LookupText(34564), sb_ym, LookupText(34688), sb_ym, LookupText(33248)
+								temp, (string)LookupText(33942), tabMean, (string)LookupText(33986), sb_tab,
+								(string)LookupText(34172), sb_ym, (string)LookupText(34210), fk_tab, (string)LookupText(33696),
+								tabMean, (string)LookupText(34318), fk_tab, (string)LookupText(34534), sb_tab,
+								(string)LookupText(34564), sb_ym, (string)LookupText(34688), sb_ym, (string)LookupText(33248)
 							});
 						}
 						temp = string.Concat(new string[]
 						{
-							temp, LookupText(33942), tabMean, LookupText(34724), sb_tab,
-							LookupText(34910), sb_ym, LookupText(34210), fk_tab, LookupText(31584)
+							temp, (string)LookupText(33942), tabMean, (string)LookupText(34724), sb_tab,
+							(string)LookupText(34910), sb_ym, (string)LookupText(34210), fk_tab, (string)LookupText(31584)
 						});
 						break;
 					}
@@ -86,9 +86,9 @@ namespace OnlineDeclarationAppAppBizLogic
 					{
 						string[] array1 = new string[]
 						{
-							LookupText(28488), tabMean, LookupText(34950), sb_tab, LookupText(24346),
-							sb_ym, LookupText(35114), fk_tab, LookupText(33696), tabMean,
-							LookupText(35266), fk_tab, LookupText(35430), sb_tab, LookupText(35584)
+							(string)LookupText(28488), tabMean, (string)LookupText(34950), sb_tab, (string)LookupText(24346),
+							sb_ym, (string)LookupText(35114), fk_tab, (string)LookupText(33696), tabMean,
+							(string)LookupText(35266), fk_tab, (string)LookupText(35430), sb_tab, (string)LookupText(35584)
 						};
 						temp = string.Concat(array1);
 						break;
@@ -97,9 +97,9 @@ namespace OnlineDeclarationAppAppBizLogic
 					{
 						string[] array2 = new string[]
 						{
-							LookupText(32356), tabMean, LookupText(35592), sb_tab, LookupText(35768),
-							fk_tab, LookupText(33696), tabMean, LookupText(35890), fk_tab,
-							LookupText(36066), sb_tab, LookupText(31584)
+							(string)LookupText(32356), tabMean, (string)LookupText(35592), sb_tab, (string)LookupText(35768),
+							fk_tab, (string)LookupText(33696), tabMean, (string)LookupText(35890), fk_tab,
+							(string)LookupText(36066), sb_tab, (string)LookupText(31584)
 						};
 						temp = string.Concat(array2);
 						break;
@@ -108,9 +108,9 @@ namespace OnlineDeclarationAppAppBizLogic
 					{
 						string[] array3 = new string[]
 						{
-							LookupText(32356), tabMean, LookupText(36186), sb_tab, LookupText(24346),
-							sb_ym, LookupText(xb_fk ? 36844 : 36368), fk_tab, LookupText(33696), tabMean,
-							LookupText(36514), fk_tab, LookupText(xb_fk ? 36952 : 36696), sb_tab, LookupText(31584)
+							(string)LookupText(32356), tabMean, (string)LookupText(36186), sb_tab, (string)LookupText(24346),
+							sb_ym, (string)LookupText(xb_fk ? 36844 : 36368), fk_tab, (string)LookupText(33696), tabMean,
+							(string)LookupText(36514), fk_tab, (string)LookupText(xb_fk ? 36952 : 36696), sb_tab, (string)LookupText(31584)
 						};
 						temp = string.Concat(array3);
 						break;
@@ -122,10 +122,10 @@ namespace OnlineDeclarationAppAppBizLogic
 					{
 						string[] array4 = new string[]
 						{
-							LookupText(32356), tabMean, LookupText(37064), sb_tab, LookupText(24346),
-							sb_ym, LookupText(37240), fk_tab, LookupText(33696), tabMean,
-							LookupText(37320), fk_tab, LookupText(24346), sb_ym, LookupText(37240),
-							sb_tab, LookupText(31584)
+							(string)LookupText(32356), tabMean, (string)LookupText(37064), sb_tab, (string)LookupText(24346),
+							sb_ym, (string)LookupText(37240), fk_tab, (string)LookupText(33696), tabMean,
+							(string)LookupText(37320), fk_tab, (string)LookupText(24346), sb_ym, (string)LookupText(37240),
+							sb_tab, (string)LookupText(31584)
 						};
 						temp = string.Concat(array4);
 						break;
@@ -134,15 +134,15 @@ namespace OnlineDeclarationAppAppBizLogic
 					{
 						string[] array8 = new string[]
 						{
-							LookupText(32356), tabMean, LookupText(37064), sb_tab, LookupText(24346),
-							sb_ym, LookupText(32182), (ToInt(sb_ym.Substring(0, 4)) - 1).ToString(), LookupText(37496), fk_tab,
-							LookupText(33696), tabMean, LookupText(37320), fk_tab, LookupText(24346),
-							sb_ym, LookupText(32182), (ToInt(sb_ym.Substring(0, 4)) - 1).ToString(), LookupText(37496), sb_tab,
-							LookupText(33696), tabMean, LookupText(37064), sb_tab, LookupText(24346),
-							sb_ym, LookupText(32182), sb_ym.Substring(0, 4), LookupText(37496), fk_tab,
-							LookupText(33696), tabMean, LookupText(37320), fk_tab, LookupText(24346),
-							sb_ym, LookupText(32182), sb_ym.Substring(0, 4), LookupText(37496), sb_tab,
-							LookupText(31584)
+							(string)LookupText(32356), tabMean, (string)LookupText(37064), sb_tab, (string)LookupText(24346),
+							sb_ym, (string)LookupText(32182), (ToInt(sb_ym.Substring(0, 4)) - 1).ToString(), (string)LookupText(37496), fk_tab,
+							(string)LookupText(33696), tabMean, (string)LookupText(37320), fk_tab, (string)LookupText(24346),
+							sb_ym, (string)LookupText(32182), (ToInt(sb_ym.Substring(0, 4)) - 1).ToString(), (string)LookupText(37496), sb_tab,
+							(string)LookupText(33696), tabMean, (string)LookupText(37064), sb_tab, (string)LookupText(24346),
+							sb_ym, (string)LookupText(32182), sb_ym.Substring(0, 4), (string)LookupText(37496), fk_tab,
+							(string)LookupText(33696), tabMean, (string)LookupText(37320), fk_tab, (string)LookupText(24346),
+							sb_ym, (string)LookupText(32182), sb_ym.Substring(0, 4), (string)LookupText(37496), sb_tab,
+							(string)LookupText(31584)
 						};
 						temp = string.Concat(array8);
 						break;
@@ -151,9 +151,9 @@ namespace OnlineDeclarationAppAppBizLogic
 					{
 						string[] array9 = new string[]
 						{
-							LookupText(32356), tabMean, LookupText(37064), sb_tab, LookupText(37612),
-							fk_tab, LookupText(33696), tabMean, LookupText(37320), fk_tab,
-							LookupText(37612), sb_tab, LookupText(31584)
+							(string)LookupText(32356), tabMean, (string)LookupText(37064), sb_tab, (string)LookupText(37612),
+							fk_tab, (string)LookupText(33696), tabMean, (string)LookupText(37320), fk_tab,
+							(string)LookupText(37612), sb_tab, (string)LookupText(31584)
 						};
 						temp = string.Concat(array9);
 						break;
@@ -162,9 +162,9 @@ namespace OnlineDeclarationAppAppBizLogic
 					{
 						string[] array10 = new string[]
 						{
-							LookupText(32356), tabMean, LookupText(34950), sb_tab, LookupText(37694),
-							fk_tab, LookupText(29650), fk_tab, LookupText(37888), tabMean,
-							LookupText(35266), fk_tab, LookupText(37934), sb_tab, LookupText(29442)
+							(string)LookupText(32356), tabMean, (string)LookupText(34950), sb_tab, (string)LookupText(37694),
+							fk_tab, (string)LookupText(29650), fk_tab, (string)LookupText(37888), tabMean,
+							(string)LookupText(35266), fk_tab, (string)LookupText(37934), sb_tab, (string)LookupText(29442)
 						};
 						temp = string.Concat(array10);
 						break;
@@ -173,7 +173,7 @@ namespace OnlineDeclarationAppAppBizLogic
 					{
 						string fromYm = string.Empty;
 						string toYm = string.Empty;
-						if (sb_ym.Substring(4) == LookupText(38184))
+						if (sb_ym.Substring(4) == (string)LookupText(38184))
 						{
 							fromYm = sb_ym;
 							toYm = string.Concat(ToInt(sb_ym.Substring(0, 4)) + 1, LookupText(38192));
@@ -181,13 +181,13 @@ namespace OnlineDeclarationAppAppBizLogic
 						else
 						{
 							fromYm = string.Concat(ToInt(sb_ym.Substring(0, 4)) - 1, LookupText(38184));
-							toYm = sb_ym.Substring(0, 4) + LookupText(38192);
+							toYm = sb_ym.Substring(0, 4) + (string)LookupText(38192);
 						}
 						string[] array11 = new string[]
 						{
-							LookupText(32356), tabMean, LookupText(34950), sb_tab, LookupText(38200),
-							fromYm, LookupText(38250), toYm, LookupText(38268), sb_ym,
-							LookupText(38340), temp
+							(string)LookupText(32356), tabMean, (string)LookupText(34950), sb_tab, (string)LookupText(38200),
+							fromYm, (string)LookupText(38250), toYm, (string)LookupText(38268), sb_ym,
+							(string)LookupText(38340), temp
 						};
 						temp = string.Concat(array11);
 						break;
@@ -197,8 +197,8 @@ namespace OnlineDeclarationAppAppBizLogic
 					{
 						string[] array12 = new string[]
 						{
-							LookupText(32356), tabMean, LookupText(38370), sb_tab, LookupText(38568),
-							tabMean, LookupText(38650), fk_tab, LookupText(38848)
+							(string)LookupText(32356), tabMean, (string)LookupText(38370), sb_tab, (string)LookupText(38568),
+							tabMean, (string)LookupText(38650), fk_tab, (string)LookupText(38848)
 						};
 						temp = string.Concat(array12);
 						break;
@@ -211,9 +211,9 @@ namespace OnlineDeclarationAppAppBizLogic
 					{
 						string[] array14 = new string[]
 						{
-							LookupText(32356), tabMean, LookupText(38370), sb_tab, LookupText(38886),
-							fk_tab, LookupText(37888), tabMean, LookupText(38650), fk_tab,
-							LookupText(38980), sb_tab, LookupText(29442)
+							(string)LookupText(32356), tabMean, (string)LookupText(38370), sb_tab, (string)LookupText(38886),
+							fk_tab, (string)LookupText(37888), tabMean, (string)LookupText(38650), fk_tab,
+							(string)LookupText(38980), sb_tab, (string)LookupText(29442)
 						};
 						temp = string.Concat(array14);
 						break;
@@ -222,9 +222,9 @@ namespace OnlineDeclarationAppAppBizLogic
 					{
 						string[] array19 = new string[]
 						{
-							LookupText(32356), tabMean, LookupText(39070), sb_tab, LookupText(39256),
-							fk_tab, LookupText(37888), tabMean, LookupText(39378), fk_tab,
-							LookupText(39564), sb_tab, LookupText(29442)
+							(string)LookupText(32356), tabMean, (string)LookupText(39070), sb_tab, (string)LookupText(39256),
+							fk_tab, (string)LookupText(37888), tabMean, (string)LookupText(39378), fk_tab,
+							(string)LookupText(39564), sb_tab, (string)LookupText(29442)
 						};
 						temp = string.Concat(array19);
 						break;
@@ -233,9 +233,9 @@ namespace OnlineDeclarationAppAppBizLogic
 					{
 						string[] array20 = new string[]
 						{
-							LookupText(32356), tabMean, LookupText(34950), sb_tab, LookupText(24346),
-							sb_ym, LookupText(39682), fk_tab, LookupText(33696), tabMean,
-							LookupText(35266), fk_tab, LookupText(39818), sb_tab, LookupText(29442)
+							(string)LookupText(32356), tabMean, (string)LookupText(34950), sb_tab, (string)LookupText(24346),
+							sb_ym, (string)LookupText(39682), fk_tab, (string)LookupText(33696), tabMean,
+							(string)LookupText(35266), fk_tab, (string)LookupText(39818), sb_tab, (string)LookupText(29442)
 						};
 						temp = string.Concat(array20);
 						break;
@@ -244,9 +244,9 @@ namespace OnlineDeclarationAppAppBizLogic
 					{
 						string[] array21 = new string[]
 						{
-							LookupText(32356), tabMean, LookupText(37064), sb_tab, LookupText(24346),
-							sb_ym, LookupText(39956), fk_tab, LookupText(33696), tabMean,
-							LookupText(37320), fk_tab, LookupText(40120), sb_tab, LookupText(29442)
+							(string)LookupText(32356), tabMean, (string)LookupText(37064), sb_tab, (string)LookupText(24346),
+							sb_ym, (string)LookupText(39956), fk_tab, (string)LookupText(33696), tabMean,
+							(string)LookupText(37320), fk_tab, (string)LookupText(40120), sb_tab, (string)LookupText(29442)
 						};
 						temp = string.Concat(array21);
 						break;
