@@ -233,10 +233,10 @@ namespace LannoRel.ViewModel
             var fp = row as GuidanceInvoiceCkbgdFpModel;
             if (fp != null)
             {
-                return fp.bgd_no + FNWs8ByZTGTK2fZPpAS(13140) + fp.fp_no + FNWs8ByZTGTK2fZPpAS(13140) + fp.file_name;
+                return fp.bgd_no + HiddenString(13140) + fp.fp_no + HiddenString(13140) + fp.file_name;
             }
             var zz = (GuindanceInvoiceCkbgdFpZzModel)row;
-            return zz.bgd_no + FNWs8ByZTGTK2fZPpAS(13140) + zz.fp_no;
+            return zz.bgd_no + HiddenString(13140) + zz.fp_no;
         }
 
         private void UpdateAllSelectedState()
@@ -275,7 +275,7 @@ namespace LannoRel.ViewModel
             }
         }
 
-        /// <summary>The remark command (.4 CustomRemarkCommand): .6 DetailExecute opens the custom-remark window for the ticked rows.</summary>
+        /// <summary>The remark command (CustomRemarkCommand in .Commands): DetailExecute in .ExportImportFilter opens the custom-remark window for the ticked rows.</summary>
         private void DoCustomRemarkCommand()
         {
             DetailExecute();
@@ -316,7 +316,7 @@ namespace LannoRel.ViewModel
 
     public partial class DkfpDisplayDataViewModel
     {
-        // The dispatcher actions of the loads, in the order their twins stand in .4.
+        // The dispatcher actions of the loads, in the order their twins stand in .GridHandlers.
         private void vYMK9nLKGN() { ShowWaitImg(); }
         private void kTgKT5mEw7() { ShowWaitImgAgain(); }
         private void kxtKUjWnye() { HideWaitImg(); }

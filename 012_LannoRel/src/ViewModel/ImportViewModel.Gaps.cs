@@ -1,4 +1,4 @@
-// Written for the build: what the list import's built pieces (.cs, .7, .8) and its openers call and
+// Written for the build: what the list import's built pieces (.cs, .FlyPanels, .Declaration) and its openers call and
 // no piece declares: the checking prompts, the verify and import steps over the chosen Excel file,
 // the certificate-row refresh, the column setup the hub asks for and the reset before a new import.
 using System;
@@ -20,15 +20,15 @@ namespace LannoRel.ViewModel
     public partial class ImportViewModel
     {
         // the piece's own fields under their obfuscated names (or declared beside them)
-        private StringBuilder Lr5AJmfPQO { get { return _errorBuilder; } }
+        private StringBuilder ErrorBuilder { get { return _errorBuilder; } }
 
         private StringBuilder _errorMessage { get { return _errorBuilder; } }
 
-        private DataTable lMSA6Im74N { get { return _importDataTable; } set { _importDataTable = value; } }
+        private DataTable ImportDataTable { get { return _importDataTable; } set { _importDataTable = value; } }
 
-        private InvoiceBizLogic z8NAk2hqO2 { get { return _bizLogic; } }
+        private InvoiceBizLogic BizLogic { get { return _bizLogic; } }
 
-        private InvoiceDataLogic C7UAm10jE3 { get { return _dataLogic; } }
+        private InvoiceDataLogic DataLogic { get { return _dataLogic; } }
 
         private ObservableCollection<ckbgd_fpzz> vOeATob5qH { get { return _fpzzCollection; } }
 
@@ -40,7 +40,7 @@ namespace LannoRel.ViewModel
 
         private string wEBACLiMAt { get { return _browseDataImportPathText; } }
 
-        private string X5JAOfqcu7 { get { return _dataImportPathSheet; } set { _dataImportPathSheet = value; } }
+        private string DataImportPathSheet { get { return _dataImportPathSheet; } set { _dataImportPathSheet = value; } }
 
         private int eyYAXwQbNM { get { return _importRowCount; } set { _importRowCount = value; } }
 
@@ -93,7 +93,7 @@ namespace LannoRel.ViewModel
             }
         }
 
-        /// <summary>imports the chosen file: .5 copies it into the import folder and starts the worker, which runs fp_read_cl</summary>
+        /// <summary>imports the chosen file: .ColumnsAndHeaderCheck copies it into the import folder and starts the worker, which runs fp_read_cl</summary>
         private void DataImportExecute(Window window)
         {
             if (_barInitWorker.IsBusy || string.IsNullOrWhiteSpace(BrowseDataImportPathText))
@@ -134,7 +134,7 @@ namespace LannoRel.ViewModel
             IsOpenFlyFpzz = _fpzzCollection.Count > 0;
         }
 
-        /// <summary>writes the rows DataImport mapped (lMSA6Im74N, columns named after T's properties) into the list's table
+        /// <summary>writes the rows DataImport mapped (ImportDataTable, columns named after T's properties) into the list's table
         /// (tabName, else the entity's name) in one batch, skipping the pass columns</summary>
         private void ImportData<T>()
         {
@@ -144,16 +144,16 @@ namespace LannoRel.ViewModel
             }
             try
             {
-                eyYAXwQbNM = InsertImportRows(C7UAm10jE3, lMSA6Im74N, _importPassColumns, tabName);
-                nEiAZDj061 = lMSA6Im74N.Rows.Count - eyYAXwQbNM;
+                eyYAXwQbNM = InsertImportRows(DataLogic, ImportDataTable, _importPassColumns, tabName);
+                nEiAZDj061 = ImportDataTable.Rows.Count - eyYAXwQbNM;
                 if (nEiAZDj061 > 0)
                 {
-                    Lr5AJmfPQO.Append("导入失败：" + tabName + "未写入数据");
+                    ErrorBuilder.Append("导入失败：" + tabName + "未写入数据");
                 }
             }
             catch (Exception ex)
             {
-                Lr5AJmfPQO.Append("导入失败：" + ex.Message);
+                ErrorBuilder.Append("导入失败：" + ex.Message);
             }
         }
 
@@ -233,18 +233,18 @@ namespace LannoRel.ViewModel
             VisibilityPrompt = Visibility.Visible;
         }
 
-        /// <summary>the check of the chosen file: .2 LoadImportData reads it and maps its headers (DataImport), writing nothing</summary>
+        /// <summary>the check of the chosen file: LoadImportData (.ReadData) reads it and maps its headers (DataImport), writing nothing</summary>
         private void VerifyImportData()
         {
             LoadImportData();
         }
 
-        /// <summary>the import of the chosen file: .2 LoadImportData reads and checks it, then .4 Import writes its rows</summary>
+        /// <summary>the import of the chosen file: LoadImportData (.ReadData) reads and checks it, then Import (.ImportAndInitialize) writes its rows</summary>
         private void fp_read_cl()
         {
-            lMSA6Im74N = null;
+            ImportDataTable = null;
             LoadImportData();
-            if (Lr5AJmfPQO.Length == 0 && lMSA6Im74N != null)
+            if (ErrorBuilder.Length == 0 && ImportDataTable != null)
             {
                 Import();
             }
@@ -332,7 +332,7 @@ namespace LannoRel.ViewModel
         internal const string InvoiceControlDC = "InvoiceControlDC";
     }
 
-    /// <summary>the signed-in user as the import reads it. The import (.2 LoadImportData) reads the user's code only as the
+    /// <summary>the signed-in user as the import reads it. The import (LoadImportData in .ReadData) reads the user's code only as the
     /// name of its column settings (013 XmlFile\EntityField.xml, Entities.InvoiceEntities/数据导入: each column's 标题 is the
     /// template's header). Nothing in this edition signs a user in (ETRIMP_Common.SysInformation.UserName is set by
     /// nothing), so the code is a fixed key: the name of the shipped settings' section, not a user's</summary>

@@ -1,4 +1,4 @@
-// Written for the build: what the VAT invoice import's built pieces (.cs, .4, .6, .8) call and no
+// Written for the build: what the VAT invoice import's built pieces (.cs, .ListViewColumns, .ColumnsAndDetection, .WindowActions) call and no
 // piece declares: the obfuscated names of its own fields (bound to the named fields they stand for,
 // or declared beside them), its commands, the file choice, the unmatched-row load, and the columns
 // the hub hands it.
@@ -25,17 +25,17 @@ namespace LannoRel.ViewModel
         // the piece's own fields under their obfuscated names
         private StringBuilder yjnavxfoFR { get { return stringBuilder; } }
 
-        private BackgroundWorker zDqaLX6a4I { get { return _worker; } set { _worker = value; } }
+        private BackgroundWorker Worker { get { return _worker; } set { _worker = value; } }
 
         private string kveaUj7PI4 { get { return _browseDataImportPathText; } }
 
-        private List<VatInvoice> lg5Py2nt6O { get { return _importDataList; } set { _importDataList = value; } }
+        private List<VatInvoice> ImportDataList { get { return _importDataList; } set { _importDataList = value; } }
 
-        private System.Collections.ObjectModel.ObservableCollection<VatInvoice> KJDP1MMlBK { get { return _importDataCollections; } set { _importDataCollections = value; } }
+        private System.Collections.ObjectModel.ObservableCollection<VatInvoice> ImportDataCollections { get { return _importDataCollections; } set { _importDataCollections = value; } }
 
         private InvoiceBizLogic RixaSpSFXN { get { return _invoiceBizLogic; } }
 
-        private InvoiceDataLogic RHcap9mqVp { get { return _invoiceDataLogic; } }
+        private InvoiceDataLogic DataLogic { get { return _invoiceDataLogic; } }
 
         private string ygdPgDojhc { get { return _failReason; } set { _failReason = value; } }
 
@@ -58,9 +58,9 @@ namespace LannoRel.ViewModel
         private bool HXHPdnMInL;
 
         /// <summary>the rows read from the chosen workbook</summary>
-        private System.Data.DataTable pePae7AR4N { get { return _importDataTable; } set { _importDataTable = value; } }
+        private System.Data.DataTable ImportDataTable { get { return _importDataTable; } set { _importDataTable = value; } }
 
-        // the handlers .2 binds, under their obfuscated names
+        // the handlers .ImportOperation binds, under their obfuscated names
         private void mhoksD8Bnp() { ShowBorderThickness(); }
 
         private void JtMknkutkc() { InfoDetect(); }
@@ -138,19 +138,19 @@ namespace LannoRel.ViewModel
             _importRowsThrough = 0;
             _importRowsError = 0;
             fh3aDymGVW.Clear();
-            if (pePae7AR4N == null || zDqaLX6a4I.CancellationPending)
+            if (ImportDataTable == null || Worker.CancellationPending)
             {
                 return;
             }
-            _importRowsThrough = ImportViewModel.InsertImportRows(RHcap9mqVp, pePae7AR4N, _importPassColumns, tabName);
-            _importRowsError = pePae7AR4N.Rows.Count - _importRowsThrough;
-            if (_importRowsThrough > 0 && _theCurrentEntityType == TheCurrentEntityType.增值税发票 && pePae7AR4N.Columns.Contains("fp_no"))
+            _importRowsThrough = ImportViewModel.InsertImportRows(DataLogic, ImportDataTable, _importPassColumns, tabName);
+            _importRowsError = ImportDataTable.Rows.Count - _importRowsThrough;
+            if (_importRowsThrough > 0 && _theCurrentEntityType == TheCurrentEntityType.增值税发票 && ImportDataTable.Columns.Contains("fp_no"))
             {
-                fh3aDymGVW.AddRange(pePae7AR4N.Rows.Cast<System.Data.DataRow>().Select(r => r["fp_no"].ToString()).Where(n => n.Length > 0));
+                fh3aDymGVW.AddRange(ImportDataTable.Rows.Cast<System.Data.DataRow>().Select(r => r["fp_no"].ToString()).Where(n => n.Length > 0));
             }
         }
 
-        // the check-detail XML reader (.7 fp_read_cl): the file read (the working copy), the store it reads and writes
+        // the check-detail XML reader (fp_read_cl in .InvoiceReadProcessing): the file read (the working copy), the store it reads and writes
         // (invoiceBizLogic = _invoiceBizLogic), what it counts, and whether invoices already kept are overwritten
         private string sFileName { get { return ocQPf4a6mL; } }
         private InvoiceBizLogic invoiceBizLogic { get { return _invoiceBizLogic; } }
@@ -160,7 +160,7 @@ namespace LannoRel.ViewModel
         private int repeatCount;
         private int importedCount;
 
-        /// <summary>runs, in one transaction, the statements whose texts .7 joined (built with their values by SpecialGsFPGLRules
+        /// <summary>runs, in one transaction, the statements whose texts .InvoiceReadProcessing joined (built with their values by SpecialGsFPGLRules
         /// and 013's GetInvoiceXmlData, kept in the store's Joined); how many ran</summary>
         private static int WriteToXMLFileData(InvoiceBizLogic store, string statements)
         {
@@ -169,7 +169,7 @@ namespace LannoRel.ViewModel
         }
 
         /// <summary>the statement, with its values, that keeps a checked invoice (Efi_M013, in force; its id is the table's own
-        /// number and fp_no the invoice number, as .7 reads them back)</summary>
+        /// number and fp_no the invoice number, as .InvoiceReadProcessing reads them back)</summary>
         private static string SpecialGsFPGLRules(InvoiceBizLogic store, VatInvoice invoice)
         {
             return store.Joined.Add("insert into Efi_M013 (PZ_NUMBER, fp_no, ZP_NUMBER, fp_date, seller, amount, tax, check_date, check_code, IntState) values (?, ?, ?, ?, ?, ?, ?, ?, ?, '1')",
@@ -297,7 +297,7 @@ namespace SeldaLix
 
 namespace LannoRel.ViewModel
 {
-    /// <summary>Written for the build: the import's name for the export invoice type, whose column rules .3 DataImport applies
+    /// <summary>Written for the build: the import's name for the export invoice type, whose column rules DataImport (.DataImport) applies
     /// to it only (the header row ReadData finds, the invoice-amount and quantity columns), as the list import's DataImport
     /// applies its own to 出口发票; VAT invoice rows carry none of those columns.</summary>
     internal static class CurrentEntityType

@@ -1,0 +1,94 @@
+using ETRIMP_Common;
+using SeldaLix;
+using System;
+using System.Linq;
+using System.Windows;
+using System.IO;
+using LannoRel.Model;
+using ElraDor.Helper;
+using Entities.InvoiceEntities;
+
+
+namespace LannoRel.ViewModel
+{
+    public partial class WPF_GBExportInvoiceViewModel : ObservableObject
+    {
+        /// <summary>
+        /// Returns without exporting when the export folder is empty; a missing folder is created
+        /// before the export starts.
+        /// </summary>
+        private void BeginExport(Window window)
+        {
+            try
+            {
+                if (string.IsNullOrEmpty(JAJCFb8sQM))
+                    return;
+                if (!Directory.Exists(JAJCFb8sQM))
+                {
+                    // Create the folder first so the export never writes into a path that does not
+                    // exist.
+                    OR61lGlBiaaQOkdjKuA(new DirectoryInfo(JAJCFb8sQM));
+                }
+                // Keep the window before starting, since the export work that follows may refer to
+                // it.
+                yLKCRcuehM = window;
+                gZq5pYqurU();
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.WriteExceptionLog(ex, StringResources.HiddenStrings.Get(25708));
+            }
+        }
+
+        private void CancelExport(Window window)
+        {
+            if (Worker != null && iuWRP2l9GRjguYo6bN4(Worker))
+            {
+                // Cancels only a running worker; the window still closes with a false result
+                // either way.
+                Worker.CancelAsync();
+            }
+            if (window != null)
+            {
+                window.DialogResult = false;
+            }
+        }
+
+        #region 初始化窗体
+        private void Initial(Window window)
+        {
+            ShowErrorText = "";
+            ExportCountText = "";
+            // These checks run only when this flag is set; the export path is set in every case.
+            if (h8aCQ9OVkP)
+            {
+                if (DFXCjdZpKD == null || !DFXCjdZpKD.Any())
+                {
+                    ShowErrorText = StringResources.HiddenStrings.Get(25732);
+                    return;
+                }
+                if (DFXCjdZpKD.Count(db => tMtbpWXk2gvHMLdkuGI(juA2tMlYMETs4FlPsrS(db), "A")) > 0)
+                {
+                    ShowErrorText = StringResources.HiddenStrings.Get(25764);
+                    return;
+                }
+                DkfpExportViewModel.instance.ZdkpSysinf = DataLogic.QueryData<zdkpsysinf_info>("sel_zdkpsysinf", "");
+                // Only the first settings row is read; an empty result throws here.
+                if (!DkfpExportViewModel.instance.ZdkpSysinf.First().xml_flag
+                    && string.IsNullOrEmpty((string)gUvxcJXbtOBSt41tsET(DkfpExportViewModel.instance.ZdkpSysinf.First())))
+                {
+                    ShowErrorText = "添加功能被禁用！";
+                    return;
+                }
+            }
+            this.ExportPath = (string)AiYertXOh95FfvTTS2N(DataLogic);
+            // Falls back to the default export path when the stored one is empty.
+            if (string.IsNullOrEmpty(JAJCFb8sQM))
+            {
+                this.ExportPath = GetDataExportPath();
+            }
+            this.IsOpenPath = true;
+        }
+        #endregion
+    }
+}
