@@ -1,4 +1,4 @@
-// The quick declaration's result and print page (pieces .2, .3 and IntelligentReportDeclareViewModel.cs, the
+// The quick declaration's result and print page (pieces .ResultFormAndPrint, .CallProxies and IntelligentReportDeclareViewModel.cs, the
 // same class under its readable name): the state, lists and helpers those pieces use and no file declares,
 // written from their uses. Texts that the pieces look up by number come from the hidden-string provider
 // (empty). The obfuscator's start and constructor hooks have nothing to start here.

@@ -3,7 +3,7 @@ namespace RDHmbVH6IIATiMqtSS
     /// <summary>
     /// The quick-declaration page object the main view model hands its settings to
     /// (IntegrationPlatViewModel QuickDeclarationCommand, which then starts DeclareSummary): the shared
-    /// instance and the four settings (the built pieces .2/.3/IntelligentReportDeclareViewModel read them as strings).
+    /// instance and the four settings (the built pieces .ResultFormAndPrint/.CallProxies/IntelligentReportDeclareViewModel read them as strings).
     /// </summary>
     internal partial class OZQjtO0yRUyiVVdacV : ElraDor.Helper.ObservableObject
     {

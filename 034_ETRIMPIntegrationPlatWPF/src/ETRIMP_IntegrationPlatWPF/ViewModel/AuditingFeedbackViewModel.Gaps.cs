@@ -1,7 +1,7 @@
 // Written for the build: what the audit-feedback page's pieces use and no file declares - the obfuscated backing
 // fields, closure classes, predicates and handlers (typed and written from their uses), the page's logic object
 // (LICSzjNSqt: 011's IntelligentBussinessInformationCheckScore, which holds the feedback reads), and the command
-// handlers of the MilaVik piece .7, each pointed at the piece method that does the job under another name.
+// handlers of the MilaVik piece .TableUpdate, each pointed at the piece method that does the job under another name.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -129,7 +129,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             Application.Current.Dispatcher.Invoke(action);
         }
 
-        // the commands of MilaVik piece .7
+        // the commands of MilaVik piece .TableUpdate
         private void InputPwd() { UpdateFeedbackInformation(); }
         private void Browse_Click() { ReadInAuditingFeedbackDirectory(); }
         private void btnVerifyDirectory_Click(Window w) { ReadInAuditingFeedbackFile(w); }

@@ -1,4 +1,4 @@
-// Written for the build: what the audit-feedback page's read of the SC/WM result XML (pieces E .2-.9, M .2-.6) uses and no
+// Written for the build: what the audit-feedback page's read of the SC/WM result XML (pieces E .2-.9, M .ReadProduceXml, .StatusUpdates, .ControlLookups, .ColumnHelpers, .FeedbackXmlUpdate) uses and no
 // file declares - obfuscated fields (typed by their uses), small helpers named by the callers, and plain stand-ins for
 // another product's helpers (the subscription check's device validation refuses: no device is found here).
 using System;
@@ -24,7 +24,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// <summary>the map of declaration node names to the e-tax column names</summary>
         private readonly ColumnNameMap HdJA6Cn972 = new ColumnNameMap();
 
-        /// <summary>writes the rows read for one table to the local database (M .7 Update); NeedUpd and sb_ym: the rows are inserted as read</summary>
+        /// <summary>writes the rows read for one table to the local database (M .TableUpdate Update); NeedUpd and sb_ym: the rows are inserted as read</summary>
         public void Update_vfp(DataTable dt, string TabName, ref bool bTran, bool NeedUpd, string sb_ym)
         {
             Update(dt, TabName, ref bTran);

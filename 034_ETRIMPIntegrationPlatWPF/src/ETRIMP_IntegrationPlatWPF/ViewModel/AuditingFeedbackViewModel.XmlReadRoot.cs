@@ -1,4 +1,4 @@
-// Written for the build: what the root of the result-XML read (E .2 ProcessAuditFeedback, M .2 Read_SCNewXML) uses and no file
+// Written for the build: what the root of the result-XML read (E .2 ProcessAuditFeedback, M .ReadProduceXml Read_SCNewXML) uses and no file
 // declares: the read's inputs (obfuscated fields, typed by their uses; no file assigns them: the step that prepares a read is
 // not in the first commit), the hidden-string lookup kcJG7Bb69E (returns string.Empty: no strings, no decoder), and helpers.
 using System;

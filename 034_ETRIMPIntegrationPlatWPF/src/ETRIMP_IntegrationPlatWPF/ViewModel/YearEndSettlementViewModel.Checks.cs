@@ -1,7 +1,7 @@
 // The year-end page's check items and their run, which no built piece installs: the bill-count step of
 // piece .2 (CheckDeclareBillCount) and the check steps of piece .3 (the closure dgDS3LnoYuqlEgKklUe: agency-certificate counts, tax-refund amounts, write-off
 // account set, written-off) are placed in CheckModels in the layouts the steps index, over last
-// year; the page's runner (M .2: CheckingCommand -> CheckAssemblyThread; a step that leaves Lu7wjvKtuK set stops
+// year; the page's runner (M .CheckProgress: CheckingCommand -> CheckAssemblyThread; a step that leaves Lu7wjvKtuK set stops
 // the run) runs them. Written from the steps' uses: the closure's fields and the detail/adding closures the steps create.
 using System;
 using System.Collections.ObjectModel;

@@ -139,7 +139,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             GotoAuditingFeedback();
         }
 
-        /// <summary>撤销申报: the first commit's ReRequestPayment (M .5) checks the ticked rows and takes their sq_date</summary>
+        /// <summary>撤销申报: the first commit's ReRequestPayment (M .RelationUpdates) checks the ticked rows and takes their sq_date</summary>
         private void CxDeclareMethod(MetroWindow window)
         {
             ReRequestPayment(window);

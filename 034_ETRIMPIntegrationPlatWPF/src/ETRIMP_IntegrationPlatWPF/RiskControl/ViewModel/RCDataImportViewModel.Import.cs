@@ -15,9 +15,9 @@ using WelveLio;
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     /// <summary>
-    /// The members the import pieces (M .cs constructor/worker, M .4 commands, E .2 properties,
+    /// The members the import pieces (M .cs constructor/worker, M .DispatchAndDialogs commands, E .2 properties,
     /// E .3 lookup tables, E .6 risk lookups) use and none declares: their backing fields, the two
-    /// steps M .4 calls, the commands the window's buttons bind, and the worker's DoWork, which
+    /// steps M .DispatchAndDialogs calls, the commands the window's buttons bind, and the worker's DoWork, which
     /// reads the chosen Excel sheet into the page's table.
     /// </summary>
     public partial class RCDataImportViewModel
@@ -65,13 +65,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         private List<RiskInfo> _riskinfos { get { return YyoKBHvd5f; } }
         private RiskControlBizLogic RiskControlBiz { get { return QgAox2dia8; } }
 
-        /// <summary>选择文件 (M .4 OnDispatch)</summary>
+        /// <summary>选择文件 (M .DispatchAndDialogs OnDispatch)</summary>
         private void Jr2o6aRblX()
         {
             OpenFileDialog();
         }
 
-        /// <summary>开始导入 (M .4 StartImport)</summary>
+        /// <summary>开始导入 (M .DispatchAndDialogs StartImport)</summary>
         private void rrEoqxxiwI()
         {
             dataimport();

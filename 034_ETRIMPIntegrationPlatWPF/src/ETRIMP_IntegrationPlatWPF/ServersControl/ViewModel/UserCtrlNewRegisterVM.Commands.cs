@@ -1,6 +1,6 @@
 // The command methods the MilaVik constructor of the registration view model binds (the filing ones go to .5's
 // FilingClick/OpenFileFill/OpenFloder), the connection state of
-// the closure (MilaVik .2), the count-down handler and the steps .3/.4 call, written from those uses.
+// the closure (MilaVik .ConnectState), the count-down handler and the steps .3/.4 call, written from those uses.
 // Licence / sign-in members here are plain stand-ins that REFUSE: VerifyAuthorizationFile and
 // UnitMemberIsLogin answer false, string.UnsafeCodeHide decodes nothing (throws inside the caller's try, so the
 // chosen file is dropped), PasswordEncrypt is the suite's MD5 (CommonFunctions.StringToMD5Hash, as LoginHelpers).
@@ -23,7 +23,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         private void ServerRegist() { FilingClick(); }
         private void LoginSetting() { SwitchLoginView(); }
         private void ReturnPreviousPage() { ReturnButton(); }
-        /// <summary>user management: connection state 5 of MilaVik .2 (UserManagerVisibility, the user list reloaded)</summary>
+        /// <summary>user management: connection state 5 of MilaVik .ConnectState (UserManagerVisibility, the user list reloaded)</summary>
         private void UserManager() { SetDLGridVisible(5); }
         /// <summary>from the company (customer-file, khda) list back to the user list: state 5</summary>
         private void KhdaToUser() { SetDLGridVisible(5); }
@@ -39,7 +39,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         private void MultiUserRegister() { AuthenticationButton(); }
         private void SecondPreviousPage() { CancelButton(); }
 
-        /// <summary>the count-down of the verification code (MilaVik .2 names it sF06yjiDOKU)</summary>
+        /// <summary>the count-down of the verification code (MilaVik .ConnectState names it sF06yjiDOKU)</summary>
         private void sF06yjiDOKU(object sender, System.Timers.ElapsedEventArgs e) { CountdownTimer_Elapsed(sender, e); }
 
         /// <summary>the login state of the program after registration</summary>

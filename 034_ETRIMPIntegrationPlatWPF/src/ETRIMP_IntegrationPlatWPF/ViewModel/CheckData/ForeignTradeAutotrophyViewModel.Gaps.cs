@@ -32,7 +32,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// <summary>The task of the running check (the first step registers it in WaitTaskingList).</summary>
         internal Task CurrentTask;
 
-        /// <summary>The chain's step tasks (MilaVik .4's Continue* methods register each in WaitTaskingList).</summary>
+        /// <summary>The chain's step tasks (MilaVik .CheckContinuations's Continue* methods register each in WaitTaskingList).</summary>
         private Task _customsDeclarationTask;
         private Task _exportInvoiceTask;
         private Task _purchaseInvoiceTask;
@@ -113,7 +113,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
         /// <summary>
         /// 查看发票详细清单 of the export-invoice step (ball 3): the list lines without an export invoice number
-        /// (ckfphEmptyList) in WinExportViewDetails, as MilaVik .3's InvoicePageCommand hands them over (BgdList,
+        /// (ckfphEmptyList) in WinExportViewDetails, as MilaVik .PageCommands's InvoicePageCommand hands them over (BgdList,
         /// period, batch); SelectData puts them in the window's list.
         /// </summary>
         private void ShowExportInvoiceDetails()
@@ -191,7 +191,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         }
         #endregion
 
-        #region The data step (.6) and the risk step (MilaVik .2)
+        #region The data step (.6) and the risk step (MilaVik .FxfkCheck)
         private void WriteErrorLog(Exception ex, string message)
         {
             ElraDor.LogTools.LogHelper.WriteErrorLog(ex, message);
@@ -294,7 +294,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         }
         #endregion
 
-        /// <summary>The risk step's switches and number reading (MilaVik .2).</summary>
+        /// <summary>The risk step's switches and number reading (MilaVik .FxfkCheck).</summary>
         private static class Extension
         {
             /// <summary>0: the second customs-code risk rule runs (nothing sets another value).</summary>
@@ -375,7 +375,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// <summary>
         /// Starts the page's check the way its pieces chain it: the first step (CheckTaskContext.RunCheck, .13:
         /// the declared-status check, then the ledger check of ball 1), then each step of the chain in the order
-        /// and at the progress values of MilaVik piece .4's Continue* methods. A declared batch stops the run
+        /// and at the progress values of MilaVik piece .CheckContinuations's Continue* methods. A declared batch stops the run
         /// before it starts (CheckSbTssb, .2), unless the hub runs a rapid declaration. The run is not awaited
         /// (as the agency page's): each step checks the shared token.
         /// </summary>
@@ -433,7 +433,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             return Task.FromResult(Tuple.Create(true, new List<BallInformationDataBase>()));
         }
 
-        /// <summary>The chain's steps after the first (balls 2 ...), each after the one before, in MilaVik .4's order.</summary>
+        /// <summary>The chain's steps after the first (balls 2 ...), each after the one before, in MilaVik .CheckContinuations's order.</summary>
         private Task ChainSteps(Task first, CancellationTokenSource source)
         {
             _customsDeclarationTask = first.ContinueWith(t => RunStep(_customsDeclarationTask, 20d, () => CustomsDeclarationCheck_new(source)));
@@ -444,7 +444,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             _quantitativeAssociationTask = _purchaseInvoiceTask.ContinueWith(t => RunStep(_quantitativeAssociationTask, 55d, () => ReportQueryStandsNowhere(BallEntity6, source)));
             _costsInForeignExchangeTask = _quantitativeAssociationTask.ContinueWith(t => RunStep(_costsInForeignExchangeTask, 65d, () => CostsInTermsOfForeignExchangeCheck(source)));
             _dataCheckTask = _costsInForeignExchangeTask.ContinueWith(t => RunStep(_dataCheckTask, 75d, () => ReportQueryStandsNowhere(BallEntity8, source)));
-            // The risk step (ball 12) follows only where its ball is shown (as MilaVik .4's ContinueTshz decides).
+            // The risk step (ball 12) follows only where its ball is shown (as MilaVik .CheckContinuations's ContinueTshz decides).
             _fxfkTask = _dataCheckTask.ContinueWith(t =>
             {
                 if (ETRIMP_Common.GlobalSystemParam.HdqkBallVisibility == System.Windows.Visibility.Visible)
@@ -465,7 +465,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             ChangeBallActionAndColor(ball, ActionEnum.Finish, BallColorEnum.Gray);
         }
 
-        /// <summary>One step as MilaVik .4's Continue* methods run it: registered as the waited task, progress set, then the step.</summary>
+        /// <summary>One step as MilaVik .CheckContinuations's Continue* methods run it: registered as the waited task, progress set, then the step.</summary>
         private void RunStep(Task stepTask, double progress, Action step)
         {
             WaitTaskingList.Clear();
@@ -552,7 +552,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
     /// </summary>
     internal static class ForeignTradeAutotrophyLogicExtensions
     {
-        /// <summary>Whether the run was cancelled (the risk step (MilaVik .2) asks the shared token about its own).</summary>
+        /// <summary>Whether the run was cancelled (the risk step (MilaVik .FxfkCheck) asks the shared token about its own).</summary>
         internal static bool Cancellation(this CancellationTokenSource shared, CancellationTokenSource own)
         {
             return own != null && own.IsCancellationRequested;

@@ -1,6 +1,6 @@
 // The import window's business type as the overdue page hands it over (OverdueViewModel.7
-// SetImportTag): the tag of the records the file is read into. Repeated from the left-out piece .2;
-// delete this part when .2 comes in.
+// SetImportTag): the tag of the records the file is read into. Repeated from the left-out piece .PropertiesAndConstructor;
+// delete this part when .PropertiesAndConstructor comes in.
 namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 {
     public partial class OverdueImportViewModel
