@@ -1,11 +1,11 @@
 // The hidden-string lookup provider that the code of this program calls by number
-// (odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(int)) and that the repository lacks.
+// (StringResources.HiddenStrings.Get(int)) and that the repository lacks.
 // It holds no strings and no decoder: every lookup returns string.Empty.
-namespace odhfId6bTnXywlA2FQ8
+namespace StringResources
 {
-    public static class HeciA96vl6Zybd49vbb
+    public static class HiddenStrings
     {
-        public static string b1uqHlraF03(int id)
+        public static string Get(int id)
         {
             return string.Empty;
         }

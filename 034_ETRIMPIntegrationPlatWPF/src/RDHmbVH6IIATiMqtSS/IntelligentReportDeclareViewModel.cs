@@ -250,7 +250,7 @@ namespace RDHmbVH6IIATiMqtSS
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static object GetString(int id) {
-                return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+                return StringResources.HiddenStrings.Get(id);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]

@@ -58,9 +58,9 @@ namespace RDHmbVH6IIATiMqtSS
         public string Path { get { return path; } set { path = value; RaisePropertyChanged("Path"); } }
 
         /// <summary>hidden-string lookup (the suite's provider: empty)</summary>
-        internal static object TewvYLm8pLfKY7DT5UL(int id)
+        internal static object HiddenString(int id)
         {
-            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+            return StringResources.HiddenStrings.Get(id);
         }
 
         /// <summary>the result table of the declaration is shown as the declared reports</summary>
@@ -133,7 +133,7 @@ namespace RDHmbVH6IIATiMqtSS
         /// <summary>the report's row filter / kind argument (its text is a hidden string: empty, i.e. all rows)</summary>
         private static string sUM0VojSyl(string reportCode)
         {
-            return (string)TewvYLm8pLfKY7DT5UL(92456);
+            return (string)HiddenString(92456);
         }
 
         /// <summary>the report's parameters: each field of the first row of the company's common-report settings</summary>

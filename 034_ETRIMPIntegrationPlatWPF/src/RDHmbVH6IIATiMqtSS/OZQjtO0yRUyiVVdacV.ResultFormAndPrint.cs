@@ -17,7 +17,7 @@ namespace RDHmbVH6IIATiMqtSS
         private void cCU0e01ueY(DataTable table)
         {
             DeclareResultForm.Clear();
-            wTmsg7mJjM2DxafIbhk(table.DefaultView, TewvYLm8pLfKY7DT5UL(91916));
+            wTmsg7mJjM2DxafIbhk(table.DefaultView, HiddenString(91916));
             // The table is rebuilt from its view so the rows below follow the view's filter and
             // sort, not the original row order.
             table = table.DefaultView.ToTable();
@@ -32,7 +32,7 @@ namespace RDHmbVH6IIATiMqtSS
                 // part of a longer one does not match.
                 if (kDdBBQmGVEyStPO1R4p(form) > 0 &&
                     fvEmHXmvFVk8fUkyNDU(OvweVqUUCq,
-                        (string)TewvYLm8pLfKY7DT5UL(16340) + form.IO14vFPKef + (string)TewvYLm8pLfKY7DT5UL(16340)))
+                        (string)HiddenString(16340) + form.IO14vFPKef + (string)HiddenString(16340)))
                     eIKCCAmPDH1NXLBYOLK(form, Visibility.Visible);
                 else
                     eIKCCAmPDH1NXLBYOLK(form, Visibility.Collapsed);
@@ -122,9 +122,9 @@ namespace RDHmbVH6IIATiMqtSS
                                     if (kDdBBQmGVEyStPO1R4p(form) <= 0) continue;
                                     // In submit mode these three codes are never collected, even
                                     // with a count above zero.
-                                    if (form.IO14vFPKef == (string)TewvYLm8pLfKY7DT5UL(4948) ||
-                                        form.IO14vFPKef == (string)TewvYLm8pLfKY7DT5UL(6878) ||
-                                        form.IO14vFPKef == (string)TewvYLm8pLfKY7DT5UL(91944)) continue;
+                                    if (form.IO14vFPKef == (string)HiddenString(4948) ||
+                                        form.IO14vFPKef == (string)HiddenString(6878) ||
+                                        form.IO14vFPKef == (string)HiddenString(91944)) continue;
                                     var structureSet = (DataSet)aGlsIXmq5YMGX8Sqw7p(xpZermitWQ,
                                         OWi0b10Oro(form.IO14vFPKef), cp0ejRGr3H);
                                     I4D0fc2LIa(structureSet, form.IO14vFPKef);
@@ -146,16 +146,16 @@ namespace RDHmbVH6IIATiMqtSS
                                     // visible in the list: a count above zero and the code wrapped
                                     // in the marker on both sides.
                                     if (!fvEmHXmvFVk8fUkyNDU(OvweVqUUCq,
-                                            (string)TewvYLm8pLfKY7DT5UL(16340) + form.IO14vFPKef +
-                                            (string)TewvYLm8pLfKY7DT5UL(16340))) continue;
+                                            (string)HiddenString(16340) + form.IO14vFPKef +
+                                            (string)HiddenString(16340))) continue;
                                     DataSet inputSet;
                                     // This code is read through a query and a view; all other
                                     // codes go through the call with the @ZLLX parameter.
-                                    if (form.IO14vFPKef == (string)TewvYLm8pLfKY7DT5UL(14712))
+                                    if (form.IO14vFPKef == (string)HiddenString(14712))
                                     {
                                         inputSet = new DataSet();
                                         var queryResult = (DataSet)FBvbKbvrkgcFWa0NtGu(xpZermitWQ,
-                                            (string)TewvYLm8pLfKY7DT5UL(92456), OWi0b10Oro(form.IO14vFPKef), "");
+                                            (string)HiddenString(92456), OWi0b10Oro(form.IO14vFPKef), "");
                                         var view = new DataView(queryResult.Tables[0]);
                                         pju26ovJLcjQa6rtylW(view, sUM0VojSyl(form.IO14vFPKef));
                                         // OriginalRows keeps rows as first loaded, so rows added
@@ -176,11 +176,11 @@ namespace RDHmbVH6IIATiMqtSS
                                     // For codes in this second list, the call runs again with the
                                     // fragment removed from the code, so the table gets a second
                                     // pass.
-                                    if (fvEmHXmvFVk8fUkyNDU(TewvYLm8pLfKY7DT5UL(92482),
-                                            (string)TewvYLm8pLfKY7DT5UL(16340) + form.IO14vFPKef +
-                                            (string)TewvYLm8pLfKY7DT5UL(16340)))
+                                    if (fvEmHXmvFVk8fUkyNDU(HiddenString(92482),
+                                            (string)HiddenString(16340) + form.IO14vFPKef +
+                                            (string)HiddenString(16340)))
                                         W1SGhUvygp9FxAeF708(inputSet.Tables[0],
-                                            form.IO14vFPKef.Replace((string)TewvYLm8pLfKY7DT5UL(92590), ""));
+                                            form.IO14vFPKef.Replace((string)HiddenString(92590), ""));
                                     HDLexrbxn4.Add(new PrintCollectionEntity
                                     {
                                         reportCode = form.IO14vFPKef,

@@ -88,7 +88,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             // Every lookup goes through this one method, so callers cast the object it returns to
             // the type they need.
-            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+            return StringResources.HiddenStrings.Get(id);
         }
     }
 }

@@ -38,11 +38,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             cfU6RdACQsD();
             // Option values are read before any branding decision, because the later title and
             // visibility branches depend on these global flags.
-            GlobalSystemParam.CAGJCompanyUsing = N4NMig4nDxeZqE7R6wTU(new OptionXmlCommon(), BJVRr247p1g0OxhFtlE8(184744));
-            wIp44Q4nHakl6tFCKTef(N4NMig4nDxeZqE7R6wTU(new OptionXmlCommon(), BJVRr247p1g0OxhFtlE8(184780)));
-            xrE37S4nul5wsdAVLrMQ(KwUgt34nNlQSBUSbdkYe(VXKDPs4n87ERETA2MWl1(new OptionXmlCommon(), BJVRr247p1g0OxhFtlE8(184792))));
-            QW5hFV4npaY3pZmR30ZZ(KwUgt34nNlQSBUSbdkYe(VXKDPs4n87ERETA2MWl1(new OptionXmlCommon(), BJVRr247p1g0OxhFtlE8(184886))));
-            OCt1UA4nfJLPSfI56pZg(KwUgt34nNlQSBUSbdkYe(VXKDPs4n87ERETA2MWl1(new OptionXmlCommon(), BJVRr247p1g0OxhFtlE8(184980))));
+            GlobalSystemParam.CAGJCompanyUsing = N4NMig4nDxeZqE7R6wTU(new OptionXmlCommon(), HiddenString(184744));
+            wIp44Q4nHakl6tFCKTef(N4NMig4nDxeZqE7R6wTU(new OptionXmlCommon(), HiddenString(184780)));
+            xrE37S4nul5wsdAVLrMQ(KwUgt34nNlQSBUSbdkYe(VXKDPs4n87ERETA2MWl1(new OptionXmlCommon(), HiddenString(184792))));
+            QW5hFV4npaY3pZmR30ZZ(KwUgt34nNlQSBUSbdkYe(VXKDPs4n87ERETA2MWl1(new OptionXmlCommon(), HiddenString(184886))));
+            OCt1UA4nfJLPSfI56pZg(KwUgt34nNlQSBUSbdkYe(VXKDPs4n87ERETA2MWl1(new OptionXmlCommon(), HiddenString(184980))));
 
             // Branding order matters. The default images come first, a company-specific title can
             // then override them, and the Yxts version is applied last so its title, icon and
@@ -55,13 +55,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
             if (GlobalSystemParam.CAGJCompanyUsing)
             {
-                D8a2LV4nTdcalrSODGpK(BJVRr247p1g0OxhFtlE8(185224));
+                D8a2LV4nTdcalrSODGpK(HiddenString(185224));
             }
 
             if (GlobalSystemParam.IsYxtsVersion)
             {
                 D8a2LV4nTdcalrSODGpK(TitleNameEnum.YXTSMain.ToString()); //云协通主页的标题
-                Ccix5N4nbheTT6brsn95(BJVRr247p1g0OxhFtlE8(185256));
+                Ccix5N4nbheTT6brsn95(HiddenString(185256));
                 TitleICONSource = new BitmapImage(new Uri("Resources/Alvorio.png", UriKind.Relative));
                 WizardVisibility = Visibility.Collapsed;
                 BtnFeedbackVisibility = Visibility.Collapsed;
@@ -72,27 +72,27 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 KfrxVisibility = Visibility.Collapsed;
             }
 
-            CopyRight = string.Concat(BJVRr247p1g0OxhFtlE8(154836), BT44lE4nsE5JdpJJ78xC(), BJVRr247p1g0OxhFtlE8(154850));
+            CopyRight = string.Concat(HiddenString(154836), BT44lE4nsE5JdpJJ78xC(), HiddenString(154850));
             QyTGiH4ngJAT8Kh1MBTZ();
 
             // Without encryption info the application cannot go on, so it shows the message, calls
             // BU1db04ne6X1bqNmLxR9(0) and returns before any login view is chosen.
             if (GlobalSystemParam.EncryptInfo == null)
             {
-                ETRIMP_MessageBoxWPF.Show(null, string.Concat(BJVRr247p1g0OxhFtlE8(185286), yy3kRf4nBYelVhMSgASv(), BJVRr247p1g0OxhFtlE8(185324)), ETRIMP_MessageBoxCaption.Administrator, ETRIMP_MessageBoxIcon.Message, ETRIMP_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, string.Concat(HiddenString(185286), yy3kRf4nBYelVhMSgASv(), HiddenString(185324)), ETRIMP_MessageBoxCaption.Administrator, ETRIMP_MessageBoxIcon.Message, ETRIMP_MessageBoxButtons.OK);
                 BU1db04ne6X1bqNmLxR9(0);
                 return;
             }
 
             // A null result from this check only makes the network-state indicator visible.
             // Startup still continues.
-            if (CJf8yI4nj5yOZfTrustu(new InterfaceClassLibrary(), BJVRr247p1g0OxhFtlE8(57944)) == null)
+            if (CJf8yI4nj5yOZfTrustu(new InterfaceClassLibrary(), HiddenString(57944)) == null)
             {
                 NetState = Visibility.Visible;
             }
 
-            _FristStart = bjCJij4nmFetY8wG88Rw(new OptionXMLManager(), BJVRr247p1g0OxhFtlE8(185330));
-            GlobalSystemParam.IsAnyCompanyLogin = KwUgt34nNlQSBUSbdkYe(VXKDPs4n87ERETA2MWl1(new OptionXmlCommon(), BJVRr247p1g0OxhFtlE8(60846)));
+            _FristStart = bjCJij4nmFetY8wG88Rw(new OptionXMLManager(), HiddenString(185330));
+            GlobalSystemParam.IsAnyCompanyLogin = KwUgt34nNlQSBUSbdkYe(VXKDPs4n87ERETA2MWl1(new OptionXmlCommon(), HiddenString(60846)));
 
             // On a first start the registration view is shown instead of login. The SJZS startup
             // argument takes a separate path and returns early.
@@ -119,7 +119,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             if (!Enum.TryParse(_optionXmlCommon.GetNodeValue("//GlobalLoginInformation//LoginStatus"), out GlobalSystemParam.CurrentLoginStatus))
             {
                 GlobalSystemParam.CurrentLoginStatus = LoginStatus.Login;
-                hNAIS54d8p21xET7Nk5j(_optionXmlCommon, BJVRr247p1g0OxhFtlE8(180232), BJVRr247p1g0OxhFtlE8(185402), GlobalSystemParam.CurrentLoginStatus.ToString());
+                hNAIS54d8p21xET7Nk5j(_optionXmlCommon, HiddenString(180232), HiddenString(185402), GlobalSystemParam.CurrentLoginStatus.ToString());
             }
 
             // Only the Login and Continue statuses run this check. When it fails, the application
@@ -129,7 +129,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 if (LBrT8V47YeqCeNikZyo6(Ry4GRN47vkXtww7mHQgN(bPDD0B47mNtP8ycm225p(I2IKPx47jB9BqELdIobY()), GlobalSystemParam.LocalBaseName))
                     && !RlZcwP4nVIYKkrbw9PYF(c2l6LOjAqb6, ""))
                 {
-                    ETRIMP_MessageBoxWPF.Show(null, string.Concat(BJVRr247p1g0OxhFtlE8(185428), yy3kRf4nBYelVhMSgASv(), BJVRr247p1g0OxhFtlE8(185324)), ETRIMP_MessageBoxCaption.Administrator, ETRIMP_MessageBoxIcon.Message, ETRIMP_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, string.Concat(HiddenString(185428), yy3kRf4nBYelVhMSgASv(), HiddenString(185324)), ETRIMP_MessageBoxCaption.Administrator, ETRIMP_MessageBoxIcon.Message, ETRIMP_MessageBoxButtons.OK);
                     BU1db04ne6X1bqNmLxR9(0);
                     return;
                 }
@@ -152,7 +152,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 }
                 catch
                 {
-                    Y5Eewq4nCklwwQDiND4m(BJVRr247p1g0OxhFtlE8(185458));
+                    Y5Eewq4nCklwwQDiND4m(HiddenString(185458));
                 }
             }
 
@@ -182,7 +182,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             // used instead.
             if (EF6u0M4cPMGaqqeeXYJ3(nodeText))
             {
-                nodeText = (string)kilTqm4cq2uFE1CfgNGS(new OptionXMLManager(), BJVRr247p1g0OxhFtlE8(59486));
+                nodeText = (string)kilTqm4cq2uFE1CfgNGS(new OptionXMLManager(), HiddenString(59486));
             }
             Dg2jMf4nhl9InOTdfLTA(jMh6LcM46EN, nodeText);
 
@@ -316,7 +316,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void HandleException(Exception ex, string endpoints)
         {
-            ziKHq54dlqqEXGTalovR(ex, BJVRr247p1g0OxhFtlE8(185548));
+            ziKHq54dlqqEXGTalovR(ex, HiddenString(185548));
 
             // This method can be reached from a non-UI thread, so the failure notice is marshalled
             // onto the dispatcher. Invoke blocks the caller until the notice has been handled.
@@ -355,10 +355,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 if (GetDbMinimumVersionCompare())
                 {
                     bool isValueGot;
-                    if (!c2l6LOjAqb6.IsExistStatementOfBalanceSheet((string)BJVRr247p1g0OxhFtlE8(185582), "1.0"))
+                    if (!c2l6LOjAqb6.IsExistStatementOfBalanceSheet((string)HiddenString(185582), "1.0"))
                     {
                         isValueGot = false;
-                        if (Ah0Qd64c1ByTBCiV445Z(SGGlB346n7flMlYMs9bg(c2l6LOjAqb6, ""), BJVRr247p1g0OxhFtlE8(182134)))
+                        if (Ah0Qd64c1ByTBCiV445Z(SGGlB346n7flMlYMs9bg(c2l6LOjAqb6, ""), HiddenString(182134)))
                         {
                             isValueGot = true;
                         }

@@ -160,7 +160,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             return Fc26La1sCH8 == null;
         }
 
-        private static string BJVRr247p1g0OxhFtlE8(int id)
+        private static string HiddenString(int id)
         {
             return (string)GetString(id);
         }

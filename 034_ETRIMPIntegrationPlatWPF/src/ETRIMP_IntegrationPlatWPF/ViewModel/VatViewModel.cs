@@ -28,7 +28,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 }
                 set {
                     this.showAll = value;
-                    this.RaisePropertyChanged(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(139596));
+                    this.RaisePropertyChanged(StringResources.HiddenStrings.Get(139596));
                 }
             }
             
@@ -38,7 +38,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 }
                 set {
                     this.nsbEntity = value;
-                    this.RaisePropertyChanged(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(139614));
+                    this.RaisePropertyChanged(StringResources.HiddenStrings.Get(139614));
                 }
             }
             
@@ -48,7 +48,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 }
                 set {
                     this.ydts = value;
-                    this.RaisePropertyChanged(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(139636));
+                    this.RaisePropertyChanged(StringResources.HiddenStrings.Get(139636));
                 }
             }
             
@@ -94,21 +94,21 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             private System.Collections.Generic.Dictionary<string, string> GetColumnFormats()
             {
                 System.Collections.Generic.Dictionary<string, string> columnFormats = new System.Collections.Generic.Dictionary<string, string>();
-                columnFormats.Add(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(19244), odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(139648));
-                columnFormats.Add(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(139684), odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(139702));
-                columnFormats.Add(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(139756), odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(139768));
-                columnFormats.Add(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(139806), odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(139822));
-                columnFormats.Add(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(139860), odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(139872));
-                columnFormats.Add(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(139910), odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(139922));
-                columnFormats.Add(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(139960), odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(139984));
-                columnFormats.Add(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(140024), odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(139702));
-                columnFormats.Add(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(140048), odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(140064));
-                columnFormats.Add(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(140102), odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(140114));
-                columnFormats.Add(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(140152), odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(140166));
-                columnFormats.Add(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(140204), odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(140218));
-                columnFormats.Add(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(140256), odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(140268));
-                columnFormats.Add(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(140306), odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(140322));
-                columnFormats.Add(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(31610), "");
+                columnFormats.Add(StringResources.HiddenStrings.Get(19244), StringResources.HiddenStrings.Get(139648));
+                columnFormats.Add(StringResources.HiddenStrings.Get(139684), StringResources.HiddenStrings.Get(139702));
+                columnFormats.Add(StringResources.HiddenStrings.Get(139756), StringResources.HiddenStrings.Get(139768));
+                columnFormats.Add(StringResources.HiddenStrings.Get(139806), StringResources.HiddenStrings.Get(139822));
+                columnFormats.Add(StringResources.HiddenStrings.Get(139860), StringResources.HiddenStrings.Get(139872));
+                columnFormats.Add(StringResources.HiddenStrings.Get(139910), StringResources.HiddenStrings.Get(139922));
+                columnFormats.Add(StringResources.HiddenStrings.Get(139960), StringResources.HiddenStrings.Get(139984));
+                columnFormats.Add(StringResources.HiddenStrings.Get(140024), StringResources.HiddenStrings.Get(139702));
+                columnFormats.Add(StringResources.HiddenStrings.Get(140048), StringResources.HiddenStrings.Get(140064));
+                columnFormats.Add(StringResources.HiddenStrings.Get(140102), StringResources.HiddenStrings.Get(140114));
+                columnFormats.Add(StringResources.HiddenStrings.Get(140152), StringResources.HiddenStrings.Get(140166));
+                columnFormats.Add(StringResources.HiddenStrings.Get(140204), StringResources.HiddenStrings.Get(140218));
+                columnFormats.Add(StringResources.HiddenStrings.Get(140256), StringResources.HiddenStrings.Get(140268));
+                columnFormats.Add(StringResources.HiddenStrings.Get(140306), StringResources.HiddenStrings.Get(140322));
+                columnFormats.Add(StringResources.HiddenStrings.Get(31610), "");
                 return columnFormats;
             }
             
@@ -118,7 +118,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 this.showAll = System.Windows.Visibility.Collapsed;
                 this.nsbEntity = new DetailEntities.SC.nsb_info();
                 // Starts on the same hint that is mapped to the first key in the format table.
-                this.ydts = odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(139648);
+                this.ydts = StringResources.HiddenStrings.Get(139648);
             }
             
             private void TriggerAllControls() {
@@ -150,9 +150,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     // The first month of a year has no same-year predecessor, so the lookup key
                     // becomes the previous year joined with a fixed month suffix instead of a
                     // plain decrement.
-                    if ((sb_ym.Substring(4, 2) == odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(5574))) {
+                    if ((sb_ym.Substring(4, 2) == StringResources.HiddenStrings.Get(5574))) {
                         int previousYear = (ETRIMP_Common.CommonFunctions.ToInt(sb_ym.Substring(0, 4)) - 1);
-                        text = string.Concat(previousYear.ToString(), odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(5606));
+                        text = string.Concat(previousYear.ToString(), StringResources.HiddenStrings.Get(5606));
                     }
                     else {
                         // Outside the first month, subtracting one from the whole year-month
@@ -163,7 +163,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     }
                     // Each branch tests the focused box's Name, so renaming a TextBox in the view
                     // silently stops its recalculation.
-                    if (sdkse.Name.Equals(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(19244))) {
+                    if (sdkse.Name.Equals(StringResources.HiddenStrings.Get(19244))) {
                         decimal rmbAmtLj = new decimal(0);
                         // When no prior return exists, or the query yields no table or no rows,
                         // the carried amount stays zero and the cumulative equals the current
@@ -172,29 +172,29 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         if (((dataSet != null) 
                                     && ((dataSet.Tables.Count > 0) 
                                     && (dataSet.Tables[0].Rows.Count > 0)))) {
-                            rmbAmtLj = ETRIMP_Common.CommonFunctions.ToDecimal(dataSet.Tables[0].Rows[0][odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(139960)].ToString());
+                            rmbAmtLj = ETRIMP_Common.CommonFunctions.ToDecimal(dataSet.Tables[0].Rows[0][StringResources.HiddenStrings.Get(139960)].ToString());
                         }
                         // The cumulative restarts in the first month of a year: the prior total is
                         // dropped even when a prior row was found, so the result is just this
                         // month's rmb_amt.
-                        this.NsbEntity.rmb_amt_lj = (((sb_ym.Substring(4, 2) == odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(5574)) 
+                        this.NsbEntity.rmb_amt_lj = (((sb_ym.Substring(4, 2) == StringResources.HiddenStrings.Get(5574)) 
                                     ? new decimal(0) : rmbAmtLj) + this.NsbEntity.rmb_amt);
                     }
-                    if (sdkse.Name.Equals(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(139684))) {
+                    if (sdkse.Name.Equals(StringResources.HiddenStrings.Get(139684))) {
                         decimal bmzdkseLj = new decimal(0);
                         System.Data.DataSet dataSet1 = this.dataCheckLogic.Get_nsbsb_sbym(text);
                         if (((dataSet1 != null) 
                                     && ((dataSet1.Tables.Count > 0) 
                                     && (dataSet1.Tables[0].Rows.Count > 0)))) {
-                            bmzdkseLj = ETRIMP_Common.CommonFunctions.ToDecimal(dataSet1.Tables[0].Rows[0][odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(140024)].ToString());
+                            bmzdkseLj = ETRIMP_Common.CommonFunctions.ToDecimal(dataSet1.Tables[0].Rows[0][StringResources.HiddenStrings.Get(140024)].ToString());
                         }
                         // Same year-start reset as the cumulative above, applied to bmzdkse.
-                        this.NsbEntity.bmzdkse_lj = (((sb_ym.Substring(4, 2) == odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(5574)) 
+                        this.NsbEntity.bmzdkse_lj = (((sb_ym.Substring(4, 2) == StringResources.HiddenStrings.Get(5574)) 
                                     ? new decimal(0) : bmzdkseLj) + this.NsbEntity.bmzdkse);
                     }
                     // A Contains test on one string matches any box whose Name is a substring of
                     // that list, so a short Name can trigger the recalculation by accident.
-                    if (odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(140360).Contains(sdkse.Name)) {
+                    if (StringResources.HiddenStrings.Get(140360).Contains(sdkse.Name)) {
                         decimal jxse = this.NsbEntity.jxse;
                         decimal sqldse = this.NsbEntity.sqldse;
                         decimal jxsezc = this.NsbEntity.jxsezc;
@@ -215,17 +215,17 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         // this step.
                         this.NsbEntity.qmldse = (this.NsbEntity.ydkse - this.NsbEntity.sdkse);
                     }
-                    if (sdkse.Name.Equals(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(140306))) {
+                    if (sdkse.Name.Equals(StringResources.HiddenStrings.Get(140306))) {
                         // Leaving this box recomputes nothing; it only warns when the value held
                         // in qmldse no longer matches ydkse minus sdkse, and the entered value is
                         // kept as is.
                         if ((this.NsbEntity.qmldse != (this.NsbEntity.ydkse - this.NsbEntity.sdkse))) {
-                            ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(140432));
+                            ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, StringResources.HiddenStrings.Get(140432));
                         }
                     }
                 }
                 catch (System.Exception ex) {
-                    ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(37020));
+                    ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, StringResources.HiddenStrings.Get(37020));
                 }
             }
             

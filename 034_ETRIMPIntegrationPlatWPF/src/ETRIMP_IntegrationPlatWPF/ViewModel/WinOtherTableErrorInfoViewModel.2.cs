@@ -35,7 +35,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     return "";
                 }
 
-                string dateDirectory = (string)WdZsALKQlBngKsbT6MGT(1888) + DateTime.Now.ToString((string)WdZsALKQlBngKsbT6MGT(18836));
+                string dateDirectory = (string)HiddenString(1888) + DateTime.Now.ToString((string)HiddenString(18836));
 
                 // A path that already ends with the prefix plus today's date is reused as is, and
                 // no folder is created for it. Repeated exports on the same day therefore do not
@@ -50,9 +50,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
                 // A path that ends with the prefix alone gets only today's date appended, so the
                 // prefix is not doubled.
-                if (currentDataExportDefaultPath.EndsWith((string)WdZsALKQlBngKsbT6MGT(1888)))
+                if (currentDataExportDefaultPath.EndsWith((string)HiddenString(1888)))
                 {
-                    directoryPathDefault = currentDataExportDefaultPath + DateTime.Now.ToString((string)WdZsALKQlBngKsbT6MGT(18836));
+                    directoryPathDefault = currentDataExportDefaultPath + DateTime.Now.ToString((string)HiddenString(18836));
 
                     if (!Directory.Exists(directoryPathDefault))
                     {
@@ -98,7 +98,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     // message text rather than a file path, and the method returns false.
                     if (IJD6pPBiwjJ)
                     {
-                        exportPath = (string)WdZsALKQlBngKsbT6MGT(36230);
+                        exportPath = (string)HiddenString(36230);
                         return false;
                     }
                     else
@@ -142,7 +142,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 if (ADH6p8qlBea.Count > 0)
                 {
                     exportDataSetTemp.Tables.Add(this.ToDesignateTable(ADH6p8qlBea,
-                        QVg6UDf5XdL((string)WdZsALKQlBngKsbT6MGT(128568))));
+                        QVg6UDf5XdL((string)HiddenString(128568))));
                 }
 
                 // The Default version exports only this subset of lists and returns early. The
@@ -152,24 +152,24 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     if (HTS6pQK3ysX.Count > 0)
                     {
                         exportDataSetTemp.Tables.Add(this.ToDesignateTable(HTS6pQK3ysX,
-                            QVg6UDf5XdL((string)WdZsALKQlBngKsbT6MGT(164676))));
+                            QVg6UDf5XdL((string)HiddenString(164676))));
                     }
                     // This list and the next are exported under both versions, with the same names
                     // in each branch.
                     if (NlI6pcUGw0F.Count > 0)
                     {
                         exportDataSetTemp.Tables.Add(this.ToDesignateTable(NlI6pcUGw0F,
-                            QVg6UDf5XdL((string)WdZsALKQlBngKsbT6MGT(164688))));
+                            QVg6UDf5XdL((string)HiddenString(164688))));
                     }
                     if (nFO6pZbmhxr.Count > 0)
                     {
                         exportDataSetTemp.Tables.Add(this.ToDesignateTable(nFO6pZbmhxr,
-                            QVg6UDf5XdL((string)WdZsALKQlBngKsbT6MGT(164700))));
+                            QVg6UDf5XdL((string)HiddenString(164700))));
                     }
                     if (MXQ6pi7gTub.Count > 0)
                     {
                         exportDataSetTemp.Tables.Add(this.ToDesignateTable(MXQ6pi7gTub,
-                            QVg6UDf5XdL((string)WdZsALKQlBngKsbT6MGT(87840))));
+                            QVg6UDf5XdL((string)HiddenString(87840))));
                     }
                     return exportDataSetTemp;
                 }
@@ -179,57 +179,57 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 if (lj96paVb8RZ.Count > 0)
                 {
                     exportDataSetTemp.Tables.Add(this.ToDesignateTable(lj96paVb8RZ,
-                        QVg6UDf5XdL((string)WdZsALKQlBngKsbT6MGT(36298))));
+                        QVg6UDf5XdL((string)HiddenString(36298))));
                 }
                 if (NlI6pcUGw0F.Count > 0)
                 {
                     exportDataSetTemp.Tables.Add(this.ToDesignateTable(NlI6pcUGw0F,
-                        QVg6UDf5XdL((string)WdZsALKQlBngKsbT6MGT(164688))));
+                        QVg6UDf5XdL((string)HiddenString(164688))));
                 }
                 if (nFO6pZbmhxr.Count > 0)
                 {
                     exportDataSetTemp.Tables.Add(this.ToDesignateTable(nFO6pZbmhxr,
-                        QVg6UDf5XdL((string)WdZsALKQlBngKsbT6MGT(164700))));
+                        QVg6UDf5XdL((string)HiddenString(164700))));
                 }
                 if (tlP6pN2RG2A.Count > 0)
                 {
                     exportDataSetTemp.Tables.Add(this.ToDesignateTable(tlP6pN2RG2A,
-                        QVg6UDf5XdL((string)WdZsALKQlBngKsbT6MGT(164716))));
+                        QVg6UDf5XdL((string)HiddenString(164716))));
                 }
                 if (sG86pTkfpiN.Count > 0)
                 {
                     exportDataSetTemp.Tables.Add(this.ToDesignateTable(sG86pTkfpiN,
-                        QVg6UDf5XdL((string)WdZsALKQlBngKsbT6MGT(164728))));
+                        QVg6UDf5XdL((string)HiddenString(164728))));
                 }
                 if (MXQ6pi7gTub.Count > 0)
                 {
                     exportDataSetTemp.Tables.Add(this.ToDesignateTable(MXQ6pi7gTub,
-                        QVg6UDf5XdL((string)WdZsALKQlBngKsbT6MGT(87840))));
+                        QVg6UDf5XdL((string)HiddenString(87840))));
                 }
                 if (fvI6pUuQYts.Count > 0)
                 {
                     exportDataSetTemp.Tables.Add(this.ToDesignateTable(fvI6pUuQYts,
-                        QVg6UDf5XdL((string)WdZsALKQlBngKsbT6MGT(164740))));
+                        QVg6UDf5XdL((string)HiddenString(164740))));
                 }
                 if (m4C6ppDhUOm.Count > 0)
                 {
                     exportDataSetTemp.Tables.Add(this.ToDesignateTable(m4C6ppDhUOm,
-                        QVg6UDf5XdL((string)WdZsALKQlBngKsbT6MGT(164752))));
+                        QVg6UDf5XdL((string)HiddenString(164752))));
                 }
                 if (Jkc6p1U9bFM.Count > 0)
                 {
                     exportDataSetTemp.Tables.Add(this.ToDesignateTable(Jkc6p1U9bFM,
-                        QVg6UDf5XdL((string)WdZsALKQlBngKsbT6MGT(164764))));
+                        QVg6UDf5XdL((string)HiddenString(164764))));
                 }
                 if (t826pMVTyGA.Count > 0)
                 {
                     exportDataSetTemp.Tables.Add(this.ToDesignateTable(t826pMVTyGA,
-                        QVg6UDf5XdL((string)WdZsALKQlBngKsbT6MGT(128580))));
+                        QVg6UDf5XdL((string)HiddenString(128580))));
                 }
                 if (nFs6pByGYyP.Count > 0)
                 {
                     exportDataSetTemp.Tables.Add(this.ToDesignateTable(nFs6pByGYyP,
-                        QVg6UDf5XdL((string)WdZsALKQlBngKsbT6MGT(164776))));
+                        QVg6UDf5XdL((string)HiddenString(164776))));
                 }
                 return exportDataSetTemp;
             }

@@ -61,9 +61,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         private bool exportRunning;
 
         /// <summary>hidden-string lookup (the suite's provider: empty)</summary>
-        private static object WdZsALKQlBngKsbT6MGT(int id)
+        private static object HiddenString(int id)
         {
-            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+            return StringResources.HiddenStrings.Get(id);
         }
 
         /// <summary>the export table of a table name (.3 CreateAccruedBillTable)</summary>

@@ -245,7 +245,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// </summary>
         private static string GetString(int id)
         {
-            return (string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+            return (string)StringResources.HiddenStrings.Get(id);
         }
     }
 }

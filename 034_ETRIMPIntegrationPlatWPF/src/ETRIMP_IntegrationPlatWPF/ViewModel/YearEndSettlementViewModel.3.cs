@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Windows;
 using Entities;
-using StringTable = odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb;
+using StringTable = StringResources.HiddenStrings;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
@@ -25,25 +25,25 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 InterfaceResultEntity countResult = eZuqKgIJX07.xpvwVaSZUY.QueryDLZMCount(E0oqKkCpMkd, LwhqKvkfZgs, "");
                 // Only this exact code counts as success. Any other code, or a null code, takes
                 // the failure branch.
-                if (countResult.code == StringTable.b1uqHlraF03(83064))
+                if (countResult.code == StringTable.Get(83064))
                 {
                     var countBody = (QueryDLZMCountResultEntity)countResult.body;
-                    string sheetCount = string.Format(StringTable.b1uqHlraF03(261948), countBody.sheetCount);
-                    string dataCount = string.Format(StringTable.b1uqHlraF03(261948), countBody.dataCount);
-                    expander.Children[0].Title = string.Format(StringTable.b1uqHlraF03(262680), sheetCount, dataCount);
+                    string sheetCount = string.Format(StringTable.Get(261948), countBody.sheetCount);
+                    string dataCount = string.Format(StringTable.Get(261948), countBody.dataCount);
+                    expander.Children[0].Title = string.Format(StringTable.Get(262680), sheetCount, dataCount);
                     // These report parameters are written by indexer, so running the check again
                     // replaces the values instead of failing on existing keys.
-                    eZuqKgIJX07.ParamterDictionary[StringTable.b1uqHlraF03(261932)] = sheetCount;
-                    eZuqKgIJX07.ParamterDictionary[StringTable.b1uqHlraF03(261964)] = dataCount;
+                    eZuqKgIJX07.ParamterDictionary[StringTable.Get(261932)] = sheetCount;
+                    eZuqKgIJX07.ParamterDictionary[StringTable.Get(261964)] = dataCount;
                 }
                 else
                 {
                     succeeded = false;
-                    eZuqKgIJX07.Lu7wjvKtuK = StringTable.b1uqHlraF03(262146) + countResult.code + StringTable.b1uqHlraF03(262158) + countResult.msg;
+                    eZuqKgIJX07.Lu7wjvKtuK = StringTable.Get(262146) + countResult.code + StringTable.Get(262158) + countResult.msg;
                 }
 
                 InterfaceResultEntity queryResult = eZuqKgIJX07.xpvwVaSZUY.DLZMQuery(E0oqKkCpMkd, LwhqKvkfZgs, "");
-                if (queryResult.code == StringTable.b1uqHlraF03(83064))
+                if (queryResult.code == StringTable.Get(83064))
                 {
                     // One details object is shared by both undeclared sub-items. Its sub-item
                     // references are filled in before their detail handlers are attached.
@@ -55,10 +55,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     int noRebateCount = queryBody.notDeclareNoTaxRebateCount;
                     int taxRefundCount = queryBody.taxRefundCount;
 
-                    eZuqKgIJX07.ParamterDictionary[StringTable.b1uqHlraF03(261980)] = string.Format(StringTable.b1uqHlraF03(261948), refundCount);
-                    eZuqKgIJX07.ParamterDictionary[StringTable.b1uqHlraF03(261998)] = string.Format(StringTable.b1uqHlraF03(261948), noRebateCount);
-                    eZuqKgIJX07.ParamterDictionary[StringTable.b1uqHlraF03(262016)] = StringTable.b1uqHlraF03(2580);
-                    eZuqKgIJX07.ParamterDictionary[StringTable.b1uqHlraF03(262038)] = string.Format(StringTable.b1uqHlraF03(261948), taxRefundCount);
+                    eZuqKgIJX07.ParamterDictionary[StringTable.Get(261980)] = string.Format(StringTable.Get(261948), refundCount);
+                    eZuqKgIJX07.ParamterDictionary[StringTable.Get(261998)] = string.Format(StringTable.Get(261948), noRebateCount);
+                    eZuqKgIJX07.ParamterDictionary[StringTable.Get(262016)] = StringTable.Get(2580);
+                    eZuqKgIJX07.ParamterDictionary[StringTable.Get(262038)] = string.Format(StringTable.Get(261948), taxRefundCount);
 
                     // The expander must have at least three children in a fixed order: the count
                     // line, the undeclared header with two sub-items, and the refund header with
@@ -67,8 +67,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
                     var refundItem = (CheckYearEndSettlementSubModel)undeclaredHeader.Children[0];
                     details.SLCqK44PaY5 = refundItem;
-                    refundItem.Title = string.Format(StringTable.b1uqHlraF03(262226), string.Format(StringTable.b1uqHlraF03(261948), refundCount));
-                    refundItem.Name = StringTable.b1uqHlraF03(262736);
+                    refundItem.Title = string.Format(StringTable.Get(262226), string.Format(StringTable.Get(261948), refundCount));
+                    refundItem.Name = StringTable.Get(262736);
                     // The refund sub-item is marked Error and counted here, while the item as a
                     // whole is marked further down. The two must stay in step.
                     if (refundCount > 0)
@@ -81,8 +81,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
                     var noRebateItem = (CheckYearEndSettlementSubModel)undeclaredHeader.Children[1];
                     details.kU1qKjx0hiO = noRebateItem;
-                    noRebateItem.Title = string.Format(StringTable.b1uqHlraF03(262316), string.Format(StringTable.b1uqHlraF03(261948), noRebateCount));
-                    noRebateItem.Name = StringTable.b1uqHlraF03(262760);
+                    noRebateItem.Title = string.Format(StringTable.Get(262316), string.Format(StringTable.Get(261948), noRebateCount));
+                    noRebateItem.Name = StringTable.Get(262760);
                     if (noRebateCount > 0)
                     {
                         noRebateItem.IsViewDetailVisible = true;
@@ -91,7 +91,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
                     var refundHeader = (CheckYearEndSettlementHeaderModel)expander.Children[2];
                     var taxRefundItem = (CheckYearEndSettlementSubModel)refundHeader.Children[0];
-                    taxRefundItem.Title = string.Format(StringTable.b1uqHlraF03(262430), string.Format(StringTable.b1uqHlraF03(261948), taxRefundCount));
+                    taxRefundItem.Title = string.Format(StringTable.Get(262430), string.Format(StringTable.Get(261948), taxRefundCount));
 
                     // Only the undeclared refund count marks the whole check as failed. A non-zero
                     // no-rebate count just shows a detail action. It does not change the state or
@@ -104,7 +104,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 else
                 {
                     succeeded = false;
-                    eZuqKgIJX07.Lu7wjvKtuK = StringTable.b1uqHlraF03(262146) + queryResult.code + StringTable.b1uqHlraF03(262158) + queryResult.msg;
+                    eZuqKgIJX07.Lu7wjvKtuK = StringTable.Get(262146) + queryResult.code + StringTable.Get(262158) + queryResult.msg;
                 }
 
                 if (!succeeded)
@@ -124,7 +124,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 // Only the first four characters of E0oqKkCpMkd are passed. The string must be at
                 // least four characters long, or Substring throws ArgumentOutOfRangeException.
                 InterfaceResultEntity result = eZuqKgIJX07.xpvwVaSZUY.TaxRefundAmtQuery(eZuqKgIJX07.qhjwXyCpVh, E0oqKkCpMkd.Substring(0, 4), "");
-                if (result.code == StringTable.b1uqHlraF03(83064))
+                if (result.code == StringTable.Get(83064))
                 {
                     var amounts = (TaxRefundAmtResultEntity)result.body;
                     var expander = (CheckYearEndSettlementExpanderModel)item;
@@ -132,7 +132,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
                     // This year comes from the local clock as the previous calendar year. It does
                     // not come from E0oqKkCpMkd, so the two can differ.
-                    parameters.Add(StringTable.b1uqHlraF03(227496), (DateTime.Now.Year - 1).ToString());
+                    parameters.Add(StringTable.Get(227496), (DateTime.Now.Year - 1).ToString());
                     // The flag picks one of two layouts. When it is false, four amounts fill
                     // children 0 to 3. When it is true, six amounts fill children 0 to 5. The
                     // expander must have at least that many children for the branch taken.
@@ -146,15 +146,15 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         // These keys are added with Add rather than the indexer, so their
                         // behaviour on a second run depends on the dictionary type behind
                         // ParamterDictionary.
-                        parameters.Add(StringTable.b1uqHlraF03(262784), exportAmount);
-                        parameters.Add(StringTable.b1uqHlraF03(262800), tsAmount);
-                        parameters.Add(StringTable.b1uqHlraF03(227558), zhAmount);
-                        parameters.Add(StringTable.b1uqHlraF03(227572), byAmount);
+                        parameters.Add(StringTable.Get(262784), exportAmount);
+                        parameters.Add(StringTable.Get(262800), tsAmount);
+                        parameters.Add(StringTable.Get(227558), zhAmount);
+                        parameters.Add(StringTable.Get(227572), byAmount);
 
-                        expander.Children[0].Title = string.Format(StringTable.b1uqHlraF03(262816), exportAmount);
-                        expander.Children[1].Title = string.Format(StringTable.b1uqHlraF03(262854), tsAmount);
-                        expander.Children[2].Title = string.Format(StringTable.b1uqHlraF03(262894), zhAmount);
-                        expander.Children[3].Title = string.Format(StringTable.b1uqHlraF03(262930), byAmount);
+                        expander.Children[0].Title = string.Format(StringTable.Get(262816), exportAmount);
+                        expander.Children[1].Title = string.Format(StringTable.Get(262854), tsAmount);
+                        expander.Children[2].Title = string.Format(StringTable.Get(262894), zhAmount);
+                        expander.Children[3].Title = string.Format(StringTable.Get(262930), byAmount);
                     }
                     else
                     {
@@ -165,25 +165,25 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         string zhAmount = FormatTenThousands(amounts.zhAmt);
                         string byAmount = FormatTenThousands(amounts.byAmt);
 
-                        parameters.Add(StringTable.b1uqHlraF03(262784), exportAmount);
-                        parameters.Add(StringTable.b1uqHlraF03(262966), jsAmount);
-                        parameters.Add(StringTable.b1uqHlraF03(262984), vatAmount);
-                        parameters.Add(StringTable.b1uqHlraF03(263000), consumptionAmount);
-                        parameters.Add(StringTable.b1uqHlraF03(227558), zhAmount);
-                        parameters.Add(StringTable.b1uqHlraF03(227572), byAmount);
+                        parameters.Add(StringTable.Get(262784), exportAmount);
+                        parameters.Add(StringTable.Get(262966), jsAmount);
+                        parameters.Add(StringTable.Get(262984), vatAmount);
+                        parameters.Add(StringTable.Get(263000), consumptionAmount);
+                        parameters.Add(StringTable.Get(227558), zhAmount);
+                        parameters.Add(StringTable.Get(227572), byAmount);
 
-                        expander.Children[0].Title = string.Format(StringTable.b1uqHlraF03(262816), exportAmount);
-                        expander.Children[1].Title = string.Format(StringTable.b1uqHlraF03(263016), jsAmount);
-                        expander.Children[2].Title = string.Format(StringTable.b1uqHlraF03(263054), vatAmount);
-                        expander.Children[3].Title = string.Format(StringTable.b1uqHlraF03(263090), consumptionAmount);
-                        expander.Children[4].Title = string.Format(StringTable.b1uqHlraF03(262894), zhAmount);
-                        expander.Children[5].Title = string.Format(StringTable.b1uqHlraF03(262930), byAmount);
+                        expander.Children[0].Title = string.Format(StringTable.Get(262816), exportAmount);
+                        expander.Children[1].Title = string.Format(StringTable.Get(263016), jsAmount);
+                        expander.Children[2].Title = string.Format(StringTable.Get(263054), vatAmount);
+                        expander.Children[3].Title = string.Format(StringTable.Get(263090), consumptionAmount);
+                        expander.Children[4].Title = string.Format(StringTable.Get(262894), zhAmount);
+                        expander.Children[5].Title = string.Format(StringTable.Get(262930), byAmount);
                     }
                 }
                 else
                 {
                     succeeded = false;
-                    eZuqKgIJX07.Lu7wjvKtuK = StringTable.b1uqHlraF03(262146) + result.code + StringTable.b1uqHlraF03(262158) + result.msg;
+                    eZuqKgIJX07.Lu7wjvKtuK = StringTable.Get(262146) + result.code + StringTable.Get(262158) + result.msg;
                 }
 
                 return succeeded ? ItemState.Success : ItemState.Error;
@@ -200,16 +200,16 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 // Only the first four characters of E0oqKkCpMkd are sent, so it must be at least
                 // four characters long.
                 InterfaceResultEntity result = eZuqKgIJX07.xpvwVaSZUY.IsNeedLLHXBySbym(eZuqKgIJX07.qhjwXyCpVh, E0oqKkCpMkd.Substring(0, 4));
-                if (result.code == StringTable.b1uqHlraF03(83064))
+                if (result.code == StringTable.Get(83064))
                 {
                     // The body is compared as text against a fixed string. Any other value,
                     // including an unexpected one, counts as no write-off needed.
-                    needsWriteOff = result.body.ToString() == StringTable.b1uqHlraF03(2580);
+                    needsWriteOff = result.body.ToString() == StringTable.Get(2580);
                 }
                 else
                 {
                     succeeded = false;
-                    eZuqKgIJX07.Lu7wjvKtuK = StringTable.b1uqHlraF03(262146) + result.code + StringTable.b1uqHlraF03(262158) + result.msg;
+                    eZuqKgIJX07.Lu7wjvKtuK = StringTable.Get(262146) + result.code + StringTable.Get(262158) + result.msg;
                 }
 
                 // A needed write-off is reported as Error even though the query succeeded. It is
@@ -220,11 +220,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     pending.UOWqKxG28AU = owner;
                     pending.rxMqKHK9bam = this;
                     IntegrationPlatViewModel.instance.YearEndSettlementErrorCount += 1;
-                    pending.vb4qKCh3rfD = new CheckYearEndSettlementSubModel(StringTable.b1uqHlraF03(142100));
+                    pending.vb4qKCh3rfD = new CheckYearEndSettlementSubModel(StringTable.Get(142100));
 
-                    var detailItem = new CheckYearEndSettlementSubModel(StringTable.b1uqHlraF03(263126));
+                    var detailItem = new CheckYearEndSettlementSubModel(StringTable.Get(263126));
                     detailItem.IsViewDetailVisible = true;
-                    detailItem.Name = StringTable.b1uqHlraF03(263180);
+                    detailItem.Name = StringTable.Get(263180);
                     pending.yXiqKw2yw7E = detailItem;
                     detailItem.OnViewDetail = pending.L2yqKnwvRKC;
 
@@ -249,14 +249,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 // This query takes only the four-character prefix. Unlike the write-off query
                 // above, it does not pass the flag.
                 InterfaceResultEntity result = eZuqKgIJX07.xpvwVaSZUY.IsHXBySbym(E0oqKkCpMkd.Substring(0, 4));
-                if (result.code == StringTable.b1uqHlraF03(83064))
+                if (result.code == StringTable.Get(83064))
                 {
-                    writtenOff = result.body.ToString() == StringTable.b1uqHlraF03(2580);
+                    writtenOff = result.body.ToString() == StringTable.Get(2580);
                 }
                 else
                 {
                     succeeded = false;
-                    eZuqKgIJX07.Lu7wjvKtuK = StringTable.b1uqHlraF03(262146) + result.code + StringTable.b1uqHlraF03(262158) + result.msg;
+                    eZuqKgIJX07.Lu7wjvKtuK = StringTable.Get(262146) + result.code + StringTable.Get(262158) + result.msg;
                 }
 
                 // Being written off is treated as a finding: the state is Error and the error
@@ -267,11 +267,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     pending.fO2qKzX9uXo = owner;
                     pending.KXWqs9PTgqA = this;
                     IntegrationPlatViewModel.instance.YearEndSettlementErrorCount += 1;
-                    pending.rB7qs68IyKc = new CheckYearEndSettlementSubModel(StringTable.b1uqHlraF03(263192));
+                    pending.rB7qs68IyKc = new CheckYearEndSettlementSubModel(StringTable.Get(263192));
 
-                    var detailItem = new CheckYearEndSettlementSubModel(StringTable.b1uqHlraF03(263606));
+                    var detailItem = new CheckYearEndSettlementSubModel(StringTable.Get(263606));
                     detailItem.IsViewDetailVisible = true;
-                    detailItem.Name = StringTable.b1uqHlraF03(263648);
+                    detailItem.Name = StringTable.Get(263648);
                     pending.ElQqsqQiYlb = detailItem;
                     detailItem.OnViewDetail = pending.JLmqK2dMOQ0;
 
@@ -292,7 +292,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             /// </summary>
             private static string FormatTenThousands(decimal amount)
             {
-                return string.Format(StringTable.b1uqHlraF03(222074), Math.Round(amount / 10000m, 2, MidpointRounding.AwayFromZero));
+                return string.Format(StringTable.Get(222074), Math.Round(amount / 10000m, 2, MidpointRounding.AwayFromZero));
             }
 
             private sealed partial class vvCE3fnl4MervtOGLTp

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Xml;
 using static WelriVel.EnterpriceCheck;
-using odhfId6bTnXywlA2FQ8;
+using StringResources;
 
 namespace IxveTro.Upgrade
 {
@@ -32,7 +32,7 @@ namespace IxveTro.Upgrade
 
 		private static string GetText(int id)
 		{
-			return (string)HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+			return (string)HiddenStrings.Get(id);
 		}
 
 		public bool HasNewVersion()

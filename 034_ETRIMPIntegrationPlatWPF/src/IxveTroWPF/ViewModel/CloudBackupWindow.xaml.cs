@@ -470,7 +470,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// </summary>
         private static string GetString(int id)
         {
-            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+            return StringResources.HiddenStrings.Get(id);
         }
 
         #region 方法绑定

@@ -18,7 +18,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// </summary>
         private static string DecryptString(int id)
         {
-            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+            return StringResources.HiddenStrings.Get(id);
         }
 
         public void Zs_fk_cl(object[] obj)

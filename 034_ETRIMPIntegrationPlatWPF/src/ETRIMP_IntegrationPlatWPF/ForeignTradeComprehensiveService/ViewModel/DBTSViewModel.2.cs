@@ -119,7 +119,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                 ListBoxItems.Remove(listBoxItemClickWPF);
                 // Removing the chip whose button text matches this value also resets the state
                 // selection, so the state list no longer shows a chosen entry.
-                if (button.Content != null && button.Content.ToString() == (string)gZ5dxDKPTejtnHRrg66i(136452))
+                if (button.Content != null && button.Content.ToString() == (string)HiddenString(136452))
                 {
                     ListBoxStateItemIndex = -1;
                 }
@@ -184,7 +184,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         #region PrivateMethod
         private bool LoadEntityProperty()
         {
-            string rootName = (string)gZ5dxDKPTejtnHRrg66i(42824);
+            string rootName = (string)HiddenString(42824);
             mjTHx6RKUA = string.IsNullOrEmpty(rootName) ? null : _platformLogic.GetEntityProperty(rootName); // an unnamed root (hidden name read as "") has no definition
             // A null result means the entity metadata could not be loaded, and callers get false
             // back.
@@ -195,14 +195,14 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         private void AddCheckBoxColumn()
         {
             DefinedDataGridCheckBoxColumn checkbox = new DefinedDataGridCheckBoxColumn();
-            Binding bindings = new Binding((string)gZ5dxDKPTejtnHRrg66i(42834));
+            Binding bindings = new Binding((string)HiddenString(42834));
             bindings.Mode = BindingMode.TwoWay;
             bindings.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
             // NotifyOnSourceUpdated raises SourceUpdated when a checkbox is toggled, which
             // DataGridDeclaration_SourceUpdated depends on.
             bindings.NotifyOnSourceUpdated = true;
             checkbox.Binding = bindings;
-            Binding header = new Binding((string)gZ5dxDKPTejtnHRrg66i(3884));
+            Binding header = new Binding((string)HiddenString(3884));
             // The header binding's source is this view model, so the check-all header state comes
             // from a view-model property rather than from the row.
             header.Source = this;
@@ -229,9 +229,9 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             XcsHHa3Rtv = _platformLogic.GetEntityColums(mjTHx6RKUA, tableName);
             foreach (string s in XcsHHa3Rtv.Keys)
             {
-                if (XcsHHa3Rtv[s][(string)gZ5dxDKPTejtnHRrg66i(37264)] == (string)gZ5dxDKPTejtnHRrg66i(37252))
+                if (XcsHHa3Rtv[s][(string)HiddenString(37264)] == (string)HiddenString(37252))
                 {
-                    DeclarationColumns.Add(XcsHHa3Rtv[s][(string)gZ5dxDKPTejtnHRrg66i(33646)].ToString(), XcsHHa3Rtv[s][(string)gZ5dxDKPTejtnHRrg66i(36660)]);
+                    DeclarationColumns.Add(XcsHHa3Rtv[s][(string)HiddenString(33646)].ToString(), XcsHHa3Rtv[s][(string)HiddenString(36660)]);
                 }
             }
         }
@@ -241,12 +241,12 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             try
             {
                 ClearCheckBox();
-                LoadDeclarationColumns((string)gZ5dxDKPTejtnHRrg66i(86536));
+                LoadDeclarationColumns((string)HiddenString(86536));
                 InitGridColumns();
             }
             catch (Exception exception)
             {
-                ExceptionManager.Manage(exception, (string)gZ5dxDKPTejtnHRrg66i(136480));
+                ExceptionManager.Manage(exception, (string)HiddenString(136480));
             }
         }
         private void InitGridColumns()
@@ -264,10 +264,10 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                 DataGridColumn obj = col;
                 // Columns whose header contains either marker get a fixed string format, which is
                 // applied only for display.
-                if (obj.Header.ToString().Contains((string)gZ5dxDKPTejtnHRrg66i(40382))
-                    || obj.Header.ToString().Contains((string)gZ5dxDKPTejtnHRrg66i(40390)))
+                if (obj.Header.ToString().Contains((string)HiddenString(40382))
+                    || obj.Header.ToString().Contains((string)HiddenString(40390)))
                 {
-                    col.Binding.StringFormat = (string)gZ5dxDKPTejtnHRrg66i(18836);
+                    col.Binding.StringFormat = (string)HiddenString(18836);
                 }
                 GridColumnsCollection.Add(obj);
             }
@@ -281,7 +281,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             #region
             // displayCount is filled by the paged query with the total count used for paging, not
             // the size of this page.
-            IList<wtdb_info> hdwzfList = _bizLogic.QueryAndPagingGroupBy<wtdb_info>(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(15350), condition, (string)null, pageSize, currentPage, out displayCount, (string[])null);
+            IList<wtdb_info> hdwzfList = _bizLogic.QueryAndPagingGroupBy<wtdb_info>(StringResources.HiddenStrings.Get(15350), condition, (string)null, pageSize, currentPage, out displayCount, (string[])null);
             if (kV8CkJQrWW == null)
             {
                 kV8CkJQrWW = new Action<wtdb_info>(IsnHdkWkbk);
@@ -309,36 +309,36 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             foreach (ListBoxItemClickWPF item in ListBoxItems)
             {
                 string str = item.ShowText;
-                if (!str.Contains((string)gZ5dxDKPTejtnHRrg66i(136492)))
+                if (!str.Contains((string)HiddenString(136492)))
                 {
                     continue;
                 }
                 // A chip is only handled here if its TypeName splits into at least two parts and
                 // the first part matches the same text that ItemDateOnRemoveClick checks on the
                 // remove button.
-                string[] s = str.Split(new string[] { (string)gZ5dxDKPTejtnHRrg66i(136506) }, StringSplitOptions.None);
+                string[] s = str.Split(new string[] { (string)HiddenString(136506) }, StringSplitOptions.None);
                 if (s.Length <= 1)
                 {
                     continue;
                 }
-                if (!s[0].Contains((string)gZ5dxDKPTejtnHRrg66i(136452)))
+                if (!s[0].Contains((string)HiddenString(136452)))
                 {
                     continue;
                 }
                 hs.Remove(item.ShowText);
-                if (s[1].Contains((string)gZ5dxDKPTejtnHRrg66i(44648)))
+                if (s[1].Contains((string)HiddenString(44648)))
                 {
-                    sbWhere.Append((string)gZ5dxDKPTejtnHRrg66i(136512));
+                    sbWhere.Append((string)HiddenString(136512));
                 }
-                else if (s[1].Contains((string)gZ5dxDKPTejtnHRrg66i(44682)))
+                else if (s[1].Contains((string)HiddenString(44682)))
                 {
-                    sbWhere.Append((string)gZ5dxDKPTejtnHRrg66i(136544));
+                    sbWhere.Append((string)HiddenString(136544));
                 }
                 // A connector is appended after each handled chip so that the advanced-filter text
                 // can follow. If nothing follows, the trailing connector is cut off below.
                 if (sbWhere.Length > 0)
                 {
-                    sbWhere.Append((string)gZ5dxDKPTejtnHRrg66i(136580));
+                    sbWhere.Append((string)HiddenString(136580));
                 }
             }
             string where = ETRIMP_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(hs, ColumnsCollection, null, null);

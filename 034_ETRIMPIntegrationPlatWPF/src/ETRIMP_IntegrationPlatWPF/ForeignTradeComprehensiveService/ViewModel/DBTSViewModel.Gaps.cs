@@ -25,9 +25,9 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
     public partial class DBTSViewModel : ObservableObject
     {
         /// <summary>hidden strings of this page: the lookup the suite uses (it returns string.Empty)</summary>
-        private static object gZ5dxDKPTejtnHRrg66i(int id)
+        private static object HiddenString(int id)
         {
-            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+            return StringResources.HiddenStrings.Get(id);
         }
 
         /// <summary>实体属性 of the page's table (LoadEntityProperty)</summary>

@@ -825,7 +825,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 
         private static string GetText(int id)
         {
-            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+            return StringResources.HiddenStrings.Get(id);
         }
 
         private static string EscapeSql(string value)

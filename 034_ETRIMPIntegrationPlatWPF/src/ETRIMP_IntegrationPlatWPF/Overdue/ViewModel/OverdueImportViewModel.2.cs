@@ -190,7 +190,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     return true;
                 }
 
-                outMessage = odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(170220);
+                outMessage = StringResources.HiddenStrings.Get(170220);
                 return false;
             }
             catch (Exception ex)

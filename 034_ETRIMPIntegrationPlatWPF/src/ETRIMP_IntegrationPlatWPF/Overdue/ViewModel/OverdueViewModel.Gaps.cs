@@ -413,7 +413,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         /// <summary>加密外综企业 query: its statement is a hidden string (id 641654), looked up and run; none (empty) runs nothing</summary>
         public static System.Data.DataSet GetCrypt_wzhqy(this DradaZo.IntelligentReportDataCheckLogic logic)
         {
-            string sql = odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(641654);
+            string sql = StringResources.HiddenStrings.Get(641654);
             return string.IsNullOrEmpty(sql) ? null : new EvmeBex.DataOperate().Query(sql);
         }
     }

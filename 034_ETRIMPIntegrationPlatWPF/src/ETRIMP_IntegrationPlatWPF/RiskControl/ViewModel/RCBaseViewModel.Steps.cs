@@ -78,7 +78,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         }
         #endregion
 
-        private static object TJjcNB059rvRbcD8Mmu(int id)
+        private static object HiddenString(int id)
         {
             return DecodeString(id);
         }

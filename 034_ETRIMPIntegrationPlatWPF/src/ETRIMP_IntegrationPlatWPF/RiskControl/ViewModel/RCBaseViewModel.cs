@@ -248,7 +248,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     {
       tSVcS1V4O0 = _bizLogic.GetEntityProperty();
 
-      var dc = _platformLogic.GetEntityProperty((string)TJjcNB059rvRbcD8Mmu(42824));
+      var dc = _platformLogic.GetEntityProperty((string)HiddenString(42824));
 
       foreach (var kvp in dc)
       {
@@ -275,7 +275,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
       DefinedDataGridCheckBoxColumn definedDataGridCheckBoxColumn = new DefinedDataGridCheckBoxColumn();
       // Two-way binding with PropertyChanged pushes each checkbox click to the row right away, not
       // when the cell loses focus.
-      definedDataGridCheckBoxColumn.Binding = new Binding((string)TJjcNB059rvRbcD8Mmu(42834))
+      definedDataGridCheckBoxColumn.Binding = new Binding((string)HiddenString(42834))
       {
         Mode = BindingMode.TwoWay,
         UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged,
@@ -283,7 +283,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
       };
 
       //命令参数绑定到当前对象
-      Binding commandParameter = new Binding((string)TJjcNB059rvRbcD8Mmu(3884))
+      Binding commandParameter = new Binding((string)HiddenString(3884))
       {
         Source = this
       };
@@ -319,14 +319,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
       foreach (var columnName in bhRcA8AeZV.Keys)
       {
         //只加载需要显示的列
-        if (!string.Equals(bhRcA8AeZV[columnName][(string)TJjcNB059rvRbcD8Mmu(37264)], (string)TJjcNB059rvRbcD8Mmu(37252)))
+        if (!string.Equals(bhRcA8AeZV[columnName][(string)HiddenString(37264)], (string)HiddenString(37252)))
         {
           continue;
         }
 
         // Add throws if two shown columns produce the same key, and entries from earlier loads are
         // never cleared here, so they remain.
-        DeclarationColumns.Add(bhRcA8AeZV[columnName][(string)TJjcNB059rvRbcD8Mmu(33646)].ToString(), bhRcA8AeZV[columnName][(string)TJjcNB059rvRbcD8Mmu(36660)]);
+        DeclarationColumns.Add(bhRcA8AeZV[columnName][(string)HiddenString(33646)].ToString(), bhRcA8AeZV[columnName][(string)HiddenString(36660)]);
       }
 
       if (NotVisibleColNames != null)

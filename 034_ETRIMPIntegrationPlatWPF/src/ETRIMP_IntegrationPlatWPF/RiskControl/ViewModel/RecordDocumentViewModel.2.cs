@@ -54,7 +54,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 // Compared through a local copy, so every branch tests the same value taken once.
                 menuTag = MenuTag;
 
-                if (menuTag == odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(79368))
+                if (menuTag == StringResources.HiddenStrings.Get(79368))
                 {
                     BtnAddVisibility = Visibility.Collapsed;
                     BtnModifyVisibility = Visibility.Collapsed;
@@ -64,49 +64,49 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 
                     QueryData();
                 }
-                else if (menuTag == odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(79380))
+                else if (menuTag == StringResources.HiddenStrings.Get(79380))
                 {
                     AsEntity = new zxd();
 
                     QueryData();
                 }
-                else if (menuTag == odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(79390))
+                else if (menuTag == StringResources.HiddenStrings.Get(79390))
                 {
                     AsEntity = new zhd();
 
                     QueryData();
                 }
-                else if (menuTag == odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(79400))
+                else if (menuTag == StringResources.HiddenStrings.Get(79400))
                 {
                     AsEntity = new gnysdz();
 
                     QueryData();
                 }
-                else if (menuTag == odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(79416))
+                else if (menuTag == StringResources.HiddenStrings.Get(79416))
                 {
                     AsEntity = new hytd();
 
                     QueryData();
                 }
-                else if (menuTag == odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(79428))
+                else if (menuTag == StringResources.HiddenStrings.Get(79428))
                 {
                     AsEntity = new hkyd();
 
                     QueryData();
                 }
-                else if (menuTag == odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(79440))
+                else if (menuTag == StringResources.HiddenStrings.Get(79440))
                 {
                     AsEntity = new tlyd();
 
                     QueryData();
                 }
-                else if (menuTag == odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(79452))
+                else if (menuTag == StringResources.HiddenStrings.Get(79452))
                 {
                     AsEntity = new yzsj();
 
                     QueryData();
                 }
-                else if (menuTag == odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(88172))
+                else if (menuTag == StringResources.HiddenStrings.Get(88172))
                 {
                     BtnAddVisibility = Visibility.Collapsed;
                     BtnModifyVisibility = Visibility.Collapsed;
@@ -118,7 +118,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 
                     QueryData();
                 }
-                else if (menuTag == odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(88238))
+                else if (menuTag == StringResources.HiddenStrings.Get(88238))
                 {
                     BtnAddVisibility = Visibility.Collapsed;
                     BtnModifyVisibility = Visibility.Collapsed;
@@ -128,7 +128,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 
                     QueryData();
                 }
-                else if (menuTag == odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(87840))
+                else if (menuTag == StringResources.HiddenStrings.Get(87840))
                 {
                     // This tag loads the left-hand list through QueryXmhtData instead of
                     // QueryData. AsEntity is set after that call.
@@ -150,7 +150,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     }
                     #endregion
                 }
-                else if (menuTag == odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(88356))
+                else if (menuTag == StringResources.HiddenStrings.Get(88356))
                 {
                     AsEntity = new nsb_info();
                     BtnAddVisibility = Visibility.Collapsed;
@@ -178,7 +178,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 DeclarationsCollection.Clear();
                 // Routes on MenuTag in the same way as SelectMenu, so the refresh reloads the same
                 // kind of list the menu first loaded.
-                if (MenuTag == odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(87840))
+                if (MenuTag == StringResources.HiddenStrings.Get(87840))
                 {
                     QueryXmhtData();
                 }
@@ -189,7 +189,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             }
             catch (Exception ex)
             {
-                LogException(ex, odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(40374));
+                LogException(ex, StringResources.HiddenStrings.Get(40374));
             }
         }
 
@@ -205,7 +205,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 DeclarationsCollection.Clear();
                 QueryDic.Clear();
                 D4esUiwM8JnZhua1Lg0h(this);
-                if (MenuTag == odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(87840))
+                if (MenuTag == StringResources.HiddenStrings.Get(87840))
                 {
                     QueryXmhtData();
                 }
@@ -216,7 +216,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             }
             catch (Exception ex)
             {
-                LogException(ex, odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(40374));
+                LogException(ex, StringResources.HiddenStrings.Get(40374));
             }
         }
 
@@ -229,7 +229,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             f026HD4SdQW = button.Tag.ToString();
             // The export button shows only on the page whose tag matches this value. Every other
             // page hides it.
-            BtnExportVisibility = (f026HD4SdQW == odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(88172)) ? Visibility.Visible : Visibility.Collapsed;
+            BtnExportVisibility = (f026HD4SdQW == StringResources.HiddenStrings.Get(88172)) ? Visibility.Visible : Visibility.Collapsed;
 
             OFT6xWVyEbS(button.Tag.ToString());
         }
@@ -343,7 +343,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 // Clears the selection first. The index becomes 0 only when the query returns at
                 // least one row.
                 XmhtSelectIndex = -1;
-                ObservableCollection<xmht> xmhtList = new ObservableCollection<xmht>(_bizLogic.QueryAndPagingGroupBy<xmht>(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(50064),
+                ObservableCollection<xmht> xmhtList = new ObservableCollection<xmht>(_bizLogic.QueryAndPagingGroupBy<xmht>(StringResources.HiddenStrings.Get(50064),
                                                M8v6xCOKLPD(), null, PageSizeLeft, PageCurrentLeft,
                                                out count, null));
                 if (xmhtList != null && xmhtList.Count() > 0)
@@ -378,7 +378,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             catch (Exception ex)
             {
                 Application.Current.Dispatcher.Invoke(new Action(() => WaitImg = false));
-                LogException(ex, odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(40374));
+                LogException(ex, StringResources.HiddenStrings.Get(40374));
             }
         }
 

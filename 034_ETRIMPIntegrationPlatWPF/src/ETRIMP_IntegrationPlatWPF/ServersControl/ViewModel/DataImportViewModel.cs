@@ -1,4 +1,4 @@
-using odhfId6bTnXywlA2FQ8;
+using StringResources;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -102,15 +102,15 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 Dictionary<string, object> khdaResult = _dataLogic.SDQueryKhdaInfo(_queryRequest);
                 // If the result has no data entry, an empty list is used. Every spreadsheet row then
                 // finds no match in the join and is treated as new.
-                if (khdaResult.ContainsKey(HeciA96vl6Zybd49vbb.b1uqHlraF03(19480)))
-                    _khdaList = (List<khda_info>)khdaResult[HeciA96vl6Zybd49vbb.b1uqHlraF03(19480)];
+                if (khdaResult.ContainsKey(HiddenStrings.Get(19480)))
+                    _khdaList = (List<khda_info>)khdaResult[HiddenStrings.Get(19480)];
                 else
                     _khdaList = new List<khda_info>();
             }
             catch (Exception ex)
             {
-                CommonFunctions.WriteExceptionLog(ex, HeciA96vl6Zybd49vbb.b1uqHlraF03(131006));
-                _tempErroText.Append(HeciA96vl6Zybd49vbb.b1uqHlraF03(82774));
+                CommonFunctions.WriteExceptionLog(ex, HiddenStrings.Get(131006));
+                _tempErroText.Append(HiddenStrings.Get(82774));
                 if (_userList == null)
                     _userList = new List<user_info>();
                 _khdaList = new List<khda_info>();
@@ -139,7 +139,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 CommonFunctions.RemoveEmpty(sourceTable);
 
                 Dictionary<string, Dictionary<string, object>> tempData = new Dictionary<string, Dictionary<string, object>>();
-                EntityAttribute = _dataLogic.LoadEntitiesDictionary(EntityName, HeciA96vl6Zybd49vbb.b1uqHlraF03(36660));
+                EntityAttribute = _dataLogic.LoadEntitiesDictionary(EntityName, HiddenStrings.Get(36660));
                 InitialImportSetting(EntityName);
 
                 List<Dictionary<string, object>> listAdd = new List<Dictionary<string, object>>();
@@ -151,7 +151,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 {
                     _dataCount = tempData.Count;
 
-                    if (EntityName.Equals(HeciA96vl6Zybd49vbb.b1uqHlraF03(98712)))
+                    if (EntityName.Equals(HiddenStrings.Get(98712)))
                     {
                         // The join below enumerates _khdaList, so this branch waits until the
                         // background load has assigned it.
@@ -167,7 +167,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                     var joinedData =
                         from c in tempData.Values
                         join d in _khdaList
-                        on new { cpcode = c[HeciA96vl6Zybd49vbb.b1uqHlraF03(4512)].ToString(), nsrdj_no = c[HeciA96vl6Zybd49vbb.b1uqHlraF03(30912)].ToString() } equals new { cpcode = d.cpcode, nsrdj_no = d.nsrdj_no } into matches
+                        on new { cpcode = c[HiddenStrings.Get(4512)].ToString(), nsrdj_no = c[HiddenStrings.Get(30912)].ToString() } equals new { cpcode = d.cpcode, nsrdj_no = d.nsrdj_no } into matches
                         from x in matches.DefaultIfEmpty()
                         select new { tempValue = c, khdainfo = x };
 
@@ -175,12 +175,12 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                     {
                         // Every row, new or updated, is stamped with the current registration
                         // number and the logged-in user.
-                        a.tempValue[HeciA96vl6Zybd49vbb.b1uqHlraF03(130882)] = GlobalSystemParam.NsrdjNo;
-                        a.tempValue[HeciA96vl6Zybd49vbb.b1uqHlraF03(130906)] = GlobalSystemParam.LoginUser.User_ID;
+                        a.tempValue[HiddenStrings.Get(130882)] = GlobalSystemParam.NsrdjNo;
+                        a.tempValue[HiddenStrings.Get(130906)] = GlobalSystemParam.LoginUser.User_ID;
                         if (a.khdainfo == null)
                         {
                             // Only new records get this extra user field.
-                            a.tempValue[HeciA96vl6Zybd49vbb.b1uqHlraF03(130934)] = GlobalSystemParam.LoginUser.User_ID;
+                            a.tempValue[HiddenStrings.Get(130934)] = GlobalSystemParam.LoginUser.User_ID;
                             listAdd.Add(a.tempValue);
                         }
                         else if (IsConver)
@@ -189,7 +189,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                             // during validation. It also keeps the stored type rather than the
                             // spreadsheet value.
                             a.tempValue[_keyFiled] = a.khdainfo.khda_ID;
-                            a.tempValue[HeciA96vl6Zybd49vbb.b1uqHlraF03(52626)] = a.khdainfo.qylx;
+                            a.tempValue[HiddenStrings.Get(52626)] = a.khdainfo.qylx;
                             listUpdate.Add(a.tempValue);
                         }
                         else
@@ -205,16 +205,16 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                         Dictionary<string, object> addResult = _dataLogic.SDAddKhdaInfo(listAdd);
                         // The presence of the error key marks failure. In that case no database
                         // files are copied and no scripts run.
-                        if (addResult.ContainsKey(HeciA96vl6Zybd49vbb.b1uqHlraF03(52428)))
+                        if (addResult.ContainsKey(HiddenStrings.Get(52428)))
                         {
-                            _tempErroText.AppendLine(HeciA96vl6Zybd49vbb.b1uqHlraF03(130956) + addResult[HeciA96vl6Zybd49vbb.b1uqHlraF03(52428)]);
+                            _tempErroText.AppendLine(HiddenStrings.Get(130956) + addResult[HiddenStrings.Get(52428)]);
                         }
                         else
                         {
                             var copySucceeded = true;
                             foreach (var a in listAdd)
                             {
-                                copySucceeded &= _dataLogic.CopyDLDBFile(a[HeciA96vl6Zybd49vbb.b1uqHlraF03(52626)].ToString().ToInt(), a[HeciA96vl6Zybd49vbb.b1uqHlraF03(4512)].ToString(), a[HeciA96vl6Zybd49vbb.b1uqHlraF03(30912)].ToString());
+                                copySucceeded &= _dataLogic.CopyDLDBFile(a[HiddenStrings.Get(52626)].ToString().ToInt(), a[HiddenStrings.Get(4512)].ToString(), a[HiddenStrings.Get(30912)].ToString());
                             }
                             if (!copySucceeded)
                             {
@@ -222,7 +222,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                                 // again. This keeps the database from listing companies whose
                                 // local files were not copied.
                                 _dataLogic.SDDeleteKhdaInfo(listAdd);
-                                _tempErroText.AppendLine(HeciA96vl6Zybd49vbb.b1uqHlraF03(130862));
+                                _tempErroText.AppendLine(HiddenStrings.Get(130862));
                             }
                             else
                             {
@@ -231,16 +231,16 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                                     // LocalBaseName points at this company's own database while
                                     // its system info is written and its script runs. It is set
                                     // back after each company.
-                                    GlobalSystemParam.LocalBaseName = HeciA96vl6Zybd49vbb.b1uqHlraF03(1874) + a[HeciA96vl6Zybd49vbb.b1uqHlraF03(4512)] + a[HeciA96vl6Zybd49vbb.b1uqHlraF03(30912)] + HeciA96vl6Zybd49vbb.b1uqHlraF03(1888) + a[HeciA96vl6Zybd49vbb.b1uqHlraF03(4512)] + a[HeciA96vl6Zybd49vbb.b1uqHlraF03(30912)] + HeciA96vl6Zybd49vbb.b1uqHlraF03(1894);
-                                    _dataLogic.FirstUpdateIntegrationSysinfo(a[HeciA96vl6Zybd49vbb.b1uqHlraF03(4512)].ToString(), a[HeciA96vl6Zybd49vbb.b1uqHlraF03(33630)].ToString(), a[HeciA96vl6Zybd49vbb.b1uqHlraF03(30912)].ToString(), a[HeciA96vl6Zybd49vbb.b1uqHlraF03(15880)].ToString());
+                                    GlobalSystemParam.LocalBaseName = HiddenStrings.Get(1874) + a[HiddenStrings.Get(4512)] + a[HiddenStrings.Get(30912)] + HiddenStrings.Get(1888) + a[HiddenStrings.Get(4512)] + a[HiddenStrings.Get(30912)] + HiddenStrings.Get(1894);
+                                    _dataLogic.FirstUpdateIntegrationSysinfo(a[HiddenStrings.Get(4512)].ToString(), a[HiddenStrings.Get(33630)].ToString(), a[HiddenStrings.Get(30912)].ToString(), a[HiddenStrings.Get(15880)].ToString());
                                     var isTypeTwo = false;
                                     {
                                         // Only type 2 runs the variant script.
-                                        if (a[HeciA96vl6Zybd49vbb.b1uqHlraF03(52626)].ToString().ToInt() == 2)
+                                        if (a[HiddenStrings.Get(52626)].ToString().ToInt() == 2)
                                             isTypeTwo = true;
                                         _platformProcessing.ExecuteScript(isTypeTwo);
                                     }
-                                    GlobalSystemParam.LocalBaseName = HeciA96vl6Zybd49vbb.b1uqHlraF03(1848);
+                                    GlobalSystemParam.LocalBaseName = HiddenStrings.Get(1848);
                                 }
                             }
                         }
@@ -249,9 +249,9 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                     if (listUpdate.Count > 0)
                     {
                         var updateResult = _dataLogic.SDEditKhdaInfo(listUpdate);
-                        if (updateResult.ContainsKey(HeciA96vl6Zybd49vbb.b1uqHlraF03(52428)))
+                        if (updateResult.ContainsKey(HiddenStrings.Get(52428)))
                         {
-                            _tempErroText.AppendLine(string.Format(HeciA96vl6Zybd49vbb.b1uqHlraF03(130978), updateResult[HeciA96vl6Zybd49vbb.b1uqHlraF03(52428)]));
+                            _tempErroText.AppendLine(string.Format(HiddenStrings.Get(130978), updateResult[HiddenStrings.Get(52428)]));
                         }
                     }
                     // The worker is disposed only on the path where validation succeeded.
@@ -262,8 +262,8 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             {
                 // Any exception is logged and a general message is appended. Records added before
                 // the exception are not removed here.
-                CommonFunctions.WriteExceptionLog(ex, HeciA96vl6Zybd49vbb.b1uqHlraF03(131006));
-                _tempErroText.Append(HeciA96vl6Zybd49vbb.b1uqHlraF03(82774));
+                CommonFunctions.WriteExceptionLog(ex, HiddenStrings.Get(131006));
+                _tempErroText.Append(HiddenStrings.Get(82774));
             }
         }
 
@@ -275,12 +275,12 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         {
             // Only this entity configures the table, key and field lists. For other entities they
             // keep whatever values they already had.
-            if (entityName == HeciA96vl6Zybd49vbb.b1uqHlraF03(98712))
+            if (entityName == HiddenStrings.Get(98712))
             {
-                TableName = HeciA96vl6Zybd49vbb.b1uqHlraF03(130782);
-                _keyFiled = HeciA96vl6Zybd49vbb.b1uqHlraF03(130808);
-                NumerAndLetterFields = new string[] { HeciA96vl6Zybd49vbb.b1uqHlraF03(30912), HeciA96vl6Zybd49vbb.b1uqHlraF03(4512) };
-                _toUperFields = new string[] { HeciA96vl6Zybd49vbb.b1uqHlraF03(30912), HeciA96vl6Zybd49vbb.b1uqHlraF03(4512), HeciA96vl6Zybd49vbb.b1uqHlraF03(15880) };
+                TableName = HiddenStrings.Get(130782);
+                _keyFiled = HiddenStrings.Get(130808);
+                NumerAndLetterFields = new string[] { HiddenStrings.Get(30912), HiddenStrings.Get(4512) };
+                _toUperFields = new string[] { HiddenStrings.Get(30912), HiddenStrings.Get(4512), HiddenStrings.Get(15880) };
             }
         }
 
@@ -295,7 +295,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             // A sheet with no data rows left after blank removal stops the import.
             if (dt.Rows.Count == 0)
             {
-                _tempErroText.AppendLine(HeciA96vl6Zybd49vbb.b1uqHlraF03(37068));
+                _tempErroText.AppendLine(HiddenStrings.Get(37068));
                 return false;
             }
 
@@ -304,24 +304,24 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             // only while the error text is still empty.
             foreach (Dictionary<string, string> a in EntityAttribute.Values)
             {
-                if (a[HeciA96vl6Zybd49vbb.b1uqHlraF03(37264)].ToLower().Equals(HeciA96vl6Zybd49vbb.b1uqHlraF03(37252))
-                    && !a[HeciA96vl6Zybd49vbb.b1uqHlraF03(33646)].Equals(HeciA96vl6Zybd49vbb.b1uqHlraF03(34168)))
+                if (a[HiddenStrings.Get(37264)].ToLower().Equals(HiddenStrings.Get(37252))
+                    && !a[HiddenStrings.Get(33646)].Equals(HiddenStrings.Get(34168)))
                 {
-                    if (_specialFields.Contains(a[HeciA96vl6Zybd49vbb.b1uqHlraF03(33646)]))
+                    if (_specialFields.Contains(a[HiddenStrings.Get(33646)]))
                     {
-                        if (dt.Columns.Contains(a[HeciA96vl6Zybd49vbb.b1uqHlraF03(36660)]))
-                            dt.Columns.Remove(a[HeciA96vl6Zybd49vbb.b1uqHlraF03(36660)]);
+                        if (dt.Columns.Contains(a[HiddenStrings.Get(36660)]))
+                            dt.Columns.Remove(a[HiddenStrings.Get(36660)]);
                     }
                     else
                     {
-                        if (!dt.Columns.Contains(a[HeciA96vl6Zybd49vbb.b1uqHlraF03(36660)]))
+                        if (!dt.Columns.Contains(a[HiddenStrings.Get(36660)]))
                         {
                             if (_tempErroText.Length == 0)
-                                _tempErroText.AppendLine(HeciA96vl6Zybd49vbb.b1uqHlraF03(83622));
-                            _tempErroText.AppendLine(a[HeciA96vl6Zybd49vbb.b1uqHlraF03(36660)]);
+                                _tempErroText.AppendLine(HiddenStrings.Get(83622));
+                            _tempErroText.AppendLine(a[HiddenStrings.Get(36660)]);
                         }
                         else
-                            dt.Columns[a[HeciA96vl6Zybd49vbb.b1uqHlraF03(36660)]].ColumnName = a[HeciA96vl6Zybd49vbb.b1uqHlraF03(33646)];
+                            dt.Columns[a[HiddenStrings.Get(36660)]].ColumnName = a[HiddenStrings.Get(33646)];
                     }
                 }
             }
@@ -346,17 +346,17 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                     if (EntityAttribute.ContainsKey(b.ColumnName))
                     { 
                         var dict = EntityAttribute[b.ColumnName];
-                        var dataType = dict[HeciA96vl6Zybd49vbb.b1uqHlraF03(37334)];
+                        var dataType = dict[HiddenStrings.Get(37334)];
                         if (!string.IsNullOrEmpty(a[b.ColumnName].ToString()))
                         {
-                            if (b.ColumnName == HeciA96vl6Zybd49vbb.b1uqHlraF03(37458))
+                            if (b.ColumnName == HiddenStrings.Get(37458))
                             {
                                 // Non-empty values are left-padded to four digits, for example "7"
                                 // becomes "0007".
                                 a[b.ColumnName] = a[b.ColumnName].ToString().PadLeft(4, '0');
                             }
 
-                            if (b.ColumnName == HeciA96vl6Zybd49vbb.b1uqHlraF03(19586))
+                            if (b.ColumnName == HiddenStrings.Get(19586))
                             {
                                 // Non-empty values are left-padded to two digits, for example "5"
                                 // becomes "05".
@@ -377,19 +377,19 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 						}
                         // Parsable dates are rewritten in one fixed format. Unparsable text is
                         // kept, so the field check below can reject it.
-                        if (EntityAttribute[b.ColumnName][HeciA96vl6Zybd49vbb.b1uqHlraF03(37334)].ToUpper().Contains(HeciA96vl6Zybd49vbb.b1uqHlraF03(83648)) 
+                        if (EntityAttribute[b.ColumnName][HiddenStrings.Get(37334)].ToUpper().Contains(HiddenStrings.Get(83648)) 
                             && !string.IsNullOrEmpty(rowValues[b.ColumnName].ToString()))
                         {
                             DateTime parsedDate;
                             var isDate = DateTime.TryParse(rowValues[b.ColumnName].ToString(), out parsedDate);
                             if (isDate == true)
                             {
-                                rowValues[b.ColumnName] = parsedDate.ToString(HeciA96vl6Zybd49vbb.b1uqHlraF03(18836));
+                                rowValues[b.ColumnName] = parsedDate.ToString(HiddenStrings.Get(18836));
                             }
                         }
 
-                        if (!b.ColumnName.Equals(HeciA96vl6Zybd49vbb.b1uqHlraF03(52626))
-                            && !dataType.Contains(HeciA96vl6Zybd49vbb.b1uqHlraF03(16340)))
+                        if (!b.ColumnName.Equals(HiddenStrings.Get(52626))
+                            && !dataType.Contains(HiddenStrings.Get(16340)))
                         {
                             // Optional fields that are empty skip the field check. All other
                             // values are checked.
@@ -397,8 +397,8 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                             {
                                 if (!batch.CheckInputData(EntityAttribute, b.ColumnName, rowValues[b.ColumnName].ToString(), out checkMessage, true, TableName))
                                 {
-                                    _tempErroText.AppendLine(string.Format(HeciA96vl6Zybd49vbb.b1uqHlraF03(83710),
-                                        i, EntityAttribute[b.ColumnName][HeciA96vl6Zybd49vbb.b1uqHlraF03(36660)], checkMessage));
+                                    _tempErroText.AppendLine(string.Format(HiddenStrings.Get(83710),
+                                        i, EntityAttribute[b.ColumnName][HiddenStrings.Get(36660)], checkMessage));
                                     // A failed check skips the empty-date default below for this
                                     // column only. The row is still added, but the error text will
                                     // make the method return false.
@@ -409,33 +409,33 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 
                         // An empty date field gets a fixed default string instead of staying
                         // empty.
-                        if (string.IsNullOrEmpty(rowValues[b.ColumnName].ToString()) && EntityAttribute[b.ColumnName][HeciA96vl6Zybd49vbb.b1uqHlraF03(37334)].ToUpper().Contains(HeciA96vl6Zybd49vbb.b1uqHlraF03(83648)))
+                        if (string.IsNullOrEmpty(rowValues[b.ColumnName].ToString()) && EntityAttribute[b.ColumnName][HiddenStrings.Get(37334)].ToUpper().Contains(HiddenStrings.Get(83648)))
                         {
-                            rowValues[b.ColumnName] = HeciA96vl6Zybd49vbb.b1uqHlraF03(18806);
+                            rowValues[b.ColumnName] = HiddenStrings.Get(18806);
                         }
                     }
                 }
                 // The GUID serves as both the dictionary key and the record key, so duplicate
                 // spreadsheet rows never collide here. Updates replace it later.
-                var rowKey = Guid.NewGuid().ToString(HeciA96vl6Zybd49vbb.b1uqHlraF03(19012));
+                var rowKey = Guid.NewGuid().ToString(HiddenStrings.Get(19012));
                 rowValues.Add(_keyFiled, rowKey);
                 // Pieces equal to the separator string are dropped, and the rest are joined back
                 // together.
-                if (rowValues[HeciA96vl6Zybd49vbb.b1uqHlraF03(77872)].ToString().Contains(HeciA96vl6Zybd49vbb.b1uqHlraF03(58998)))
+                if (rowValues[HiddenStrings.Get(77872)].ToString().Contains(HiddenStrings.Get(58998)))
                 {
-                    string[] parts = Regex.Split(rowValues[HeciA96vl6Zybd49vbb.b1uqHlraF03(77872)].ToString(), HeciA96vl6Zybd49vbb.b1uqHlraF03(84254));
+                    string[] parts = Regex.Split(rowValues[HiddenStrings.Get(77872)].ToString(), HiddenStrings.Get(84254));
                     string joined = string.Empty;
                     foreach (var b in parts)
                     {
-                        if (b != HeciA96vl6Zybd49vbb.b1uqHlraF03(58998))
+                        if (b != HiddenStrings.Get(58998))
                         {
                             if (joined.Length > 0)
-                                joined += string.Format(HeciA96vl6Zybd49vbb.b1uqHlraF03(131022), b);
+                                joined += string.Format(HiddenStrings.Get(131022), b);
                             else
                                 joined = b;
                         }
                     }
-                    rowValues[HeciA96vl6Zybd49vbb.b1uqHlraF03(77872)] = joined;
+                    rowValues[HiddenStrings.Get(77872)] = joined;
                 }
                 tmpText.Add(rowKey, rowValues);
             }
@@ -466,35 +466,35 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             }
             List<string> userLogNames = _userList.Select(e => e.User_LogName).ToList();
 
-            if (EntityName.Equals(HeciA96vl6Zybd49vbb.b1uqHlraF03(98712)))
+            if (EntityName.Equals(HiddenStrings.Get(98712)))
             {
                 // Rows sharing both code and registration number are reported together under one
                 // heading.
                 var duplicateCompanies = (from a in tmpText.Values
                                           group a by new
-                                          { cpcode = a[HeciA96vl6Zybd49vbb.b1uqHlraF03(4512)], nsrdj_no = a[HeciA96vl6Zybd49vbb.b1uqHlraF03(30912)] } into g
+                                          { cpcode = a[HiddenStrings.Get(4512)], nsrdj_no = a[HiddenStrings.Get(30912)] } into g
                                           where g.Count() > 1
                                           select g.Key).ToList();
                 if (duplicateCompanies != null && duplicateCompanies.Count > 0)
                 {
-                    errorText.AppendLine(HeciA96vl6Zybd49vbb.b1uqHlraF03(131088));
+                    errorText.AppendLine(HiddenStrings.Get(131088));
                     foreach (var company in duplicateCompanies)
                     {
-                        errorText.AppendLine(string.Format(HeciA96vl6Zybd49vbb.b1uqHlraF03(129968), company.cpcode, company.nsrdj_no));
+                        errorText.AppendLine(string.Format(HiddenStrings.Get(129968), company.cpcode, company.nsrdj_no));
                     }
                 }
 
                 // The same value in this field on more than one row is also reported.
                 var duplicateCodes = (from b in tmpText.Values
-                                      group b by b[HeciA96vl6Zybd49vbb.b1uqHlraF03(77882)] into g
+                                      group b by b[HiddenStrings.Get(77882)] into g
                                       where g.Count() > 1
                                       select g.Key).ToList();
                 if (duplicateCodes != null && duplicateCodes.Count > 0)
                 {
-                    errorText.AppendLine(HeciA96vl6Zybd49vbb.b1uqHlraF03(131136));
+                    errorText.AppendLine(HiddenStrings.Get(131136));
                     foreach (var code in duplicateCodes)
                     {
-                        errorText.AppendLine(string.Format(HeciA96vl6Zybd49vbb.b1uqHlraF03(131166), code));
+                        errorText.AppendLine(string.Format(HiddenStrings.Get(131166), code));
                     }
                 }
             }
@@ -507,28 +507,28 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                     foreach (var b in NumerAndLetterFields)
                     {
                         if (a.ContainsKey(b) && !string.IsNullOrEmpty(a[b].ToString())
-                                             && !Regex.IsMatch(a[b].ToString(), HeciA96vl6Zybd49vbb.b1uqHlraF03(131176)))
+                                             && !Regex.IsMatch(a[b].ToString(), HiddenStrings.Get(131176)))
                         {
-                            errorText.AppendLine(string.Format(HeciA96vl6Zybd49vbb.b1uqHlraF03(131208),
+                            errorText.AppendLine(string.Format(HiddenStrings.Get(131208),
                             _rowIndex,
-                            EntityAttribute[b][HeciA96vl6Zybd49vbb.b1uqHlraF03(36660)]));
+                            EntityAttribute[b][HiddenStrings.Get(36660)]));
                         }
                     }
                 }
                 #endregion
 
                 #region 企业情况表需要单独处理的字段
-                if (EntityName.Equals(HeciA96vl6Zybd49vbb.b1uqHlraF03(98712)))
+                if (EntityName.Equals(HiddenStrings.Get(98712)))
                 {
-                    if (a.ContainsKey(HeciA96vl6Zybd49vbb.b1uqHlraF03(77882)) && !string.IsNullOrEmpty(a[HeciA96vl6Zybd49vbb.b1uqHlraF03(77882)].ToString()))
+                    if (a.ContainsKey(HiddenStrings.Get(77882)) && !string.IsNullOrEmpty(a[HiddenStrings.Get(77882)].ToString()))
                     {
-                        a[HeciA96vl6Zybd49vbb.b1uqHlraF03(77882)] = a[HeciA96vl6Zybd49vbb.b1uqHlraF03(77882)].ToString().PadLeft(4, '0');
+                        a[HiddenStrings.Get(77882)] = a[HiddenStrings.Get(77882)].ToString().PadLeft(4, '0');
                     }
 
-                    if (a.ContainsKey(HeciA96vl6Zybd49vbb.b1uqHlraF03(77872)) && !string.IsNullOrEmpty(a[HeciA96vl6Zybd49vbb.b1uqHlraF03(77872)].ToString()))
+                    if (a.ContainsKey(HiddenStrings.Get(77872)) && !string.IsNullOrEmpty(a[HiddenStrings.Get(77872)].ToString()))
                     {
-                        string users = a[HeciA96vl6Zybd49vbb.b1uqHlraF03(77872)].ToString();
-                        string[] userParts = Regex.Split(users, HeciA96vl6Zybd49vbb.b1uqHlraF03(84254));
+                        string users = a[HiddenStrings.Get(77872)].ToString();
+                        string[] userParts = Regex.Split(users, HiddenStrings.Get(84254));
                         users = string.Empty;
                         foreach (string b in userParts)
                         {
@@ -538,58 +538,58 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                                 // out of the stored value.
                                 if (!userLogNames.Contains(b))
                                 {
-                                    errorText.AppendLine(string.Format(HeciA96vl6Zybd49vbb.b1uqHlraF03(131266), b));
+                                    errorText.AppendLine(string.Format(HiddenStrings.Get(131266), b));
                                     continue;
                                 }
-                                users += b + HeciA96vl6Zybd49vbb.b1uqHlraF03(16340);
+                                users += b + HiddenStrings.Get(16340);
                             }
                         }
                         // The trailing ',' is trimmed so the list does not end with a separator.
                         // An empty result gives an empty string.
-                        a[HeciA96vl6Zybd49vbb.b1uqHlraF03(77872)] = users.TrimEnd(new char[] { ',' });
+                        a[HiddenStrings.Get(77872)] = users.TrimEnd(new char[] { ',' });
                     }
                     else
-                        a[HeciA96vl6Zybd49vbb.b1uqHlraF03(77872)] = string.Empty;
+                        a[HiddenStrings.Get(77872)] = string.Empty;
 
                     // At least one of these two fields must be filled in.
-                    if (string.IsNullOrEmpty(a[HeciA96vl6Zybd49vbb.b1uqHlraF03(15880)].ToString()) && string.IsNullOrEmpty(a[HeciA96vl6Zybd49vbb.b1uqHlraF03(30912)].ToString()))
+                    if (string.IsNullOrEmpty(a[HiddenStrings.Get(15880)].ToString()) && string.IsNullOrEmpty(a[HiddenStrings.Get(30912)].ToString()))
                     {
-                        errorText.AppendLine(string.Format(HeciA96vl6Zybd49vbb.b1uqHlraF03(131294), _rowIndex));
+                        errorText.AppendLine(string.Format(HiddenStrings.Get(131294), _rowIndex));
                     }
 
                     // A registration number, when given, must be at least 15 characters long.
-                    if (!string.IsNullOrEmpty(a[HeciA96vl6Zybd49vbb.b1uqHlraF03(30912)].ToString()) && a[HeciA96vl6Zybd49vbb.b1uqHlraF03(30912)].ToString().Length < 15)
+                    if (!string.IsNullOrEmpty(a[HiddenStrings.Get(30912)].ToString()) && a[HiddenStrings.Get(30912)].ToString().Length < 15)
                     {
-                        errorText.AppendLine(string.Format(HeciA96vl6Zybd49vbb.b1uqHlraF03(131352), _rowIndex));
+                        errorText.AppendLine(string.Format(HiddenStrings.Get(131352), _rowIndex));
                     }
 
                     // Codes of 10 characters or fewer are accepted, and longer ones must be
                     // exactly 18. For example, 11 to 17 characters and 19 or more are rejected.
-                    if (!string.IsNullOrEmpty(a[HeciA96vl6Zybd49vbb.b1uqHlraF03(4512)].ToString())
-                              && a[HeciA96vl6Zybd49vbb.b1uqHlraF03(4512)].ToString().Length > 10
-                              && a[HeciA96vl6Zybd49vbb.b1uqHlraF03(4512)].ToString().Length != 18)
+                    if (!string.IsNullOrEmpty(a[HiddenStrings.Get(4512)].ToString())
+                              && a[HiddenStrings.Get(4512)].ToString().Length > 10
+                              && a[HiddenStrings.Get(4512)].ToString().Length != 18)
                     {
-                        errorText.AppendLine(string.Format(HeciA96vl6Zybd49vbb.b1uqHlraF03(131404), _rowIndex));
+                        errorText.AppendLine(string.Format(HiddenStrings.Get(131404), _rowIndex));
                     }
 
                     #region 是否是一龙一码
 
                     // Only two input values are accepted, and each is mapped to its stored code.
                     // Any other value is reported for this row.
-                    if (a[HeciA96vl6Zybd49vbb.b1uqHlraF03(52626)].Equals(HeciA96vl6Zybd49vbb.b1uqHlraF03(98842)))
-                        a[HeciA96vl6Zybd49vbb.b1uqHlraF03(52626)] = HeciA96vl6Zybd49vbb.b1uqHlraF03(5310);
-                    else if (a[HeciA96vl6Zybd49vbb.b1uqHlraF03(52626)].Equals(HeciA96vl6Zybd49vbb.b1uqHlraF03(98854)))
-                        a[HeciA96vl6Zybd49vbb.b1uqHlraF03(52626)] = HeciA96vl6Zybd49vbb.b1uqHlraF03(56616);
+                    if (a[HiddenStrings.Get(52626)].Equals(HiddenStrings.Get(98842)))
+                        a[HiddenStrings.Get(52626)] = HiddenStrings.Get(5310);
+                    else if (a[HiddenStrings.Get(52626)].Equals(HiddenStrings.Get(98854)))
+                        a[HiddenStrings.Get(52626)] = HiddenStrings.Get(56616);
                     else
-                        errorText.AppendLine(string.Format(HeciA96vl6Zybd49vbb.b1uqHlraF03(131458), _rowIndex));
+                        errorText.AppendLine(string.Format(HiddenStrings.Get(131458), _rowIndex));
 
                     #endregion
 
                     // Area, registration number and user always come from the current session,
                     // never from the sheet.
-                    a[HeciA96vl6Zybd49vbb.b1uqHlraF03(77900)] = GlobalSystemParam.TheAreaCode;
-                    a[HeciA96vl6Zybd49vbb.b1uqHlraF03(130882)] = GlobalSystemParam.NsrdjNo;
-                    a[HeciA96vl6Zybd49vbb.b1uqHlraF03(130906)] = GlobalSystemParam.LoginUser.User_ID;
+                    a[HiddenStrings.Get(77900)] = GlobalSystemParam.TheAreaCode;
+                    a[HiddenStrings.Get(130882)] = GlobalSystemParam.NsrdjNo;
+                    a[HiddenStrings.Get(130906)] = GlobalSystemParam.LoginUser.User_ID;
                 }
                 #endregion
 
@@ -610,13 +610,13 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             #region
             // The list is cleared first, so repeated calls do not add duplicates.
             _specialFields.Clear();
-            _specialFields.Add(HeciA96vl6Zybd49vbb.b1uqHlraF03(131070));
-            _specialFields.Add(HeciA96vl6Zybd49vbb.b1uqHlraF03(131052));
-            _specialFields.Add(HeciA96vl6Zybd49vbb.b1uqHlraF03(55874));
-            _specialFields.Add(HeciA96vl6Zybd49vbb.b1uqHlraF03(19426));
-            _specialFields.Add(HeciA96vl6Zybd49vbb.b1uqHlraF03(19626));
-            _specialFields.Add(HeciA96vl6Zybd49vbb.b1uqHlraF03(131034));
-            _specialFields.Add(HeciA96vl6Zybd49vbb.b1uqHlraF03(19444));
+            _specialFields.Add(HiddenStrings.Get(131070));
+            _specialFields.Add(HiddenStrings.Get(131052));
+            _specialFields.Add(HiddenStrings.Get(55874));
+            _specialFields.Add(HiddenStrings.Get(19426));
+            _specialFields.Add(HiddenStrings.Get(19626));
+            _specialFields.Add(HiddenStrings.Get(131034));
+            _specialFields.Add(HiddenStrings.Get(19444));
             #endregion
         }
         #endregion
@@ -634,9 +634,9 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 
             // A missing data entry gives an empty list, so every named user would then be reported
             // as unknown.
-            if (queryResult.ContainsKey(HeciA96vl6Zybd49vbb.b1uqHlraF03(19480)))
+            if (queryResult.ContainsKey(HiddenStrings.Get(19480)))
             {
-                ((List<user_info>)queryResult[HeciA96vl6Zybd49vbb.b1uqHlraF03(19480)]).ForEach(user => userList.Add(user));
+                ((List<user_info>)queryResult[HiddenStrings.Get(19480)]).ForEach(user => userList.Add(user));
                 // Users are ordered by Role_ID, highest first.
                 userList = userList.OrderByDescending(b=> b.Role_ID).ToList();
             }

@@ -50,7 +50,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             // depends on whether text or file verification was selected.
             if (zMgykk4CsX4G5UNXQedS(BsG6WZEDcop))
             {
-                VerificationFilePathErrorText = (string)(Lil6WDfeZ4F ? FOIQMI4Cio0KPs6Piu9Z(226052) : FOIQMI4Cio0KPs6Piu9Z(226734));
+                VerificationFilePathErrorText = (string)(Lil6WDfeZ4F ? HiddenString(226052) : HiddenString(226734));
                 FillError = true;
                 return;
             }
@@ -59,7 +59,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             // other length shows the error text and stops before any data is touched.
             if (Lil6WDfeZ4F && cXahxD4ClquWsVnIPy8d(ok6Nqj4F4Q9MPjgW4jDY(BsG6WZEDcop)) != 8)
             {
-                VerificationFilePathErrorText = (string)(Lil6WDfeZ4F ? FOIQMI4Cio0KPs6Piu9Z(226750) : FOIQMI4Cio0KPs6Piu9Z(226734));
+                VerificationFilePathErrorText = (string)(Lil6WDfeZ4F ? HiddenString(226750) : HiddenString(226734));
                 FillError = true;
                 return;
             }
@@ -81,9 +81,9 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                             // A version mismatch between the imported record and the program
                             // clears the import path and five enterprise fields, and disables the
                             // screen, so a later click cannot reuse stale imported values.
-                            if (!xnO6nDUGUps.Versionsvergleich(dr[(string)FOIQMI4Cio0KPs6Piu9Z(61852)].ToString(), ref xxp6nw2jay3))
+                            if (!xnO6nDUGUps.Versionsvergleich(dr[(string)HiddenString(61852)].ToString(), ref xxp6nw2jay3))
                             {
-                                ETRIMP_MessageBoxWPF.Show(null, (string)FOIQMI4Cio0KPs6Piu9Z(76204), ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.Ok);
+                                ETRIMP_MessageBoxWPF.Show(null, (string)HiddenString(76204), ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.Ok);
                                 HistoricalDataImportPath = "";
                                 GJy5oI4C10XpQHkb16Jj(EnterpriseInfo, "");
                                 l9M0BO4CkBE3lmqqLYSg(EnterpriseInfo, "");
@@ -98,7 +98,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 }
                 catch (Exception)
                 {
-                    ETRIMP_MessageBoxWPF.Show(null, (string)FOIQMI4Cio0KPs6Piu9Z(76204), ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.Ok);
+                    ETRIMP_MessageBoxWPF.Show(null, (string)HiddenString(76204), ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.Ok);
                     return;
                 }
             }
@@ -107,7 +107,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 return;
             }
 
-            QV1LvX4FXZXUOb9CWyKx(EnterpriseInfo, ProductOrForeign ? FOIQMI4Cio0KPs6Piu9Z(98854) : FOIQMI4Cio0KPs6Piu9Z(98842));
+            QV1LvX4FXZXUOb9CWyKx(EnterpriseInfo, ProductOrForeign ? HiddenString(98854) : HiddenString(98842));
 
             if (o8P5u24h4xTGFqiJjWhk(EnterpriseInfo) == null)
                 return;
@@ -151,14 +151,14 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         private void OpenFileFill()
         {
             OpenFileDialog fileDialog = new OpenFileDialog();
-            EFBqDa4hQqKBS9hWQVmN(fileDialog, FOIQMI4Cio0KPs6Piu9Z(226660));
+            EFBqDa4hQqKBS9hWQVmN(fileDialog, HiddenString(226660));
 
             // Cancelling the dialog clears the chosen path and shows the error text, so an earlier
             // selection is not kept.
             if (fileDialog.ShowDialog() != DialogResult.OK)
             {
                 VerificationFilePath = "";
-                VerificationFilePathErrorText = (string)FOIQMI4Cio0KPs6Piu9Z(226734);
+                VerificationFilePathErrorText = (string)HiddenString(226734);
                 return;
             }
 
@@ -170,7 +170,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             }
             catch (Exception ex)
             {
-                FAe6DA4Cb82RRUHKOZ5W(ex, FOIQMI4Cio0KPs6Piu9Z(60374));
+                FAe6DA4Cb82RRUHKOZ5W(ex, HiddenString(60374));
                 VerificationFilePath = "";
                 return;
             }
@@ -188,7 +188,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             // the path cleared before any field is written.
             if (eTpaoA4hxAVXJjyJ2CG6(error, MdOEBu4hCSdPn6ppjEun()))
             {
-                VerificationFilePathErrorText = (string)FOIQMI4Cio0KPs6Piu9Z(226704);
+                VerificationFilePathErrorText = (string)HiddenString(226704);
                 VerificationFilePath = "";
                 return;
             }
@@ -221,7 +221,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 
                 if (!zMgykk4CsX4G5UNXQedS(OcV6nWj6Jto))
                 {
-                    string fileType = (string)(TUN6nHb3Lpy ? FOIQMI4Cio0KPs6Piu9Z(60916) : FOIQMI4Cio0KPs6Piu9Z(227302));
+                    string fileType = (string)(TUN6nHb3Lpy ? HiddenString(60916) : HiddenString(227302));
                     wHkOSK4FteMayRproxLq(xnO6nDUGUps, OcV6nWj6Jto, xxp6nw2jay3, fileType);
                 }
                 gCdFCE4FSHHCFCkZkLad(OcV6nWj6Jto);
@@ -229,7 +229,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 // Both branches stop early and return the grid to state 1 when the local database
                 // check holds and the save call fails; the message is shown through the dispatcher
                 // because this runs off the UI thread.
-                if (FkLVQu4h6ZPPgHcakH7V(nv7OI74h07ptx0LGXNb2(ocuBhj4hcFXwc4xUeCRM(TgJLrI4hdOsYEZrCZoCe()), ETRIMP_Common.GlobalSystemParam.LocalBaseName)) && !kvQavr4FA3A21SOrteEu(G4J6nETq7Jx, FOIQMI4Cio0KPs6Piu9Z(227302)))
+                if (FkLVQu4h6ZPPgHcakH7V(nv7OI74h07ptx0LGXNb2(ocuBhj4hcFXwc4xUeCRM(TgJLrI4hdOsYEZrCZoCe()), ETRIMP_Common.GlobalSystemParam.LocalBaseName)) && !kvQavr4FA3A21SOrteEu(G4J6nETq7Jx, HiddenString(227302)))
                 {
                     Action d_Message = ShowUserMessageSucess;
                     CCi2te4Cebk1R8h9gDpA(QfreJI4CBigF4flADW3L(q2Weh64CgLSidu4i2fyQ()), d_Message, new object[0]);
@@ -253,9 +253,9 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 byLDGx4hIFLLvqyWwWPL(G4J6nETq7Jx, o8P5u24h4xTGFqiJjWhk(EnterpriseInfo), PakThD4h3eIs3NMCaoVj(EnterpriseInfo), GY8Wyj4h8uv2iKtZdR2S(EnterpriseInfo), FfsoOe4hOVVVtVsnJBSS(EnterpriseInfo));
             }
 
-            DvWtjB4Fi5EkULPwnZoO(new EnterpriceBusiness(), TUN6nHb3Lpy, true, FOIQMI4Cio0KPs6Piu9Z(227310), true, true, true);
+            DvWtjB4Fi5EkULPwnZoO(new EnterpriceBusiness(), TUN6nHb3Lpy, true, HiddenString(227310), true, true, true);
             zdUFMK4FxvoeZqq43lDS(new RiskControlBizLogic());
-            t5IuR64FR8OeswgWpEZA(new OptionXMLManager(), FOIQMI4Cio0KPs6Piu9Z(185330), FOIQMI4Cio0KPs6Piu9Z(179896));
+            t5IuR64FR8OeswgWpEZA(new OptionXMLManager(), HiddenString(185330), HiddenString(179896));
             KFQ6yC0L5l9();
             Jkgfgj4F1eBh8CdiDxqK(xnO6nDUGUps, ETRIMP_Common.GlobalSystemParam.TheAreaCode);
 
@@ -270,7 +270,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 
         private static void ShowUserMessageSucess()
         {
-            ETRIMP_MessageBoxWPF.Show(null, (string)r0ax2o4F76jZTkDr84b0(FOIQMI4Cio0KPs6Piu9Z(185428), EEXeka4FO8JnP0FhPynM(), FOIQMI4Cio0KPs6Piu9Z(185324)), ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Success, ETRIMP_MessageBoxButtons.Ok);
+            ETRIMP_MessageBoxWPF.Show(null, (string)r0ax2o4F76jZTkDr84b0(HiddenString(185428), EEXeka4FO8JnP0FhPynM(), HiddenString(185324)), ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Success, ETRIMP_MessageBoxButtons.Ok);
 
         }
         #endregion
@@ -278,7 +278,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         #region 基本信息
         private static void ShowUserMessageError()
         {
-            ETRIMP_MessageBoxWPF.Show(null, (string)r0ax2o4F76jZTkDr84b0(FOIQMI4Cio0KPs6Piu9Z(185428), EEXeka4FO8JnP0FhPynM(), FOIQMI4Cio0KPs6Piu9Z(185324)), ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Success, ETRIMP_MessageBoxButtons.Ok);
+            ETRIMP_MessageBoxWPF.Show(null, (string)r0ax2o4F76jZTkDr84b0(HiddenString(185428), EEXeka4FO8JnP0FhPynM(), HiddenString(185324)), ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Success, ETRIMP_MessageBoxButtons.Ok);
         }
         #endregion
 
@@ -292,7 +292,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             if (!fqiqyM4F5SrZAmdsrHaq(folderBrowserDialog.SelectedPath))
                 return;
 
-            if (KOhL4o4FltBJYn2jeKeO(bCS6nvnLcCJ, vXHdb34CDjPBhfejiewl(folderBrowserDialog.SelectedPath, FOIQMI4Cio0KPs6Piu9Z(1888))))
+            if (KOhL4o4FltBJYn2jeKeO(bCS6nvnLcCJ, vXHdb34CDjPBhfejiewl(folderBrowserDialog.SelectedPath, HiddenString(1888))))
             {
                 HistoricalDataImportPath = folderBrowserDialog.SelectedPath;
                 xhv6ynZ0ES2();

@@ -70,9 +70,9 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         private readonly SolidColorBrush disconnectedColor = new SolidColorBrush(Colors.Red);
 
         /// <summary>Hidden-string lookup by number (the provider returns string.Empty).</summary>
-        private static object FOIQMI4Cio0KPs6Piu9Z(int id)
+        private static object HiddenString(int id)
         {
-            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+            return StringResources.HiddenStrings.Get(id);
         }
 
         #endregion

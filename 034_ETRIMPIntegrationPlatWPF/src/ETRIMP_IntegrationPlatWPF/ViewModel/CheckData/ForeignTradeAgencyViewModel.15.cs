@@ -145,7 +145,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                         WinFXXXExplain _winFXXXExplain = new WinFXXXExplain { Owner = (Application.Current).MainWindow };
                         WinFXXXExplainViewModel _CwinFXXXExplainViewModel = (WinFXXXExplainViewModel)_winFXXXExplain.DataContext;
                         _CwinFXXXExplainViewModel.CffxxxCollections = _exportDetailEntity.OrderBy(b => b.zyfp_no).ToList();
-                        _CwinFXXXExplainViewModel.Source = odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(268566);
+                        _CwinFXXXExplainViewModel.Source = StringResources.HiddenStrings.Get(268566);
                         // The collection and source are set before Inital runs, so the dialog
                         // builds from them.
                         _CwinFXXXExplainViewModel.Inital();
@@ -169,7 +169,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                         {
                             // UpdateDeclareStatus is skipped when the area code equals the
                             // configured value; the lights change either way.
-                            if (!ETRIMP_Common.GlobalSystemParam.TheAreaCode.Equals(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(34696)))
+                            if (!ETRIMP_Common.GlobalSystemParam.TheAreaCode.Equals(StringResources.HiddenStrings.Get(34696)))
                             {
                                 UpdateDeclareStatus();
                             }

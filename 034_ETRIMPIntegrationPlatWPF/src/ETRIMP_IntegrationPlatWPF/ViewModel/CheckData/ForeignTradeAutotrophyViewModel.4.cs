@@ -35,7 +35,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// </summary>
         private static string GetResourceText(int id)
         {
-            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+            return StringResources.HiddenStrings.Get(id);
         }
 
         #region 账册核对

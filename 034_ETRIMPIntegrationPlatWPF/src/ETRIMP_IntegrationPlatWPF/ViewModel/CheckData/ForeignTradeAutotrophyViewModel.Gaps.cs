@@ -536,7 +536,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             /// <summary>A hidden string looked up by number (the program's provider: string.Empty).</summary>
             private static string GetResourceString(int id)
             {
-                return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+                return StringResources.HiddenStrings.Get(id);
             }
 
             private static void WriteErrorLog(Exception ex, string message)

@@ -18,7 +18,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
     {
         private static string GetText(int id)
         {
-            return (string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+            return (string)StringResources.HiddenStrings.Get(id);
         }
 
         private static void OpenFirstApplication()

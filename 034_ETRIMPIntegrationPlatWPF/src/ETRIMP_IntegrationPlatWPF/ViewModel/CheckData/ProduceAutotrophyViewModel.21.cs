@@ -23,7 +23,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 // Set before SetVisibility so the visibility logic sees the zero-count state.
                 viewModel.IsCkCountZero = true;
                 viewModel.SetVisibility();
-                viewModel.GetTableHeader((string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(128568));
+                viewModel.GetTableHeader((string)StringResources.HiddenStrings.Get(128568));
                 window.ShowDialog();
             }
         }
@@ -117,7 +117,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             {
                 // Appends one formatted entry per call; the caller owns the builder and decides
                 // when it is read.
-                message.Append(string.Format((string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(187602), b));
+                message.Append(string.Format((string)StringResources.HiddenStrings.Get(187602), b));
             }
         }
         private sealed class DetailMatchScope
@@ -174,7 +174,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
                 // The comparison is strict, so a record issued exactly at the cutoff moment is not
                 // included.
-                return b.kp_date.Value > ETRIMP_Common.CommonFunctions.ToDateTime((string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(269732));
+                return b.kp_date.Value > ETRIMP_Common.CommonFunctions.ToDateTime((string)StringResources.HiddenStrings.Get(269732));
             }
         }
         private sealed class BgdNoScope

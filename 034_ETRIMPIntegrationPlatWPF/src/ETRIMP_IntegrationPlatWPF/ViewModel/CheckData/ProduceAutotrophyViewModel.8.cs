@@ -32,7 +32,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// </summary>
         private static string DecryptString(int id)
         {
-            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+            return StringResources.HiddenStrings.Get(id);
         }
 
         /// <summary>

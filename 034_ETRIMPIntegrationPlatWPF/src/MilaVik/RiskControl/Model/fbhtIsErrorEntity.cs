@@ -1,4 +1,4 @@
-using odhfId6bTnXywlA2FQ8;
+using StringResources;
 using ElraDor.Helper;
 using System.Runtime.CompilerServices;
 
@@ -54,7 +54,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
             // The lookup result is cast directly, so anything other than a string or null makes
             // every setter throw InvalidCastException after its field has already been written.
             // The number passed in decides which property name the notification carries.
-            return (string)HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+            return (string)HiddenStrings.Get(id);
         }
 
         public bool fbht_id

@@ -22,7 +22,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         /// </summary>
         protected static string DecodeString(int id)
         {
-            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+            return StringResources.HiddenStrings.Get(id);
         }
 
         /// <summary>

@@ -76,15 +76,15 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         /// </summary>
         private List<string> _searchQyItemsSource = new List<string>
         {
-            (string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(253360),
-            (string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(253368),
-            (string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(253384)
+            (string)StringResources.HiddenStrings.Get(253360),
+            (string)StringResources.HiddenStrings.Get(253368),
+            (string)StringResources.HiddenStrings.Get(253384)
         };
 
         /// <summary>
         /// 企业类型查询下拉列表已选值
         /// </summary>
-        private string _searchQySelectedItem = (string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(253360);
+        private string _searchQySelectedItem = (string)StringResources.HiddenStrings.Get(253360);
 
         /// <summary>
         /// 企业查询基本信息
@@ -449,13 +449,13 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 {
                     // Any qylx other than the 56616 value, including null, gets the 98842 name. So
                     // every row is shown as one of exactly two types.
-                    if (current.qylx == (string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(56616))
+                    if (current.qylx == (string)StringResources.HiddenStrings.Get(56616))
                     {
-                        current.qylxName = (string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(98854);
+                        current.qylxName = (string)StringResources.HiddenStrings.Get(98854);
                     }
                     else
                     {
-                        current.qylxName = (string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(98842);
+                        current.qylxName = (string)StringResources.HiddenStrings.Get(98842);
                     }
                 }
                 // Selecting the first row here means a later sign-in without a click logs in as
@@ -468,7 +468,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             }
             catch (Exception e)
             {
-                CommonFunctions.WriteExceptionLog(e, odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(253396));
+                CommonFunctions.WriteExceptionLog(e, StringResources.HiddenStrings.Get(253396));
             }
         }
 
@@ -494,16 +494,16 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             // the full list. The same happens for a selected type that matches no branch.
             if ((a = this.SearchQySelectedItem) != null)
             {
-                if (!(a == odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(253360)))
+                if (!(a == StringResources.HiddenStrings.Get(253360)))
                 {
                     // The fourth option, 253418, is not one of the three entries in
                     // SearchQyItemsSource. It is reached only if SearchQySelectedItem is set from
                     // outside the drop-down list.
-                    if (!(a == odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(253418)))
+                    if (!(a == StringResources.HiddenStrings.Get(253418)))
                     {
-                        if (!(a == odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(253368)))
+                        if (!(a == StringResources.HiddenStrings.Get(253368)))
                         {
-                            if (a == odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(253384))
+                            if (a == StringResources.HiddenStrings.Get(253384))
                             {
                                 byType = (from b in GlobalSystemParam.LoginCompanyList
                                           where this.CpnameContainsText(b)
@@ -517,13 +517,13 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                                       select b).ToList<khda_info>();
                         }
                     }
-                    else if (this.SearchQyText == (string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(98842))
+                    else if (this.SearchQyText == (string)StringResources.HiddenStrings.Get(98842))
                     {
                         byType = (from b in GlobalSystemParam.LoginCompanyList
                                   where IsOtherTypeCompany(b)
                                   select b).ToList<khda_info>();
                     }
-                    else if (this.SearchQyText == (string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(98854))
+                    else if (this.SearchQyText == (string)StringResources.HiddenStrings.Get(98854))
                     {
                         byType = (from b in GlobalSystemParam.LoginCompanyList
                                   where IsSpecialTypeCompany(b)
@@ -719,7 +719,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool IsOtherTypeCompany(khda_info b)
         {
-            return b.qylx == (string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(5310);
+            return b.qylx == (string)StringResources.HiddenStrings.Get(5310);
         }
 
         /// <summary>
@@ -728,7 +728,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool IsSpecialTypeCompany(khda_info b)
         {
-            return b.qylx == (string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(56616);
+            return b.qylx == (string)StringResources.HiddenStrings.Get(56616);
         }
 
         /// <summary>
@@ -778,13 +778,13 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 else
                 {
                     string[] array = new string[7];
-                    array[0] = (string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(1874);
+                    array[0] = (string)StringResources.HiddenStrings.Get(1874);
                     array[1] = this.QyxxSelectedItem.cpcode;
                     array[2] = this.QyxxSelectedItem.nsrdj_no;
-                    array[3] = (string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(1888);
+                    array[3] = (string)StringResources.HiddenStrings.Get(1888);
                     array[4] = this.QyxxSelectedItem.cpcode;
                     array[5] = this.QyxxSelectedItem.nsrdj_no;
-                    array[6] = (string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(1894);
+                    array[6] = (string)StringResources.HiddenStrings.Get(1894);
                     GlobalSystemParam.LocalBaseName = string.Concat(array);
                 }
                 // AppInit runs before the commodity-code task starts and before InitSysInfo. The
@@ -796,10 +796,10 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 // neither logged nor shown, and the login continues.
                 Task.Factory.StartNew(delegate
                 {
-                    GlobalSystemParam.DTCmcodeInfo = riskControlBizLogic.QueryTable((string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(181612)).Tables[0];
+                    GlobalSystemParam.DTCmcodeInfo = riskControlBizLogic.QueryTable((string)StringResources.HiddenStrings.Get(181612)).Tables[0];
                     GlobalSystemParam.CollectionCmcodeInfo = new List<CommodityCode>(riskControlBizLogic.DataTableToList<CommodityCode>(GlobalSystemParam.DTCmcodeInfo));
                     string[] mbNames = new string[1];
-                    mbNames[0] = (string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(68058);
+                    mbNames[0] = (string)StringResources.HiddenStrings.Get(68058);
                     // This task uses its own PlatformProcessing instance, not _platformProcessing.
                     // InitMB and GetCollectionYwlx therefore act on an object that SetCommonInfo
                     // below never receives.
@@ -844,7 +844,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 // Invoke blocks this worker thread until the message is shown, and only then is
                 // the exception logged. If the dispatcher is busy, logging waits for it.
                 Application.Current.Dispatcher.Invoke(new Action(this.ShowLoginError), new object[0]);
-                CommonFunctions.WriteExceptionLog(ex, odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(253430));
+                CommonFunctions.WriteExceptionLog(ex, StringResources.HiddenStrings.Get(253430));
             }
         }
 
@@ -870,7 +870,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         private void ShowNoCompanyError()
         {
             this.Loding = Visibility.Collapsed;
-            this.ErrorText = (string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(253446);
+            this.ErrorText = (string)StringResources.HiddenStrings.Get(253446);
         }
 
         /// <summary>
@@ -880,7 +880,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         private void ShowLoginError()
         {
             this.Loding = Visibility.Collapsed;
-            this.ErrorText = (string)odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(253466);
+            this.ErrorText = (string)StringResources.HiddenStrings.Get(253466);
         }
     }
 }

@@ -584,7 +584,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
 
         private static string GetText(int id)
         {
-            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+            return StringResources.HiddenStrings.Get(id);
         }
 
         #endregion
