@@ -337,7 +337,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         // GetDataAsync below (the first step RunCheck of piece .13, then the steps of the chain). The steps
         // it names stand nowhere: none of the eight names (KPIReference, RelationMaterial, GenerateReport, BallArchived,
         // WasSaddle, DeclaredColor) occurs anywhere else in the repository, no sibling page has a step of that name,
-        // and StartChecking, their only caller, is reached by nothing (rechecked s6-034au2): they do nothing.
+        // and StartChecking, their only caller, is reached by nothing: they do nothing.
         private void ProxyKPIReferenceCheck(CancellationTokenSource tokenSource)
         {
         }
