@@ -17,7 +17,7 @@ namespace RDHmbVH6IIATiMqtSS
         private void cCU0e01ueY(DataTable table)
         {
             DeclareResultForm.Clear();
-            wTmsg7mJjM2DxafIbhk(table.DefaultView, HiddenString(91916));
+            SetViewSort(table.DefaultView, HiddenString(91916));
             // The table is rebuilt from its view so the rows below follow the view's filter and
             // sort, not the original row order.
             table = table.DefaultView.ToTable();
@@ -26,16 +26,16 @@ namespace RDHmbVH6IIATiMqtSS
                 var form = new vBwa32aY1CdAPCxWG1.vo9i6I2ZihQVWTT5N7();
                 // Columns are read by position: 0 is the ID, 1 the title, 2 the report code.
                 form.ID = row[0].ToString();
-                form.Num = Em8BDTmifsXdlklYJRk(row[1].ToString());
+                form.Num = ToInt(row[1].ToString());
                 form.IO14vFPKef = row[2].ToString();
                 // Wrapping the code in the same marker on both sides means a code that is only
                 // part of a longer one does not match.
-                if (kDdBBQmGVEyStPO1R4p(form) > 0 &&
-                    fvEmHXmvFVk8fUkyNDU(OvweVqUUCq,
+                if (GetReportItemNum(form) > 0 &&
+                    StringContains(OvweVqUUCq,
                         (string)HiddenString(16340) + form.IO14vFPKef + (string)HiddenString(16340)))
-                    eIKCCAmPDH1NXLBYOLK(form, Visibility.Visible);
+                    SetReportItemIsPreview(form, Visibility.Visible);
                 else
-                    eIKCCAmPDH1NXLBYOLK(form, Visibility.Collapsed);
+                    SetReportItemIsPreview(form, Visibility.Collapsed);
                 DeclareResultForm.Add(form);
             }
         }
@@ -50,7 +50,7 @@ namespace RDHmbVH6IIATiMqtSS
                 {
                     PrintVisibily = Visibility.Visible;
                     PrintAnima = "Slide_Up";
-                    a3Kfyevdnf9SpKkXlZd(GuWaXxm91yI9BTrE90r(), new Action(SB00H1eDN8));
+                    StartNew(GetTaskFactory(), new Action(SB00H1eDN8));
                 }
                 else
                 {
@@ -62,11 +62,11 @@ namespace RDHmbVH6IIATiMqtSS
                         var dialog = new Frm_PrintDialog();
                         // ReportBind must be a DataSet with at least one table, or the cast and
                         // Tables[0] throw into the catch below.
-                        WdFoiAvOoihFI3SNjvT(dialog, TaC3cJvwtGMuh4eJtSu(printItem),
+                        PrintReportInDialog(dialog, GetPrintTableReportName(printItem),
                             ((DataSet)printItem.ReportBind).Tables[0],
-                            WsgN8qvauAi1JrEqvKP(printItem.PrintReportParameterList), JGe7Bcv8X1fB0f9JgF9(printItem),
+                            ReportParametersToArray(printItem.PrintReportParameterList), GetCurrentSBVersionType(printItem),
                             null);
-                        crb02ov7PJT0U7caMy5(dialog);
+                        ShowControl(dialog);
                     }
                 }
             }
@@ -88,7 +88,7 @@ namespace RDHmbVH6IIATiMqtSS
                     HDLexrbxn4.Clear();
                     // The common reports set is disposed when this block ends, so it is used only
                     // while the parameter lists are built.
-                    using (var commonReports = (DataSet)lKusipv6hrqBvBQhRhT(xpZermitWQ)) //常用报表
+                    using (var commonReports = (DataSet)QuerySysInfo(xpZermitWQ)) //常用报表
                     {
                         if (!string.IsNullOrEmpty(reportCode))
                         {
@@ -97,7 +97,7 @@ namespace RDHmbVH6IIATiMqtSS
                             var selected = DeclareResultForm.First(form => form.IO14vFPKef == reportCode);
                             if (selected != null)
                             {
-                                var structureSet = (DataSet)aGlsIXmq5YMGX8Sqw7p(xpZermitWQ,
+                                var structureSet = (DataSet)QueryTable(xpZermitWQ,
                                     OWi0b10Oro(selected.IO14vFPKef), cp0ejRGr3H);
                                 I4D0fc2LIa(structureSet, selected.IO14vFPKef);
                                 HDLexrbxn4.Add(new PrintCollectionEntity
@@ -119,13 +119,13 @@ namespace RDHmbVH6IIATiMqtSS
                                 // leaves the collection empty.
                                 if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.提交申报)
                                 {
-                                    if (kDdBBQmGVEyStPO1R4p(form) <= 0) continue;
+                                    if (GetReportItemNum(form) <= 0) continue;
                                     // In submit mode these three codes are never collected, even
                                     // with a count above zero.
                                     if (form.IO14vFPKef == (string)HiddenString(4948) ||
                                         form.IO14vFPKef == (string)HiddenString(6878) ||
                                         form.IO14vFPKef == (string)HiddenString(91944)) continue;
-                                    var structureSet = (DataSet)aGlsIXmq5YMGX8Sqw7p(xpZermitWQ,
+                                    var structureSet = (DataSet)QueryTable(xpZermitWQ,
                                         OWi0b10Oro(form.IO14vFPKef), cp0ejRGr3H);
                                     I4D0fc2LIa(structureSet, form.IO14vFPKef);
                                     HDLexrbxn4.Add(new PrintCollectionEntity
@@ -141,11 +141,11 @@ namespace RDHmbVH6IIATiMqtSS
                                 else if (GlobalSystemParam.CurrentSBVersionType ==
                                          CommonEnum.DeclareSystemType.批量申报)
                                 {
-                                    if (kDdBBQmGVEyStPO1R4p(form) <= 0) continue;
+                                    if (GetReportItemNum(form) <= 0) continue;
                                     // Batch mode needs the same two conditions that make a form
                                     // visible in the list: a count above zero and the code wrapped
                                     // in the marker on both sides.
-                                    if (!fvEmHXmvFVk8fUkyNDU(OvweVqUUCq,
+                                    if (!StringContains(OvweVqUUCq,
                                             (string)HiddenString(16340) + form.IO14vFPKef +
                                             (string)HiddenString(16340))) continue;
                                     DataSet inputSet;
@@ -154,10 +154,10 @@ namespace RDHmbVH6IIATiMqtSS
                                     if (form.IO14vFPKef == (string)HiddenString(14712))
                                     {
                                         inputSet = new DataSet();
-                                        var queryResult = (DataSet)FBvbKbvrkgcFWa0NtGu(xpZermitWQ,
+                                        var queryResult = (DataSet)QueryTableWM(xpZermitWQ,
                                             (string)HiddenString(92456), OWi0b10Oro(form.IO14vFPKef), "");
                                         var view = new DataView(queryResult.Tables[0]);
-                                        pju26ovJLcjQa6rtylW(view, sUM0VojSyl(form.IO14vFPKef));
+                                        SetViewRowFilter(view, sUM0VojSyl(form.IO14vFPKef));
                                         // OriginalRows keeps rows as first loaded, so rows added
                                         // later drop out and edited rows appear with their
                                         // original values.
@@ -166,20 +166,20 @@ namespace RDHmbVH6IIATiMqtSS
                                     }
                                     else
                                     {
-                                        inputSet = (DataSet)FBvbKbvrkgcFWa0NtGu(xpZermitWQ, "",
+                                        inputSet = (DataSet)QueryTableWM(xpZermitWQ, "",
                                             OWi0b10Oro(form.IO14vFPKef),
-                                            hdyH9OmgdNCD8rOBYVG("@ZLLX", sUM0VojSyl(form.IO14vFPKef)));
+                                            ConcatTwo("@ZLLX", sUM0VojSyl(form.IO14vFPKef)));
                                     }
 
-                                    W1SGhUvygp9FxAeF708(inputSet.Tables[0],
+                                    SetTableName(inputSet.Tables[0],
                                         form.IO14vFPKef == "SBBZR" ? "SBBZRY" : form.IO14vFPKef);
                                     // For codes in this second list, the call runs again with the
                                     // fragment removed from the code, so the table gets a second
                                     // pass.
-                                    if (fvEmHXmvFVk8fUkyNDU(HiddenString(92482),
+                                    if (StringContains(HiddenString(92482),
                                             (string)HiddenString(16340) + form.IO14vFPKef +
                                             (string)HiddenString(16340)))
-                                        W1SGhUvygp9FxAeF708(inputSet.Tables[0],
+                                        SetTableName(inputSet.Tables[0],
                                             form.IO14vFPKef.Replace((string)HiddenString(92590), ""));
                                     HDLexrbxn4.Add(new PrintCollectionEntity
                                     {

@@ -28,11 +28,11 @@ namespace RDHmbVH6IIATiMqtSS
                 //获取CA、回执密码，若输入些平台要求录入则进行申报，否则弹出提示
                 eUb31ox0Ib = false;
                 PTQ3Q2KkGu = "";
-                if (!UECSjUmBWNGaZRDJRY2())
+                if (!GetIsSelnoLixAI())
                 {
                     // The DataSet is used only to read one flag, and it is disposed in finally
                     // even if that read throws.
-                    System.Data.DataSet ds = (System.Data.DataSet) MaZZZjmeuIh7DgFV4nt(xpZermitWQ);
+                    System.Data.DataSet ds = (System.Data.DataSet) GetCrypt_wzhqy(xpZermitWQ);
                     try
                     {
                         if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
@@ -199,9 +199,9 @@ namespace RDHmbVH6IIATiMqtSS
                 //获取CA、回执密码，若输入些平台要求录入则进行申报，否则弹出提示
                 eUb31ox0Ib = false;
                 PTQ3Q2KkGu = "";
-                if (!UECSjUmBWNGaZRDJRY2())
+                if (!GetIsSelnoLixAI())
                 {
-                    System.Data.DataSet ds = (System.Data.DataSet) MaZZZjmeuIh7DgFV4nt(xpZermitWQ);
+                    System.Data.DataSet ds = (System.Data.DataSet) GetCrypt_wzhqy(xpZermitWQ);
                     try
                     {
                         if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
@@ -274,7 +274,7 @@ namespace RDHmbVH6IIATiMqtSS
                     case ETRIMP_Common.CommonEnum.EnterpriseExportType.单证无账册:
                         {
                             //单证无账册的时候不能查询到申报的数据，因为申报出运单商品是最后一步
-                            if (TntoUdmUp1WdL64HuS5(xpZermitWQ, "") < 1)
+                            if (GetSBSJ(xpZermitWQ, "") < 1)
                             {
                                 ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "未获取到需要申报的数据！");
                                 ETRIMP_IntegrationPlatWPF.ViewModel.IntegrationPlatViewModel.instance.IsDeclareDataSuccess = false;
@@ -288,7 +288,7 @@ namespace RDHmbVH6IIATiMqtSS
                         {
                             //BWMS可以不需要出运单数据，保证查询或者出库也可以申报
                             //单证有账册的时候不能查询到申报的数据，因为申报出舱单是最后一步
-                            if (TntoUdmUp1WdL64HuS5(xpZermitWQ, "舱单") + JXi9w8mzeVqf0rHysYB(xpZermitWQ) < 1 && jilh6jvKpKy5YppRV4n(xpZermitWQ, "支付单", string.Format("{0}='{1}'", cp0ejRGr3H, KoJeymAq8o)) < 1)
+                            if (GetSBSJ(xpZermitWQ, "舱单") + GetLslSBSJ(xpZermitWQ) < 1 && GetTableCountWhere(xpZermitWQ, "支付单", string.Format("{0}='{1}'", cp0ejRGr3H, KoJeymAq8o)) < 1)
                             {
                                 ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "未获取到需要申报的数据！");
                                 ETRIMP_IntegrationPlatWPF.ViewModel.IntegrationPlatViewModel.instance.IsDeclareDataSuccess = false;
