@@ -181,11 +181,11 @@ namespace RDHmbVH6IIATiMqtSS
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void LoadDeclarationData(Task task) {
-                // A null result is reported through jun05thJVd, but execution still goes on. The
+                // A null result is reported through OnDeclareStepFailed, but execution still goes on. The
                 // next step reads DeclarationData[1] to [3], so it needs a non-null array to run.
                 DeclarationData = (object[]) GetDeclarationData(Owner.xpZermitWQ, Owner.cp0ejRGr3H, Owner.KoJeymAq8o, Parameters, GetString(261020));
                 if (DeclarationData == null) {
-                    Owner.jun05thJVd("");
+                    Owner.OnDeclareStepFailed("");
                 }
             }
 
@@ -199,7 +199,7 @@ namespace RDHmbVH6IIATiMqtSS
                 // Only reports a null result. Execution continues after the report, and
                 // ShowXmlResult would then fail when it indexes the null XmlResult.
                 if (this.XmlResult == null) {
-                    Owner.jun05thJVd("");
+                    Owner.OnDeclareStepFailed("");
                 }
             }
 
@@ -216,7 +216,7 @@ namespace RDHmbVH6IIATiMqtSS
                 update.Message = (StringBuilder) this.XmlResult[1];
                 update.Table = (DataTable) this.XmlResult[2];
                 if (failed) {
-                    Owner.jun05thJVd(update.Message.ToString());
+                    Owner.OnDeclareStepFailed(update.Message.ToString());
                     // The builder is cleared only after its text has been passed on, so the
                     // failure message is shown once and the shared builder starts empty next time.
                     ClearBuilder(update.Message);
@@ -235,7 +235,7 @@ namespace RDHmbVH6IIATiMqtSS
                 Owner.ListShowHZ = ((IntelligentReportDataCheckLogic) Owner.xpZermitWQ).SJSCSC((string)Owner.cp0ejRGr3H);
                 // Cloud backup is the last step and runs only on success, because the failure
                 // branch above returns first.
-                BackupToCloud(Owner.QUfeuXe4EA);
+                BackupToCloud(Owner.cloudBackupLogic);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -327,7 +327,7 @@ namespace RDHmbVH6IIATiMqtSS
                     IntegrationPlatViewModel.instance.IsDeclareDataSuccess = false;
                     SetProgressBarTag(IntegrationPlatViewModel.instance, 0d);
                     ((DeclareTaskState)this.Parent).Owner.DelareVisibility = Visibility.Collapsed;
-                    ((DeclareTaskState)this.Parent).Owner.rvM0dSikZ7();
+                    ((DeclareTaskState)this.Parent).Owner.ClearDeclarationResult();
                     FileDeclareSet(IntegrationPlatViewModel.instance);
                     // Restores the button text from Vsp3iwxRDK, undoing the text set on the
                     // success path.
@@ -371,9 +371,9 @@ namespace RDHmbVH6IIATiMqtSS
                 public void ShowPreview() {
                     ((DeclareTaskState) this.State).Owner.aB23TFhvbY = (string) ((DeclareTaskState) this.State).XmlResult[5];
                     // The preview is shown only when previews are enabled and the stored path
-                    // passes NUTdI2AMpjPjVMnWc4XJ. Otherwise it is collapsed, so a stale preview
+                    // passes PdfFolderExists. Otherwise it is collapsed, so a stale preview
                     // cannot stay visible.
-                    if (GlobalSystemParam.PDF_IsShowPreview && NUTdI2AMpjPjVMnWc4XJ(((DeclareTaskState) this.State).Owner.aB23TFhvbY)) {
+                    if (GlobalSystemParam.PDF_IsShowPreview && PdfFolderExists(((DeclareTaskState) this.State).Owner.aB23TFhvbY)) {
                         ((DeclareTaskState) this.State).Owner.PdfPreviewVisibility = Visibility.Visible;
                     }
                     else {
@@ -381,7 +381,7 @@ namespace RDHmbVH6IIATiMqtSS
                     }
                     ((DeclareTaskState) this.State).Owner.DelareVisibility = Visibility.Collapsed;
                     ((DeclareTaskState) this.State).Owner.Path = this.Message.ToString();
-                    ((DeclareTaskState) this.State).Owner.kh30sBqGj6((DataTable) this.Table);
+                    ((DeclareTaskState) this.State).Owner.ShowDeclareResult((DataTable) this.Table);
                     ((DeclareTaskState) this.State).Owner.p0j0I9lrHQ("");
                     // The YCSB visibility is only updated for Self_Print filing. For other filing
                     // ways it keeps its previous value.

@@ -18,12 +18,12 @@ namespace RDHmbVH6IIATiMqtSS
             string caMessage = string.Empty;
             if (!new PlatformProcessing().BizCheckCaPwd(false, ref caMessage))
             {
-                jun05thJVd(caMessage);
+                OnDeclareStepFailed(caMessage);
                 return;
             }
             string caPassword = new CryptFileAndEncodeSbFile().BizCheckCaPwd();
 
-            rvM0dSikZ7();
+            ClearDeclarationResult();
             DelareVisibility = Visibility.Visible;
             DeclareTaskState state = new DeclareTaskState();
             state.Owner = this;
@@ -39,7 +39,7 @@ namespace RDHmbVH6IIATiMqtSS
         /// <summary>
         /// The declaration page's run (DeclareViewModel, after its own CA check): the same task steps on the page's
         /// period, batch and declaration folder, up to the built XML; the page shows the result itself. A step that
-        /// finds nothing is reported through jun05thJVd, as in the quick declaration, and the answer is null.
+        /// finds nothing is reported through OnDeclareStepFailed, as in the quick declaration, and the answer is null.
         /// </summary>
         internal object[] DeclareForPage(string period, string batch, string declarePath, string caPassword)
         {

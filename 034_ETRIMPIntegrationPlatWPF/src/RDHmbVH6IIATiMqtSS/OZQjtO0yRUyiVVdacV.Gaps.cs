@@ -21,13 +21,13 @@ namespace RDHmbVH6IIATiMqtSS
         /// <summary>the declaration's data logic</summary>
         internal IntelligentReportDataCheckLogic xpZermitWQ = new IntelligentReportDataCheckLogic();
         /// <summary>the cloud backup run after a successful declaration</summary>
-        internal CloudBackupLogic QUfeuXe4EA = new CloudBackupLogic();
+        internal CloudBackupLogic cloudBackupLogic = new CloudBackupLogic();
         /// <summary>the declared reports (one per row of the result table)</summary>
         public ObservableCollection<vBwa32aY1CdAPCxWG1.vo9i6I2ZihQVWTT5N7> DeclareResultForm = new ObservableCollection<vBwa32aY1CdAPCxWG1.vo9i6I2ZihQVWTT5N7>();
         /// <summary>the reports to print</summary>
-        private List<PrintCollectionEntity> HDLexrbxn4 = new List<PrintCollectionEntity>();
+        private List<PrintCollectionEntity> printItems = new List<PrintCollectionEntity>();
         /// <summary>the report codes chosen for preview/printing, each between markers</summary>
-        private string OvweVqUUCq = string.Empty;
+        private string chosenReportCodes = string.Empty;
 
         private object listShowHZ;
         /// <summary>the summary list shown after the declaration file is built</summary>
@@ -64,24 +64,24 @@ namespace RDHmbVH6IIATiMqtSS
         }
 
         /// <summary>the result table of the declaration is shown as the declared reports</summary>
-        internal void kh30sBqGj6(DataTable table)
+        internal void ShowDeclareResult(DataTable table)
         {
-            cCU0e01ueY(table);
+            FillDeclareResultForm(table);
         }
 
         /// <summary>the print list of every declared report, built off the UI thread when the print panel opens</summary>
-        private void SB00H1eDN8()
+        private void BuildPrintListForAllReports()
         {
             p0j0I9lrHQ("");
         }
 
         /// <summary>clears the result of the last declaration</summary>
-        internal void rvM0dSikZ7()
+        internal void ClearDeclarationResult()
         {
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
                 DeclareResultForm.Clear();
-                HDLexrbxn4.Clear();
+                printItems.Clear();
                 Path = string.Empty;
                 aB23TFhvbY = string.Empty;
                 PdfPreviewVisibility = Visibility.Collapsed;
@@ -91,7 +91,7 @@ namespace RDHmbVH6IIATiMqtSS
         }
 
         /// <summary>a declaration step failed: the message (if any) is shown and the declaration controls are reset</summary>
-        internal void jun05thJVd(string message)
+        internal void OnDeclareStepFailed(string message)
         {
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
@@ -105,17 +105,17 @@ namespace RDHmbVH6IIATiMqtSS
                 IntegrationPlatViewModel.instance.FileDelareSet();
                 IntegrationPlatViewModel.instance.CancelOrDeclare = Vsp3iwxRDK;
             }));
-            rvM0dSikZ7();
+            ClearDeclarationResult();
         }
 
         /// <summary>the table a report's data is read from (reports are stored under their code)</summary>
-        private static object OWi0b10Oro(string reportCode)
+        private static object GetReportTableName(string reportCode)
         {
             return reportCode;
         }
 
         /// <summary>the report's data set is named by its code</summary>
-        private static void I4D0fc2LIa(DataSet data, string reportCode)
+        private static void NameReportDataSet(DataSet data, string reportCode)
         {
             if (data != null && data.Tables.Count > 0)
             {
@@ -124,20 +124,20 @@ namespace RDHmbVH6IIATiMqtSS
         }
 
         /// <summary>the title of a declared report</summary>
-        private string Wlb0l5pJDa(string reportCode)
+        private string GetReportTitle(string reportCode)
         {
             vBwa32aY1CdAPCxWG1.vo9i6I2ZihQVWTT5N7 form = DeclareResultForm.FirstOrDefault(f => f.IO14vFPKef == reportCode);
             return form == null || string.IsNullOrEmpty(form.Title) ? reportCode : form.Title;
         }
 
         /// <summary>the report's row filter / kind argument (its text is a hidden string: empty, i.e. all rows)</summary>
-        private static string sUM0VojSyl(string reportCode)
+        private static string GetReportFilter(string reportCode)
         {
             return (string)HiddenString(92456);
         }
 
         /// <summary>the report's parameters: each field of the first row of the company's common-report settings</summary>
-        private static List<ReportParameter> UC80rd2hFV(string reportCode, DataSet reportData, DataSet commonReports)
+        private static List<ReportParameter> BuildReportParameters(string reportCode, DataSet reportData, DataSet commonReports)
         {
             List<ReportParameter> parameters = new List<ReportParameter>();
             if (commonReports == null || commonReports.Tables.Count == 0 || commonReports.Tables[0].Rows.Count == 0)
@@ -153,7 +153,7 @@ namespace RDHmbVH6IIATiMqtSS
         }
 
         /// <summary>a PDF folder that exists</summary>
-        internal static bool NUTdI2AMpjPjVMnWc4XJ(string path)
+        internal static bool PdfFolderExists(string path)
         {
             return !string.IsNullOrEmpty(path) && System.IO.Directory.Exists(path);
         }

@@ -14,7 +14,7 @@ namespace RDHmbVH6IIATiMqtSS
     /// </summary>
     internal partial class OZQjtO0yRUyiVVdacV : ObservableObject
     {
-        private void cCU0e01ueY(DataTable table)
+        private void FillDeclareResultForm(DataTable table)
         {
             DeclareResultForm.Clear();
             SetViewSort(table.DefaultView, HiddenString(91916));
@@ -31,7 +31,7 @@ namespace RDHmbVH6IIATiMqtSS
                 // Wrapping the code in the same marker on both sides means a code that is only
                 // part of a longer one does not match.
                 if (GetReportItemNum(form) > 0 &&
-                    StringContains(OvweVqUUCq,
+                    StringContains(chosenReportCodes,
                         (string)HiddenString(16340) + form.IO14vFPKef + (string)HiddenString(16340)))
                     SetReportItemIsPreview(form, Visibility.Visible);
                 else
@@ -50,13 +50,13 @@ namespace RDHmbVH6IIATiMqtSS
                 {
                     PrintVisibily = Visibility.Visible;
                     PrintAnima = "Slide_Up";
-                    StartNew(GetTaskFactory(), new Action(SB00H1eDN8));
+                    StartNew(GetTaskFactory(), new Action(BuildPrintListForAllReports));
                 }
                 else
                 {
                     // First throws when no entry has this code, so the null check below never sees
                     // null; the exception is caught and logged as a print failure.
-                    var printItem = HDLexrbxn4.First(entity => entity.reportCode == reportCode);
+                    var printItem = printItems.First(entity => entity.reportCode == reportCode);
                     if (printItem != null)
                     {
                         var dialog = new Frm_PrintDialog();
@@ -85,7 +85,7 @@ namespace RDHmbVH6IIATiMqtSS
                 {
                     // Cleared on every call so entries from an earlier load are not printed twice;
                     // the print method reads this collection.
-                    HDLexrbxn4.Clear();
+                    printItems.Clear();
                     // The common reports set is disposed when this block ends, so it is used only
                     // while the parameter lists are built.
                     using (var commonReports = (DataSet)QuerySysInfo(xpZermitWQ)) //常用报表
@@ -98,15 +98,15 @@ namespace RDHmbVH6IIATiMqtSS
                             if (selected != null)
                             {
                                 var structureSet = (DataSet)QueryTable(xpZermitWQ,
-                                    OWi0b10Oro(selected.IO14vFPKef), cp0ejRGr3H);
-                                I4D0fc2LIa(structureSet, selected.IO14vFPKef);
-                                HDLexrbxn4.Add(new PrintCollectionEntity
+                                    GetReportTableName(selected.IO14vFPKef), cp0ejRGr3H);
+                                NameReportDataSet(structureSet, selected.IO14vFPKef);
+                                printItems.Add(new PrintCollectionEntity
                                 {
                                     reportCode = selected.IO14vFPKef,
                                     ReportBind = structureSet,
-                                    Title = Wlb0l5pJDa(selected.IO14vFPKef),
+                                    Title = GetReportTitle(selected.IO14vFPKef),
                                     PrintReportParameterList =
-                                        UC80rd2hFV(selected.IO14vFPKef, structureSet, commonReports),
+                                        BuildReportParameters(selected.IO14vFPKef, structureSet, commonReports),
                                     reportCodes = GlobalSystemParam.CurrentSBVersionType.ToString()
                                 });
                             }
@@ -126,15 +126,15 @@ namespace RDHmbVH6IIATiMqtSS
                                         form.IO14vFPKef == (string)HiddenString(6878) ||
                                         form.IO14vFPKef == (string)HiddenString(91944)) continue;
                                     var structureSet = (DataSet)QueryTable(xpZermitWQ,
-                                        OWi0b10Oro(form.IO14vFPKef), cp0ejRGr3H);
-                                    I4D0fc2LIa(structureSet, form.IO14vFPKef);
-                                    HDLexrbxn4.Add(new PrintCollectionEntity
+                                        GetReportTableName(form.IO14vFPKef), cp0ejRGr3H);
+                                    NameReportDataSet(structureSet, form.IO14vFPKef);
+                                    printItems.Add(new PrintCollectionEntity
                                     {
                                         reportCode = form.IO14vFPKef,
                                         ReportBind = structureSet,
-                                        Title = Wlb0l5pJDa(form.IO14vFPKef),
+                                        Title = GetReportTitle(form.IO14vFPKef),
                                         PrintReportParameterList =
-                                            UC80rd2hFV(form.IO14vFPKef, structureSet, commonReports),
+                                            BuildReportParameters(form.IO14vFPKef, structureSet, commonReports),
                                         reportCodes = GlobalSystemParam.CurrentSBVersionType.ToString()
                                     });
                                 }
@@ -145,7 +145,7 @@ namespace RDHmbVH6IIATiMqtSS
                                     // Batch mode needs the same two conditions that make a form
                                     // visible in the list: a count above zero and the code wrapped
                                     // in the marker on both sides.
-                                    if (!StringContains(OvweVqUUCq,
+                                    if (!StringContains(chosenReportCodes,
                                             (string)HiddenString(16340) + form.IO14vFPKef +
                                             (string)HiddenString(16340))) continue;
                                     DataSet inputSet;
@@ -155,9 +155,9 @@ namespace RDHmbVH6IIATiMqtSS
                                     {
                                         inputSet = new DataSet();
                                         var queryResult = (DataSet)QueryTableWM(xpZermitWQ,
-                                            (string)HiddenString(92456), OWi0b10Oro(form.IO14vFPKef), "");
+                                            (string)HiddenString(92456), GetReportTableName(form.IO14vFPKef), "");
                                         var view = new DataView(queryResult.Tables[0]);
-                                        SetViewRowFilter(view, sUM0VojSyl(form.IO14vFPKef));
+                                        SetViewRowFilter(view, GetReportFilter(form.IO14vFPKef));
                                         // OriginalRows keeps rows as first loaded, so rows added
                                         // later drop out and edited rows appear with their
                                         // original values.
@@ -167,8 +167,8 @@ namespace RDHmbVH6IIATiMqtSS
                                     else
                                     {
                                         inputSet = (DataSet)QueryTableWM(xpZermitWQ, "",
-                                            OWi0b10Oro(form.IO14vFPKef),
-                                            ConcatTwo("@ZLLX", sUM0VojSyl(form.IO14vFPKef)));
+                                            GetReportTableName(form.IO14vFPKef),
+                                            ConcatTwo("@ZLLX", GetReportFilter(form.IO14vFPKef)));
                                     }
 
                                     SetTableName(inputSet.Tables[0],
@@ -181,13 +181,13 @@ namespace RDHmbVH6IIATiMqtSS
                                             (string)HiddenString(16340)))
                                         SetTableName(inputSet.Tables[0],
                                             form.IO14vFPKef.Replace((string)HiddenString(92590), ""));
-                                    HDLexrbxn4.Add(new PrintCollectionEntity
+                                    printItems.Add(new PrintCollectionEntity
                                     {
                                         reportCode = form.IO14vFPKef,
                                         ReportBind = inputSet,
-                                        Title = Wlb0l5pJDa(form.IO14vFPKef),
+                                        Title = GetReportTitle(form.IO14vFPKef),
                                         PrintReportParameterList =
-                                            UC80rd2hFV(form.IO14vFPKef, inputSet, commonReports),
+                                            BuildReportParameters(form.IO14vFPKef, inputSet, commonReports),
                                         reportCodes = GlobalSystemParam.CurrentSBVersionType.ToString()
                                     });
                                 }

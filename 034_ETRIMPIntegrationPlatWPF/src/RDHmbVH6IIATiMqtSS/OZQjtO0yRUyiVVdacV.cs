@@ -167,7 +167,7 @@ namespace RDHmbVH6IIATiMqtSS
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void getPlatformValueRetHX(string msg = "")
         {
-            rvM0dSikZ7();
+            ClearDeclarationResult();
             string message = "";
             //若存在错误信息则显示
             if (!string.IsNullOrWhiteSpace(msg))
@@ -321,7 +321,7 @@ namespace RDHmbVH6IIATiMqtSS
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void DeclareDeliveryRetHX()
         {
-            rvM0dSikZ7();
+            ClearDeclarationResult();
             System.Windows.Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(haH0x024Ov));
         }
 

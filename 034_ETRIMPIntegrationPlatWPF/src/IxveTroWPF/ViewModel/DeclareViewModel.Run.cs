@@ -122,7 +122,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 					Result = runner.DeclareForPage(period, batch, declarePath, caPassword);
 					if (Result == null)
 					{
-						// the runner's jun05thJVd has reported the step and reset the hub: the page's own state follows
+						// the runner's OnDeclareStepFailed has reported the step and reset the hub: the page's own state follows
 						Application.Current.Dispatcher.Invoke(new Action(() =>
 						{
 							Owner.DelareVisibility = Visibility.Collapsed;
