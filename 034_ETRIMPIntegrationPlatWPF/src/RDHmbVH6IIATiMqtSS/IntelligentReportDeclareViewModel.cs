@@ -23,7 +23,7 @@ namespace RDHmbVH6IIATiMqtSS
     using CylaVio;
     using sGPVyyUI3dT6VMJObh;
 
-    internal partial class OZQjtO0yRUyiVVdacV : ObservableObject
+    internal partial class IntelligentReportDeclareViewModel : ObservableObject
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool IsCancellationRequested(object source) {
@@ -169,7 +169,7 @@ namespace RDHmbVH6IIATiMqtSS
             public object[] Parameters;
             public object[] DeclarationData;
             public object[] XmlResult;
-            public OZQjtO0yRUyiVVdacV Owner;
+            public IntelligentReportDeclareViewModel Owner;
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public DeclareTaskState() {

@@ -3,7 +3,7 @@
 // check the CA password window is shown through CaPasswordCheck and the check runs again; a check that still fails
 // stops with DeclareFailureNotice: the check stays in force whatever the window answered), then builds the
 // declaration of the hub's period and batch off the UI thread through the quick declaration's own task steps
-// (OZQjtO0yRUyiVVdacV's DeclareTaskState: summary list -> declaration data -> XML) and hands the result to DeclareContext's DeclareResultHandler,
+// (IntelligentReportDeclareViewModel's DeclareTaskState: summary list -> declaration data -> XML) and hands the result to DeclareContext's DeclareResultHandler,
 // a failure to its DeclareErrorHandler. CA密码 runs CaPasswordPrompt (the password window) on its own. Its view is the
 // first-commit UserCtrlDeclareData (declaration file, remote declaration, running mark, PDF tables, result table).
 using System;
@@ -110,14 +110,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 		{
 			/// <summary>
 			/// the declaration off the UI thread, through the quick declaration's task steps (DeclareTaskState, by
-			/// OZQjtO0yRUyiVVdacV.DeclareForPage, which reports a step that found nothing); the built result or its
+			/// IntelligentReportDeclareViewModel.DeclareForPage, which reports a step that found nothing); the built result or its
 			/// failure is shown on the UI thread
 			/// </summary>
 			public void Run(string period, string batch, string declarePath, string caPassword)
 			{
 				try
 				{
-					RDHmbVH6IIATiMqtSS.OZQjtO0yRUyiVVdacV runner = new RDHmbVH6IIATiMqtSS.OZQjtO0yRUyiVVdacV();
+					RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel runner = new RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel();
 					runner.Vsp3iwxRDK = Owner.DeclareCaption;
 					Result = runner.DeclareForPage(period, batch, declarePath, caPassword);
 					if (Result == null)

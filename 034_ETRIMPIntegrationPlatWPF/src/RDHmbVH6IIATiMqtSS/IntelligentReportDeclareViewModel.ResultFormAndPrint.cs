@@ -12,7 +12,7 @@ namespace RDHmbVH6IIATiMqtSS
     /// <summary>
     ///     申报结果视图模式
     /// </summary>
-    internal partial class OZQjtO0yRUyiVVdacV : ObservableObject
+    internal partial class IntelligentReportDeclareViewModel : ObservableObject
     {
         private void FillDeclareResultForm(DataTable table)
         {

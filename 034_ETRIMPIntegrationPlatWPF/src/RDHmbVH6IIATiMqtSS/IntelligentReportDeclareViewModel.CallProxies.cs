@@ -17,7 +17,7 @@ namespace RDHmbVH6IIATiMqtSS
     using System.Threading;
     using System.Threading.Tasks;
 
-    internal partial class OZQjtO0yRUyiVVdacV : ObservableObject
+    internal partial class IntelligentReportDeclareViewModel : ObservableObject
     {
         /// <summary>
         /// Each helper in this class wraps exactly one framework or library call behind

@@ -5,9 +5,9 @@ namespace RDHmbVH6IIATiMqtSS
     /// (IntegrationPlatViewModel QuickDeclarationCommand, which then starts DeclareSummary): the shared
     /// instance and the four settings (the built pieces .ResultFormAndPrint/.CallProxies/IntelligentReportDeclareViewModel read them as strings).
     /// </summary>
-    internal partial class OZQjtO0yRUyiVVdacV : ElraDor.Helper.ObservableObject
+    internal partial class IntelligentReportDeclareViewModel : ElraDor.Helper.ObservableObject
     {
-        public static OZQjtO0yRUyiVVdacV instance = new OZQjtO0yRUyiVVdacV();
+        public static IntelligentReportDeclareViewModel instance = new IntelligentReportDeclareViewModel();
 
         /// <summary>the loading object of the declaration (the main view model's lUM6LmeHV1Q)</summary>
         public string cp0ejRGr3H;

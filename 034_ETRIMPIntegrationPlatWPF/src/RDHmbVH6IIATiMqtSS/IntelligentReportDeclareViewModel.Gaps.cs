@@ -1,5 +1,5 @@
 // The quick declaration's result and print page (pieces .ResultFormAndPrint, .CallProxies and IntelligentReportDeclareViewModel.cs, the
-// same class under its readable name): the state, lists and helpers those pieces use and no file declares,
+// same class): the state, lists and helpers those pieces use and no file declares,
 // written from their uses. Texts that the pieces look up by number come from the hidden-string provider
 // (empty). The obfuscator's start and constructor hooks have nothing to start here.
 using System;
@@ -16,7 +16,7 @@ using Microsoft.Reporting.WinForms;
 
 namespace RDHmbVH6IIATiMqtSS
 {
-    internal partial class OZQjtO0yRUyiVVdacV
+    internal partial class IntelligentReportDeclareViewModel
     {
         /// <summary>the declaration's data logic</summary>
         internal IntelligentReportDataCheckLogic xpZermitWQ = new IntelligentReportDataCheckLogic();

@@ -10,7 +10,7 @@ using ETRIMP_BusinessLogic;
 
 namespace RDHmbVH6IIATiMqtSS
 {
-    internal partial class OZQjtO0yRUyiVVdacV
+    internal partial class IntelligentReportDeclareViewModel
     {
         /// <summary>申报: checks the CA password, then builds the period's declaration off the UI thread.</summary>
         public void DeclareSummary()

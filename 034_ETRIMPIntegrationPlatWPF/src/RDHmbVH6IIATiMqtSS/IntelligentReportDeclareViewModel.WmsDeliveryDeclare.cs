@@ -10,7 +10,7 @@ using DDIT.OnlineDeclare;
 
 namespace RDHmbVH6IIATiMqtSS
 {
-    internal partial class OZQjtO0yRUyiVVdacV : ElraDor.Helper.ObservableObject
+    internal partial class IntelligentReportDeclareViewModel : ElraDor.Helper.ObservableObject
     {
         /// <summary>
         /// 从WMS获取运单运单商品的数据，用于申报
