@@ -389,11 +389,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// </summary>
         public ICommand QuickDeclarationCommand => new RelayCommand<System.Windows.Controls.ContentControl>(s =>
         {
-            ((RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel)RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance).cp0ejRGr3H = lUM6LmeHV1Q;
-            ((RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel)RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance).Vsp3iwxRDK = CancelOrDeclare;
-            ((RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel)RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance).JuBeWq75A9 = "QuickDeclaration";
-            ((RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel)RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance).KoJeymAq8o = UMO6L7JRUGJ;
-            ((RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel)RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance).DeclareSummary();
+            RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance.cp0ejRGr3H = lUM6LmeHV1Q;
+            RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance.Vsp3iwxRDK = CancelOrDeclare;
+            RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance.JuBeWq75A9 = "QuickDeclaration";
+            RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance.KoJeymAq8o = UMO6L7JRUGJ;
+            RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance.DeclareSummary();
 
             // Unlike the TMS and DBTS entries, this one does not check IsDeclareDataSuccess and
             // has no 国贸 case. For any type not listed, the current page stays on screen.
@@ -424,10 +424,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
         public ICommand TMSQuickDeclarationCommand => new RelayCommand<System.Windows.Controls.ContentControl>(s =>
         {
-            ((RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel)RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance).cp0ejRGr3H = lUM6LmeHV1Q;
-            ((RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel)RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance).Vsp3iwxRDK = CancelOrDeclare;
-            ((RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel)RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance).JuBeWq75A9 = "QuickDeclaration";
-            ((RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel)RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance).KoJeymAq8o = UMO6L7JRUGJ;
+            RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance.cp0ejRGr3H = lUM6LmeHV1Q;
+            RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance.Vsp3iwxRDK = CancelOrDeclare;
+            RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance.JuBeWq75A9 = "QuickDeclaration";
+            RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance.KoJeymAq8o = UMO6L7JRUGJ;
             // When declare data did not load successfully, nothing changes on screen, although the
             // settings above have already been written.
             if (IsDeclareDataSuccess)
@@ -464,10 +464,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         });
         public ICommand DBTSQuickDeclarationCommand => new RelayCommand<System.Windows.Controls.ContentControl>(s =>
         {
-            ((RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel)RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance).cp0ejRGr3H = lUM6LmeHV1Q;
-            ((RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel)RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance).Vsp3iwxRDK = CancelOrDeclare;
-            ((RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel)RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance).JuBeWq75A9 = "QuickDeclaration";
-            ((RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel)RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance).KoJeymAq8o = UMO6L7JRUGJ;
+            RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance.cp0ejRGr3H = lUM6LmeHV1Q;
+            RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance.Vsp3iwxRDK = CancelOrDeclare;
+            RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance.JuBeWq75A9 = "QuickDeclaration";
+            RDHmbVH6IIATiMqtSS.IntelligentReportDeclareViewModel.instance.KoJeymAq8o = UMO6L7JRUGJ;
             // This works the same way as the TMS entry: the page changes only after declare data
             // has loaded successfully.
             if (IsDeclareDataSuccess)
