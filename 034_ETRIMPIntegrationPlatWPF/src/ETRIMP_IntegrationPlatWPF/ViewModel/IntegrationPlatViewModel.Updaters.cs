@@ -1,4 +1,4 @@
-// The caller the update and service openers of MilaVik IntegrationPlatViewModel.2 (UpdateAllPackage ... OpenAppendixUpdater,
+// The caller the update and service openers of MilaVik IntegrationPlatViewModel.ShowWindows (UpdateAllPackage ... OpenAppendixUpdater,
 // each an installer / updater program beside the platform or a web page) lack: one command taking the opener's name,
 // as the buttons that name them pass it (the main window's update buttons). The version checks stay where they are: the code updater's button shows only while UpdateCmcodeVersion
 // finds the local code table older, and each updater program checks its own versions.

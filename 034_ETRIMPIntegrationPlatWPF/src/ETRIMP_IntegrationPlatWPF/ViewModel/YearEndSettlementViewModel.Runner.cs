@@ -1,4 +1,4 @@
-// What the year-end page's own runner (M YearEndSettlementViewModel.2: CheckingCommand -> CheckYearEndSettlement ->
+// What the year-end page's own runner (M YearEndSettlementViewModel.CheckProgress: CheckingCommand -> CheckYearEndSettlement ->
 // RunCheckTask/CheckAssemblyThread with its progress timer, ExportReportCommand, BgdOnViewDetailCommand) uses and no piece
 // declares, written from those uses: its obfuscated fields (the token source and timer of the built piece .cs, the
 // progress counters), the command actions (start, stop on a failed query, finish, export of the results) and the

@@ -3,7 +3,7 @@
 // handlers of .CommandsAndColumns that hand on to .FilterAndDeclare's steps, the small members the other half's .2 handlers and .SingleWindowDeclare
 // call (log title, header tick, chosen row, record extension, list choice), the list query, and the
 // steps the constructor runs. Written from their callers. The page's add/modify/delete/import,
-// refresh, extract, tick and select-all handlers are the other half's .2; cancel and print are .SingleWindowDeclare.
+// refresh, extract, tick and select-all handlers are the other half's .Operations; cancel and print are .SingleWindowDeclare.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -189,7 +189,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         }
         #endregion
 
-        #region members the handlers of the other half's .2 and of .SingleWindowDeclare call
+        #region members the handlers of the other half's .Operations and of .SingleWindowDeclare call
         /// <summary>the page's title in its exception log (.SingleWindowDeclare UnComHandMsg, .2 currtTitle)</summary>
         private const string UnComHandMsg = "委托代办";
 
