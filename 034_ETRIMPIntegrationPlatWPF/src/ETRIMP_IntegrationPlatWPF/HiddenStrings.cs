@@ -15,7 +15,7 @@ namespace StringResources
 namespace ETRIMP_IntegrationPlatWPF
 {
     /// <summary>
-    /// The second hidden-string lookup this program calls by number (IxveTroWPF DeclareViewModel:
+    /// The second hidden-string lookup this program calls by number (DeclareViewModel:
     /// ProtectedStrings.Get(int)) and that the repository lacks. It holds no strings and no decoder:
     /// every lookup returns string.Empty.
     /// </summary>
