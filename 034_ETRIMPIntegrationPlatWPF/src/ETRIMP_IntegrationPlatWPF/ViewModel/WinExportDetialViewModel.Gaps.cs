@@ -1,4 +1,4 @@
-// The export-detail dialog's view model (pieces MilaVik .cs/.ExportImport/.DataImport and .InvoiceFieldAccessors here): what its pieces call and
+// The export-detail dialog's view model (pieces MilaVik .ExportWorkers/.ExportImport/.DataImport and .InvoiceFieldAccessors here): what its pieces call and
 // that stands nowhere, written from their callers. The constructor sets up what the pieces read before
 // they assign it (column dictionary, pass columns, message builders, the import worker).
 using System;

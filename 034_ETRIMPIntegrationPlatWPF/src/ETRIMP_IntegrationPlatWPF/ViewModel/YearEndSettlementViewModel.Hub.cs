@@ -1,5 +1,5 @@
 // The year-end settlement page: what its built piece (YearEndSettlementViewModel.cs) and the hub
-// (IntegrationPlatViewModel.StaticHelpers, M .ShowWindows) call and that no built piece holds (M .cs and .CheckActions stay out, another product's
+// (IntegrationPlatViewModel.StaticHelpers, M .ShowWindows) call and that no built piece holds (M .IdentityAndEducationChecks and .CheckActions stay out, another product's
 // year-end; see the project file): the static constructor, WindowVisibility, the constructor's helpers.
 // (OutsideDataDownloadViewModel.cs, built, derives from this class.)
 using System.Windows;

@@ -1,4 +1,4 @@
-// The overdue page as the hub names it (M IntegrationPlatViewModel.cs): the two values the hub
+// The overdue page as the hub names it (M IntegrationPlatViewModel.MenuCommands.cs): the two values the hub
 // hands over. No piece of the page declares them.
 namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 {

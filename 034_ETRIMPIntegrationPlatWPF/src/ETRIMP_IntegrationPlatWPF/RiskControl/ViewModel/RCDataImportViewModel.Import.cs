@@ -15,7 +15,7 @@ using WelveLio;
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     /// <summary>
-    /// The members the import pieces (M .cs constructor/worker, M .DispatchAndDialogs commands, E .Properties properties,
+    /// The members the import pieces (M .ConstructorAndWorker constructor/worker, M .DispatchAndDialogs commands, E .Properties properties,
     /// E .LookupTables lookup tables, E .RiskDataChecks risk lookups) use and none declares: their backing fields, the two
     /// steps M .DispatchAndDialogs calls, the commands the window's buttons bind, and the worker's DoWork, which
     /// reads the chosen Excel sheet into the page's table.
@@ -48,7 +48,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             RHmKLjqas6, BSfKd5dq9C, E1wKO5yCTH, BwqKGljACx, yfrKortjfl, uSRKK6GFEX, qa9Ks0NsAy, aA5Km3nWmi,
             HmLK7JB8lL, eF3K51X8vf, lECKPMObWA, fL7K0c0Upp, L17KeoHEeR;
 
-        // M .cs constructor/worker fields
+        // M .ConstructorAndWorker constructor/worker fields
         private RiskControlBizLogic QgAox2dia8;
         /// <summary>导入模板栏位</summary>
         private List<string> yI5oFF1dbK;

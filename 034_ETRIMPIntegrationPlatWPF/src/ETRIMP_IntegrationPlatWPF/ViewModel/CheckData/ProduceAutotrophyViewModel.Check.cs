@@ -18,7 +18,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// page's chain (piece .CheckChain ProduceAutotrophyCheck) in its order and at its progress values, each after the one
         /// before, as .CheckChain's ContinueWith chain runs them: 30 the export invoices (ball 2, .ExportInvoiceCheck), 60 the consistency check
         /// (ball 4, .ConsistencyCheck), then 0. The chain's other steps (.CustomsDeclarationCheck ball 1 at 18, .ZeroTaxRateCheck ball 7 at 35, .ExemptionAndVatCheck ball 3 at 40 twice,
-        /// MilaVik .cs ball 6 at 80) are not built yet, so they are not chained. The first step waits for what an
+        /// MilaVik .GenerateSummary ball 6 at 80) are not built yet, so they are not chained. The first step waits for what an
         /// earlier run left in WaitTaskingList, as .CheckChain does; the task ends with the chain, so the page stays busy
         /// until then.
         /// </summary>
