@@ -29,7 +29,7 @@ create table if not exists 共享经费卡号 (program_no text);
 -- Read by the registration's multi-user sign-up (UserCtrlNewRegisterVM.4 NewRegisterToolBut): T_PLATFORM_USER, the
 -- administrator account it updates and checks.
 create table if not exists T_PLATFORM_USER (UserName text, Password text, UpdateTime text, effflag text);
--- Read and written by the risk-control window's entry dialogs (RiskControl, MilaVik/RiskControl: the customer, contract, payment,
+-- Read and written by the risk-control window's entry dialogs (RiskControl: the customer, contract, payment,
 -- logistics, record-document and exchange-earnings pages' add/modify dialogs, each saves into its TableName, the entity's name
 -- where the opener names none, with the columns the table has) and the lookups of their Initial/InitialCombox/CheckAllValue:
 -- the entity's columns (002 Entities.WM.RiskControlEntities) and those the dialogs' SQL names.

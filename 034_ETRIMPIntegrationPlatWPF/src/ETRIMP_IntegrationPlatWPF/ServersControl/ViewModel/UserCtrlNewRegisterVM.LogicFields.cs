@@ -1,5 +1,5 @@
 // Obfuscated fields of the registration view model that its MilaVik half's constructor
-// (MilaVik/ServersControl/ViewModel/UserCtrlNewRegisterVM.BindableProperties.cs, lines 337-385) and the pieces .InitAndCountdown/.Registration/.Buttons/.FilingActions/.Obpwf
+// (UserCtrlNewRegisterVM.BindableProperties.cs, lines 337-385) and the pieces .InitAndCountdown/.Registration/.Buttons/.FilingActions/.Obpwf
 // assign and use but that no piece declares. Declared here beside the others, typed as the constructor
 // assigns them: the business-logic helpers, the page flags and texts, the history folder and the failure count.
 using System.Windows;

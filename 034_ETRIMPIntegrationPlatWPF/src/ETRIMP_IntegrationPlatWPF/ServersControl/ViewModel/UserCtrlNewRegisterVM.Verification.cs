@@ -1,7 +1,7 @@
 // Members of the registration view model that its first-commit pieces (.InitAndCountdown, .Registration, .FilingActions, .LoginMode, .ConnectionState) set, read and bind
 // and that no built piece declares: the verification type and its file path, the resend count-down of the
 // verification code, the lock of the code box, the connection indicator and its reconnect wait (.ConnectionState), the locked-page flag, the page shown with its busy indicator and the switch to the login view.
-// Written from those uses. The MilaVik half (MilaVik/ServersControl/ViewModel/UserCtrlNewRegisterVM.BindableProperties.cs, still out: its
+// Written from those uses. The MilaVik half (UserCtrlNewRegisterVM.BindableProperties.cs, still out: its
 // constructor waits on ~30 backing fields and the command methods of pieces .InitAndCountdown/.Registration/.Buttons/.FilingActions) declares SelectIndexVerificationType,
 // VerificationFilePath(ErrorText), ShowRemianNum, VerificationTextIsEnabled, RemianNumVisibility, RegisterMessage,
 // CircleColor and CircleColor3 too: these here are its repeats and go when it comes in.
