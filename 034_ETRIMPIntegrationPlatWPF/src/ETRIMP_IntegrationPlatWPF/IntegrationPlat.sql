@@ -26,10 +26,10 @@ create table if not exists push_msg (msg_ID text, msg_no text, title text, conte
 create table if not exists Registration (QuestionContent text, DeclareMode text, NameOrForeign text, AreaCode text, CustomsCode text, RegistCode text, AgentCode text, ShowRegistVerificationCode text, ShowExportVerificationCode text, ShowRegistHisDataVerificationCode text, ShowExportHisDataVerificationCode text);
 create table if not exists wtdb_info (wtdb_ID text, sq_date datetime, sb_ym text, sb_no text, wt_nsrdj_no text, wt_cpcode text, wt_cpname text, wm_dlckxy_no text, dbtsxy_no text, dbtsbb_date datetime, bkname text, acc_no text, lc_type text, lc_type_name text, sb_flag text, sh_flag text, flag text, AddTime text, UpdateTime text, khxx_ID text, sqrq text);
 create table if not exists 共享经费卡号 (program_no text);
--- Issue 58 item 9, read by the registration's multi-user sign-up (UserCtrlNewRegisterVM.4 NewRegisterToolBut): T_PLATFORM_USER, the
+-- Read by the registration's multi-user sign-up (UserCtrlNewRegisterVM.4 NewRegisterToolBut): T_PLATFORM_USER, the
 -- administrator account it updates and checks.
 create table if not exists T_PLATFORM_USER (UserName text, Password text, UpdateTime text, effflag text);
--- Read and written by the risk-control window's entry dialogs (RiskControl, MilaVik/RiskControl: the customer, contract, payment,
+-- Read and written by the risk-control window's entry dialogs (RiskControl: the customer, contract, payment,
 -- logistics, record-document and exchange-earnings pages' add/modify dialogs, each saves into its TableName, the entity's name
 -- where the opener names none, with the columns the table has) and the lookups of their Initial/InitialCombox/CheckAllValue:
 -- the entity's columns (002 Entities.WM.RiskControlEntities) and those the dialogs' SQL names.
@@ -86,7 +86,7 @@ create table if not exists c_fp_kptzs (kptzsbh text);
 create table if not exists sc_kpzd_hz (kp_hzd_no text, kp_tzd_title text);
 create table if not exists zzsfp (fpcode_ID text, fp_no text, fp_dm text, je decimal, sl decimal, se decimal, xfswsbh text, gfswsbh text, kprq datetime, yzjs_amt decimal, nx_flag text, readin_da datetime, note text, pp_flag text, flag1 text, flag2 integer, sjly text, sjlyText text, AddTime text, UpdateTime text, rzrq text, jhbz text, xmht_no text, kp_hzd_id text, cust_org_combin_code text, fpdm text, fphm text, fpmx_fpdm text, fpmx_fphm text, fpmx_uuid text, fpzt_dm text, gf_addr_phone text, kp_date datetime, kp_no text, kp_tzd_no text, kprq_t datetime, rqe datetime, ID text, GFMC text, fpzldm text, cplb text, fp_hm text, yfp_hm text, gfsh text, gflxdh text, tzdbh text, DKJE decimal, tzd_time datetime, org_combin_code text, jylsh text, kp_id text, pid text, split_num text);
 create table if not exists rkd_bgd (wzbm_no text, bgd_no text);
--- Issue 58 item 9, the foreign-trade comprehensive service window (ForeignTradeComprehensiveService): its customers (khxx_info,
+-- The foreign-trade comprehensive service window (ForeignTradeComprehensiveService): its customers (khxx_info,
 -- the customer dialog's WM_khxx_info with the filing, export and proxy rows it saves beside, AddUpdCustomerInfoViewModel), the
 -- summary counts (CustomerInfoViewModel.Gaps QueryDatas) and the export count (KHXX_INFO_EXPORT, the customers as exported), the
 -- information check's rows (InformationDetectionNewViewModel CheckWebNsrdjInfo: KHXX_DB) and the record creation's sent rows
@@ -118,7 +118,7 @@ create table if not exists zbsxdn_info (code text);
 create table if not exists ckzbxf_info (tID text, Caption text, Query text, SubGroup text, DisName text, DisCol text, IsStart integer, queryType text, errorDs text);
 create table if not exists sys_dict (type text, b text, YearName text);
 create view if not exists KHXX_INFO_EXPORT as select * from khxx_info;
--- Issue 58 item 9: the purchase lines the self-run check counts (ForeignTradeAutotrophyViewModel.Gaps
+-- The purchase lines the self-run check counts (ForeignTradeAutotrophyViewModel.Gaps
 -- GetPurchaseInvoiceListCount, GetPrintActualQuantityCount: the table of 002 PurchaseDetailDeclarationEntity) and the task
 -- columns the company dialog resets when the company's database is not created (MilaVik ModifyOrAddCompanyVM.Submit).
 create table if not exists PurchaseDetailDeclarationEntity (AMT text, Amount decimal, AmtPd decimal, Batch text, CMCODE text, CMNAME text, CMUNIT text, CUD text, CUSTOMERENT text, CodeTs text, CopGNo text, CstmPrice decimal, DECLARY_DATE text, DJ_NO text, DPCODE text, DateOfIssue text, DeclGQty decimal, DeclPrice decimal, DeclTotal decimal, DeclType text, Emporder text, EmsNo text, FPCODE text, FPCODE_ID text, FP_DM text, FirstQty decimal, GHFNS_NO text, GUNO text, GdsMtno text, HSCODE text, ITEM_FEEAMOUNT_RMB decimal, KPDATE text, KeyValue text, LDLP_NO text, Mftno text, NOTE text, NUM_MANY text, ORDERCODE text, PAY_CODE text, PAY_ITEM4 decimal, ProductType text, QNT text, REPORT_ORDER_STATUS text, RETURN_RATE integer, SB_PC text, SB_YM text, SCRQ text, SE text, SKU text, SL text, SZ text, TAXNUM text, TAX_PERIOD text, TAX_RATE decimal, TB_UNIT decimal, TSL text, TS_AMT text, TZCODE text, VAT_MONEY decimal, YWLX text, YWLXCODE text, ZYFP_NO text, ajbh text, cmitemno text, cmno text, comm_code text, create_time text, createdate text, date_of_issue text, deal_detail text, flag text, fx_Reason text, id text, item_no text, jycf integer, jycfText text, jyjgtype text, mbcode text, py_pode text, pzname text, pzspec text, riskRefunedTax text, sb_no text, spbm text, ssbg_no text, ts text, ts_no text, tsjh_ID text, xsddm text, yw_no text, zsxlh text, zysp_no text, Platform_Flag text, curr text, ysqnt decimal, BizType text, BusinessType text, CalcType text, DeclareDate text, Editor text, GoodsCode text, MaterialCode text, RegNumber text, SupplierName text, SupplierTaxNo text, jgcj text, lrsj text, tzsj text, zt text, cyqyd text, fzsy_cyqyd text, DeductAmount decimal, DeductRate decimal, Qty decimal, Quantity decimal, RefundRate decimal, TPPercentage decimal, TaxAmount decimal, TaxRate decimal, UnitCost decimal, UnitPrice decimal, cysl_djhcysl decimal, kprq datetime);
