@@ -1,7 +1,7 @@
 // Hidden-string lookup providers named by the obfuscated pieces of this program (string tables looked up
 // by number). The tables and their decoder are absent from the repository: every lookup returns
 // string.Empty. Nothing is decoded here and no text stands in for a hidden one.
-internal static class StringResources
+internal static class HiddenStringTables
 {
     internal static class HiddenStrings
     {

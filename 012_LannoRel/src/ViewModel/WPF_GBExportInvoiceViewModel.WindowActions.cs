@@ -36,7 +36,7 @@ namespace LannoRel.ViewModel
             }
             catch (Exception ex)
             {
-                CommonFunctions.WriteExceptionLog(ex, StringResources.HiddenStrings.Get(25708));
+                CommonFunctions.WriteExceptionLog(ex, HiddenStringTables.HiddenStrings.Get(25708));
             }
         }
 
@@ -64,12 +64,12 @@ namespace LannoRel.ViewModel
             {
                 if (DFXCjdZpKD == null || !DFXCjdZpKD.Any())
                 {
-                    ShowErrorText = StringResources.HiddenStrings.Get(25732);
+                    ShowErrorText = HiddenStringTables.HiddenStrings.Get(25732);
                     return;
                 }
                 if (DFXCjdZpKD.Count(db => tMtbpWXk2gvHMLdkuGI(juA2tMlYMETs4FlPsrS(db), "A")) > 0)
                 {
-                    ShowErrorText = StringResources.HiddenStrings.Get(25764);
+                    ShowErrorText = HiddenStringTables.HiddenStrings.Get(25764);
                     return;
                 }
                 DkfpExportViewModel.instance.ZdkpSysinf = DataLogic.QueryData<zdkpsysinf_info>("sel_zdkpsysinf", "");
