@@ -17,7 +17,7 @@ create table if not exists t_bas_fljgqh (flglcode text, fuzsj text, kssj text, j
 -- automatic and manual update, from CMCODE_A.DBF): no statement names its columns; the code and name as in cmcode.
 create table if not exists cmcode_a (cmcode text, cmname text);
 -- The attached-material (附列资料) records FlzlLogic reads and writes (entity flzl_info), which 014's online query of
--- formal declarations saves once the tax platform answers (042 DeclarationProgressBizLogic.6 GetSQLlist, FlzlInsertSql).
+-- formal declarations saves once the tax platform answers (042 DeclarationProgressBizLogic.OnlineFormalQuery GetSQLlist, FlzlInsertSql).
 create table if not exists flzl_info (flzl_ID text, sb_ym text, sb_pc text, sb_id text, OriginalInsuranceId text, lc_id text, slzl_code text, slzl_name text, flzl_code text, flzl_name text, filename text, filetext text, tabname text, tabtype text, jq_flag text, sl_flag text, sl_yy text, zf_flag text, zf_yy text, bz_flag text, bz_yy text, isShowsc boolean, isShowck boolean, isShowdl boolean, flzlcode_ID text, bb_flag text, sub_id text, CollectionInsuranceId text, slzl_ID text, bb_flagCny text);
 -- The print's stored QR codes (ReportParameterEwmHelper.GetEwmcode / UpdEwmcode, which 029's 打印 reaches through
 -- CertificationCollectingQuery): the code ewmcode of the print kind logid.

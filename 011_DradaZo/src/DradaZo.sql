@@ -56,7 +56,7 @@ create table if not exists tb_tshz_qnbdm_jsmx (aac001 text, sb_ym text);
 create table if not exists tb_nsb_qnbdm_jsmx_z (aaz003 text, sb_ym text);
 create table if not exists bgd_ck (bgrq text);
 -- The business-code rows the hub's feedback print hands its report (IntelligentBussinessInformationCheckScore.LoadEntities
--- GetYdcodeShydfk, from IntegrationPlatViewModel.5 PrintFeedbackReport): the columns its SQL names.
+-- GetYdcodeShydfk, from IntegrationPlatViewModel.RefreshAndFeedback PrintFeedbackReport): the columns its SQL names.
 create table if not exists YdCode (YDQD text, YDGZ text);
 -- the company's service code (_SC production, _WM foreign trade), read by the starts (011 IntelligentReportDataCheckLogic
 -- and 018 DataBizLogic IsManufacturingOrForeignTrade, 010's App) and recorded by the registration (034 InitEnterpriseSystem)
@@ -73,9 +73,9 @@ create table if not exists sb_hz (ywlcid text, tabname text, sbsj text, sbzt tex
 create table if not exists keyList (keyMc text, keyTypeFlag text, keyValue text);
 create table if not exists bgdSysInfo (MsgOut text);
 -- Tables of IntelligentReportDataCheckLogic that 034's check pages read: the ledger the self-run page's first
--- ball reads (.CancelBgdDeclaration QueryLedger, from ForeignTradeAutotrophyViewModel.2 LedgerCheck; the columns .CancelBgdDeclaration's SQL names and those the
+-- ball reads (.CancelBgdDeclaration QueryLedger, from ForeignTradeAutotrophyViewModel.StartChecking LedgerCheck; the columns .CancelBgdDeclaration's SQL names and those the
 -- step reads from its Ledger rows) and the purchase invoices, orders and declarations whose missing declaration number the
--- agency page's ball 4 counts (Agency034 QueryPurchaseInvoiceListg4, from ForeignTradeAgencyViewModel.3 PurchaseInvoiceCheck).
+-- agency page's ball 4 counts (Agency034 QueryPurchaseInvoiceListg4, from ForeignTradeAgencyViewModel.InvoiceChecks PurchaseInvoiceCheck).
 create table if not exists etrimp_tssbmxb_lp (ledger_ID text, sbym text, sbpc text, goodsno text, merchand_no text, lp_sale_date text, Num text, DeclarationNo text);
 create table if not exists t_invoice_for_suppliers (invoiceID text);
 create table if not exists t_invoice (invoiceID text, invoiceCode1 text, invoiceNumber text, invoiceDate text, purchaseOrderNo text, tssb_ID text);

@@ -5,7 +5,7 @@
 -- holds ghssj, the column the platform's customer page matches on), with the columns the import's
 -- settings map (EntityField.xml 数据导入, vat_fp) and the row key each list ticks rows by), the detail rows the self-made
 -- invoices' import pairs them with (ckbgd_fpzz_mx), and the print settings the batch-document print reads
--- (InvoiceViewModel.2 PrintBatchDocuments: IsChinese, 景区名, ReportParam3 of its first row, so one row ships).
+-- (InvoiceViewModel.InvoiceTypeAndCommands PrintBatchDocuments: IsChinese, 景区名, ReportParam3 of its first row, so one row ships).
 create table if not exists consumptiontaxinvoice (SellerInvoiceId text, IssueDate text, ProductNo text, Amount numeric, PaidTaxAmount numeric, SellerTaxNo text, nx_flag text, note text, ImportAuditNo text, BuyerTaxNo text, gfsCpcode text, inv_no text, Quantity numeric, Unit text, UnitPrice numeric, LineCount numeric, TaxAmount numeric, IsPosted integer, pp_flag text, AddTime text, UpdateTime text, RemainingAmount numeric, ntfsid text, AgreementID text, SurplusUseCount numeric);
 create table if not exists 配置文件路径表 (IsChinese text, 景区名 text, ReportParam3 text);
 insert into 配置文件路径表 (IsChinese, 景区名, ReportParam3) select 'True', '', '' where not exists (select 1 from 配置文件路径表);

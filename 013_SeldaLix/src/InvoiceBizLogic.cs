@@ -1753,7 +1753,7 @@ namespace SeldaLix
         #endregion
 
         #region 查验明细 (written for the build)
-        // The check-detail (查验/验押) store the VAT import's XML reader (012 InvoiceImportViewModel.7 fp_read_cl) calls and
+        // The check-detail (查验/验押) store the VAT import's XML reader (012 InvoiceImportViewModel.InvoiceReadProcessing fp_read_cl) calls and
         // that stands nowhere: the checked invoices are kept in Efi_M013 (the table its first-commit SQL updates), the
         // current document in EFIM013 (ZP, OA). Plainest forms of the names; the statement builders give their values as
         // parameters, kept in Joined for the runner the caller hands the joined texts to (012 WriteToXMLFileData).

@@ -12,7 +12,7 @@ namespace SeldaLix
     /// calls and that stand nowhere. The plainest forms their names and callers imply, over the VAT invoice list
     /// (vatinvoice), the invoices kept aside (vatinvoice_backups), the invoice batches (fppc_info: FPPCBM, FPPCMC)
     /// and the download record (t_fpcz_record). The statement builders give their values as parameters: their callers add
-    /// the texts onto one for ExecuteSqlText (InvoiceDZDownloadViewModel.3), which takes the statements back from
+    /// the texts onto one for ExecuteSqlText (InvoiceDZDownloadViewModel.SpotInvoiceUpdate), which takes the statements back from
     /// ledgerStatements, or list them with a data-server procedure (.4).
     /// </summary>
     public partial class InvoiceDataLogic

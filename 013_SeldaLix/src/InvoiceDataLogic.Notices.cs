@@ -17,7 +17,7 @@ namespace SeldaLix
 
         /// <summary>
         /// Deletes the change records (table common_data) the caller's condition selects; the caller formats
-        /// its values into the condition (InvoiceNotificationGhsViewModel.4 DeleteData).
+        /// its values into the condition (InvoiceNotificationGhsViewModel.SelectionEditExport DeleteData).
         /// </summary>
         public int DeleteCommonData(string condition)
         {

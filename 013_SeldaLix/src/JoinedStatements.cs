@@ -5,7 +5,7 @@ namespace SeldaLix
 {
     /// <summary>
     /// Written for the build: statements that written builders hand to first-commit callers which join the returned texts
-    /// into one string before handing it to a written runner (012 InvoiceImportViewModel.7, InvoiceDZDownloadViewModel.3).
+    /// into one string before handing it to a written runner (012 InvoiceImportViewModel.InvoiceReadProcessing, InvoiceDZDownloadViewModel.SpotInvoiceUpdate).
     /// Each statement takes its values as parameters (008 DataOperationFunctions.WithValues) and is kept here as built; the
     /// runner takes back the latest run of them whose texts make up the joined string, so no value goes into a text.
     /// </summary>

@@ -369,7 +369,7 @@ namespace Entities.CustomsDeclaration
 
 	public string P_CheckState { get; set; }
 
-	/// <summary>核对状态 of the year-end settlement ("未检查" until checked; MxDataBackstageLogic.2 joins only those).</summary>
+	/// <summary>核对状态 of the year-end settlement ("未检查" until checked; MxDataBackstageLogic.BgdCheck joins only those).</summary>
 	public string Ischeck { get; set; }
 		
 		

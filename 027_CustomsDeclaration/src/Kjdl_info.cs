@@ -832,7 +832,7 @@ namespace Entities.CustomsDeclaration
         /// <summary>
         /// 代理出口证明编号
         /// </summary>
-        /// <summary>The declaration and ledger numbers under the names the produce check's HWCKSB matching reads (034 ProduceAutotrophyViewModel.8).</summary>
+        /// <summary>The declaration and ledger numbers under the names the produce check's HWCKSB matching reads (034 ProduceAutotrophyViewModel.ExportInvoiceCheck).</summary>
         public string BGDNO { get { return bgd_no; } set { bgd_no = value; } }
 
         public string LEDGER_NO { get { return dlzmno; } set { dlzmno = value; } }

@@ -1,4 +1,4 @@
-// The enterprise-type score pass of 014's feedback read-in (WinYZQFKViewModel.7 sjqy_cl) calls these members, which
+// The enterprise-type score pass of 014's feedback read-in (WinYZQFKViewModel.ScoresAndXml sjqy_cl) calls these members, which
 // stand nowhere in the repository; written from that caller. Types in TB_ENTTYPE (Ent_TypeId, Ent_TypeName), scores in
 // TB_SCORE (Ent_name = type id, Score, Day_Result), as Upd_BafbFk writes them. Names chosen plainly.
 namespace TalviFen

@@ -326,7 +326,7 @@ namespace TalviFen
 namespace TalviFen
 {
     /// <summary>
-    /// The receipt-list queries the processing-trade feedback (016 TradeFeedbackViewModel.2 ReadFeedbackData) names and that
+    /// The receipt-list queries the processing-trade feedback (016 TradeFeedbackViewModel.TimerAndDownload ReadFeedbackData) names and that
     /// stand nowhere, written from that caller: the rows of its table SBYZQ_QD. The caller hands the receipt head's station
     /// (JDZD); which column of the table holds it is revealed nowhere, so it does not narrow the rows. Values as parameters.
     /// </summary>

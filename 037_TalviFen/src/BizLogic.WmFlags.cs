@@ -1,4 +1,4 @@
-// The two WM flag resets that 014's feedback read-in helpers (WinYZQFKViewModel.21) call on this logic; the same
+// The two WM flag resets that 014's feedback read-in helpers (WinYZQFKViewModel.ObjectHelpers) call on this logic; the same
 // statements as the twin class 042 FeedBackClassLibrary (WM_Upd_xxcx_xx_flag, WM_Upd_wuxx_err_flag).
 namespace TalviFen
 {

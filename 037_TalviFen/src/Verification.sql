@@ -18,13 +18,13 @@ create table if not exists szchx_fk (szchx_fk_ID text, dzzch text, scbh text, ja
 create table if not exists hxbgd_fk (id text, bgd_no text, lj_date text, ytgh text, ety_cop_code text, contrastType text, jltz_resultCode text, markType text, remarks text, sb_ym text);
 create table if not exists jlfk_info (qy_data_type text, jlfk_ID text, sb_ym text, sb_no text, hgdjc_no text, sw_hx_date datetime, sw_jk_num numeric, sw_jk_amt numeric, sw_ck_num numeric, sw_ck_amt numeric, sw_sjfpl numeric, qryj text, qy_hx_date datetime, qy_jk_num numeric, qy_jk_amt numeric, qy_ck_num numeric, qy_ck_amt numeric, qy_sjfpl numeric, note text, sb_flag text, sh_flag text, rsv_str text, flag text, AddUserID text, AddTime text, UpdateUserID text, UpdateTime text);
 create table if not exists jlbg_info (archive_status text, RecordId text, InsuranceYearMonth text, jhfpl numeric, jhfpl_new numeric, note text, sb_flag text, sh_flag text, StatusCode text, flag text, UpdateTime text, sb_ym text);
--- The adjustment (016 调整 / 采集调整, PIMVerificationViewModel.9, and the next-stage step .7 ChangeTag): 037 BizLogic.4
+-- The adjustment (016 调整 / 采集调整, PIMVerificationViewModel.CommandMethods, and the next-stage step .7 ChangeTag): 037 BizLogic.ModifyAndCalculate
 -- SelectJlsbDataCount and GetJlsbData read load_j3_data (016 AdjustEntity's columns), SelectSzchxDataCount counts the
 -- open szchx_info rows (is_check_outorprot), and 小计 (SubTotalViewModel, GetSzchxTotalData) reads them as SubTatolEntity.
 create table if not exists load_j3_data (hgdjc_no text, jlsb_ID text, st_date datetime, end_date datetime, e_cnt integer, i_cnt integer, e_usdamt numeric, i_usdamt numeric, jckbz text, bgd_no text, lj_date datetime, yb_bz text, yb_amt numeric, year text, st_text text, end_text text);
 create table if not exists szchx_info (hgdjc_no text, is_check_outorprot text, IBgdCount text, IBgdUsd_amt text, EBgdCount text, EBgdUsd_amt text);
 -- The print (016 打印 / 反馈打印 and 计划分配率's 打印: PrintingOptionsVM.PrintReport): 037 BizLogic GetPrintData and
--- GetPrintJLBAData read RDCheckPrint (the report column of each record type, by its table's name), BizLogic.22
+-- GetPrintJLBAData read RDCheckPrint (the report column of each record type, by its table's name), BizLogic.FilingCodeCheck
 -- Get_jhfpl_ds (备案) and Check_jlba_bicodeId read dt_sys_jlba.
 create table if not exists RDCheckPrint (id text, sb_ym text, admpcd_Text text, qyr_name text, jlsb_info text, jlck_info text, jljk_info text, jlfk_info text, mos_Text text);
 create table if not exists dt_sys_jlba (fjm text, sbym text, ah text);

@@ -1,5 +1,5 @@
 // XmlConfigConstant: the names BizLogic.TableConditionSql (Get_UpdSql) switches on. They stand nowhere in the repository;
-// the built twins of Get_UpdSql (042 FeedBackClassLibrary.6, 011 IntelligentBussinessInformationCheckScore.9)
+// the built twins of Get_UpdSql (042 FeedBackClassLibrary.SchxRelation, 011 IntelligentBussinessInformationCheckScore.SchxRelation)
 // read these table names and the date format through their hidden-string providers. So these are hidden
 // strings too: no text is decoded or written here, every member returns string.Empty through the lookup below.
 namespace TalviFen

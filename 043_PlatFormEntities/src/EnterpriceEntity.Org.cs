@@ -1,4 +1,4 @@
-// The names another version gives the enterprise codes (034 UserCtrlNewRegisterVM.3 reads them after registration,
+// The names another version gives the enterprise codes (034 UserCtrlNewRegisterVM.Registration reads them after registration,
 // with its comments: OrgCode 报备号, HscustoOrgNo 纳税人登记号, OrgAgCode 审核信用管理编号): the same values as
 // cpcode, nsrdj_no and shxy_no.
 namespace Entities.PlatFormEntities

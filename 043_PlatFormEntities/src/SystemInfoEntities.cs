@@ -18,7 +18,7 @@ namespace Entities.PlatFormEntities
         /// </summary>
         public class SystemInfoEntity
         {
-            /// <summary>image files of the printed feedback report (title, seal, company icon, system icon; 034 IntegrationPlatViewModel.5)</summary>
+            /// <summary>image files of the printed feedback report (title, seal, company icon, system icon; 034 IntegrationPlatViewModel.RefreshAndFeedback)</summary>
             public string SysTitleImg, SysSealImg, CustomIconImg, SysIconImg;
             private string yhlx;
             private string cpcode;
@@ -109,7 +109,7 @@ namespace Entities.PlatFormEntities
             }
 
             /// <summary>
-            /// The signed-in company of this session (011 IntelligentReportDataCheckLogic.38): CPCODE is this
+            /// The signed-in company of this session (011 IntelligentReportDataCheckLogic.Nssbvat): CPCODE is this
             /// record's company code; YCPCPCODE, the company code of a remote declaration, is empty until set.
             /// </summary>
             public LoginSessionInfo CurrentLoginSession

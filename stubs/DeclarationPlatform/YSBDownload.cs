@@ -1,5 +1,5 @@
 // Stand-in for the declaration download service (预申报表 ysbdownload, 业务回执 ywhzdown, 结算回执 jshzdownload) that
-// 042 DeclarationProgressBizLogic.4 DownLoad_YSB asks. The service is an outside server that is not here and whose
+// 042 DeclarationProgressBizLogic.FeedbackDownloadAndXml DownLoad_YSB asks. The service is an outside server that is not here and whose
 // protocol no file reveals, so every call is refused: the answer's head (RTN_HEAD) carries a code other than the
 // caller's success code "000" and says why, which the caller raises as its error.
 using Newtonsoft.Json.Linq;

@@ -13,7 +13,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
     /// <summary>
     /// The add/modify dialogs of the main screen (opened by its modify, Gaps ModifyChosenRow / OpenDialog: an empty key, a
     /// new row, and its window, then Initial) and of the taxable-services tab (joined as its opener
-    /// TaxableServicesViewModel.7 DetailModifyOrAddHandler joins them: no chosen row's LastKeyValue, BindParameter(IsDeclare),
+    /// TaxableServicesViewModel.DetailModifyOrAddHandler DetailModifyOrAddHandler joins them: no chosen row's LastKeyValue, BindParameter(IsDeclare),
     /// InitData, SetWindow): the fields bound to the view model take the typed values, and the dialog's OK (OkCommand:
     /// Submit, as AddUpdBaseVM or the dialog itself declares it) writes the row to the local SQLite database.
     /// </summary>
@@ -30,7 +30,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
             return dialog;
         }
 
-        /// <summary>the taxable tab's opener's calls onto the dialog (TaxableServicesViewModel.7, with no row chosen)</summary>
+        /// <summary>the taxable tab's opener's calls onto the dialog (TaxableServicesViewModel.DetailModifyOrAddHandler, with no row chosen)</summary>
         private static T OpenFromTaxableTab<T>(T dialog, bool isDeclare) where T : AddUpdBaseVM
         {
             Type calls = typeof(TaxableServicesViewModel).Assembly.GetType("ETRIMP_DetailCollectingApp.ViewModel.TaxableServicesDialogCalls", true);
@@ -282,7 +282,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void AirLiquidationDialogOpensOnAChosenRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
-            // a chosen row: its opener (TaxableServicesViewModel.7) hands the row's ysxmbh as LastKeyValue, which no key bears
+            // a chosen row: its opener (TaxableServicesViewModel.DetailModifyOrAddHandler) hands the row's ysxmbh as LastKeyValue, which no key bears
             db.ExecuteSql("insert into hkys_info (hkys_ID, ysxmbh) values ('K1','YS01')");
             AddUpdHkysInfoViewModel vm = new AddUpdHkysInfoViewModel { LastKeyValue = "YS01" };
             OpenFromTaxableTab(vm, false);

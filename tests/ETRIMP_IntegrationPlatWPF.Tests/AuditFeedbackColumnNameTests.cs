@@ -5,7 +5,7 @@ using Xunit;
 namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
-    /// The audit-feedback page's column-name escape (AuditingFeedbackViewModel.9 ChangeText), which
+    /// The audit-feedback page's column-name escape (AuditingFeedbackViewModel.SysinfAndColumns ChangeText), which
     /// the XML read uses on every receipt element name, marks each capital with one '#', also when a capital repeats.
     /// </summary>
     [Collection("platform files")]

@@ -14,7 +14,7 @@ using Xunit;
 namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
-    /// The customer page's black-list move (CustomerViewModel.3 UserDefineExecuteSQL): each selected customer's
+    /// The customer page's black-list move (CustomerViewModel.QueryAndOpen UserDefineExecuteSQL): each selected customer's
     /// statement from GetValueByCondition, run together through RiskControlBizLogic.UserDefineExecute, copies the
     /// row into ghs_hmd, with the columns the two tables share (ghs_hmd has its entity's columns, not all of ghs's).
     /// </summary>

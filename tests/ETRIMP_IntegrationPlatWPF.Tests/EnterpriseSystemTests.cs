@@ -7,7 +7,7 @@ using Xunit;
 namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
-    /// The registration's last step (UserCtrlNewRegisterVM.3 CheckRegisterStatus, behind the licence and sign-in checks):
+    /// The registration's last step (UserCtrlNewRegisterVM.Registration CheckRegisterStatus, behind the licence and sign-in checks):
     /// EnterpriceBusiness.InitEnterpriseSystem creates the local database's tables from the schema files beside the
     /// program, so the registered company's programs find the tables they read (006's start reads sys_system_info).
     /// </summary>

@@ -15,11 +15,11 @@ using static Entities.PlatFormEntities.SystemInfoEntities;
 namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
-    /// What the login (UserCtrlNewLoginVM.3, GetServerConectionSettingList, run once the login is done) takes
+    /// What the login (UserCtrlNewLoginVM.ServersAndLoginChecks, GetServerConectionSettingList, run once the login is done) takes
     /// from the company data: the registration numbers the platform's start string hands the programs
     /// (GlobalSystemParam.InitGlobalParams), and the company kind the registration keeps for its folder
     /// (Registration.NameOrForeign under the folder Sysconfigs.xml names), which the hub's switches
-    /// (IntegrationPlatViewModel.7 CancelAction, RetryAction) turn into the check page they reach.
+    /// (IntegrationPlatViewModel.Commands CancelAction, RetryAction) turn into the check page they reach.
     /// On a temporary local SQLite database.
     /// </summary>
     [Collection("platform files")]

@@ -8,7 +8,7 @@ using Xunit;
 namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
-    /// The export-detail window's sheet import (WinExportDetialViewModel.3 DataImport, which
+    /// The export-detail window's sheet import (WinExportDetialViewModel.DataImport DataImport, which
     /// DataImports runs for the chosen sheet): an amount column keeps its numbers, and an import with a missing
     /// header does not make the next, well-formed import fail.
     /// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
-    /// The foreign-trade service's customer page counts its customers above the list (CustomerInfoViewModel.3
+    /// The foreign-trade service's customer page counts its customers above the list (CustomerInfoViewModel.Selection
     /// GetDataSumCount, run by the page's load) from the customer table khxx_info, which ships in IntegrationPlat.sql:
     /// on a database the registration's InitEnterpriseSystem made, the counts answer.
     /// </summary>

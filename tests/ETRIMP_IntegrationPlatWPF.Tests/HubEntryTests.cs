@@ -7,7 +7,7 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
     /// The main window's month entry: its text box runs the hub's TextChangedCommand as typed
-    /// (IntegrationPlatViewModel.11 RapidDeclareDateOfIssue), which checks the declaration month.
+    /// (IntegrationPlatViewModel.RapidDeclareAndPrint RapidDeclareDateOfIssue), which checks the declaration month.
     /// </summary>
     [Collection("platform files")]
     public class HubEntryTests

@@ -5,7 +5,7 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
     /// The invoice-notice lists' search: the page's menu tag is the tree node's Tag ("&lt;menu tag N&gt;", set by
-    /// ConfigRightPanel); InputCollection (E InvoiceNotificationViewModel.2) builds the filter of report N from it:
+    /// ConfigRightPanel); InputCollection (E InvoiceNotificationViewModel.QueryConditions) builds the filter of report N from it:
     /// the entered notice number goes into QueryDic, and the notice list (report 2) is ordered by date and invoice.
     /// </summary>
     public class InvoiceNotificationQueryTests

@@ -11,7 +11,7 @@ using Xunit;
 namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
-    /// The registration screen (UserCtrlNewRegisterVM.2 LoadEnterpriseRegistInfo, run when the history folder is chosen)
+    /// The registration screen (UserCtrlNewRegisterVM.InitAndCountdown LoadEnterpriseRegistInfo, run when the history folder is chosen)
     /// reads the registration record kept for that folder (the Registration table, through 011
     /// IntelligentReportDataCheckLogic): the declare mode picks the enterprise-type radios, the saved verification
     /// texts fill the fields and lock them. On a temporary local SQLite database.

@@ -10,7 +10,7 @@ using Xunit;
 namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
-    /// An edit result replaces the row of its own key (RCBaseViewModel.4 RefreshCollection),
+    /// An edit result replaces the row of its own key (RCBaseViewModel.RefreshAndFilters RefreshCollection),
     /// and the transport agreement's forwarder tab finds its agreement by hdxy_id (ModifyOrAddTransportationAgreementVM).
     /// </summary>
     [Collection("platform files")]

@@ -6,7 +6,7 @@ using Xunit;
 namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
-    /// The hub's message count (IntegrationPlatViewModel.9 QueryMessageList: CodeTableLogic.GetNumOfWaitingProcess of the
+    /// The hub's message count (IntegrationPlatViewModel.CmcodeAndMessages QueryMessageList: CodeTableLogic.GetNumOfWaitingProcess of the
     /// login code): the messages not yet processed, whoever last changed them. The hub's own path is not taken: it sets
     /// its count only through the dispatcher's Invoke(Action), which Mono's WindowsBase lacks.
     /// </summary>

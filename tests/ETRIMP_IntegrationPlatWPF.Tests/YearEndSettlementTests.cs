@@ -7,7 +7,7 @@ using Xunit;
 namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
-    /// Year-end settlement: the page's last check step (YearEndSettlementViewModel.3, CheckIsWrittenOff)
+    /// Year-end settlement: the page's last check step (YearEndSettlementViewModel.CountAndRefundChecks, CheckIsWrittenOff)
     /// asks the year-end logic whether last year's history has been written off, with the first four
     /// characters of the period's start date (IsHXBySbym(year)). The step itself cannot run here: it
     /// counts findings on IntegrationPlatViewModel, whose WPF fields Mono cannot load, so the test

@@ -15,7 +15,7 @@ using Xunit;
 namespace LannoRel.Tests
 {
     /// <summary>
-    /// The VAT dialog's check-file read-in, the first commit's InvoiceImportViewModel.7 fp_read_cl, on a 查验 file: it keeps the
+    /// The VAT dialog's check-file read-in, the first commit's InvoiceImportViewModel.InvoiceReadProcessing fp_read_cl, on a 查验 file: it keeps the
     /// new invoices (values as typed), sets the earlier kept ones of their seller and date out of force, and a second read-in
     /// of the file overwrites the invoices it kept rather than keeping them again; a file of another document is refused. The view model is made without its
     /// constructor (the dialog's CheckStatus setter calls Dispatcher.Invoke(Delegate, object[]), which Mono lacks), with

@@ -7,7 +7,7 @@ using Xunit;
 namespace MiroMex.Tests
 {
     /// <summary>
-    /// The duplicate check of 006's customs-file read-in (ReadInViewModel.5 ImportFiles): the keys it builds
+    /// The duplicate check of 006's customs-file read-in (ReadInViewModel.FileImport ImportFiles): the keys it builds
     /// (declaration number + item number, quoted and comma-joined, quotes doubled) find the stored lines of
     /// t_ckbgd_info (GetDisassemblyPartVoucherData), and with 覆盖 the found keys mark them merged
     /// (UpdateMergerBgdFlag), on a temporary local database holding the shipped schema (CustomsDeclaration.sql).

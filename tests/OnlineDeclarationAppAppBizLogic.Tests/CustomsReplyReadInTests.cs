@@ -11,7 +11,7 @@ using Xunit;
 namespace OnlineDeclarationAppAppBizLogic.Tests
 {
     /// <summary>
-    /// The customs reply the feedback window reads (WinYZQFKViewModel.5 Read_SCNewXML) on a temporary local SQLite
+    /// The customs reply the feedback window reads (WinYZQFKViewModel.SCNewXmlRead Read_SCNewXML) on a temporary local SQLite
     /// database with the reply schema the logic ships (FeedbackReadIn.sql): the reply's records, read from the file as
     /// the screen reads it (DataSet.ReadXml) and saved under their message names, reach the declaration file through
     /// the logic the read calls after saving.

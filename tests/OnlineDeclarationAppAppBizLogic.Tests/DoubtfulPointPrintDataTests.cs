@@ -9,7 +9,7 @@ using Xunit;
 namespace OnlineDeclarationAppAppBizLogic.Tests
 {
     /// <summary>
-    /// The doubtful-point screen's print (014 DoubtfulPointInfoViewModel.15 Print) reads through
+    /// The doubtful-point screen's print (014 DoubtfulPointInfoViewModel.ScreenHandlers Print) reads through
     /// DeclarationProgressBizLogic on a local SQLite database: the doubt codes, the label-confirm rows (QKSM
     /// shown only when there are some) and the BGDNO.
     /// </summary>

@@ -81,7 +81,7 @@ namespace SeldaLix.Tests
             Assert.Empty(((DataTable)logic.getReadInInvoice("'33000001'' or ''1''=''1'")).Rows);
         }
 
-        /// <summary>The ledger download (012 InvoiceDZDownloadViewModel.3) joins the statements 013 builds for the downloaded
+        /// <summary>The ledger download (012 InvoiceDZDownloadViewModel.SpotInvoiceUpdate) joins the statements 013 builds for the downloaded
         /// invoices, and for the states of those already stored, into one text each for ExecuteSqlText: they run with their
         /// values as parameters.</summary>
         [Fact]

@@ -44,7 +44,7 @@ namespace TalviFen.Tests
         [Fact]
         public void FlaggedRecordsOfTheMonthAreCounted()
         {
-            // the feedback's month check (TradeFeedbackViewModel.14: BizLogic.queryFlagBySbym), the month as a parameter
+            // the feedback's month check (TradeFeedbackViewModel.WindowHandlers: BizLogic.queryFlagBySbym), the month as a parameter
             using (LocalDatabase local = new LocalDatabase("talvifen-test"))
             {
                 local.CreateTables("FeedbackReadIn.sql");

@@ -36,7 +36,7 @@ namespace TalviFen.Tests
             }
         }
 
-        // The trial calculation's gate (016 PIMVerificationViewModel.9 TryCalculateMethod): the chosen month's ledger
+        // The trial calculation's gate (016 PIMVerificationViewModel.CommandMethods TryCalculateMethod): the chosen month's ledger
         // rows (jltz_info, shipped in Verification.sql) block it.
         [Fact]
         public void TheGateCountsTheMonthsLedgerRows()

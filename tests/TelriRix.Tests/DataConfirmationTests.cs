@@ -11,7 +11,7 @@ using Xunit;
 namespace TelriRix.Tests
 {
     /// <summary>
-    /// 数据确认 (CustomsDeclarationVM.8 GetCheckData(false) hands the chosen lines to WPF_DataCheck's DataCheckVM, whose
+    /// 数据确认 (CustomsDeclarationVM.Commands GetCheckData(false) hands the chosen lines to WPF_DataCheck's DataCheckVM, whose
     /// worker runs .17 DataDataConfirmation) on a temporary local database made from the shipped schema files. Mono's
     /// dispatcher lacks Invoke(Action) and refuses Invoke/BeginInvoke(Delegate, object[]), which the stages call on their
     /// way (the rate check CheckRatesing, the state mark SetItemState), so each test runs the stages up to there.

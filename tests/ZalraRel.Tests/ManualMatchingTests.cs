@@ -77,7 +77,7 @@ namespace ZalraRel.Tests
         [Fact]
         public void NewEditionSubmitWritesThePairIntoTheTablesTheScreenRenamesItsRowsTo()
         {
-            // The new-edition submit (ManuallyConfigureTheFormViewModel.15) renames ExportDetails/ImportDetails
+            // The new-edition submit (ManuallyConfigureTheFormViewModel.NewEditionCommands) renames ExportDetails/ImportDetails
             // in the statements it builds and hands them on; here they run on the local database.
             var logic = new MatchingDocumentBizLogic();
             var invoice = Invoice("01");
@@ -102,7 +102,7 @@ namespace ZalraRel.Tests
         [Fact]
         public void BatchModeSubmitsTaxRowFitsThisYearsTableAndItsAmountIsReadBack()
         {
-            // The batch-mode submit (ManuallyConfigureTheFormViewModel.4) writes each row without a column list; the
+            // The batch-mode submit (ManuallyConfigureTheFormViewModel.LoadAndClearStatus) writes each row without a column list; the
             // balance reads the amount back (GetYzjsAmt_WZF).
             var logic = new MatchingDocumentBizLogic();
             var row = new DetailEntities.WM.dbts_info { dbts_ID = "D1", sb_ym = "202401", sb_pc = "01", sb_no = "0001", lj_date = new DateTime(2024, 1, 20), kpdate = "2024-01-05", zyfp_no = "3300-0001", qnt = 10m, usd_amt = 200m, amt = 1000m };

@@ -8,7 +8,7 @@ using ZaltaVik.ViewModel;
 namespace ZaltaVik.Tests
 {
     /// <summary>
-    /// The feedback window's score pass (WinYZQFKViewModel.7 Upd_BafbFk) on the local database: a type id's score is kept
+    /// The feedback window's score pass (WinYZQFKViewModel.ScoresAndXml Upd_BafbFk) on the local database: a type id's score is kept
     /// in TB_SCORE once, however often the same feedback is read in, and a feedback whose rows carry no report name
     /// is read in without a score.
     /// </summary>

@@ -1,4 +1,4 @@
-// Refresh of a certificate record, which the collection screen (029 CertificationCollectingViewModel.6) calls on
+// Refresh of a certificate record, which the collection screen (029 CertificationCollectingViewModel.AuditFeedbackPrint) calls on
 // IDataInfo but no entity declares: written from that caller.
 using System.Reflection;
 

@@ -22,7 +22,7 @@ namespace DetailEntities
         string GetKey();
         string GetUniqueKey();
         string RelevancyCodeKey { get; }
-        /// <summary>行键 as the detail screen's column ticks read it (DetailCollectingViewModel.12 SelectedColumnChecked)</summary>
+        /// <summary>行键 as the detail screen's column ticks read it (DetailCollectingViewModel.WindowOpeners SelectedColumnChecked)</summary>
         string ColumnCode { get; }
 
         // 申报单勾选键的组成部分 (DetailCollectingViewModel.QueryDeclarations joins them)
@@ -33,7 +33,7 @@ namespace DetailEntities
         string DeclarationFormNO { get; set; }
         int SelectedStatus { get; set; }
 
-        // 勾选与行键 under the names the DBTS tab reads (DBTSViewModel.2/.3): the same tick, and the unique key
+        // 勾选与行键 under the names the DBTS tab reads (DBTSViewModel.QueryAndInput/.NOSortAndLeftShow): the same tick, and the unique key
         bool select { get; set; }
         bool Select { get; set; }
         string uuid { get; }

@@ -13,7 +13,7 @@ namespace Entities
     {
         /// <summary>Column of another program version the verification screens (016) read and write.</summary>
         public string HeBaoNo { get; set; }
-        /// <summary>Registration area of the declaring company, as the start arguments give it (034 UserCtrlNewRegisterVM.3).</summary>
+        /// <summary>Registration area of the declaring company, as the start arguments give it (034 UserCtrlNewRegisterVM.Registration).</summary>
         public string SbCompArea { get; set; }
         public ColumnTemp()
         {
@@ -30,7 +30,7 @@ namespace Entities
         public string DetailId { get { return ColumnDate; } set { ColumnDate = value; } }
         public string CheckProject { get { return ColumnState; } set { ColumnState = value; } }
 
-        /// <summary>Rule number, checked field (its table) and share of conforming rows of one consistency finding (034 produce check, ProduceAutotrophyViewModel.10).</summary>
+        /// <summary>Rule number, checked field (its table) and share of conforming rows of one consistency finding (034 produce check, ProduceAutotrophyViewModel.ConsistencyCheck).</summary>
         public string RuleID { get; set; }
         public string TableName { get; set; }
         public string Proportion { get; set; }

@@ -310,7 +310,7 @@ namespace Entities
         public string xhsp_name { get; set; }
         public string sys_date { get; set; }
         public string Status { get; set; }
-        /// <summary>商品描述名称 (t_base_tariff.cmdyname, read by 011 IntelligentReportDataCheckLogic.30)</summary>
+        /// <summary>商品描述名称 (t_base_tariff.cmdyname, read by 011 IntelligentReportDataCheckLogic.NotInCmdyWM)</summary>
         public string cmdyname { get; set; }
         /// <summary>Schedule B 编码 (035 matching, joined with the declaration code)</summary>
         public string scheduleB { get; set; }
@@ -327,7 +327,7 @@ namespace Entities
 
         public DateTime BeginEffDate { get { return st_date; } set { st_date = value; } }
 
-        /// <summary>The unit and the levy rate under the names the produce check's code join reads (034 ProduceAutotrophyViewModel.6).</summary>
+        /// <summary>The unit and the levy rate under the names the produce check's code join reads (034 ProduceAutotrophyViewModel.DeclarationToHwck).</summary>
         public string unit_1 { get { return cmunit; } set { cmunit = value; } }
 
         public string taxRebate { get { return zssl; } set { zssl = value; } }

@@ -43,7 +43,7 @@ namespace ETRIMP_BusinessLogic
         // .CreateNewTableXmlWM (Create_NewtabXmlWM) counts and pages the statistics tables on the declaration database.
         private readonly DataOperate tools = new DataOperate();
         // Element and attribute names and the date form CreateNewXMLWM (.ConditionsAndXmlWM) writes: hidden texts (011's
-        // copy, DeclarationDataLogic.15, reads them through CryptoHelpers.DecryptString); each is string.Empty.
+        // copy, DeclarationDataLogic.ControlDataWM, reads them through CryptoHelpers.DecryptString); each is string.Empty.
         private static readonly string DX_element = string.Empty, DX_element_end = string.Empty, DX_element_reject = string.Empty,
             DX_element_Reject = string.Empty, DX_element_Tl = string.Empty, DX_element_Type = string.Empty,
             DX_element_schemaxml = string.Empty, DX_element_MessageClass = string.Empty, DX_element_MessageReference = string.Empty,

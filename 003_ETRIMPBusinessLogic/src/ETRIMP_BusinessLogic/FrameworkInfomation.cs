@@ -5,7 +5,7 @@ namespace ETRIMP_BusinessLogic
 {
     /// <summary>
     /// The program's switch table of function modules (module -> available), written for the build from its
-    /// callers: 034 IntegrationPlatViewModel.4 fills it from the licensed modules, PlatformProcessing.UserAndEntities
+    /// callers: 034 IntegrationPlatViewModel.CommonInfo fills it from the licensed modules, PlatformProcessing.UserAndEntities
     /// (SetRoleFunction) switches off the modules the user's role lacks. It stands nowhere else (015's
     /// EnterpriceCheck.FrameworkInfomation is another class: update paths and names).
     /// </summary>

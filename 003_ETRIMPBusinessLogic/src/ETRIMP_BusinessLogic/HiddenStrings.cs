@@ -180,7 +180,7 @@ namespace ETRIMP_BusinessLogic
 namespace ETRIMP_BusinessLogic
 {
     // SQL texts and table/field names DeclarationDataBusinessLogic (DeclarationDataBusinessLogic.SystemStatusChecks.cs) reads by name. They are
-    // hidden in the product: 011's copies of the same methods (DeclarationDataLogic.13 CpinfoFlag,
+    // hidden in the product: 011's copies of the same methods (DeclarationDataLogic.SbDataSetWM CpinfoFlag,
     // insert_sb_ysb, UpdateSbYmPcMt) read the same texts through CryptoHelpers.DecryptString. Each
     // returns string.Empty.
 
@@ -235,7 +235,7 @@ internal static class DeclarationBasicInfo
 namespace ETRIMP_BusinessLogic
 {
     // Names DeclarationDataBusinessLogic.ConditionsAndXmlWM (CreateNewXMLWM, Get_SQL) reads: 011's copy of the same
-    // writer (DeclarationDataLogic.15 CreateNewXMLWM) reads the same texts through
+    // writer (DeclarationDataLogic.ControlDataWM CreateNewXMLWM) reads the same texts through
     // CryptoHelpers.DecryptString. Hidden texts: each returns string.Empty.
 
     internal static class CommonConstant

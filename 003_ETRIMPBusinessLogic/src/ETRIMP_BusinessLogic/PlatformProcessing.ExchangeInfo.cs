@@ -5,7 +5,7 @@ namespace ETRIMP_BusinessLogic
     public partial class PlatformProcessing
     {
         /// <summary>
-        /// The exchange-rate code stored for one declaration month (TelriRix ExportAgentProveConfirmVM.4
+        /// The exchange-rate code stored for one declaration month (TelriRix ExportAgentProveConfirmVM.HlEntries
         /// reads it as the rate key when the filter period is resource 16004): BI_CODE of the
         /// Exchange_Rate row whose SB_YM is the given month, "" when none is stored.
         /// </summary>

@@ -83,7 +83,7 @@ namespace ETRIMP_BusinessLogic
         }
 
         /// <summary>
-        /// The messages of the message server for a role and area (IntegrationPlatViewModel.9: key "0"
+        /// The messages of the message server for a role and area (IntegrationPlatViewModel.CmcodeAndMessages: key "0"
         /// holds the push messages). No message server is configured in this build (stand-in for the
         /// host): it answers no messages.
         /// </summary>

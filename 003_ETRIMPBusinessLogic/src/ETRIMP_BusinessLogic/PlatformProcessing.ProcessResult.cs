@@ -1,4 +1,4 @@
-// The step 014's feedback read-in (WinYZQFKViewModel.4) runs after importing the business-document XML; written from
+// The step 014's feedback read-in (WinYZQFKViewModel.SCXmlAndDecrypt) runs after importing the business-document XML; written from
 // that caller: the time the feedback was processed goes to option.xml (GlobalData/ProcessResultTime).
 using System;
 using EvmeBex;

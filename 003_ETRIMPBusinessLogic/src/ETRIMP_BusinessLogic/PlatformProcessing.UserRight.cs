@@ -1,5 +1,5 @@
 // The registration's step that narrows the function modules to what the user's edition may use
-// (034 UserCtrlNewRegisterVM.7: processing.SetUserRightFunctionMoudleList()), declared nowhere in the
+// (034 UserCtrlNewRegisterVM.StaticHelpers: processing.SetUserRightFunctionMoudleList()), declared nowhere in the
 // first commit. Written from its name and GetDepartList (PlatformProcessing.UserAndEntities), which filters
 // GlobalSystemParam.FunctionMoudleList by the declaration-system type and import/export port.
 using ETRIMP_Common;

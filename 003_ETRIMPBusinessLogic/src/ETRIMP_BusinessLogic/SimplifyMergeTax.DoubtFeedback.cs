@@ -1,4 +1,4 @@
-// Written for the build: the doubtful-point feedback rows that 034's audit-feedback page (AuditingFeedbackViewModel.16
+// Written for the build: the doubtful-point feedback rows that 034's audit-feedback page (AuditingFeedbackViewModel.QueryAndModify
 // QueryDataByMethod) hands to the doubt-handling window; no file holds this overload.
 using System.Collections.Generic;
 using System.Linq;

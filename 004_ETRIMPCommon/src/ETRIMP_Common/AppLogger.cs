@@ -1,4 +1,4 @@
-// The program log under the name the detail-collection deduct window's opener (010 DetailCollectingViewModel.13
+// The program log under the name the detail-collection deduct window's opener (010 DetailCollectingViewModel.DeductAndNumberQuery
 // ShowDeduct) calls: AppLogger.ErrorFormat(format, args) -> CommonFunctions.WriteLog of the formatted text.
 namespace ETRIMP_Common
 {

@@ -1,4 +1,4 @@
-// The message helper the callers name as ETRIMP_Common.CommonMessage.DisplayMessage(ex, text) (034 UserCtrlNewRegisterVM.4):
+// The message helper the callers name as ETRIMP_Common.CommonMessage.DisplayMessage(ex, text) (034 UserCtrlNewRegisterVM.Buttons):
 // it stands nowhere. Written from its uses as 012's HandleUIException does it: the exception goes to the exception
 // log under the text, and the text with the exception's message is shown.
 using System;

@@ -1,7 +1,7 @@
 // DradaZo.EnterpriceCheck.UIBackStatus stands nowhere (015's WelriVel.EnterpriceCheck.UIBackStatus
 // holds only its IRefreshConnection): the feedback readers of IntelligentBussinessInformationCheckScore
 // (.DzFkdit/.TabFkdit/.DzfkDataSet) collect their statements and indicator columns in it, and 034's
-// CertificationFeedbackViewModel.6 runs and clears DradaZo.EnterpriceCheck.UIBackStatus.listSql_Fk.
+// CertificationFeedbackViewModel.ScWmFeedback runs and clears DradaZo.EnterpriceCheck.UIBackStatus.listSql_Fk.
 // Written from those callers, with only the members they use (and GetServiceVersion for 034's version check).
 using System.Collections.Generic;
 
@@ -9,14 +9,14 @@ namespace DradaZo
 {
     public class EnterpriceCheck
     {
-        /// <summary>the version the registration hands the hub (034 UserCtrlNewRegisterVM.3): the program's current version</summary>
+        /// <summary>the version the registration hands the hub (034 UserCtrlNewRegisterVM.Registration): the program's current version</summary>
         public static class FrameworkInfomation
         {
             public static string CurrSysVersion { get { return ETRIMP_Common.GlobalSystemParam.CurrSysVersion; } }
         }
 
         /// <summary>
-        /// the service side's version information (034 IntegrationPlatViewModel.14 CheckNewVersion / MarkingBehaviorJudge):
+        /// the service side's version information (034 IntegrationPlatViewModel.VersionAndMessages CheckNewVersion / MarkingBehaviorJudge):
         /// the platform's area-declaration information for the registered software code; null when the platform does not answer
         /// </summary>
         public static Entities.YCSBEntities.YcsbYZInfo GetServiceVersion()

@@ -8,13 +8,13 @@ namespace DradaZo
 {
     public partial class IntelligentBussinessInformationCheckScore
     {
-        /// <summary>runs a query and returns its rows (WinYZQFKViewModel.9 Get_Control_ds)</summary>
+        /// <summary>runs a query and returns its rows (WinYZQFKViewModel.FoldersAndControls Get_Control_ds)</summary>
         public DataSet Get_Sql_Query(string strsql)
         {
             return dataOperate.ForIdataReader(strsql);
         }
 
-        /// <summary>the rows of a table that meet a condition the caller formats (WinYZQFKViewModel.7 Upd_BafbFk: TB_SCORE)</summary>
+        /// <summary>the rows of a table that meet a condition the caller formats (WinYZQFKViewModel.ScoresAndXml Upd_BafbFk: TB_SCORE)</summary>
         public DataSet GetDataByWhere(string table, string where)
         {
             return dataOperate.Query("select * from " + table + " where " + where);
@@ -32,7 +32,7 @@ namespace DradaZo
             dataOperate.SqlExecuteNonQuery("update TB_SCORE set Score = ? where Ent_name = ?", new[] { score.ToString(System.Globalization.CultureInfo.InvariantCulture), entName ?? string.Empty });
         }
 
-        /// <summary>the column list of an insert of the table's rows (WinYZQFKViewModel.19 Update)</summary>
+        /// <summary>the column list of an insert of the table's rows (WinYZQFKViewModel.UpdateAndConfirm Update)</summary>
         public string GetInsertColumns(DataTable dt)
         {
             return string.Join(",", dt.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
@@ -57,7 +57,7 @@ namespace DradaZo
             return (value == "1" || (bool.TryParse(value, out b) && b)) ? "1" : "0";
         }
 
-        // the import of a business-document XML (WinYZQFKViewModel.18 Upd_fk_rdxx_xml)
+        // the import of a business-document XML (WinYZQFKViewModel.XmlFeedbackUpdate Upd_fk_rdxx_xml)
 
         /// <summary>the stored record of a table (all its rows, or those meeting the condition)</summary>
         public DataSet GetMEM_XML(string table, string where)
@@ -93,7 +93,7 @@ namespace DradaZo
             System.Diagnostics.Trace.WriteLine(message);
         }
 
-        // the period feedback (WinYZQFKViewModel.16)
+        // the period feedback (WinYZQFKViewModel.CollectionPeriodFeedback)
 
         /// <summary>the number of rows of a table (under the condition, when one is given)</summary>
         public int Sel_Count(string table, string where)
@@ -108,13 +108,13 @@ namespace DradaZo
             return dataOperate.SqlQuery("select * from mdt_sysinf_yd where " + column + " = ?", new[] { sbym ?? string.Empty });
         }
 
-        /// <summary>the rows of a table of the inspection feedback (WinYZQFKViewModel.15), all when the condition is empty</summary>
+        /// <summary>the rows of a table of the inspection feedback (WinYZQFKViewModel.WMFeedbackProcessing), all when the condition is empty</summary>
         public DataSet GetData(string table, string where)
         {
             return dataOperate.Query("select * from " + table + (string.IsNullOrEmpty(where) ? string.Empty : " where " + where));
         }
 
-        // the reply's write-back (WinYZQFKViewModel.4 Read_XML_SC, CheckSysInfo): the registered system row (Sysinf), the
+        // the reply's write-back (WinYZQFKViewModel.SCXmlAndDecrypt Read_XML_SC, CheckSysInfo): the registered system row (Sysinf), the
         // SC waybill records and the warehouse object data (dataBeans); tables chosen plainly where nothing names them
 
         /// <summary>the warehouse object data the write-back changed (the rows of the feedback list, SaddFKList)</summary>
@@ -174,14 +174,14 @@ namespace DradaZo
 
         private readonly ZdsjMap zdsjMap = new ZdsjMap();
 
-        /// <summary>the sheet -> local table map of the read-in (WinYZQFKViewModel.6: tx_zdsj_map.tx_name_zs(sheet))</summary>
+        /// <summary>the sheet -> local table map of the read-in (WinYZQFKViewModel.WMAndNewXmlRead: tx_zdsj_map.tx_name_zs(sheet))</summary>
         public ZdsjMap tx_zdsj_map
         {
             get { return zdsjMap; }
         }
 
         /// <summary>
-        /// the reference rows the read-in offers to add to the local tables (WinYZQFKViewModel.6 reads it after
+        /// the reference rows the read-in offers to add to the local tables (WinYZQFKViewModel.WMAndNewXmlRead reads it after
         /// Get_Sql_Query(tableNames) and hands its first table to InsertQueryData once the user agrees)
         /// </summary>
         public DataSet DS { get; set; }

@@ -1,5 +1,5 @@
 // The printed audit-feedback report's header values, as the integration platform's Print calls them
-// (034 IntegrationPlatViewModel.5 PrintFeedbackReport): customs area, unit name, seal flag. Written from
+// (034 IntegrationPlatViewModel.RefreshAndFeedback PrintFeedbackReport): customs area, unit name, seal flag. Written from
 // that caller: the signed-in company's area and name, the seal flag from the option file ("0" = no seal).
 using ETRIMP_Common;
 

@@ -1,4 +1,4 @@
-// The intelligence-item update of 014's feedback read-in (WinYZQFKViewModel.12 UpdateXxbqCheck) and its time stamp
+// The intelligence-item update of 014's feedback read-in (WinYZQFKViewModel.CmInfoAndXxbq UpdateXxbqCheck) and its time stamp
 // (.16 GetNow) call these members, which stand nowhere in the repository; written from that caller. The item table xxbq_check marks each
 // item the read added (flag 'I') or changed (flag 'U'); the notice goes to the system notices (mdt_sysinf_yd,
 // which ReadSystemMessageData shows). Table and column names chosen plainly: nothing in the code reveals them.
@@ -29,7 +29,7 @@ namespace DradaZo
             return ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0][0] : string.Empty;
         }
 
-        /// <summary>the rows of a query as entities (WinYZQFKViewModel.4: the system extension rows SysinfKZ)</summary>
+        /// <summary>the rows of a query as entities (WinYZQFKViewModel.SCXmlAndDecrypt: the system extension rows SysinfKZ)</summary>
         public System.Collections.Generic.IList<T> QueryData<T>(string sql)
         {
             return dataOperate.QueryData<T>(sql);

@@ -3,7 +3,7 @@
 // - GetEnterpriseBaseInfo: the own-company record (first row of EntbaseInfo, as 034 AddedValueTaxInvoiceVM reads it),
 //   its columns named as the caller reads them (Name, DutyParagraph, CustomsCode, LegalCode) from the
 //   EntbaseInfo columns of 043 EnterpriceRDXXEntity (name, nsrdj_no 税务登记证号, code 企业简码, sb_ym 社会统一信用代码).
-// - The registration values live in the local table Registration (named by PlatformProcessing.10's code-table load),
+// - The registration values live in the local table Registration (named by PlatformProcessing.CodeTablesAndSysinfo's code-table load),
 //   with the columns the callers read and write: QuestionContent, DeclareMode, NameOrForeign, AreaCode, CustomsCode,
 //   RegistCode, AgentCode and the four Show...VerificationCode texts.
 // The registration values go in as parameters. Nothing here writes or checks a key: the registration check stays where it is.

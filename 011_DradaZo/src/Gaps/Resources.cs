@@ -4,7 +4,7 @@ namespace DradaZo
 {
     /// <summary>
     /// The SQL texts IntelligentBussinessInformationCheckScore reads as Resources.X (the resource file stands nowhere).
-    /// Written from its twin 037 TalviFen BizLogic.5 (same methods, plain SQL) where it has them; the feedback lists
+    /// Written from its twin 037 TalviFen BizLogic.SystemInfoUpdates (same methods, plain SQL) where it has them; the feedback lists
     /// the twin reads from ETRIMP_BusinessLogic.SqlStrHelper (hidden texts, empty there) are read from there too.
     /// Placeholders are the ones the callers fill with string.Format.
     /// </summary>

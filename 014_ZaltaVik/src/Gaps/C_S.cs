@@ -1,6 +1,6 @@
 // Names of the feedback read-in (WinYZQFKViewModel.FeedbackRead FK_NewRead): the feedback files, the tables of the feedback
 // data set (also the local tables they are written into), the Declare ids and the log label. Written from the
-// callers: only 付款单头表 (SB_HEAD, read from SB_HEAD.xml as in 016 TradeFeedbackViewModel.4) is revealed by the
+// callers: only 付款单头表 (SB_HEAD, read from SB_HEAD.xml as in 016 TradeFeedbackViewModel.AuditingFile) is revealed by the
 // code; every other table and id is its own name, chosen plainly because nothing reveals another.
 namespace ZaltaVik.ViewModel
 {

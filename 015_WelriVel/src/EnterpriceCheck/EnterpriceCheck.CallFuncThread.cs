@@ -1,5 +1,5 @@
 // A call with a time limit, as the integration platform's port check calls it
-// (IntegrationPlatViewModel.2: CallFuncThread(new Delegate(IsPortConnectable), timeout, null, port),
+// (IntegrationPlatViewModel.QuickDeclarationAndPorts: CallFuncThread(new Delegate(IsPortConnectable), timeout, null, port),
 // then reads ReturnVal). Written from that caller; nothing else in the first commit declares it.
 using System;
 using System.Threading.Tasks;

@@ -1,5 +1,5 @@
 // A check run under a time limit on an instance, as the integration platform's update check calls it
-// (IntegrationPlatViewModel.5 LoadeNeedToUpdateStatus: provider.Do = CheckNeedUpdate; return
+// (IntegrationPlatViewModel.RefreshAndFeedback LoadeNeedToUpdateStatus: provider.Do = CheckNeedUpdate; return
 // provider.ExecuteRepeat(interval)). Written from that caller.
 using System;
 using System.Threading.Tasks;

@@ -1,7 +1,7 @@
 -- Tables of the certificate collection (SyneTia over SyneTiaBizLogic) that no other schema defines (SQLite), in the
 -- plainest form the code implies.
 -- The certificate tables, one per certificate entity, as 003 SimplifyMergeTax.GetTableNameFromEntity maps them (the
--- table each edit dialog saves to, the list reads and the data import, DataImportViewModel.3 Getct, writes): the
+-- table each edit dialog saves to, the list reads and the data import, DataImportViewModel.BackgroundImport Getct, writes): the
 -- entity's properties (019 CertificationEntities), which the import writes and the dialogs' saves write where the table
 -- has them, and first the key column the dialogs, delete and batch modify name (GetPrimaryKeyName) where no property
 -- bears that name.
@@ -33,7 +33,7 @@ create table if not exists SbCkbgd_Product (EX_ID text, ckbgd_ID text, sb_ym tex
 create table if not exists NoteExcelImportErrorInfo (ROWNUM integer, CODE text, NAME text, DATAERROR text, C_CODE text);
 -- 委托出口证明 (AddDelegateExportCertificateVM): the currency and trade-mode lists it opens with, as views over the code
 -- lists above; and the month's rates (ls_sl, which CertificationCollectingQuery.GetHlBySbymAndBicode reads by sb_ym and
--- biaoshi_1 for the USD rate fl, and 037 BizLogic.21 InsertHLSql writes with the columns it names).
+-- biaoshi_1 for the USD rate fl, and 037 BizLogic.SqlBuildersAndChecks InsertHLSql writes with the columns it names).
 create view if not exists FV_CIQV_CURR as select * from bi_currency;
 create view if not exists FV_CIQV_TRADEMODE as select * from bi_trademode;
 create table if not exists ls_sl (jyjlwwh text, biaoshi_1 text, biaoshi_2 text, sb_ym text, fl numeric, gh text);

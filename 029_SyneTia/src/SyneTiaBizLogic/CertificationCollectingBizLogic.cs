@@ -34,7 +34,7 @@ namespace SyneTiaBizLogic
             new DeclarationProgressBizLogic().InitSysInfo();
         }
 
-        // The declaration settings below are read as 042 DeclarationProgressBizLogic.5 (not built there) reads them.
+        // The declaration settings below are read as 042 DeclarationProgressBizLogic.AuditingFeedbackAndOnlinePre (not built there) reads them.
         private readonly EvmeBex.DataOperate dataOperate = new EvmeBex.DataOperate();
 
         private string CodeValue(string sql, string current)

@@ -1,4 +1,4 @@
-// What the main view model's menu piece (IntegrationPlatViewModel.10) asks of the main window and no
+// What the main view model's menu piece (IntegrationPlatViewModel.OpenWebPages) asks of the main window and no
 // file declares, written from those calls.
 using System.Windows;
 using ElraDor.Model;

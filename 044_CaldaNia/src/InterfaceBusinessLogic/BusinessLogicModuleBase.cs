@@ -1,5 +1,5 @@
 // CaldaNia.InterfaceBusinessLogic.BusinessLogicModuleBase stands nowhere in the repository; 011's
-// cloud backup (CloudBackupLogic.18) writes its failures through SetSystemLog. Written from that call:
+// cloud backup (CloudBackupLogic.SilentBackup) writes its failures through SetSystemLog. Written from that call:
 // the text goes to the program's system log.
 using ETRIMP_Common;
 

@@ -1,5 +1,5 @@
 // Test-run stand-in (PresentationCore, see Visibility.cs): what ElraDor's entry-dialog window (WinModification) and the
-// platform's risk-control add dialogs built on it (034 CustomerViewModel.3 ShowAddView) name, so that those dialogs load
+// platform's risk-control add dialogs built on it (034 CustomerViewModel.AddView ShowAddView) name, so that those dialogs load
 // under Mono: the argument types of their key, focus and size overrides (the types only: Mono resolves an override's
 // signature when it lays out the class), the UI property metadata of their dependency properties, and the routed-event
 // registry ElraDor's DefinedComboBox (in the dialogs) registers its TextChanged with. No event is raised in a test.

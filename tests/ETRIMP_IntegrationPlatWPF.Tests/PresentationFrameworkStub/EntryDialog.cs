@@ -1,6 +1,6 @@
 // Test-run stand-in (PresentationFramework, see Window.cs): the element types ElraDor's entry-dialog window
 // (WinModification) keeps its template parts in, and those the platform's risk-control add dialogs (all made in 034
-// CustomerViewModel.3 ShowAddView: ModifyOrAddDBTS, RCAddCompany, ...) and the controls in them (ElraDor's
+// CustomerViewModel.AddView ShowAddView: ModifyOrAddDBTS, RCAddCompany, ...) and the controls in them (ElraDor's
 // DefinedComboBox and paging control, 034's CompanySearch) keep their parts in, so that those dialogs load under Mono
 // (Application.LoadComponent makes each part); with the text-change handler type DefinedComboBox registers.
 // Nothing is drawn.

@@ -25,7 +25,7 @@ namespace DetailEntities.SC
         public decimal usd_hl { get { return _usd_hl; } set { _usd_hl = value; this.NotifyPropertyChanged("usd_hl"); } }
         public decimal yb_amt { get { return _yb_amt; } set { _yb_amt = value; this.NotifyPropertyChanged("yb_amt"); } }
         public decimal yb_hl { get { return _yb_hl; } set { _yb_hl = value; this.NotifyPropertyChanged("yb_hl"); } }
-        /// <summary>外发加工单号 and 货物类型名称 (z_deqckmx.gdh / hwlxname, read by 034 ProduceAutotrophyViewModel.6)</summary>
+        /// <summary>外发加工单号 and 货物类型名称 (z_deqckmx.gdh / hwlxname, read by 034 ProduceAutotrophyViewModel.DeclarationToHwck)</summary>
         public string gdh { get; set; }
         public string hwlxname { get; set; }
     

@@ -186,7 +186,7 @@ namespace DetailEntities.SC
         public decimal je_rmb { get { return _je_rmb; } set { _je_rmb = value; this.NotifyPropertyChanged("je_rmb"); } }
         private DateTime _sb_date;
         public DateTime sb_date { get { return _sb_date; } set { _sb_date = value; this.NotifyPropertyChanged("sb_date"); } }
-        // The HWCKSB line columns the 034 produce page's export-invoice check reads (ProduceAutotrophyViewModel.8):
+        // The HWCKSB line columns the 034 produce page's export-invoice check reads (ProduceAutotrophyViewModel.ExportInvoiceCheck):
         // 分单号, 账册号, 报关单编号, 报关单号, 海关代码, 行号.
         public string FCDNO { get; set; }
         public string CM_NO { get; set; }

@@ -80,7 +80,7 @@ namespace DetailEntities.WM
         public string sbcmcode { get { return _sbcmcode; } set { _sbcmcode = value; this.NotifyPropertyChanged("sbcmcode"); } }
         #endregion
     
-        #region 调用方使用的列 (t_report_five_cmdy_info, 011 IntelligentReportDataCheckLogic.30)
+        #region 调用方使用的列 (t_report_five_cmdy_info, 011 IntelligentReportDataCheckLogic.NotInCmdyWM)
         private string _sbdh;
         public string sbdh { get { return _sbdh; } set { _sbdh = value; this.NotifyPropertyChanged("sbdh"); } }
         private string _cmdh;

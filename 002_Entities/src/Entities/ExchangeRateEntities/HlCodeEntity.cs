@@ -13,7 +13,7 @@ namespace Entities.ExchangeRateEntities
           set { hlcode_ID_ = value; }
       }
       private string bicode_;
-      /// <summary>The currency code under the name the produce check's rate join reads (034 ProduceAutotrophyViewModel.5).</summary>
+      /// <summary>The currency code under the name the produce check's rate join reads (034 ProduceAutotrophyViewModel.ExchangeRates).</summary>
       public string code { get { return bicode; } set { bicode = value; } }
 
       public string bicode

@@ -57,7 +57,7 @@ namespace Entities.InvoiceEntities
         public string ntfsid { get; set; }
         public decimal yb_amt { get; set; }
         public string zyfp_no { get; set; }
-        /// <summary>the export-invoice import's amounts (ImportViewModel.3): 报检金额, or 报检单金额 × 报检总金额比例 / 100 where it is
+        /// <summary>the export-invoice import's amounts (ImportViewModel.DataImport): 报检金额, or 报检单金额 × 报检总金额比例 / 100 where it is
         /// empty; 内销金额; and 报关数量, the first as a whole percentage of 内销金额</summary>
         public decimal InvoiceAmountInspected { get; set; }
         public decimal InvoiceAmountInspectedRatio { get; set; }

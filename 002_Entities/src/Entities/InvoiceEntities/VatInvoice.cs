@@ -271,7 +271,7 @@ namespace Entities.InvoiceEntities
         public string Jshj { get; set; }
         public string Reserve { get; set; }
         public string Sfgx { get; set; }
-        // the VAT import's check-detail reader (012 InvoiceImportViewModel.7): a checked invoice's columns
+        // the VAT import's check-detail reader (012 InvoiceImportViewModel.InvoiceReadProcessing): a checked invoice's columns
         public string id { get; set; }
         public string zyfp_no { get; set; }
         public string zyfp_dm { get; set; }

@@ -37,7 +37,7 @@ namespace Entities.MatchingDocuments
             get { return _tz_cmname; }
             set { _tz_cmname = value; NotifyPropertyChanged("tz_cmname"); }
         }
-        /// <summary>The original and the adjusted code/name under the names the produce check's join reads (034 ProduceAutotrophyViewModel.6).</summary>
+        /// <summary>The original and the adjusted code/name under the names the produce check's join reads (034 ProduceAutotrophyViewModel.DeclarationToHwck).</summary>
         /// <summary>the original code under the name the red-letter query tab (012) reads</summary>
         public string cm { get { return cmcode; } set { cmcode = value; } }
         public string orgCode { get { return cmcode; } set { cmcode = value; } }
@@ -85,7 +85,7 @@ namespace Entities.MatchingDocuments
         public string CustomItem { get; set; }
         /// <summary>commodity code the adjustment gives (012 notice lists)</summary>
         public string CommodityCode { get; set; }
-        /// <summary>tax rebate rate of the adjusted code (016 AdjustmentViewModel.4 compares it with the line's rate)</summary>
+        /// <summary>tax rebate rate of the adjusted code (016 AdjustmentViewModel.CommodityCodeCheck compares it with the line's rate)</summary>
         public decimal codets { get; set; }
         #endregion
     }

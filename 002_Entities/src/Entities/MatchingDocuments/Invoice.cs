@@ -112,7 +112,7 @@ namespace Entities.MatchingDocuments
         public string InvoiceNumbe { get { return _InvoiceNumbe; } set { _InvoiceNumbe = value; this.NotifyPropertyChanged("InvoiceNumbe"); } }
         #endregion
     
-        #region 调用方使用的列 (amounts 011 IntelligentReportDataCheckLogic.21 adds onto yzjs_amt)
+        #region 调用方使用的列 (amounts 011 IntelligentReportDataCheckLogic.ExportDetailDeclaration adds onto yzjs_amt)
         private decimal _jh_amt;
         private decimal _jhsb_amt;
         private decimal _ckjh_amt;

@@ -59,7 +59,7 @@ namespace Entities.YCSBEntities
             }
         }
 
-        // Keys of the other message version (ExemptionTaxViewModel.5).
+        // Keys of the other message version (ExemptionTaxViewModel.ExemptionDeclarations).
         public string msgTitle { get; set; }
         public string custProp { get; set; }
     }

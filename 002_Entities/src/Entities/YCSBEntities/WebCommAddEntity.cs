@@ -216,7 +216,7 @@ namespace Entities.YCSBEntities
             }
         }
 
-        // Keys of the other message version (the exemption/refund declaration's push, ExemptionTaxViewModel.5).
+        // Keys of the other message version (the exemption/refund declaration's push, ExemptionTaxViewModel.ExemptionDeclarations).
         public string msgType { get; set; }
         public string entId { get; set; }
         public string baseObj { get; set; }
@@ -228,7 +228,7 @@ namespace Entities.YCSBEntities
         public object custProp { get; set; }
         public WebCommAddDataMsgEntity dataMsg { get; set; }
 
-        // Keys of the instant-message version (the list's receipt query, ExemptionTaxViewModel.6).
+        // Keys of the instant-message version (the list's receipt query, ExemptionTaxViewModel.CommandHandlers).
         public string Method { get; set; }
         public string UnitID { get; set; }
         public string[] UnitIDList { get; set; }

@@ -98,7 +98,7 @@ namespace Entities.YCSBEntities
             set { _content = value; }
         }
 
-        // Keys of the other attachment version (ExemptionTaxViewModel.5): file name and bytes.
+        // Keys of the other attachment version (ExemptionTaxViewModel.ExemptionDeclarations): file name and bytes.
         public string fileText { get; set; }
         public byte[] fileObj { get; set; }
     }

@@ -97,7 +97,7 @@ namespace Entities.YCSBEntities
         public string ssskq { get; set; }
         public string xh { get; set; }
         public string ydID { get; set; }
-        /// <summary>the assistant's instant-message request (034 IntegrationPlatViewModel.4): token, enterprise (data channel), message code and text</summary>
+        /// <summary>the assistant's instant-message request (034 IntegrationPlatViewModel.CommonInfo): token, enterprise (data channel), message code and text</summary>
         public string user_token { get; set; }
         public string EnterpriseCode { get; set; }
         public string MsgCode { get; set; }

@@ -97,7 +97,7 @@ namespace Entities.YCSBEntities
         public string REMARK { get { return flag; } set { flag = value; } }
         public string CHANGETYPE { get { return tabType; } set { tabType = value; } }
         public string DownFileName { get { return filename; } set { filename = value; } }
-        /// <summary>the processing-trade feedback's names (016 TradeFeedbackViewModel.2): the month handled, the step, its state and text, the file</summary>
+        /// <summary>the processing-trade feedback's names (016 TradeFeedbackViewModel.TimerAndDownload): the month handled, the step, its state and text, the file</summary>
         public string HandleWord { get { return sb_ym; } set { sb_ym = value; } }
         public string OperateType { get { return ywlx; } set { ywlx = value; } }
         public string Status { get { return fkzt; } set { fkzt = value; } }

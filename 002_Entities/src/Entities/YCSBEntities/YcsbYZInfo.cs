@@ -122,7 +122,7 @@ namespace Entities.YCSBEntities
         public string MKQXPZ { get; set; }
         public string IsHackerProcess { get; set; }
         public string SZQYBH { get; set; }
-        /// <summary>申报方式: "1" = agent declaration (034 IntegrationPlatViewModel.4 SetCommonInfo)</summary>
+        /// <summary>申报方式: "1" = agent declaration (034 IntegrationPlatViewModel.CommonInfo SetCommonInfo)</summary>
         public string SBFS { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace Entities.YCSBEntities
 	/// </summary>
 	public class YcsblshInfo : ParentClass
 	{
-		/// <summary>the link ID the declaration answered, under which the feedback rows are read (034 IntegrationPlatViewModel.5); a field, so the table mapping is unchanged</summary>
+		/// <summary>the link ID the declaration answered, under which the feedback rows are read (034 IntegrationPlatViewModel.RefreshAndFeedback); a field, so the table mapping is unchanged</summary>
 		public string StrRetValue;
 		private string _reviewMessage;
 		private string _reviewId;

@@ -9,7 +9,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     internal partial class DeclareViewModel : ObservableObject
     {
-        /// <summary>The caption of the declare button the main window gets back after a failed run (as IntegrationPlatViewModel.7 sets it).</summary>
+        /// <summary>The caption of the declare button the main window gets back after a failed run (as IntegrationPlatViewModel.Commands sets it).</summary>
         public string DeclareCaption { get { return "申报"; } }
 
         private string pdfDirectory;

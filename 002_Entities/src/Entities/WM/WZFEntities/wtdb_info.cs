@@ -15,7 +15,7 @@ namespace Entities.WM.WZFEntities
         public string sbqk_no = "";
         public string cxqk_no = "";
         public string DBTSBH;
-        /// <summary>申请编号 the agency page's cancel (034 DBTSViewModel.5) reads; nothing in this version sets it. A field, as above.</summary>
+        /// <summary>申请编号 the agency page's cancel (034 DBTSViewModel.SingleWindowDeclare) reads; nothing in this version sets it. A field, as above.</summary>
         public string sq_no;
 
 		/// <summary>

@@ -2,7 +2,7 @@ namespace ETRIMP_BusinessLogic.Common.Requestclass
 {
     /// <summary>
     /// Result keys of the simplified-levy lookup (SimplifyMergeTax.Get_tz_slSC answers "sl" and "tsl"),
-    /// as the produce check page (034 ProduceAutotrophyViewModel.4) reads them.
+    /// as the produce check page (034 ProduceAutotrophyViewModel.SimplifyMergeTax) reads them.
     /// </summary>
     public static class ConstClass
     {
