@@ -54,7 +54,7 @@ namespace DradaZo
             return dsData;
         }
         /// <summary>
-        /// 诱发因素表 (the one table of 010's repeat ObraRen/Model/SpecialCodeTable.cs that this copy
+        /// 诱发因素表 (the one table of 010's repeat Model/SpecialCodeTable.cs that this copy
         /// lacked; the tlhy dialog fills its yslb list from it).
         /// </summary>
         public DataSet Get_yslb_mb()
