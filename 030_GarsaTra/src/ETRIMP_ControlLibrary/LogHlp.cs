@@ -1,5 +1,5 @@
 // The control library's error log under the name the quick declaration's result page calls
-// (034 RDHmbVH6IIATiMqtSS OZQjtO0yRUyiVVdacV.ResultFormAndPrint: LogHlp.Error(ex, text)) -> the suite's exception log.
+// (034 RDHmbVH6IIATiMqtSS IntelligentReportDeclareViewModel.ResultFormAndPrint: LogHlp.Error(ex, text)) -> the suite's exception log.
 using System;
 
 namespace ETRIMP_ControlLibrary
