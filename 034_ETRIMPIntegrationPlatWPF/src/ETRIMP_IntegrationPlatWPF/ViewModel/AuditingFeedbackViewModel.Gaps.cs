@@ -18,19 +18,19 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     public partial class AuditingFeedbackViewModel
     {
         // backing fields of the properties of piece .cs
-        private Visibility RmUAOr4cGv;
+        private Visibility ysydfkTableVisibility;
         private Visibility TL9AGAck99;
-        private Visibility cp5AoiCwCh;
-        private Visibility NK2AKVGC7O;
-        private Visibility dQoAfc3jcH;
-        private string Yc4As96fDE;
-        private string njkA5EPD6O;
-        private string lGcAP03QIR;
-        private bool HSVAmC18Db;
-        private bool C4iA77QUPf;
+        private Visibility qksmPageVisibility;
+        private Visibility qksmCommandVisibility;
+        private Visibility bJVisibily;
+        private string zhsnssbTableText;
+        private string queryBgdNo;
+        private string qksmText;
+        private bool isSecuessReadInFlyoutPanel;
+        private bool isZsFeedBackOpenFlyoutPanel;
         private bool MITAeIBGC5;
-        private bool wmfAbCXw9b;
-        private Dictionary<string, shyd_fk> L1XA3v9EUC = new Dictionary<string, shyd_fk>();
+        private bool waitImg;
+        private Dictionary<string, shyd_fk> selectedDC = new Dictionary<string, shyd_fk>();
         private int m0LAIouhdh;
 
         /// <summary>true under the Note declaration system (ReadAuditDataList sets it)</summary>

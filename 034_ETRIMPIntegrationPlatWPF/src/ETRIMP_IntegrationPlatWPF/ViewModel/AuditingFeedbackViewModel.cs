@@ -37,11 +37,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             get 
             {
-                return RmUAOr4cGv; 
+                return ysydfkTableVisibility; 
             }
             set
             {
-                this.RmUAOr4cGv = value;
+                this.ysydfkTableVisibility = value;
                 this.NotifyPropertyChanged("YsydfkTableVisibility");
             }
         }
@@ -69,11 +69,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             get
             {
-                return cp5AoiCwCh;
+                return qksmPageVisibility;
             }
             set
             {
-                this.cp5AoiCwCh = value;
+                this.qksmPageVisibility = value;
                 this.NotifyPropertyChanged("QksmPageVisibility");
             }
         }
@@ -85,11 +85,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             get
             {
-                return NK2AKVGC7O;
+                return qksmCommandVisibility;
             }
             set
             {
-                this.NK2AKVGC7O = value;
+                this.qksmCommandVisibility = value;
                 this.NotifyPropertyChanged("QksmCommandVisibility");
             }
         }
@@ -98,11 +98,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             get
             {
-                return Yc4As96fDE;
+                return zhsnssbTableText;
             }
             set
             {
-                this.Yc4As96fDE = value;
+                this.zhsnssbTableText = value;
                 this.NotifyPropertyChanged("ZhsnssbTableText");
             }
         }
@@ -111,11 +111,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             get
             {
-                return HSVAmC18Db;
+                return isSecuessReadInFlyoutPanel;
             }
             set
             {
-                this.HSVAmC18Db = value;
+                this.isSecuessReadInFlyoutPanel = value;
                 this.NotifyPropertyChanged("IsSecuessReadInFlyoutPanel");
             }
         }
@@ -124,11 +124,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             get
             {
-                return C4iA77QUPf;
+                return isZsFeedBackOpenFlyoutPanel;
             }
             set
             {
-                this.C4iA77QUPf = value;
+                this.isZsFeedBackOpenFlyoutPanel = value;
                 this.NotifyPropertyChanged("IsZsFeedBackOpenFlyoutPanel");
             }
         }
@@ -140,11 +140,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             get
             {
-                return njkA5EPD6O;
+                return queryBgdNo;
             }
             set
             {
-                this.njkA5EPD6O = value;
+                this.queryBgdNo = value;
                 this.NotifyPropertyChanged("QueryBgdNo");
             }
         }
@@ -156,11 +156,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             get
             {
-                return lGcAP03QIR;
+                return qksmText;
             }
             set
             {
-                this.lGcAP03QIR = value;
+                this.qksmText = value;
                 this.NotifyPropertyChanged("QksmText");
             }
         }
@@ -188,13 +188,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             get
             {
-                return L1XA3v9EUC;
+                return selectedDC;
             }
             set
             {
                 // This setter raises no change notification, so bindings are not updated when the
                 // whole dictionary is replaced.
-                L1XA3v9EUC = value;
+                selectedDC = value;
             }
         }
 
@@ -247,11 +247,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             get
             {
-                return dQoAfc3jcH;
+                return bJVisibily;
             }
             set
             {
-                dQoAfc3jcH = value;
+                bJVisibily = value;
                 this.NotifyPropertyChanged("BJVisibily");
             }
         }
@@ -263,11 +263,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             get
             {
-                return wmfAbCXw9b;
+                return waitImg;
             }
             set
             {
-                wmfAbCXw9b = value;
+                waitImg = value;
                 NotifyPropertyChanged("WaitImg");
             }
         }

@@ -229,7 +229,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             try
             {
                 IsFirstLogin = true;
-                object result = Jeo6LpqvQEh.GetUserRightRoleCodesBylogincode(GlobalSystemParam.CurrentLoginCode);
+                object result = _codeTableLogic.GetUserRightRoleCodesBylogincode(GlobalSystemParam.CurrentLoginCode);
                 if (result is string)
                 {
                     code = result.ToString();
@@ -253,7 +253,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         result1 = c2l6LOjAqb6.InsertNsbInfo((List<push_msg>)CallCntList.First().Value);
                     }
                 }
-                object processCount = Jeo6LpqvQEh.GetNumOfWaitingProcess(GlobalSystemParam.CurrentLoginCode);
+                object processCount = _codeTableLogic.GetNumOfWaitingProcess(GlobalSystemParam.CurrentLoginCode);
                 // A non-numeric count throws here and is caught below, leaving MsgCount unchanged.
                 if (processCount != null && Convert.ToInt32(processCount.ToString()) > 0)
                 {

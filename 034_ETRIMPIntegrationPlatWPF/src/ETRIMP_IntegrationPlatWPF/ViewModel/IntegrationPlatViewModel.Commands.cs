@@ -119,8 +119,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// </summary>
         public string ProcessNum
         {
-            get { return auk6LsB9FZ6; }
-            set { auk6LsB9FZ6 = value; OnPropertyChanged("ProcessNum"); }
+            get { return _processNum; }
+            set { _processNum = value; OnPropertyChanged("ProcessNum"); }
         }
         #endregion
 
@@ -142,8 +142,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// </summary>
         public string TextMessage
         {
-            get { return JpH6dksGhMe; }
-            set { JpH6dksGhMe = value; OnPropertyChanged("TextMessage"); }
+            get { return _textMessage; }
+            set { _textMessage = value; OnPropertyChanged("TextMessage"); }
         }
 
 
@@ -152,8 +152,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// </summary>
         public string PcTextMessage
         {
-            get { return bJr6dvKJPiG; }
-            set { bJr6dvKJPiG = value; OnPropertyChanged("PcTextMessage"); }
+            get { return _pcTextMessage; }
+            set { _pcTextMessage = value; OnPropertyChanged("PcTextMessage"); }
         }
 
         /// <summary>

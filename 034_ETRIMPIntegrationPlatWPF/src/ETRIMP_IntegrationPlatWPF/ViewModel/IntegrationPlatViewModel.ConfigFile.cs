@@ -67,17 +67,17 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             // the previous session.
             UserCtrlNewLoginVM.instance.Phone = "";
             UserCtrlNewLoginVM.instance.CompanyManageVM.QyxxItemsSource = new ObservableCollection<khda_info>();
-            k2mvCW40RGiluf4bcq3y(UserCtrlNewLoginVM.instance, 0);
-            fLj6sT4013N2jR0CZKko(UserCtrlNewLoginVM.instance, 0);
+            SetProgressValue(UserCtrlNewLoginVM.instance, 0);
+            SetZsqyshlNum(UserCtrlNewLoginVM.instance, 0);
             // The login view model is a single shared instance, so the fields reset above stay
             // reset when it is shown again.
             LoginViewModel = UserCtrlNewLoginVM.instance;
             // This call runs after LoginViewModel is assigned and receives that same instance.
-            UTpTsA40ktKAQTEunixM((UserCtrlNewLoginVM)LoginViewModel);
+            GetServerIPAndPost((UserCtrlNewLoginVM)LoginViewModel);
         }
         private static void WriteDefaultSetting()
         {
-            RwplOW40GELsLV99PYZH(i7OTig46DWZwS0uu3QlP(), GetString(187046), GetString(144828));
+            SaveXml(CreateOptionXmlCommon(), GetString(187046), GetString(144828));
         }
         private void HideFrame2()
         {

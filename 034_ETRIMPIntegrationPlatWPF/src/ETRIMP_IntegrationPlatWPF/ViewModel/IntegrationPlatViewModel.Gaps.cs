@@ -48,19 +48,19 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         private LocalhostServiceHost Fc26La1sCH8;
         private ThreadStart q8l6OpoT3t4;
         private Visibility zR86dgfsAVK;
-        private bool fFs6LvGhxaP;
+        private bool _showMsg;
         private string KsM6Lgy763Q;
         private Action HBC6Ocic9y0;
         private Dictionary<string, string> zJn6L2IE9ct;
         private readonly PlatformProcessing jMh6LcM46EN = new PlatformProcessing();
         private readonly IntelligentReportDataCheckLogic c2l6LOjAqb6 = new IntelligentReportDataCheckLogic();
         private readonly OptionXmlCommon g786LUyuNZx = new OptionXmlCommon();
-        private Func<Entities.PlatFormEntities.PortDetectingEntity, bool> gYA6dRWkyPq;
+        private Func<Entities.PlatFormEntities.PortDetectingEntity, bool> _isPortUnreachable;
 
         /// <summary>
         /// A port that could not be reached is reminded of.
         /// </summary>
-        private static bool hR46RbCANDi(Entities.PlatFormEntities.PortDetectingEntity entity)
+        private static bool IsPortUnreachable(Entities.PlatFormEntities.PortDetectingEntity entity)
         {
             return !entity.CheckResult;
         }
@@ -68,14 +68,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// <summary>
         /// The port reminder shown on the UI thread (IntegrationPlatViewModel.QuickDeclarationAndPorts CheckPortAndRemind).
         /// </summary>
-        private sealed class YUj2MpvRJSybpHQnLlI
+        private sealed class PortReminder
         {
-            public LowerRightMsgRemindViewModel yiSq36dOj1g;
+            public LowerRightMsgRemindViewModel RemindViewModel;
 
-            public void zGvq39ckHpg()
+            public void ShowWindow()
             {
                 WinLowerRightMsgRemind window = new WinLowerRightMsgRemind();
-                window.DataContext = yiSq36dOj1g;
+                window.DataContext = RemindViewModel;
                 window.Show();
             }
         }
@@ -90,9 +90,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// </summary>
         private string lUM6LmeHV1Q;
         private string UMO6L7JRUGJ;
-        private string JpH6dksGhMe;
-        private string auk6LsB9FZ6;
-        private string bJr6dvKJPiG;
+        private string _textMessage;
+        private string _processNum;
+        private string _pcTextMessage;
 
         /// <summary>
         /// Risk-control start under way; the risk-control and foreign-trade service windows once opened;
@@ -106,9 +106,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// <summary>
         /// Automatic download settings (read from AutoMaticDownloadBgd.xml), the downloader, the code-table queries.
         /// </summary>
-        private readonly AutoMaticDownloadSetting Q9x6LGeeE6e = new AutoMaticDownloadSetting();
-        private readonly AutoMaticDownloadBgd p3c6LocMUPx = new AutoMaticDownloadBgd();
-        private readonly CodeTableLogic Jeo6LpqvQEh = new CodeTableLogic();
+        private readonly AutoMaticDownloadSetting _autoMaticDownloadSetting = new AutoMaticDownloadSetting();
+        private readonly AutoMaticDownloadBgd _autoMaticDownloadBgd = new AutoMaticDownloadBgd();
+        private readonly CodeTableLogic _codeTableLogic = new CodeTableLogic();
 
         private Visibility _loadingVisibility = Visibility.Collapsed;
         private Visibility _historyZBVisibility = Visibility.Collapsed;
@@ -349,7 +349,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             StartThread(thread);
         }
 
-        private static void ziKHq54dlqqEXGTalovR(Exception ex, string message)
+        private static void WriteExceptionLog(Exception ex, string message)
         {
             CommonFunctions.WriteExceptionLog(ex, message);
         }
@@ -359,12 +359,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             ETRIMP_MessageBoxWPF.Show(null, "本地服务启动失败：" + endpoints, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
         }
 
-        private static TaskFactory rZ0jE84c84bNpmX4A8Y9()
+        private static TaskFactory GetTaskFactory()
         {
             return Task.Factory;
         }
 
-        private static void s5wgxZ4ckKu1L3DkK0Sx(TaskFactory factory, Action action)
+        private static void StartNew(TaskFactory factory, Action action)
         {
             factory.StartNew(action);
         }
@@ -393,12 +393,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
         #region login hand-over (UserCtrlNewLoginVM)
 
-        private static void k2mvCW40RGiluf4bcq3y(UserCtrlNewLoginVM login, int value)
+        private static void SetProgressValue(UserCtrlNewLoginVM login, int value)
         {
             login.ProgressValue = value;
         }
 
-        private static void fLj6sT4013N2jR0CZKko(UserCtrlNewLoginVM login, int value)
+        private static void SetZsqyshlNum(UserCtrlNewLoginVM login, int value)
         {
             if (login.CompanyManageVM != null)
             {
@@ -406,17 +406,17 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             }
         }
 
-        private static void UTpTsA40ktKAQTEunixM(UserCtrlNewLoginVM login)
+        private static void GetServerIPAndPost(UserCtrlNewLoginVM login)
         {
             login.GetServerIPAndPost();
         }
 
-        private static OptionXmlCommon i7OTig46DWZwS0uu3QlP()
+        private static OptionXmlCommon CreateOptionXmlCommon()
         {
             return new OptionXmlCommon();
         }
 
-        private static void RwplOW40GELsLV99PYZH(OptionXmlCommon option, object nodeName, object value)
+        private static void SaveXml(OptionXmlCommon option, object nodeName, object value)
         {
             option.SaveXml(Convert.ToString(nodeName), Convert.ToString(value));
         }

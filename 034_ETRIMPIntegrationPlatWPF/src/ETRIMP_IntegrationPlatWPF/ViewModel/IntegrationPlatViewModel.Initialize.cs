@@ -316,7 +316,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void HandleException(Exception ex, string endpoints)
         {
-            ziKHq54dlqqEXGTalovR(ex, HiddenString(185548));
+            WriteExceptionLog(ex, HiddenString(185548));
 
             // This method can be reached from a non-UI thread, so the failure notice is marshalled
             // onto the dispatcher. Invoke blocks the caller until the notice has been handled.
@@ -341,11 +341,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public void ContinueLogin()
         {
             // Risk control runs only for a full Login, not for Continue, and it is passed to
-            // s5wgxZ4ckKu1L3DkK0Sx instead of being called inline.
+            // StartNew instead of being called inline.
             if (GlobalSystemParam.CurrentLoginStatus == LoginStatus.Login)
             {
                 RiskControlBizLogic riskControl = new RiskControlBizLogic();
-                s5wgxZ4ckKu1L3DkK0Sx(rZ0jE84c84bNpmX4A8Y9(), new Action(() => RunRiskControl(riskControl)));
+                StartNew(GetTaskFactory(), new Action(() => RunRiskControl(riskControl)));
             }
 
             try

@@ -57,8 +57,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         // Only these declare-system types load the collection business types
                         // before the code table.
                         dbProcessing.GetCollectionYwlx();
-                        DataHelper.CacheData("cmCode", Jeo6LpqvQEh.CommodityCodeDisplayForGoodsdesc(arry, ""));
-                        GlobalSystemParam.CollectionCmcodeInfo = new List<CommodityCode>(Jeo6LpqvQEh.DataTableToList<CommodityCode>(CacheHelper.GetFromCache<DataTable>("cmCode")));
+                        DataHelper.CacheData("cmCode", _codeTableLogic.CommodityCodeDisplayForGoodsdesc(arry, ""));
+                        GlobalSystemParam.CollectionCmcodeInfo = new List<CommodityCode>(_codeTableLogic.DataTableToList<CommodityCode>(CacheHelper.GetFromCache<DataTable>("cmCode")));
                         break;
                     default:
                             arry = new string[3];
@@ -70,8 +70,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                             
                             // The table is cached under "cmCode" first and then read back from the
                             // cache, so both steps have to use the same key.
-                            DataHelper.CacheData("cmCode", Jeo6LpqvQEh.CommodityCodeDisplayForGoodsdesc(arry, ""));
-                            GlobalSystemParam.CollectionCmcodeInfo = new List<CommodityCode>(Jeo6LpqvQEh.DataTableToList<CommodityCode>(CacheHelper.GetFromCache<DataTable>("cmCode")));
+                            DataHelper.CacheData("cmCode", _codeTableLogic.CommodityCodeDisplayForGoodsdesc(arry, ""));
+                            GlobalSystemParam.CollectionCmcodeInfo = new List<CommodityCode>(_codeTableLogic.DataTableToList<CommodityCode>(CacheHelper.GetFromCache<DataTable>("cmCode")));
                             break;
                 }
             }).Start();
@@ -109,7 +109,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 // A missing file or a missing element throws here and is only logged, which leaves
                 // automatic download without a timer for the rest of the session.
                 LoadAutoMaticDownloadOption();
-                if (Q9x6LGeeE6e.AutoMaticSwitch)
+                if (_autoMaticDownloadSetting.AutoMaticSwitch)
                 {
                     // 60 * 60 * 1000 ms is one hour. AutoReset keeps the timer firing until it is
                     // stopped.
@@ -156,11 +156,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         // switch reads as off rather than failing.
                         isToast = false;
                         bool.TryParse(element["ToastSwitch"].InnerText, out isToast);
-                        Q9x6LGeeE6e.ToastSwitch = isToast;
+                        _autoMaticDownloadSetting.ToastSwitch = isToast;
 
                         isAutomaticDownload = false;
                         bool.TryParse(element["AutomaticDownload"].Attributes["AutoMaticSwitch"].Value, out isAutomaticDownload);
-                        Q9x6LGeeE6e.AutoMaticSwitch = isAutomaticDownload;
+                        _autoMaticDownloadSetting.AutoMaticSwitch = isAutomaticDownload;
                         if (!isAutomaticDownload)
                         {
                             // With the switch off, the schedule fields keep whatever values they
@@ -168,30 +168,30 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                             continue;
                         }
 
-                        Q9x6LGeeE6e.AutomaticStatus = true;
+                        _autoMaticDownloadSetting.AutomaticStatus = true;
                         // Both flags are cleared before the type is read, so only the branch that
                         // matches the current type sets one of them.
-                        Q9x6LGeeE6e.IsMonthlyDownload = false;
-                        Q9x6LGeeE6e.IsWeeklyDownload = false;
+                        _autoMaticDownloadSetting.IsMonthlyDownload = false;
+                        _autoMaticDownloadSetting.IsWeeklyDownload = false;
                         // Type 1 is daily, 2 is weekly and 3 is monthly, matching the cases in
                         // AutoMaticDownloadBgdData. The Hour attribute below is read for every
                         // type.
-                        Q9x6LGeeE6e.AutomaticDownloadTimeType = element["AutomaticDownloadTimeType"].Attributes["Value"].Value.ToInt();
+                        _autoMaticDownloadSetting.AutomaticDownloadTimeType = element["AutomaticDownloadTimeType"].Attributes["Value"].Value.ToInt();
 
                         //定时启动配置时间 每月
-                        if (Q9x6LGeeE6e.AutomaticDownloadTimeType == 3)
+                        if (_autoMaticDownloadSetting.AutomaticDownloadTimeType == 3)
                         {
-                            Q9x6LGeeE6e.AutomaticDownloadDay = element["AutomaticDownload"]["AutomaticDownloadTime"].Attributes["Day"].Value.ToInt();
-                            Q9x6LGeeE6e.IsMonthlyDownload = true;
+                            _autoMaticDownloadSetting.AutomaticDownloadDay = element["AutomaticDownload"]["AutomaticDownloadTime"].Attributes["Day"].Value.ToInt();
+                            _autoMaticDownloadSetting.IsMonthlyDownload = true;
                         }
                         //定时启动配置时间 每周
-                        else if (Q9x6LGeeE6e.AutomaticDownloadTimeType == 2)
+                        else if (_autoMaticDownloadSetting.AutomaticDownloadTimeType == 2)
                         {
-                            Q9x6LGeeE6e.AutomaticDownloadWeek = element["AutomaticDownload"]["AutomaticDownloadTime"].Attributes["Week"].Value.ToInt();
-                            Q9x6LGeeE6e.IsWeeklyDownload = true;
+                            _autoMaticDownloadSetting.AutomaticDownloadWeek = element["AutomaticDownload"]["AutomaticDownloadTime"].Attributes["Week"].Value.ToInt();
+                            _autoMaticDownloadSetting.IsWeeklyDownload = true;
                         }
 
-                        Q9x6LGeeE6e.AutomaticDownloadTimeTimeOfDay = element["AutomaticDownload"]["AutomaticDownloadTime"].Attributes["Hour"].Value.ToInt();
+                        _autoMaticDownloadSetting.AutomaticDownloadTimeTimeOfDay = element["AutomaticDownload"]["AutomaticDownloadTime"].Attributes["Hour"].Value.ToInt();
                     }
                 }
             }
@@ -214,29 +214,29 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             // restarting the timer, and a missing or malformed file throws on the timer thread
             // here.
             LoadAutoMaticDownloadOption();
-            int autoMaticDownload = Q9x6LGeeE6e.AutomaticDownloadTimeType;
+            int autoMaticDownload = _autoMaticDownloadSetting.AutomaticDownloadTimeType;
             switch (autoMaticDownload)
             {
                 case 1:
                     // Each tick only tests whether the current hour equals the configured hour, so
                     // the hourly interval gives at most one match per scheduled hour; a run that
                     // starts between ticks can be missed or shifted by up to an hour.
-                    if (Q9x6LGeeE6e.AutomaticDownloadTimeTimeOfDay == DateTime.Now.Hour)
-                        p3c6LocMUPx.DownloadAllBgd();
+                    if (_autoMaticDownloadSetting.AutomaticDownloadTimeTimeOfDay == DateTime.Now.Hour)
+                        _autoMaticDownloadBgd.DownloadAllBgd();
                     break;
                 case 2:
                     // The weekly value is compared with the weekday name converted by ToWeekInt,
                     // so the stored Week number has to use the same numbering as that conversion.
-                    if (Q9x6LGeeE6e.AutomaticDownloadWeek == DateTime.Now.DayOfWeek.ToString().ToWeekInt()
-                        && Q9x6LGeeE6e.AutomaticDownloadTimeTimeOfDay == DateTime.Now.Hour)
-                        p3c6LocMUPx.DownloadAllBgd();
+                    if (_autoMaticDownloadSetting.AutomaticDownloadWeek == DateTime.Now.DayOfWeek.ToString().ToWeekInt()
+                        && _autoMaticDownloadSetting.AutomaticDownloadTimeTimeOfDay == DateTime.Now.Hour)
+                        _autoMaticDownloadBgd.DownloadAllBgd();
                     break;
                 case 3:
                     // Monthly runs match on the day of the month; a Day larger than the current
                     // month's length never fires that month.
-                    if (Q9x6LGeeE6e.AutomaticDownloadDay == DateTime.Now.Day
-                        && Q9x6LGeeE6e.AutomaticDownloadTimeTimeOfDay == DateTime.Now.Hour)
-                        p3c6LocMUPx.DownloadAllBgd();
+                    if (_autoMaticDownloadSetting.AutomaticDownloadDay == DateTime.Now.Day
+                        && _autoMaticDownloadSetting.AutomaticDownloadTimeTimeOfDay == DateTime.Now.Hour)
+                        _autoMaticDownloadBgd.DownloadAllBgd();
                     break;
             }
         }

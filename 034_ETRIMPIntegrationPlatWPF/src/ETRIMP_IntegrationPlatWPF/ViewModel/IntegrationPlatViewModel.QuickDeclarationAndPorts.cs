@@ -192,21 +192,21 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
         private void CheckPortAndRemind()
         {
-            YUj2MpvRJSybpHQnLlI remind = new YUj2MpvRJSybpHQnLlI();
-            remind.yiSq36dOj1g = new LowerRightMsgRemindViewModel();
+            PortReminder remind = new PortReminder();
+            remind.RemindViewModel = new LowerRightMsgRemindViewModel();
             List<PortDetectingEntity> portList = GetPortDetectList();
             // The predicate is created once and kept for later calls.
-            if (gYA6dRWkyPq == null)
+            if (_isPortUnreachable == null)
             {
-                gYA6dRWkyPq = hR46RbCANDi;
+                _isPortUnreachable = IsPortUnreachable;
             }
             // The reminder is shown only when at least one entry matches the predicate.
-            if (portList.Count(gYA6dRWkyPq) > 0)
+            if (portList.Count(_isPortUnreachable) > 0)
             {
-                remind.yiSq36dOj1g.GetPortMsg(portList);
+                remind.RemindViewModel.GetPortMsg(portList);
                 // The reminder is shown through the application dispatcher, so the probe can run
                 // off the UI thread.
-                Application.Current.Dispatcher.Invoke(new Action(remind.zGvq39ckHpg), new object[0]);
+                Application.Current.Dispatcher.Invoke(new Action(remind.ShowWindow), new object[0]);
             }
         }
 

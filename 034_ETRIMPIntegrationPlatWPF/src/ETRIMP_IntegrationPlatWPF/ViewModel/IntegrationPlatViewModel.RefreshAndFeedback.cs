@@ -30,8 +30,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// </summary>
         public bool ShowMsg
         {
-            get { return fFs6LvGhxaP; }
-            set { fFs6LvGhxaP = value; }
+            get { return _showMsg; }
+            set { _showMsg = value; }
         }
         public string PlatVersion
         {

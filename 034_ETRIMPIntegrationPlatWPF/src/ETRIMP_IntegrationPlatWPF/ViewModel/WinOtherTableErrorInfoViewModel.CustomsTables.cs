@@ -89,9 +89,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         // available width.
                         DeclarationColumns.Add(new DataGridColumnInfoProperty() { Header = "单证错误信息", Binding = "Notes", Width = new DataGridLength(.1, DataGridLengthUnitType.Star) });
                         DeclarationColumns.Add(new DataGridColumnInfoProperty() { Header = "单证名称", Binding = "DocuName", Width = new DataGridLength(.1, DataGridLengthUnitType.Star) });
-                        // The header text depends on wni6ps3CHvm while the column always binds to
+                        // The header text depends on useItemNumberCaptions while the column always binds to
                         // SbInputDate.
-                        DeclarationColumns.Add(new DataGridColumnInfoProperty() { Header = wni6ps3CHvm ? "单证创建日期" : "报关单创建日期", Binding = "SbInputDate", Width = new DataGridLength(.2, DataGridLengthUnitType.Star) });
+                        DeclarationColumns.Add(new DataGridColumnInfoProperty() { Header = useItemNumberCaptions ? "单证创建日期" : "报关单创建日期", Binding = "SbInputDate", Width = new DataGridLength(.2, DataGridLengthUnitType.Star) });
                         DeclarationColumns.Add(new DataGridColumnInfoProperty() { Header = "业务类型", Binding = "BizType", Width = new DataGridLength(.4, DataGridLengthUnitType.Star) });
                         break;
                     case "PRODLIST":
@@ -159,12 +159,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             // Runs the export synchronously on the calling thread; the progress bar and the flag
             // I5w6p7HCpbl change only after DataExport returns, whether it succeeded or not.
-            bool flag = DataExport(out vWm6p5MTkT6);
+            bool flag = DataExport(out lastExportFolder);
             ProgressBarVisibility = Visibility.Collapsed;
             I5w6p7HCpbl = false;
             // The dispatcher callback is queued only when DataExport produced a non-null
-            // vWm6p5MTkT6; the returned flag is not consulted here.
-            if (vWm6p5MTkT6 != null)
+            // lastExportFolder; the returned flag is not consulted here.
+            if (lastExportFolder != null)
             {
                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {

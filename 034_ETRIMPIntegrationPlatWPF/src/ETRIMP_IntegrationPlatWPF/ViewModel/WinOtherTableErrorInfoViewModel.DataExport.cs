@@ -44,7 +44,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 {
                     // The chosen folder is stored in this field before each successful return, so
                     // it always matches the value returned.
-                    vWm6p5MTkT6 = currentDataExportDefaultPath;
+                    lastExportFolder = currentDataExportDefaultPath;
                     return currentDataExportDefaultPath;
                 }
 
@@ -58,7 +58,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     {
                         new DirectoryInfo(directoryPathDefault).Create();//创建该文件夹
                     }
-                    vWm6p5MTkT6 = directoryPathDefault;
+                    lastExportFolder = directoryPathDefault;
                     return directoryPathDefault;
                 }
 
@@ -69,7 +69,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 {
                     new DirectoryInfo(exportPathTemp).Create();//创建该文件夹
                 }
-                vWm6p5MTkT6 = exportPathTemp;
+                lastExportFolder = exportPathTemp;
             }
             catch (Exception ex)
             {
@@ -96,7 +96,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 {
                     // When this flag is set, nothing is written. The out value then carries
                     // message text rather than a file path, and the method returns false.
-                    if (IJD6pPBiwjJ)
+                    if (dialogCancelled)
                     {
                         exportPath = (string)HiddenString(36230);
                         return false;
@@ -139,97 +139,97 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
                 // This list is checked for every declaration system version. Empty lists are
                 // skipped throughout, so the data set may hold no tables at all.
-                if (ADH6p8qlBea.Count > 0)
+                if (CkmxExportList.Count > 0)
                 {
-                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(ADH6p8qlBea,
-                        QVg6UDf5XdL((string)HiddenString(128568))));
+                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(CkmxExportList,
+                        CreateExportTable((string)HiddenString(128568))));
                 }
 
                 // The Default version exports only this subset of lists and returns early. The
                 // remaining lists are checked only for other versions.
                 if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Default)
                 {
-                    if (HTS6pQK3ysX.Count > 0)
+                    if (CysmExportList.Count > 0)
                     {
-                        exportDataSetTemp.Tables.Add(this.ToDesignateTable(HTS6pQK3ysX,
-                            QVg6UDf5XdL((string)HiddenString(164676))));
+                        exportDataSetTemp.Tables.Add(this.ToDesignateTable(CysmExportList,
+                            CreateExportTable((string)HiddenString(164676))));
                     }
                     // This list and the next are exported under both versions, with the same names
                     // in each branch.
-                    if (NlI6pcUGw0F.Count > 0)
+                    if (CmdyExportList.Count > 0)
                     {
-                        exportDataSetTemp.Tables.Add(this.ToDesignateTable(NlI6pcUGw0F,
-                            QVg6UDf5XdL((string)HiddenString(164688))));
+                        exportDataSetTemp.Tables.Add(this.ToDesignateTable(CmdyExportList,
+                            CreateExportTable((string)HiddenString(164688))));
                     }
-                    if (nFO6pZbmhxr.Count > 0)
+                    if (CkbnshExportList.Count > 0)
                     {
-                        exportDataSetTemp.Tables.Add(this.ToDesignateTable(nFO6pZbmhxr,
-                            QVg6UDf5XdL((string)HiddenString(164700))));
+                        exportDataSetTemp.Tables.Add(this.ToDesignateTable(CkbnshExportList,
+                            CreateExportTable((string)HiddenString(164700))));
                     }
-                    if (MXQ6pi7gTub.Count > 0)
+                    if (BadzExportList.Count > 0)
                     {
-                        exportDataSetTemp.Tables.Add(this.ToDesignateTable(MXQ6pi7gTub,
-                            QVg6UDf5XdL((string)HiddenString(87840))));
+                        exportDataSetTemp.Tables.Add(this.ToDesignateTable(BadzExportList,
+                            CreateExportTable((string)HiddenString(87840))));
                     }
                     return exportDataSetTemp;
                 }
 
                 // Tables are added in this order, so changing the order changes the order of the
                 // tables in the data set.
-                if (lj96paVb8RZ.Count > 0)
+                if (JhmxExportList.Count > 0)
                 {
-                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(lj96paVb8RZ,
-                        QVg6UDf5XdL((string)HiddenString(36298))));
+                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(JhmxExportList,
+                        CreateExportTable((string)HiddenString(36298))));
                 }
-                if (NlI6pcUGw0F.Count > 0)
+                if (CmdyExportList.Count > 0)
                 {
-                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(NlI6pcUGw0F,
-                        QVg6UDf5XdL((string)HiddenString(164688))));
+                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(CmdyExportList,
+                        CreateExportTable((string)HiddenString(164688))));
                 }
-                if (nFO6pZbmhxr.Count > 0)
+                if (CkbnshExportList.Count > 0)
                 {
-                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(nFO6pZbmhxr,
-                        QVg6UDf5XdL((string)HiddenString(164700))));
+                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(CkbnshExportList,
+                        CreateExportTable((string)HiddenString(164700))));
                 }
-                if (tlP6pN2RG2A.Count > 0)
+                if (CjsbExportList.Count > 0)
                 {
-                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(tlP6pN2RG2A,
-                        QVg6UDf5XdL((string)HiddenString(164716))));
+                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(CjsbExportList,
+                        CreateExportTable((string)HiddenString(164716))));
                 }
-                if (sG86pTkfpiN.Count > 0)
+                if (QksmExportList.Count > 0)
                 {
-                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(sG86pTkfpiN,
-                        QVg6UDf5XdL((string)HiddenString(164728))));
+                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(QksmExportList,
+                        CreateExportTable((string)HiddenString(164728))));
                 }
-                if (MXQ6pi7gTub.Count > 0)
+                if (BadzExportList.Count > 0)
                 {
-                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(MXQ6pi7gTub,
-                        QVg6UDf5XdL((string)HiddenString(87840))));
+                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(BadzExportList,
+                        CreateExportTable((string)HiddenString(87840))));
                 }
-                if (fvI6pUuQYts.Count > 0)
+                if (LsckExportList.Count > 0)
                 {
-                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(fvI6pUuQYts,
-                        QVg6UDf5XdL((string)HiddenString(164740))));
+                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(LsckExportList,
+                        CreateExportTable((string)HiddenString(164740))));
                 }
-                if (m4C6ppDhUOm.Count > 0)
+                if (LsjhExportList.Count > 0)
                 {
-                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(m4C6ppDhUOm,
-                        QVg6UDf5XdL((string)HiddenString(164752))));
+                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(LsjhExportList,
+                        CreateExportTable((string)HiddenString(164752))));
                 }
-                if (Jkc6p1U9bFM.Count > 0)
+                if (HdqkExportList.Count > 0)
                 {
-                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(Jkc6p1U9bFM,
-                        QVg6UDf5XdL((string)HiddenString(164764))));
+                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(HdqkExportList,
+                        CreateExportTable((string)HiddenString(164764))));
                 }
-                if (t826pMVTyGA.Count > 0)
+                if (DbtsExportList.Count > 0)
                 {
-                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(t826pMVTyGA,
-                        QVg6UDf5XdL((string)HiddenString(128580))));
+                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(DbtsExportList,
+                        CreateExportTable((string)HiddenString(128580))));
                 }
-                if (nFs6pByGYyP.Count > 0)
+                if (LedgerExportList.Count > 0)
                 {
-                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(nFs6pByGYyP,
-                        QVg6UDf5XdL((string)HiddenString(164776))));
+                    exportDataSetTemp.Tables.Add(this.ToDesignateTable(LedgerExportList,
+                        CreateExportTable((string)HiddenString(164776))));
                 }
                 return exportDataSetTemp;
             }

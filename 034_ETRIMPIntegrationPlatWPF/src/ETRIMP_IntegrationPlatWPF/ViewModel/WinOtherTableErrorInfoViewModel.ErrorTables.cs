@@ -78,9 +78,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     case TableKeyWord.IMP_WAYBILL_GOODSDESCR:
                         table.Columns.Add(new DataColumn("ContainerNO", typeof(string)) { Caption = "舱单号" });
                         table.Columns.Add(new DataColumn("HS_CODE", typeof(string)) { Caption = "商品编码" });
-                        // The same column reads "项号" or "序号" depending on wni6ps3CHvm, which is
+                        // The same column reads "项号" or "序号" depending on useItemNumberCaptions, which is
                         // read when the table is built, not when it is filled.
-                        table.Columns.Add(new DataColumn("序号", typeof(string)) { Caption = wni6ps3CHvm ? "项号" : "序号" });
+                        table.Columns.Add(new DataColumn("序号", typeof(string)) { Caption = useItemNumberCaptions ? "项号" : "序号" });
                         table.Columns.Add(new DataColumn("ErrorInfo", typeof(string)) { Caption = "错误描述" });
                         break;
                     case TableKeyWord.IMP_WAYBILL_DANGER:

@@ -37,26 +37,26 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         private bool HdqkHasFlagged;
 
         // The export lists of .DataExport (the same lists as above).
-        private List<SerialNumberToRepeatEntity> ADH6p8qlBea { get { return CkmxInfoList; } }
-        private List<SerialNumberToRepeatEntity> HTS6pQK3ysX { get { return CysmInfoList; } }
-        private List<SerialNumberToRepeatEntity> NlI6pcUGw0F { get { return CmdyInfoList; } }
-        private List<SerialNumberToRepeatEntity> nFO6pZbmhxr { get { return CkbnshInfoList; } }
-        private List<SerialNumberToRepeatEntity> MXQ6pi7gTub { get { return BadzInfoList; } }
-        private List<SerialNumberToRepeatEntity> lj96paVb8RZ { get { return JhmxInfoList; } }
-        private List<SerialNumberToRepeatEntity> tlP6pN2RG2A { get { return CjsbInfoList; } }
-        private List<SerialNumberToRepeatEntity> sG86pTkfpiN { get { return QksmInfoList; } }
-        private List<SerialNumberToRepeatEntity> fvI6pUuQYts { get { return LsckInfoList; } }
-        private List<SerialNumberToRepeatEntity> m4C6ppDhUOm { get { return LsjhInfoList; } }
-        private List<SerialNumberToRepeatEntity> Jkc6p1U9bFM { get { return HdqkInfoList; } }
-        private List<SerialNumberToRepeatEntity> t826pMVTyGA { get { return DbtsInfoList; } }
-        private List<SerialNumberToRepeatEntity> nFs6pByGYyP { get { return LedgerInfoList; } }
+        private List<SerialNumberToRepeatEntity> CkmxExportList { get { return CkmxInfoList; } }
+        private List<SerialNumberToRepeatEntity> CysmExportList { get { return CysmInfoList; } }
+        private List<SerialNumberToRepeatEntity> CmdyExportList { get { return CmdyInfoList; } }
+        private List<SerialNumberToRepeatEntity> CkbnshExportList { get { return CkbnshInfoList; } }
+        private List<SerialNumberToRepeatEntity> BadzExportList { get { return BadzInfoList; } }
+        private List<SerialNumberToRepeatEntity> JhmxExportList { get { return JhmxInfoList; } }
+        private List<SerialNumberToRepeatEntity> CjsbExportList { get { return CjsbInfoList; } }
+        private List<SerialNumberToRepeatEntity> QksmExportList { get { return QksmInfoList; } }
+        private List<SerialNumberToRepeatEntity> LsckExportList { get { return LsckInfoList; } }
+        private List<SerialNumberToRepeatEntity> LsjhExportList { get { return LsjhInfoList; } }
+        private List<SerialNumberToRepeatEntity> HdqkExportList { get { return HdqkInfoList; } }
+        private List<SerialNumberToRepeatEntity> DbtsExportList { get { return DbtsInfoList; } }
+        private List<SerialNumberToRepeatEntity> LedgerExportList { get { return LedgerInfoList; } }
 
         /// <summary>the folder of the last export</summary>
-        private string vWm6p5MTkT6;
+        private string lastExportFolder;
         /// <summary>the dialog was cancelled: an export then stops</summary>
-        private bool IJD6pPBiwjJ;
+        private bool dialogCancelled;
         /// <summary>captions say 项号 (item number) instead of 序号</summary>
-        private bool wni6ps3CHvm;
+        private bool useItemNumberCaptions;
         /// <summary>an export is running</summary>
         private bool exportRunning;
 
@@ -67,7 +67,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         }
 
         /// <summary>the export table of a table name (.ErrorTables CreateAccruedBillTable)</summary>
-        private DataTable QVg6UDf5XdL(string tableName)
+        private DataTable CreateExportTable(string tableName)
         {
             return CreateAccruedBillTable(tableName);
         }
@@ -75,7 +75,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// <summary>Fills the dialog from the current check page's results (the window calls it when it opens).</summary>
         public void LoadData()
         {
-            IJD6pPBiwjJ = false;
+            dialogCancelled = false;
             InitData();
         }
 
@@ -103,7 +103,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
         private void Close(Window window)
         {
-            IJD6pPBiwjJ = true;
+            dialogCancelled = true;
             if (window != null)
             {
                 window.DialogResult = false;

@@ -22,7 +22,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// <param name="b"></param>
         void Cancel(System.Windows.Window b)
         {
-            IJD6pPBiwjJ = true;
+            dialogCancelled = true;
 
             if (b != null)
             {

@@ -28,40 +28,40 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 case "0-生产数据":
                     // Each case copies its source into a new ObservableCollection, so later
                     // changes to the shown list do not alter the stored one.
-                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(ADH6p8qlBea);
+                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(CkmxExportList);
                     break;
                 case "1-组线信息（工单信息）":
-                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(lj96paVb8RZ);
+                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(JhmxExportList);
                     break;
                 case "2-单台SVIN信息":
-                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(HTS6pQK3ysX);
+                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(CysmExportList);
                     break;
                 case "3-单台CDUSVIN信息":
-                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(NlI6pcUGw0F);
+                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(CmdyExportList);
                     break;
                 case "4-批次明细":
-                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(nFO6pZbmhxr);
+                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(CkbnshExportList);
                     break;
                 case "5-序列号无线串口可写":
-                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(tlP6pN2RG2A);
+                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(CjsbExportList);
                     break;
                 case "6-序列号密码无线串口可写":
-                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(sG86pTkfpiN);
+                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(QksmExportList);
                     break;
                 case "7-B0B1校验码":
-                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(MXQ6pi7gTub);
+                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(BadzExportList);
                     break;
                 case "8-整车序列号及机型对应规则":
-                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(fvI6pUuQYts);
+                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(LsckExportList);
                     break;
                 case "9-盈创校验表":
-                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(m4C6ppDhUOm);
+                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(LsjhExportList);
                     break;
                 case "10-企业信息":
-                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(Jkc6p1U9bFM);
+                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(HdqkExportList);
                     break;
                 case "11-特殊车辆信息":
-                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(t826pMVTyGA);
+                    ShowInfoCollections = new ObservableCollection<SerialNumberToRepeatEntity>(DbtsExportList);
                     break;
                 default:
                     break;

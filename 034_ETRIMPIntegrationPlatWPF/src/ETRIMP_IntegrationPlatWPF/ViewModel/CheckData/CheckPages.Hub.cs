@@ -24,12 +24,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
         // Backing fields of piece .PageProperties's page properties: Captions, ListShowHZ, CurrentListShowHZ, ListHzVisibility,
         // DeclareOverviewVisibility, TheThickness.
-        private string S2064UMnt1p;
-        private System.Collections.ObjectModel.ObservableCollection<DeclareOverviewModel> WSX64D0Ar9I = new System.Collections.ObjectModel.ObservableCollection<DeclareOverviewModel>();
-        private DeclareOverviewModel tlF64EBbgQn;
-        private Visibility gWE64k3GGGb = Visibility.Collapsed;
-        private Visibility oXA64vAjHgj;
-        private Thickness epf64LxxgNC;
+        private string captions;
+        private System.Collections.ObjectModel.ObservableCollection<DeclareOverviewModel> listShowHZ = new System.Collections.ObjectModel.ObservableCollection<DeclareOverviewModel>();
+        private DeclareOverviewModel currentListShowHZ;
+        private Visibility listHzVisibility = Visibility.Collapsed;
+        private Visibility declareOverviewVisibility;
+        private Thickness theThickness;
 
         private bool isPreviewOpen;
         public bool IsPreviewOpen

@@ -12,10 +12,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
     public partial class ForeignTradeAgencyViewModel : CheckDataBase
     {
         // Backing fields of piece .StartChecking's properties: Captions, IsLdlpNoOfYear, HhcbReadDetailsVisibility, IsHaveFxxxVisibility.
-        private string skS6or9CsTY;
-        private int L5Z6ojrm2YB;
-        private Visibility CgY6oJNOqF2 = Visibility.Collapsed;
-        private Visibility Cg26ozlWoQc = Visibility.Collapsed;
+        private string _captions;
+        private int _isLdlpNoOfYear;
+        private Visibility _hhcbReadDetailsVisibility = Visibility.Collapsed;
+        private Visibility _isHaveFxxxVisibility = Visibility.Collapsed;
 
         // The check's stage tasks, in the order they are chained (HnH6oy21Iq3 first, Edg6ow4BVfo last; piece .StageRunner names
         // T7r6oxHTaa3, DZW6oHkiENk, Ocj6oC1hkLa between them for the stages still out).
@@ -25,7 +25,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         private Task Edg6ow4BVfo;
 
         /// <summary>已审申报地海关 count of the declaration-form ball (ball 2)</summary>
-        private int C5I6oX5kxpj;
+        private int _auditedCustomsCount;
 
         /// <summary>
         /// 升级单证: the duplicate-entry check of ball 2 runs and ball 4 reads the upgraded purchase-invoice list when set;

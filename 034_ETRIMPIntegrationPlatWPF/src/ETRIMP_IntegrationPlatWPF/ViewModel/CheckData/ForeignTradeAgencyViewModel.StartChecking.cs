@@ -24,10 +24,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// </summary>
         public string Captions
         {
-            get { return skS6or9CsTY; }
+            get { return _captions; }
             set
             {
-                this.skS6or9CsTY = value;
+                this._captions = value;
                 OnPropertyChanged("Captions");
             }
         }
@@ -37,10 +37,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// </summary>
         public int IsLdlpNoOfYear
         {
-            get { return L5Z6ojrm2YB; }
+            get { return _isLdlpNoOfYear; }
             set
             {
-                L5Z6ojrm2YB = value;
+                _isLdlpNoOfYear = value;
             }
         }
 
@@ -49,10 +49,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// </summary>
         public Visibility HhcbReadDetailsVisibility
         {
-            get { return CgY6oJNOqF2; }
+            get { return _hhcbReadDetailsVisibility; }
             set
             {
-                CgY6oJNOqF2 = value;
+                _hhcbReadDetailsVisibility = value;
                 OnPropertyChanged("HhcbReadDetailsVisibility");
             }
         }
@@ -62,10 +62,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// </summary>
         public Visibility IsHaveFxxxVisibility
         {
-            get { return Cg26ozlWoQc; }
+            get { return _isHaveFxxxVisibility; }
             set
             {
-                Cg26ozlWoQc = value;
+                _isHaveFxxxVisibility = value;
                 OnPropertyChanged("IsHaveFxxxVisibility");
             }
         }
@@ -270,7 +270,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             {
                 // The declared count is reset on each run, so a failed query shows 0 instead of
                 // the previous run's figure.
-                C5I6oX5kxpj = 0;
+                _auditedCustomsCount = 0;
                 ChangeBallActionAndColor(BallEntity2, ActionEnum.Go, BallColorEnum.Green);
 
                 //标记审核颜色绿色
@@ -317,7 +317,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                         // throws, and the outer catch marks the stage red.
                         if (sbData.Tables[0].Rows.Count > 1)
                         {
-                            C5I6oX5kxpj = int.Parse(sbData.Tables[0].Rows[0][0].ToString());
+                            _auditedCustomsCount = int.Parse(sbData.Tables[0].Rows[0][0].ToString());
                             sbCounts = int.Parse(sbData.Tables[0].Rows[1][0].ToString());
                         }
                     }
@@ -333,7 +333,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
                 if (CancellationTokenNew is CancellationTokenSource token3 && token3.IsCancellationRequested)
                     return;
-                ds.Add(AddBallInformation("已审申报地海关：", C5I6oX5kxpj + "条"));
+                ds.Add(AddBallInformation("已审申报地海关：", _auditedCustomsCount + "条"));
                 ds.Add(AddBallInformation("拟申报地海关：", sbCounts + "条"));
             }
             catch (Exception exception)

@@ -12,40 +12,40 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
     public partial class ProduceAutotrophyViewModel
     {
         /// <summary>seconds left for the VAT-declaration download poll (NsbVatDetail; reset to 300 after each run)</summary>
-        private int vD564oJtqPx = 300;
+        private int countdownSeconds = 300;
 
         /// <summary>the one-second countdown timer of NsbVatDetail</summary>
-        private System.Timers.Timer oR764GDROCl;
+        private System.Timers.Timer countdownTimer;
 
         /// <summary>the declaration details the check gathered (ShowDeclareTheDetails shows them when the list is empty)</summary>
-        private List<DetailsModel> fIy64dB5sIZ = new List<DetailsModel>();
+        private List<DetailsModel> declarationDetails = new List<DetailsModel>();
 
-        private void oAH6Xhb1el1()
+        private void OpenBgdApplicationCommandMethod()
         {
             BeiAnForm.CompleteFormBgd();
         }
 
-        private void Qe26XY4v89H()
+        private void OpenCkfpApplicationCommandMethod()
         {
             BeiAnForm.CompleteFormCKFP();
         }
 
-        private void WE06X44BRj4(object page)
+        private void OpenMxcjApplicationCommandMethod(object page)
         {
             BeiAnForm.CompleteFormMXCJ(page == null ? string.Empty : page.ToString());
         }
 
-        private void ltQ6XHPpcsW()
+        private void OpenMatchingDocumentsMethod()
         {
             BeiAnForm.CompleteFormMatchingDocuments();
         }
 
-        private void zEP6XwvMUGT()
+        private void OpenDetailCollectingMethod()
         {
             BeiAnForm.CompleteFormDetailCollecting();
         }
 
-        private void EGW6XF6FDeM()
+        private void OpenExportInvoiceExceptionDataCommandMethod()
         {
             BeiAnForm.CompleteFormOpenExportInvoiceExceptionData();
         }
@@ -69,26 +69,26 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         }
 
         /// <summary>shows a message dialog over a window (piece .OpenApplications's failure actions)</summary>
-        private static void EQ3cD24VRUCCLaxt2hJF(MetroWindow window, string title, string message)
+        private static void ShowMessageDialog(MetroWindow window, string title, string message)
         {
             DialogManager.ShowMessageAsync(window, title, message);
         }
 
         /// <summary>the main window, as the dialogs' owner</summary>
-        private static MetroWindow H4dleC4Vxer2FaSY1rRu()
+        private static MetroWindow GetMainWindow()
         {
             return (MetroWindow)Application.Current.MainWindow;
         }
 
         /// <summary>the platform's declaration page (Sbym)</summary>
-        private static object zBvG5s4VkEviuZFfQU68(IntegrationPlatViewModel platform)
+        private static object GetPlatformSbym(IntegrationPlatViewModel platform)
         {
             return platform.Sbym;
         }
 
         // Backing fields of piece .PageProperties's detail list and export-button visibilities (.OpenApplications reads them).
-        private System.Collections.ObjectModel.ObservableCollection<DetailsModel> bts64gp7ndA = new System.Collections.ObjectModel.ObservableCollection<DetailsModel>();
-        private Visibility JDT64R7QKXW = Visibility.Collapsed;
-        private Visibility RqN64tgIaJE = Visibility.Collapsed;
+        private System.Collections.ObjectModel.ObservableCollection<DetailsModel> detailsCollection = new System.Collections.ObjectModel.ObservableCollection<DetailsModel>();
+        private Visibility declareTheDetailsExportVisibility = Visibility.Collapsed;
+        private Visibility declareTheDetailExportVisibility = Visibility.Collapsed;
     }
 }

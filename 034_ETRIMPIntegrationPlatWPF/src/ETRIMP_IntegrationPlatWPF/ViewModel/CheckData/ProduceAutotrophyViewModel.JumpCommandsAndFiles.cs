@@ -198,14 +198,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 if (!string.IsNullOrEmpty(dateSBPC) && dateSBPC != "0")
                 {
                     // This loop polls the query every 5 seconds. It ends only on success, on
-                    // cancellation, or when the counter vD564oJtqPx drops below zero.
+                    // cancellation, or when the counter countdownSeconds drops below zero.
                     while (true)
                     {
                         if (CancellationTokenNew.IsCancellationRequested)
                         {
                             GetNsstatus = "Endtask";
                         }
-                        else if (vD564oJtqPx < 0)
+                        else if (countdownSeconds < 0)
                         {
                             GetNsstatus = "warning";
                         }
@@ -221,14 +221,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                             else
                             {
                                 // The one-second countdown timer starts on the first unsuccessful
-                                // poll only. Each tick lowers vD564oJtqPx by one, so a starting
+                                // poll only. Each tick lowers countdownSeconds by one, so a starting
                                 // value of 300 gives about 300 seconds of waiting.
                                 if (!timestatus)
                                 {
-                                    oR764GDROCl = new System.Timers.Timer(1000);//设置Interval属性： 
-                                    oR764GDROCl.Elapsed += new System.Timers.ElapsedEventHandler(ShutdownTimer_Elapsed);//到达时间的时候执行事件； 
-                                    oR764GDROCl.AutoReset = true;//设置是执行一次（false）还是一直执行(true)； 
-                                    oR764GDROCl.Enabled = true;
+                                    countdownTimer = new System.Timers.Timer(1000);//设置Interval属性： 
+                                    countdownTimer.Elapsed += new System.Timers.ElapsedEventHandler(ShutdownTimer_Elapsed);//到达时间的时候执行事件； 
+                                    countdownTimer.AutoReset = true;//设置是执行一次（false）还是一直执行(true)； 
+                                    countdownTimer.Enabled = true;
                                     timestatus = true;
                                 }
                                 Thread.Sleep(5000);
@@ -241,9 +241,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                             // is.
                             if (timestatus)
                             {
-                                oR764GDROCl.Stop();
-                                oR764GDROCl.Dispose();
-                                vD564oJtqPx = 300;
+                                countdownTimer.Stop();
+                                countdownTimer.Dispose();
+                                countdownSeconds = 300;
                             }
                             if (GetNsstatus == "SUCCESS")
                             {
@@ -332,9 +332,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 CommonFunctions.WriteExceptionLog(sqe, "parsing anomalies");
                 if (timestatus)
                 {
-                    oR764GDROCl.Stop();
-                    oR764GDROCl.Dispose();
-                    vD564oJtqPx = 300;
+                    countdownTimer.Stop();
+                    countdownTimer.Dispose();
+                    countdownSeconds = 300;
                 }
                 return false;
             }
@@ -349,7 +349,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         {
             // This runs on a thread-pool timer thread while the polling loop reads the same field
             // on another thread.
-            vD564oJtqPx--;
+            countdownSeconds--;
         }
 
         /// <summary>
@@ -567,7 +567,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         {
             get
             {
-                return new RelayCommand(oAH6Xhb1el1);
+                return new RelayCommand(OpenBgdApplicationCommandMethod);
             }
         }
 
@@ -575,7 +575,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         {
             get
             {
-                return new RelayCommand(Qe26XY4v89H);
+                return new RelayCommand(OpenCkfpApplicationCommandMethod);
             }
         }
 
@@ -583,7 +583,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         {
             get
             {
-                return new RelayCommand<object>(WE06X44BRj4);
+                return new RelayCommand<object>(OpenMxcjApplicationCommandMethod);
             }
         }
 
@@ -591,7 +591,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         {
             get
             {
-                return new RelayCommand(ltQ6XHPpcsW);
+                return new RelayCommand(OpenMatchingDocumentsMethod);
             }
         }
 
@@ -599,7 +599,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         {
             get
             {
-                return new RelayCommand(zEP6XwvMUGT);
+                return new RelayCommand(OpenDetailCollectingMethod);
             }
         }
 
@@ -607,7 +607,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         {
             get
             {
-                return new RelayCommand(EGW6XF6FDeM);
+                return new RelayCommand(OpenExportInvoiceExceptionDataCommandMethod);
             }
         }
 

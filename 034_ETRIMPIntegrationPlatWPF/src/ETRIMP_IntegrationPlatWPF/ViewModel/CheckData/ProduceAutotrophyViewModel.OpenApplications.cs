@@ -24,13 +24,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         private static void OpenFirstApplication()
         {
             IntegrationPlatViewModel.instance.OpenApplication(GetText(186156),
-                () => EQ3cD24VRUCCLaxt2hJF(H4dleC4Vxer2FaSY1rRu(), GetText(187046), GetText(222922)));
+                () => ShowMessageDialog(GetMainWindow(), GetText(187046), GetText(222922)));
         }
 
         private static void OpenSecondApplication()
         {
             IntegrationPlatViewModel.instance.OpenApplication(GetText(179934),
-                () => EQ3cD24VRUCCLaxt2hJF(H4dleC4Vxer2FaSY1rRu(), GetText(187046), GetText(190214)));
+                () => ShowMessageDialog(GetMainWindow(), GetText(187046), GetText(190214)));
         }
 
         private static void OpenThirdApplication()
@@ -44,7 +44,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             {
                 // Invoice paging runs only when the platform value differs from this text. Any
                 // exception is logged and swallowed, so the caller sees no failure.
-                if ((string)zBvG5s4VkEviuZFfQU68(IntegrationPlatViewModel.instance) != GetText(186556))
+                if ((string)GetPlatformSbym(IntegrationPlatViewModel.instance) != GetText(186556))
                 {
                     InvoicePageCommand();
                 }
@@ -58,11 +58,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         //明细导出按钮显示
         private void ShowDeclareTheDetails()
         {
-            if (bts64gp7ndA.Count < 1)
+            if (detailsCollection.Count < 1)
             {
-                // Rebuilds the detail list only when bts64gp7ndA is empty. The task is not
+                // Rebuilds the detail list only when detailsCollection is empty. The task is not
                 // awaited, so the visibility switch below happens before the list is filled.
-                Task.Factory.StartNew(() => DetailsCollection = new ObservableCollection<Model.DetailsModel>(fIy64dB5sIZ));
+                Task.Factory.StartNew(() => DetailsCollection = new ObservableCollection<Model.DetailsModel>(declarationDetails));
             }
             DeclareTheDetailsExportVisibility = Visibility.Visible;
             // Hidden keeps the single-detail button's layout space. ShowDeclareTheDetail uses
@@ -85,7 +85,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             try
             {
                 // The table gets columns only and no rows. It describes the export layout, and the
-                // rows come from bts64gp7ndA.
+                // rows come from detailsCollection.
                 DataTable dt = new DataTable();
 
                 Dictionary<string, string> excelColumn = new Dictionary<string, string>();
@@ -121,7 +121,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 // Setting the owner ties the dialog to the main window. ShowDialog then blocks
                 // this method until the dialog closes.
                 win.Owner = Application.Current.MainWindow;
-                ((DataExportVM)win.DataContext).WPF_DataExport(bts64gp7ndA, dt);
+                ((DataExportVM)win.DataContext).WPF_DataExport(detailsCollection, dt);
                 win.ShowDialog();
             }
             catch (Exception ex)

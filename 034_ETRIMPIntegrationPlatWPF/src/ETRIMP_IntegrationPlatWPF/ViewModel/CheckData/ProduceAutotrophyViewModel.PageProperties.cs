@@ -24,10 +24,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// </summary>
         public string Captions
         {
-            get { return S2064UMnt1p; }
+            get { return captions; }
             set
             {
-                S2064UMnt1p = value;
+                captions = value;
                 RaisePropertyChanged("Captions");
             }
         }
@@ -37,10 +37,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// </summary>
         public ObservableCollection<DeclareOverviewModel> ListShowHZ
         {
-            get { return WSX64D0Ar9I; }
+            get { return listShowHZ; }
             set
             {
-                WSX64D0Ar9I = value;
+                listShowHZ = value;
                 RaisePropertyChanged("ListShowHZ");
             }
         }
@@ -50,10 +50,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// </summary>
         public DeclareOverviewModel CurrentListShowHZ
         {
-            get { return tlF64EBbgQn; }
+            get { return currentListShowHZ; }
             set
             {
-                tlF64EBbgQn = value;
+                currentListShowHZ = value;
                 RaisePropertyChanged("CurrentListShowHZ");
             }
         }
@@ -79,10 +79,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// </summary>
         public Visibility ListHzVisibility
         {
-            get { return gWE64k3GGGb; }
+            get { return listHzVisibility; }
             set
             {
-                gWE64k3GGGb = value;
+                listHzVisibility = value;
                 RaisePropertyChanged("ListHzVisibility");
             }
         }
@@ -94,10 +94,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// </summary>
         public Visibility DeclareOverviewVisibility
         {
-            get { return oXA64vAjHgj; }
+            get { return declareOverviewVisibility; }
             set
             {
-                oXA64vAjHgj = value;
+                declareOverviewVisibility = value;
                 RaisePropertyChanged("DeclareOverviewVisibility");
             }
         }
@@ -106,10 +106,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
         public ObservableCollection<DetailsModel> DetailsCollection
         {
-            get { return bts64gp7ndA; }
+            get { return detailsCollection; }
             set
             {
-                bts64gp7ndA = value;
+                detailsCollection = value;
                 RaisePropertyChanged("DetailsCollection");
             }
         }
@@ -123,10 +123,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// </summary>
         public Visibility DeclareTheDetailsExportVisibility
         {
-            get { return JDT64R7QKXW; }
+            get { return declareTheDetailsExportVisibility; }
             set
             {
-                JDT64R7QKXW = value;
+                declareTheDetailsExportVisibility = value;
                 RaisePropertyChanged("DeclareTheDetailsExportVisibility");
             }
         }
@@ -140,10 +140,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// </summary>
         public Visibility DeclareTheDetailExportVisibility
         {
-            get { return RqN64tgIaJE; }
+            get { return declareTheDetailExportVisibility; }
             set
             {
-                RqN64tgIaJE = value;
+                declareTheDetailExportVisibility = value;
                 RaisePropertyChanged("DeclareTheDetailExportVisibility");
             }
         }
@@ -154,10 +154,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
         public Thickness TheThickness
         {
-            get { return epf64LxxgNC; }
+            get { return theThickness; }
             set
             {
-                epf64LxxgNC = value;
+                theThickness = value;
                 RaisePropertyChanged("TheThickness");
             }
         }
