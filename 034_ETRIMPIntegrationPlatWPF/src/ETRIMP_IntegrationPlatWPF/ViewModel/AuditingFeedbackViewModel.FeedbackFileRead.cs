@@ -171,7 +171,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 // The first row is selected so the detail panel is never empty after a load.
                 FeedBackDataSelectItem = shfkList[0];
                 Information = FeedBackDataSelectItem;
-                ca8A0Rvbyv = shfkList;
+                allFeedbackList = shfkList;
             }
 
             if (shfkList != null)
@@ -203,7 +203,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// </summary>
         private void ProgressBarHide()
         {
-            wi2qxFbZPi();
+            HideWaitImg();
             IsOpenSuccessFlyoutPanel = false;
             ProgressBarVisibility = Visibility.Collapsed;
             ProgressBarVisibility1 = System.Windows.Visibility.Collapsed;

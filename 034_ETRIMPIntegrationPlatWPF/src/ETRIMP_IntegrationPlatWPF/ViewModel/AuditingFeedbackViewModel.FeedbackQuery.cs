@@ -181,7 +181,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             {
                 FeedBackDataSelectItem = shfkList[0];
                 Information = FeedBackDataSelectItem;
-                ca8A0Rvbyv = shfkList;
+                allFeedbackList = shfkList;
             }
             if (shfkList != null)
             {

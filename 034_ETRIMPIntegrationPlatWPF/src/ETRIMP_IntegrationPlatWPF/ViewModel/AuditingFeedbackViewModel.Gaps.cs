@@ -34,13 +34,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         private int m0LAIouhdh;
 
         /// <summary>true under the Note declaration system (ReadAuditDataList sets it)</summary>
-        private bool hQNAlaS6LZ;
+        private bool isNoteDeclarationSystem;
         /// <summary>the header of the feedback column: 报告编号 or 审核意见 (ReadAuditDataList sets it)</summary>
         private string mKeAryuRDc;
         /// <summary>the feedback reads and writes</summary>
         private readonly IntelligentBussinessInformationCheckScore LICSzjNSqt = new IntelligentBussinessInformationCheckScore();
         /// <summary>the whole feedback list last read, which the query filters</summary>
-        private ObservableCollection<shyd_fk> ca8A0Rvbyv;
+        private ObservableCollection<shyd_fk> allFeedbackList;
         /// <summary>the declared export documents the Shanghai pre-audit feedback is matched against</summary>
         private ObservableCollection<DetailEntities.WM.ExportDetailDeclarationEntity> BZWAaGxgka = new ObservableCollection<DetailEntities.WM.ExportDetailDeclarationEntity>();
 
@@ -95,7 +95,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         }
 
         /// <summary>ProgressBarHide: the busy indicator goes off with the bar</summary>
-        private void wi2qxFbZPi()
+        private void HideWaitImg()
         {
             WaitImg = false;
         }

@@ -14,7 +14,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             System.Collections.Generic.IList<DetailEntities.SC.shyd_fk> rows = new EvmeBex.DataOperate().QueryData<DetailEntities.SC.shyd_fk>("select * from shyd_fk");
             shfkList = new System.Collections.ObjectModel.ObservableCollection<DetailEntities.SC.shyd_fk>(rows ?? new System.Collections.Generic.List<DetailEntities.SC.shyd_fk>());
-            ca8A0Rvbyv = shfkList;
+            allFeedbackList = shfkList;
         }
 
         public void Loadfeedback()

@@ -177,8 +177,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                             dr["isExpInc"] = "null";
                             // When isExpInc exists, submitTime and createYear must exist too; they
                             // are overwritten from instance fields.
-                            dr["submitTime"] = this.vsKAu0pxL0;
-                            dr["createYear"] = this.nK1Aw9WSk0;
+                            dr["submitTime"] = this.resultSubmitTime;
+                            dr["createYear"] = this.resultCreateYear;
                         }
 
                         // This branch and the one below read declCorpRltTypCd and

@@ -27,26 +27,26 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 // navigation.
                 if (IndexOfFeedBack == 1)//智能审核
                 {
-                    if (hQNAlaS6LZ)
+                    if (isNoteDeclarationSystem)
                     {
-                        if (eC0AjiB8Ly != "" || JfVAynLWea != "")
+                        if (declarerPhone != "" || declarerEmail != "")
                         {
                             // Writes phone and e-mail only when either differs from the first row
-                            // of GnjSFyhum5. That result must therefore have at least one row and
+                            // of GetDeclarerInfo. That result must therefore have at least one row and
                             // both columns, or this line throws.
-                            if (GnjSFyhum5().Tables[0].Rows[0][kcJG7Bb69E("201599933011")].ToString() != eC0AjiB8Ly || GnjSFyhum5().Tables[0].Rows[0][kcJG7Bb69E("201599933201")].ToString() != JfVAynLWea)
+                            if (GetDeclarerInfo().Tables[0].Rows[0][kcJG7Bb69E("201599933011")].ToString() != declarerPhone || GetDeclarerInfo().Tables[0].Rows[0][kcJG7Bb69E("201599933201")].ToString() != declarerEmail)
                             {
-                                LICSzjNSqt.UpdateSbrInfoByPhoneEmail(eC0AjiB8Ly, JfVAynLWea);//修改申报人的固定电话和电子邮箱
+                                LICSzjNSqt.UpdateSbrInfoByPhoneEmail(declarerPhone, declarerEmail);//修改申报人的固定电话和电子邮箱
                             }
 
                         }
-                        if (TxWA4kYC06.Trim() != "")
+                        if (mailText.Trim() != "")
                         {
                             // The mail text is rewritten only when CheckNeedUpdataMailTxt returns
                             // 0. Any other result leaves it unchanged.
-                            if (LICSzjNSqt.CheckNeedUpdataMailTxt(TxWA4kYC06, uKJAXkB9H8) == 0)
+                            if (LICSzjNSqt.CheckNeedUpdataMailTxt(mailText, mailTextCode) == 0)
                             {
-                                LICSzjNSqt.UpdateMailTxt(uKJAXkB9H8, TxWA4kYC06, kcJG7Bb69E("201599933221"));
+                                LICSzjNSqt.UpdateMailTxt(mailTextCode, mailText, kcJG7Bb69E("201599933221"));
                             }
                         }
                         // Sets slot 3 of zegAH5T9Sn to true before Read_SCNewXML reads the array,
@@ -86,17 +86,17 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         IsOptionUpdateSccount = false;
                     }
                     GlobalSystemParam.SysinfKZList = KShA9d31Gu.QueryFieldTableSql<EnterpriseKZEntity>(kcJG7Bb69E("201599933711"));
-                    LICSzjNSqt.UpdateSubByCode(mKeAryuRDc, vsKAu0pxL0);
+                    LICSzjNSqt.UpdateSubByCode(mKeAryuRDc, resultSubmitTime);
                     // The intelligent result is stored only when the "result" field is non-blank
                     // after trimming.
-                    if (QTZPublicClass.IsNotEmptyString(GnjSFyhum5().Tables[0].Rows[0]["result"].ToString().Trim()))
-                        LICSzjNSqt.UpdateIntelligentResult(Rx6AVlBs5x);
+                    if (QTZPublicClass.IsNotEmptyString(GetDeclarerInfo().Tables[0].Rows[0]["result"].ToString().Trim()))
+                        LICSzjNSqt.UpdateIntelligentResult(intelligentAuditResult);
                     // Only the text flow reads these values, and only when both columns exist. Row
                     // 0 is read unchecked, so the table must contain a row.
-                    if (hQNAlaS6LZ == false && ASWAnBNRh1.Tables[kcJG7Bb69E("201599933252")].Columns.Contains(kcJG7Bb69E("201599933261")) && ASWAnBNRh1.Tables[kcJG7Bb69E("201599933252")].Columns.Contains(kcJG7Bb69E("201599933271")))
+                    if (isNoteDeclarationSystem == false && resultDataSet.Tables[kcJG7Bb69E("201599933252")].Columns.Contains(kcJG7Bb69E("201599933261")) && resultDataSet.Tables[kcJG7Bb69E("201599933252")].Columns.Contains(kcJG7Bb69E("201599933271")))
                     {
-                        string a1 = ASWAnBNRh1.Tables[kcJG7Bb69E("201599933252")].Rows[0][kcJG7Bb69E("201599933261")].ToString();
-                        string b2 = ASWAnBNRh1.Tables[kcJG7Bb69E("201599933252")].Rows[0][kcJG7Bb69E("201599933271")].ToString();
+                        string a1 = resultDataSet.Tables[kcJG7Bb69E("201599933252")].Rows[0][kcJG7Bb69E("201599933261")].ToString();
+                        string b2 = resultDataSet.Tables[kcJG7Bb69E("201599933252")].Rows[0][kcJG7Bb69E("201599933271")].ToString();
                         LICSzjNSqt.SCInformationFeedbackResult(a1, b2);
 
                     }
@@ -126,21 +126,21 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     // closes the waiting panel.
                     CertificationFeedbackViewModel.instance.SetWaitingFlyoutHide(false);
 
-                    if (hQNAlaS6LZ)
+                    if (isNoteDeclarationSystem)
                     {
-                        if (eC0AjiB8Ly != "" || JfVAynLWea != "")
+                        if (declarerPhone != "" || declarerEmail != "")
                         {
-                            if (GnjSFyhum5().Tables[0].Rows[0][kcJG7Bb69E("201599933011")].ToString() != eC0AjiB8Ly || GnjSFyhum5().Tables[0].Rows[0][kcJG7Bb69E("201599933201")].ToString() != JfVAynLWea)
+                            if (GetDeclarerInfo().Tables[0].Rows[0][kcJG7Bb69E("201599933011")].ToString() != declarerPhone || GetDeclarerInfo().Tables[0].Rows[0][kcJG7Bb69E("201599933201")].ToString() != declarerEmail)
                             {
-                                LICSzjNSqt.UpdateSbrInfoByPhoneEmail(eC0AjiB8Ly, JfVAynLWea);//修改申报人的固定电话和电子邮箱
+                                LICSzjNSqt.UpdateSbrInfoByPhoneEmail(declarerPhone, declarerEmail);//修改申报人的固定电话和电子邮箱
                             }
 
                         }
-                        if (TxWA4kYC06.Trim() != "")
+                        if (mailText.Trim() != "")
                         {
-                            if (LICSzjNSqt.CheckNeedUpdataMailTxt(TxWA4kYC06, uKJAXkB9H8) == 0)
+                            if (LICSzjNSqt.CheckNeedUpdataMailTxt(mailText, mailTextCode) == 0)
                             {
-                                LICSzjNSqt.UpdateMailTxt(uKJAXkB9H8, TxWA4kYC06, kcJG7Bb69E("201599933221"));
+                                LICSzjNSqt.UpdateMailTxt(mailTextCode, mailText, kcJG7Bb69E("201599933221"));
                             }
                         }
                         zegAH5T9Sn[3]=true;
@@ -169,13 +169,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         IsOptionUpdateSccount = false;
                     }
                     GlobalSystemParam.SysinfKZList = KShA9d31Gu.QueryFieldTableSql<EnterpriseKZEntity>(kcJG7Bb69E("201599933711"));
-                    LICSzjNSqt.UpdateSubByCode(mKeAryuRDc, vsKAu0pxL0);
-                    if (QTZPublicClass.IsNotEmptyString(GnjSFyhum5().Tables[0].Rows[0]["result"].ToString().Trim()))
-                        LICSzjNSqt.UpdateIntelligentResult(Rx6AVlBs5x);
-                    if (hQNAlaS6LZ == false && ASWAnBNRh1.Tables[kcJG7Bb69E("201599933252")].Columns.Contains(kcJG7Bb69E("201599933261")) && ASWAnBNRh1.Tables[kcJG7Bb69E("201599933252")].Columns.Contains(kcJG7Bb69E("201599933271")))
+                    LICSzjNSqt.UpdateSubByCode(mKeAryuRDc, resultSubmitTime);
+                    if (QTZPublicClass.IsNotEmptyString(GetDeclarerInfo().Tables[0].Rows[0]["result"].ToString().Trim()))
+                        LICSzjNSqt.UpdateIntelligentResult(intelligentAuditResult);
+                    if (isNoteDeclarationSystem == false && resultDataSet.Tables[kcJG7Bb69E("201599933252")].Columns.Contains(kcJG7Bb69E("201599933261")) && resultDataSet.Tables[kcJG7Bb69E("201599933252")].Columns.Contains(kcJG7Bb69E("201599933271")))
                     {
-                        string a1 = ASWAnBNRh1.Tables[kcJG7Bb69E("201599933252")].Rows[0][kcJG7Bb69E("201599933261")].ToString();
-                        string b2 = ASWAnBNRh1.Tables[kcJG7Bb69E("201599933252")].Rows[0][kcJG7Bb69E("201599933271")].ToString();
+                        string a1 = resultDataSet.Tables[kcJG7Bb69E("201599933252")].Rows[0][kcJG7Bb69E("201599933261")].ToString();
+                        string b2 = resultDataSet.Tables[kcJG7Bb69E("201599933252")].Rows[0][kcJG7Bb69E("201599933271")].ToString();
                         LICSzjNSqt.SCInformationFeedbackResult(a1, b2);
 
                     }
@@ -205,30 +205,30 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     }
                     if (zDVAC1Bxjq)
                     {
-                        if (hQNAlaS6LZ)
+                        if (isNoteDeclarationSystem)
                         {
                             // Checks the specific result first. IntelligenWords runs only when
                             // that check fails and the combined text matches.
                             if (QTZPublicClass.IsNotEmptyString(kcJG7Bb69E("201599933341"), mKeAryuRDc))
                             {
-                                CertificationFeedbackViewModel.instance.ReadXMLFeedBack(OAoAhFTZam, IndexOfFeedBack);
+                                CertificationFeedbackViewModel.instance.ReadXMLFeedBack(ownerWindow, IndexOfFeedBack);
                             }
                             else if (QTZPublicClass.IsNotEmptyString(sbbgdhtext.ToString(), mKeAryuRDc))
-                                CertificationFeedbackViewModel.instance.IntelligenWords(OAoAhFTZam);
+                                CertificationFeedbackViewModel.instance.IntelligenWords(ownerWindow);
                         }
                         else
                         {
                             if (QTZPublicClass.IsNotEmptyString(kcJG7Bb69E("201599933405"), mKeAryuRDc))
-                                CertificationFeedbackViewModel.instance.HandleSuccessResultWanInfor(OAoAhFTZam, tshzWMCount, ckbainfoCount, IndexOfFeedBack);
+                                CertificationFeedbackViewModel.instance.HandleSuccessResultWanInfor(ownerWindow, tshzWMCount, ckbainfoCount, IndexOfFeedBack);
                             else if (QTZPublicClass.IsNotEmptyString(sbbgdhtext.ToString(), mKeAryuRDc))
-                                CertificationFeedbackViewModel.instance.IntelligenWords(OAoAhFTZam);
+                                CertificationFeedbackViewModel.instance.IntelligenWords(ownerWindow);
                         }
                     }
 
                     // Opens the detail view for a matching mKeAryuRDc unless IndexOfFeedBack is 5.
                     if ((QTZPublicClass.IsNotEmptyString(mKeAryuRDc, kcJG7Bb69E("201599933441"))&& IndexOfFeedBack!=5))
                     {
-                        CertificationFeedbackViewModel.instance.NavigateDetailInformation(OAoAhFTZam);
+                        CertificationFeedbackViewModel.instance.NavigateDetailInformation(ownerWindow);
                     }
                     QTZPublicClass.IsNotEmptyString(mKeAryuRDc, kcJG7Bb69E("201599933454"));
             #endregion

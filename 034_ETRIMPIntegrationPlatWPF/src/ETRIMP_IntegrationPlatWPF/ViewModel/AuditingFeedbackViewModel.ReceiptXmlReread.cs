@@ -92,7 +92,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 oldtabname.Add(value.PrintName);
                 if ("单证" == value.PrintName)
                 {
-                    xszcsqlname.Add(LICSzjNSqt.Get_Delete_Sql(value.PrintName, vsKAu0pxL0, nK1Aw9WSk0, xJBAFa2E9S));
+                    xszcsqlname.Add(LICSzjNSqt.Get_Delete_Sql(value.PrintName, resultSubmitTime, resultCreateYear, xJBAFa2E9S));
                 }
                 else
                 {

@@ -81,7 +81,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             {
                 // Mapping applies only to the declaration table, and only when the setting is not
                 // b2库. Every other table and setting gets nodeName back unchanged.
-                return HdJA6Cn972.GetColNameToEtaxName(nodeName, true);
+                return columnNameMap.GetColNameToEtaxName(nodeName, true);
             }
             return nodeName;
         }
@@ -97,7 +97,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             {
                 // Mapping applies only to the agent-credential table under the same setting check,
                 // with "01" passed through as given.
-                return HdJA6Cn972.GetColNameToWmsqEtaxName(nodeName, true, "01");
+                return columnNameMap.GetColNameToWmsqEtaxName(nodeName, true, "01");
             }
             return nodeName;
         }

@@ -203,15 +203,15 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             {
                 // When the source list is null or empty, shfkList is left exactly as it was, not
                 // cleared.
-                if (ca8A0Rvbyv != null && ca8A0Rvbyv.Count() > 0)
+                if (allFeedbackList != null && allFeedbackList.Count() > 0)
                 {
                     switch (SelectCommboxIndex)
                     {
-                        case 0: shfkList = new ObservableCollection<shyd_fk>(ca8A0Rvbyv.Where(b => { return b.PersonId.Contains(QueryBgdNo); })); break;
-                        case 1: shfkList = new ObservableCollection<shyd_fk>(ca8A0Rvbyv.Where(b => { return b.ChkResId.Contains(QueryBgdNo); })); break;
+                        case 0: shfkList = new ObservableCollection<shyd_fk>(allFeedbackList.Where(b => { return b.PersonId.Contains(QueryBgdNo); })); break;
+                        case 1: shfkList = new ObservableCollection<shyd_fk>(allFeedbackList.Where(b => { return b.ChkResId.Contains(QueryBgdNo); })); break;
                         // Only the query is upper-cased. Contains stays case-sensitive, so a table
                         // name stored in lower case never matches.
-                        case 2: shfkList = new ObservableCollection<shyd_fk>(ca8A0Rvbyv.Where(b => { return b.TableName.Contains(QueryBgdNo.ToUpper()); })); break;
+                        case 2: shfkList = new ObservableCollection<shyd_fk>(allFeedbackList.Where(b => { return b.TableName.Contains(QueryBgdNo.ToUpper()); })); break;
                         case 3:
                             {
                                 decimal search = 0;
@@ -231,14 +231,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                                 {
                                     search = 2;
                                 }
-                                shfkList = new ObservableCollection<shyd_fk>(ca8A0Rvbyv.Where(b => { return b.FkStatus == search; }));
+                                shfkList = new ObservableCollection<shyd_fk>(allFeedbackList.Where(b => { return b.FkStatus == search; }));
                                 break;
                             }
                     }
                     // An empty query always wins over the switch above: the filtered list is
                     // replaced with the full source list, whatever the combo index. So clearing
                     // the search box restores every row.
-                    if (String.IsNullOrEmpty(QueryBgdNo)) { shfkList = new ObservableCollection<shyd_fk>(ca8A0Rvbyv); }
+                    if (String.IsNullOrEmpty(QueryBgdNo)) { shfkList = new ObservableCollection<shyd_fk>(allFeedbackList); }
                 }
             }
             catch (Exception ex)

@@ -12,9 +12,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     public partial class AuditingFeedbackViewModel
     {
         /// <summary>the submit time of the result read in (the 单证 rows carry it as submitTime)</summary>
-        private string vsKAu0pxL0 = string.Empty;
+        private string resultSubmitTime = string.Empty;
         /// <summary>the year of the result read in (createYear)</summary>
-        private string nK1Aw9WSk0 = string.Empty;
+        private string resultCreateYear = string.Empty;
         /// <summary>set when the 单证 rows got their submit time and year: only those rows are replaced</summary>
         private bool xJBAFa2E9S;
         /// <summary>the report-data logic: code lists, server time, check results</summary>
@@ -22,7 +22,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// <summary>the commodity catalogue read (selectprameter): the page's logic object</summary>
         private IntelligentBussinessInformationCheckScore _iserver { get { return LICSzjNSqt; } }
         /// <summary>the map of declaration node names to the e-tax column names</summary>
-        private readonly ColumnNameMap HdJA6Cn972 = new ColumnNameMap();
+        private readonly ColumnNameMap columnNameMap = new ColumnNameMap();
 
         /// <summary>writes the rows read for one table to the local database (M .TableUpdate Update); NeedUpd and sb_ym: the rows are inserted as read</summary>
         public void Update_vfp(DataTable dt, string TabName, ref bool bTran, bool NeedUpd, string sb_ym)

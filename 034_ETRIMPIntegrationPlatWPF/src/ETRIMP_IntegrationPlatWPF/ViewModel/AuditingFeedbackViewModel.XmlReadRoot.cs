@@ -14,25 +14,25 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     public partial class AuditingFeedbackViewModel
     {
         /// <summary>the declarer's fixed phone read from the result</summary>
-        private string eC0AjiB8Ly = string.Empty;
+        private string declarerPhone = string.Empty;
         /// <summary>the declarer's e-mail read from the result</summary>
-        private string JfVAynLWea = string.Empty;
+        private string declarerEmail = string.Empty;
         /// <summary>the mail text read from the result</summary>
-        private string TxWA4kYC06 = string.Empty;
+        private string mailText = string.Empty;
         /// <summary>the code the mail text belongs to</summary>
-        private string uKJAXkB9H8 = string.Empty;
+        private string mailTextCode = string.Empty;
         /// <summary>the intelligent-audit result text</summary>
-        private string Rx6AVlBs5x = string.Empty;
+        private string intelligentAuditResult = string.Empty;
         /// <summary>Read_SCNewXML's arguments: folder, XmlDocument, declares, store flag, StringBuilder, business type, data source</summary>
         private object[] zegAH5T9Sn = new object[7];
         /// <summary>the declares of the text flow (Read_WMNewXML's first argument)</summary>
         private Dictionary<string, Declare> J6wAWRS9CT = new Dictionary<string, Declare>();
         /// <summary>the result's tables as read</summary>
-        private DataSet ASWAnBNRh1 = new DataSet();
+        private DataSet resultDataSet = new DataSet();
         /// <summary>whether the result is shown after the read</summary>
         private bool zDVAC1Bxjq;
         /// <summary>the window the result is shown over</summary>
-        private Window OAoAhFTZam;
+        private Window ownerWindow;
 
         /// <summary>the hidden-string lookup: returns string.Empty (the strings are not in the repository; none is decoded)</summary>
         private static string kcJG7Bb69E(string key)
@@ -41,7 +41,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         }
 
         /// <summary>the declarer's stored information (phone, e-mail, intelligent result)</summary>
-        private DataSet GnjSFyhum5()
+        private DataSet GetDeclarerInfo()
         {
             return new EvmeBex.DataOperate().ForIdataReader("select * from sbrxx");
         }

@@ -280,7 +280,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             // Both the flag and the header text follow the declaration system version: Note shows
             // "报告编号", every other version shows "审核意见".
-            hQNAlaS6LZ = (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Note);
+            isNoteDeclarationSystem = (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Note);
             mKeAryuRDc = GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Note ? "报告编号" : "审核意见";
             // Under Note only the missing-item explanation list is read; the export button and the
             // right-hand panel are hidden, and the early return keeps the feedback list from being

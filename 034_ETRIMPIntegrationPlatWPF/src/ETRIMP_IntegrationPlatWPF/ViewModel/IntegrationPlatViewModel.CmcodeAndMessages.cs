@@ -102,9 +102,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 var apppath = "jsdzsapp";
                 // The callback delegate is created once and cached, so every later call passes the
                 // same instance to OpenApplication.
-                if (HBC6Ocic9y0 == null)
-                    HBC6Ocic9y0 = qFF6LMCio7h;
-                action = HBC6Ocic9y0;
+                if (_onOpenedApplicationExited == null)
+                    _onOpenedApplicationExited = OnOpenedApplicationExited;
+                action = _onOpenedApplicationExited;
 
                 instance.OpenApplication(apppath, action);
             }

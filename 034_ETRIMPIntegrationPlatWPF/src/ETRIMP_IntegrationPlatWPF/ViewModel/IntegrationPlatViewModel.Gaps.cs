@@ -50,7 +50,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         private Visibility zR86dgfsAVK;
         private bool _showMsg;
         private string KsM6Lgy763Q;
-        private Action HBC6Ocic9y0;
+        private Action _onOpenedApplicationExited;
         private Dictionary<string, string> zJn6L2IE9ct;
         private readonly PlatformProcessing jMh6LcM46EN = new PlatformProcessing();
         private readonly IntelligentReportDataCheckLogic c2l6LOjAqb6 = new IntelligentReportDataCheckLogic();

@@ -15,13 +15,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     public partial class IntegrationPlatViewModel
     {
         /// <summary>the audit/feedback logic the feedback readers and the printed feedback report use (.RefreshAndFeedback)</summary>
-        private IntelligentBussinessInformationCheckScore Jhv6LKOr6NB = new IntelligentBussinessInformationCheckScore();
+        private IntelligentBussinessInformationCheckScore _checkScore = new IntelligentBussinessInformationCheckScore();
 
         /// <summary>the daily risk-control window OpenRiskControlWindow (.RiskControlAndReminders) opens</summary>
         private RiskControl.View.RiskControl rcWin;
 
         /// <summary>the refresh the refresh timer runs on the dispatcher (.RefreshAndFeedback): every bound value is read again</summary>
-        private void mID6RYJjnAo()
+        private void RefreshTimerTick()
         {
             RefreshStatus();
         }

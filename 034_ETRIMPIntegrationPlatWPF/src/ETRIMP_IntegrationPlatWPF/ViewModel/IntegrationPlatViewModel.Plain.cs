@@ -23,7 +23,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     public partial class IntegrationPlatViewModel
     {
         /// <summary>called when the program opened from the message notice exits: the messages are read again</summary>
-        private void qFF6LMCio7h()
+        private void OnOpenedApplicationExited()
         {
             QueryMessageList();
         }

@@ -46,7 +46,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
         private void InvokeRefreshOnDispatcher()
         {
-            System.Windows.Application.Current.Dispatcher.Invoke(new Action(mID6RYJjnAo));
+            System.Windows.Application.Current.Dispatcher.Invoke(new Action(RefreshTimerTick));
         }
 
         private void RefreshTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
@@ -150,7 +150,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// </summary>
         public void LoadDataColumns()//获取规范化名称数据
         {
-            Dictionary<string, Dictionary<string, string>> dic = Jhv6LKOr6NB.LoadEntitiesDictionary("spdm.SBDBSPID", "DataCode");
+            Dictionary<string, Dictionary<string, string>> dic = _checkScore.LoadEntitiesDictionary("spdm.SBDBSPID", "DataCode");
             // The existing dictionary is cleared and reused rather than replaced, so any holder of
             // the same instance sees the reloaded content.
             if (zJn6L2IE9ct != null)
@@ -196,7 +196,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public void ReadSCAuditingFeedbacK(string source)
         {
             ObservableCollection<shyd_fk> scFeedbackList = new ObservableCollection<shyd_fk>();
-            scFeedbackList = Jhv6LKOr6NB.YcsbReadSCfk<shyd_fk>(ycsblshInfo.StrRetValue);
+            scFeedbackList = _checkScore.YcsbReadSCfk<shyd_fk>(ycsblshInfo.StrRetValue);
             Action refreshAction = () =>
             {
                 shfkList = scFeedbackList;
@@ -232,7 +232,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public void ReadWMAuditingFeedbacK(string source)
         {
             ObservableCollection<shyd_fk> wmFeedbackList = new ObservableCollection<shyd_fk>();
-            wmFeedbackList = Jhv6LKOr6NB.YcsbReadWMfk<shyd_fk>(ycsblshInfo.StrRetValue);
+            wmFeedbackList = _checkScore.YcsbReadWMfk<shyd_fk>(ycsblshInfo.StrRetValue);
             Action refreshAction = () =>
             {
                 shfkList = wmFeedbackList;
@@ -307,16 +307,16 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 // SBDBSPID is taken from the first row only, or is empty when there are no rows.
                 reportParameters.Add(new ReportParameter("SBDBSPID", shfkList != null && shfkList.Count > 0 ? shfkList[0].SBDBSPID : string.Empty));
                 string kgqText = string.Empty;
-                string kgqName = Jhv6LKOr6NB.GetKgqName();
+                string kgqName = _checkScore.GetKgqName();
                 // For a customs area name of "ABC" this gives "关区：[ABC]".
                 kgqText = string.Format("{0}：{1}", "关区", "[" + kgqName + "]");
                 reportParameters.Add(new ReportParameter("KGQ", kgqText));
                 if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.ExportDeclare)
                 {
                     string sealText = string.Empty;
-                    string unitName = Jhv6LKOr6NB.GetUnitName();
+                    string unitName = _checkScore.GetUnitName();
                     // Any flag other than "0", including null, prints the seal text.
-                    if (!string.Equals(Jhv6LKOr6NB.GetSealFlag(), "0"))
+                    if (!string.Equals(_checkScore.GetSealFlag(), "0"))
                     {
                         sealText = "管委会印章";
                     }
@@ -330,7 +330,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     reportParameters.Add(new ReportParameter("SealText", sealText));
                 }
                 //添加商品动态表
-                var JCJY = Jhv6LKOr6NB.GetYdcodeShydfk();
+                var JCJY = _checkScore.GetYdcodeShydfk();
                 // Data sources are matched to dataset names by position, so this order must follow
                 // the SPDM names below. Export uses feedback, YdCode and Xxbq; the other types use
                 // feedback and YdCode.
@@ -340,7 +340,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.ExportDeclare)
                 {
                     //添加端口规范化表
-                    var xxbq = Jhv6LKOr6NB.GetXxbqFkInfo();
+                    var xxbq = _checkScore.GetXxbqFkInfo();
                     datasources.Add(xxbq);
                 }
                 var SPDM = new List<string>();

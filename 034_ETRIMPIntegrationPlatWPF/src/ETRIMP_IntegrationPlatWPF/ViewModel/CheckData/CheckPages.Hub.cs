@@ -83,16 +83,16 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         private System.Collections.Generic.IList<Entities.MatchingDocuments.AdjustmentCommodityCode> adjustmentCommodityCodes;
 
         /// <summary>The sort order of the serial-number renumbering (.CheckSerialNumber): by invoice number or by export date.</summary>
-        private SortBy gHQ64pelmSu;
+        private SortBy serialNumberSortBy;
 
         /// <summary>A serial-number finding that reports a repeated number (.CheckSerialNumber counts them).</summary>
-        private static bool Wh26XBKvms8(SerialNumberToRepeatEntity entity)
+        private static bool IsSerialNumberRepeated(SerialNumberToRepeatEntity entity)
         {
             return entity.NameOfInformationTable == InfoErrorStatus.序号重复.ToString();
         }
 
         /// <summary>A serial-number finding that reports an empty number.</summary>
-        private static bool Dc86XDQsual(SerialNumberToRepeatEntity entity)
+        private static bool IsSerialNumberEmpty(SerialNumberToRepeatEntity entity)
         {
             return entity.NameOfInformationTable == InfoErrorStatus.序号为空.ToString();
         }

@@ -47,7 +47,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             try
             {
                 //如果不是新库处理
-                if (fHR6o4Sl29P == false)
+                if (_purchaseInvoiceCheckFailed == false)
                 {
                     // This call is only made when the flag is false. Otherwise the check goes
                     // straight to the ball animation.
@@ -196,7 +196,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             try
             {
                 //如果不是新库处理
-                if (fHR6o4Sl29P == false)
+                if (_purchaseInvoiceCheckFailed == false)
                 {
                     // Same flag-gated step as in the quantitative check, run before the version
                     // query.

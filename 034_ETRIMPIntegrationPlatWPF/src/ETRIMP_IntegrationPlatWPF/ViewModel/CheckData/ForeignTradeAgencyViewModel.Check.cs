@@ -102,7 +102,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         }
 
         /// <summary>检测不通过 of ball 4 (rows lacking their declaration number were found)</summary>
-        private bool fHR6o4Sl29P;
+        private bool _purchaseInvoiceCheckFailed;
 
         /// <summary>分解表数量 / 料件数量 of ball 5 (LedgerMatch_new)</summary>
         private int g9i6oVh3JFW;

@@ -141,7 +141,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 if (Cx16o2sBY1g.Count() > 0)
                 {
                     //实施检查背景灯展示
-                    fHR6o4Sl29P = true;
+                    _purchaseInvoiceCheckFailed = true;
                     _ballColorEnum = SetBallColor(BallEntity4, BallColorEnum.Red);
                     v_BallData.Add(GetBallInformationData("检测不通过，请检查数据。（提示：发票转报关单号缺失的数据共有 " + Cx16o2sBY1g.Count() + " 条）", "", BallColorEnum.Red));
                     BallEntity4.LinkVisibility =  Visibility.Visible;
@@ -153,7 +153,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 }
                 else
                 {
-                    fHR6o4Sl29P = false;
+                    _purchaseInvoiceCheckFailed = false;
                     v_BallData.Add(GetBallInformationData("检测通过，继续检测！", "", BallColorEnum.Green));
                 }
 

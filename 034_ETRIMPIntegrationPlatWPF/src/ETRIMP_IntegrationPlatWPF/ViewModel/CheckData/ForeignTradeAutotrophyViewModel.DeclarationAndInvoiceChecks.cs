@@ -146,7 +146,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             {
                 // The field is reset so that a failed or short read shows 0 instead of a count
                 // from a previous run. ExportInvoiceCheck also displays this value.
-                eCJqaLSMWxB = 0;
+                declaredNotReturnedCount = 0;
                 ChangeBallActionAndColor(BallEntity2, ActionEnum.Go, BallColorEnum.Green);
                 _ballColorEnum = SetBallColor(BallEntity2, BallColorEnum.Green);
                 System.Threading.Thread.Sleep(1000);
@@ -188,7 +188,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                         {
                             // The cell text is parsed as an integer. Non-numeric content throws
                             // and is handled by the catch block as a red result.
-                            eCJqaLSMWxB = Convert.ToInt32(dt.Tables[0].Rows[0][0].ToString());
+                            declaredNotReturnedCount = Convert.ToInt32(dt.Tables[0].Rows[0][0].ToString());
                             YcWxsCount = Convert.ToInt32(dt.Tables[0].Rows[1][0].ToString());
                         }
                     }
@@ -196,7 +196,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     if (CancellationTokenNew.IsCancellationRequested) return;
 
                     ballEntityArray.Add(AddMessage("清单已申报且未物理退单",
-                                                   eCJqaLSMWxB + "票",
+                                                   declaredNotReturnedCount + "票",
                                                    BallColorEnum.Green, null));
                     ballEntityArray.Add(AddMessage("清单已收到核注清单回执：",
                                                    YcWxsCount + "票",
@@ -262,10 +262,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 }
                 if (CheckDataBase.CancellationToken.IsCancellationRequested) return;
 
-                // This shows eCJqaLSMWxB as it was left by the last declaration check. It is 0 if
+                // This shows declaredNotReturnedCount as it was left by the last declaration check. It is 0 if
                 // that check did not read a value.
                 ballEntityArray.Add(AddMessage("清单是否已申报且未物理退单",
-                                               eCJqaLSMWxB + "票",
+                                               declaredNotReturnedCount + "票",
                                                BallColorEnum.Green, null));
 
                 ballEntityArray.Add(AddMessage("清单已收到核注清单回执",

@@ -41,10 +41,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         private Task _fxfkTask;
 
         /// <summary>清单已申报且未物理退单 count of the declaration step (the export-invoice step shows it again).</summary>
-        private int eCJqaLSMWxB;
+        private int declaredNotReturnedCount;
 
         /// <summary>Whether the purchase-invoice step (.PurchaseInvoiceCheck) found purchase invoices (the quantity step (.QuantityAndExchangeChecks) reads it).</summary>
-        private bool gPlqadAgT4k;
+        private bool hasPurchaseInvoices;
 
         /// <summary>The 汇核验 (HHCBJC) result of the costs step (.QuantityAndExchangeChecks): [0] matched count, [1] list size, [2]/[3] tables.</summary>
         private List<object> FZbqalpPLXx = new List<object>();

@@ -46,7 +46,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     // Any unmatched ledger row sets this flag and turns the ball red; for example,
                     // 3 rows give a "未匹配数量：3" entry and a "查看" button listing their discrepancy
                     // notes joined by semicolons.
-                    gPlqadAgT4k = true;
+                    hasPurchaseInvoices = true;
                     _ballColorEnum = SetBallColor(BallEntity4, BallColorEnum.Red);
                     itemsSource.Add(this.GetMyCheckBall(string.Format("未匹配数量：{0}", PurchaseInvoiceLedgerCollection.Count()), "", BallColorEnum.Red));
                     this.ShowMyBallBackButton(BallEntity4);
@@ -61,7 +61,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 }
                 else
                 {
-                    gPlqadAgT4k = false;
+                    hasPurchaseInvoices = false;
                     // This null test cannot fail here, since the collection was just built from
                     // the query result.
                     if (PurchaseInvoiceLedgerCollection != null)

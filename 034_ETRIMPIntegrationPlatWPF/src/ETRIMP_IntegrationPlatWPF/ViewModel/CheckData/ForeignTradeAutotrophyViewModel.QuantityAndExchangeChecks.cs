@@ -83,7 +83,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             try
             {
                 //第一步：重新初始化数据
-                if (!gPlqadAgT4k)
+                if (!hasPurchaseInvoices)
                 {
                     // Data is reloaded only when the flag is false, so otherwise the check runs on
                     // the data already loaded.

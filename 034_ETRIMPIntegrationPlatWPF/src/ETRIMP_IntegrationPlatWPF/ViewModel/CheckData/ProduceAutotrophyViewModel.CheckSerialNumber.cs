@@ -139,11 +139,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     // Either filter finding any entry makes the check fail; true is returned only
                     // when neither matches anything, including the case where no table returned
                     // rows.
-                    if (infoCollections.Count(Wh26XBKvms8) > 0)
+                    if (infoCollections.Count(IsSerialNumberRepeated) > 0)
                     {
                         return false;
                     }
-                    if (infoCollections.Count(Dc86XDQsual) > 0)
+                    if (infoCollections.Count(IsSerialNumberEmpty) > 0)
                     {
                         return false;
                     }
@@ -151,7 +151,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 }
 
                 string sortColumn = "";
-                switch (gHQ64pelmSu)
+                switch (serialNumberSortBy)
                 {
                     case SortBy.invNo:
                         sortColumn = "";
