@@ -28,14 +28,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void IfAllSelectMethod(bool bl)
         {
-            nOdRhhlus5sY6Egbklq allSelect = new nOdRhhlus5sY6Egbklq();
-            allSelect.I8yqBSvMAdy = bl;
+            SelectAllClosure allSelect = new SelectAllClosure();
+            allSelect.isSelected = bl;
             try
             {
                 SelectedDC.Clear();
                 if (TabSelectedIndex == 1)
                 {
-                    if (allSelect.I8yqBSvMAdy)
+                    if (allSelect.isSelected)
                     {
                         foreach (shyd_fk candidate in ColumnsQksmData)
                         {
@@ -46,7 +46,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 }
                 else if (TabSelectedIndex == 2)
                 {
-                    if (allSelect.I8yqBSvMAdy)
+                    if (allSelect.isSelected)
                     {
                         foreach (shyd_fk candidate in ColumnsQksmDataqk2)
                         {
@@ -163,12 +163,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void QueryFeedbackData()
         {
-            A3mPQLwjojHSwAhMob loader = new A3mPQLwjojHSwAhMob();
-            loader.MfwqQYN7lTo = this;
+            ShowFeedbackListClosure loader = new ShowFeedbackListClosure();
+            loader.viewModel = this;
             Application.Current.Dispatcher.BeginInvoke(new Action(ShowWaitImage), new object[0]).Wait();
             Thread.Sleep(80);
-            loader.sUDqQVjxLPG = LICSzjNSqt.ReadSCAuditingFeedbackDataList<shyd_fk>();
-            Application.Current.Dispatcher.Invoke(new Action(loader.rCoqQhWQVWH), new object[0]);
+            loader.feedbackList = LICSzjNSqt.ReadSCAuditingFeedbackDataList<shyd_fk>();
+            Application.Current.Dispatcher.Invoke(new Action(loader.ShowFeedbackList), new object[0]);
 
             int rowNum = 0;
             foreach (shyd_fk candidate in shfkList)

@@ -154,19 +154,19 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         private void ImportExcelFile() { ReadAuditDataList(); }
 
         /// <summary>IfAllSelectMethod's closure: ticks or clears every row</summary>
-        private sealed class nOdRhhlus5sY6Egbklq
+        private sealed class SelectAllClosure
         {
-            public bool I8yqBSvMAdy;
-            public void YM0qB6qU5lw(shyd_fk b) { b.IsSelected = I8yqBSvMAdy; }
-            public void qSRqBq4Bc7P(shyd_fk b) { b.IsSelected = I8yqBSvMAdy; }
+            public bool isSelected;
+            public void YM0qB6qU5lw(shyd_fk b) { b.IsSelected = isSelected; }
+            public void qSRqBq4Bc7P(shyd_fk b) { b.IsSelected = isSelected; }
         }
 
         /// <summary>QueryFeedbackData's closure: the list read on the worker thread is shown on the UI thread</summary>
-        private sealed class A3mPQLwjojHSwAhMob
+        private sealed class ShowFeedbackListClosure
         {
-            public AuditingFeedbackViewModel MfwqQYN7lTo;
-            public ObservableCollection<shyd_fk> sUDqQVjxLPG;
-            public void rCoqQhWQVWH() { MfwqQYN7lTo.shfkList = sUDqQVjxLPG; }
+            public AuditingFeedbackViewModel viewModel;
+            public ObservableCollection<shyd_fk> feedbackList;
+            public void ShowFeedbackList() { viewModel.shfkList = feedbackList; }
         }
 
         /// <summary>CmdModify (修复): the select-all flag and the rows it ticks or clears</summary>

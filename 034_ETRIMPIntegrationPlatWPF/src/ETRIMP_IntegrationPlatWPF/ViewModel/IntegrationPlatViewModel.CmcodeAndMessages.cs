@@ -126,11 +126,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return zR86dgfsAVK;
+                return _framVisibility2;
             }
             set
             {
-                zR86dgfsAVK = value;
+                _framVisibility2 = value;
                 // Raising the property name as a string literal means renaming the property also
                 // requires changing this string, or bindings stop updating.
                 OnPropertyChanged("FramVisibility2");

@@ -47,11 +47,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         private Action EnterpriseInformationAction;
         private LocalhostServiceHost Fc26La1sCH8;
         private ThreadStart q8l6OpoT3t4;
-        private Visibility zR86dgfsAVK;
+        private Visibility _framVisibility2;
         private bool _showMsg;
         private string KsM6Lgy763Q;
         private Action _onOpenedApplicationExited;
-        private Dictionary<string, string> zJn6L2IE9ct;
+        private Dictionary<string, string> _dataCodeByText;
         private readonly PlatformProcessing jMh6LcM46EN = new PlatformProcessing();
         private readonly IntelligentReportDataCheckLogic c2l6LOjAqb6 = new IntelligentReportDataCheckLogic();
         private readonly OptionXmlCommon g786LUyuNZx = new OptionXmlCommon();
@@ -98,10 +98,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// Risk-control start under way; the risk-control and foreign-trade service windows once opened;
         /// the declare state before the last change (IntegrationPlatViewModel.OpenWebPages/.RapidDeclareAndPrint).
         /// </summary>
-        private bool oAK6dDMnBrL;
-        private Window IKr6dBqMOha;
-        private Window dMJ6dElAMhP;
-        private string GFV6L5vV3UZ;
+        private bool _riskControlStarting;
+        private Window _riskControlWindow;
+        private Window _foreignTradeServiceWindow;
+        private string _previousCancelOrDeclare;
 
         /// <summary>
         /// Automatic download settings (read from AutoMaticDownloadBgd.xml), the downloader, the code-table queries.

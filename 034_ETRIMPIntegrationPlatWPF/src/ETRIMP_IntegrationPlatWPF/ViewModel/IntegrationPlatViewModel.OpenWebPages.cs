@@ -145,14 +145,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             // Re-entry guard: while this flag is set, further clicks are ignored until
             // riskControlStarted clears it, so the risk-control window is never opened twice while
             // it is loading.
-            if (oAK6dDMnBrL)
+            if (_riskControlStarting)
                 return;
 
-            oAK6dDMnBrL = true;
+            _riskControlStarting = true;
 
             // A window that was closed is no longer loaded, so it is rebuilt instead of
             // reactivated.
-            if (IKr6dBqMOha == null || !IKr6dBqMOha.IsLoaded)
+            if (_riskControlWindow == null || !_riskControlWindow.IsLoaded)
             {
                 // The main window is restored from maximized before the risk-control window is
                 // shown.
@@ -168,14 +168,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
             // Any state other than maximized, including minimized, is set to Normal so Activate
             // brings the window into view.
-            if (IKr6dBqMOha.WindowState != WindowState.Maximized)
-                IKr6dBqMOha.WindowState = WindowState.Normal;
+            if (_riskControlWindow.WindowState != WindowState.Maximized)
+                _riskControlWindow.WindowState = WindowState.Normal;
 
-            IKr6dBqMOha.Activate();
+            _riskControlWindow.Activate();
 
             // The window already existed, so no continuation will clear the guard; it is cleared
             // here.
-            oAK6dDMnBrL = false;
+            _riskControlStarting = false;
         }
 
         /// <summary>
@@ -204,7 +204,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             }
 
             // Cleared on both paths so that the next click is accepted again.
-            oAK6dDMnBrL = false;
+            _riskControlStarting = false;
         }
 
         private static void openPackRiskControl()
@@ -218,8 +218,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             // Creating a window must happen on the UI thread; this method is only reached through
             // Dispatcher.Invoke.
-            IKr6dBqMOha = new ETRIMP_IntegrationPlatWPF.RiskControl.View.RiskControl();
-            ViewModel.ArtifactWindow(IKr6dBqMOha);
+            _riskControlWindow = new ETRIMP_IntegrationPlatWPF.RiskControl.View.RiskControl();
+            ViewModel.ArtifactWindow(_riskControlWindow);
         }
         #endregion
 
@@ -227,22 +227,22 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             // Same open-or-reactivate pattern as the risk-control window, but built directly on
             // the UI thread without a guard flag.
-            if(dMJ6dElAMhP == null || !dMJ6dElAMhP.IsLoaded)
+            if(_foreignTradeServiceWindow == null || !_foreignTradeServiceWindow.IsLoaded)
             {
                 if (System.Windows.Application.Current.MainWindow.WindowState == WindowState.Maximized)
                     System.Windows.Application.Current.MainWindow.WindowState = WindowState.Normal;
 
-                dMJ6dElAMhP = new ForeignTradeComprehensiveService.View.FTCSView();
+                _foreignTradeServiceWindow = new ForeignTradeComprehensiveService.View.FTCSView();
 
-                ViewModel.ArtifactWindow(dMJ6dElAMhP);
+                ViewModel.ArtifactWindow(_foreignTradeServiceWindow);
 
                 return;
             }
 
-            if (dMJ6dElAMhP.WindowState != WindowState.Maximized)
-                dMJ6dElAMhP.WindowState = WindowState.Normal;
+            if (_foreignTradeServiceWindow.WindowState != WindowState.Maximized)
+                _foreignTradeServiceWindow.WindowState = WindowState.Normal;
 
-            dMJ6dElAMhP.Activate();
+            _foreignTradeServiceWindow.Activate();
         }
         #endregion
 
@@ -346,8 +346,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 ProduceAutotrophyViewModel.instance.ClosePreview();
             }
             #endregion
-            // The previous state is kept in GFV6L5vV3UZ before being cleared.
-            GFV6L5vV3UZ = CancelOrDeclare;
+            // The previous state is kept in _previousCancelOrDeclare before being cleared.
+            _previousCancelOrDeclare = CancelOrDeclare;
             CancelOrDeclare = "";
             Mainstate = MainState.Default;
 
@@ -362,7 +362,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     ProduceAutotrophyViewModel.instance.ClosePreview();
                 }
 
-                GFV6L5vV3UZ = CancelOrDeclare;
+                _previousCancelOrDeclare = CancelOrDeclare;
                 CancelOrDeclare = "";
                 // ProcessNum is forced to "2" before the draft flyout is opened.
                 ProcessNum = "2";

@@ -149,9 +149,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             }
 
             string dianH = "";
-            bool isDeclare = (CancelOrDeclare == "" && string.IsNullOrEmpty(GFV6L5vV3UZ))
-                || (CancelOrDeclare == null && string.IsNullOrEmpty(GFV6L5vV3UZ))
-                || (!string.IsNullOrEmpty(GFV6L5vV3UZ) && GFV6L5vV3UZ == "");
+            bool isDeclare = (CancelOrDeclare == "" && string.IsNullOrEmpty(_previousCancelOrDeclare))
+                || (CancelOrDeclare == null && string.IsNullOrEmpty(_previousCancelOrDeclare))
+                || (!string.IsNullOrEmpty(_previousCancelOrDeclare) && _previousCancelOrDeclare == "");
 
             // The old and external-trade branches follow the same pattern. The old system takes
             // the month from GetSbym, and the external-trade system takes it from the clock.
@@ -173,21 +173,21 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     }
                     // When not declaring, restore the cancel/declare state that was saved when the
                     // user left for tab 1.
-                    if (GFV6L5vV3UZ != null)
+                    if (_previousCancelOrDeclare != null)
                     {
-                        CancelOrDeclare = GFV6L5vV3UZ;
+                        CancelOrDeclare = _previousCancelOrDeclare;
                     }
                 }
                 else if (this.TabSelectedIndex == 1)
                 {
-                    // Save CancelOrDeclare into GFV6L5vV3UZ, then clear it, so returning to tab 0
+                    // Save CancelOrDeclare into _previousCancelOrDeclare, then clear it, so returning to tab 0
                     // can restore it. An empty value is not saved, so it cannot overwrite a state
                     // saved earlier.
                     if (Mainstate == MainState.Check)
                     {
                         if (CancelOrDeclare != "")
                         {
-                            GFV6L5vV3UZ = CancelOrDeclare;
+                            _previousCancelOrDeclare = CancelOrDeclare;
                         }
                         CancelOrDeclare = "";
                         AuditingFeedbackViewModel.instance.LoadData();
@@ -232,9 +232,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         // Any other enterprise export type returns here without loading a module.
                         return;
                     }
-                    if (GFV6L5vV3UZ != null)
+                    if (_previousCancelOrDeclare != null)
                     {
-                        CancelOrDeclare = GFV6L5vV3UZ;
+                        CancelOrDeclare = _previousCancelOrDeclare;
                     }
                 }
                 else if (this.TabSelectedIndex == 1)
@@ -243,7 +243,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     {
                         if (CancelOrDeclare != "")
                         {
-                            GFV6L5vV3UZ = CancelOrDeclare;
+                            _previousCancelOrDeclare = CancelOrDeclare;
                         }
                         CancelOrDeclare = "";
                         AuditingFeedbackViewModel.instance.LoadData();

@@ -153,13 +153,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             Dictionary<string, Dictionary<string, string>> dic = _checkScore.LoadEntitiesDictionary("spdm.SBDBSPID", "DataCode");
             // The existing dictionary is cleared and reused rather than replaced, so any holder of
             // the same instance sees the reloaded content.
-            if (zJn6L2IE9ct != null)
+            if (_dataCodeByText != null)
             {
-                zJn6L2IE9ct.Clear();
+                _dataCodeByText.Clear();
             }
             else
             {
-                zJn6L2IE9ct = new Dictionary<string, string>();
+                _dataCodeByText = new Dictionary<string, string>();
             }
             if (dic != null)
             {
@@ -168,7 +168,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     // DataText becomes the key and DataCode the value. A repeated DataText throws
                     // here, and so does a row with no DataText or DataCode entry. The load then
                     // stops with the lookup only partly filled.
-                    zJn6L2IE9ct.Add(detail["DataText"], detail["DataCode"]);
+                    _dataCodeByText.Add(detail["DataText"], detail["DataCode"]);
                 }
             }
         }

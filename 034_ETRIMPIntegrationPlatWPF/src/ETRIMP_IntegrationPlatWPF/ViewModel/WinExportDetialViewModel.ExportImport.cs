@@ -26,25 +26,25 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// </summary>
         private void LoadExportData()
         {
-            G6x8dpU17g(Constant.MODULE_TYPE_INVOICE);
+            LoadExportColumns(Constant.MODULE_TYPE_INVOICE);
             string sheetName = "ece";
             // These columns are removed from the mapping before the table is built, so they never
             // appear as exported columns.
-            Yf28WhfpsG.Remove("customs_code");
-            Yf28WhfpsG.Remove("customs_name");
-            Yf28WhfpsG.Remove("lasting");
-            Yf28WhfpsG.Remove("out_date");
-            Yf28WhfpsG.Remove("cancellation_date");
-            Yf28WhfpsG.Remove("progress_opinion");
-            Yf28WhfpsG.Remove("status_name");
-            Yf28WhfpsG.Remove("action_name");
-            Yf28WhfpsG.Remove("operator_name");
+            fieldCaptions.Remove("customs_code");
+            fieldCaptions.Remove("customs_name");
+            fieldCaptions.Remove("lasting");
+            fieldCaptions.Remove("out_date");
+            fieldCaptions.Remove("cancellation_date");
+            fieldCaptions.Remove("progress_opinion");
+            fieldCaptions.Remove("status_name");
+            fieldCaptions.Remove("action_name");
+            fieldCaptions.Remove("operator_name");
 
             //加载导出数据
             DataTable dt = new DataTable();
-            if (Yf28WhfpsG != null && Yf28WhfpsG.Count > 0)
+            if (fieldCaptions != null && fieldCaptions.Count > 0)
             {
-                foreach (var mapping in Yf28WhfpsG)
+                foreach (var mapping in fieldCaptions)
                 {
                     dt.Columns.Add(new DataColumn { ColumnName = mapping.Key, Caption = mapping.Value });
                     // The extra exit_declaration_no column is inserted right after decl_no, so the
@@ -109,9 +109,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
             // If the background worker is still running, a cancel is requested and the export is
             // abandoned for this call instead of waiting for the worker.
-            if (LOU8jMfsLG.IsBusy)
+            if (checkResultWorker.IsBusy)
             {
-                LOU8jMfsLG.CancelAsync();
+                checkResultWorker.CancelAsync();
                 return;
             }
             if (dt == null)
@@ -135,7 +135,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             catch (Exception e)
             {
                 ETRIMP_Common.ErrorLogTxt.ExecptionLog.WriteLog(e);
-                L5m8xh8mYQ = "导出失败!";
+                lastExportError = "导出失败!";
                 // On failure the caller gets the result of ExceptionExport instead of a file path,
                 // and the error text is set for display.
                 return ExceptionExport();
@@ -159,7 +159,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 {
                     FilePath = file.FileName;
                     ProgressBarVisibility = Visibility.Visible;
-                    nIx8yiigJV.RunWorkerAsync();
+                    importWorker.RunWorkerAsync();
                 }
             }
             catch (Exception ex)
@@ -177,11 +177,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             // Must run before ImportDataFunction, because RunWorkerAsync is called on this worker
             // there.
-            nIx8yiigJV = new BackgroundWorker();
-            nIx8yiigJV.WorkerReportsProgress = true;
-            nIx8yiigJV.WorkerSupportsCancellation = true;
-            nIx8yiigJV.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.BwImport_RunWorkerCompleted);
-            nIx8yiigJV.DoWork += new DoWorkEventHandler(this.BwImport_DoWork);
+            importWorker = new BackgroundWorker();
+            importWorker.WorkerReportsProgress = true;
+            importWorker.WorkerSupportsCancellation = true;
+            importWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.BwImport_RunWorkerCompleted);
+            importWorker.DoWork += new DoWorkEventHandler(this.BwImport_DoWork);
 
         }
 
@@ -194,9 +194,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             // Any text in the shared message builder counts as failure, including the exception
             // message appended in DataImports.
-            if (M4s82M8leO.Length > 0)
+            if (importMessages.Length > 0)
             {
-                ImportDataErrowString = M4s82M8leO.ToString();
+                ImportDataErrowString = importMessages.ToString();
                 IsErrorFlyoutOpen = true;
                 ErrowDetailVisibility = Visibility.Visible;
             }
@@ -213,37 +213,37 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             {
                 // The same builder is passed to the Excel status logger, so messages logged during
                 // reading accumulate here as well.
-                ExcelDataOperateStatus.setLogInfo(M4s82M8leO);     // 设置提示信息类，避免提示太多导致内存溢出
+                ExcelDataOperateStatus.setLogInfo(importMessages);     // 设置提示信息类，避免提示太多导致内存溢出
                 IList<ExcelImportErrorInfo> listErrorInfo = new List<ExcelImportErrorInfo>();
                 using (var dsImport = this.ExcelHelpers.GetDataSetFromExcel(""))
                 {
                     // A missing or empty data set stops the import with a format message, and
-                    // nothing is assigned to Tdm8wG6bNf.
+                    // nothing is assigned to importedRows.
                     if (dsImport == null || dsImport.Tables.Count <= 0)
                     {
-                        M4s82M8leO.Append("请核实表格格式及内容!");
+                        importMessages.Append("请核实表格格式及内容!");
                         return;
                     }
 
-                    Tdm8wG6bNf = this.DataImport<OutwardInvoice>(dsImport, _dataCheckLogic.GetEntityColums(SysLogic.GetEntityProperty1(kjqdCode), Constant.MODULE_TYPE_INVOICE), ref listErrorInfo);
+                    importedRows = this.DataImport<OutwardInvoice>(dsImport, _dataCheckLogic.GetEntityColums(SysLogic.GetEntityProperty1(kjqdCode), Constant.MODULE_TYPE_INVOICE), ref listErrorInfo);
                 }
 
                 // Validation errors are joined one per line; because the builder may already hold
                 // logged text, the first error can also be preceded by a newline.
                 foreach (ExcelImportErrorInfo info in listErrorInfo)
                 {
-                    if (M4s82M8leO.Length > 0)
+                    if (importMessages.Length > 0)
                     {
-                        M4s82M8leO.Append("\n");
+                        importMessages.Append("\n");
                     }
-                    M4s82M8leO.Append(info.ExcelErrColumn);
+                    importMessages.Append(info.ExcelErrColumn);
                 }
                 // When any message exists, the rows are not processed further.
-                if (M4s82M8leO.Length > 0)
+                if (importMessages.Length > 0)
                 {
                     return;
                 }
-                foreach (DataRow item in Tdm8wG6bNf.Rows)
+                foreach (DataRow item in importedRows.Rows)
                 {
                     // Runs on the background thread and makes a synchronous call to the UI
                     // dispatcher once for each imported row.
@@ -256,11 +256,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             }
             catch (Exception ex)
             {
-                if (M4s82M8leO.Length > 0)
+                if (importMessages.Length > 0)
                 {
-                    M4s82M8leO.Append("\n");
+                    importMessages.Append("\n");
                 }
-                M4s82M8leO.Append("导入过程发生异常，导入终止");
+                importMessages.Append("导入过程发生异常，导入终止");
                 ETRIMP_Common.ErrorLogTxt.ExecptionLog.WriteLog(ex, "导入读取数据异常");
             }
         }

@@ -13,17 +13,17 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     public partial class WinExportDetialViewModel
     {
         /// <summary>export columns of the invoice module: field name -> caption (LoadExportData removes the ones it does not export)</summary>
-        private Dictionary<string, string> Yf28WhfpsG = new Dictionary<string, string>();
+        private Dictionary<string, string> fieldCaptions = new Dictionary<string, string>();
         /// <summary>a worker of the check-result query; LoadExportData stops instead of exporting while it runs</summary>
-        private BackgroundWorker LOU8jMfsLG = new BackgroundWorker();
+        private BackgroundWorker checkResultWorker = new BackgroundWorker();
         /// <summary>the import worker (made by WinImportDetialViewModel_Loaded)</summary>
-        private BackgroundWorker nIx8yiigJV;
+        private BackgroundWorker importWorker;
         /// <summary>the import messages shown in the error flyout</summary>
-        private StringBuilder M4s82M8leO = new StringBuilder();
+        private StringBuilder importMessages = new StringBuilder();
         /// <summary>the rows read by the last import</summary>
-        private DataTable Tdm8wG6bNf;
+        private DataTable importedRows;
         /// <summary>the last export failure text</summary>
-        private string L5m8xh8mYQ;
+        private string lastExportError;
         /// <summary>the missing column headers DataImport lists</summary>
         private StringBuilder columIsNullStr = new StringBuilder();
 
@@ -41,9 +41,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         }
 
         /// <summary>Loads the export columns of a module: each field of its entity with its caption (列名).</summary>
-        private void G6x8dpU17g(string entityName)
+        private void LoadExportColumns(string entityName)
         {
-            Yf28WhfpsG.Clear();
+            fieldCaptions.Clear();
             Dictionary<string, Dictionary<string, string>> columns = new DradaZo.IntelligentBussinessInformationCheckScore().LoadEntitiesExportDictionary(entityName, "Property");
             if (columns == null)
             {
@@ -52,9 +52,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             foreach (Dictionary<string, string> column in columns.Values)
             {
                 string field, caption;
-                if (column.TryGetValue("字段", out field) && column.TryGetValue("列名", out caption) && !Yf28WhfpsG.ContainsKey(field))
+                if (column.TryGetValue("字段", out field) && column.TryGetValue("列名", out caption) && !fieldCaptions.ContainsKey(field))
                 {
-                    Yf28WhfpsG.Add(field, caption);
+                    fieldCaptions.Add(field, caption);
                 }
             }
         }
@@ -62,7 +62,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// <summary>The text DataExport returns when the export failed: the failure message.</summary>
         private string ExceptionExport()
         {
-            return L5m8xh8mYQ;
+            return lastExportError;
         }
 
         /// <summary>The export worker's job: the export of LoadExportData.</summary>

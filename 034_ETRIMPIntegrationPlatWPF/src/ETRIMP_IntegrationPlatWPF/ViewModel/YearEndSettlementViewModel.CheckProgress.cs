@@ -51,25 +51,25 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         private void SumProgress()
         {
             // The bar aims at the share of top-level items already started. With Amount = 4 and
-            // sIeF9aEhii = 1, the target is 25.
-            Amount = zGUwY89f4p.Count();
-            fZow2Jw1xs = ProgressValue;
-            MxqwJb3xV9 = ((sIeF9aEhii / (double)Amount) * 100);
-            // The step spreads the remaining distance over xlCwFbB1aD timer ticks. With the bar at
-            // 10, a target of 25 and xlCwFbB1aD = 30, each tick adds 0.5.
-            mnJwzi8eV9 = (MxqwJb3xV9 - fZow2Jw1xs) / xlCwFbB1aD;
-            // The step is NaN when Amount and sIeF9aEhii are both zero. It is not positive when
+            // startedItemCount = 1, the target is 25.
+            Amount = topLevelItems.Count();
+            lastProgressValue = ProgressValue;
+            progressTarget = ((startedItemCount / (double)Amount) * 100);
+            // The step spreads the remaining distance over progressTicks timer ticks. With the bar at
+            // 10, a target of 25 and progressTicks = 30, each tick adds 0.5.
+            progressStep = (progressTarget - lastProgressValue) / progressTicks;
+            // The step is NaN when Amount and startedItemCount are both zero. It is not positive when
             // the bar is already at or past the target. In both cases a small fixed step keeps the
             // bar creeping instead of stalling or moving backwards.
-            if (double.IsNaN(mnJwzi8eV9) || mnJwzi8eV9 <= 0)
+            if (double.IsNaN(progressStep) || progressStep <= 0)
             {
-                mnJwzi8eV9 = 0.005;
+                progressStep = 0.005;
             }
             // Above 90 the bar holds still until every top-level item has started, so it cannot
             // reach 100 while checks are still pending.
-            if (ProgressValue > 90 && MxqwJb3xV9 < 100)
+            if (ProgressValue > 90 && progressTarget < 100)
             {
-                mnJwzi8eV9 = 0;
+                progressStep = 0;
             }
             // The timer is switched on only here, on the first recalculation of a run.
             if (!T4twCYSBVR.IsEnabled)
@@ -102,7 +102,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 // alone, which keeps it in step with Amount in SumProgress.
                 if (Param2.Count == 0)
                 {
-                    sIeF9aEhii++;
+                    startedItemCount++;
                     SumProgress();
                 }
                 // Each item gets its own copy of the path, so siblings do not see each other in
@@ -123,13 +123,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 //查看此项是否有检查方法。
                 if (item.CheckMethod != null)
                     state = item.CheckMethod(item, _List);
-                // A non-empty Lu7wjvKtuK after a check stops the whole run. IDyw0BiG0f runs on the
+                // A non-empty Lu7wjvKtuK after a check stops the whole run. StopOnMessage runs on the
                 // UI thread, the shared source is cancelled, and the throw unwinds every level of
                 // the recursion. It also ends RunCheckTask before its wait loop, so the item that
                 // set the value keeps its checking state.
                 if (!String.IsNullOrEmpty(Lu7wjvKtuK))
                 {
-                    Application.Current.Dispatcher.Invoke(new Action(IDyw0BiG0f));
+                    Application.Current.Dispatcher.Invoke(new Action(StopOnMessage));
                     b5kwyUrQvq.Cancel();
                     cancellationToken.ThrowIfCancellationRequested();
                     break;
@@ -155,17 +155,17 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             // it slightly past 100. The stop below still fires on that tick.
             if (ProgressValue < 100)
             {
-                ProgressValue += mnJwzi8eV9;
+                ProgressValue += progressStep;
             }
             // Passing the current target means the bar outran the checks. SumProgress then picks a
             // new target and step from the current position.
-            if (ProgressValue > MxqwJb3xV9)
+            if (ProgressValue > progressTarget)
             {
                 SumProgress();
             }
-            if (ProgressValue > 90 && MxqwJb3xV9 < 100)
+            if (ProgressValue > 90 && progressTarget < 100)
             {
-                mnJwzi8eV9 = 0;
+                progressStep = 0;
             }
             // Reaching 100 stops the timer and clears every progress field. ProgressValue itself
             // is kept, so the bar stays full.
@@ -194,10 +194,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             // The timer goes off first. The fields cleared after it are the ones SumProgress and
             // _Timer_Tick read, so the next run starts its count from zero.
             T4twCYSBVR.IsEnabled = false;
-            fZow2Jw1xs = 0;
-            MxqwJb3xV9 = 0;
-            mnJwzi8eV9 = 0;
-            sIeF9aEhii = 0;
+            lastProgressValue = 0;
+            progressTarget = 0;
+            progressStep = 0;
+            startedItemCount = 0;
         }
 
         /// <summary>
@@ -228,7 +228,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             get
             {
                 return new RelayCommand(
-                                          keiwIG0nhP
+                                          StartNewCheck
                                           );
             }
         }
@@ -578,7 +578,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             {
                 Thread.Sleep(200);
             }
-            Application.Current.Dispatcher.Invoke(new Action(uplw59Bn02), new object[0]);
+            Application.Current.Dispatcher.Invoke(new Action(FinishRun), new object[0]);
         }
 
         /// <summary>

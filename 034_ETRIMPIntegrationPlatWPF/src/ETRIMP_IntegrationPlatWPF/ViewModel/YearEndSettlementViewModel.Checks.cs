@@ -1,5 +1,5 @@
 // The year-end page's check items and their run, which no built piece installs: the bill-count step of
-// piece .DeclareBillCount (CheckDeclareBillCount) and the check steps of piece .CountAndRefundChecks (the closure dgDS3LnoYuqlEgKklUe: agency-certificate counts, tax-refund amounts, write-off
+// piece .DeclareBillCount (CheckDeclareBillCount) and the check steps of piece .CountAndRefundChecks (the closure CheckSteps: agency-certificate counts, tax-refund amounts, write-off
 // account set, written-off) are placed in CheckModels in the layouts the steps index, over last
 // year; the page's runner (M .CheckProgress: CheckingCommand -> CheckAssemblyThread; a step that leaves Lu7wjvKtuK set stops
 // the run) runs them. Written from the steps' uses: the closure's fields and the detail/adding closures the steps create.
@@ -64,10 +64,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// <summary>Places the check steps of .DeclareBillCount and .CountAndRefundChecks in CheckModels, each expander with the rows its step fills.</summary>
         private void InstallCheckItems()
         {
-            dgDS3LnoYuqlEgKklUe steps = new dgDS3LnoYuqlEgKklUe();
-            steps.eZuqKgIJX07 = this;
-            steps.E0oqKkCpMkd = startDate = new DateTime(DateTime.Now.Year - 1, 1, 1).ToString("yyyy-MM-dd");
-            steps.LwhqKvkfZgs = endDate = new DateTime(DateTime.Now.Year - 1, 12, 31).ToString("yyyy-MM-dd");
+            CheckSteps steps = new CheckSteps();
+            steps.page = this;
+            steps.periodStart = startDate = new DateTime(DateTime.Now.Year - 1, 1, 1).ToString("yyyy-MM-dd");
+            steps.periodEnd = endDate = new DateTime(DateTime.Now.Year - 1, 12, 31).ToString("yyyy-MM-dd");
 
             IsEnabled = true;
             CheckYearEndSettlementExpanderModel bills = NewExpander("报关单申报检查", (m, ms) => CheckDeclareBillCount(startDate, endDate, m, ms));
@@ -117,64 +117,64 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             ETRIMP_MessageBoxWPF.Show(null, row.Title);
         }
 
-        private sealed partial class dgDS3LnoYuqlEgKklUe
+        private sealed partial class CheckSteps
         {
             /// <summary>the page whose logic, parameters and message the steps use</summary>
-            public YearEndSettlementViewModel eZuqKgIJX07;
+            public YearEndSettlementViewModel page;
             /// <summary>the period's start date (yyyy-MM-dd; its first four characters are the year)</summary>
-            public string E0oqKkCpMkd;
+            public string periodStart;
             /// <summary>the period's end date</summary>
-            public string LwhqKvkfZgs;
+            public string periodEnd;
         }
 
         /// <summary>the detail of the undeclared agency-certificate rows (CheckDeclarationCounts)</summary>
-        private sealed class zyw5a8nHkbTV1cep60E
+        private sealed class DeclarationCountDetails
         {
-            public dgDS3LnoYuqlEgKklUe qwZqKXI1DKQ;
-            public CheckYearEndSettlementSubModel SLCqK44PaY5;
-            public CheckYearEndSettlementSubModel kU1qKjx0hiO;
+            public CheckSteps steps;
+            public CheckYearEndSettlementSubModel refundItem;
+            public CheckYearEndSettlementSubModel noRebateItem;
 
-            public void lvrqKVfv84j(object sender, CheckYearEndSettlementModelBase model) { ShowRowDetail(SLCqK44PaY5); }
+            public void ShowRefundItemDetail(object sender, CheckYearEndSettlementModelBase model) { ShowRowDetail(refundItem); }
 
-            public void mmgqKYwb1vj(object sender, CheckYearEndSettlementModelBase model) { ShowRowDetail(kU1qKjx0hiO); }
+            public void ShowNoRebateItemDetail(object sender, CheckYearEndSettlementModelBase model) { ShowRowDetail(noRebateItem); }
         }
 
         /// <summary>the write-off check's item (CheckNeedsWriteOff)</summary>
-        private sealed class bcw1eenn5CRjUp8pcve
+        private sealed class WriteOffOwner
         {
-            public CheckYearEndSettlementModelBase wLuqKytm6CC;
+            public CheckYearEndSettlementModelBase item;
         }
 
         /// <summary>the written-off check's item (CheckIsWrittenOff)</summary>
-        private sealed class If0gJXnqScL7FugyJDD
+        private sealed class WrittenOffOwner
         {
-            public CheckYearEndSettlementModelBase G8xqKFvUUVT;
+            public CheckYearEndSettlementModelBase item;
         }
 
         /// <summary>adds the write-off finding's rows to its item on the UI thread</summary>
-        private sealed class YfMcVtn4CpB4ZCpybgu
+        private sealed class WriteOffPending
         {
-            public bcw1eenn5CRjUp8pcve UOWqKxG28AU;
-            public dgDS3LnoYuqlEgKklUe rxMqKHK9bam;
-            public CheckYearEndSettlementSubModel vb4qKCh3rfD;
-            public CheckYearEndSettlementSubModel yXiqKw2yw7E;
+            public WriteOffOwner owner;
+            public CheckSteps steps;
+            public CheckYearEndSettlementSubModel resultItem;
+            public CheckYearEndSettlementSubModel detailItem;
 
-            public void L2yqKnwvRKC(object sender, CheckYearEndSettlementModelBase model) { ShowRowDetail(vb4qKCh3rfD); }
+            public void ShowResultItemDetail(object sender, CheckYearEndSettlementModelBase model) { ShowRowDetail(resultItem); }
 
-            public void FbUqKWyBkKa() { AddRows(UOWqKxG28AU.wLuqKytm6CC, vb4qKCh3rfD, yXiqKw2yw7E); }
+            public void AddRowsToOwner() { AddRows(owner.item, resultItem, detailItem); }
         }
 
         /// <summary>adds the written-off finding's rows to its item on the UI thread</summary>
-        private sealed class EYO55inC5ll9i3aesLM
+        private sealed class WrittenOffPending
         {
-            public If0gJXnqScL7FugyJDD fO2qKzX9uXo;
-            public dgDS3LnoYuqlEgKklUe KXWqs9PTgqA;
-            public CheckYearEndSettlementSubModel rB7qs68IyKc;
-            public CheckYearEndSettlementSubModel ElQqsqQiYlb;
+            public WrittenOffOwner owner;
+            public CheckSteps steps;
+            public CheckYearEndSettlementSubModel resultItem;
+            public CheckYearEndSettlementSubModel detailItem;
 
-            public void JLmqK2dMOQ0(object sender, CheckYearEndSettlementModelBase model) { ShowRowDetail(rB7qs68IyKc); }
+            public void ShowResultItemDetail(object sender, CheckYearEndSettlementModelBase model) { ShowRowDetail(resultItem); }
 
-            public void IGEqKJvvKt4() { AddRows(fO2qKzX9uXo.G8xqKFvUUVT, rB7qs68IyKc, ElQqsqQiYlb); }
+            public void AddRowsToOwner() { AddRows(owner.item, resultItem, detailItem); }
         }
 
         /// <summary>a finding's rows replace the item's earlier ones (a second run does not add them twice)</summary>

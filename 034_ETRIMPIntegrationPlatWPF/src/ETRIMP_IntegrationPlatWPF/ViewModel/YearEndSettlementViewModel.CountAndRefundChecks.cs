@@ -11,7 +11,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class YearEndSettlementViewModel : ElraDor.ViewModel.ViewModelBase
     {
-        private sealed partial class dgDS3LnoYuqlEgKklUe
+        private sealed partial class CheckSteps
         {
             public ItemState CheckDeclarationCounts(CheckYearEndSettlementModelBase item, IEnumerable<CheckYearEndSettlementModelBase> items)
             {
@@ -22,7 +22,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 bool succeeded = true;
                 var expander = (CheckYearEndSettlementExpanderModel)item;
 
-                InterfaceResultEntity countResult = eZuqKgIJX07.xpvwVaSZUY.QueryDLZMCount(E0oqKkCpMkd, LwhqKvkfZgs, "");
+                InterfaceResultEntity countResult = page.xpvwVaSZUY.QueryDLZMCount(periodStart, periodEnd, "");
                 // Only this exact code counts as success. Any other code, or a null code, takes
                 // the failure branch.
                 if (countResult.code == StringTable.Get(83064))
@@ -33,32 +33,32 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     expander.Children[0].Title = string.Format(StringTable.Get(262680), sheetCount, dataCount);
                     // These report parameters are written by indexer, so running the check again
                     // replaces the values instead of failing on existing keys.
-                    eZuqKgIJX07.ParamterDictionary[StringTable.Get(261932)] = sheetCount;
-                    eZuqKgIJX07.ParamterDictionary[StringTable.Get(261964)] = dataCount;
+                    page.ParamterDictionary[StringTable.Get(261932)] = sheetCount;
+                    page.ParamterDictionary[StringTable.Get(261964)] = dataCount;
                 }
                 else
                 {
                     succeeded = false;
-                    eZuqKgIJX07.Lu7wjvKtuK = StringTable.Get(262146) + countResult.code + StringTable.Get(262158) + countResult.msg;
+                    page.Lu7wjvKtuK = StringTable.Get(262146) + countResult.code + StringTable.Get(262158) + countResult.msg;
                 }
 
-                InterfaceResultEntity queryResult = eZuqKgIJX07.xpvwVaSZUY.DLZMQuery(E0oqKkCpMkd, LwhqKvkfZgs, "");
+                InterfaceResultEntity queryResult = page.xpvwVaSZUY.DLZMQuery(periodStart, periodEnd, "");
                 if (queryResult.code == StringTable.Get(83064))
                 {
                     // One details object is shared by both undeclared sub-items. Its sub-item
                     // references are filled in before their detail handlers are attached.
-                    var details = new zyw5a8nHkbTV1cep60E();
-                    details.qwZqKXI1DKQ = this;
+                    var details = new DeclarationCountDetails();
+                    details.steps = this;
 
                     var queryBody = (UndeclareDLZMQueryResultEntity)queryResult.body;
                     int refundCount = queryBody.notDeclareRefundTaxCount;
                     int noRebateCount = queryBody.notDeclareNoTaxRebateCount;
                     int taxRefundCount = queryBody.taxRefundCount;
 
-                    eZuqKgIJX07.ParamterDictionary[StringTable.Get(261980)] = string.Format(StringTable.Get(261948), refundCount);
-                    eZuqKgIJX07.ParamterDictionary[StringTable.Get(261998)] = string.Format(StringTable.Get(261948), noRebateCount);
-                    eZuqKgIJX07.ParamterDictionary[StringTable.Get(262016)] = StringTable.Get(2580);
-                    eZuqKgIJX07.ParamterDictionary[StringTable.Get(262038)] = string.Format(StringTable.Get(261948), taxRefundCount);
+                    page.ParamterDictionary[StringTable.Get(261980)] = string.Format(StringTable.Get(261948), refundCount);
+                    page.ParamterDictionary[StringTable.Get(261998)] = string.Format(StringTable.Get(261948), noRebateCount);
+                    page.ParamterDictionary[StringTable.Get(262016)] = StringTable.Get(2580);
+                    page.ParamterDictionary[StringTable.Get(262038)] = string.Format(StringTable.Get(261948), taxRefundCount);
 
                     // The expander must have at least three children in a fixed order: the count
                     // line, the undeclared header with two sub-items, and the refund header with
@@ -66,7 +66,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     var undeclaredHeader = (CheckYearEndSettlementHeaderModel)expander.Children[1];
 
                     var refundItem = (CheckYearEndSettlementSubModel)undeclaredHeader.Children[0];
-                    details.SLCqK44PaY5 = refundItem;
+                    details.refundItem = refundItem;
                     refundItem.Title = string.Format(StringTable.Get(262226), string.Format(StringTable.Get(261948), refundCount));
                     refundItem.Name = StringTable.Get(262736);
                     // The refund sub-item is marked Error and counted here, while the item as a
@@ -76,17 +76,17 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         IntegrationPlatViewModel.instance.YearEndSettlementErrorCount += 1;
                         refundItem.IsViewDetailVisible = true;
                         refundItem.CheckState = ItemState.Error;
-                        refundItem.OnViewDetail = details.lvrqKVfv84j;
+                        refundItem.OnViewDetail = details.ShowRefundItemDetail;
                     }
 
                     var noRebateItem = (CheckYearEndSettlementSubModel)undeclaredHeader.Children[1];
-                    details.kU1qKjx0hiO = noRebateItem;
+                    details.noRebateItem = noRebateItem;
                     noRebateItem.Title = string.Format(StringTable.Get(262316), string.Format(StringTable.Get(261948), noRebateCount));
                     noRebateItem.Name = StringTable.Get(262760);
                     if (noRebateCount > 0)
                     {
                         noRebateItem.IsViewDetailVisible = true;
-                        noRebateItem.OnViewDetail = details.mmgqKYwb1vj;
+                        noRebateItem.OnViewDetail = details.ShowNoRebateItemDetail;
                     }
 
                     var refundHeader = (CheckYearEndSettlementHeaderModel)expander.Children[2];
@@ -104,7 +104,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 else
                 {
                     succeeded = false;
-                    eZuqKgIJX07.Lu7wjvKtuK = StringTable.Get(262146) + queryResult.code + StringTable.Get(262158) + queryResult.msg;
+                    page.Lu7wjvKtuK = StringTable.Get(262146) + queryResult.code + StringTable.Get(262158) + queryResult.msg;
                 }
 
                 if (!succeeded)
@@ -121,22 +121,22 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 Thread.Sleep(500);
                 bool succeeded = true;
 
-                // Only the first four characters of E0oqKkCpMkd are passed. The string must be at
+                // Only the first four characters of periodStart are passed. The string must be at
                 // least four characters long, or Substring throws ArgumentOutOfRangeException.
-                InterfaceResultEntity result = eZuqKgIJX07.xpvwVaSZUY.TaxRefundAmtQuery(eZuqKgIJX07.qhjwXyCpVh, E0oqKkCpMkd.Substring(0, 4), "");
+                InterfaceResultEntity result = page.xpvwVaSZUY.TaxRefundAmtQuery(page.qhjwXyCpVh, periodStart.Substring(0, 4), "");
                 if (result.code == StringTable.Get(83064))
                 {
                     var amounts = (TaxRefundAmtResultEntity)result.body;
                     var expander = (CheckYearEndSettlementExpanderModel)item;
-                    var parameters = eZuqKgIJX07.ParamterDictionary;
+                    var parameters = page.ParamterDictionary;
 
                     // This year comes from the local clock as the previous calendar year. It does
-                    // not come from E0oqKkCpMkd, so the two can differ.
+                    // not come from periodStart, so the two can differ.
                     parameters.Add(StringTable.Get(227496), (DateTime.Now.Year - 1).ToString());
                     // The flag picks one of two layouts. When it is false, four amounts fill
                     // children 0 to 3. When it is true, six amounts fill children 0 to 5. The
                     // expander must have at least that many children for the branch taken.
-                    if (!eZuqKgIJX07.qhjwXyCpVh)
+                    if (!page.qhjwXyCpVh)
                     {
                         string exportAmount = FormatTenThousands(amounts.ckAmt);
                         string tsAmount = FormatTenThousands(amounts.tsAmt);
@@ -183,7 +183,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 else
                 {
                     succeeded = false;
-                    eZuqKgIJX07.Lu7wjvKtuK = StringTable.Get(262146) + result.code + StringTable.Get(262158) + result.msg;
+                    page.Lu7wjvKtuK = StringTable.Get(262146) + result.code + StringTable.Get(262158) + result.msg;
                 }
 
                 return succeeded ? ItemState.Success : ItemState.Error;
@@ -191,15 +191,15 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
             public ItemState CheckNeedsWriteOff(CheckYearEndSettlementModelBase item, IEnumerable<CheckYearEndSettlementModelBase> items)
             {
-                var owner = new bcw1eenn5CRjUp8pcve();
-                owner.wLuqKytm6CC = item;
+                var owner = new WriteOffOwner();
+                owner.item = item;
                 Thread.Sleep(500);
                 bool succeeded = true;
                 bool needsWriteOff = false;
 
-                // Only the first four characters of E0oqKkCpMkd are sent, so it must be at least
+                // Only the first four characters of periodStart are sent, so it must be at least
                 // four characters long.
-                InterfaceResultEntity result = eZuqKgIJX07.xpvwVaSZUY.IsNeedLLHXBySbym(eZuqKgIJX07.qhjwXyCpVh, E0oqKkCpMkd.Substring(0, 4));
+                InterfaceResultEntity result = page.xpvwVaSZUY.IsNeedLLHXBySbym(page.qhjwXyCpVh, periodStart.Substring(0, 4));
                 if (result.code == StringTable.Get(83064))
                 {
                     // The body is compared as text against a fixed string. Any other value,
@@ -209,29 +209,29 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 else
                 {
                     succeeded = false;
-                    eZuqKgIJX07.Lu7wjvKtuK = StringTable.Get(262146) + result.code + StringTable.Get(262158) + result.msg;
+                    page.Lu7wjvKtuK = StringTable.Get(262146) + result.code + StringTable.Get(262158) + result.msg;
                 }
 
                 // A needed write-off is reported as Error even though the query succeeded. It is
                 // also counted once in YearEndSettlementErrorCount.
                 if (succeeded && needsWriteOff)
                 {
-                    var pending = new YfMcVtn4CpB4ZCpybgu();
-                    pending.UOWqKxG28AU = owner;
-                    pending.rxMqKHK9bam = this;
+                    var pending = new WriteOffPending();
+                    pending.owner = owner;
+                    pending.steps = this;
                     IntegrationPlatViewModel.instance.YearEndSettlementErrorCount += 1;
-                    pending.vb4qKCh3rfD = new CheckYearEndSettlementSubModel(StringTable.Get(142100));
+                    pending.resultItem = new CheckYearEndSettlementSubModel(StringTable.Get(142100));
 
                     var detailItem = new CheckYearEndSettlementSubModel(StringTable.Get(263126));
                     detailItem.IsViewDetailVisible = true;
                     detailItem.Name = StringTable.Get(263180);
-                    pending.yXiqKw2yw7E = detailItem;
-                    detailItem.OnViewDetail = pending.L2yqKnwvRKC;
+                    pending.detailItem = detailItem;
+                    detailItem.OnViewDetail = pending.ShowResultItemDetail;
 
                     // Invoke blocks until the action has run on the UI thread. The new sub-items
                     // are built here, but they are only attached through that dispatcher call.
                     // This method runs off the UI thread, as the Sleep shows.
-                    Application.Current.Dispatcher.Invoke(new Action(pending.FbUqKWyBkKa));
+                    Application.Current.Dispatcher.Invoke(new Action(pending.AddRowsToOwner));
                     return ItemState.Error;
                 }
 
@@ -240,15 +240,15 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
             public ItemState CheckIsWrittenOff(CheckYearEndSettlementModelBase item, IEnumerable<CheckYearEndSettlementModelBase> items)
             {
-                var owner = new If0gJXnqScL7FugyJDD();
-                owner.G8xqKFvUUVT = item;
+                var owner = new WrittenOffOwner();
+                owner.item = item;
                 Thread.Sleep(500);
                 bool succeeded = true;
                 bool writtenOff = false;
 
                 // This query takes only the four-character prefix. Unlike the write-off query
                 // above, it does not pass the flag.
-                InterfaceResultEntity result = eZuqKgIJX07.xpvwVaSZUY.IsHXBySbym(E0oqKkCpMkd.Substring(0, 4));
+                InterfaceResultEntity result = page.xpvwVaSZUY.IsHXBySbym(periodStart.Substring(0, 4));
                 if (result.code == StringTable.Get(83064))
                 {
                     writtenOff = result.body.ToString() == StringTable.Get(2580);
@@ -256,28 +256,28 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 else
                 {
                     succeeded = false;
-                    eZuqKgIJX07.Lu7wjvKtuK = StringTable.Get(262146) + result.code + StringTable.Get(262158) + result.msg;
+                    page.Lu7wjvKtuK = StringTable.Get(262146) + result.code + StringTable.Get(262158) + result.msg;
                 }
 
                 // Being written off is treated as a finding: the state is Error and the error
                 // count goes up by one, even though the service call succeeded.
                 if (succeeded && writtenOff)
                 {
-                    var pending = new EYO55inC5ll9i3aesLM();
-                    pending.fO2qKzX9uXo = owner;
-                    pending.KXWqs9PTgqA = this;
+                    var pending = new WrittenOffPending();
+                    pending.owner = owner;
+                    pending.steps = this;
                     IntegrationPlatViewModel.instance.YearEndSettlementErrorCount += 1;
-                    pending.rB7qs68IyKc = new CheckYearEndSettlementSubModel(StringTable.Get(263192));
+                    pending.resultItem = new CheckYearEndSettlementSubModel(StringTable.Get(263192));
 
                     var detailItem = new CheckYearEndSettlementSubModel(StringTable.Get(263606));
                     detailItem.IsViewDetailVisible = true;
                     detailItem.Name = StringTable.Get(263648);
-                    pending.ElQqsqQiYlb = detailItem;
-                    detailItem.OnViewDetail = pending.JLmqK2dMOQ0;
+                    pending.detailItem = detailItem;
+                    detailItem.OnViewDetail = pending.ShowResultItemDetail;
 
                     // The UI changes run synchronously on the dispatcher thread before Error is
                     // returned.
-                    Application.Current.Dispatcher.Invoke(new Action(pending.IGEqKJvvKt4));
+                    Application.Current.Dispatcher.Invoke(new Action(pending.AddRowsToOwner));
                     return ItemState.Error;
                 }
 

@@ -45,16 +45,16 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         }
 
         /// <summary>ticks over which the bar moves to its next target</summary>
-        private int xlCwFbB1aD { get { return TotalAmount; } }
+        private int progressTicks { get { return TotalAmount; } }
         /// <summary>the top-level items the run counts</summary>
-        private IEnumerable<CheckYearEndSettlementModelBase> zGUwY89f4p { get { return CheckModels; } }
+        private IEnumerable<CheckYearEndSettlementModelBase> topLevelItems { get { return CheckModels; } }
         /// <summary>top-level items started</summary>
-        private int sIeF9aEhii;
+        private int startedItemCount;
         /// <summary>bar value at the last recalculation, its target and its step per tick</summary>
-        private double fZow2Jw1xs, MxqwJb3xV9, mnJwzi8eV9;
+        private double lastProgressValue, progressTarget, progressStep;
 
         /// <summary>检查: a new run over all items (message and parameters of the last run cleared)</summary>
-        private void keiwIG0nhP()
+        private void StartNewCheck()
         {
             Lu7wjvKtuK = string.Empty;
             ParamterDictionary.Clear();
@@ -62,7 +62,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         }
 
         /// <summary>a step left a message: the run stops, the message is shown and the page is usable again</summary>
-        private void IDyw0BiG0f()
+        private void StopOnMessage()
         {
             StopProgress();
             ProgressVisibility = Visibility.Collapsed;
@@ -71,7 +71,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         }
 
         /// <summary>the run has finished: the bar full, the page usable again</summary>
-        private void uplw59Bn02()
+        private void FinishRun()
         {
             StopProgress();
             ProgressValue = 100;
