@@ -186,7 +186,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         // them the indexer throws, and the catch discards the whole batch.
                         if (dr["declCorpRltTypCd"].ToString() == "999")
                         {
-                            this.xJBAFa2E9S = true;
+                            this.hasSubmitTimeAndYear = true;
                             dr["isSupCheck"] = "0";
                         }
 

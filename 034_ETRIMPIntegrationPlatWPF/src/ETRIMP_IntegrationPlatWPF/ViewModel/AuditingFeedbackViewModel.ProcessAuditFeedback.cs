@@ -49,16 +49,16 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                                 LICSzjNSqt.UpdateMailTxt(mailTextCode, mailText, kcJG7Bb69E("201599933221"));
                             }
                         }
-                        // Sets slot 3 of zegAH5T9Sn to true before Read_SCNewXML reads the array,
+                        // Sets slot 3 of readScNewXmlArguments to true before Read_SCNewXML reads the array,
                         // so the array needs at least four elements.
-                        zegAH5T9Sn[3] = true;
-                        Read_SCNewXML(zegAH5T9Sn);
+                        readScNewXmlArguments[3] = true;
+                        Read_SCNewXML(readScNewXmlArguments);
                     }
                     else//文本处理流程
                     {
                         // Each call gets a fresh StringBuilder, so text from an earlier run is
                         // never reused.
-                        object[] argree3 = new object[] { J6wAWRS9CT, new StringBuilder(), mKeAryuRDc };
+                        object[] argree3 = new object[] { textFlowDeclares, new StringBuilder(), mKeAryuRDc };
                         Read_WMNewXML(argree3);
 
                         
@@ -143,12 +143,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                                 LICSzjNSqt.UpdateMailTxt(mailTextCode, mailText, kcJG7Bb69E("201599933221"));
                             }
                         }
-                        zegAH5T9Sn[3]=true;
-                        Read_SCNewXML(zegAH5T9Sn);
+                        readScNewXmlArguments[3]=true;
+                        Read_SCNewXML(readScNewXmlArguments);
                     }
                     else//文本处理流程
                     {
-                        object[] argi = new object[] { J6wAWRS9CT, new StringBuilder(), mKeAryuRDc };
+                        object[] argi = new object[] { textFlowDeclares, new StringBuilder(), mKeAryuRDc };
                         Read_WMNewXML(argi);
 
                     }

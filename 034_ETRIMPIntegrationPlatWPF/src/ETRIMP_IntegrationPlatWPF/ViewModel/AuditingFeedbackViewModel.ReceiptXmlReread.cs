@@ -92,7 +92,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 oldtabname.Add(value.PrintName);
                 if ("单证" == value.PrintName)
                 {
-                    xszcsqlname.Add(LICSzjNSqt.Get_Delete_Sql(value.PrintName, resultSubmitTime, resultCreateYear, xJBAFa2E9S));
+                    xszcsqlname.Add(LICSzjNSqt.Get_Delete_Sql(value.PrintName, resultSubmitTime, resultCreateYear, hasSubmitTimeAndYear));
                 }
                 else
                 {

@@ -16,7 +16,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// <summary>the year of the result read in (createYear)</summary>
         private string resultCreateYear = string.Empty;
         /// <summary>set when the 单证 rows got their submit time and year: only those rows are replaced</summary>
-        private bool xJBAFa2E9S;
+        private bool hasSubmitTimeAndYear;
         /// <summary>the report-data logic: code lists, server time, check results</summary>
         private readonly IntelligentReportDataCheckLogic KShA9d31Gu = new IntelligentReportDataCheckLogic();
         /// <summary>the commodity catalogue read (selectprameter): the page's logic object</summary>

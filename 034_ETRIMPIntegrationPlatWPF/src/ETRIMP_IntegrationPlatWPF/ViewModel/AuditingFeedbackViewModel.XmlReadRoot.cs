@@ -24,9 +24,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// <summary>the intelligent-audit result text</summary>
         private string intelligentAuditResult = string.Empty;
         /// <summary>Read_SCNewXML's arguments: folder, XmlDocument, declares, store flag, StringBuilder, business type, data source</summary>
-        private object[] zegAH5T9Sn = new object[7];
+        private object[] readScNewXmlArguments = new object[7];
         /// <summary>the declares of the text flow (Read_WMNewXML's first argument)</summary>
-        private Dictionary<string, Declare> J6wAWRS9CT = new Dictionary<string, Declare>();
+        private Dictionary<string, Declare> textFlowDeclares = new Dictionary<string, Declare>();
         /// <summary>the result's tables as read</summary>
         private DataSet resultDataSet = new DataSet();
         /// <summary>whether the result is shown after the read</summary>

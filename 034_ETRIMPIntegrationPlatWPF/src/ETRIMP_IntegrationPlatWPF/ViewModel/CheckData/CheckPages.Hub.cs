@@ -10,7 +10,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
     {
         // The page's report-table check logic (.CapacityReportCheck, .ZeroTaxRateCheck, .CheckSerialNumber, .JumpCommandsAndFiles call it); 011 IntelligentReportDataCheckLogic
         // holds its ExcuteSql / NSSBVAT_UP.
-        private DradaZo.IntelligentReportDataCheckLogic lR864q4CHtS { get { return ReportDataCheckLogic; } }
+        private DradaZo.IntelligentReportDataCheckLogic reportCheckLogic { get { return ReportDataCheckLogic; } }
 
         private void WriteErrorLog(System.Exception ex, string message)
         {

@@ -63,7 +63,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 // while cancellation is requested. The ball is left in its Go state.
                 if (CancellationTokenNew.IsCancellationRequested) return;
                 //查询
-                xg76o3TFhZU.Select_Version(DateOfIssue, Batch);
+                reportCheckLogic.Select_Version(DateOfIssue, Batch);
                 ///本次申报—进口备案清单【归类后商品税号是否匹配】
                 CheckInformation.Add(GetCheckInformation(General + "–" + Print_importFilingList + "【" + GoodsMatch + "】" + Print_end, "", BallColorEnum.Green));
             }
@@ -120,14 +120,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
                 // A null or empty result falls through to the no-data prompt, and the ball stays
                 // green.
-                IList<ExportDetailDeclarationEntity> listKZLXData = xg76o3TFhZU.GetQksmTableData<ExportDetailDeclarationEntity>(DateOfIssue, Batch);
+                IList<ExportDetailDeclarationEntity> listKZLXData = reportCheckLogic.GetQksmTableData<ExportDetailDeclarationEntity>(DateOfIssue, Batch);
                 if (listKZLXData != null && listKZLXData.Count != 0)
                 {
                     //导出报关单表头数据
-                    DataRow[] expressDeclarationHeadStructure = xg76o3TFhZU.ExpressHeadHasChecktHeadAsync(DateOfIssue, Batch);
+                    DataRow[] expressDeclarationHeadStructure = reportCheckLogic.ExpressHeadHasChecktHeadAsync(DateOfIssue, Batch);
                     // Both arrays are fetched before the cancellation test, so a stop during the
                     // queries discards them.
-                    DataRow[] expressCommodityInfo = xg76o3TFhZU.ExpressCommodityInfoAsync(DateOfIssue, Batch);
+                    DataRow[] expressCommodityInfo = reportCheckLogic.ExpressCommodityInfoAsync(DateOfIssue, Batch);
                     if (CancellationTokenNew.IsCancellationRequested) return;
                     //"WM税金科目及金额"有未归类的商品
                     CheckInformation.Add(GetCheckInformation((General + "-" + WMSinSjKmZZl + matchWMTableData(EorQ) + "为：" + expressDeclarationHeadStructure.Length), ""));
@@ -203,7 +203,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     PurchaseInvoiceCheck_Part2();
                 }
                 //查询
-                xg76o3TFhZU.Select_Version(DateOfIssue, Batch);
+                reportCheckLogic.Select_Version(DateOfIssue, Batch);
                 // Both lists start empty. The next call fills listMultikzlx in place, and list
                 // collects only the failing rows.
                 List<ColumnTemp> listMultikzlx = new List<ColumnTemp>();
@@ -219,7 +219,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 // lookup above run even if a stop was requested during them.
                 if (CancellationTokenNew.IsCancellationRequested) return;
 
-                xg76o3TFhZU.CheckMultikzlx_WmWZF(listMultikzlx, DateOfIssue, Batch);
+                reportCheckLogic.CheckMultikzlx_WmWZF(listMultikzlx, DateOfIssue, Batch);
                 if (listMultikzlx.Count > 0)
                 {
                     foreach (var item in listMultikzlx)

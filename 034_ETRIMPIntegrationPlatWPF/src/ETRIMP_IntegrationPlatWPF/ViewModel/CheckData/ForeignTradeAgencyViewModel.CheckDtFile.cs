@@ -129,7 +129,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
                             if (voucherType.Equals("20640"))
                             {
-                                DataTable dt_Data = (DataTable)xg76o3TFhZU.CheckData(voucherType, DateOfIssue, condition);
+                                DataTable dt_Data = (DataTable)reportCheckLogic.CheckData(voucherType, DateOfIssue, condition);
                                 try
                                 {
                                     if (dt_Data != null && dt_Data.Rows.Count > 0)
@@ -163,7 +163,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                             // Every voucher type except "20640" ends up here. The returned rows
                             // are the ones to flag, and each becomes one entry in infoCollections,
                             // so an empty or null table adds nothing for that type.
-                            DataTable dt = (DataTable)xg76o3TFhZU.CheckData(voucherType, DateOfIssue, Batch, condition, returnField, removeReturn: true);
+                            DataTable dt = (DataTable)reportCheckLogic.CheckData(voucherType, DateOfIssue, Batch, condition, returnField, removeReturn: true);
                             try
                             {
                                 if (dt != null && dt.Rows.Count > 0)
@@ -258,7 +258,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                             tableName = string.Format("仓单文件", DateOfIssue, Batch);
                         }
 
-                        DataSet dsdt = (DataSet)xg76o3TFhZU.CheckBeianData(voucherType, tableName);
+                        DataSet dsdt = (DataSet)reportCheckLogic.CheckBeianData(voucherType, tableName);
                         try
                         {
                             if (dsdt != null && dsdt.Tables.Count > 0 && dsdt.Tables[0].Rows.Count > 0)
@@ -299,12 +299,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                                     if (",20850,".Contains("," + voucherType + ","))
                                         voucher = voucher.ToUpper();
                                     else
-                                        voucher = xg76o3TFhZU.GetReportTableName(voucher);
+                                        voucher = reportCheckLogic.GetReportTableName(voucher);
 
                                     // One SQL statement is built per row. It uses the first
                                     // column's name and that row's first value as the key of the
                                     // record being written back.
-                                    sqlList.Add(xg76o3TFhZU.GetWriteBackSql(voucherType, voucher, dsdt.Tables[0].Columns[0].ColumnName, dr[0].ToString()));
+                                    sqlList.Add(reportCheckLogic.GetWriteBackSql(voucherType, voucher, dsdt.Tables[0].Columns[0].ColumnName, dr[0].ToString()));
                                 }
                             }
                         }
@@ -319,7 +319,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     // failure.
                     if (sqlList.Count > 0)
                     {
-                        if (xg76o3TFhZU.ExcuteSql(sqlList) <= 0)
+                        if (reportCheckLogic.ExcuteSql(sqlList) <= 0)
                             return false;
                         return true;
                     }

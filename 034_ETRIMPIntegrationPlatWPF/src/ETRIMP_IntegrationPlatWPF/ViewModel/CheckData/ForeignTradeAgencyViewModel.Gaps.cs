@@ -29,7 +29,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         }
 
         /// <summary>The page's report-data check logic (011; its field intelligentReportDataCheckLogic): every step's queries and statements go through it.</summary>
-        private IntelligentReportDataCheckLogic xg76o3TFhZU { get { return intelligentReportDataCheckLogic; } }
+        private IntelligentReportDataCheckLogic reportCheckLogic { get { return intelligentReportDataCheckLogic; } }
 
         /// <summary>台账: the ledger rows the invoice-explain dialog lists (pieces .StartChecking/.InvoiceChecks fill it, .Dialogs hands it over)</summary>
         private System.Collections.ObjectModel.ObservableCollection<Entities.MatchingDocuments.Ledger> Cx16o2sBY1g = new System.Collections.ObjectModel.ObservableCollection<Entities.MatchingDocuments.Ledger>();

@@ -41,8 +41,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
                 // Both queries are filtered by the same DateOfIssue and Batch, so the checked
                 // count and the unfilled list describe the same records.
-                int v_CkdAndQdOfExportCount = this.xg76o3TFhZU.CkdAndQdOfExportCount_CKFPH(DateOfIssue, Batch);
-                ckfphEmptyList = this.xg76o3TFhZU.CntCkfphEmpty(DateOfIssue, Batch);
+                int v_CkdAndQdOfExportCount = this.reportCheckLogic.CkdAndQdOfExportCount_CKFPH(DateOfIssue, Batch);
+                ckfphEmptyList = this.reportCheckLogic.CntCkfphEmpty(DateOfIssue, Batch);
 
                 v_BallData.Add(GetBallInformationData("核对数量", v_CkdAndQdOfExportCount + "条", BallColorEnum.Green));
 
@@ -125,13 +125,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 if (sDR6oe8HYKf == true)
                 {
                     Cx16o2sBY1g = new ObservableCollection<Ledger>(
-                            this.xg76o3TFhZU.QueryPurchaseInvoiceList<Ledger>());
+                            this.reportCheckLogic.QueryPurchaseInvoiceList<Ledger>());
                        
                 }
                 else
                 {
                     Cx16o2sBY1g = new ObservableCollection<Ledger>(
-                            this.xg76o3TFhZU.QueryPurchaseInvoiceListg4<Ledger>());
+                            this.reportCheckLogic.QueryPurchaseInvoiceListg4<Ledger>());
                         
                 }
 
@@ -200,8 +200,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             {
                 _ballColorEnum = SetBallColor(BallEntity4, BallColorEnum.Green);
 
-                int v_ExportLedgerOfFullCount = this.xg76o3TFhZU.ExportLedgerOfFullCount(DateOfIssue, Batch);
-                int v_PurchaseLedgerOfFullCount = this.xg76o3TFhZU.PurchaseLedgerOfFullCount(DateOfIssue, Batch);
+                int v_ExportLedgerOfFullCount = this.reportCheckLogic.ExportLedgerOfFullCount(DateOfIssue, Batch);
+                int v_PurchaseLedgerOfFullCount = this.reportCheckLogic.PurchaseLedgerOfFullCount(DateOfIssue, Batch);
 
                 // Checks the shared CancellationToken rather than a token passed in, and only
                 // after both counts have been queried.
@@ -260,8 +260,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     return;
                 }
 
-                IList<ExportDetailDeclarationEntity> v_Tssbs = this.xg76o3TFhZU.SelectTssb<ExportDetailDeclarationEntity>();
-                IList<PurchaseDetailDeclarationEntity> v_Tsjhs = this.xg76o3TFhZU.SelectTsjh<PurchaseDetailDeclarationEntity>();
+                IList<ExportDetailDeclarationEntity> v_Tssbs = this.reportCheckLogic.SelectTssb<ExportDetailDeclarationEntity>();
+                IList<PurchaseDetailDeclarationEntity> v_Tsjhs = this.reportCheckLogic.SelectTsjh<PurchaseDetailDeclarationEntity>();
 
                 // Records with an empty or null material code are counted; records whose code
                 // starts with "9" are excluded.

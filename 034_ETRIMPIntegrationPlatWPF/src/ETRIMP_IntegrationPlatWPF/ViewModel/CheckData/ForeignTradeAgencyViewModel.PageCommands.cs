@@ -21,7 +21,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             {
                 int gbEmptyCount = ((DataTable)Q5x6oFgBwsK[2]).Rows.Count;
                 int wjghzCount = ((DataTable)Q5x6oFgBwsK[3]).Rows.Count;
-                var excelData = xg76o3TFhZU.GetQksmTableData<ExportDetailDeclarationEntity>(DateOfIssue, Batch);
+                var excelData = reportCheckLogic.GetQksmTableData<ExportDetailDeclarationEntity>(DateOfIssue, Batch);
 
                 List<ExportDetailDeclarationEntity> Excellist = new List<ExportDetailDeclarationEntity>();
                 foreach (DataRow item in aBZ6ouSFUtw.Rows)
@@ -62,7 +62,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 }
 
 
-                int num = xg76o3TFhZU.ExcuteFileSqlCount(DateOfIssue, Batch);
+                int num = reportCheckLogic.ExcuteFileSqlCount(DateOfIssue, Batch);
 
                 if (BallEntity9 != null)
                 {
@@ -129,7 +129,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                                        Remark2 Not LIKE '%签名影像模板与签名影像匹配%未通过%'
                                        ) and SUBSTRING(Remark2, 4, 8) = '{0}'", DateOfIssue);
                     }
-                    using (DataSet dsgbl = xg76o3TFhZU.getExcelData(tableName, ddjhMsg))
+                    using (DataSet dsgbl = reportCheckLogic.getExcelData(tableName, ddjhMsg))
                     {
                         if
                             (
@@ -149,8 +149,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                             string sqlStr = "";
                             foreach (DataRow dr in dsgbl.Tables[0].Rows)
                             {
-                                sqlStr = xg76o3TFhZU.ChangeTableFiledName(sql);
-                                exeSqls.Add(xg76o3TFhZU.ReplaceTableName(tableName, sqlStr,
+                                sqlStr = reportCheckLogic.ChangeTableFiledName(sql);
+                                exeSqls.Add(reportCheckLogic.ReplaceTableName(tableName, sqlStr,
                                     dsgbl.Tables[0].Columns[0].ColumnName,
                                     dr[0].ToString()));
                             }
@@ -159,7 +159,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 }
                 if (exeSqls.Count() > 0)
                 {
-                    xg76o3TFhZU.ExcuteSql(exeSqls);
+                    reportCheckLogic.ExcuteSql(exeSqls);
                 }
             }
             catch (Exception ex)

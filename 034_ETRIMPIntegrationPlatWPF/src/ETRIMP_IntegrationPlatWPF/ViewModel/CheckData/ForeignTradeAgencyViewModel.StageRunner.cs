@@ -63,7 +63,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                         }
                         // A result of zero or below counts as a failed cancel and is handled like
                         // an exception: red light, error entry, shared cancel, progress reset.
-                        int num = tW5q3IOrA5R.xg76o3TFhZU.YsbCancel_WZF(tW5q3IOrA5R.DateOfIssue, tW5q3IOrA5R.Batch);
+                        int num = tW5q3IOrA5R.reportCheckLogic.YsbCancel_WZF(tW5q3IOrA5R.DateOfIssue, tW5q3IOrA5R.Batch);
                         if (M2mq337whHv.IsCancellationRequested)
                         {
                             return;
@@ -89,7 +89,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                         }
                         // The return value of this cancel is not checked, so only an exception
                         // marks this path as failed.
-                        tW5q3IOrA5R.xg76o3TFhZU.SbCancel_WZF(tW5q3IOrA5R.DateOfIssue, tW5q3IOrA5R.Batch);
+                        tW5q3IOrA5R.reportCheckLogic.SbCancel_WZF(tW5q3IOrA5R.DateOfIssue, tW5q3IOrA5R.Batch);
                         if (M2mq337whHv.IsCancellationRequested)
                         {
                             return;

@@ -162,7 +162,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         {
             // If any entries of the SB type exist for this issue date and batch, the check stops
             // here. The read-details control is made visible so the user can deal with them first.
-            int sbCount = xg76o3TFhZU.CheckSBType(DateOfIssue, Batch);
+            int sbCount = reportCheckLogic.CheckSBType(DateOfIssue, Batch);
             if (sbCount > 0)
             {
                 Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(delegate
@@ -173,10 +173,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             }
             // When no TS-type entries exist, the issue search is started and checking goes on
             // without asking the user.
-            int i = xg76o3TFhZU.CheckTSType(DateOfIssue, Batch);
+            int i = reportCheckLogic.CheckTSType(DateOfIssue, Batch);
             if (i <= 0)
             {
-                xg76o3TFhZU.NeedIssueSearch(DateOfIssue, Batch);
+                reportCheckLogic.NeedIssueSearch(DateOfIssue, Batch);
                 return true;
             }
             bool flag = false;
@@ -195,7 +195,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             }
             // After the user confirms, the AFR count is read again. Zero or less means the data
             // changed since the check began, and a new pre-check is required.
-            int b = xg76o3TFhZU.CheckAFR(DateOfIssue, Batch);
+            int b = reportCheckLogic.CheckAFR(DateOfIssue, Batch);
             if (b <= 0)
             {
                 ShowErrorMessage(new Exception("数据内容已发生该指令的变化需重新预检"), "");
@@ -223,7 +223,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 // The one-second pause happens before the ledger binding, so each stage shows as
                 // running for at least that long.
                 System.Threading.Thread.Sleep(1000);
-                xg76o3TFhZU.AddLedgerInformation(DateOfIssue, Batch);
+                reportCheckLogic.AddLedgerInformation(DateOfIssue, Batch);
                 if (CancellationTokenNew is CancellationTokenSource token1 && token1.IsCancellationRequested)
                     return;
 
@@ -285,7 +285,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 // publishes the items.
                 if (sDR6oe8HYKf == true)
                 {
-                    Cx16o2sBY1g = new ObservableCollection<Ledger>(xg76o3TFhZU.QueryLedgerNo<Ledger>(1));
+                    Cx16o2sBY1g = new ObservableCollection<Ledger>(reportCheckLogic.QueryLedgerNo<Ledger>(1));
                     int sbIsDclcheck = Cx16o2sBY1g.Count;
                     if (sbIsDclcheck > 0)
                     {
@@ -306,7 +306,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 }
                 #endregion
                 int sbCounts = 0;
-                DataSet sbData = xg76o3TFhZU.QuerySbData();
+                DataSet sbData = reportCheckLogic.QuerySbData();
                 try
                 {
                     if (sbData != null && sbData.Tables.Count > 0)

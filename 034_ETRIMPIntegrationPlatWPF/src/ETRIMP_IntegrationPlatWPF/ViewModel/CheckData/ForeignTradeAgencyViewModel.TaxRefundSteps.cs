@@ -45,17 +45,17 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 //判断是否取消
                 if (CancellationTokenNew.Token.IsCancellationRequested) return;
                 //判断是否存在库存数据
-                JHf6ohluIxM = xg76o3TFhZU.ExistCksh_WZF();
+                JHf6ohluIxM = reportCheckLogic.ExistCksh_WZF();
                 //判断是否取消
                 if (CancellationTokenNew.Token.IsCancellationRequested) return;
                 //清空收集信息
                 infoCollections.Clear();
                 //获取所有申报清单
-                List<cmdy_info> cmdyList = xg76o3TFhZU.QueryCmdyListWM_WZF<cmdy_info>(DateOfIssue, Batch).ToList();
+                List<cmdy_info> cmdyList = reportCheckLogic.QueryCmdyListWM_WZF<cmdy_info>(DateOfIssue, Batch).ToList();
                 // cmds is the value looked up for the issue period, left-padded to 4 digits; Batch
                 // is passed to Format but "{0:D4}" only uses DateOfIssue. It is shared by every
                 // record below as the middle part of the rebuilt numbers.
-                string cmds = xg76o3TFhZU.QueryStrData("0000", string.Format("{0:D4}", DateOfIssue, Batch)).PadLeft(4, '0');
+                string cmds = reportCheckLogic.QueryStrData("0000", string.Format("{0:D4}", DateOfIssue, Batch)).PadLeft(4, '0');
                 List<string> listSQLWM = new List<string>();
                 cmdyList.ForEach(WM_cmdy =>
                 {
@@ -164,19 +164,19 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 // cancel during the loop still leaves the batch to run with whatever was queued.
                 if (listSQLWM.Count > 0)
                 {
-                    xg76o3TFhZU.ExcuteSql(listSQLWM);
+                    reportCheckLogic.ExcuteSql(listSQLWM);
                 }
 
                 // Legal-unit data is gathered before the main data; both rely on the numbers just
                 // written by the batch above.
-                xg76o3TFhZU.GettingDataWMLegal(DateOfIssue, Batch, JHf6ohluIxM);
-                xg76o3TFhZU.GettingDataWM(DateOfIssue, Batch, JHf6ohluIxM);
+                reportCheckLogic.GettingDataWMLegal(DateOfIssue, Batch, JHf6ohluIxM);
+                reportCheckLogic.GettingDataWM(DateOfIssue, Batch, JHf6ohluIxM);
                 //判断是否取消
                 if (CancellationTokenNew.Token.IsCancellationRequested) return;
                 //判断是否存在库存表
                 if (JHf6ohluIxM)
                 {
-                    List<ExportDetailDeclarationEntity> CmdyCodeIncmdlist = xg76o3TFhZU.IsExistCksh_WmInfo_WZF(
+                    List<ExportDetailDeclarationEntity> CmdyCodeIncmdlist = reportCheckLogic.IsExistCksh_WmInfo_WZF(
                         DateOfIssue, Batch).ToList();
                     CmdyCodeIncmdlist.ForEach(p =>
                     {
@@ -199,7 +199,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 {
                     // Without an inventory table the summary check runs instead, and it can fill
                     // infoCollections with the duplicate entries counted next.
-                    xg76o3TFhZU.CheckEnterprisesSummary_CmdyWM(DateOfIssue);
+                    reportCheckLogic.CheckEnterprisesSummary_CmdyWM(DateOfIssue);
                 }
 
                 //看看有没有重复数据
@@ -223,7 +223,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 // The unmatched-code check only runs when g9i6oVh3JFW is positive.
                 if (g9i6oVh3JFW > 0)
                 {
-                    List<ExportDetailDeclarationEntity> allplist = xg76o3TFhZU.SelectNotInCmdyCmcode_WM_WZF(
+                    List<ExportDetailDeclarationEntity> allplist = reportCheckLogic.SelectNotInCmdyCmcode_WM_WZF(
                         DateOfIssue, Batch);
                     allplist.ForEach(p =>
                     {
@@ -312,11 +312,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                         return;
                     }
                     //表体数据修改
-                    int count6 = xg76o3TFhZU.UpdateInvtAndTotalQty(DateOfIssue, Batch);
+                    int count6 = reportCheckLogic.UpdateInvtAndTotalQty(DateOfIssue, Batch);
                     // The three quantity updates and the header change run only when no entry was
                     // recorded. Their row counts are shown as green entries.
-                    int count5 = xg76o3TFhZU.UpdateInputAndTotalQty(DateOfIssue, Batch, true);
-                    int count7 = xg76o3TFhZU.UpdateOutAndTotalQty(DateOfIssue, Batch, true);
+                    int count5 = reportCheckLogic.UpdateInputAndTotalQty(DateOfIssue, Batch, true);
+                    int count7 = reportCheckLogic.UpdateOutAndTotalQty(DateOfIssue, Batch, true);
 
                     errorInformation.Add(new BallInformationDataBase()
                     {
@@ -337,7 +337,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                         BallColorEnum_Ext = BallColorEnum.Green
                     });
                     //将数据表的表头
-                    xg76o3TFhZU.ModifyApprovalNumberWm(JHf6ohluIxM, DateOfIssue, Batch);
+                    reportCheckLogic.ModifyApprovalNumberWm(JHf6ohluIxM, DateOfIssue, Batch);
                 }
             }
             catch (Exception ex)
@@ -406,7 +406,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
                 // The WZF summary runs first using the inventory flag JHf6ohluIxM set in Tsqt, so
                 // Tsqt must have run before this method.
-                xg76o3TFhZU.GenerateSummaryData_WZF(JHf6ohluIxM, DateOfIssue, Batch);
+                reportCheckLogic.GenerateSummaryData_WZF(JHf6ohluIxM, DateOfIssue, Batch);
 
                 decimal TotalDeclaredValue = 0;	//总成交价
                 decimal TotalDeclaredWeight = 0;	//总申报重量
@@ -415,7 +415,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 bool isInvt = true;
                 // The totals start at zero and are filled by reference; if nothing is summed, the
                 // entries below show 0.
-                xg76o3TFhZU.GenerateSummaryData(DateOfIssue, Batch, ref TotalDeclaredValue, ref TotalDeclaredWeight, ref TotalDeclaredTax, ref isInvt);
+                reportCheckLogic.GenerateSummaryData(DateOfIssue, Batch, ref TotalDeclaredValue, ref TotalDeclaredWeight, ref TotalDeclaredTax, ref isInvt);
 
                 ////指南弹窗
                 var dispatcher = Applicationguide.Guide.instance.Dispatcher;

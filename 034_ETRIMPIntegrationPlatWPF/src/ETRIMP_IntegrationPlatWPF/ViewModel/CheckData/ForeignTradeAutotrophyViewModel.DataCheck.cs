@@ -45,15 +45,15 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 #region 1.既没有进口也没有出口的数据
                 // Rows merged into this set are the contracts that have no matching import or
                 // export detail.
-                using (System.Data.DataSet DetailCountDs = (DataSet)LvZqaTw64qM.Db_DataSet(string.Empty, DateOfIssue, Batch))
+                using (System.Data.DataSet DetailCountDs = (DataSet)reportCheckLogic.Db_DataSet(string.Empty, DateOfIssue, Batch))
                 {
                     // The extra rows are merged only when the count query is positive; Merge with
                     // MissingSchemaAction.Ignore drops any columns the first table does not
                     // define.
-                    if (LvZqaTw64qM.Db_Int(string.Empty, DateOfIssue, Batch) > 0)
+                    if (reportCheckLogic.Db_Int(string.Empty, DateOfIssue, Batch) > 0)
                     {
 
-                        using (System.Data.DataSet drDs = (DataSet)LvZqaTw64qM.dr_Ds(string.Empty, DateOfIssue, Batch))
+                        using (System.Data.DataSet drDs = (DataSet)reportCheckLogic.dr_Ds(string.Empty, DateOfIssue, Batch))
                         {
                             if (drDs != null && drDs.Tables.Count > 0)
                             {
@@ -115,7 +115,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 List<ColumnTemp> detailMultiCountList = new List<ColumnTemp>();
                 // The call fills the list in place. Its CheckProject and DetailId are swapped into
                 // DetailId and CheckProject below, and DetailId is resolved to a display name.
-                LvZqaTw64qM.CheckMultikzlx_Wm(detailMultiCountList, DateOfIssue, Batch);
+                reportCheckLogic.CheckMultikzlx_Wm(detailMultiCountList, DateOfIssue, Batch);
                 if (detailMultiCountList.Count > 0)
                 {
                     foreach (ColumnTemp temp in detailMultiCountList)
@@ -127,7 +127,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
                                 MainId = temp.MainId == "SBFYSTEST" ? "SBFY测试合同号没有删除，太难了" : "进出口数量不一致",
                                 DetailId = temp.CheckProject,
-                                CheckProject = LvZqaTw64qM.GetCheckProjectName(temp.DetailId),
+                                CheckProject = reportCheckLogic.GetCheckProjectName(temp.DetailId),
                             }
                         );
                     }
@@ -145,7 +145,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 // at most one group of findings is shown per run.
                 if (tempDetailCountList.Count <= 0)
                 {
-                    using (System.Data.DataSet ds = (DataSet)LvZqaTw64qM.AsDataSet(string.Format(ETRIMP_Common.CommonSqls.GetJbsDataWithLdlp_no, DateOfIssue, Batch)))
+                    using (System.Data.DataSet ds = (DataSet)reportCheckLogic.AsDataSet(string.Format(ETRIMP_Common.CommonSqls.GetJbsDataWithLdlp_no, DateOfIssue, Batch)))
                     {
                         if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
                         {

@@ -25,7 +25,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 // The colour is set to green before any query runs, so the finally block always
                 // has a result to show. It only turns red if an exception is caught.
                 _ballColorEnum = SetBallColor(BallEntity1, BallColorEnum.Green);
-                var LedgerList = LvZqaTw64qM.SelLedgerNotMatch<Entities.MatchingDocuments.Ledger>();
+                var LedgerList = reportCheckLogic.SelLedgerNotMatch<Entities.MatchingDocuments.Ledger>();
                 // Null gkxcdhdbh values are not filtered here, so all nulls count as one distinct
                 // value. For example, A, A and null give a count of 2.
                 var LedgerGKXCDHDB = LedgerList.Select(x => x.gkxcdhdbh).Distinct();
@@ -97,7 +97,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 if (CheckDataBase.CancellationToken.IsCancellationRequested) return;
                 // Any ledger entry returned for code 1 makes this check red. That stops the run in
                 // the finally block.
-                if (LvZqaTw64qM.QueryLedgerNo<Entities.MatchingDocuments.Ledger>(1).Count() > 0)
+                if (reportCheckLogic.QueryLedgerNo<Entities.MatchingDocuments.Ledger>(1).Count() > 0)
                 {
                     _ballColorEnum = SetBallColor(BallEntity2, BallColorEnum.Red);
                 }
@@ -112,11 +112,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                                                BallColorEnum.Green, null));
 
                 ballEntityArray.Add(AddMessage("清单是否已收核注清单回执",
-                                               LvZqaTw64qM.QueryLedgerNo<Entities.MatchingDocuments.Ledger>(2).Count() + "票",
+                                               reportCheckLogic.QueryLedgerNo<Entities.MatchingDocuments.Ledger>(2).Count() + "票",
                                                BallColorEnum.Red, null));
 
                 ballEntityArray.Add(AddMessage("清单是否已收担保补缴税款通知书",
-                                               LvZqaTw64qM.QueryLedgerNo<Entities.MatchingDocuments.Ledger>(4).Count() + "票",
+                                               reportCheckLogic.QueryLedgerNo<Entities.MatchingDocuments.Ledger>(4).Count() + "票",
                                                BallColorEnum.Red, null));
                 BallEntity2.ItemsSource = ballEntityArray;
             }
@@ -153,7 +153,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 if (CancellationTokenNew.IsCancellationRequested) return;
                 // The query result is copied into a collection once, so counting it does not run
                 // the query again.
-                ledger = new ObservableCollection<Entities.MatchingDocuments.Ledger>(LvZqaTw64qM.QueryLedgerNo<Entities.MatchingDocuments.Ledger>(1));
+                ledger = new ObservableCollection<Entities.MatchingDocuments.Ledger>(reportCheckLogic.QueryLedgerNo<Entities.MatchingDocuments.Ledger>(1));
                 int ledgerCount = ledger.Count();
                 // Entries found for code 1 turn the ball red. This path also enables the detail
                 // button, which opens customsDeclarationDetailData.
@@ -179,7 +179,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     }
 
                     int YcWxsCount = 0;
-                    using (DataSet dt = (DataSet)LvZqaTw64qM.QueryLedgerNo3_YC())
+                    using (DataSet dt = (DataSet)reportCheckLogic.QueryLedgerNo3_YC())
                     {
                         // Two rows are read: the first holds the declared count and the second the
                         // receipt count. With fewer than two rows, both counts stay 0 rather than
@@ -248,7 +248,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 ChangeBallActionAndColor(BallEntity3, ActionEnum.Go, BallColorEnum.Green);
                 System.Threading.Thread.Sleep(1000);
                 // The count is queried with HZtqa1jVFFF converted to a string.
-                int checkdata = LvZqaTw64qM.QuerExportInvoiceList<Entities.CustomsDeclaration.CustomsDeclarationForExport>(HZtqa1jVFFF.ToString());
+                int checkdata = reportCheckLogic.QuerExportInvoiceList<Entities.CustomsDeclaration.CustomsDeclarationForExport>(HZtqa1jVFFF.ToString());
                 if (CheckDataBase.CancellationToken.IsCancellationRequested) return;
                 // A positive count gives orange rather than red, so it warns but does not stop the
                 // run.
@@ -304,10 +304,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
                 // Both queries use the same DateOfIssue and Batch, so the two rows describe the
                 // same issue.
-                int checkdata = LvZqaTw64qM.QueryCntCkfph(DateOfIssue, Batch);
+                int checkdata = reportCheckLogic.QueryCntCkfph(DateOfIssue, Batch);
                 // ckfphEmptyList is a field, so its contents outlive this call until a later run
                 // replaces it or a failure clears it.
-                ckfphEmptyList = LvZqaTw64qM.CntCkfphEmpty(DateOfIssue, Batch);
+                ckfphEmptyList = reportCheckLogic.CntCkfphEmpty(DateOfIssue, Batch);
                 ballEntityArray.Add(AddMessage("清单已收到核注清单回执", 
                                                checkdata + "票",
                                                BallColorEnum.Green, null));

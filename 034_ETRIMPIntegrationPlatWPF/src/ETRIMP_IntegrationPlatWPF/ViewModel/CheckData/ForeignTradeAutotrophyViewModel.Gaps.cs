@@ -15,7 +15,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
     public partial class ForeignTradeAutotrophyViewModel
     {
         /// <summary>The page's report-data check logic (checkLogic) under the names the pieces call it by.</summary>
-        private IntelligentReportDataCheckLogic LvZqaTw64qM { get { return checkLogic; } }
+        private IntelligentReportDataCheckLogic reportCheckLogic { get { return checkLogic; } }
         private IntelligentReportDataCheckLogic intelligentReportDataCheckLogic { get { return checkLogic; } }
         private IntelligentReportDataCheckLogic _intelligentReportDataCheckLogic { get { return checkLogic; } }
 

@@ -19,7 +19,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             var _ballEntity = new ObservableCollection<BallInformationDataBase>();
             try
             {
-                IList<ExportDetailDeclarationEntity> Entrys = LvZqaTw64qM.GetQksmTableData<ExportDetailDeclarationEntity>(DateOfIssue, Batch);//获取企业清单
+                IList<ExportDetailDeclarationEntity> Entrys = reportCheckLogic.GetQksmTableData<ExportDetailDeclarationEntity>(DateOfIssue, Batch);//获取企业清单
                 var paList = (FZbqalpPLXx[2] as DataTable).Rows.Count;
                 var ccfxList = (FZbqalpPLXx[3] as DataTable).Rows.Count;
                 List<ExportDetailDeclarationEntity> ccsbList = new List<ExportDetailDeclarationEntity>();
@@ -91,7 +91,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     IntegrationPlatViewModel.instance.InfoV = 0; //绑定项目起始loading百分比
                     IntegrationPlatViewModel.instance.InfoMsg = "正在初始化...";
                 }
-                var declarationCount = LvZqaTw64qM.GetCustomsDeclarationCount(DateOfIssue, Batch);
+                var declarationCount = reportCheckLogic.GetCustomsDeclarationCount(DateOfIssue, Batch);
                 if (BallEntity9 != null)
                 {
                     // The second item of indicator 9 shows the declaration count followed by the
@@ -169,7 +169,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     { sql = $"select t.GUID,t.MESSAGEID from {item} t where t.guid in (select s.undeclare_mark from t_record s where(to_char(s.creatime, 'yyyy-mm-dd') = '{DateOfIssue?.Replace("'", "''")}' or('{Batch?.Replace("'", "''")}' = '全部' and to_char(s.creatime, 'yyyy-MM-dd') < = '{DateOfIssue?.Replace("'", "''")}'))) "; }
                     else
                         sql = $"select t.GUID,t.MESSAGEID from {item} t where to_char(t.creatime,'yyyy-MM-dd') = '{DateOfIssue?.Replace("'", "''")}'";
-                    using (DataSet isData = LvZqaTw64qM.SelectIndexTable(item, sql))//添加发票信息
+                    using (DataSet isData = reportCheckLogic.SelectIndexTable(item, sql))//添加发票信息
                     {
                         if (isData != null)
                         {
@@ -198,14 +198,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                                             // appended to the base query; the base text is reset
                                             // after each row so each lookup carries exactly one
                                             // GUID.
-                                            SQQLL = LvZqaTw64qM.JoinStr(SQQLL, $"'{dataRow["GUID"].ToString().Replace("'", "''")}'");//根据交易订单的GUID查找vk 提运单号
+                                            SQQLL = reportCheckLogic.JoinStr(SQQLL, $"'{dataRow["GUID"].ToString().Replace("'", "''")}'");//根据交易订单的GUID查找vk 提运单号
                                             // Takes the first row of the first table; a GUID with
                                             // no matching order row throws here and the outer
                                             // catch abandons the whole sync, so no updates for any
                                             // row are executed.
-                                            dataRow["ORDERNO"] = LvZqaTw64qM.SelectIndexTable("T_INVTORDER", SQQLL).Tables[0].Rows[0]["invt_no"].ToString();
+                                            dataRow["ORDERNO"] = reportCheckLogic.SelectIndexTable("T_INVTORDER", SQQLL).Tables[0].Rows[0]["invt_no"].ToString();
                                         }
-                                        sqlList.Add(LvZqaTw64qM.Interpolation(item, Functions, "MESSAGEID='" +
+                                        sqlList.Add(reportCheckLogic.Interpolation(item, Functions, "MESSAGEID='" +
                                         dataRow["MESSAGEID"].ToString().Replace("'", "''") + "'", dataRow[item == "XP_INVENTORY_HEAD" ?
                                         "declcusnObject-mark" : "ORDERNO"].ToString()));
                                         SQQLL = $"select t.invt_no from t_invtOrder t where t.GUID =";
@@ -217,7 +217,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 };
                 // Updates are collected first and run together only after every row has been read,
                 // so a failure part way leaves the database untouched by this method.
-                if (sqlList.Count() > 0) { LvZqaTw64qM.ExcuteSql(sqlList); }
+                if (sqlList.Count() > 0) { reportCheckLogic.ExcuteSql(sqlList); }
             }
             catch (Exception e) { InteractiveText(e); }
         }

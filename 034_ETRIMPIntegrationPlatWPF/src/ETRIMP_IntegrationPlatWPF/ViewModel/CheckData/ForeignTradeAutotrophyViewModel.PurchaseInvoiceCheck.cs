@@ -39,7 +39,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 System.Threading.Thread.Sleep(1000);
                 if (this.CancellationComplete(CancellationTokenNew)) return;
 
-                PurchaseInvoiceLedgerCollection = new ObservableCollection<Ledger>(this.LvZqaTw64qM.QueryPurchaseInvoiceList<Ledger>());
+                PurchaseInvoiceLedgerCollection = new ObservableCollection<Ledger>(this.reportCheckLogic.QueryPurchaseInvoiceList<Ledger>());
 
                 if (PurchaseInvoiceLedgerCollection.Count() > 0)
                 {
@@ -125,8 +125,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 _ballColorEnum = SetBallColor(BallEntity4, BallColorEnum.Green);
 
 
-                int PurchaseInvoiceListCountList = this.LvZqaTw64qM.GetPurchaseInvoiceListCount(DateOfIssue, Batch);
-                int PrintActualQuantityCount = this.LvZqaTw64qM.GetPrintActualQuantityCount(DateOfIssue, Batch);
+                int PurchaseInvoiceListCountList = this.reportCheckLogic.GetPurchaseInvoiceListCount(DateOfIssue, Batch);
+                int PrintActualQuantityCount = this.reportCheckLogic.GetPrintActualQuantityCount(DateOfIssue, Batch);
 
                 // Both counts are fetched before cancellation is checked, so a cancel during
                 // either query still waits for both to finish.

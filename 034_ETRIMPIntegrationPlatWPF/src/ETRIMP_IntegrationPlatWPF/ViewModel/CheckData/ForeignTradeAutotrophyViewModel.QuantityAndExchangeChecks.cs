@@ -97,18 +97,18 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
                 // Earlier summary and comparison data for the same issue date and batch is removed
                 // first, so that regenerating does not mix old and new rows.
-                LvZqaTw64qM.DelSummaryAndComparisonTable(DateOfIssue, Batch);//删除之前的汇总数据和对比数据
+                reportCheckLogic.DelSummaryAndComparisonTable(DateOfIssue, Batch);//删除之前的汇总数据和对比数据
 
                 decimal calculatedTotalWithTaxValue = 0; decimal calculatedTotalTaxation = 0; decimal calculatedTotalValue = 0; bool wbbal = false;
-                LvZqaTw64qM.GenerateSummaryData(DateOfIssue, Batch, ref calculatedTotalWithTaxValue, ref calculatedTotalTaxation, ref calculatedTotalValue, ref wbbal);//加载汇总不含税，税款，报关单价格
+                reportCheckLogic.GenerateSummaryData(DateOfIssue, Batch, ref calculatedTotalWithTaxValue, ref calculatedTotalTaxation, ref calculatedTotalValue, ref wbbal);//加载汇总不含税，税款，报关单价格
 
                 // Returning on cancellation still runs finally, but finally then skips every UI
                 // update, so a cancelled check leaves the ball as it was.
                 if (CancellationTokenNew.Token.IsCancellationRequested) return;//外汇异常报告，有反射的都需要加上
 
-                LvZqaTw64qM.FillFlags(DateOfIssue,Batch);//接着更新填充需要的标志， ldd_no组织机构存放的是标志
+                reportCheckLogic.FillFlags(DateOfIssue,Batch);//接着更新填充需要的标志， ldd_no组织机构存放的是标志
 
-                List<SLGLJC> datas = LvZqaTw64qM.GLJC(DateOfIssue, Batch);//关联集合
+                List<SLGLJC> datas = reportCheckLogic.GLJC(DateOfIssue, Batch);//关联集合
 
                 if (datas.Any())//匹配出现问题
                 {
@@ -195,7 +195,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
                 if (CancellationTokenNew.Token.IsCancellationRequested) return;//外汇异常报告，有反射的都需要加上
 
-                FZbqalpPLXx = LvZqaTw64qM.HHCBJC(DateOfIssue, Batch);//汇核验
+                FZbqalpPLXx = reportCheckLogic.HHCBJC(DateOfIssue, Batch);//汇核验
 
                 if (FZbqalpPLXx.Any())//匹配出现问题
                 {
@@ -215,7 +215,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
                     int HGZBQKS = ((DataTable)FZbqalpPLXx[2]).Rows.Count;
                     int HGZBYFC = ((DataTable)FZbqalpPLXx[3]).Rows.Count;
-                    var bgddatas = LvZqaTw64qM.GetQksmTableData<ExportDetailDeclarationEntity>(DateOfIssue, Batch);
+                    var bgddatas = reportCheckLogic.GetQksmTableData<ExportDetailDeclarationEntity>(DateOfIssue, Batch);
                     var r = new List<ExportDetailDeclarationEntity>();
                     foreach (System.Data.DataRow item in ((DataTable)FZbqalpPLXx[2]).Rows)
                     {

@@ -40,14 +40,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 // The result is kept in yN8qagKdb0b because it also steers the two output
                 // procedures, the branch below and DisDataIndex in Tshz. This step must therefore
                 // run before Tshz.
-                yN8qagKdb0b = AndAdditionalConditions(LvZqaTw64qM);
+                yN8qagKdb0b = AndAdditionalConditions(reportCheckLogic);
                 if (IsExitTask(CancellationTokenNew as CancellationTokenSource)) return;
                 SetSerialNumberCollections(infoCollections);
-                List<cmdy_info> cmdyList = LvZqaTw64qM.QueryCmdyListWM<cmdy_info>().ToList();
+                List<cmdy_info> cmdyList = reportCheckLogic.QueryCmdyListWM<cmdy_info>().ToList();
 
                 // The batch number is left-padded to at least four characters, e.g. "7" becomes
                 // "0007". Longer values are left unchanged.
-                string strBatchNumber = LvZqaTw64qM.GetBatchNumber("8530", string.Format("{0}{1}", DateOfIssue, Batch)).PadLeft(4, '0');
+                string strBatchNumber = reportCheckLogic.GetBatchNumber("8530", string.Format("{0}{1}", DateOfIssue, Batch)).PadLeft(4, '0');
 
                 List<string> exportInformationSqlString = new List<string>();
                 cmdyList.ForEach(item => exportInformationSqlString.Add(item.ToBz_Add_One_ck_mx_tib(DateOfIssue + Batch, "8530", strBatchNumber)));
@@ -55,13 +55,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 // No SQL batch is executed when cmdy_info returned no rows.
                 if (exportInformationSqlString.Count > 0)
                 {
-                    LvZqaTw64qM.ExcuteSql(exportInformationSqlString);
+                    reportCheckLogic.ExcuteSql(exportInformationSqlString);
                 }
 
                 // Both output procedures run before the branch below. The branch reads or writes
                 // data those procedures produce.
-                LvZqaTw64qM.ProcedureWm_output_gdzc(DateOfIssue, Batch, yN8qagKdb0b);
-                LvZqaTw64qM.ProcedureWm_output_gdzc_fb(DateOfIssue, Batch, yN8qagKdb0b);
+                reportCheckLogic.ProcedureWm_output_gdzc(DateOfIssue, Batch, yN8qagKdb0b);
+                reportCheckLogic.ProcedureWm_output_gdzc_fb(DateOfIssue, Batch, yN8qagKdb0b);
 
                 if (IsExitTask(CancellationTokenNew as CancellationTokenSource)) return;
 
@@ -69,12 +69,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 // for DateOfIssue is written instead.
                 if (yN8qagKdb0b)
                 {
-                    List<ExportDetailDeclarationEntity> exportDetailDeclarationDataList = LvZqaTw64qM.IsExistCksh_WmInfo(DateOfIssue, Batch).ToList();
-                    exportDetailDeclarationDataList.ForEach(item => LvZqaTw64qM.ToBz_Add_One_cksh_wm_tib(item, "3"));
+                    List<ExportDetailDeclarationEntity> exportDetailDeclarationDataList = reportCheckLogic.IsExistCksh_WmInfo(DateOfIssue, Batch).ToList();
+                    exportDetailDeclarationDataList.ForEach(item => reportCheckLogic.ToBz_Add_One_cksh_wm_tib(item, "3"));
                 }
                 else
                 {
-                    LvZqaTw64qM.WriteInWmData(DateOfIssue);
+                    reportCheckLogic.WriteInWmData(DateOfIssue);
                 }
                 // Any row still flagged IsSpinner marks the step red and reports how many there
                 // are.
@@ -88,11 +88,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
                 if (IsExitTask(CancellationTokenNew as CancellationTokenSource)) return;
                 bool isHasBalance = false;
-                if (IntelligentReportDataCheckLogic.IsExistBalance(LvZqaTw64qM))
+                if (IntelligentReportDataCheckLogic.IsExistBalance(reportCheckLogic))
                 {
                     isHasBalance = true;
-                    List<ExportDetailDeclarationEntity> outBadzDataRows = LvZqaTw64qM.SelectOutBadzDataRowsInfo(DateOfIssue, Batch) as List<ExportDetailDeclarationEntity>;
-                    List<ExportDetailDeclarationEntity> ckmxDataRows = LvZqaTw64qM.SelectCkmxDataRowsInfo(DateOfIssue, Batch) as List<ExportDetailDeclarationEntity>;
+                    List<ExportDetailDeclarationEntity> outBadzDataRows = reportCheckLogic.SelectOutBadzDataRowsInfo(DateOfIssue, Batch) as List<ExportDetailDeclarationEntity>;
+                    List<ExportDetailDeclarationEntity> ckmxDataRows = reportCheckLogic.SelectCkmxDataRowsInfo(DateOfIssue, Batch) as List<ExportDetailDeclarationEntity>;
                     if (ckmxDataRows.Count > outBadzDataRows.Count)
                     {
                         if (_ballColorEnum != BallColorEnum.Red) _ballColorEnum = SetBallColor(BallEntity9, BallColorEnum.Red);
@@ -102,7 +102,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                         // shown is the difference in row counts, so it can differ from the number
                         // of rows recorded when either list holds duplicates or rows that don't
                         // pair up.
-                        ckmxDataRows.Except(outBadzDataRows, new ExportDetailEquality()).ToList().ForEach(item => LvZqaTw64qM.ToBz_Add_One_cksh_wm_tib(item, "1"));
+                        ckmxDataRows.Except(outBadzDataRows, new ExportDetailEquality()).ToList().ForEach(item => reportCheckLogic.ToBz_Add_One_cksh_wm_tib(item, "1"));
                         ballInfomationCollection.Add(ToEntity("集团出下库", count.ToString("N0"), BallColorEnum.Red, "商品入库比较分析"));
                     }
                     else
@@ -110,7 +110,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                         // The balance procedure runs only when ckmx has no more rows than outBadz.
                         // isBalanceProcessed then gates the storage-mismatch row in the green
                         // summary.
-                        LvZqaTw64qM.ProcedureBalanceGyzc(DateOfIssue, Batch);
+                        reportCheckLogic.ProcedureBalanceGyzc(DateOfIssue, Batch);
                         isBalanceProcessed = true;
                     }
                 }
@@ -122,7 +122,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 // positive.
                 if (G9ZqaRuAxaF > 0)
                 {
-                    LvZqaTw64qM.SelectNotInCmdyCmcode_WM(DateOfIssue, Batch).ForEach(item => LvZqaTw64qM.ToBz_Add_One_cksh_wm_tib(item, "2"));
+                    reportCheckLogic.SelectNotInCmdyCmcode_WM(DateOfIssue, Batch).ForEach(item => reportCheckLogic.ToBz_Add_One_cksh_wm_tib(item, "2"));
                     if (infoCollections.Count(s => s.IsSpinner.Equals(true)) > 0)
                     {
                         if (_ballColorEnum != BallColorEnum.Red) _ballColorEnum = SetBallColor(BallEntity9, BallColorEnum.Red);
@@ -178,10 +178,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 else
                 {
                     if (IsExitTask(CancellationTokenNew as CancellationTokenSource)) return;
-                    int Total_number_of_transaction_documents = GetTotalnumberoftransactiondocuments(LvZqaTw64qM, DateOfIssue, Batch);
-                    int Header_data_statistics_amount = GetHeaderdatastatisticsamount(LvZqaTw64qM, DateOfIssue, Batch);
-                    int Total_number_of_transactions_out_200 = GetTotalnumberoftransactionsXX(LvZqaTw64qM, DateOfIssue, Batch, false);
-                    int Header_data_count_exceeds = GetHeaderdatacountexceeds200(LvZqaTw64qM, DateOfIssue, Batch, false);
+                    int Total_number_of_transaction_documents = GetTotalnumberoftransactiondocuments(reportCheckLogic, DateOfIssue, Batch);
+                    int Header_data_statistics_amount = GetHeaderdatastatisticsamount(reportCheckLogic, DateOfIssue, Batch);
+                    int Total_number_of_transactions_out_200 = GetTotalnumberoftransactionsXX(reportCheckLogic, DateOfIssue, Batch, false);
+                    int Header_data_count_exceeds = GetHeaderdatacountexceeds200(reportCheckLogic, DateOfIssue, Batch, false);
                     ballInfomationCollection.Add(ToEntity("报关单总票数", Total_number_of_transaction_documents.ToString("N0"), BallColorEnum.Green, null));
                     ballInfomationCollection.Add(ToEntity("表体数据总笔数", Header_data_statistics_amount.ToString("N0"), BallColorEnum.Green, null));
                     ballInfomationCollection.Add(ToEntity("表头超200条数", Total_number_of_transactions_out_200.ToString("N0"), BallColorEnum.Green, null));
@@ -189,7 +189,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     // This row appears only when the balance procedure actually ran above.
                     if (isBalanceProcessed)
                     {
-                        int Mismatchcountofstoragequantity = GetMismatchcountofstoragequantity(LvZqaTw64qM, DateOfIssue);
+                        int Mismatchcountofstoragequantity = GetMismatchcountofstoragequantity(reportCheckLogic, DateOfIssue);
                         ballInfomationCollection.Add(ToEntity("入库数量不匹配条数", Mismatchcountofstoragequantity.ToString("N0"), BallColorEnum.Green, null));
                     }
                 }
@@ -242,13 +242,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 if (IsExitTask(CancellationTokenNew as CancellationTokenSource)) return;
                 _ballColorEnum = SetBallColor(BallEntity10, BallColorEnum.Green);
                 // DisDataIndex reads yN8qagKdb0b, which Tsqt sets.
-                LvZqaTw64qM.DisDataIndex(yN8qagKdb0b, DateOfIssue, Batch);
+                reportCheckLogic.DisDataIndex(yN8qagKdb0b, DateOfIssue, Batch);
                 decimal Total_amount_Hz = 0, Total_amount_Zp = 0, Total_amount_peration_balance = 0;
                 bool panduanZp = true;
 
                 // All four values are filled through ref. The zero initial values are what show if
                 // the call leaves them untouched.
-                LvZqaTw64qM.GenerateSummaryData(DateOfIssue, Batch, ref Total_amount_Hz,
+                reportCheckLogic.GenerateSummaryData(DateOfIssue, Batch, ref Total_amount_Hz,
                     ref Total_amount_Zp, ref Total_amount_peration_balance, ref panduanZp);
                 // The step runs off the UI thread (it sleeps and polls cancellation), so the bound
                 // progress value is raised by 5 through the dispatcher. Invoke waits until the

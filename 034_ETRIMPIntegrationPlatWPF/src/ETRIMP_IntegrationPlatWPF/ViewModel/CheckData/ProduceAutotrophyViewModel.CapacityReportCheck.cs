@@ -29,7 +29,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 {
                     // DateOfIssue is passed as text and selects the period whose records are
                     // loaded. An empty or null result skips the table.
-                    using (DataSet dsIndex = lR864q4CHtS.Get_kyqshjlb_index(tableName, string.Format("{0}", DateOfIssue)))
+                    using (DataSet dsIndex = reportCheckLogic.Get_kyqshjlb_index(tableName, string.Format("{0}", DateOfIssue)))
                     {
                         if (dsIndex != null && dsIndex.Tables.Count > 0 && dsIndex.Tables[0].Rows.Count > 0)
                         {
@@ -124,10 +124,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                                 foreach (DataRow item in dtn.Rows)
                                 {
                                     // The previous template is passed back in on each row.
-                                    sqlTemplate = lR864q4CHtS.GetCheckSqlTemplate(sqlTemplate);
+                                    sqlTemplate = reportCheckLogic.GetCheckSqlTemplate(sqlTemplate);
                                     // The first column's name and the row's value in that column
                                     // identify the record for the check statement.
-                                    sqlList.Add(lR864q4CHtS.GetCheckByIndexSql(tableName, sqlTemplate, dtn.Columns[0].ColumnName, item[0].ToString()));
+                                    sqlList.Add(reportCheckLogic.GetCheckByIndexSql(tableName, sqlTemplate, dtn.Columns[0].ColumnName, item[0].ToString()));
                                 }
                             }
                         }
@@ -139,7 +139,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 {
                     // All statements run in one call, and the check passes only when that call
                     // reports more than zero.
-                    if (lR864q4CHtS.ExcuteSql(sqlList) > 0)
+                    if (reportCheckLogic.ExcuteSql(sqlList) > 0)
                     {
                         return true;
                     }

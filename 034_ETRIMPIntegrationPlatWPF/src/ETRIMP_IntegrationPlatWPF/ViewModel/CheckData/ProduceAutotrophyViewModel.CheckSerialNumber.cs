@@ -71,7 +71,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                                     break;
                             }
                             // The table may be null or empty, in which case it adds no entries.
-                            DataTable table = (DataTable)lR864q4CHtS.GetInfoToXmlReport(tableName, DateOfIssue, "0000");
+                            DataTable table = (DataTable)reportCheckLogic.GetInfoToXmlReport(tableName, DateOfIssue, "0000");
                             try
                             {
                                 if (table != null && table.Rows.Count > 0)
@@ -189,7 +189,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                                 serialSort = "";
                                 break;
                         }
-                        DataSet invImpSet = lR864q4CHtS.GetInvImpListData(DateOfIssue);
+                        DataSet invImpSet = reportCheckLogic.GetInvImpListData(DateOfIssue);
                         try
                         {
                             if (invImpSet != null && invImpSet.Tables.Count > 0 && invImpSet.Tables[0].Rows.Count > 0)
@@ -209,12 +209,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                                         // every table is numbered independently, and the order of
                                         // GetNextSerialNumber results follows the sorted view
                                         // rather than the stored row order.
-                                        serialNumber = lR864q4CHtS.GetNextSerialNumber(serialNumber);
+                                        serialNumber = reportCheckLogic.GetNextSerialNumber(serialNumber);
                                         // The record is located by the first column of the sorted
                                         // copy, so the row keeps its own key while receiving the
                                         // new number; ToTable keeps the source column order, so
                                         // column 0 here is the same column as in the loaded data.
-                                        sqlList.Add(lR864q4CHtS.GetUpdateSerialNumberSql(tableName, serialNumber, sortedTable.Columns[0].ColumnName, row[0].ToString()));
+                                        sqlList.Add(reportCheckLogic.GetUpdateSerialNumberSql(tableName, serialNumber, sortedTable.Columns[0].ColumnName, row[0].ToString()));
                                     }
                                 }
                                 finally
@@ -232,7 +232,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                             if (invImpSet != null) invImpSet.Dispose();
                         }
                     }
-                    DataSet dataSet = lR864q4CHtS.GetTableData(tableName, "" + DateOfIssue);
+                    DataSet dataSet = reportCheckLogic.GetTableData(tableName, "" + DateOfIssue);
                     try
                     {
                         if (dataSet != null && dataSet.Tables.Count > 0 && dataSet.Tables[0].Rows.Count > 0)
@@ -261,8 +261,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                                 string serialNumber = "";
                                 foreach (DataRow row in sortedTable.Rows)
                                 {
-                                    serialNumber = lR864q4CHtS.GetNextSerialNumber(serialNumber);
-                                    sqlList.Add(lR864q4CHtS.GetUpdateSerialNumberSql(tableName, serialNumber, sortedTable.Columns[0].ColumnName, row[0].ToString()));
+                                    serialNumber = reportCheckLogic.GetNextSerialNumber(serialNumber);
+                                    sqlList.Add(reportCheckLogic.GetUpdateSerialNumberSql(tableName, serialNumber, sortedTable.Columns[0].ColumnName, row[0].ToString()));
                                 }
                             }
                             finally
@@ -282,7 +282,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 {
                     // All update statements are handed over in one call; a count of zero or less
                     // is treated as failure even if some statements were built.
-                    if (lR864q4CHtS.ExcuteSql(sqlList) <= 0)
+                    if (reportCheckLogic.ExcuteSql(sqlList) <= 0)
                     {
                         result = false;
                     }

@@ -45,7 +45,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     return;
                 }
                 // gspz is used both for the fallback query and for the sample-company lookup.
-                string gspz = lR864q4CHtS.GetGspz(UIConstant.Tzzssr, UIConstant.TzzssrXgspz, "SSQ='" + DateOfIssue + "'");
+                string gspz = reportCheckLogic.GetGspz(UIConstant.Tzzssr, UIConstant.TzzssrXgspz, "SSQ='" + DateOfIssue + "'");
                 bool showErrorBB = false;
                 decimal zzsxselj = 0m;
                 decimal zzsbddklj = 0m;
@@ -53,7 +53,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 string note = "";
                 bool yesTaxFee = false;
                 bool hasDataBB = true;// 是否有问题资料
-                using (System.Data.DataSet ds_yb = lR864q4CHtS.GetJD(DateOfIssue, false))
+                using (System.Data.DataSet ds_yb = reportCheckLogic.GetJD(DateOfIssue, false))
                 {
                     if (ds_yb != null && ds_yb.Tables.Count > 0)
                     {
@@ -71,7 +71,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 }
                 // This read runs after the GetJD(DateOfIssue, false) read. When it has a row, its
                 // values replace the ones read above, and only this source supplies the note.
-                using (System.Data.DataSet ds_nb = lR864q4CHtS.GetJD(DateOfIssue, true))
+                using (System.Data.DataSet ds_nb = reportCheckLogic.GetJD(DateOfIssue, true))
                 {
                     if (ds_nb != null && ds_nb.Tables.Count > 0)
                     {
@@ -192,7 +192,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     return;
                 }
                 ////////嘉兴检查  增值税申报表附列资料(一)/增值税纳税申报表附列资料(四)/防重复申报/科目余额表/上期累计额
-                Dictionary<string, decimal> values = lR864q4CHtS.GetTshzbShowCol(DateOfIssue, d_BB701Row1Col2, d_BB701Row1Col4, d_BB701Row3Col2, d_BB701Row3Col4, d_BB701Row3Col5);
+                Dictionary<string, decimal> values = reportCheckLogic.GetTshzbShowCol(DateOfIssue, d_BB701Row1Col2, d_BB701Row1Col4, d_BB701Row3Col2, d_BB701Row3Col4, d_BB701Row3Col5);
                 d_BB701Row1Col2 = values[UIConstant.BB701Row1Col2Str];
                 d_BB701Row1Col4 = values[UIConstant.BB701Row1Col4Str];
                 d_BB701Row3Col2 = values[UIConstant.BB701Row3Col2Str];
@@ -227,7 +227,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 {
                     //云南10026单独检查
                     Action actCheck = null;
-                    int txtNo = lR864q4CHtS.GetPlumberTaxRate(DateOfIssue, DeclareImport.c_YYZZS10026);
+                    int txtNo = reportCheckLogic.GetPlumberTaxRate(DateOfIssue, DeclareImport.c_YYZZS10026);
                     bool isCheckFailed = false;
                     string stringMessage = string.Empty;
                     string checkMark = (string)new OptionXmlCommon().GetValue(UIConstant.ProductRate);
@@ -247,7 +247,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     }
                     else
                     {
-                        int txtNoNo = lR864q4CHtS.GetZeroTaxRate();
+                        int txtNoNo = reportCheckLogic.GetZeroTaxRate();
                         // The check fails when no 10026 rate row exists or when any zero-rate row
                         // exists.
                         if (txtNo < 1 || txtNoNo > 0)
@@ -300,7 +300,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                         if (isHaveZeroTaxRate)
                         {
                             // A result of 0 is treated as the first month of the filing period.
-                            if (lR864q4CHtS.CheckTaxBookAllMonthsExits(DateOfIssue) == 0)
+                            if (reportCheckLogic.CheckTaxBookAllMonthsExits(DateOfIssue) == 0)
                             {
                                 //征期首月
                                 if (UIConstant.C_Zgsbb10026)

@@ -193,7 +193,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 CommonFunctions.WriteExceptionLog(new Exception(string.Format("NSBVAT_UP:kshssqq:{0},kshssqz:{1}", this.DateOfIssue, begtime, ToTime.ToString("yyyy-MM-dd"))), "NsbVatDetail");
                 // The service fills dateSBPC with the request number through the ref parameter. An
                 // empty value or "0" means no request was made, and the method returns false.
-                lR864q4CHtS.NSSBVAT_UP(begtime, ToTime.ToString("yyyy-MM-dd"), out dateSBPC);
+                reportCheckLogic.NSSBVAT_UP(begtime, ToTime.ToString("yyyy-MM-dd"), out dateSBPC);
 
                 if (!string.IsNullOrEmpty(dateSBPC) && dateSBPC != "0")
                 {
@@ -213,7 +213,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                         {
                             // Success means the reply dictionary contains a "SUCCESS" key. Any
                             // other reply, including null, keeps the loop polling.
-                            Dictionary<string, string> json = lR864q4CHtS.NSSBVAT_CX(dateSBPC);
+                            Dictionary<string, string> json = reportCheckLogic.NSSBVAT_CX(dateSBPC);
                             if (json != null && json.Any() && json.ContainsKey("SUCCESS"))
                             {
                                 GetNsstatus = "SUCCESS";
@@ -258,7 +258,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                                 // The download reply is read only from its first entry. A
                                 // "SUCCESS" value holds a JSON array, and only its first object
                                 // supplies uuid and filename.
-                                Dictionary<string, string> XZ = lR864q4CHtS.NSSBVAT_XZ(dateSBPC);
+                                Dictionary<string, string> XZ = reportCheckLogic.NSSBVAT_XZ(dateSBPC);
                                 if (XZ != null && XZ.Count > 0)
                                 {
                                     if (XZ.First().Key == "SUCCESS")

@@ -82,7 +82,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 // A zero declaration over a period that already has declared rows needs explicit
                 // confirmation. Closing the window or answering no cancels the token and no
                 // background step is started.
-                if (isZeroDeclaration && lR864q4CHtS.GetDeclaredDataCount(DateOfIssue) > 0)
+                if (isZeroDeclaration && reportCheckLogic.GetDeclaredDataCount(DateOfIssue) > 0)
                 {
                     WinConfirmDateOfDeclaration confirmWindow = new WinConfirmDateOfDeclaration();
                     confirmWindow.Owner = Application.Current.MainWindow;
@@ -164,7 +164,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         {
             try
             {
-                using (DataSet zlMsbHzbDataSet = lR864q4CHtS.GetZlMsbHzbDataSet(DateOfIssue))
+                using (DataSet zlMsbHzbDataSet = reportCheckLogic.GetZlMsbHzbDataSet(DateOfIssue))
                 {
                     // Only the first row of the first table is checked. A null or empty result
                     // counts as "no record" and checking is allowed.

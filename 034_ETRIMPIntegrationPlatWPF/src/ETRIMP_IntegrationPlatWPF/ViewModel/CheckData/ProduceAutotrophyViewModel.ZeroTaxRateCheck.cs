@@ -147,14 +147,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 // messages.
                 if (_ballColorEnum == BallColorEnum.Green)
                 {
-                    collection.Add(NewBallInformationData("5年以上无操作类企业状态核查正常", !isZeroDeclaration ? GreeSuccess(lR864q4CHtS.CheckTenthBillData(DateOfIssue, "存储系统02").ToString()) : "零申报无数据", BallColorEnum.Green, null));
-                    collection.Add(NewBallInformationData("上月零税率申报（含退税）比对情况正常", !isZeroDeclaration ? GreeSuccess(lR864q4CHtS.CheckTenthBillData(DateOfIssue, "存储系统05").ToString()) : "零申报无数据", BallColorEnum.Green, null));
-                    collection.Add(NewBallInformationData("零税率进销差异检查正常", !isZeroDeclaration ? GreeSuccess(lR864q4CHtS.CheckTenthBillData(DateOfIssue, "存储系统06").ToString()) : "零申报无数据", BallColorEnum.Green, null));
-                    collection.Add(NewBallInformationData("零税率清单核注正常", !isZeroDeclaration ? GreeSuccess(lR864q4CHtS.CheckTenthBillData(DateOfIssue, "存储系统07").ToString()) : "零申报无数据", BallColorEnum.Green, null));
-                    collection.Add(NewBallInformationData("异常零税申报单证检查正常", !isZeroDeclaration ? GreeSuccess(lR864q4CHtS.CheckTenthBillData(DateOfIssue, "存储系统08").ToString()) : "零申报无数据", BallColorEnum.Green, null));
-                    collection.Add(NewBallInformationData("批量零税率总份数比对正常", !isZeroDeclaration ? GreeSuccess(lR864q4CHtS.CheckTenthBillData(DateOfIssue, "存储系统09").ToString()) : "零申报无数据", BallColorEnum.Green, null));
-                    collection.Add(NewBallInformationData("批量零税率进销差异检查正常", !isZeroDeclaration ? GreeSuccess(lR864q4CHtS.CheckTenthBillData(DateOfIssue, "存储系统03").ToString()) : "零申报无数据", BallColorEnum.Green, null));
-                    collection.Add(NewBallInformationData("批量零税率免税店情况检查正常", !isZeroDeclaration ? GreeSuccess(lR864q4CHtS.CheckTenthBillData(DateOfIssue, "存储系统04").ToString()) : "零申报无数据", BallColorEnum.Green, null));
+                    collection.Add(NewBallInformationData("5年以上无操作类企业状态核查正常", !isZeroDeclaration ? GreeSuccess(reportCheckLogic.CheckTenthBillData(DateOfIssue, "存储系统02").ToString()) : "零申报无数据", BallColorEnum.Green, null));
+                    collection.Add(NewBallInformationData("上月零税率申报（含退税）比对情况正常", !isZeroDeclaration ? GreeSuccess(reportCheckLogic.CheckTenthBillData(DateOfIssue, "存储系统05").ToString()) : "零申报无数据", BallColorEnum.Green, null));
+                    collection.Add(NewBallInformationData("零税率进销差异检查正常", !isZeroDeclaration ? GreeSuccess(reportCheckLogic.CheckTenthBillData(DateOfIssue, "存储系统06").ToString()) : "零申报无数据", BallColorEnum.Green, null));
+                    collection.Add(NewBallInformationData("零税率清单核注正常", !isZeroDeclaration ? GreeSuccess(reportCheckLogic.CheckTenthBillData(DateOfIssue, "存储系统07").ToString()) : "零申报无数据", BallColorEnum.Green, null));
+                    collection.Add(NewBallInformationData("异常零税申报单证检查正常", !isZeroDeclaration ? GreeSuccess(reportCheckLogic.CheckTenthBillData(DateOfIssue, "存储系统08").ToString()) : "零申报无数据", BallColorEnum.Green, null));
+                    collection.Add(NewBallInformationData("批量零税率总份数比对正常", !isZeroDeclaration ? GreeSuccess(reportCheckLogic.CheckTenthBillData(DateOfIssue, "存储系统09").ToString()) : "零申报无数据", BallColorEnum.Green, null));
+                    collection.Add(NewBallInformationData("批量零税率进销差异检查正常", !isZeroDeclaration ? GreeSuccess(reportCheckLogic.CheckTenthBillData(DateOfIssue, "存储系统03").ToString()) : "零申报无数据", BallColorEnum.Green, null));
+                    collection.Add(NewBallInformationData("批量零税率免税店情况检查正常", !isZeroDeclaration ? GreeSuccess(reportCheckLogic.CheckTenthBillData(DateOfIssue, "存储系统04").ToString()) : "零申报无数据", BallColorEnum.Green, null));
                     // The free-field check runs only when a CO04 control entry exists. If several
                     // exist, only the first one's dates are used.
                     if (ETRIMP_Common.GlobalSystemParam.SysinfKZList != null && ETRIMP_Common.GlobalSystemParam.SysinfKZList.Where(k => k.ControlTypeCode == "CO04").Count() > 0)
@@ -165,17 +165,17 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                         // The parameter text chains named values and ends with "END". Its shape is
                         // "@DateOfIssue" plus the issue date, "@TD" plus the start, and "@TD1"
                         // plus the end, with both ends as yyyy-MM-dd.
-                        List<SerialNumberToRepeatEntity> listTen = new List<SerialNumberToRepeatEntity>(lR864q4CHtS.QueryFieldTable<SerialNumberToRepeatEntity>("存储系统02", "SelectDeclareTen", "@DateOfIssue" + DateOfIssue + "@TD" + start.ToString("yyyy-MM-dd") + "@TD1" + end.ToString("yyyy-MM-dd") + "END"));
+                        List<SerialNumberToRepeatEntity> listTen = new List<SerialNumberToRepeatEntity>(reportCheckLogic.QueryFieldTable<SerialNumberToRepeatEntity>("存储系统02", "SelectDeclareTen", "@DateOfIssue" + DateOfIssue + "@TD" + start.ToString("yyyy-MM-dd") + "@TD1" + end.ToString("yyyy-MM-dd") + "END"));
                         if (listTen != null && listTen.Count() > 0)
                         {
                             A = listTen.Count();
                         }
-                        List<SerialNumberToRepeatEntity> listTenMore = new List<SerialNumberToRepeatEntity>(lR864q4CHtS.QueryFieldTable<SerialNumberToRepeatEntity>("存储系统08", "SelectDeclareTenMore", "@DateOfIssue" + DateOfIssue + "@TD" + start.ToString("yyyy-MM-dd") + "@TD1" + end.ToString("yyyy-MM-dd") + "END"));
+                        List<SerialNumberToRepeatEntity> listTenMore = new List<SerialNumberToRepeatEntity>(reportCheckLogic.QueryFieldTable<SerialNumberToRepeatEntity>("存储系统08", "SelectDeclareTenMore", "@DateOfIssue" + DateOfIssue + "@TD" + start.ToString("yyyy-MM-dd") + "@TD1" + end.ToString("yyyy-MM-dd") + "END"));
                         if (listTenMore != null && listTenMore.Count() > 0)
                         {
                             B = listTenMore.Count();
                         }
-                        List<SerialNumberToRepeatEntity> listBILL = new List<SerialNumberToRepeatEntity>(lR864q4CHtS.QueryFieldTable<SerialNumberToRepeatEntity>("存储系统03", "SelectDeclareTenMore", "@DateOfIssue" + DateOfIssue + "@TD" + start.ToString("yyyy-MM-dd") + "@TD1" + end.ToString("yyyy-MM-dd") + "END"));
+                        List<SerialNumberToRepeatEntity> listBILL = new List<SerialNumberToRepeatEntity>(reportCheckLogic.QueryFieldTable<SerialNumberToRepeatEntity>("存储系统03", "SelectDeclareTenMore", "@DateOfIssue" + DateOfIssue + "@TD" + start.ToString("yyyy-MM-dd") + "@TD1" + end.ToString("yyyy-MM-dd") + "END"));
                         if (listBILL != null && listBILL.Count() > 0)
                         {
                             C = listBILL.Count();
