@@ -45,7 +45,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         private Action MsgAction;
         private Action ReturnAction;
         private Action EnterpriseInformationAction;
-        private LocalhostServiceHost Fc26La1sCH8;
+        private LocalhostServiceHost _serviceHost;
         private ThreadStart q8l6OpoT3t4;
         private Visibility _framVisibility2;
         private bool _showMsg;
@@ -155,9 +155,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// <summary>
         /// The local WCF service is started once per main window.
         /// </summary>
-        private bool A0K1sr4nnftRAyx5nSE2()
+        private bool IsServiceHostMissing()
         {
-            return Fc26La1sCH8 == null;
+            return _serviceHost == null;
         }
 
         private static string HiddenString(int id)
@@ -339,7 +339,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             SetIsETaxDeclare(processing, value);
         }
 
-        private static void F0pyBC4nFcusEWM362IB(CEFManger manager)
+        private static void InitCefManager(CEFManger manager)
         {
             InitCef(manager);
         }
@@ -508,7 +508,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// </summary>
         public bool IsServiceStarted
         {
-            get { return Fc26La1sCH8 != null && Fc26La1sCH8.State == CommunicationState.Opened; }
+            get { return _serviceHost != null && _serviceHost.State == CommunicationState.Opened; }
         }
 
         /// <summary>

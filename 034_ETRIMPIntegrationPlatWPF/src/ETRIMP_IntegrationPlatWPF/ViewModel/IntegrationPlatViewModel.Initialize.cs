@@ -188,9 +188,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
             // The local WCF service is started only when this condition holds, right after the CEF
             // manager is set up.
-            if (A0K1sr4nnftRAyx5nSE2())
+            if (IsServiceHostMissing())
             {
-                F0pyBC4nFcusEWM362IB(CEFManger.Instance);
+                InitCefManager(CEFManger.Instance);
                 //wcf服务的启动
                 this.WCFServiceStart();
             }
@@ -225,9 +225,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             {
                 // 第一个参数，我们创建服务的实例
                 LocalhostInterfaceService serviceInstance = new LocalhostInterfaceService();
-                Fc26La1sCH8 = new LocalhostServiceHost(serviceInstance);
+                _serviceHost = new LocalhostServiceHost(serviceInstance);
 
-                ServiceEndpointCollection seCol = Fc26La1sCH8.Description.Endpoints;
+                ServiceEndpointCollection seCol = _serviceHost.Description.Endpoints;
 
                 //从配置文件中移除未使用的EndPoint
                 List<int> _wrongStarted = new List<int>();
@@ -264,9 +264,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         // A host that has already opened is never opened a second time. The break
                         // is inside this branch, so if the host is already open, the loop goes on
                         // to the next index.
-                        if (Fc26La1sCH8.State != CommunicationState.Opened)
+                        if (_serviceHost.State != CommunicationState.Opened)
                         {
-                            Fc26La1sCH8.Open();
+                            _serviceHost.Open();
                             break;
                         }
                     }
@@ -278,8 +278,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         // endpoint list.
                         _wrongStarted.Add(i);
                         //重新创建一个host实例以避免“xxxHostServiceHost” 无效。状态必须为已创建的错误
-                        Fc26La1sCH8 = new LocalhostServiceHost(serviceInstance);
-                        seCol = Fc26La1sCH8.Description.Endpoints;
+                        _serviceHost = new LocalhostServiceHost(serviceInstance);
+                        seCol = _serviceHost.Description.Endpoints;
 
                         // The failed indexes are removed in the order they were added, which is
                         // highest first. Removing them in that order keeps the remaining recorded

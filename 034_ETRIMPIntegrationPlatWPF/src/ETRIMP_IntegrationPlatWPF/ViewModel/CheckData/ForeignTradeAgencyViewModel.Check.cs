@@ -31,7 +31,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// 升级单证: the duplicate-entry check of ball 2 runs and ball 4 reads the upgraded purchase-invoice list when set;
         /// nothing sets it, so it stays off.
         /// </summary>
-        private bool sDR6oe8HYKf;
+        private bool _useUpgradedDocuments;
 
         /// <summary>
         /// The hub's check start (IntegrationPlatViewModel.QuickDeclarationAndPorts/.Commands/.RapidDeclareAndPrint: LoadData, Reload, Redetect): the base's state and data,
@@ -105,8 +105,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         private bool _purchaseInvoiceCheckFailed;
 
         /// <summary>分解表数量 / 料件数量 of ball 5 (LedgerMatch_new)</summary>
-        private int g9i6oVh3JFW;
-        private int lBL6oYkl4qV;
+        private int _exportFenjiebiaoCount;
+        private int _purchaseLiaojianCount;
 
         /// <summary>One line of a ball's result list (piece .InvoiceChecks's name for AddBallInformation).</summary>
         private BallInformationDataBase GetBallInformationData(string caption, string content, BallColorEnum color)

@@ -122,7 +122,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
                 // The flag picks which purchase-invoice query runs; neither query takes the issue
                 // date or batch.
-                if (sDR6oe8HYKf == true)
+                if (_useUpgradedDocuments == true)
                 {
                     Cx16o2sBY1g = new ObservableCollection<Ledger>(
                             this.reportCheckLogic.QueryPurchaseInvoiceList<Ledger>());
@@ -270,11 +270,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 // other value, including null, is left out.
                 IEnumerable<PurchaseDetailDeclarationEntity> v_PurchaseLiaojian = v_Tsjhs.Where(x => x.GUNO == "1115" || x.GUNO == "1111" || x.GUNO == "1119" || x.GUNO == "1313");
 
-                g9i6oVh3JFW = v_ExportFenjiebiao.Count();
-                lBL6oYkl4qV = v_PurchaseLiaojian.Count();
+                _exportFenjiebiaoCount = v_ExportFenjiebiao.Count();
+                _purchaseLiaojianCount = v_PurchaseLiaojian.Count();
 
-                v_BallData.Add(GetBallInformationData("分解表数量", g9i6oVh3JFW + "条", BallColorEnum.Green));
-                v_BallData.Add(GetBallInformationData("料件数量", lBL6oYkl4qV + "条", BallColorEnum.Green));
+                v_BallData.Add(GetBallInformationData("分解表数量", _exportFenjiebiaoCount + "条", BallColorEnum.Green));
+                v_BallData.Add(GetBallInformationData("料件数量", _purchaseLiaojianCount + "条", BallColorEnum.Green));
 
                 // The item list is bound only on success; after an exception the ball keeps its
                 // previous items.

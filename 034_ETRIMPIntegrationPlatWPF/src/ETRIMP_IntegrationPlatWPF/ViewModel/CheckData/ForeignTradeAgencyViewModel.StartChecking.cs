@@ -283,7 +283,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 // The duplicate-entry check runs only when this flag is set. Any duplicate ledger
                 // row turns the stage red, and the stage returns. The finally block still
                 // publishes the items.
-                if (sDR6oe8HYKf == true)
+                if (_useUpgradedDocuments == true)
                 {
                     Cx16o2sBY1g = new ObservableCollection<Ledger>(reportCheckLogic.QueryLedgerNo<Ledger>(1));
                     int sbIsDclcheck = Cx16o2sBY1g.Count;

@@ -220,8 +220,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
                 //判断是否取消
                 if (CancellationTokenNew.Token.IsCancellationRequested) return;
-                // The unmatched-code check only runs when g9i6oVh3JFW is positive.
-                if (g9i6oVh3JFW > 0)
+                // The unmatched-code check only runs when _exportFenjiebiaoCount is positive.
+                if (_exportFenjiebiaoCount > 0)
                 {
                     List<ExportDetailDeclarationEntity> allplist = reportCheckLogic.SelectNotInCmdyCmcode_WM_WZF(
                         DateOfIssue, Batch);
