@@ -44,7 +44,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
                 if (GlobalSystemParam.TheAreaCode == "SHANGHAI")
                 {
-                    BZWAaGxgka.Clear();
+                    declaredExportDetails.Clear();
                     DataSet ds = (DataSet)LICSzjNSqt.ReadInAuditingFeedbackKC();
                     decimal totalNum = 0.00M;
                     // Only the first row of the first table is read; a null DataSet leaves the
@@ -52,14 +52,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     if (ds != null) totalNum = Convert.ToDecimal(ds.Tables[0].Rows[0]["AMEND_VALUE"].ToString());
 
                     //读取单证申报数据
-                    BZWAaGxgka = new ObservableCollection<ExportDetailDeclarationEntity>(LICSzjNSqt.SelectYsbExportCollection<ExportDetailDeclarationEntity>());
+                    declaredExportDetails = new ObservableCollection<ExportDetailDeclarationEntity>(LICSzjNSqt.SelectYsbExportCollection<ExportDetailDeclarationEntity>());
 
                     //无需修改的记录
                     ObservableCollection<shyd_fk> optionCollection = new ObservableCollection<shyd_fk>();
                     //需要修改的记录
                     ObservableCollection<shyd_fk> exportFeedBack = new ObservableCollection<shyd_fk>();
 
-                    if (BZWAaGxgka.Count > 0)
+                    if (declaredExportDetails.Count > 0)
                     {
                         //遍历货品减单清单（预审修改确认后为修改之前的预申报记录）
                         foreach (shyd_fk item in feedbackList)
@@ -69,7 +69,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                             // Feedback rows are matched to declaration records by goods name; an
                             // empty match list or a single match sends the row to the no-change
                             // collection.
-                            List<ExportDetailDeclarationEntity> tempList = BZWAaGxgka.Where(b => b.chinesename == cmcode).ToList();
+                            List<ExportDetailDeclarationEntity> tempList = declaredExportDetails.Where(b => b.chinesename == cmcode).ToList();
 
                             //遍历该库存对应的预申报记录
                             if (tempList.Count > 1)

@@ -28,10 +28,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         private string qksmText;
         private bool isSecuessReadInFlyoutPanel;
         private bool isZsFeedBackOpenFlyoutPanel;
-        private bool MITAeIBGC5;
+        private bool isAllSelected;
         private bool waitImg;
         private Dictionary<string, shyd_fk> selectedDC = new Dictionary<string, shyd_fk>();
-        private int m0LAIouhdh;
+        private int tabSelectedIndex;
 
         /// <summary>true under the Note declaration system (ReadAuditDataList sets it)</summary>
         private bool isNoteDeclarationSystem;
@@ -42,7 +42,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// <summary>the whole feedback list last read, which the query filters</summary>
         private ObservableCollection<shyd_fk> allFeedbackList;
         /// <summary>the declared export documents the Shanghai pre-audit feedback is matched against</summary>
-        private ObservableCollection<DetailEntities.WM.ExportDetailDeclarationEntity> BZWAaGxgka = new ObservableCollection<DetailEntities.WM.ExportDetailDeclarationEntity>();
+        private ObservableCollection<DetailEntities.WM.ExportDetailDeclarationEntity> declaredExportDetails = new ObservableCollection<DetailEntities.WM.ExportDetailDeclarationEntity>();
 
         private void NotifyPropertyChanged(string propertyName)
         {

@@ -112,7 +112,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         lEmS2F0Ulc(LICSzjNSqt.GetSCCountDataSet());
                     }
 
-                    if (zDVAC1Bxjq)
+                    if (showResultAfterRead)
                     {
                         IsSecuessReadInFlyoutPanel = true;
                     }
@@ -203,7 +203,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     {
                         new OptionXMLManager().ChangeStateTOauditOK(true, "");
                     }
-                    if (zDVAC1Bxjq)
+                    if (showResultAfterRead)
                     {
                         if (isNoteDeclarationSystem)
                         {

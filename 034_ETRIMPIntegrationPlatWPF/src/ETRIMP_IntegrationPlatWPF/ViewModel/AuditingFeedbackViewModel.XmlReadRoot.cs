@@ -30,7 +30,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// <summary>the result's tables as read</summary>
         private DataSet resultDataSet = new DataSet();
         /// <summary>whether the result is shown after the read</summary>
-        private bool zDVAC1Bxjq;
+        private bool showResultAfterRead;
         /// <summary>the window the result is shown over</summary>
         private Window ownerWindow;
 

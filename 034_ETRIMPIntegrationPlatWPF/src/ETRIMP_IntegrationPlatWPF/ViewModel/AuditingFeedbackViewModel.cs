@@ -172,11 +172,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             get
             {
-                return MITAeIBGC5;
+                return isAllSelected;
             }
             set
             {
-                this.MITAeIBGC5 = value;
+                this.isAllSelected = value;
                 this.NotifyPropertyChanged("IsAllSelected");
             }
         }
@@ -205,32 +205,32 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             get
             {
-                return m0LAIouhdh;
+                return tabSelectedIndex;
             }
             set
             {
-                m0LAIouhdh = value;
+                tabSelectedIndex = value;
                 IsAllSelected = false;
                 this.ClearCheckBox();
 
                 // Switching tabs first clears select-all and every checkbox, so a selection never
                 // carries over from one tab to another.
-                if (m0LAIouhdh == 1 && FirVis == Visibility.Collapsed)
+                if (tabSelectedIndex == 1 && FirVis == Visibility.Collapsed)
                 {
                     FeedBackDataSelectItem = ColumnsQksmData[0];
                 }
-                else if (m0LAIouhdh == 2 && SecVis == Visibility.Collapsed)
+                else if (tabSelectedIndex == 2 && SecVis == Visibility.Collapsed)
                 {
                     FeedBackDataSelectItem = ColumnsQksmDataqk2[0];
                 }
 
                 // Both tabs reload through the shared AuditFeedBackViewModel instance, because
                 // they show lists from the same feedback read; tab 0 triggers no reload.
-                if (m0LAIouhdh == 1)
+                if (tabSelectedIndex == 1)
                 {
                     ((AuditFeedBackViewModel)AuditFeedBackViewModel.instance).ReadSCAuditingFeedbacK();
                 }
-                else if (m0LAIouhdh == 2)
+                else if (tabSelectedIndex == 2)
                 {
                     ((AuditFeedBackViewModel)AuditFeedBackViewModel.instance).ReadSCAuditingFeedbacK();
                 }

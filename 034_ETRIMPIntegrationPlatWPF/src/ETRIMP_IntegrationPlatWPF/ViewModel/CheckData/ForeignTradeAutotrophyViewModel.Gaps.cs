@@ -47,9 +47,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         private bool hasPurchaseInvoices;
 
         /// <summary>The 汇核验 (HHCBJC) result of the costs step (.QuantityAndExchangeChecks): [0] matched count, [1] list size, [2]/[3] tables.</summary>
-        private List<object> FZbqalpPLXx = new List<object>();
+        private List<object> hhcbjcResult = new List<object>();
 
-        /// <summary>The unmatched key-indicator rows (FZbqalpPLXx[2]) the detail dialog lists.</summary>
+        /// <summary>The unmatched key-indicator rows (hhcbjcResult[2]) the detail dialog lists.</summary>
         private DataTable YPxqavXQixg = new DataTable();
 
         /// <summary>The declaration numbers the export-invoice check (old form) counts invoices for (LedgerCheck fills them).</summary>
@@ -270,7 +270,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
         /// <summary>
         /// 查看详情 of the foreign-exchange-cost step (ball 7; shown while HhcbReadDetailsVisibility is set): the
-        /// 汇核成本 rows above and below the configured bound (FZbqalpPLXx [2]/[3]) in WinQACheckViewDetails, as .PageHandlers's
+        /// 汇核成本 rows above and below the configured bound (hhcbjcResult [2]/[3]) in WinQACheckViewDetails, as .PageHandlers's
         /// CmdQACheckView opens it, with the view model its code reads as DataContext.
         /// </summary>
         public System.Windows.Input.ICommand HhcbReadDetailsCommand
@@ -280,12 +280,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
         private void OpenHhcbReadDetails()
         {
-            if (FZbqalpPLXx == null || FZbqalpPLXx.Count < 4)
+            if (hhcbjcResult == null || hhcbjcResult.Count < 4)
             {
                 return;
             }
             WinQACheckViewModel viewModel = new WinQACheckViewModel();
-            viewModel.hhList = FZbqalpPLXx;
+            viewModel.hhList = hhcbjcResult;
             viewModel.SelectData();
             WinQACheckViewDetails window = new WinQACheckViewDetails();
             window.Owner = System.Windows.Application.Current.MainWindow;

@@ -20,8 +20,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             try
             {
                 IList<ExportDetailDeclarationEntity> Entrys = reportCheckLogic.GetQksmTableData<ExportDetailDeclarationEntity>(DateOfIssue, Batch);//获取企业清单
-                var paList = (FZbqalpPLXx[2] as DataTable).Rows.Count;
-                var ccfxList = (FZbqalpPLXx[3] as DataTable).Rows.Count;
+                var paList = (hhcbjcResult[2] as DataTable).Rows.Count;
+                var ccfxList = (hhcbjcResult[3] as DataTable).Rows.Count;
                 List<ExportDetailDeclarationEntity> ccsbList = new List<ExportDetailDeclarationEntity>();
                 foreach (DataRow item in YPxqavXQixg.Rows)
                 {

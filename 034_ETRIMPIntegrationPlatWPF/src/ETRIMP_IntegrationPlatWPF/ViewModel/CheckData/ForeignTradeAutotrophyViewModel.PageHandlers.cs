@@ -233,7 +233,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     // Owning the dialog by the main window keeps it above that window, and
                     // ShowDialog blocks until it closes.
                     qaCheckViewDetails.Owner = Application.Current.MainWindow;
-                    ((WinQACheckViewModel)qaCheckViewDetails.DataContext).hhList = FZbqalpPLXx;
+                    ((WinQACheckViewModel)qaCheckViewDetails.DataContext).hhList = hhcbjcResult;
                     ((WinQACheckViewModel)qaCheckViewDetails.DataContext).LoadData();
                     qaCheckViewDetails.ShowDialog();
                 }

@@ -195,29 +195,29 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
                 if (CancellationTokenNew.Token.IsCancellationRequested) return;//外汇异常报告，有反射的都需要加上
 
-                FZbqalpPLXx = reportCheckLogic.HHCBJC(DateOfIssue, Batch);//汇核验
+                hhcbjcResult = reportCheckLogic.HHCBJC(DateOfIssue, Batch);//汇核验
 
-                if (FZbqalpPLXx.Any())//匹配出现问题
+                if (hhcbjcResult.Any())//匹配出现问题
                 {
                     if (CancellationTokenNew.Token.IsCancellationRequested) return;//外汇异常报告，有反射的都需要加上
 
                     // The result list is read by position: index 0 is the matched key-indicator
                     // value, 1 is the list size, and 2 and 3 are tables whose row counts give
                     // HGZBQK and HGZBYF.
-                    if (((DataTable)FZbqalpPLXx[2]).Rows.Count > 0)
+                    if (((DataTable)hhcbjcResult[2]).Rows.Count > 0)
                     {
-                        YPxqavXQixg = (DataTable)FZbqalpPLXx[2];
+                        YPxqavXQixg = (DataTable)hhcbjcResult[2];
                     }
                     else
                     {
                         YPxqavXQixg = new DataTable();
                     }
 
-                    int HGZBQKS = ((DataTable)FZbqalpPLXx[2]).Rows.Count;
-                    int HGZBYFC = ((DataTable)FZbqalpPLXx[3]).Rows.Count;
+                    int HGZBQKS = ((DataTable)hhcbjcResult[2]).Rows.Count;
+                    int HGZBYFC = ((DataTable)hhcbjcResult[3]).Rows.Count;
                     var bgddatas = reportCheckLogic.GetQksmTableData<ExportDetailDeclarationEntity>(DateOfIssue, Batch);
                     var r = new List<ExportDetailDeclarationEntity>();
-                    foreach (System.Data.DataRow item in ((DataTable)FZbqalpPLXx[2]).Rows)
+                    foreach (System.Data.DataRow item in ((DataTable)hhcbjcResult[2]).Rows)
                     {
                         if (bgddatas != null && bgddatas.Count != 0)
                         {
@@ -250,9 +250,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                         // The summary items are added only when nothing needs review. When the
                         // review window opens, the ball gets no items from this branch.
                         BallEntity7.ButtonVisibility = Visibility.Collapsed;
-                        data.Add(CreateBallItem("关键指标已匹配", Convert.ToString(FZbqalpPLXx[0]), BallColorEnum.Green));
+                        data.Add(CreateBallItem("关键指标已匹配", Convert.ToString(hhcbjcResult[0]), BallColorEnum.Green));
 
-                        data.Add(CreateBallItem("List Size", Convert.ToString(FZbqalpPLXx[1]), BallColorEnum.Green));
+                        data.Add(CreateBallItem("List Size", Convert.ToString(hhcbjcResult[1]), BallColorEnum.Green));
 
                         data.Add(CreateBallItem("HGZBQK", Convert.ToString(HGZBQKS), BallColorEnum.Green));
                         data.Add(CreateBallItem("HGZBYF", Convert.ToString(HGZBYFC), BallColorEnum.Green));
