@@ -19,7 +19,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     {
         // backing fields of the properties of piece .cs
         private Visibility ysydfkTableVisibility;
-        private Visibility TL9AGAck99;
+        private Visibility bgdVisibility;
         private Visibility qksmPageVisibility;
         private Visibility qksmCommandVisibility;
         private Visibility bJVisibily;

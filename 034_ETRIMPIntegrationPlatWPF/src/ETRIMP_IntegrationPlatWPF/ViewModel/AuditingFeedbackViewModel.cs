@@ -53,11 +53,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             get
             {
-                return TL9AGAck99;
+                return bgdVisibility;
             }
             set
             {
-                this.TL9AGAck99 = value;
+                this.bgdVisibility = value;
                 this.NotifyPropertyChanged("BgdVisibility");
             }
         }

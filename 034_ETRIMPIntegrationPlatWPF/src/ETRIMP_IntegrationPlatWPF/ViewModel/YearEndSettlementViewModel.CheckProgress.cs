@@ -30,7 +30,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             // A fresh source is created for every run, so a run cancelled earlier does not cancel
             // this one. RunCheckTask passes this source's token down through every level of the
             // check tree.
-            b5kwyUrQvq = new CancellationTokenSource();
+            runTokenSource = new CancellationTokenSource();
             foreach (var item in CheckModels)
             {
                 CheckYearEndSettlementExpanderModel expander = (CheckYearEndSettlementExpanderModel)item;
@@ -42,7 +42,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             }
             // The checks run off the UI thread, so every change to a bound property below goes
             // through the dispatcher.
-            Task.Factory.StartNew(new Action(RunCheckTask), b5kwyUrQvq.Token);
+            Task.Factory.StartNew(new Action(RunCheckTask), runTokenSource.Token);
         }
 
         /// <summary>
@@ -130,7 +130,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 if (!String.IsNullOrEmpty(Lu7wjvKtuK))
                 {
                     Application.Current.Dispatcher.Invoke(new Action(StopOnMessage));
-                    b5kwyUrQvq.Cancel();
+                    runTokenSource.Cancel();
                     cancellationToken.ThrowIfCancellationRequested();
                     break;
                 }
@@ -570,7 +570,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             // The progress bar is shown and reset on the UI thread before the first item is
             // checked, so the counters start at zero.
             Application.Current.Dispatcher.Invoke(new Action(ShowProgress), new object[0]);
-            CheckAssemblyThread(CheckModels, null, b5kwyUrQvq.Token);
+            CheckAssemblyThread(CheckModels, null, runTokenSource.Token);
             // The checks may finish before the animation does. Polling every 200 ms until the bar
             // passes 95 lets it catch up before the run is finished on the UI thread. If the bar
             // never reaches 95, this loop never ends.

@@ -21,7 +21,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     public partial class YearEndSettlementViewModel
     {
         /// <summary>the run's token source (the built piece's cancellationTokenSource)</summary>
-        private CancellationTokenSource b5kwyUrQvq
+        private CancellationTokenSource runTokenSource
         {
             get { return cancellationTokenSource; }
             set { cancellationTokenSource = value; }

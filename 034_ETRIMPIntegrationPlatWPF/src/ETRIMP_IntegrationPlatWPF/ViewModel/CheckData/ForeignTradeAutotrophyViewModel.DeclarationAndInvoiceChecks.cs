@@ -247,8 +247,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 ObservableCollection<BallInformationDataBase> ballEntityArray = new ObservableCollection<BallInformationDataBase>();
                 ChangeBallActionAndColor(BallEntity3, ActionEnum.Go, BallColorEnum.Green);
                 System.Threading.Thread.Sleep(1000);
-                // The count is queried with HZtqa1jVFFF converted to a string.
-                int checkdata = reportCheckLogic.QuerExportInvoiceList<Entities.CustomsDeclaration.CustomsDeclarationForExport>(HZtqa1jVFFF.ToString());
+                // The count is queried with invoiceDeclarationNos converted to a string.
+                int checkdata = reportCheckLogic.QuerExportInvoiceList<Entities.CustomsDeclaration.CustomsDeclarationForExport>(invoiceDeclarationNos.ToString());
                 if (CheckDataBase.CancellationToken.IsCancellationRequested) return;
                 // A positive count gives orange rather than red, so it warns but does not stop the
                 // run.

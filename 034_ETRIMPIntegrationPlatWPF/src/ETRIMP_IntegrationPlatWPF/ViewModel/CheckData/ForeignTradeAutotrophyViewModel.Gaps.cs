@@ -53,7 +53,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         private DataTable YPxqavXQixg = new DataTable();
 
         /// <summary>The declaration numbers the export-invoice check (old form) counts invoices for (LedgerCheck fills them).</summary>
-        private StringBuilder HZtqa1jVFFF
+        private StringBuilder invoiceDeclarationNos
         {
             get { return declarationNoBuilder; }
         }
