@@ -21,20 +21,20 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     public partial class CustomerViewModel
     {
         #region 风险统计计数（SearchRiskInfo / UpdateRiskInfo）
-        private int XDN6wAFROZm;   // 涉及客户数
-        private int DG76wMs26Qx;   // 预警客户数
-        private int MCx6w8Ujk08;   // 涉及产品数
-        private int Y0V6waSCWp6;   // 预警产品数
-        private string HrW6wUMyX3r; // 统计说明
+        private int customerCount;   // 涉及客户数
+        private int warningCustomerCount;   // 预警客户数
+        private int productCount;   // 涉及产品数
+        private int warningProductCount;   // 预警产品数
+        private string statisticsText; // 统计说明
         #endregion
 
         #region 侧边栏条件项
         private readonly ListBoxItemClickWPF generalQueryItem = new ListBoxItemClickWPF("generalQuery");
-        private readonly ListBoxItemClickWPF zJw6wc2kt4N = new ListBoxItemClickWPF("Khmc");
-        private readonly ListBoxItemClickWPF d4q6wZHM41T = new ListBoxItemClickWPF("Nsrdjh");
-        private readonly ListBoxItemClickWPF pZ46wNI6gDN = new ListBoxItemClickWPF("Scqy");
-        private readonly ListBoxItemClickWPF RFX6wTKc8YU = new ListBoxItemClickWPF("Sbjg");
-        private readonly ListBoxItemClickWPF QOf6wiRn5vN = new ListBoxItemClickWPF("Khmc");
+        private readonly ListBoxItemClickWPF enterpriseNameItem = new ListBoxItemClickWPF("Khmc");
+        private readonly ListBoxItemClickWPF creditCodeItem = new ListBoxItemClickWPF("Nsrdjh");
+        private readonly ListBoxItemClickWPF manufacturerItem = new ListBoxItemClickWPF("Scqy");
+        private readonly ListBoxItemClickWPF declaringAuthorityItem = new ListBoxItemClickWPF("Sbjg");
+        private readonly ListBoxItemClickWPF customerNameItem = new ListBoxItemClickWPF("Khmc");
 
         /// <summary>条件项显示文字：标题 + 值</summary>
         private static string CreateTextBlockText(string caption, string value)

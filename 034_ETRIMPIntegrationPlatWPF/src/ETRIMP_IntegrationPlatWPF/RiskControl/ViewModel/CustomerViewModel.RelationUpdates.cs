@@ -235,7 +235,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 			// ignored.
 			if (info.IsRisky == "是")
 			{
-				DG76wMs26Qx++;
+				warningCustomerCount++;
 			}
 		}
 
@@ -243,7 +243,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 		{
 			if (info.IsRisky == "是")
 			{
-				Y0V6waSCWp6++;
+				warningProductCount++;
 			}
 		}
 	}

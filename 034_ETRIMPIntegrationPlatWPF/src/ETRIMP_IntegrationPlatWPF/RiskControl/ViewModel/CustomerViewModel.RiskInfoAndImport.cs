@@ -30,10 +30,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             try
             {
                 // These four counters are reset to zero before each edit.
-                XDN6wAFROZm = 0;
-                DG76wMs26Qx = 0;
-                MCx6w8Ujk08 = 0;
-                Y0V6waSCWp6 = 0;
+                customerCount = 0;
+                warningCustomerCount = 0;
+                productCount = 0;
+                warningProductCount = 0;
                 if (SelectedDC == null || SelectedDC.Count() == 0)
                 {
                     ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, WPFWindow.Window_NoSelectDataTip, WPFWindow.ETRIMP_MessageBoxCaption.标准提示信息, ETRIMP_MessageBoxIcon.info, ETRIMP_MessageBoxButtons.ok);

@@ -92,8 +92,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             }
             #endregion
 
-            XDN6wAFROZm = ddList.Count;
-            MCx6w8Ujk08 = productList.Count;
+            customerCount = ddList.Count;
+            productCount = productList.Count;
 
             int pageSize = 100;
 
@@ -181,18 +181,18 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 case "国际货商":
                 case "货物产品":
                 case "企业信息":
-                    HrW6wUMyX3r = string.Format("共涉及产品【<font color='blue'><b>{0}</b></font>】个，涉及预警产品【<font color='blue'><b>{1}</b></font>】个，需重点关注",
-                        MCx6w8Ujk08, Y0V6waSCWp6);
+                    statisticsText = string.Format("共涉及产品【<font color='blue'><b>{0}</b></font>】个，涉及预警产品【<font color='blue'><b>{1}</b></font>】个，需重点关注",
+                        productCount, warningProductCount);
                     break;
                 case "进口报关":
                 case "出口报关":
-                    HrW6wUMyX3r = string.Format("共【<font color='blue'><b>{0}/{1}/{2}/{3}</b></font>】【客户机构|国际货商|国际货商产品|企业国际货商产品】，需重点关注",
-                        XDN6wAFROZm, DG76wMs26Qx, MCx6w8Ujk08, Y0V6waSCWp6);
+                    statisticsText = string.Format("共【<font color='blue'><b>{0}/{1}/{2}/{3}</b></font>】【客户机构|国际货商|国际货商产品|企业国际货商产品】，需重点关注",
+                        customerCount, warningCustomerCount, productCount, warningProductCount);
                     break;
                 case "组织机构":
                 case "客商系统":
-                    HrW6wUMyX3r = string.Format("共【<font color='blue'><b>{0}/{1}/{2}/{3}</b></font>】【客户机构|预警客户|产品|预警产品】，需重点关注",
-                        XDN6wAFROZm, DG76wMs26Qx, MCx6w8Ujk08, Y0V6waSCWp6);
+                    statisticsText = string.Format("共【<font color='blue'><b>{0}/{1}/{2}/{3}</b></font>】【客户机构|预警客户|产品|预警产品】，需重点关注",
+                        customerCount, warningCustomerCount, productCount, warningProductCount);
                     break;
                 default:
                     break;

@@ -114,21 +114,21 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 if (textBlock != null && (string)textBlock.Tag == "企业名称")
                 {
-                    zJw6wc2kt4N.Head = CreateTextBlockText("企业名称:", (string)textBlock.Tag);
+                    enterpriseNameItem.Head = CreateTextBlockText("企业名称:", (string)textBlock.Tag);
                     // The Contains check keeps a chip from being added twice when the same filter
                     // is applied again; only its header text is refreshed.
-                    if (!ListBoxItems.Contains(zJw6wc2kt4N))
+                    if (!ListBoxItems.Contains(enterpriseNameItem))
                     {
-                        ListBoxItems.Add(zJw6wc2kt4N);
+                        ListBoxItems.Add(enterpriseNameItem);
                     }
                 }
 
                 if (!string.IsNullOrEmpty(Nsrdj_no))
                 {
-                    d4q6wZHM41T.Head = CreateTextBlockText("统一社会信用码:", Nsrdj_no);
-                    if (!ListBoxItems.Contains(d4q6wZHM41T))
+                    creditCodeItem.Head = CreateTextBlockText("统一社会信用码:", Nsrdj_no);
+                    if (!ListBoxItems.Contains(creditCodeItem))
                     {
-                        ListBoxItems.Add(d4q6wZHM41T);
+                        ListBoxItems.Add(creditCodeItem);
                     }
                     // The value is cleared after use so the chip is added once per assignment
                     // rather than on every later call.
@@ -141,28 +141,28 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 {
                     if ((string)textBlock.Tag == "生产企业")
                     {
-                        pZ46wNI6gDN.Head = CreateTextBlockText("生产企业:", (string)textBlock.Tag);
-                        if (!ListBoxItems.Contains(pZ46wNI6gDN))
+                        manufacturerItem.Head = CreateTextBlockText("生产企业:", (string)textBlock.Tag);
+                        if (!ListBoxItems.Contains(manufacturerItem))
                         {
-                            ListBoxItems.Add(pZ46wNI6gDN);
+                            ListBoxItems.Add(manufacturerItem);
                         }
                     }
                     else if ((string)textBlock.Tag == "申报机关")
                     {
-                        RFX6wTKc8YU.Head = CreateTextBlockText("申报机关:", (string)textBlock.Tag);
-                        if (!ListBoxItems.Contains(RFX6wTKc8YU))
+                        declaringAuthorityItem.Head = CreateTextBlockText("申报机关:", (string)textBlock.Tag);
+                        if (!ListBoxItems.Contains(declaringAuthorityItem))
                         {
-                            ListBoxItems.Add(RFX6wTKc8YU);
+                            ListBoxItems.Add(declaringAuthorityItem);
                         }
                     }
                 }
 
                 if (!string.IsNullOrEmpty(Name))
                 {
-                    QOf6wiRn5vN.Head = CreateTextBlockText("客户名称:", Name);
-                    if (!ListBoxItems.Contains(QOf6wiRn5vN))
+                    customerNameItem.Head = CreateTextBlockText("客户名称:", Name);
+                    if (!ListBoxItems.Contains(customerNameItem))
                     {
-                        ListBoxItems.Add(QOf6wiRn5vN);
+                        ListBoxItems.Add(customerNameItem);
                     }
                     // Cleared for the same reason, so a later call without a new name adds no
                     // chip.

@@ -24,11 +24,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             get
             {
-                return this.KnMt1L7k4U;
+                return this._declarationsCollectionBgd;
             }
             set
             {
-                KnMt1L7k4U = value;
+                _declarationsCollectionBgd = value;
                 // Raised after assignment so bindings read the new collection.
                 RaisePropertyChanged("DeclarationsCollectionBgd");
             }
@@ -41,11 +41,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             get
             {
-                return this.vMWtBemJao;
+                return this._ishzdAllSelected;
             }
             set
             {
-                vMWtBemJao = value;
+                _ishzdAllSelected = value;
                 RaisePropertyChanged("IshzdAllSelected");
             }
         }
@@ -57,11 +57,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             get
             {
-                return this.IZgtDG7H8g;
+                return this._declarationsCollectionYscHzd;
             }
             set
             {
-                IZgtDG7H8g = value;
+                _declarationsCollectionYscHzd = value;
                 RaisePropertyChanged("DeclarationsCollectionYscHzd");
             }
         }
@@ -70,11 +70,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             get
             {
-                return this.LputE1wTsi;
+                return this._isYscHzdAllSelected;
             }
             set
             {
-                LputE1wTsi = value;
+                _isYscHzdAllSelected = value;
                 RaisePropertyChanged("IsYscHzdAllSelected");
             }
         }
@@ -220,11 +220,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             get
             {
-                return this.FOVtkvLQjS;
+                return this._isyscAllSelected;
             }
             set
             {
-                FOVtkvLQjS = value;
+                _isyscAllSelected = value;
                 RaisePropertyChanged("IsyscAllSelected");
             }
         }

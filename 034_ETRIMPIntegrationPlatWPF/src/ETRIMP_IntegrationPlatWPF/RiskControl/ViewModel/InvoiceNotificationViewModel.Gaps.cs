@@ -20,11 +20,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     /// </summary>
     public partial class InvoiceNotificationViewModel
     {
-        private ObservableCollection<kp_tzd_glxx> KnMt1L7k4U;
-        private bool vMWtBemJao;
-        private ObservableCollection<kp_hzd> IZgtDG7H8g;
-        private bool LputE1wTsi;
-        private bool FOVtkvLQjS;
+        private ObservableCollection<kp_tzd_glxx> _declarationsCollectionBgd;
+        private bool _ishzdAllSelected;
+        private ObservableCollection<kp_hzd> _declarationsCollectionYscHzd;
+        private bool _isYscHzdAllSelected;
+        private bool _isyscAllSelected;
         private readonly ReportHelper nMfRXiYed8 = new ReportHelper();
         private readonly RightPanelMenu _rightPanel = new RightPanelMenu();
         private PagedRefresher _pagedRefresher;

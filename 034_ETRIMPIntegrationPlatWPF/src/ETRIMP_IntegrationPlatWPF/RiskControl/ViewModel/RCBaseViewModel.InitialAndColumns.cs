@@ -33,7 +33,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             // With no header-to-field map there is nothing to adjust, so the method does nothing
             // rather than fail on the indexer.
-            if (bhRcA8AeZV == null)
+            if (_entityColumns == null)
             {
                 return;
             }
@@ -45,63 +45,63 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 // Each assignment indexes the map twice, so the outer key and the inner key must
                 // already exist in the map, or the indexer throws and no later rules in this
                 // branch are applied.
-                bhRcA8AeZV[DecodeString(42862)][DecodeString(37186)] = DecodeString(37208);
-                bhRcA8AeZV[DecodeString(42880)][DecodeString(37186)] = DecodeString(5310);
-                bhRcA8AeZV[DecodeString(42888)][DecodeString(37186)] = DecodeString(37208);
+                _entityColumns[DecodeString(42862)][DecodeString(37186)] = DecodeString(37208);
+                _entityColumns[DecodeString(42880)][DecodeString(37186)] = DecodeString(5310);
+                _entityColumns[DecodeString(42888)][DecodeString(37186)] = DecodeString(37208);
             }
             else if (string.Equals(menuTag, DecodeString(42900)))
             {
-                bhRcA8AeZV[DecodeString(42862)][DecodeString(37186)] = DecodeString(37208);
-                bhRcA8AeZV[DecodeString(42888)][DecodeString(37186)] = DecodeString(37208);
-                bhRcA8AeZV[DecodeString(42914)][DecodeString(37186)] = DecodeString(37208);
-                bhRcA8AeZV[DecodeString(42880)][DecodeString(37186)] = DecodeString(5310);
-                bhRcA8AeZV[DecodeString(42930)][DecodeString(37186)] = DecodeString(5310);
-                bhRcA8AeZV[DecodeString(33614)][DecodeString(37186)] = DecodeString(5310);
+                _entityColumns[DecodeString(42862)][DecodeString(37186)] = DecodeString(37208);
+                _entityColumns[DecodeString(42888)][DecodeString(37186)] = DecodeString(37208);
+                _entityColumns[DecodeString(42914)][DecodeString(37186)] = DecodeString(37208);
+                _entityColumns[DecodeString(42880)][DecodeString(37186)] = DecodeString(5310);
+                _entityColumns[DecodeString(42930)][DecodeString(37186)] = DecodeString(5310);
+                _entityColumns[DecodeString(33614)][DecodeString(37186)] = DecodeString(5310);
             }
             else if (string.Equals(menuTag, DecodeString(42940)))
             {
-                bhRcA8AeZV[DecodeString(42914)][DecodeString(37186)] = DecodeString(37208);
-                bhRcA8AeZV[DecodeString(42880)][DecodeString(37186)] = DecodeString(5310);
-                bhRcA8AeZV[DecodeString(42862)][DecodeString(37186)] = DecodeString(37208);
-                bhRcA8AeZV[DecodeString(42888)][DecodeString(37186)] = DecodeString(37208);
+                _entityColumns[DecodeString(42914)][DecodeString(37186)] = DecodeString(37208);
+                _entityColumns[DecodeString(42880)][DecodeString(37186)] = DecodeString(5310);
+                _entityColumns[DecodeString(42862)][DecodeString(37186)] = DecodeString(37208);
+                _entityColumns[DecodeString(42888)][DecodeString(37186)] = DecodeString(37208);
             }
             else if (string.Equals(entiyName, DecodeString(42958)))
             {
-                bhRcA8AeZV[DecodeString(31610)][DecodeString(37186)] = DecodeString(37208);
-                bhRcA8AeZV[DecodeString(31764)][DecodeString(37186)] = DecodeString(37208);
+                _entityColumns[DecodeString(31610)][DecodeString(37186)] = DecodeString(37208);
+                _entityColumns[DecodeString(31764)][DecodeString(37186)] = DecodeString(37208);
             }
             else if (string.Equals(entiyName, DecodeString(42970)))
             {
-                bhRcA8AeZV[DecodeString(42982)][DecodeString(37186)] = DecodeString(37208);
-                bhRcA8AeZV[DecodeString(33614)][DecodeString(37186)] = DecodeString(37208);
-                bhRcA8AeZV[DecodeString(42930)][DecodeString(37186)] = DecodeString(37208);
-                bhRcA8AeZV[DecodeString(43000)][DecodeString(37186)] = DecodeString(37208);
+                _entityColumns[DecodeString(42982)][DecodeString(37186)] = DecodeString(37208);
+                _entityColumns[DecodeString(33614)][DecodeString(37186)] = DecodeString(37208);
+                _entityColumns[DecodeString(42930)][DecodeString(37186)] = DecodeString(37208);
+                _entityColumns[DecodeString(43000)][DecodeString(37186)] = DecodeString(37208);
             }
             else if (string.Equals(entiyName, DecodeString(43018)))
             {
             }
             else if (string.Equals(entiyName, DecodeString(43030)))
             {
-                bhRcA8AeZV[DecodeString(30912)][DecodeString(37186)] = DecodeString(37774);
-                bhRcA8AeZV[DecodeString(33614)][DecodeString(37186)] = DecodeString(5310);
-                bhRcA8AeZV[DecodeString(42930)][DecodeString(37186)] = DecodeString(5310);
+                _entityColumns[DecodeString(30912)][DecodeString(37186)] = DecodeString(37774);
+                _entityColumns[DecodeString(33614)][DecodeString(37186)] = DecodeString(5310);
+                _entityColumns[DecodeString(42930)][DecodeString(37186)] = DecodeString(5310);
             }
             else if (string.Equals(entiyName, DecodeString(43048)))
             {
-                bhRcA8AeZV[DecodeString(43068)][DecodeString(37186)] = DecodeString(37208);
+                _entityColumns[DecodeString(43068)][DecodeString(37186)] = DecodeString(37208);
             }
             else if (string.Equals(entiyName, DecodeString(43088)))
             {
-                bhRcA8AeZV[DecodeString(43108)][DecodeString(37186)] = DecodeString(37208);
+                _entityColumns[DecodeString(43108)][DecodeString(37186)] = DecodeString(37208);
             }
             else if (string.Equals(entiyName, DecodeString(43126)))
             {
-                bhRcA8AeZV[DecodeString(33614)][DecodeString(37186)] = DecodeString(5310);
-                bhRcA8AeZV[DecodeString(42930)][DecodeString(37186)] = DecodeString(5310);
+                _entityColumns[DecodeString(33614)][DecodeString(37186)] = DecodeString(5310);
+                _entityColumns[DecodeString(42930)][DecodeString(37186)] = DecodeString(5310);
             }
             else if (string.Equals(entiyName, DecodeString(43136)))
             {
-                bhRcA8AeZV[DecodeString(42982)][DecodeString(37186)] = DecodeString(5310);
+                _entityColumns[DecodeString(42982)][DecodeString(37186)] = DecodeString(5310);
             }
         }
 

@@ -18,9 +18,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     public partial class RCBaseViewModel
     {
         /// <summary>实体属性（表名 -> 属性）</summary>
-        private Dictionary<string, Dictionary<string, object>> tSVcS1V4O0;
+        private Dictionary<string, Dictionary<string, object>> _entityXml;
         /// <summary>表头（列名 -> 配置）</summary>
-        private Dictionary<string, Dictionary<string, string>> bhRcA8AeZV;
+        private Dictionary<string, Dictionary<string, string>> _entityColumns;
         /// <summary>加载表头前清空的列映射</summary>
         private Dictionary<string, string> MNqcqP8o7y;
 
@@ -84,17 +84,17 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         }
 
         /// <summary>不在 NotVisibleColNames 中的列</summary>
-        private bool fc1pGlDYj1(KeyValuePair<string, string> column)
+        private bool IsVisibleColumn(KeyValuePair<string, string> column)
         {
             return !NotVisibleColNames.Contains(column.Key);
         }
 
-        private static string zaupoDx4WC(KeyValuePair<string, string> column)
+        private static string GetColumnKey(KeyValuePair<string, string> column)
         {
             return column.Key;
         }
 
-        private static string j99pKoSFsj(KeyValuePair<string, string> column)
+        private static string GetColumnValue(KeyValuePair<string, string> column)
         {
             return column.Value;
         }
@@ -122,9 +122,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             if (!InitDeclarationColumns())
                 return;
-            EntityXml = tSVcS1V4O0;
+            EntityXml = _entityXml;
             LoadDeclarationColumns(AsEntity.GetType().Name);
-            EntityAttribute = bhRcA8AeZV;
+            EntityAttribute = _entityColumns;
         }
 
         /// <summary>查询条件恢复默认：清空条件</summary>
@@ -184,7 +184,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         }
 
         /// <summary>修改当前选中的记录 (a failure is logged, as the page's import and export commands do)</summary>
-        private void A5bppjfdu9(object parentWindow)
+        private void UpdateSelectedRecord(object parentWindow)
         {
             try
             {

@@ -50,7 +50,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     {
       get
       {
-        return new RelayCommand<object>(A5bppjfdu9);
+        return new RelayCommand<object>(UpdateSelectedRecord);
       }
     }
 
@@ -246,7 +246,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     /// <returns></returns>
     private bool InitDeclarationColumns()
     {
-      tSVcS1V4O0 = _bizLogic.GetEntityProperty();
+      _entityXml = _bizLogic.GetEntityProperty();
 
       var dc = _platformLogic.GetEntityProperty((string)HiddenString(42824));
 
@@ -254,16 +254,16 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
       {
         // Entries from _bizLogic win: a key that is also returned by _platformLogic is skipped, so
         // Add never throws on a duplicate key.
-        if (tSVcS1V4O0.Keys.Contains(kvp.Key))
+        if (_entityXml.Keys.Contains(kvp.Key))
         {
           continue;
         }
-        tSVcS1V4O0.Add(kvp.Key, kvp.Value);
+        _entityXml.Add(kvp.Key, kvp.Value);
       }
 
-      // This check runs after tSVcS1V4O0 has already been used above, so a null result from
+      // This check runs after _entityXml has already been used above, so a null result from
       // GetEntityProperty fails there first.
-      return tSVcS1V4O0 != null;
+      return _entityXml != null;
     }
 
     /// <summary>
@@ -312,29 +312,29 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
       }
 
       //根据关联配置获取指定信息化表中的关联字段（表头）
-      bhRcA8AeZV = _bizLogic.GetEntityColums(tSVcS1V4O0, msic);
+      _entityColumns = _bizLogic.GetEntityColums(_entityXml, msic);
 
       // Rows whose flag entry does not match the expected value are skipped. A missing key in a
       // row's inner dictionary throws instead of being skipped.
-      foreach (var columnName in bhRcA8AeZV.Keys)
+      foreach (var columnName in _entityColumns.Keys)
       {
         //只加载需要显示的列
-        if (!string.Equals(bhRcA8AeZV[columnName][(string)HiddenString(37264)], (string)HiddenString(37252)))
+        if (!string.Equals(_entityColumns[columnName][(string)HiddenString(37264)], (string)HiddenString(37252)))
         {
           continue;
         }
 
         // Add throws if two shown columns produce the same key, and entries from earlier loads are
         // never cleared here, so they remain.
-        DeclarationColumns.Add(bhRcA8AeZV[columnName][(string)HiddenString(33646)].ToString(), bhRcA8AeZV[columnName][(string)HiddenString(36660)]);
+        DeclarationColumns.Add(_entityColumns[columnName][(string)HiddenString(33646)].ToString(), _entityColumns[columnName][(string)HiddenString(36660)]);
       }
 
       if (NotVisibleColNames != null)
       {
-        // Filters DeclarationColumns through fc1pGlDYj1 only when NotVisibleColNames is set; the
+        // Filters DeclarationColumns through IsVisibleColumn only when NotVisibleColNames is set; the
         // filtered pairs become a new dictionary, so the old instance is replaced rather than
         // edited.
-        DeclarationColumns = DeclarationColumns.Where(fc1pGlDYj1).ToDictionary(zaupoDx4WC, j99pKoSFsj);
+        DeclarationColumns = DeclarationColumns.Where(IsVisibleColumn).ToDictionary(GetColumnKey, GetColumnValue);
       }
     }
   }

@@ -16,22 +16,22 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             UpperFileds = new string[]{
                "物料编码"
             };
-            QgAox2dia8 = new RiskControlBizLogic();
-            VGWow3WIde = Visibility.Hidden;
-            yI5oFF1dbK = new List<string>();
-            QuTozhQt85 = new StringBuilder();
-            caTKUIXw9a = Visibility.Collapsed;
-            YyoKBHvd5f = new List<RiskInfo>();
-            yI5oFF1dbK.Add("*物料编码");
-            yI5oFF1dbK.Add("*批次号");
-            yI5oFF1dbK.Add("*港口");
-            yI5oFF1dbK.Add("*日期");
-            yI5oFF1dbK.Add("*数量");
-            yI5oFF1dbK.Add("*成交方式");
-            yI5oFF1dbK.Add("*合同号");
-            yI5oFF1dbK.Add("*客户");
-            yI5oFF1dbK.Add("*供货商");
-            yI5oFF1dbK.Add("*贸易类型");
+            _riskControlBiz = new RiskControlBizLogic();
+            _progressBarVisibility = Visibility.Hidden;
+            _templateColumns = new List<string>();
+            _importErrors = new StringBuilder();
+            _importErrowVisibility = Visibility.Collapsed;
+            _riskInfoList = new List<RiskInfo>();
+            _templateColumns.Add("*物料编码");
+            _templateColumns.Add("*批次号");
+            _templateColumns.Add("*港口");
+            _templateColumns.Add("*日期");
+            _templateColumns.Add("*数量");
+            _templateColumns.Add("*成交方式");
+            _templateColumns.Add("*合同号");
+            _templateColumns.Add("*客户");
+            _templateColumns.Add("*供货商");
+            _templateColumns.Add("*贸易类型");
         }
         private void OpenFileDialog()
         {
@@ -76,22 +76,22 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             ProgressBarVisibility = Visibility.Hidden;
             // Any collected error text wins over the row counts: the errors are shown, and the
             // dialog stays open with no corner notice.
-            if (QuTozhQt85.Length > 0)
+            if (_importErrors.Length > 0)
             {
-                ErrowText = QuTozhQt85.ToString();
+                ErrowText = _importErrors.ToString();
                 ImportErrowVisibility = Visibility.Visible;
                 return;
             }
-            // When some rows failed, freK6XFZVf is taken as the total row count, so success is
+            // When some rows failed, _importedRowCount is taken as the total row count, so success is
             // total minus failures, e.g. 120 rows with 5 failed reads as 115 succeeded and 5
             // failed.
-            if (u0qK9nbOfq > 0)
+            if (_failedRowCount > 0)
             {
-                ImportDataRowsMsg = string.Format("共导入成功{0}条数据;失败{1}条数据", freK6XFZVf - u0qK9nbOfq, u0qK9nbOfq);
+                ImportDataRowsMsg = string.Format("共导入成功{0}条数据;失败{1}条数据", _importedRowCount - _failedRowCount, _failedRowCount);
             }
             else
             {
-                ImportDataRowsMsg = string.Format("共导入成功{0}条数据", freK6XFZVf);
+                ImportDataRowsMsg = string.Format("共导入成功{0}条数据", _importedRowCount);
             }
             WinLowerRightMsg win = new WinLowerRightMsg(true);
             ((LowerRightMsgViewModel)win.DataContext).FormTitle = "批量处理完成.";
@@ -107,20 +107,20 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             // The worker and its handlers are created once and reused, so repeated imports never
             // attach the handlers twice.
-            if (i0KoHn6Woi == null)
+            if (_importWorker == null)
             {
-                i0KoHn6Woi = new BackgroundWorker();
-                i0KoHn6Woi.WorkerReportsProgress = true;
-                i0KoHn6Woi.WorkerSupportsCancellation = true;
-                i0KoHn6Woi.DoWork += dataimport_DoWork;
-                i0KoHn6Woi.RunWorkerCompleted += ImportWorker_RunWorkerCompleted;
+                _importWorker = new BackgroundWorker();
+                _importWorker.WorkerReportsProgress = true;
+                _importWorker.WorkerSupportsCancellation = true;
+                _importWorker.DoWork += dataimport_DoWork;
+                _importWorker.RunWorkerCompleted += ImportWorker_RunWorkerCompleted;
             }
             // Errors from a previous run are cleared before starting, so the completion check only
             // sees this run's errors.
-            QuTozhQt85.Clear();
+            _importErrors.Clear();
             ErrowText = string.Empty;
             ImportErrowVisibility = Visibility.Collapsed;
-            i0KoHn6Woi.RunWorkerAsync();
+            _importWorker.RunWorkerAsync();
         }
     }
 }

@@ -7,14 +7,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 	{
 		private void OnDispatch()
 		{
-			Jr2o6aRblX();
+			SelectFile();
 		}
 
 		private void StartImport()
 		{
 			// A second import is ignored while the worker is still busy; an unset worker counts as
 			// idle.
-			if (i0KoHn6Woi != null && i0KoHn6Woi.IsBusy)
+			if (_importWorker != null && _importWorker.IsBusy)
 			{
 				return;
 			}
@@ -48,9 +48,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 
 		private void Cancel(Window window)
 		{
-			if (i0KoHn6Woi != null && i0KoHn6Woi.IsBusy)
+			if (_importWorker != null && _importWorker.IsBusy)
 			{
-				i0KoHn6Woi.CancelAsync();
+				_importWorker.CancelAsync();
 				// Besides cancelling the worker, sets a stop flag so the running import loop can
 				// also see the request.
 				DoWorkStop = true;

@@ -23,50 +23,50 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     public partial class RCDataImportViewModel
     {
         // E .Properties property backing fields
-        private string H4UoWNojBP;
+        private string _entiyName;
         /// <summary>目标表</summary>
-        private string ay7KSD6uu0;
+        private string _targetTable;
         /// <summary>数据来源</summary>
-        private string WsQKqJu7eI;
+        private string _dataSource;
         /// <summary>必填(主键)栏位</summary>
-        private string[] FIPKA8X6HK;
+        private string[] _requiredColumns;
         private string g4bKMTrYXl;
-        private Window wWsK3gFXxD;
-        private bool KTNoCif08h;
-        private Visibility VGWow3WIde;
-        private Visibility OHUoJiw3Nn;
-        private string H1mK8m85Ph;
-        private string IknKalPIui;
-        private Visibility caTKUIXw9a;
-        private bool HrQKpTyPnI;
-        private bool mY4KcVC7CT;
-        private bool Pl5KZg0sbx;
-        private string o54KNbvINY;
+        private Window _thisWindow;
+        private bool _isConver;
+        private Visibility _progressBarVisibility;
+        private Visibility _lbViewVisibility;
+        private string _errowText;
+        private string _filePath;
+        private Visibility _importErrowVisibility;
+        private bool _flyImportResultIsOpen;
+        private bool _flyImportErrowIsOpen;
+        private bool _isDataImportDelete;
+        private string _importDataRowsMsg;
 
         // E .LookupTables cached lookup tables
-        private DataTable FV8KD1XOwk, x7mKE708TW, yJPKkjsLbg, K1gKvkqnKQ, x7dKguIXny, pRZKRHMKFa, kZrKtqfNjK,
-            RHmKLjqas6, BSfKd5dq9C, E1wKO5yCTH, BwqKGljACx, yfrKortjfl, uSRKK6GFEX, qa9Ks0NsAy, aA5Km3nWmi,
-            HmLK7JB8lL, eF3K51X8vf, lECKPMObWA, fL7K0c0Upp, L17KeoHEeR;
+        private DataTable _dtCjfs, _dtxmht, _dtysfs, _dtGbcode, _dtfkfs, _dtHdgs, _dtGxht,
+            _dtHdxy, _dtKhh, _dtYsxy, _dtGhs, _dtGouGhs, _dtWs, _dtGwGhs, _dtGhsYx,
+            _dtGouGxHt, _dtBicod, _dtwtxy, _dtJhfs, _dtBnsh;
 
         // M .ConstructorAndWorker constructor/worker fields
-        private RiskControlBizLogic QgAox2dia8;
+        private RiskControlBizLogic _riskControlBiz;
         /// <summary>导入模板栏位</summary>
-        private List<string> yI5oFF1dbK;
+        private List<string> _templateColumns;
         /// <summary>导入错误信息</summary>
-        private StringBuilder QuTozhQt85;
-        private List<RiskInfo> YyoKBHvd5f;
-        private BackgroundWorker i0KoHn6Woi;
+        private StringBuilder _importErrors;
+        private List<RiskInfo> _riskInfoList;
+        private BackgroundWorker _importWorker;
         /// <summary>失败行数</summary>
-        private int u0qK9nbOfq;
+        private int _failedRowCount;
         /// <summary>导入行数</summary>
-        private int freK6XFZVf;
+        private int _importedRowCount;
 
         /// <summary>E .RiskDataChecks's names of the risk list and the logic object the constructor creates.</summary>
-        private List<RiskInfo> _riskinfos { get { return YyoKBHvd5f; } }
-        private RiskControlBizLogic RiskControlBiz { get { return QgAox2dia8; } }
+        private List<RiskInfo> _riskinfos { get { return _riskInfoList; } }
+        private RiskControlBizLogic RiskControlBiz { get { return _riskControlBiz; } }
 
         /// <summary>选择文件 (M .DispatchAndDialogs OnDispatch)</summary>
-        private void Jr2o6aRblX()
+        private void SelectFile()
         {
             OpenFileDialog();
         }
@@ -96,9 +96,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         /// </summary>
         private void dataimport_DoWork(object sender, DoWorkEventArgs e)
         {
-            freK6XFZVf = 0;
-            u0qK9nbOfq = 0;
-            string table = string.IsNullOrEmpty(ay7KSD6uu0) ? EntiyName : ay7KSD6uu0;
+            _importedRowCount = 0;
+            _failedRowCount = 0;
+            string table = string.IsNullOrEmpty(_targetTable) ? EntiyName : _targetTable;
             DataTable sheet;
             try
             {
@@ -108,15 +108,15 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "RCDataImport");
-                QuTozhQt85.AppendLine("读取导入文件出错：" + ex.Message);
+                _importErrors.AppendLine("读取导入文件出错：" + ex.Message);
                 return;
             }
             if (sheet == null || sheet.Rows.Count == 0)
             {
-                QuTozhQt85.AppendLine("导入文件数据不能为空!");
+                _importErrors.AppendLine("导入文件数据不能为空!");
                 return;
             }
-            List<string> tableCols = QgAox2dia8.GetTableColNames(table);
+            List<string> tableCols = _riskControlBiz.GetTableColNames(table);
             Dictionary<DataColumn, string> map = new Dictionary<DataColumn, string>();
             foreach (DataColumn dc in sheet.Columns)
             {
@@ -129,12 +129,12 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             }
             if (map.Count == 0)
             {
-                QuTozhQt85.AppendLine("导入文件的栏位名称与模板不同!");
+                _importErrors.AppendLine("导入文件的栏位名称与模板不同!");
                 return;
             }
             if (IsDataImportDelete)
             {
-                QgAox2dia8.ExecuteSql("DELETE FROM " + table);
+                _riskControlBiz.ExecuteSql("DELETE FROM " + table);
             }
             BackgroundWorker bw = sender as BackgroundWorker;
             foreach (DataRow dr in sheet.Rows)
@@ -158,23 +158,23 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 {
                     continue;
                 }
-                freK6XFZVf++;
-                if (FIPKA8X6HK != null && FIPKA8X6HK.Any(k => !string.IsNullOrEmpty(k) && data.Keys.Any(c => string.Equals(c, k, StringComparison.OrdinalIgnoreCase) && data[c] == null)))
+                _importedRowCount++;
+                if (_requiredColumns != null && _requiredColumns.Any(k => !string.IsNullOrEmpty(k) && data.Keys.Any(c => string.Equals(c, k, StringComparison.OrdinalIgnoreCase) && data[c] == null)))
                 {
-                    u0qK9nbOfq++;
+                    _failedRowCount++;
                     continue;
                 }
                 try
                 {
-                    if (QgAox2dia8.InsertData(data, table) <= 0)
+                    if (_riskControlBiz.InsertData(data, table) <= 0)
                     {
-                        u0qK9nbOfq++;
+                        _failedRowCount++;
                     }
                 }
                 catch (Exception ex)
                 {
                     CommonFunctions.WriteExceptionLog(ex, "RCDataImport");
-                    u0qK9nbOfq++;
+                    _failedRowCount++;
                 }
             }
         }

@@ -18,21 +18,21 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 string condition;
                 // A null field is the only "not loaded" marker. Assigning null through the setter
                 // makes the next read query the business layer again.
-                if (FV8KD1XOwk == null)
+                if (_dtCjfs == null)
                 {
                     condition = "程序加载中，请稍候...";
                     // The call must return a set with at least one table, or this read throws. Any
                     // further tables in the set are dropped. Several properties share this key,
                     // but each one runs its own call and keeps its own result.
-                    FV8KD1XOwk = QgAox2dia8.GetRiskDataImportList(condition).Tables[0];
+                    _dtCjfs = _riskControlBiz.GetRiskDataImportList(condition).Tables[0];
                 }
-                return FV8KD1XOwk;
+                return _dtCjfs;
             }
             // Replaces the cached table without querying. No property-change notification is
             // raised here, so bindings see the new table only when they next read the property.
             set
             {
-                FV8KD1XOwk = value;
+                _dtCjfs = value;
             }
         }
         /// <summary>
@@ -44,17 +44,17 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             get
             {
                 string condition;
-                if (x7mKE708TW == null)
+                if (_dtxmht == null)
                 {
                     condition = "程序加载中，请稍候...";
-                    x7mKE708TW = QgAox2dia8.GetRiskDataImportList(condition).Tables[0];
+                    _dtxmht = _riskControlBiz.GetRiskDataImportList(condition).Tables[0];
                 }
 
-                return x7mKE708TW;
+                return _dtxmht;
             }
             set
             {
-                x7mKE708TW = value;
+                _dtxmht = value;
             }
         }
 
@@ -64,17 +64,17 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 string condition;
 
-                if (yJPKkjsLbg == null)
+                if (_dtysfs == null)
                 {
                     condition = "程序加载中，请稍候...";
-                    yJPKkjsLbg = QgAox2dia8.GetRiskDataImportList(condition).Tables[0];
+                    _dtysfs = _riskControlBiz.GetRiskDataImportList(condition).Tables[0];
                 }
-                return yJPKkjsLbg;
+                return _dtysfs;
             }
 
             set
             {
-                yJPKkjsLbg = value;
+                _dtysfs = value;
             }
         }
 
@@ -84,18 +84,18 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 string condition;
 
-                if (K1gKvkqnKQ == null)
+                if (_dtGbcode == null)
                 {
                     condition = "程序加载中，请稍候...";
-                    K1gKvkqnKQ = QgAox2dia8.GetRiskDataImportList(condition).Tables[0];
+                    _dtGbcode = _riskControlBiz.GetRiskDataImportList(condition).Tables[0];
                 }
 
-                return K1gKvkqnKQ;
+                return _dtGbcode;
             }
 
             set
             {
-                K1gKvkqnKQ = value;
+                _dtGbcode = value;
             }
         }
 
@@ -104,18 +104,18 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             get
             {
                 string condition;
-                if (x7dKguIXny == null)
+                if (_dtfkfs == null)
                 {
                     condition = "程序加载中，请稍候...";
-                    x7dKguIXny = QgAox2dia8.GetRiskDataImportList(condition).Tables[0];
+                    _dtfkfs = _riskControlBiz.GetRiskDataImportList(condition).Tables[0];
                 }
 
-                return x7dKguIXny;
+                return _dtfkfs;
             }
 
             set
             {
-                x7dKguIXny = value;
+                _dtfkfs = value;
             }
         }
 
@@ -125,18 +125,18 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 string condition;
 
-                if (pRZKRHMKFa == null)
+                if (_dtHdgs == null)
                 {
                     condition = "程序加载中，请稍候...";
-                    pRZKRHMKFa = QgAox2dia8.GetRiskDataImportList(condition).Tables[0];
+                    _dtHdgs = _riskControlBiz.GetRiskDataImportList(condition).Tables[0];
                 }
 
-                return pRZKRHMKFa;
+                return _dtHdgs;
             }
 
             set
             {
-                pRZKRHMKFa = value;
+                _dtHdgs = value;
             }
         }
 
@@ -146,18 +146,18 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 string condition;
 
-                if (kZrKtqfNjK == null)
+                if (_dtGxht == null)
                 {
                     condition = "程序加载中，请稍候...";
-                    kZrKtqfNjK = QgAox2dia8.GetRiskDataImportList(condition).Tables[0];
+                    _dtGxht = _riskControlBiz.GetRiskDataImportList(condition).Tables[0];
                 }
 
-                return kZrKtqfNjK;
+                return _dtGxht;
             }
 
             set
             {
-                kZrKtqfNjK = value;
+                _dtGxht = value;
             }
         }
 
@@ -166,17 +166,17 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             get
             {
                 string condition;
-                if (RHmKLjqas6 == null)
+                if (_dtHdxy == null)
                 {
                     condition = "程序加载中，请稍候...";
-                    RHmKLjqas6 = QgAox2dia8.GetRiskDataImportList(condition).Tables[0];
+                    _dtHdxy = _riskControlBiz.GetRiskDataImportList(condition).Tables[0];
                 }
 
-                return RHmKLjqas6;
+                return _dtHdxy;
             }
             set
             {
-                RHmKLjqas6 = value;
+                _dtHdxy = value;
             }
         }
 
@@ -186,17 +186,17 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 string condition;
 
-                if (BSfKd5dq9C == null)
+                if (_dtKhh == null)
                 {
                     condition = "程序加载中，请稍候...";
-                    BSfKd5dq9C = QgAox2dia8.GetRiskDataImportList(condition).Tables[0];
+                    _dtKhh = _riskControlBiz.GetRiskDataImportList(condition).Tables[0];
                 }
-                return BSfKd5dq9C;
+                return _dtKhh;
             }
 
             set
             {
-                BSfKd5dq9C = value;
+                _dtKhh = value;
             }
         }
 
@@ -205,18 +205,18 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             get
             {
                 string condition;
-                if (E1wKO5yCTH == null)
+                if (_dtYsxy == null)
                 {
                     condition = "程序加载中，请稍候...";
-                    E1wKO5yCTH = QgAox2dia8.GetRiskDataImportList(condition).Tables[0];
+                    _dtYsxy = _riskControlBiz.GetRiskDataImportList(condition).Tables[0];
                 }
 
-                return E1wKO5yCTH;
+                return _dtYsxy;
             }
 
             set
             {
-                E1wKO5yCTH = value;
+                _dtYsxy = value;
             }
         }
 
@@ -226,17 +226,17 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 string condition;
 
-                if (BwqKGljACx == null)
+                if (_dtGhs == null)
                 {
                     condition = "程序加载中，请稍候...";
-                    BwqKGljACx = QgAox2dia8.GetRiskDataImportList(condition).Tables[0];
+                    _dtGhs = _riskControlBiz.GetRiskDataImportList(condition).Tables[0];
                 }
-                return BwqKGljACx;
+                return _dtGhs;
             }
 
             set
             {
-                BwqKGljACx = value;
+                _dtGhs = value;
             }
         }
 
@@ -246,18 +246,18 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 string condition;
 
-                if (yfrKortjfl == null)
+                if (_dtGouGhs == null)
                 {
                     condition = "程序加载中，请稍候...";
-                    yfrKortjfl = QgAox2dia8.GetRiskDataImportList(condition).Tables[0];
+                    _dtGouGhs = _riskControlBiz.GetRiskDataImportList(condition).Tables[0];
                 }
 
-                return yfrKortjfl;
+                return _dtGouGhs;
             }
 
             set
             {
-                yfrKortjfl = value;
+                _dtGouGhs = value;
             }
         }
 
@@ -271,7 +271,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             get
             {
                 string condition;
-                if (uSRKK6GFEX == null)
+                if (_dtWs == null)
                 {
                     // Both branches set the same key, so the system type does not change what this
                     // table loads today. A branch must be edited to make the two types differ.
@@ -285,14 +285,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     }
                     // Same rule as the other tables: only the first table of the returned set is
                     // kept, and the read throws if the set has no tables.
-                    uSRKK6GFEX = QgAox2dia8.GetRiskDataImportList(condition).Tables[0];
+                    _dtWs = _riskControlBiz.GetRiskDataImportList(condition).Tables[0];
                 }
-                return uSRKK6GFEX;
+                return _dtWs;
             }
 
             set
             {
-                uSRKK6GFEX = value;
+                _dtWs = value;
             }
         }
 
@@ -302,19 +302,19 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 string condition;
 
-                if (qa9Ks0NsAy == null)
+                if (_dtGwGhs == null)
                 {
                     condition = "程序加载中，请稍候...";
-                    qa9Ks0NsAy = QgAox2dia8.GetRiskDataImportList(condition).Tables[0];
+                    _dtGwGhs = _riskControlBiz.GetRiskDataImportList(condition).Tables[0];
                 }
 
 
-                return qa9Ks0NsAy;
+                return _dtGwGhs;
             }
 
             set
             {
-                qa9Ks0NsAy = value;
+                _dtGwGhs = value;
             }
         }
 
@@ -324,19 +324,19 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 string condition;
 
-                if (aA5Km3nWmi == null)
+                if (_dtGhsYx == null)
                 {
                     condition = "程序加载中，请稍候...";
-                    aA5Km3nWmi = QgAox2dia8.GetRiskDataImportList(condition).Tables[0];
+                    _dtGhsYx = _riskControlBiz.GetRiskDataImportList(condition).Tables[0];
                 }
 
 
-                return aA5Km3nWmi;
+                return _dtGhsYx;
             }
 
             set
             {
-                aA5Km3nWmi = value;
+                _dtGhsYx = value;
             }
         }
 
@@ -346,18 +346,18 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 string condition;
 
-                if (HmLK7JB8lL == null)
+                if (_dtGouGxHt == null)
                 {
                     condition = "程序加载中，请稍候...";
-                    HmLK7JB8lL = QgAox2dia8.GetRiskDataImportList(condition).Tables[0];
+                    _dtGouGxHt = _riskControlBiz.GetRiskDataImportList(condition).Tables[0];
                 }
 
-                return HmLK7JB8lL;
+                return _dtGouGxHt;
             }
 
             set
             {
-                HmLK7JB8lL = value;
+                _dtGouGxHt = value;
             }
         }
 
@@ -367,17 +367,17 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 string condition;
 
-                if (eF3K51X8vf == null)
+                if (_dtBicod == null)
                 {
                     condition = "程序加载中，请稍候...";
-                    eF3K51X8vf = QgAox2dia8.GetRiskDataImportList(condition).Tables[0];
+                    _dtBicod = _riskControlBiz.GetRiskDataImportList(condition).Tables[0];
                 }
-                return eF3K51X8vf;
+                return _dtBicod;
             }
 
             set
             {
-                eF3K51X8vf = value;
+                _dtBicod = value;
             }
         }
 
@@ -391,17 +391,17 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 string condition;
 
-                if (lECKPMObWA == null)
+                if (_dtwtxy == null)
                 {
                     condition = "";
-                    lECKPMObWA = QgAox2dia8.GetRiskDataImportList(condition).Tables[0];
+                    _dtwtxy = _riskControlBiz.GetRiskDataImportList(condition).Tables[0];
                 }
-                return lECKPMObWA;
+                return _dtwtxy;
             }
 
             set
             {
-                lECKPMObWA = value;
+                _dtwtxy = value;
             }
         }
 
@@ -411,17 +411,17 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 string condition;
 
-                if (fL7K0c0Upp == null)
+                if (_dtJhfs == null)
                 {
                     condition = "";
-                    fL7K0c0Upp = QgAox2dia8.GetRiskDataImportList(condition).Tables[0];
+                    _dtJhfs = _riskControlBiz.GetRiskDataImportList(condition).Tables[0];
                 }
-                return fL7K0c0Upp;
+                return _dtJhfs;
             }
 
             set
             {
-                fL7K0c0Upp = value;
+                _dtJhfs = value;
             }
         }
 
@@ -431,17 +431,17 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 string condition;
 
-                if (L17KeoHEeR == null)
+                if (_dtBnsh == null)
                 {
                     condition = "";
-                    L17KeoHEeR = QgAox2dia8.GetRiskDataImportList(condition).Tables[0];
+                    _dtBnsh = _riskControlBiz.GetRiskDataImportList(condition).Tables[0];
                 }
-                return L17KeoHEeR;
+                return _dtBnsh;
             }
 
             set
             {
-                L17KeoHEeR = value;
+                _dtBnsh = value;
             }
         }
     }

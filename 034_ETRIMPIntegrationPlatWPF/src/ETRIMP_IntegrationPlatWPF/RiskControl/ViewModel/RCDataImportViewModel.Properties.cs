@@ -29,14 +29,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             // sets, not in binding updates.
             get
             {
-                return H4UoWNojBP;
+                return _entiyName;
             }
             set
             {
-                H4UoWNojBP = value;
+                _entiyName = value;
                 // The setter stores the new name before anything else, so the getter returns it
                 // even when the chain below leaves the target fields untouched.
-                string entityName = H4UoWNojBP;
+                string entityName = _entiyName;
                 // A null name returns early, keeping the table, source, columns and extra field
                 // from the previous choice; nothing is reset.
                 if (entityName == null)
@@ -44,144 +44,144 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     return;
                 }
 
-                // Each branch sets ay7KSD6uu0, WsQKqJu7eI and FIPKA8X6HK together for one record
+                // Each branch sets _targetTable, _dataSource and _requiredColumns together for one record
                 // type; a name matching no branch leaves all three as they were.
                 if (entityName == DecodeString(43048))
                 {
-                    ay7KSD6uu0 = DecodeString(63432);
-                    WsQKqJu7eI = DecodeString(79598);
-                    FIPKA8X6HK = new string[] { DecodeString(64898) };
+                    _targetTable = DecodeString(63432);
+                    _dataSource = DecodeString(79598);
+                    _requiredColumns = new string[] { DecodeString(64898) };
                     // g4bKMTrYXl is set only in this branch and one other; every other choice
                     // leaves its earlier value, so switching types can carry it over.
                     g4bKMTrYXl = DecodeString(79624);
                 }
                 else if (entityName == DecodeString(79368))
                 {
-                    ay7KSD6uu0 = DecodeString(79650);
-                    WsQKqJu7eI = DecodeString(79674);
-                    FIPKA8X6HK = new string[] { DecodeString(44470), DecodeString(19764) };
+                    _targetTable = DecodeString(79650);
+                    _dataSource = DecodeString(79674);
+                    _requiredColumns = new string[] { DecodeString(44470), DecodeString(19764) };
                 }
                 else if (entityName == DecodeString(79380))
                 {
-                    ay7KSD6uu0 = DecodeString(79694);
-                    WsQKqJu7eI = DecodeString(79714);
-                    FIPKA8X6HK = new string[] { DecodeString(79730) };
+                    _targetTable = DecodeString(79694);
+                    _dataSource = DecodeString(79714);
+                    _requiredColumns = new string[] { DecodeString(79730) };
                 }
                 else if (entityName == DecodeString(79390))
                 {
-                    ay7KSD6uu0 = DecodeString(79740);
-                    WsQKqJu7eI = DecodeString(79760);
-                    FIPKA8X6HK = new string[] { DecodeString(79776) };
+                    _targetTable = DecodeString(79740);
+                    _dataSource = DecodeString(79760);
+                    _requiredColumns = new string[] { DecodeString(79776) };
                 }
                 else if (entityName == DecodeString(79400))
                 {
-                    ay7KSD6uu0 = DecodeString(79786);
-                    WsQKqJu7eI = DecodeString(79812);
-                    FIPKA8X6HK = new string[] { DecodeString(79730) };
+                    _targetTable = DecodeString(79786);
+                    _dataSource = DecodeString(79812);
+                    _requiredColumns = new string[] { DecodeString(79730) };
                 }
                 else if (entityName == DecodeString(79416))
                 {
-                    ay7KSD6uu0 = DecodeString(79834);
-                    WsQKqJu7eI = DecodeString(79856);
-                    FIPKA8X6HK = new string[] { DecodeString(79730) };
+                    _targetTable = DecodeString(79834);
+                    _dataSource = DecodeString(79856);
+                    _requiredColumns = new string[] { DecodeString(79730) };
                 }
                 else if (entityName == DecodeString(79428))
                 {
-                    ay7KSD6uu0 = DecodeString(79874);
-                    WsQKqJu7eI = DecodeString(79896);
-                    FIPKA8X6HK = new string[] { DecodeString(79730) };
+                    _targetTable = DecodeString(79874);
+                    _dataSource = DecodeString(79896);
+                    _requiredColumns = new string[] { DecodeString(79730) };
                 }
                 else if (entityName == DecodeString(79440))
                 {
-                    ay7KSD6uu0 = DecodeString(79914);
-                    WsQKqJu7eI = DecodeString(79936);
-                    FIPKA8X6HK = new string[] { DecodeString(79730) };
+                    _targetTable = DecodeString(79914);
+                    _dataSource = DecodeString(79936);
+                    _requiredColumns = new string[] { DecodeString(79730) };
                 }
                 else if (entityName == DecodeString(79452))
                 {
-                    ay7KSD6uu0 = DecodeString(79954);
-                    WsQKqJu7eI = DecodeString(79976);
-                    FIPKA8X6HK = new string[] { DecodeString(79730) };
+                    _targetTable = DecodeString(79954);
+                    _dataSource = DecodeString(79976);
+                    _requiredColumns = new string[] { DecodeString(79730) };
                 }
                 else if (entityName == DecodeString(43126))
                 {
-                    ay7KSD6uu0 = DecodeString(51800);
-                    WsQKqJu7eI = DecodeString(51820);
+                    _targetTable = DecodeString(51800);
+                    _dataSource = DecodeString(51820);
                     // For this type the expected column depends on MenuName, so MenuName must be
                     // set before EntiyName; changing the menu later does not recompute the
                     // columns.
                     if (this.MenuName == DecodeString(42854) || this.MenuName == DecodeString(42900))
                     {
-                        FIPKA8X6HK = new string[] { DecodeString(79994) };
+                        _requiredColumns = new string[] { DecodeString(79994) };
                     }
                     else
                     {
-                        FIPKA8X6HK = new string[] { DecodeString(30912) };
+                        _requiredColumns = new string[] { DecodeString(30912) };
                     }
                 }
                 else if (entityName == DecodeString(79464))
                 {
-                    ay7KSD6uu0 = DecodeString(80008);
-                    WsQKqJu7eI = DecodeString(80030);
-                    FIPKA8X6HK = new string[] { DecodeString(30912) };
+                    _targetTable = DecodeString(80008);
+                    _dataSource = DecodeString(80030);
+                    _requiredColumns = new string[] { DecodeString(30912) };
                 }
                 else if (entityName == DecodeString(79476))
                 {
-                    ay7KSD6uu0 = DecodeString(80048);
+                    _targetTable = DecodeString(80048);
                     // Several record types share this data source and differ only in target table,
                     // so the source value alone does not identify the type.
-                    WsQKqJu7eI = DecodeString(51820);
-                    FIPKA8X6HK = new string[] { DecodeString(30912) };
+                    _dataSource = DecodeString(51820);
+                    _requiredColumns = new string[] { DecodeString(30912) };
                 }
                 else if (entityName == DecodeString(79494))
                 {
-                    ay7KSD6uu0 = DecodeString(80076);
-                    WsQKqJu7eI = DecodeString(80106);
-                    FIPKA8X6HK = new string[] { DecodeString(30912) };
+                    _targetTable = DecodeString(80076);
+                    _dataSource = DecodeString(80106);
+                    _requiredColumns = new string[] { DecodeString(30912) };
                 }
                 else if (entityName == DecodeString(42958))
                 {
-                    ay7KSD6uu0 = DecodeString(80124);
-                    WsQKqJu7eI = DecodeString(80106);
-                    FIPKA8X6HK = new string[] { DecodeString(80146) };
+                    _targetTable = DecodeString(80124);
+                    _dataSource = DecodeString(80106);
+                    _requiredColumns = new string[] { DecodeString(80146) };
                 }
                 else if (entityName == DecodeString(42970))
                 {
-                    ay7KSD6uu0 = DecodeString(80160);
-                    WsQKqJu7eI = DecodeString(64770);
-                    FIPKA8X6HK = new string[] { DecodeString(80146) };
+                    _targetTable = DecodeString(80160);
+                    _dataSource = DecodeString(64770);
+                    _requiredColumns = new string[] { DecodeString(80146) };
                 }
                 else if (entityName == DecodeString(50086))
                 {
-                    ay7KSD6uu0 = DecodeString(50064);
-                    WsQKqJu7eI = DecodeString(50098);
-                    FIPKA8X6HK = new string[] { DecodeString(41422) };
+                    _targetTable = DecodeString(50064);
+                    _dataSource = DecodeString(50098);
+                    _requiredColumns = new string[] { DecodeString(41422) };
                 }
                 else if (entityName == DecodeString(43018))
                 {
-                    ay7KSD6uu0 = DecodeString(68148);
-                    WsQKqJu7eI = DecodeString(68170);
-                    FIPKA8X6HK = new string[] { DecodeString(42982) };
+                    _targetTable = DecodeString(68148);
+                    _dataSource = DecodeString(68170);
+                    _requiredColumns = new string[] { DecodeString(42982) };
                 }
                 else if (entityName == DecodeString(43088))
                 {
-                    ay7KSD6uu0 = DecodeString(80182);
-                    WsQKqJu7eI = DecodeString(80212);
-                    FIPKA8X6HK = new string[] { DecodeString(80238) };
+                    _targetTable = DecodeString(80182);
+                    _dataSource = DecodeString(80212);
+                    _requiredColumns = new string[] { DecodeString(80238) };
                 }
                 else if (entityName == DecodeString(43030))
                 {
-                    ay7KSD6uu0 = DecodeString(80264);
-                    WsQKqJu7eI = DecodeString(51820);
+                    _targetTable = DecodeString(80264);
+                    _dataSource = DecodeString(51820);
                     // MenuName is dereferenced here, so a null MenuName throws when this type is
                     // chosen; the other menu check uses equality and tolerates null.
                     if (this.MenuName.Contains(DecodeString(42940)))
                     {
-                        FIPKA8X6HK = new string[] { DecodeString(79994) };
+                        _requiredColumns = new string[] { DecodeString(79994) };
                     }
                     else
                     {
-                        FIPKA8X6HK = new string[] { DecodeString(30912) };
+                        _requiredColumns = new string[] { DecodeString(30912) };
                     }
                 }
                 else if (entityName == DecodeString(43136))
@@ -193,50 +193,50 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     {
                         return;// 税环境下不可执行该操作
                     }
-                    ay7KSD6uu0 = DecodeString(67478);
-                    WsQKqJu7eI = DecodeString(67678);
-                    FIPKA8X6HK = new string[] { DecodeString(65346) };
+                    _targetTable = DecodeString(67478);
+                    _dataSource = DecodeString(67678);
+                    _requiredColumns = new string[] { DecodeString(65346) };
                 }
                 else if (entityName == DecodeString(79514))
                 {
                     // The order of assignments here differs from the other branches but has no
                     // effect, since each is an independent field write.
-                    FIPKA8X6HK = new string[] { DecodeString(42982) };
-                    ay7KSD6uu0 = DecodeString(68506);
-                    WsQKqJu7eI = DecodeString(68170);
+                    _requiredColumns = new string[] { DecodeString(42982) };
+                    _targetTable = DecodeString(68506);
+                    _dataSource = DecodeString(68170);
                 }
                 else if (entityName == DecodeString(79534))
                 {
-                    ay7KSD6uu0 = DecodeString(80292);
-                    WsQKqJu7eI = DecodeString(51820);
-                    FIPKA8X6HK = new string[] { DecodeString(30912) };
+                    _targetTable = DecodeString(80292);
+                    _dataSource = DecodeString(51820);
+                    _requiredColumns = new string[] { DecodeString(30912) };
                 }
                 else if (entityName == DecodeString(79560))
                 {
-                    ay7KSD6uu0 = DecodeString(80328);
-                    WsQKqJu7eI = DecodeString(80212);
-                    // An empty array, not null, is assigned here, so code reading FIPKA8X6HK sees
+                    _targetTable = DecodeString(80328);
+                    _dataSource = DecodeString(80212);
+                    // An empty array, not null, is assigned here, so code reading _requiredColumns sees
                     // zero expected columns for this type.
-                    FIPKA8X6HK = new string[0];
+                    _requiredColumns = new string[0];
                     g4bKMTrYXl = DecodeString(80238);
                 }
                 else if (entityName == DecodeString(79586))
                 {
-                    ay7KSD6uu0 = DecodeString(80364);
-                    WsQKqJu7eI = DecodeString(80386);
-                    FIPKA8X6HK = new string[] { DecodeString(80404) };
+                    _targetTable = DecodeString(80364);
+                    _dataSource = DecodeString(80386);
+                    _requiredColumns = new string[] { DecodeString(80404) };
                 }
                 else if (entityName == DecodeString(65086))
                 {
-                    // These two branches set only the table and source; FIPKA8X6HK keeps whatever
+                    // These two branches set only the table and source; _requiredColumns keeps whatever
                     // the previous selection left.
-                    ay7KSD6uu0 = DecodeString(65056);
-                    WsQKqJu7eI = DecodeString(41614);
+                    _targetTable = DecodeString(65056);
+                    _dataSource = DecodeString(41614);
                 }
                 else if (entityName == DecodeString(41594))
                 {
-                    ay7KSD6uu0 = DecodeString(41564);
-                    WsQKqJu7eI = DecodeString(41614);
+                    _targetTable = DecodeString(41564);
+                    _dataSource = DecodeString(41614);
                 }
             }
         }
@@ -249,13 +249,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             get
             {
-                return wWsK3gFXxD;
+                return _thisWindow;
             }
             set
             {
                 // ThisWindow raises no change notification, so bindings to it will not update when
                 // it is reassigned.
-                wWsK3gFXxD = value;
+                _thisWindow = value;
             }
         }
 
@@ -266,11 +266,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             get
             {
-                return KTNoCif08h;
+                return _isConver;
             }
             set
             {
-                KTNoCif08h = value;
+                _isConver = value;
                 // Each setter below raises PropertyChanged with a decoded name, which must match
                 // the property's own name for bindings to refresh.
                 RaisePropertyChanged(DecodeString(80422));
@@ -284,11 +284,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             get
             {
-                return VGWow3WIde;
+                return _progressBarVisibility;
             }
             set
             {
-                VGWow3WIde = value;
+                _progressBarVisibility = value;
                 RaisePropertyChanged(DecodeString(3434));
             }
         }
@@ -300,11 +300,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             get
             {
-                return OHUoJiw3Nn;
+                return _lbViewVisibility;
             }
             set
             {
-                OHUoJiw3Nn = value;
+                _lbViewVisibility = value;
                 RaisePropertyChanged(DecodeString(80442));
             }
         }
@@ -316,11 +316,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             get
             {
-                return H1mK8m85Ph;
+                return _errowText;
             }
             set
             {
-                H1mK8m85Ph = value;
+                _errowText = value;
                 RaisePropertyChanged(DecodeString(72824));
             }
         }
@@ -332,13 +332,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             get
             {
-                return IknKalPIui;
+                return _filePath;
             }
             set
             {
                 // The path is stored as given; no check for null, empty or a missing file is made
                 // here.
-                IknKalPIui = value;
+                _filePath = value;
                 RaisePropertyChanged(DecodeString(1412));
             }
         }
@@ -350,11 +350,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             get
             {
-                return caTKUIXw9a;
+                return _importErrowVisibility;
             }
             set
             {
-                caTKUIXw9a = value;
+                _importErrowVisibility = value;
                 RaisePropertyChanged(DecodeString(80478));
             }
         }
@@ -366,13 +366,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             get
             {
-                return HrQKpTyPnI;
+                return _flyImportResultIsOpen;
             }
             set
             {
                 // Setting this to true opens the import result panel; the error panel has its own
                 // flag, and both may be open at once since neither setter clears the other.
-                HrQKpTyPnI = value;
+                _flyImportResultIsOpen = value;
                 RaisePropertyChanged(DecodeString(80524));
             }
         }
@@ -384,11 +384,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             get
             {
-                return mY4KcVC7CT;
+                return _flyImportErrowIsOpen;
             }
             set
             {
-                mY4KcVC7CT = value;
+                _flyImportErrowIsOpen = value;
                 RaisePropertyChanged(DecodeString(80570));
             }
         }
@@ -400,13 +400,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             get
             {
-                return Pl5KZg0sbx;
+                return _isDataImportDelete;
             }
             set
             {
                 // Only the choice is recorded here; any deletion of existing data happens where
                 // the import runs.
-                Pl5KZg0sbx = value;
+                _isDataImportDelete = value;
                 RaisePropertyChanged(DecodeString(80614));
             }
         }
@@ -418,13 +418,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             get
             {
-                return o54KNbvINY;
+                return _importDataRowsMsg;
             }
             set
             {
                 // The message text is stored as given; any row counts in it are formatted by the
                 // caller.
-                o54KNbvINY = value;
+                _importDataRowsMsg = value;
                 RaisePropertyChanged(DecodeString(80654));
             }
         }

@@ -202,7 +202,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             // Each argument is passed as a quoted literal with single quotes doubled, so a value
             // containing an apostrophe stays inside its literal; null is sent as an empty string.
-            object obj = QgAox2dia8.GetTempTaxHeadCode(string.Format("exec proc_create_pre_implement '{0}','{1}','{2}'",
+            object obj = _riskControlBiz.GetTempTaxHeadCode(string.Format("exec proc_create_pre_implement '{0}','{1}','{2}'",
                 (firstValue ?? string.Empty).Replace("'", "''"),
                 (secondValue ?? string.Empty).Replace("'", "''"),
                 (thirdValue ?? string.Empty).Replace("'", "''")));

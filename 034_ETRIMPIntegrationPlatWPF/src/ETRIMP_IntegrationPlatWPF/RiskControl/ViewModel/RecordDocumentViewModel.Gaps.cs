@@ -17,7 +17,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     public partial class RecordDocumentViewModel
     {
         /// <summary>当前页签（单证表）</summary>
-        private string f026HD4SdQW;
+        private string _selectedPageTag;
 
         #region 命令处理
         private void HandleQuery(TreeViewItem item)
@@ -61,7 +61,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         }
 
         /// <summary>左侧合同列表的条件：合同编号（作参数随条件交给分页查询，008 DataOperationFunctions.WithValues）</summary>
-        private string M8v6xCOKLPD()
+        private string GetXyNoCondition()
         {
             if (string.IsNullOrEmpty(Xy_no))
                 return string.Empty;
@@ -79,7 +79,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             return type.Name;
         }
 
-        private static RiskControlViewModel y0n6xFK7fFT()
+        private static RiskControlViewModel GetRiskControlViewModel()
         {
             return RiskControlViewModel.Instence;
         }
@@ -90,7 +90,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         }
 
         /// <summary>按页签选单证表并查询</summary>
-        private void OFT6xWVyEbS(string tableName)
+        private void SelectTableAndQuery(string tableName)
         {
             _tableName = tableName;
             CheckSCPara(tableName);

@@ -163,7 +163,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 }
             }
             // Runs on every selection, including when the guard above skipped the menu logic.
-            zaGQuGwMwskCl11yrLDN(y0n6xFK7fFT(), item);
+            zaGQuGwMwskCl11yrLDN(GetRiskControlViewModel(), item);
         }
 
         /// <summary>
@@ -226,12 +226,12 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             ClearCheckBox();
 
             //记录当前选中的页面
-            f026HD4SdQW = button.Tag.ToString();
+            _selectedPageTag = button.Tag.ToString();
             // The export button shows only on the page whose tag matches this value. Every other
             // page hides it.
-            BtnExportVisibility = (f026HD4SdQW == StringResources.HiddenStrings.Get(88172)) ? Visibility.Visible : Visibility.Collapsed;
+            BtnExportVisibility = (_selectedPageTag == StringResources.HiddenStrings.Get(88172)) ? Visibility.Visible : Visibility.Collapsed;
 
-            OFT6xWVyEbS(button.Tag.ToString());
+            SelectTableAndQuery(button.Tag.ToString());
         }
 
         private void XmhtSelectionChanged(ExCommandParameter parameter)
@@ -344,7 +344,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 // least one row.
                 XmhtSelectIndex = -1;
                 ObservableCollection<xmht> xmhtList = new ObservableCollection<xmht>(_bizLogic.QueryAndPagingGroupBy<xmht>(StringResources.HiddenStrings.Get(50064),
-                                               M8v6xCOKLPD(), null, PageSizeLeft, PageCurrentLeft,
+                                               GetXyNoCondition(), null, PageSizeLeft, PageCurrentLeft,
                                                out count, null));
                 if (xmhtList != null && xmhtList.Count() > 0)
                 {

@@ -36,7 +36,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             int index;
             // With no selection, or a key absent from fm, no dialog is opened and nothing is
             // thrown.
-            if (f026HD4SdQW == null || !fm.TryGetValue(f026HD4SdQW, out index))
+            if (_selectedPageTag == null || !fm.TryGetValue(_selectedPageTag, out index))
             {
                 return;
             }

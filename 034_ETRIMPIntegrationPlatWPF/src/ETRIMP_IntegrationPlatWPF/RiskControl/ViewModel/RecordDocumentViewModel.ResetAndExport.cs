@@ -99,7 +99,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             // columns from the tag and opens the export dialog.
             if (MenuTag == RecordDocTags.RDT_XMHT)
             {
-                DataExportByHt(f026HD4SdQW, wpfDataExport, selectTable);
+                DataExportByHt(_selectedPageTag, wpfDataExport, selectTable);
             }
             else
             {

@@ -197,12 +197,12 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
         {
             get
             {
-                return ISD6DW67apH;
+                return _declarationColumns;
             }
 
             set
             {
-                ISD6DW67apH = value;
+                _declarationColumns = value;
             }
         }
 
@@ -210,12 +210,12 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
         {
             get
             {
-                return X5Z6DxkhUu7;
+                return _entityXml;
             }
 
             set
             {
-                X5Z6DxkhUu7 = value;
+                _entityXml = value;
             }
         }
 
@@ -223,12 +223,12 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
         {
             get
             {
-                return Pp26DH9WMr2;
+                return _entityAttribute;
             }
 
             set
             {
-                Pp26DH9WMr2 = value;
+                _entityAttribute = value;
             }
         }
 
@@ -236,12 +236,12 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
         {
             get
             {
-                return Ped6DCXMYxr;
+                return _isAllSelected;
             }
 
             set
             {
-                Ped6DCXMYxr = value;
+                _isAllSelected = value;
                 // Raises the change notification even when the value is unchanged.
                 RaisePropertyChanged("IsAllSelected");
             }

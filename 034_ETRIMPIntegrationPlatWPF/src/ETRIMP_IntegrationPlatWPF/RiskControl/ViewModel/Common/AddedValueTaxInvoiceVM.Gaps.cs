@@ -23,24 +23,24 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
     /// </summary>
     public partial class AddedValueTaxInvoiceVM
     {
-        private string uy76DY8Ivun;
-        private string QJB6Dzqqhur;
-        private string woF6E9bT09k;
-        private ETRIMP_IntegrationPlatWPF.RiskControl.Model.AddedValueTaxInvoiceEntity ygX6DXBTUuU;
+        private string _jshjDx;
+        private string _kp_hzd_no;
+        private string _kp_tzd_id;
+        private ETRIMP_IntegrationPlatWPF.RiskControl.Model.AddedValueTaxInvoiceEntity _errorEntity;
         private string YJe6D41PtZ5;
-        private string LLx6Dj4Idd5;
-        private string bV76DyEpUvG;
-        private string fy06DnhYwxt;
+        private string _gf_nsrdj_no;
+        private string _ghsName;
+        private string _ghs_Nsrdj_no;
         private bool AxR6DE4mrkh;
         private bool klR6DkRP23P;
         private bool Aqe6Dvxnvvv;
         private bool DOx6Dg7Q4Tr;
         private bool KYS6DR5BP1M;
         private bool QbS6DtSKP9m;
-        private Dictionary<string, string> ISD6DW67apH;
-        private Dictionary<string, Dictionary<string, object>> X5Z6DxkhUu7;
-        private Dictionary<string, Dictionary<string, string>> Pp26DH9WMr2;
-        private bool Ped6DCXMYxr;
+        private Dictionary<string, string> _declarationColumns;
+        private Dictionary<string, Dictionary<string, object>> _entityXml;
+        private Dictionary<string, Dictionary<string, string>> _entityAttribute;
+        private bool _isAllSelected;
 
         /// <summary>
         /// 保存时提交的开票明细

@@ -19,32 +19,32 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
     {
         public string jshjDx
         {
-            get { return uy76DY8Ivun; }
-            set { uy76DY8Ivun = value; OnPropertyChanged("jshjDx"); }
+            get { return _jshjDx; }
+            set { _jshjDx = value; OnPropertyChanged("jshjDx"); }
         }
 
         public string kp_hzd_no
         {
-            get { return QJB6Dzqqhur; }
+            get { return _kp_hzd_no; }
             // This setter raises no change notification, unlike the name properties, so the view
             // does not refresh when only this value is set.
-            set { QJB6Dzqqhur = value; }
+            set { _kp_hzd_no = value; }
         }
         public string kp_tzd_id
         {
-            get { return woF6E9bT09k; }
+            get { return _kp_tzd_id; }
             // As with kp_hzd_no, setting this value does not notify the view.
-            set { woF6E9bT09k = value; }
+            set { _kp_tzd_id = value; }
         }
         public AddedValueTaxInvoiceEntity ErrorEntity
         {
             get
             {
-                return ygX6DXBTUuU;
+                return _errorEntity;
             }
             set
             {
-                ygX6DXBTUuU = value;
+                _errorEntity = value;
                 OnPropertyChanged("ErrorEntity");
             }
         }
@@ -56,19 +56,19 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
         }
         public string gf_nsrdj_no
         {
-            get { return LLx6Dj4Idd5; }
-            set { LLx6Dj4Idd5 = value; OnPropertyChanged("gf_nsrdj_no"); }
+            get { return _gf_nsrdj_no; }
+            set { _gf_nsrdj_no = value; OnPropertyChanged("gf_nsrdj_no"); }
         }
         public string ghsName
         {
             get
             {
-                return bV76DyEpUvG;
+                return _ghsName;
             }
 
             set
             {
-                bV76DyEpUvG = value;
+                _ghsName = value;
                 OnPropertyChanged("ghsName");
             }
         }
@@ -77,12 +77,12 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
         {
             get
             {
-                return fy06DnhYwxt;
+                return _ghs_Nsrdj_no;
             }
 
             set
             {
-                fy06DnhYwxt = value;
+                _ghs_Nsrdj_no = value;
                 OnPropertyChanged("ghs_Nsrdj_no");
             }
         }
@@ -117,15 +117,15 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
             // The four name and tax-number fields start as empty strings, so their getters never
             // return null before a value is loaded.
             YJe6D41PtZ5 = string.Empty;
-            LLx6Dj4Idd5 = string.Empty;
-            bV76DyEpUvG = string.Empty;
-            fy06DnhYwxt = string.Empty;
+            _gf_nsrdj_no = string.Empty;
+            _ghsName = string.Empty;
+            _ghs_Nsrdj_no = string.Empty;
             _ghsData = new ghs();
             _BottomVisibility = Visibility.Collapsed;
             _BtnModifyVisibility = Visibility.Collapsed;
             _BtnDeleteVisibility = Visibility.Collapsed;
-            ISD6DW67apH = new Dictionary<string, string>();
-            X5Z6DxkhUu7 = new Dictionary<string, Dictionary<string, object>>();
+            _declarationColumns = new Dictionary<string, string>();
+            _entityXml = new Dictionary<string, Dictionary<string, object>>();
 
             // Each view model builds its own RiskControlBizLogic instance, so no business-logic
             // object is shared between screens.
