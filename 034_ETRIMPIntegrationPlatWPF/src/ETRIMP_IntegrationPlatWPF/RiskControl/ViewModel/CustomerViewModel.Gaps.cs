@@ -236,7 +236,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             return RiskControlViewModel.Instence;
         }
 
-        private bool cGS6H2oDWUB()
+        private bool DeleteDataSucceeded()
         {
             return DeleteData() > 0;
         }

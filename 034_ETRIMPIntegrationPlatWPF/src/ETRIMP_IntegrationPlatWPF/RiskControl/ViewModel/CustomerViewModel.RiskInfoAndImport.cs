@@ -90,7 +90,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                             try
                             {
                                 // Synchronous Invoke, so WaitImg is set before the short sleep and
-                                // the cGS6H2oDWUB call that follow.
+                                // the DeleteDataSucceeded call that follow.
                                 Application.Current.Dispatcher.Invoke(new Action(() =>
                                 {
                                     this.WaitImg = true;
@@ -98,7 +98,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                                 System.Threading.Thread.Sleep(80);
                                 // The false result is captured here and reported back inside the
                                 // dispatcher call below, together with clearing WaitImg.
-                                bool flag = cGS6H2oDWUB();
+                                bool flag = DeleteDataSucceeded();
                                 Application.Current.Dispatcher.Invoke(new Action(() =>
                                 {
                                     this.WaitImg = false;

@@ -25,7 +25,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         private ObservableCollection<kp_hzd> _declarationsCollectionYscHzd;
         private bool _isYscHzdAllSelected;
         private bool _isyscAllSelected;
-        private readonly ReportHelper nMfRXiYed8 = new ReportHelper();
+        private readonly ReportHelper _reportHelper = new ReportHelper();
         private readonly RightPanelMenu _rightPanel = new RightPanelMenu();
         private PagedRefresher _pagedRefresher;
 

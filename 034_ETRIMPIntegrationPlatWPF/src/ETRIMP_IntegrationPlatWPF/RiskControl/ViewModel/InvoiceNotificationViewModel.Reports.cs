@@ -82,10 +82,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             ReportParameter p6 = new ReportParameter("p10", DateTime.Now.AddDays(GlobalSystemParam.KpRevortDeadLine).ToString("yyyyMMdd"));
 
             ReportParameter[] param = new ReportParameter[] { p1, p2, p3, p4, p5, p6 };
-            LocalReport localReport = nMfRXiYed8.GetReportObj(@"Report\KpTzdReport.rdlc", ds, dt, param, GlobalSystemParam.CurrentSBVersionType.ToString());
+            LocalReport localReport = _reportHelper.GetReportObj(@"Report\KpTzdReport.rdlc", ds, dt, param, GlobalSystemParam.CurrentSBVersionType.ToString());
             // The output name is the prefix, an underscore, the notice number and a fixed suffix.
             // Two notices with the same number would therefore map to the same file name.
-            var filePath = nMfRXiYed8.ToExcel(localReport, fillePath + "_" + model.kp_tzd_no + "履行通知单", "GBK");
+            var filePath = _reportHelper.ToExcel(localReport, fillePath + "_" + model.kp_tzd_no + "履行通知单", "GBK");
             return filePath;
         }
 

@@ -47,8 +47,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         }
 
         /// <summary>Online-signing record found / settlement record found / extra record flag (set by the lookups).</summary>
-        private bool Y2T65tXZII9;
-        private bool DA765RWCI7Z;
+        private bool _wtdbInfoFound;
+        private bool _scdbInfoFound;
         private bool rTY65gNjs3F;
 
         private string _title;
@@ -174,11 +174,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         }
 
         /// <summary>The query progress timer.</summary>
-        private DispatcherTimer YTa658bM0Rq => _timer;
+        private DispatcherTimer QueryTimer => _timer;
 
         private void Timer_Tick(object sender, EventArgs e) => timerTimeout_Tick(sender, e);
 
-        private void fCW67nUi2dW() => SearchME();
+        private void RunSearchME() => SearchME();
 
         private void Search(Window window) => SearchCompany(window);
 

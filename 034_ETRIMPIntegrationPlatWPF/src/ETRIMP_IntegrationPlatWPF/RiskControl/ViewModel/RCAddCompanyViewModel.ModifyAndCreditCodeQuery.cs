@@ -159,7 +159,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     if (dicWtdbInfos.ContainsKey(tyshxydm))
                     {
                         Wtdb_infoEntity = dicWtdbInfos[tyshxydm];
-                        Y2T65tXZII9 = true;
+                        _wtdbInfoFound = true;
                     }
                     else
                     {
@@ -167,7 +167,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         // Zfrdxx_infoEntity is not reloaded in this method, so the contact phone
                         // comes from whatever that entity already holds.
                         DataEntity.qyjbxx_lxdh = Zfrdxx_infoEntity.SJH;
-                        Y2T65tXZII9 = false;
+                        _wtdbInfoFound = false;
                     }
                 }
                 else
@@ -177,13 +177,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     Zfrdxx_infoEntity = new Entities.WM.WZFEntities.zfrdxx_info();
                     Scdb_infoEntity = new Entities.WM.WZFEntities.scdb_info();
                     DataEntity.qyjbxx_lxdh = null;
-                    Y2T65tXZII9 = false;
+                    _wtdbInfoFound = false;
                 }
 
                 // The settlement-account lookup runs whether or not an online-signing record was
                 // found. Only an "error" from the first lookup stops it.
                 dic = _wzfBizLogic.QueryScWtdbInfo(GlobalSystemParam.Cpcode, tyshxydm);
-                // Without "retinfo" here, Scdb_infoEntity and DA765RWCI7Z keep whatever they held
+                // Without "retinfo" here, Scdb_infoEntity and _scdbInfoFound keep whatever they held
                 // before, including the reset at the earlier branch.
                 if (dic.ContainsKey("retinfo"))
                 {
@@ -191,7 +191,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     if (dicScdbInfo.ContainsKey(tyshxydm))
                     {
                         Scdb_infoEntity = dicScdbInfo[tyshxydm];
-                        DA765RWCI7Z = true;
+                        _scdbInfoFound = true;
                         // rTY65gNjs3F is only ever set to true in this method and never cleared
                         // here, so it stays true after a later code with no settlement record.
                         rTY65gNjs3F = true;
@@ -199,7 +199,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     else
                     {
                         Scdb_infoEntity = new Entities.WM.WZFEntities.scdb_info();
-                        DA765RWCI7Z = false;
+                        _scdbInfoFound = false;
                     }
                 }
 

@@ -21,7 +21,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             if (Jindu == 100)
             {
                 QueryCompleted();
-                YTa658bM0Rq.Stop();
+                QueryTimer.Stop();
             }
             else if (Jindu != 90)
             {
@@ -31,7 +31,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 
         public void QueryData()
         {
-            System.Action act = new System.Action(fCW67nUi2dW);
+            System.Action act = new System.Action(RunSearchME);
             Task.Factory.StartNew(act);
         }
 

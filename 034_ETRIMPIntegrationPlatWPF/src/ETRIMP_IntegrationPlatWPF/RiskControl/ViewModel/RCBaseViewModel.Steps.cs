@@ -100,19 +100,19 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         }
 
         /// <summary>菜单结点的标签（为空的结点不打开页面）</summary>
-        private static object Ek5Cs90uHCbfh0MTL9w(TreeViewItem item)
+        private static object GetMenuItemTag(TreeViewItem item)
         {
             return item == null ? null : item.Tag;
         }
 
         /// <summary>菜单结点的标题</summary>
-        private static object riexEg0pLeboBT4T9uO(TreeViewItem item)
+        private static object GetMenuItemHeader(TreeViewItem item)
         {
             return item.Header;
         }
 
         /// <summary>新打开的页以菜单标题为页签标题</summary>
-        private static void q5MADL0fEKbIRxe6BeJ(RCBaseViewModel viewModel, string header)
+        private static void SetPageHeader(RCBaseViewModel viewModel, string header)
         {
             viewModel.Header = header;
         }
@@ -169,7 +169,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         }
 
         /// <summary>新增：打开新增界面，成功后把新记录加入列表 (a failure is logged, as the page's import and export commands do)</summary>
-        private void QEkpUbRNEi(object parentWindow)
+        private void AddRecord(object parentWindow)
         {
             try
             {

@@ -39,7 +39,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     {
       get
       {
-        return new RelayCommand<object>(QEkpUbRNEi);
+        return new RelayCommand<object>(AddRecord);
       }
     }
 
@@ -109,9 +109,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     /// <param name="item"></param>
     private void OpenMenuItem(TreeViewItem item)
     {
-      // Returns without opening anything when Ek5Cs90uHCbfh0MTL9w yields null for the node, so no
+      // Returns without opening anything when GetMenuItemTag yields null for the node, so no
       // tab is added or selected.
-      if (Ek5Cs90uHCbfh0MTL9w(item) == null)
+      if (GetMenuItemTag(item) == null)
         return;
 
       //如果当前工作台已经存在相同的VM，则行切换即可
@@ -128,7 +128,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 
       // The title and Visibility are set before the view model is added, so the tab shows its
       // final state once it appears in the workspace.
-      q5MADL0fEKbIRxe6BeJ(obj, riexEg0pLeboBT4T9uO(item).ToString());
+      SetPageHeader(obj, GetMenuItemHeader(item).ToString());
       obj.Visibility = Visibility.Visible;
       RiskControlViewModel.Instence.WorkSpaceItemsSource.Add(obj);
       RiskControlViewModel.Instence.SelectedWorkSpaceItem = obj;

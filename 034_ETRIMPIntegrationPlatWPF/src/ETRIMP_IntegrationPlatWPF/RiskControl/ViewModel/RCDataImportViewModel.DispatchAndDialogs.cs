@@ -25,7 +25,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 			// Hides the list and shows progress before the import starts.
 			LbViewVisibility = Visibility.Hidden;
 			ProgressBarVisibility = Visibility.Visible;
-			rrEoqxxiwI();
+			RunDataImport();
 		}
 
 		private void OpenImportError()

@@ -72,7 +72,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         }
 
         /// <summary>开始导入 (M .DispatchAndDialogs StartImport)</summary>
-        private void rrEoqxxiwI()
+        private void RunDataImport()
         {
             dataimport();
         }

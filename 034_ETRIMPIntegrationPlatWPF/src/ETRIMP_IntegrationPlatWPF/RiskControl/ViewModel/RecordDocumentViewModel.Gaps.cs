@@ -69,12 +69,12 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         }
 
         #region 代理（类型名、菜单容器、页签切换、重置、刷新）
-        private static Type vBbwJEwM4A4Xm8bOKZVK(object value)
+        private static Type GetObjectType(object value)
         {
             return value.GetType();
         }
 
-        private static object Vi9s6P4z4uXGt1yJHsP4(Type type)
+        private static object GetTypeName(Type type)
         {
             return type.Name;
         }
@@ -84,7 +84,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             return RiskControlViewModel.Instence;
         }
 
-        private static void zaGQuGwMwskCl11yrLDN(RiskControlViewModel container, TreeViewItem item)
+        private static void NotifyMenuLoaded(RiskControlViewModel container, TreeViewItem item)
         {
             container.AfterMenuLoaded(item);
         }
@@ -96,12 +96,12 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             CheckSCPara(tableName);
         }
 
-        private static void D4esUiwM8JnZhua1Lg0h(RecordDocumentViewModel page)
+        private static void ResetPage(RecordDocumentViewModel page)
         {
             page.Reset();
         }
 
-        private static void WwphgWwMHwJ85v78wL2O(RecordDocumentViewModel page)
+        private static void RaiseDeclarationsCollectionChanged(RecordDocumentViewModel page)
         {
             page.RaisePropertyChanged("DeclarationsCollection");
         }

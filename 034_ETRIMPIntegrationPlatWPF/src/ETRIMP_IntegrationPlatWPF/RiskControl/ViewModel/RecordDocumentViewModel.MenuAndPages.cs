@@ -35,8 +35,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 MenuTag = item.Tag.ToString();
 
                 //查询条件绑定
-                SearchContent = new string[] { (string)Vi9s6P4z4uXGt1yJHsP4(vBbwJEwM4A4Xm8bOKZVK(this)), MenuTag };
-                WorkContent = new string[] { (string)Vi9s6P4z4uXGt1yJHsP4(vBbwJEwM4A4Xm8bOKZVK(this)), MenuTag };
+                SearchContent = new string[] { (string)GetTypeName(GetObjectType(this)), MenuTag };
+                WorkContent = new string[] { (string)GetTypeName(GetObjectType(this)), MenuTag };
 
                 #region++++按钮可见性控制
                 // Every selection first restores the default button set. Each branch below then
@@ -163,7 +163,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 }
             }
             // Runs on every selection, including when the guard above skipped the menu logic.
-            zaGQuGwMwskCl11yrLDN(GetRiskControlViewModel(), item);
+            NotifyMenuLoaded(GetRiskControlViewModel(), item);
         }
 
         /// <summary>
@@ -204,7 +204,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 XmhtCollection.Clear();
                 DeclarationsCollection.Clear();
                 QueryDic.Clear();
-                D4esUiwM8JnZhua1Lg0h(this);
+                ResetPage(this);
                 if (MenuTag == StringResources.HiddenStrings.Get(87840))
                 {
                     QueryXmhtData();
@@ -370,7 +370,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         pc.DocState = true;
                     }
                 }
-                WwphgWwMHwJ85v78wL2O(this);
+                RaiseDeclarationsCollectionChanged(this);
                 // The wait indicator is cleared on both the success path and the failure path, so
                 // it never stays on after an exception.
                 Application.Current.Dispatcher.Invoke(new Action(() => WaitImg = false));

@@ -12,7 +12,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
     public partial class FTCSDataDeclareViewModel
     {
         /// <summary>远程申报：打开远程申报程序并切换到其申报日期</summary>
-        private void PuRqTRc9OvB()
+        private void RemoteDeclaration()
         {
             ETRIMP_IntegrationPlatWPF.ViewModel.IntegrationPlatViewModel.instance.OpenApplication((string)Application.Current.Resources["EntertainmentName_YCSB"], (Action)(() =>
             {
@@ -21,7 +21,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
         }
 
         /// <summary>检查通过后、申报前：清除上次的出错提示</summary>
-        private void njaqxeXXwB0(Task previous)
+        private void ClearErrorText(Task previous)
         {
             Application.Current.Dispatcher.Invoke(new Action(() => { ErrorText = string.Empty; }));
         }

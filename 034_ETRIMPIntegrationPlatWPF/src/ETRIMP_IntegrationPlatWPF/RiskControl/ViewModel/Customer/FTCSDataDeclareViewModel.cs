@@ -160,7 +160,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
         }
         #endregion
 
-        public ICommand RemoteDeclarationCommand { get { return new RelayCommand(PuRqTRc9OvB); } }
+        public ICommand RemoteDeclarationCommand { get { return new RelayCommand(RemoteDeclaration); } }
 
         #region 查看详细
         /// <summary>
@@ -271,7 +271,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
                 // These continuations do not use TaskContinuationOptions. Each one runs when the
                 // one before it ends, whether that earlier task faulted or not. Only cancelling
                 // the token keeps them from being scheduled.
-                var task3 = task2.ContinueWith(new Action<Task>(njaqxeXXwB0), CancellationToken.Token);
+                var task3 = task2.ContinueWith(new Action<Task>(ClearErrorText), CancellationToken.Token);
 
                 task3.ContinueWith(new Action<Task>(DeclareAfterCheck), CancellationToken.Token);
             }

@@ -100,7 +100,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
         {
             if (SelectFpDetailItem != null)
             {
-                VDj6bkP3iOq = false;
+                _isAddMode = false;
                 ErrorEntity = new AddedValueTaxInvoiceEntity();
                 DeclarationsHzdCollection = new ObservableCollection<kp_tzd_glxx>(SelectFpDetailItem.glxxList);
                 DataEntity.fpdm = SelectFpDetailItem.fpdm;

@@ -58,7 +58,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
 
                     // Cached per kp_uuid so that later adds and deletes start from this remaining
                     // amount.
-                    p706bvRk5vk[glxx.kp_uuid] = savedAmount;
+                    _savedAmounts[glxx.kp_uuid] = savedAmount;
 
                     DeclarationsFpDetailCollection.ToList().ForEach(fpDetail =>
                     {
@@ -158,7 +158,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
             savedAmount = amount - usedAmount;
 
             // When no copy remains, the amount stored is 0.
-            p706bvRk5vk[glxx.kp_uuid] = savedAmount;
+            _savedAmounts[glxx.kp_uuid] = savedAmount;
         }
 
         /// <summary>
@@ -177,9 +177,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
         private void ApplySavedAmountToGlxx(kp_tzd_glxx glxx)
         {
             // Rows with no cached amount keep their current kp_bhszje.
-            if (p706bvRk5vk.ContainsKey(glxx.kp_uuid))
+            if (_savedAmounts.ContainsKey(glxx.kp_uuid))
             {
-                glxx.kp_bhszje = p706bvRk5vk[glxx.kp_uuid];
+                glxx.kp_bhszje = _savedAmounts[glxx.kp_uuid];
             }
         }
 
@@ -202,7 +202,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
 
                 // The check runs unless the flag is set and the list is empty; in that case
                 // nothing is checked and no detail is added.
-                if (!VDj6bkP3iOq || DeclarationsHzdCollection.Count != 0)
+                if (!_isAddMode || DeclarationsHzdCollection.Count != 0)
                 {
                     if (DeclarationsHzdCollection.Count == 0)
                     {
@@ -211,7 +211,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
                     }
 
                     // A true result stops the command before any detail is changed.
-                    flag = YrX6fovmjDE(out result);
+                    flag = CheckRedInvoiceCode(out result);
                 }
 
                 if (flag)
@@ -219,7 +219,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
                     return;
                 }
 
-                if (VDj6bkP3iOq)
+                if (_isAddMode)
                 {
                     // An empty selection adds no detail.
                     if (DeclarationsHzdCollection.Count > 0)
@@ -245,7 +245,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
                 }
 
                 // After this call the next use of the command adds a new detail again.
-                VDj6bkP3iOq = true;
+                _isAddMode = true;
 
                 SelectDataAgian();
 

@@ -49,17 +49,17 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
 
                 List<string> sqllist = new List<string>();
 
-                if (!string.IsNullOrEmpty(y2w6bEodhFt))
+                if (!string.IsNullOrEmpty(_quotedHzdNos))
                 {
                     if (MenuTag == "")
                     {
-                        sqllist.Add("" + y2w6bEodhFt + "");
-                        sqllist.Add("" + y2w6bEodhFt + "");
+                        sqllist.Add("" + _quotedHzdNos + "");
+                        sqllist.Add("" + _quotedHzdNos + "");
                     }
                     else
                     {
-                        sqllist.Add("" + y2w6bEodhFt + "");
-                        sqllist.Add("" + y2w6bEodhFt + "");
+                        sqllist.Add("" + _quotedHzdNos + "");
+                        sqllist.Add("" + _quotedHzdNos + "");
                     }
                 }
 

@@ -20,11 +20,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
     public partial class InvoiceNotificationHZWriteViewModel
     {
         /// <summary>已生成汇总单编号列表（引号括起、逗号分隔）</summary>
-        private string y2w6bEodhFt = string.Empty;
+        private string _quotedHzdNos = string.Empty;
         /// <summary>保存过的金额/红字数量，按明细或商品名</summary>
-        private readonly Dictionary<string, decimal> p706bvRk5vk = new Dictionary<string, decimal>();
+        private readonly Dictionary<string, decimal> _savedAmounts = new Dictionary<string, decimal>();
         /// <summary>红字发票录入状态（按发票代码号码添加红字发票）</summary>
-        private bool VDj6bkP3iOq;
+        private bool _isAddMode;
 
         private bool _idDisplay;
         /// <summary>序号列是否显示</summary>
@@ -108,7 +108,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
         #region 辅助方法
 
         /// <summary>红字发票代码号码检查（同 getZsxmDm：有错误时为 true）</summary>
-        private bool YrX6fovmjDE(out object result)
+        private bool CheckRedInvoiceCode(out object result)
         {
             return getZsxmDm(out result);
         }

@@ -150,14 +150,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
                     IList<kp_tzd_glxx> glxxList = null;
                     // Builds a quoted, comma-separated IN list, e.g. 'A','B'. The field is
                     // appended to, not reset, so entries already in it are kept.
-                    kphzListTmp.ToList().ForEach(hzd => { y2w6bEodhFt = y2w6bEodhFt + "'" + EscapeSqlText(hzd.HZD_NO) + "',"; });
-                    y2w6bEodhFt = y2w6bEodhFt.TrimEnd(new char[] { ',' });
-                    if (!string.IsNullOrEmpty(y2w6bEodhFt))
+                    kphzListTmp.ToList().ForEach(hzd => { _quotedHzdNos = _quotedHzdNos + "'" + EscapeSqlText(hzd.HZD_NO) + "',"; });
+                    _quotedHzdNos = _quotedHzdNos.TrimEnd(new char[] { ',' });
+                    if (!string.IsNullOrEmpty(_quotedHzdNos))
                     {
                         string glxxSql = "";
                         if (MenuTag == "MenuLoad")
                         {
-                            glxxSql = "select * from kp_tzd_glxx where hzd_no in(" + y2w6bEodhFt + ") and glxx_type=3";
+                            glxxSql = "select * from kp_tzd_glxx where hzd_no in(" + _quotedHzdNos + ") and glxx_type=3";
                         }
                         else if (MenuTag == "ResolveWindow")
                         {
@@ -175,9 +175,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
                         {
                             // Only the first quantity seen for each stock name is kept; later
                             // duplicates are ignored.
-                            if (!p706bvRk5vk.ContainsKey(tzd.STOCK_NAME))
+                            if (!_savedAmounts.ContainsKey(tzd.STOCK_NAME))
                             {
-                                p706bvRk5vk.Add(tzd.STOCK_NAME, string.IsNullOrEmpty(tzd.SL) ? 0m : Convert.ToDecimal(tzd.SL));
+                                _savedAmounts.Add(tzd.STOCK_NAME, string.IsNullOrEmpty(tzd.SL) ? 0m : Convert.ToDecimal(tzd.SL));
                             }
                         });
                     }
@@ -217,9 +217,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
             item.TOTAL_CLAIMS = 0;
             item.CYC = 0;
             item.SYSL = 0;
-            if (p706bvRk5vk.ContainsKey(item.STOCK_NAME))
+            if (_savedAmounts.ContainsKey(item.STOCK_NAME))
             {
-                item.HZSL = p706bvRk5vk[item.STOCK_NAME].ToString();
+                item.HZSL = _savedAmounts[item.STOCK_NAME].ToString();
             }
         }
     }

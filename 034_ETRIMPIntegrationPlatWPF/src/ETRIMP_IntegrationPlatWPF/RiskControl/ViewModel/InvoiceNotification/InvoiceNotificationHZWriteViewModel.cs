@@ -60,8 +60,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
                 if (results.Count > 0)
                 {
                     // An existing notice is accepted only when it is the one currently selected
-                    // and VDj6bkP3iOq is false; otherwise both fields are marked as errors.
-                    if (SelectFpDetailItem != null && results[0].kp_hzd_bh.Equals(SelectFpDetailItem.kp_hzd_bh) && !VDj6bkP3iOq)
+                    // and _isAddMode is false; otherwise both fields are marked as errors.
+                    if (SelectFpDetailItem != null && results[0].kp_hzd_bh.Equals(SelectFpDetailItem.kp_hzd_bh) && !_isAddMode)
                     {
                         ErrorEntity.FpdmError = false;
                         ErrorEntity.FphmError = false;
@@ -76,8 +76,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
                 else
                 {
                     // With no stored notice, a duplicate is still possible among detail rows added
-                    // in this session, but that is only checked when VDj6bkP3iOq is true.
-                    IEnumerable<FpDetailInfo> sameList = VDj6bkP3iOq ? DeclarationsFpDetailCollection.ToList().Where(pp => IsSameInvoice(pp, hzxxbbh)) : null;
+                    // in this session, but that is only checked when _isAddMode is true.
+                    IEnumerable<FpDetailInfo> sameList = _isAddMode ? DeclarationsFpDetailCollection.ToList().Where(pp => IsSameInvoice(pp, hzxxbbh)) : null;
                     if (sameList != null && sameList.ToList().Count > 0)
                     {
                         ErrorEntity.FpdmError = true;
@@ -254,9 +254,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
             try
             {
                 bool hasHzd = false;
-                // When VDj6bkP3iOq is true, at least one notice row is required before a detail
+                // When _isAddMode is true, at least one notice row is required before a detail
                 // row can be added.
-                if (VDj6bkP3iOq && DeclarationsHzdCollection.Count == 0)
+                if (_isAddMode && DeclarationsHzdCollection.Count == 0)
                 {
                     ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "请先添加红字通知单明细", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     return;
@@ -273,7 +273,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
                 {
                     return;
                 }
-                if (VDj6bkP3iOq)
+                if (_isAddMode)
                 {
                     // The new detail row copies the header's code, number and date, and takes a
                     // snapshot list of the current notice rows.
