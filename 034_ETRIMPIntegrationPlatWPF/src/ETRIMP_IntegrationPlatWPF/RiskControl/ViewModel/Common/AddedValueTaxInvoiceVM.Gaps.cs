@@ -27,7 +27,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
         private string _kp_hzd_no;
         private string _kp_tzd_id;
         private ETRIMP_IntegrationPlatWPF.RiskControl.Model.AddedValueTaxInvoiceEntity _errorEntity;
-        private string YJe6D41PtZ5;
+        private string _gfName;
         private string _gf_nsrdj_no;
         private string _ghsName;
         private string _ghs_Nsrdj_no;

@@ -51,8 +51,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
 
         public string gf_Name
         {
-            get { return YJe6D41PtZ5; }
-            set { YJe6D41PtZ5 = value; OnPropertyChanged("gf_Name"); }
+            get { return _gfName; }
+            set { _gfName = value; OnPropertyChanged("gf_Name"); }
         }
         public string gf_nsrdj_no
         {
@@ -116,7 +116,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
             _rdxx = new Entities.PlatFormEntities.EnterpriceRDXXEntity();
             // The four name and tax-number fields start as empty strings, so their getters never
             // return null before a value is loaded.
-            YJe6D41PtZ5 = string.Empty;
+            _gfName = string.Empty;
             _gf_nsrdj_no = string.Empty;
             _ghsName = string.Empty;
             _ghs_Nsrdj_no = string.Empty;
