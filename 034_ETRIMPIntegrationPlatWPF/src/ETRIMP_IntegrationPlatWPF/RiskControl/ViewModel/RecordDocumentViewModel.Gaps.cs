@@ -17,7 +17,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     public partial class RecordDocumentViewModel
     {
         /// <summary>当前页签（单证表）</summary>
-        private string f026HD4SdQW;
+        private string _selectedPageTag;
 
         #region 命令处理
         private void HandleQuery(TreeViewItem item)
@@ -61,7 +61,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         }
 
         /// <summary>左侧合同列表的条件：合同编号（作参数随条件交给分页查询，008 DataOperationFunctions.WithValues）</summary>
-        private string M8v6xCOKLPD()
+        private string GetXyNoCondition()
         {
             if (string.IsNullOrEmpty(Xy_no))
                 return string.Empty;
@@ -69,39 +69,39 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         }
 
         #region 代理（类型名、菜单容器、页签切换、重置、刷新）
-        private static Type vBbwJEwM4A4Xm8bOKZVK(object value)
+        private static Type GetObjectType(object value)
         {
             return value.GetType();
         }
 
-        private static object Vi9s6P4z4uXGt1yJHsP4(Type type)
+        private static object GetTypeName(Type type)
         {
             return type.Name;
         }
 
-        private static RiskControlViewModel y0n6xFK7fFT()
+        private static RiskControlViewModel GetRiskControlViewModel()
         {
             return RiskControlViewModel.Instence;
         }
 
-        private static void zaGQuGwMwskCl11yrLDN(RiskControlViewModel container, TreeViewItem item)
+        private static void NotifyMenuLoaded(RiskControlViewModel container, TreeViewItem item)
         {
             container.AfterMenuLoaded(item);
         }
 
         /// <summary>按页签选单证表并查询</summary>
-        private void OFT6xWVyEbS(string tableName)
+        private void SelectTableAndQuery(string tableName)
         {
             _tableName = tableName;
             CheckSCPara(tableName);
         }
 
-        private static void D4esUiwM8JnZhua1Lg0h(RecordDocumentViewModel page)
+        private static void ResetPage(RecordDocumentViewModel page)
         {
             page.Reset();
         }
 
-        private static void WwphgWwMHwJ85v78wL2O(RecordDocumentViewModel page)
+        private static void RaiseDeclarationsCollectionChanged(RecordDocumentViewModel page)
         {
             page.RaisePropertyChanged("DeclarationsCollection");
         }

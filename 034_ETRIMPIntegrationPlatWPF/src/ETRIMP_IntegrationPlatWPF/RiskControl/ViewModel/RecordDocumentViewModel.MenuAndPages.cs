@@ -35,8 +35,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 MenuTag = item.Tag.ToString();
 
                 //查询条件绑定
-                SearchContent = new string[] { (string)Vi9s6P4z4uXGt1yJHsP4(vBbwJEwM4A4Xm8bOKZVK(this)), MenuTag };
-                WorkContent = new string[] { (string)Vi9s6P4z4uXGt1yJHsP4(vBbwJEwM4A4Xm8bOKZVK(this)), MenuTag };
+                SearchContent = new string[] { (string)GetTypeName(GetObjectType(this)), MenuTag };
+                WorkContent = new string[] { (string)GetTypeName(GetObjectType(this)), MenuTag };
 
                 #region++++按钮可见性控制
                 // Every selection first restores the default button set. Each branch below then
@@ -163,7 +163,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 }
             }
             // Runs on every selection, including when the guard above skipped the menu logic.
-            zaGQuGwMwskCl11yrLDN(y0n6xFK7fFT(), item);
+            NotifyMenuLoaded(GetRiskControlViewModel(), item);
         }
 
         /// <summary>
@@ -204,7 +204,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 XmhtCollection.Clear();
                 DeclarationsCollection.Clear();
                 QueryDic.Clear();
-                D4esUiwM8JnZhua1Lg0h(this);
+                ResetPage(this);
                 if (MenuTag == StringResources.HiddenStrings.Get(87840))
                 {
                     QueryXmhtData();
@@ -226,12 +226,12 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             ClearCheckBox();
 
             //记录当前选中的页面
-            f026HD4SdQW = button.Tag.ToString();
+            _selectedPageTag = button.Tag.ToString();
             // The export button shows only on the page whose tag matches this value. Every other
             // page hides it.
-            BtnExportVisibility = (f026HD4SdQW == StringResources.HiddenStrings.Get(88172)) ? Visibility.Visible : Visibility.Collapsed;
+            BtnExportVisibility = (_selectedPageTag == StringResources.HiddenStrings.Get(88172)) ? Visibility.Visible : Visibility.Collapsed;
 
-            OFT6xWVyEbS(button.Tag.ToString());
+            SelectTableAndQuery(button.Tag.ToString());
         }
 
         private void XmhtSelectionChanged(ExCommandParameter parameter)
@@ -344,7 +344,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 // least one row.
                 XmhtSelectIndex = -1;
                 ObservableCollection<xmht> xmhtList = new ObservableCollection<xmht>(_bizLogic.QueryAndPagingGroupBy<xmht>(StringResources.HiddenStrings.Get(50064),
-                                               M8v6xCOKLPD(), null, PageSizeLeft, PageCurrentLeft,
+                                               GetXyNoCondition(), null, PageSizeLeft, PageCurrentLeft,
                                                out count, null));
                 if (xmhtList != null && xmhtList.Count() > 0)
                 {
@@ -370,7 +370,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         pc.DocState = true;
                     }
                 }
-                WwphgWwMHwJ85v78wL2O(this);
+                RaiseDeclarationsCollectionChanged(this);
                 // The wait indicator is cleared on both the success path and the failure path, so
                 // it never stays on after an exception.
                 Application.Current.Dispatcher.Invoke(new Action(() => WaitImg = false));
