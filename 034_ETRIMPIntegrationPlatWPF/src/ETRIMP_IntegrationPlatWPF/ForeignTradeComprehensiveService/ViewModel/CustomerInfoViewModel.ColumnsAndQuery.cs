@@ -46,10 +46,10 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         /// </summary>
         private bool ConfigEntityDefinitions()
         {
-            CekqqJCAlhJ = _platformLogic.GetEntityProperty("khxx_info");
+            _entityProperty = _platformLogic.GetEntityProperty("khxx_info");
 
             // A missing definition for "khxx_info" is reported as false instead of throwing.
-            if (CekqqJCAlhJ == null)
+            if (_entityProperty == null)
             {
                 return false;
             }
@@ -97,19 +97,19 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                 Mrtqq201QQt = new Dictionary<string, string>();
             }
 
-            sxtqqzsDHFV = _platformLogic.GetEntityColums(CekqqJCAlhJ, language);
+            _entityColumns = _platformLogic.GetEntityColums(_entityProperty, language);
 
-            foreach (var key in sxtqqzsDHFV.Keys)
+            foreach (var key in _entityColumns.Keys)
             {
                 // Only properties whose IsDisplayInGrid is exactly "check" become grid columns.
-                if (sxtqqzsDHFV[key]["IsDisplayInGrid"] != "check")
+                if (_entityColumns[key]["IsDisplayInGrid"] != "check")
                 {
                     continue;
                 }
 
                 // Dictionary.Add throws on a duplicate Code, so each Code may appear only once
                 // across calls unless DeclarationColumns is cleared first.
-                DeclarationColumns.Add(sxtqqzsDHFV[key]["Code"].ToString(), sxtqqzsDHFV[key]["Name"]);
+                DeclarationColumns.Add(_entityColumns[key]["Code"].ToString(), _entityColumns[key]["Name"]);
             }
         }
 

@@ -23,30 +23,30 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
     public partial class CustomerInfoViewModel : ObservableObject
     {
         /// <summary>实体属性 of khxx_info (ConfigEntityDefinitions)</summary>
-        private Dictionary<string, Dictionary<string, object>> CekqqJCAlhJ;
+        private Dictionary<string, Dictionary<string, object>> _entityProperty;
 
         /// <summary>列信息 of khxx_info (LoadInitialGridColumns)</summary>
-        private Dictionary<string, Dictionary<string, string>> sxtqqzsDHFV = new Dictionary<string, Dictionary<string, string>>();
+        private Dictionary<string, Dictionary<string, string>> _entityColumns = new Dictionary<string, Dictionary<string, string>>();
 
         private Dictionary<string, string> Mrtqq201QQt;
 
         /// <summary>the customer whose area a new customer takes (none chosen: null)</summary>
-        private ParentClass qVPqqrTmkyV;
+        private ParentClass _areaSourceCustomer;
 
         private ListBoxItemClickWPF _stateChip, _workChip, _nsrdjChip;
 
         /// <summary>the filter chips of the state, the work type and the taxpayer number (made on the UI thread, at first use)</summary>
-        private ListBoxItemClickWPF jL0qqIB0lt1
+        private ListBoxItemClickWPF StateChip
         {
             get { return _stateChip ?? (_stateChip = new ListBoxItemClickWPF("RemoveState")); }
         }
 
-        private ListBoxItemClickWPF PI0qqbjqDGI
+        private ListBoxItemClickWPF WorkChip
         {
             get { return _workChip ?? (_workChip = new ListBoxItemClickWPF("RemoveStateWork")); }
         }
 
-        private ListBoxItemClickWPF KHAqqfw3tmL
+        private ListBoxItemClickWPF NsrdjChip
         {
             get { return _nsrdjChip ?? (_nsrdjChip = new ListBoxItemClickWPF("RemoveNsrdj")); }
         }

@@ -260,9 +260,9 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         private void OnLoadControlsData()
         {
             // All three lists share one remove handler. Each call adds another subscription.
-            jL0qqIB0lt1.RemoveClick += new ListBoxItemClickWPF.RemoveClickHandle(ItemDateOnRemoveClick);
-            KHAqqfw3tmL.RemoveClick += new ListBoxItemClickWPF.RemoveClickHandle(ItemDateOnRemoveClick);
-            PI0qqbjqDGI.RemoveClick += new ListBoxItemClickWPF.RemoveClickHandle(ItemDateOnRemoveClick);
+            StateChip.RemoveClick += new ListBoxItemClickWPF.RemoveClickHandle(ItemDateOnRemoveClick);
+            NsrdjChip.RemoveClick += new ListBoxItemClickWPF.RemoveClickHandle(ItemDateOnRemoveClick);
+            WorkChip.RemoveClick += new ListBoxItemClickWPF.RemoveClickHandle(ItemDateOnRemoveClick);
             QueryData();
         }
 

@@ -228,9 +228,9 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                     vm.BljdVisibility = Visibility.Collapsed;
                     vm.AddUdpVisibility = Visibility.Collapsed;
                     vm.Initial();
-                    if (qVPqqrTmkyV != null)
+                    if (_areaSourceCustomer != null)
                     {
-                        vm.DataEntity.areacode = ((khxx_info)qVPqqrTmkyV).areacode;
+                        vm.DataEntity.areacode = ((khxx_info)_areaSourceCustomer).areacode;
                     }
                     vm.ThisWin = modifyOrAddCustomerInfo;
                     vm.IsSubmitSync = false;

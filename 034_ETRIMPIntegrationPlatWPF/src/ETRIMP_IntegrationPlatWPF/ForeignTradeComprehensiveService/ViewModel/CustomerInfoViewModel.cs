@@ -197,18 +197,18 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
 				// only update its value.
 				if ("1".Equals(textBlock.Tag))
 				{
-					jL0qqIB0lt1.AttributeValue = "" + textBlock.Tag;
-					if (!ListBoxItems.Contains(jL0qqIB0lt1))
+					StateChip.AttributeValue = "" + textBlock.Tag;
+					if (!ListBoxItems.Contains(StateChip))
 					{
-						ListBoxItems.Add(jL0qqIB0lt1);
+						ListBoxItems.Add(StateChip);
 					}
 				}
 				else if ("3".Equals(textBlock.Tag))
 				{
-					PI0qqbjqDGI.AttributeValue = "" + textBlock.Tag;
-					if (!ListBoxItems.Contains(PI0qqbjqDGI))
+					WorkChip.AttributeValue = "" + textBlock.Tag;
+					if (!ListBoxItems.Contains(WorkChip))
 					{
-						ListBoxItems.Add(PI0qqbjqDGI);
+						ListBoxItems.Add(WorkChip);
 					}
 				}
 				// The clear-filters control is shown only while at least one filter is active.
@@ -233,10 +233,10 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
 				{
 					return;
 				}
-				KHAqqfw3tmL.AttributeValue = QueryNsrdj_No;
-				if (!ListBoxItems.Contains(KHAqqfw3tmL))
+				NsrdjChip.AttributeValue = QueryNsrdj_No;
+				if (!ListBoxItems.Contains(NsrdjChip))
 				{
-					ListBoxItems.Add(KHAqqfw3tmL);
+					ListBoxItems.Add(NsrdjChip);
 				}
 				EmptyFilterVisibility = (ListBoxItems.Any() ? Visibility.Visible : Visibility.Hidden);
 				ClearCheckBox();

@@ -38,7 +38,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             {
                 // Each get returns a new command instance. Bindings should read the property once
                 // and keep that instance, not compare instances.
-                return new RelayCommand(TMwxJHemtm);
+                return new RelayCommand(ClearCheckBoxAndQueryData);
             }
         }
 
@@ -62,7 +62,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         {
             get
             {
-                return new RelayCommand<ExCommandParameter>(cXvH6DBJLp);
+                return new RelayCommand<ExCommandParameter>(ExecuteDoubleClickOpenChildForm);
             }
         }
 
@@ -95,11 +95,11 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             {
                 // The action is created once and cached. A new RelayCommand wrapper is still
                 // returned on every get.
-                if (m16CZmcnvs == null)
+                if (_showReadInAction == null)
                 {
-                    m16CZmcnvs = new Action(hB6HcKWOIO);
+                    _showReadInAction = new Action(ExecuteShowReadIn);
                 }
-                return new RelayCommand(m16CZmcnvs);
+                return new RelayCommand(_showReadInAction);
             }
         }
 
@@ -107,7 +107,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         {
             get
             {
-                return new RelayCommand<ExCommandParameter>(zjrHNjAMC6);
+                return new RelayCommand<ExCommandParameter>(ExecuteStateListBoxSelected);
             }
         }
 
@@ -142,7 +142,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         {
             get
             {
-                return new RelayCommand(uM9HT8OEKq);
+                return new RelayCommand(ExecuteShowAdvancedFilter);
             }
         }
 
@@ -150,17 +150,17 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         {
             get
             {
-                return new RelayCommand(z9DHQYBgxm);
+                return new RelayCommand(ExecuteClearFilter);
             }
         }
         #endregion
-        public ICommand btnQuery_Click { get { return new RelayCommand<ExCommandParameter>(dCpH17VZfR); } }
+        public ICommand btnQuery_Click { get { return new RelayCommand<ExCommandParameter>(ExecuteQueryByNsrdjNo); } }
 
         public ICommand BtnDeclareCommand
         {
             get
             {
-                return new RelayCommand<MetroWindow>(G7pHBcdnfr);
+                return new RelayCommand<MetroWindow>(ExecuteDeclareData);
             }
         }
 
@@ -185,10 +185,10 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         private bool LoadEntityProperty()
         {
             string rootName = (string)HiddenString(42824);
-            mjTHx6RKUA = string.IsNullOrEmpty(rootName) ? null : _platformLogic.GetEntityProperty(rootName); // an unnamed root (hidden name read as "") has no definition
+            _entityProperty = string.IsNullOrEmpty(rootName) ? null : _platformLogic.GetEntityProperty(rootName); // an unnamed root (hidden name read as "") has no definition
             // A null result means the entity metadata could not be loaded, and callers get false
             // back.
-            if (mjTHx6RKUA == null) { return false; }
+            if (_entityProperty == null) { return false; }
             return true;
         }
 
@@ -226,12 +226,12 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             // Only columns whose metadata flag matches the expected value are added, keyed by
             // binding path and carrying the header text. Add throws if two columns share a key,
             // and InitialCall's catch handles that case.
-            XcsHHa3Rtv = _platformLogic.GetEntityColums(mjTHx6RKUA, tableName);
-            foreach (string s in XcsHHa3Rtv.Keys)
+            _entityColumns = _platformLogic.GetEntityColums(_entityProperty, tableName);
+            foreach (string s in _entityColumns.Keys)
             {
-                if (XcsHHa3Rtv[s][(string)HiddenString(37264)] == (string)HiddenString(37252))
+                if (_entityColumns[s][(string)HiddenString(37264)] == (string)HiddenString(37252))
                 {
-                    DeclarationColumns.Add(XcsHHa3Rtv[s][(string)HiddenString(33646)].ToString(), XcsHHa3Rtv[s][(string)HiddenString(36660)]);
+                    DeclarationColumns.Add(_entityColumns[s][(string)HiddenString(33646)].ToString(), _entityColumns[s][(string)HiddenString(36660)]);
                 }
             }
         }
@@ -282,13 +282,13 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             // displayCount is filled by the paged query with the total count used for paging, not
             // the size of this page.
             IList<wtdb_info> hdwzfList = _bizLogic.QueryAndPagingGroupBy<wtdb_info>(StringResources.HiddenStrings.Get(15350), condition, (string)null, pageSize, currentPage, out displayCount, (string[])null);
-            if (kV8CkJQrWW == null)
+            if (_markIfSelectedAction == null)
             {
-                kV8CkJQrWW = new Action<wtdb_info>(IsnHdkWkbk);
+                _markIfSelectedAction = new Action<wtdb_info>(MarkIfSelected);
             }
-            // Each record is passed to IsnHdkWkbk before it is wrapped for the grid. ToList copies
+            // Each record is passed to MarkIfSelected before it is wrapped for the grid. ToList copies
             // the list first, so the callback walks over that copy.
-            hdwzfList.ToList().ForEach(kV8CkJQrWW);
+            hdwzfList.ToList().ForEach(_markIfSelectedAction);
             collection = new ObservableCollection<ParentClass>(hdwzfList);
             #endregion
             return collection;
@@ -299,13 +299,13 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         public string InputCollection()
         {
             StringBuilder sbWhere = new StringBuilder();
-            if (BAXCvkPgf1 == null)
+            if (_showTextSelector == null)
             {
-                BAXCvkPgf1 = new Func<ListBoxItemClickWPF, string>(OaEHOGtYH2);
+                _showTextSelector = new Func<ListBoxItemClickWPF, string>(GetShowText);
             }
             // hs starts with the show text of every chip. Chips that are handled specially below
             // are removed from it, so they are not also passed to the advanced-filter builder.
-            List<string> hs = ListBoxItems.Select(BAXCvkPgf1).ToList();
+            List<string> hs = ListBoxItems.Select(_showTextSelector).ToList();
             foreach (ListBoxItemClickWPF item in ListBoxItems)
             {
                 string str = item.ShowText;

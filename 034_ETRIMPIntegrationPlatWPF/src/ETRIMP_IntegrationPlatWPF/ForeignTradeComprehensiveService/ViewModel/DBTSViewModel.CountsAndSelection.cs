@@ -196,9 +196,9 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                 {
                     StringBuilder stringBuilder = new StringBuilder();
 
-                    // The field's display name comes from XcsHHa3Rtv using the field name as key,
+                    // The field's display name comes from _entityColumns using the field name as key,
                     // so every field checked here needs an entry there.
-                    stringBuilder.Append("字段冲突！" + XcsHHa3Rtv[item][Parameter.COMPANY_ConstName]);
+                    stringBuilder.Append("字段冲突！" + _entityColumns[item][Parameter.COMPANY_ConstName]);
                     foreach (string str in stringList)
                     {
                         stringBuilder.Append(str);

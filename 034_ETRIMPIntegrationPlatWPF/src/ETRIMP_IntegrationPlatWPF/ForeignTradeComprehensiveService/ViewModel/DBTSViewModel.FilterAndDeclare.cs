@@ -106,12 +106,12 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             {
                 if (string.IsNullOrEmpty(QueryNsrdj_No))
                     return;
-                fZcHz4h0aZ.ShowText = "代理单位社会信用代码:" + QueryNsrdj_No;
+                NsrdjChip.ShowText = "代理单位社会信用代码:" + QueryNsrdj_No;
                 // The same chip object is reused for every search, so only its text changes and it
                 // is added to the list at most once.
-                if (!ListBoxItems.Contains(fZcHz4h0aZ))
+                if (!ListBoxItems.Contains(NsrdjChip))
                 {
-                    ListBoxItems.Add(fZcHz4h0aZ);
+                    ListBoxItems.Add(NsrdjChip);
                 }
                 EmptyFilterVisibility = ListBoxItems.Any() ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
                 ClearCheckBox();//清空复选框
@@ -135,10 +135,10 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                     // ticks and re-queries with the current filters.
                     if ("applyUser".Equals(tb.Text))
                     {
-                        QhTHJGqbim.ShowText = "收发货人/承运人显示码:" + tb.Text;
-                        if (!ListBoxItems.Contains(QhTHJGqbim))
+                        UserChip.ShowText = "收发货人/承运人显示码:" + tb.Text;
+                        if (!ListBoxItems.Contains(UserChip))
                         {
-                            ListBoxItems.Add(QhTHJGqbim);
+                            ListBoxItems.Add(UserChip);
                         }
                     }
                     EmptyFilterVisibility = ListBoxItems.Any() ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;

@@ -31,28 +31,28 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         }
 
         /// <summary>实体属性 of the page's table (LoadEntityProperty)</summary>
-        private Dictionary<string, Dictionary<string, object>> mjTHx6RKUA;
+        private Dictionary<string, Dictionary<string, object>> _entityProperty;
 
         /// <summary>列信息 of the page's table (LoadDeclarationColumns)</summary>
-        private Dictionary<string, Dictionary<string, string>> XcsHHa3Rtv = new Dictionary<string, Dictionary<string, string>>();
+        private Dictionary<string, Dictionary<string, string>> _entityColumns = new Dictionary<string, Dictionary<string, string>>();
 
         private Dictionary<string, string> uJiHW0nBTU;
 
-        private Action m16CZmcnvs;
+        private Action _showReadInAction;
 
-        private Action<wtdb_info> kV8CkJQrWW;
+        private Action<wtdb_info> _markIfSelectedAction;
 
-        private Func<ListBoxItemClickWPF, string> BAXCvkPgf1;
+        private Func<ListBoxItemClickWPF, string> _showTextSelector;
 
         private ListBoxItemClickWPF _nsrdjChip, _userChip;
 
         /// <summary>the filter chips of the agent's credit code and of the consignor display code (made on the UI thread, at first use)</summary>
-        private ListBoxItemClickWPF fZcHz4h0aZ
+        private ListBoxItemClickWPF NsrdjChip
         {
             get { return _nsrdjChip ?? (_nsrdjChip = new ListBoxItemClickWPF("RemoveNsrdj")); }
         }
 
-        private ListBoxItemClickWPF QhTHJGqbim
+        private ListBoxItemClickWPF UserChip
         {
             get { return _userChip ?? (_userChip = new ListBoxItemClickWPF("RemoveUser")); }
         }
@@ -126,13 +126,13 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         }
 
         /// <summary>each row read from the table: nothing selected yet unless it was before</summary>
-        private void IsnHdkWkbk(wtdb_info row)
+        private void MarkIfSelected(wtdb_info row)
         {
             row.IsChecked = SelectedDC.ContainsKey(row.GetKey());
         }
 
         /// <summary>a filter chip's text as the advanced filter reads it</summary>
-        private static string OaEHOGtYH2(ListBoxItemClickWPF item)
+        private static string GetShowText(ListBoxItemClickWPF item)
         {
             return item.ShowText;
         }
@@ -144,46 +144,46 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         }
 
         #region 命令
-        private void TMwxJHemtm()
+        private void ClearCheckBoxAndQueryData()
         {
             ClearCheckBox();
             QueryData();
         }
 
-        private void cXvH6DBJLp(ExCommandParameter x)
+        private void ExecuteDoubleClickOpenChildForm(ExCommandParameter x)
         {
             DoubleClickOpenChildForm(Application.Current.MainWindow);
         }
 
         /// <summary>反馈: the feedback read-in window on the audit-feedback page</summary>
-        private void hB6HcKWOIO()
+        private void ExecuteShowReadIn()
         {
             ShowReadIn();
         }
 
-        private void zjrHNjAMC6(ExCommandParameter x)
+        private void ExecuteStateListBoxSelected(ExCommandParameter x)
         {
             OnStateListBoxSelected(x);
         }
 
         /// <summary>高级筛选 (piece .FilterAndDeclare)</summary>
-        private void uM9HT8OEKq()
+        private void ExecuteShowAdvancedFilter()
         {
             ShowAdvancedFilter();
         }
 
-        private void z9DHQYBgxm()
+        private void ExecuteClearFilter()
         {
             ClearFilter();
         }
 
-        private void dCpH17VZfR(ExCommandParameter x)
+        private void ExecuteQueryByNsrdjNo(ExCommandParameter x)
         {
             QueryByNsrdjNo(x);
         }
 
         /// <summary>申报: the checked records go to the module's declaration window (piece .FilterAndDeclare)</summary>
-        private void G7pHBcdnfr(MetroWindow w)
+        private void ExecuteDeclareData(MetroWindow w)
         {
             DeclareData(w);
         }

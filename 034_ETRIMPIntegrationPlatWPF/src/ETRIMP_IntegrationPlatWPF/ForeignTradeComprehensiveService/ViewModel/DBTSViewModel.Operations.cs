@@ -151,11 +151,11 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         {
             // Handlers are added on every call without being removed first, so calling this more
             // than once attaches the remove handler again.
-            QhTHJGqbim.RemoveClick += ItemDateOnRemoveClick;
-            fZcHz4h0aZ.RemoveClick += ItemDateOnRemoveClick;
-            QhTHJGqbim.Head = "批量修改布控状态";
-            if (!ListBoxItems.Contains(QhTHJGqbim))
-                ListBoxItems.Add(QhTHJGqbim);
+            UserChip.RemoveClick += ItemDateOnRemoveClick;
+            NsrdjChip.RemoveClick += ItemDateOnRemoveClick;
+            UserChip.Head = "批量修改布控状态";
+            if (!ListBoxItems.Contains(UserChip))
+                ListBoxItems.Add(UserChip);
             // The empty-filter control is shown only while at least one filter item exists.
             EmptyFilterVisibility = ListBoxItems.Any() ? Visibility.Visible : Visibility.Hidden;
             QueryData();
