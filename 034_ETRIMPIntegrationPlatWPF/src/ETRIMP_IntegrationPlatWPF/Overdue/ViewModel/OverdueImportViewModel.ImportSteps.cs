@@ -13,7 +13,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         /// </summary>
         private void SelectFile()
         {
-            LrG6NbBURED();
+            SelectDataFile();
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 ProgressBarVisibility = Visibility.Visible;
             }
 
-            XJQ6Nla9wKH();
+            ImportDataFile();
         }
 
         /// <summary>

@@ -172,7 +172,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         /// <summary>
         /// 选择数据文件
         /// </summary>
-        private void LrG6NbBURED()
+        private void SelectDataFile()
         {
             ErrowText = "";
             OpenFileDialog dialog = new OpenFileDialog();
@@ -193,7 +193,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         /// <summary>
         /// 导入数据
         /// </summary>
-        private void XJQ6Nla9wKH()
+        private void ImportDataFile()
         {
             // The two lookup dictionaries are loaded once per view model and reused by later
             // imports; they are only fetched while still null.
@@ -216,7 +216,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 pBK6iOXgctW.WorkerReportsProgress = true;
                 pBK6iOXgctW.WorkerSupportsCancellation = true;
                 pBK6iOXgctW.DoWork += new DoWorkEventHandler(Pnq6NuGsRmq);
-                pBK6iOXgctW.RunWorkerCompleted += new RunWorkerCompletedEventHandler(IjU6NrAtwh2);
+                pBK6iOXgctW.RunWorkerCompleted += new RunWorkerCompletedEventHandler(ImportWorkerCompleted);
             }
             if (pBK6iOXgctW.IsBusy)
             {
@@ -235,7 +235,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         /// <summary>
         /// 执行导入到数据库操作
         /// </summary>
-        private void IjU6NrAtwh2(object d, RunWorkerCompletedEventArgs e)
+        private void ImportWorkerCompleted(object d, RunWorkerCompletedEventArgs e)
         {
             // Set elsewhere to abandon a run: the flag is cleared so the next import reports
             // normally, and the progress bar, errors and result pop-up are all skipped for this

@@ -36,11 +36,11 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 DataTable dtSource = new DataTable();
                 Dictionary<string, string> tableHeader = new Dictionary<string, string>();//表头
                 List<string> impField = new List<string>() ;//判定不需要导入的字段
-                tableHeader = GetColumnDic(dxx62Sap3BI);
+                tableHeader = GetColumnDic(_tableName);
                 List<string> groupTitle = null;
                 // Group headers are set only for 溯源台账. Every other module passes a null
                 // groupTitle.
-                switch (fYJ62qwyR3d)
+                switch (_businessType)
                 {
                     case "溯源台账":
                         groupTitle = new List<string>() { "基本信息", "请假", "旷工" };
@@ -49,7 +49,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 // A selection always exists at this point, so only the 序号 column is left out of
                 // the export table.
                 if (SelectedDC.Count() == 0)
-                    impField = IsNotImportField(fYJ62qwyR3d);
+                    impField = IsNotImportField(_businessType);
                 else
                     impField.Add("序号");
 
@@ -66,7 +66,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     }
                 }
                 
-                switch (fYJ62qwyR3d)
+                switch (_businessType)
                 {
                     case "请假旷工":
                         // "Sheet1,start,end" is passed as-is under the "DataExportVM/DC" key. The
@@ -78,7 +78,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                         ((DataExportVM)winDataExport.DataContext).WPF_DataExport("血样未检", SelectedDC.Values.ToList(), dtSource, DradaZo.OSSParam.EntityXml["血样未检"], null, null, new List<string>() { "序号" });
                         break;
                     case "申请人员":
-                        ((DataExportVM)winDataExport.DataContext).WPF_DataExport("抽检申请人员", SelectedDC.Values.ToList(), dtSource, O6i62KZb8nO, null, null, groupTitle);
+                        ((DataExportVM)winDataExport.DataContext).WPF_DataExport("抽检申请人员", SelectedDC.Values.ToList(), dtSource, _columnSettings, null, null, groupTitle);
                         break;
                     case "样品台账":
                         Dictionary<string, string> dicYangPinSum = rk462AfEx4S.GetYqyyDic();
@@ -109,16 +109,16 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                             }
                         }
                         Dictionary<string, string> dicbnsh = new Dictionary<string, string>() { { "DataExportVM/DC", BnshInfo.ToString() } };
-                        ((DataExportVM)winDataExport.DataContext).WPF_DataExport("urine_bnsh", SelectedDC.Values.ToList(), dtSource, O6i62KZb8nO, null, dicbnsh, groupTitle);
+                        ((DataExportVM)winDataExport.DataContext).WPF_DataExport("urine_bnsh", SelectedDC.Values.ToList(), dtSource, _columnSettings, null, dicbnsh, groupTitle);
                         break;
                     case "阳性人员":
-                        ((DataExportVM)winDataExport.DataContext).WPF_DataExport("抽检阳性人员", SelectedDC.Values.ToList(), dtSource, O6i62KZb8nO, null, null, groupTitle);
+                        ((DataExportVM)winDataExport.DataContext).WPF_DataExport("抽检阳性人员", SelectedDC.Values.ToList(), dtSource, _columnSettings, null, null, groupTitle);
                         break;
                     case "留样信息":
-                        ((DataExportVM)winDataExport.DataContext).WPF_DataExport("没有留样的送检人员", SelectedDC.Values.ToList(), dtSource, O6i62KZb8nO, null, null, groupTitle);
+                        ((DataExportVM)winDataExport.DataContext).WPF_DataExport("没有留样的送检人员", SelectedDC.Values.ToList(), dtSource, _columnSettings, null, null, groupTitle);
                         break;
                     case "溯源台账":
-                        ((DataExportVM)winDataExport.DataContext).WPF_DataExport("溯源台账", SelectedDC.Values.ToList(), dtSource, O6i62KZb8nO, null, null, groupTitle);
+                        ((DataExportVM)winDataExport.DataContext).WPF_DataExport("溯源台账", SelectedDC.Values.ToList(), dtSource, _columnSettings, null, null, groupTitle);
                         break;
                     // For modules not listed here, the dialog still opens with no export data
                     // prepared.
@@ -203,7 +203,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             {
                 // The current module name is appended so that log entries show which screen
                 // failed.
-                Log4netHelper.LogError(ex, "获取选中的对象的集合失败" + fYJ62qwyR3d);
+                Log4netHelper.LogError(ex, "获取选中的对象的集合失败" + _businessType);
             }
         }
 
@@ -215,7 +215,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         {
             WuXXInfoEntity vif_Wx;
             XXCXEntity vif_dj;
-            switch (fYJ62qwyR3d)
+            switch (_businessType)
             {
                 case "请假旷工":
                     vif_Wx = (WuXXInfoEntity)verifyItem;

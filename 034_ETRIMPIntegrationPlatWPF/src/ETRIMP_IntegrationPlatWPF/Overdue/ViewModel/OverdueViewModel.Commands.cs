@@ -21,10 +21,10 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
     public partial class OverdueViewModel : ObservableObject
     {
         /// <summary>申报中: set while a declaration runs, cleared when its window has been shown</summary>
-        private bool cBr62NEw1vf;
+        private bool _isDeclaring;
 
         /// <summary>state of ShowProcessingMessage: the window shown on the UI thread</summary>
-        private sealed class vxMhHWa0TBp4dViGivo
+        private sealed class DeclareWindowDialog
         {
             public WinDeclare mSLqjcqi8Po;
 
@@ -56,8 +56,8 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         /// <summary>a declaration is running (the page's guard)</summary>
         private bool IsDeclaring
         {
-            get { return cBr62NEw1vf; }
-            set { cBr62NEw1vf = value; }
+            get { return _isDeclaring; }
+            set { _isDeclaring = value; }
         }
 
         /// <summary>the declaration window on the UI thread; the guard is cleared when it closes</summary>
@@ -74,7 +74,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 
         #region 命令处理
         /// <summary>导出: the ticked records of the current table, columns as its settings mark for export</summary>
-        private void VNq6FI0G9rd()
+        private void ExportSelected()
         {
             try
             {
@@ -84,9 +84,9 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     return;
                 }
                 DataTable dtSource = new DataTable();
-                if (O6i62KZb8nO != null)
+                if (_columnSettings != null)
                 {
-                    foreach (KeyValuePair<string, Dictionary<string, string>> item in O6i62KZb8nO)
+                    foreach (KeyValuePair<string, Dictionary<string, string>> item in _columnSettings)
                     {
                         string title;
                         item.Value.TryGetValue("COLUMN_TITLE", out title);
@@ -97,7 +97,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 }
                 WinDataExport winDataExport = new WinDataExport() { DataContext = new DataExportVM() };
                 winDataExport.Owner = Application.Current.MainWindow;
-                ((DataExportVM)winDataExport.DataContext).WPF_DataExport(fYJ62qwyR3d, SelectedDC.Values.ToList(), dtSource, O6i62KZb8nO, null);
+                ((DataExportVM)winDataExport.DataContext).WPF_DataExport(_businessType, SelectedDC.Values.ToList(), dtSource, _columnSettings, null);
                 winDataExport.ShowDialog();
             }
             catch (Exception ex)
@@ -107,7 +107,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         }
 
         /// <summary>打印: the right list on the current table's report</summary>
-        private void fU76Ffa2rde()
+        private void PrintRightList()
         {
             try
             {
@@ -118,7 +118,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     return;
                 }
                 ETRIMP_ControlLibrary.Frm_PrintDialog printDialog = new ETRIMP_ControlLibrary.Frm_PrintDialog();
-                printDialog.PrintReport<ParentClass>(dxx62Sap3BI, WuxxInfoRightList.ToList(), dxx62Sap3BI, new List<Microsoft.Reporting.WinForms.ReportParameter>(), ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType.ToString());
+                printDialog.PrintReport<ParentClass>(_tableName, WuxxInfoRightList.ToList(), _tableName, new List<Microsoft.Reporting.WinForms.ReportParameter>(), ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType.ToString());
                 printDialog.ShowDialog();
             }
             catch (Exception ex)
@@ -128,7 +128,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         }
 
         /// <summary>反馈信息: the feedback read-in dialog over the audit-feedback page</summary>
-        private void BlM6Fb0EDZi()
+        private void ShowFeedbackReadIn()
         {
             ReadIn feedback = new ReadIn();
             feedback.Owner = Application.Current.MainWindow;
@@ -138,11 +138,11 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         }
 
         /// <summary>申报: the CA password is checked, then the chosen batch is declared off the UI thread</summary>
-        private void jvu6FlITK52(MetroWindow win)
+        private void StartDeclaration(MetroWindow win)
         {
             try
             {
-                if (cBr62NEw1vf)
+                if (_isDeclaring)
                 {
                     ETRIMP_MessageBoxWPF.Show(win, "正在申报，请稍候！", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     return;
@@ -161,19 +161,19 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 }
                 // the chosen batch is declared by piece .DeclarationQuery (011 DeclarationDataLogic.OtherDeclare), with the CA password
                 // as the declaration page takes it
-                cBr62NEw1vf = true;
+                _isDeclaring = true;
                 string caPassword = new CryptFileAndEncodeSbFile().BizCheckCaPwd();
                 DeclarationThread(WuxxInfoLeftSelectItem.sb_pc, !string.IsNullOrEmpty(caPassword), caPassword);
             }
             catch (Exception ex)
             {
-                cBr62NEw1vf = false;
+                _isDeclaring = false;
                 HandleException(ex);
             }
         }
 
         /// <summary>导入: the import window for the current type; a successful import reads the lists again</summary>
-        private void RoM6FrEx39P()
+        private void ShowImportWindow()
         {
             WinDataImport win = new WinDataImport();
             OverdueImportViewModel import = win.DataContext as OverdueImportViewModel;
@@ -183,7 +183,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 win.DataContext = import;
             }
             import.ThisWindow = win;
-            import.CurrentTag = fYJ62qwyR3d;
+            import.CurrentTag = _businessType;
             win.Owner = Application.Current.MainWindow;
             if (win.ShowDialog() == true)
             {
@@ -192,7 +192,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         }
 
         /// <summary>取消: the ticked rows are released</summary>
-        private void hUK6Fub509m()
+        private void CancelSelection()
         {
             foreach (ParentClass item in SelectedDC.Values.ToList())
             {
@@ -225,7 +225,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         }
 
         /// <summary>下载导入模板</summary>
-        private void yXB6FW7PKVd(object obj)
+        private void ExecuteOpenDownloadTemplate(object obj)
         {
             OpenDownloadTemplate(obj);
         }

@@ -43,12 +43,12 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     return;
                 }
             }
-            // fYJ62qwyR3d selects the dialog by exact string match against the case labels below;
+            // _businessType selects the dialog by exact string match against the case labels below;
             // null returns silently after a record was found, with no prompt shown.
-            if (fYJ62qwyR3d == null)
+            if (_businessType == null)
                 return;
 
-            switch (fYJ62qwyR3d)
+            switch (_businessType)
             {
                 case "无需报关单":
                     #region 无需报关单

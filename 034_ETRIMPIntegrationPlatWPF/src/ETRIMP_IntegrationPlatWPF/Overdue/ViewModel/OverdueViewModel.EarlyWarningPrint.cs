@@ -34,7 +34,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 // Each certificate type chooses three names: the main report, its data table and
                 // the QR-code report. An unlisted type leaves all three empty, and the second
                 // switch then prints nothing.
-                switch (fYJ62qwyR3d)
+                switch (_businessType)
                 {
                     case GlobalStaticObj.WUXXData:
                         ReportName = GlobalStaticObj.PrintReport_Warned_Product;
@@ -76,7 +76,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 //增加优分版名称
                 listReportPart.Add(new Microsoft.Reporting.WinForms.ReportParameter("EDTReplaceSite", SysInfoHelper.GetEDT(SysInformation.SysInfo)));
                 listReportPart.Add(new Microsoft.Reporting.WinForms.ReportParameter("HMESReplaceSite", SysInfoHelper.GetHMES(SysInformation.SysInfo)));
-                switch (fYJ62qwyR3d)
+                switch (_businessType)
                 {
                     case GlobalStaticObj.WUXXData:
                     case GlobalStaticObj.DDITRiskDeclareData:

@@ -68,7 +68,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         {
             try
             {
-                int countFailReport = eG562MPhsmF.CheckAllReport(dxx62Sap3BI, iWr62QGdXx9.strSBXH, true, iWr62QGdXx9.strSBBH);
+                int countFailReport = eG562MPhsmF.CheckAllReport(_tableName, iWr62QGdXx9.strSBXH, true, iWr62QGdXx9.strSBBH);
 
                 if (countFailReport > 0)
                 {
@@ -132,7 +132,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             AuditingFeedbackViewModel.instance.Dtaee = false;
             // Maps the current report to the tab index of the feedback dialog. Any other report
             // leaves IndexOfFeedBack at whatever it was last set to.
-            switch (fYJ62qwyR3d)
+            switch (_businessType)
             {
                 case "report_guid_1":
                     AuditingFeedbackViewModel.instance.IndexOfFeedBack = 3;
@@ -175,7 +175,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 IsHaveUpLoadMsg = string.Empty;
 
                 // The product-code restriction applies to the celx3 report only.
-                if (fYJ62qwyR3d != null && fYJ62qwyR3d.Equals("celx3"))
+                if (_businessType != null && _businessType.Equals("celx3"))
                 {
                     #region 编码反馈
                     int countProduct = eG562MPhsmF.Check1708MadeIn(iWr62QGdXx9.strSBXH);
@@ -197,7 +197,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     // failure blocks feedback. With false, it runs the format rules, and failures
                     // only warn, because the user may still send the data, which is then marked as
                     // errors.
-                    int logicDataErrCount = eG562MPhsmF.CheckAllReport(dxx62Sap3BI, iWr62QGdXx9.strSBXH, true, stepTwoRserve);
+                    int logicDataErrCount = eG562MPhsmF.CheckAllReport(_tableName, iWr62QGdXx9.strSBXH, true, stepTwoRserve);
 
                     if (logicDataErrCount > 0)
                     {
@@ -205,7 +205,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                         return;
                     }
 
-                    int errCount = eG562MPhsmF.CheckAllReport(dxx62Sap3BI, iWr62QGdXx9.strSBXH, false, stepTwoRserve);
+                    int errCount = eG562MPhsmF.CheckAllReport(_tableName, iWr62QGdXx9.strSBXH, false, stepTwoRserve);
 
                     if (errCount > 0)
                     {
@@ -219,7 +219,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 
                     // The celx2 report gets an extra check on top of the format check, with the
                     // same warn-and-continue behaviour.
-                    if (dxx62Sap3BI.Equals("celx2") && eG562MPhsmF.CheckInsuranceComForFree(iWr62QGdXx9.strSBXH, stepTwoRserve) > 0)
+                    if (_tableName.Equals("celx2") && eG562MPhsmF.CheckInsuranceComForFree(iWr62QGdXx9.strSBXH, stepTwoRserve) > 0)
                     {
                         bool? result = ETRIMP_MessageBoxWPF.Show(win, "请注意：格式校验失败，在进行网上反馈后将会被标记为错误数据！你确认要继续反馈吗？", ETRIMP_MessageBoxCaption.消息, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.确定取消);
                         if (!result.Value)
@@ -235,7 +235,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     // two is open, because the message concerns the match between them.
                     if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.居民企业年报)
                     {
-                        if (dxx62Sap3BI.Equals("celx4") || dxx62Sap3BI.Equals("celx5"))
+                        if (_tableName.Equals("celx4") || _tableName.Equals("celx5"))
                         {
                             int errCount1 = eG562MPhsmF.CheckTransferPriceForReportGUID("celx4", iWr62QGdXx9.strSBXH);
 
@@ -372,11 +372,11 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     // Re-entry guard. A second call while a feedback window is in progress returns
                     // here. The flag is set before the window opens, so a repeated click cannot
                     // start a second query.
-                    if (cBr62NEw1vf)
+                    if (_isDeclaring)
                     {
                         return;
                     }
-                    cBr62NEw1vf = true;
+                    _isDeclaring = true;
 
                     // The window is created on the UI thread before the task starts, so the
                     // background query can use it while ShowDialog blocks below.
@@ -389,7 +389,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                         {
                             // Any exception from the query is swallowed. The status reset in
                             // finally still runs.
-                            bool isSuccess = VZH62pSotou.BizCheckSozoNoList(fYJ62qwyR3d, stepTwoRserve, iWr62QGdXx9.strSBXH, feedbackWin);
+                            bool isSuccess = VZH62pSotou.BizCheckSozoNoList(_businessType, stepTwoRserve, iWr62QGdXx9.strSBXH, feedbackWin);
                         }
                         catch (Exception)
                         {
@@ -400,7 +400,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                             // written back with rwlCshStatus 0 and an empty rserver5.
                             AuditStatusParams updateAjzt = new AuditStatusParams
                             {
-                                tbName = fYJ62qwyR3d,
+                                tbName = _businessType,
                                 rserver5 = string.Empty,
                                 rwlCshStatus = 0
                             };
@@ -421,7 +421,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             catch (Exception ex)
             {
                 // The guard is cleared on failure so the user can retry.
-                cBr62NEw1vf = false;
+                _isDeclaring = false;
                 ETRIMP_MessageBoxWPF.ShowErrorMessage(ex, "33007");
             }
         }
@@ -433,7 +433,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             WinDataImport win1 = new WinDataImport();
             OverdueImportViewModel import = (OverdueImportViewModel)win1.DataContext;
             import.CurrentWindow = win1;
-            import.Report_GUID = fYJ62qwyR3d;
+            import.Report_GUID = _businessType;
             win1.Owner = Application.Current.MainWindow;
             // Counts and the follow-up query refresh only when the import dialog reports success.
             // A cancel or close leaves the list unchanged.

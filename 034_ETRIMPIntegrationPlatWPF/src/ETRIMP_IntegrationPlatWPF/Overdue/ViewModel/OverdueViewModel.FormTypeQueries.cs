@@ -113,7 +113,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 // LastKeyValue, call BindData, then hand over the window and show it modally.
                 // BindData runs after LastKeyValue is set, so moving the key assignment after it
                 // would bind with no key.
-                switch (fYJ62qwyR3d)
+                switch (_businessType)
                 {
                     //报关单
                     case BaseCommon.FormType:
@@ -296,7 +296,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     // If a declaration is still pending for the current record's WY_XM and KZ_32,
                     // the batch edit is refused and nothing is opened. The key below is only set
                     // when this check passes.
-                    if (eG562MPhsmF.QueryCount(dxx62Sap3BI, iWr62QGdXx9.WY_XM, true, iWr62QGdXx9.KZ_32) > 0)
+                    if (eG562MPhsmF.QueryCount(_tableName, iWr62QGdXx9.WY_XM, true, iWr62QGdXx9.KZ_32) > 0)
                     {
                         ETRIMP_MessageBoxWPF.Show(b, BaseCommon.BwHasDcl, ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Information);
                         return;
@@ -311,7 +311,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     WinBatchMotify winBatchMotify = new WinBatchMotify();
                     winBatchMotify.Owner = Application.Current.MainWindow;
                     BatchMotifyViewModel viewModel = (BatchMotifyViewModel)winBatchMotify.DataContext;
-                    viewModel.FormType = fYJ62qwyR3d;
+                    viewModel.FormType = _businessType;
                     // The batch dialog gets a fresh collection copied from the dictionary values,
                     // so removing ticks later does not change the list that dialog already holds.
                     viewModel.BatchModifying(new ObservableCollection<ParentClass>(SelectedDC.Values.ToList()));

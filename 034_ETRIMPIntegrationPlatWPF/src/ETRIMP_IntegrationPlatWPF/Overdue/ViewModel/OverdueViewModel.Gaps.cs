@@ -30,19 +30,19 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         }
 
         /// <summary>当前业务类型 (set by UpdateGridDataByThread from the chosen button)</summary>
-        private string fYJ62qwyR3d;
+        private string _businessType;
 
         /// <summary>当前表名/视图名 (GetEntityName)</summary>
-        private string dxx62Sap3BI;
+        private string _tableName;
 
         /// <summary>查询条件 of the right list (the chosen left row)</summary>
-        private string aSV62TjgypC;
+        private string _rightListCondition;
 
         /// <summary>定位: month+batch of the left row to choose again after the list is read (none: the first row)</summary>
         private string _locateKey;
 
         /// <summary>列设置 of the current table (OSSParam.EntityXml)</summary>
-        private Dictionary<string, Dictionary<string, string>> O6i62KZb8nO = new Dictionary<string, Dictionary<string, string>>();
+        private Dictionary<string, Dictionary<string, string>> _columnSettings = new Dictionary<string, Dictionary<string, string>>();
 
         /// <summary>the page's overdue logic (the field the constructor sets up)</summary>
         private OverDueLogic rk462AfEx4S
@@ -94,9 +94,9 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             ObservableCollection<ParentClass> right = new ObservableCollection<ParentClass>();
             int count = 0;
             Type rowType;
-            if (!string.IsNullOrEmpty(dxx62Sap3BI))
+            if (!string.IsNullOrEmpty(_tableName))
             {
-                if (!OverdueTypes.TryGetValue(fYJ62qwyR3d ?? string.Empty, out rowType))
+                if (!OverdueTypes.TryGetValue(_businessType ?? string.Empty, out rowType))
                     rowType = typeof(WuXXInfoEntity);
                 try
                 {
@@ -160,7 +160,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 return settings;
             settings = new Dictionary<string, Dictionary<string, string>>();
             Type rowType;
-            if (OverdueTypes.TryGetValue(fYJ62qwyR3d ?? string.Empty, out rowType))
+            if (OverdueTypes.TryGetValue(_businessType ?? string.Empty, out rowType))
             {
                 foreach (System.Reflection.PropertyInfo p in rowType.GetProperties().Where(p => p.DeclaringType == rowType && p.GetIndexParameters().Length == 0))
                     settings[p.Name] = new Dictionary<string, string> { { "IS_SHOW", "Y" }, { "COLUMN_TITLE", p.Name } };
@@ -183,7 +183,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         {
             Type rowType;
             string[] columns;
-            if (OverdueTypes.TryGetValue(fYJ62qwyR3d ?? string.Empty, out rowType) && MonthBatchColumns.TryGetValue(rowType, out columns))
+            if (OverdueTypes.TryGetValue(_businessType ?? string.Empty, out rowType) && MonthBatchColumns.TryGetValue(rowType, out columns))
                 return columns;
             return new[] { "sb_ym", "sb_pc" };
         }
@@ -197,7 +197,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         {
             string condition = GetSelectedIds();
             string where = condition.Length == 0 ? string.Empty : EvmeBex.DataOperationFunctions.WithValues(" and " + condition, SelectedIdValues().ToArray());
-            object[] args = { dxx62Sap3BI, where, null, PageSize > 0 ? PageSize : 20, PageCurrent > 0 ? PageCurrent : 1, 0, new[] { MonthBatchOf()[0] } };
+            object[] args = { _tableName, where, null, PageSize > 0 ? PageSize : 20, PageCurrent > 0 ? PageCurrent : 1, 0, new[] { MonthBatchOf()[0] } };
             System.Collections.IEnumerable list = (System.Collections.IEnumerable)typeof(OverDueLogic).GetMethod("GetDataOnCondition").MakeGenericMethod(rowType)
                 .Invoke(rk462AfEx4S, args);
             count = (int)args[5];
@@ -317,18 +317,18 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 
         #region 下载模板与异步加载 (steps of piece .RelateAndTemplate)
         /// <summary>the page's table is chosen only when the window offers it as a template (SelectTable throws for any other)</summary>
-        private static void cUftIHw7W1F3pk7W1o2G(ElraDor.ViewModel.DownloadTemplateViewModelBase vm, string tableName)
+        private static void SelectTemplateTable(ElraDor.ViewModel.DownloadTemplateViewModelBase vm, string tableName)
         {
             if (vm != null && !string.IsNullOrEmpty(tableName) && vm.TableCollections.Any(t => t.Key == tableName))
                 vm.SelectTable(tableName);
         }
 
-        private void D6FXMyw7D73i8tB5YUre(ObservableCollection<WuXXInfoEntity> list)
+        private void ClearLeftList(ObservableCollection<WuXXInfoEntity> list)
         {
             list.Clear();
         }
 
-        private void teL7VBw7HckTk7jhbB1P(ObservableCollection<ParentClass> list)
+        private void ClearRightListAndSelection(ObservableCollection<ParentClass> list)
         {
             list.Clear();
             SelectedDC.Clear();
@@ -336,13 +336,13 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         }
 
         /// <summary>邮政无纸化: the postal paperless mode, read from the declaration system type</summary>
-        private bool qjetkqw7q6jjsLBmVDhS()
+        private bool IsPostalPaperless()
         {
             return ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.DZKW;
         }
 
         /// <summary>after the linking window closed: the selection is cleared</summary>
-        private void MHB6F11WJCe()
+        private void ClearSelection()
         {
             SelectedDC.Clear();
             IsAllSelected = false;

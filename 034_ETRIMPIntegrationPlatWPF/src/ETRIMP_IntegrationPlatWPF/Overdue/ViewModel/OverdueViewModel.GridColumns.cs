@@ -17,41 +17,41 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         private void GetEntityName()
         {
             /* 单证事后统计表显示结构 */
-            switch (fYJ62qwyR3d)
+            switch (_businessType)
             {
                 case "I5,O5":
-                    dxx62Sap3BI = "V_Overdue_I5";
+                    _tableName = "V_Overdue_I5";
                     break;
                 case "I2":
-                    dxx62Sap3BI = "V_Overdue_I2";
+                    _tableName = "V_Overdue_I2";
                     break;
                 case "I1":
-                    dxx62Sap3BI = "V_Overdue_I1";
+                    _tableName = "V_Overdue_I1";
                     break;
                 case "已报送":
-                    dxx62Sap3BI = "V_Overdue_All";
+                    _tableName = "V_Overdue_All";
                     break;
                 case "未报送":
-                    dxx62Sap3BI = "V_Overdue_Report_ALL";
+                    _tableName = "V_Overdue_Report_ALL";
                     break;
                 case "未做布控":
-                    dxx62Sap3BI = "V_Bkong_Result";
+                    _tableName = "V_Bkong_Result";
                     break;
                 case "生鲜事后补录":
-                    dxx62Sap3BI = "V_Overdue_I5_Report_All";
+                    _tableName = "V_Overdue_I5_Report_All";
                     break;
                 case "仅生鲜事后补录":
-                    dxx62Sap3BI = "V_Overdue_Bkong_All";
+                    _tableName = "V_Overdue_Bkong_All";
                     break;
                 default:
                     // the business types the type buttons hand (OpenWin's cases): the table their dialog saves to
-                    dxx62Sap3BI = OverdueTypeTable(fYJ62qwyR3d);
+                    _tableName = OverdueTypeTable(_businessType);
                     break;
             }
             // Each entry maps a field name to its settings; SetGridViewColumns reads the IS_SHOW
             // and COLUMN_TITLE keys from every entry, so both must be present. A table the settings
             // (Property.xml) do not name shows the columns of its record type.
-            O6i62KZb8nO = ColumnSettingsOf(dxx62Sap3BI);
+            _columnSettings = ColumnSettingsOf(_tableName);
         }
 
         public void SetGridViewColumns()
@@ -72,7 +72,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             chkColumns.HeaderCommand = CheckAll;
             GridColumnsCollection.Add(chkColumns);
 
-            foreach (var str in O6i62KZb8nO)
+            foreach (var str in _columnSettings)
             {
                 //是否显示列
                 if (str.Value["IS_SHOW"] != "Y")
@@ -140,9 +140,9 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         private void UpdateGridDataByThread(object obj)
         {
             // obj must not be null, or ToString throws before any visibility is set.
-            fYJ62qwyR3d = obj.ToString();
+            _businessType = obj.ToString();
 
-            switch (fYJ62qwyR3d)
+            switch (_businessType)
             {
                 case "I5,O5":
                     SbymNoVisibility = Visibility.Collapsed;
@@ -186,9 +186,9 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 case "出口后续申请":
                     // "全部" is never kept as a key: it is resolved here from IsCheckedCksh2 (cksh2 收汇 /
                     // bnsh2 不能收汇) to the type OpenWin opens, so GetEntityName finds its table.
-                    if (fYJ62qwyR3d == "全部")
+                    if (_businessType == "全部")
                     {
-                        fYJ62qwyR3d = IsCheckedCksh2 ? "出口收结汇情况申报" : "出口后续申请";
+                        _businessType = IsCheckedCksh2 ? "出口收结汇情况申报" : "出口后续申请";
                     }
                     RestoreVisibility = Visibility.Collapsed;
                     SjpdVisibility = Visibility.Collapsed;
@@ -212,9 +212,9 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 case "服贸退税结算":
                     // "已做布控" has no view of its own; it becomes the type OpenWin opens from
                     // IsCheckedScnl (scnlqk 市场采购 / fktxjs 服贸退税) before the entity lookup.
-                    if (fYJ62qwyR3d == "已做布控")
+                    if (_businessType == "已做布控")
                     {
-                        fYJ62qwyR3d = IsCheckedScnl ? "市场采购证明申请单" : "服贸退税结算";
+                        _businessType = IsCheckedScnl ? "市场采购证明申请单" : "服贸退税结算";
                     }
                     TqbaBtnVisibility = Visibility.Collapsed;
                     SbymNoVisibility = Visibility.Collapsed;
@@ -241,7 +241,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     break;
             }
 
-            // Order matters: GetEntityName needs the resolved fYJ62qwyR3d, SetGridViewColumns
+            // Order matters: GetEntityName needs the resolved _businessType, SetGridViewColumns
             // reads the field settings it loads, and the query starts only after the columns
             // exist.
             GetEntityName();
@@ -263,7 +263,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             // the ids are read again and the query is re-run.
             IsAllSelected = false;
             SelectedDC.Clear();
-            aSV62TjgypC = GetSelectedIds();
+            _rightListCondition = GetSelectedIds();
             WaitImg = true;
             // This sleep blocks the calling thread for 80 ms before the query task starts.
             Thread.Sleep(80);

@@ -26,8 +26,8 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         {
             try
             {
-                // Any other value of fYJ62qwyR3d makes this method do nothing.
-                if (fYJ62qwyR3d == "钱台退单")
+                // Any other value of _businessType makes this method do nothing.
+                if (_businessType == "钱台退单")
                 {
                     // An empty or null right list is reported before the selection is looked at.
                     if (WuxxInfoRightList == null || WuxxInfoRightList.Count == 0)
@@ -47,7 +47,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                         ETRIMP_MessageBoxWPF.Show(null, "请不要选择机勾单证关联模板！", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                         return;
                     }
-                    if (qjetkqw7q6jjsLBmVDhS())
+                    if (IsPostalPaperless())
                     {
                         // In this branch every selected record must carry an ldlp_no, so
                         // WuxxInfoMX below receives the whole selection and WuxxInfoDbts is left
@@ -58,7 +58,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                             return;
                         }
                     }
-                    if (!qjetkqw7q6jjsLBmVDhS())
+                    if (!IsPostalPaperless())
                     {
                         // Concatenation treats null as empty, so a record is rejected only when
                         // ldlp_no, bgd_no and zyfp_no are all null or empty; any one number is
@@ -77,14 +77,14 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     // Only records with an ldlp_no go to WuxxInfoMX; the rest are kept apart below
                     // for WuxxInfoDbts.
                     vm.WuxxInfoMX = SelectedDC.Values.Where(b => !string.IsNullOrEmpty(((WuXXInfoEntity)b).ldlp_no)).Select(b => (WuXXInfoEntity)b).ToList();
-                    if (!qjetkqw7q6jjsLBmVDhS())
+                    if (!IsPostalPaperless())
                     {
                         vm.WuxxInfoDbts = SelectedDC.Values.Where(b => string.IsNullOrEmpty(((WuXXInfoEntity)b).ldlp_no)).Select(b => (WuXXInfoEntity)b).ToList();
                     }
                     // ShowDialog blocks until the window closes, so the reset and the new query
                     // only run after the user is done with the records.
                     w.ShowDialog();
-                    MHB6F11WJCe();
+                    ClearSelection();
                     ThreadQuery();
                 }
             }
@@ -104,7 +104,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             WinDownloadTemplate w = new WinDownloadTemplate();
             w.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(b => b.IsActive);
             var vm = w.DataContext as DownloadTemplateViewModelBase;
-            cUftIHw7W1F3pk7W1o2G(vm, dxx62Sap3BI);
+            SelectTemplateTable(vm, _tableName);
             w.ShowDialog();
         }
         #endregion
@@ -119,8 +119,8 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             WaitImg = true;
             //清初列表数据
             WuxxInfoLeftSelectIndex = -1;
-            D6FXMyw7D73i8tB5YUre(WuxxInfoLeftList);
-            teL7VBw7HckTk7jhbB1P(WuxxInfoRightList);
+            ClearLeftList(WuxxInfoLeftList);
+            ClearRightListAndSelection(WuxxInfoRightList);
         }
 
         private void RunStop()

@@ -29,20 +29,20 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 				{
 					SelectedDC.Clear();
 
-					aSV62TjgypC = GetManagementType();
+					_rightListCondition = GetManagementType();
 					int count;
 					// The query uses the same PageSize and PageCurrent as the list, so selecting
 					// all covers only the current page, not every overdue record.
-					tempRevokeList = fYJ62qwyR3d switch
+					tempRevokeList = _businessType switch
 					{
-						"危险物品运输" => new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<WuXXInfoEntity>(dxx62Sap3BI, aSV62TjgypC, null, PageSize, PageCurrent, out count, "BusinessStripState")),// 危险物品运输
-						"寻车查询" => new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<XXCXEntity>(dxx62Sap3BI, aSV62TjgypC, null, PageSize, PageCurrent, out count, "BusinessStripState")),
-						"精准申报" => new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<YqsbEntity>(dxx62Sap3BI, aSV62TjgypC, null, PageSize, PageCurrent, out count, "BusinessStripState")),// 疫情申报
-						"出库" => GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.HZJKT ? new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<Entities.PlatFormEntities.WM.cksh2_info>(dxx62Sap3BI, aSV62TjgypC, null, PageSize, PageCurrent, out count, "BusinessStripState")) : new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<Entities.PlatFormEntities.SC.cksh2_info>(dxx62Sap3BI, aSV62TjgypC, null, PageSize, PageCurrent, out count, "BusinessStripState")),//出库
-						"入库" => GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.HZJKT ? new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<Entities.PlatFormEntities.WM.bnsh2_info>(dxx62Sap3BI, aSV62TjgypC, null, PageSize, PageCurrent, out count, "BusinessStripState")) : new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<Entities.PlatFormEntities.SC.bnsh2_info>(dxx62Sap3BI, aSV62TjgypC, null, PageSize, PageCurrent, out count, "BusinessStripState")),
-						"扫车" => new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<Entities.scnlqk_info>(dxx62Sap3BI, aSV62TjgypC, null, PageSize, PageCurrent, out count, "")),
-						"查看返空箱" => GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.HZJKT ? new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<Entities.fktxjs_info>(dxx62Sap3BI, aSV62TjgypC, null, PageSize, PageCurrent, out count, "")) : new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<Entities.fktxjs_info>(dxx62Sap3BI, aSV62TjgypC, null, PageSize, PageCurrent, out count, "")),
-						"返仓提箱" => new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<Entities.PlatFormEntities.fphtsj_info>(dxx62Sap3BI, aSV62TjgypC, null, PageSize, PageCurrent, out count, "")),
+						"危险物品运输" => new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<WuXXInfoEntity>(_tableName, _rightListCondition, null, PageSize, PageCurrent, out count, "BusinessStripState")),// 危险物品运输
+						"寻车查询" => new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<XXCXEntity>(_tableName, _rightListCondition, null, PageSize, PageCurrent, out count, "BusinessStripState")),
+						"精准申报" => new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<YqsbEntity>(_tableName, _rightListCondition, null, PageSize, PageCurrent, out count, "BusinessStripState")),// 疫情申报
+						"出库" => GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.HZJKT ? new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<Entities.PlatFormEntities.WM.cksh2_info>(_tableName, _rightListCondition, null, PageSize, PageCurrent, out count, "BusinessStripState")) : new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<Entities.PlatFormEntities.SC.cksh2_info>(_tableName, _rightListCondition, null, PageSize, PageCurrent, out count, "BusinessStripState")),//出库
+						"入库" => GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.HZJKT ? new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<Entities.PlatFormEntities.WM.bnsh2_info>(_tableName, _rightListCondition, null, PageSize, PageCurrent, out count, "BusinessStripState")) : new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<Entities.PlatFormEntities.SC.bnsh2_info>(_tableName, _rightListCondition, null, PageSize, PageCurrent, out count, "BusinessStripState")),
+						"扫车" => new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<Entities.scnlqk_info>(_tableName, _rightListCondition, null, PageSize, PageCurrent, out count, "")),
+						"查看返空箱" => GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.HZJKT ? new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<Entities.fktxjs_info>(_tableName, _rightListCondition, null, PageSize, PageCurrent, out count, "")) : new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<Entities.fktxjs_info>(_tableName, _rightListCondition, null, PageSize, PageCurrent, out count, "")),
+						"返仓提箱" => new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<Entities.PlatFormEntities.fphtsj_info>(_tableName, _rightListCondition, null, PageSize, PageCurrent, out count, "")),
 						_ => new ObservableCollection<ParentClass>(),
 					};
 					foreach (var item in tempRevokeList)
@@ -102,7 +102,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 			var firstValue = first.Value.ToString();
 			foreach (var item in SelectedDC)
 			{
-				bllist.Add(string.Format("A('{0}','{1}','{2}')", dxx62Sap3BI, firstValue, item.Value.GetPrimaryKeyValue()));
+				bllist.Add(string.Format("A('{0}','{1}','{2}')", _tableName, firstValue, item.Value.GetPrimaryKeyValue()));
 			}
 			rk462AfEx4S.DeleteWuXXInfo(bllist);
 			// Replaces SelectedDC with a new dictionary rather than clearing it, and resets the

@@ -13,7 +13,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             // it twice gets two distinct instances.
             get
             {
-                return new ElraDor.Helper.RelayCommand(VNq6FI0G9rd);
+                return new ElraDor.Helper.RelayCommand(ExportSelected);
             }
         }
 
@@ -24,7 +24,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         {
             get
             {
-                return new ElraDor.Helper.RelayCommand(fU76Ffa2rde);
+                return new ElraDor.Helper.RelayCommand(PrintRightList);
             }
         }
 
@@ -35,7 +35,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         {
             get
             {
-                return new ElraDor.Helper.RelayCommand(BlM6Fb0EDZi);
+                return new ElraDor.Helper.RelayCommand(ShowFeedbackReadIn);
             }
         }
 
@@ -48,7 +48,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             get
             {
                 // This command passes the MetroWindow given as its parameter to the handler.
-                return new ElraDor.Helper.RelayCommand<MahApps.Metro.Controls.MetroWindow>(jvu6FlITK52);
+                return new ElraDor.Helper.RelayCommand<MahApps.Metro.Controls.MetroWindow>(StartDeclaration);
             }
         }
 
@@ -59,7 +59,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         {
             get
             {
-                return new ElraDor.Helper.RelayCommand(RoM6FrEx39P);
+                return new ElraDor.Helper.RelayCommand(ShowImportWindow);
             }
         }
 
@@ -70,7 +70,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         {
             get
             {
-                return new ElraDor.Helper.RelayCommand(hUK6Fub509m);
+                return new ElraDor.Helper.RelayCommand(CancelSelection);
             }
         }
 
@@ -81,7 +81,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         {
             get
             {
-                return new ElraDor.Helper.RelayCommand<object>(yXB6FW7PKVd);
+                return new ElraDor.Helper.RelayCommand<object>(ExecuteOpenDownloadTemplate);
             }
         }
         #endregion
@@ -94,8 +94,8 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             System.Action action;
             // The state object carries the window into the delegate, because Dispatcher.Invoke
             // here takes a parameterless Action.
-            OverdueViewModel.vxMhHWa0TBp4dViGivo state;
-            state = new OverdueViewModel.vxMhHWa0TBp4dViGivo();
+            OverdueViewModel.DeclareWindowDialog state;
+            state = new OverdueViewModel.DeclareWindowDialog();
             state.mSLqjcqi8Po = declareWin;
             action = new System.Action(state.JaaqjpNwtUs);
             // Invoke is synchronous, so this line returns only after the dispatched action has run
@@ -103,7 +103,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             System.Windows.Application.Current.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, action);
             // The flag is cleared only after the UI action has finished, and it is cleared every
             // time this method completes.
-            cBr62NEw1vf = false;
+            _isDeclaring = false;
         }
         /// <summary>
         /// Builds the note for the selected record, one line per appended value; returns an empty
@@ -118,7 +118,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 return builder.ToString();
             // The branches are tested in order and only the first match contributes lines, so
             // reordering them changes which text is produced.
-            string item = this.fYJ62qwyR3d;
+            string item = this._businessType;
             if (item == "" || item == "")
             {
                 builder.AppendLine(

@@ -31,7 +31,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             ObservableCollection<WuXXInfoEntity> wuXXInfoEntitys;
             // Chooses the summary query by business type. An unrecognised type yields an empty
             // collection rather than an exception, so the view is cleared.
-            switch (fYJ62qwyR3d)
+            switch (_businessType)
             {
                 case LanguageResource.PreStockIn:
                     wuXXInfoEntitys = new ObservableCollection<WuXXInfoEntity>(rk462AfEx4S.GetWuXXInfoGroupBySbymAndSbpc());
@@ -48,17 +48,17 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 case LanguageResource.RealityProcessing:
                     if (GlobalSystemParam.CurrentSBVersionType == DeclareSystemType.ShenZhen)
                     {
-                        wuXXInfoEntitys = new ObservableCollection<WuXXInfoEntity>(rk462AfEx4S.GetCommonGroupBySbymAndSbPcWM(dxx62Sap3BI));
+                        wuXXInfoEntitys = new ObservableCollection<WuXXInfoEntity>(rk462AfEx4S.GetCommonGroupBySbymAndSbPcWM(_tableName));
                     }
                     else
                     {
-                        wuXXInfoEntitys = new ObservableCollection<WuXXInfoEntity>(rk462AfEx4S.GetCommonGroupBySbymSC(dxx62Sap3BI));
+                        wuXXInfoEntitys = new ObservableCollection<WuXXInfoEntity>(rk462AfEx4S.GetCommonGroupBySbymSC(_tableName));
                     }
                     break;
                 case LanguageResource.PreStockOut:
                 // Pre-stock-out and inventory both read the same grouped summary.
                 case LanguageResource.Inventory:
-                    wuXXInfoEntitys = new ObservableCollection<WuXXInfoEntity>(rk462AfEx4S.GetFktxjsGroupBySbym(dxx62Sap3BI));
+                    wuXXInfoEntitys = new ObservableCollection<WuXXInfoEntity>(rk462AfEx4S.GetFktxjsGroupBySbym(_tableName));
                     break;
                 case LanguageResource.RealityStockOut:
                     wuXXInfoEntitys = new ObservableCollection<WuXXInfoEntity>(rk462AfEx4S.GetFphtsjGroupBySbym());
@@ -105,26 +105,26 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         private void _ExecuteQuery(string searchValue, int currentPageIndex, int pageSize, out int dataCount)
         {
             ObservableCollection<ParentClass> parentClasses;
-            switch (fYJ62qwyR3d)
+            switch (_businessType)
             {
                 case LanguageResource.PreStockIn:
                     // Each detail branch passes the same search string, page index and page size;
                     // dataCount is set by the call so the pager can show the total.
-                    parentClasses = new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<WuXXInfoEntity>(dxx62Sap3BI, searchValue, null, currentPageIndex, pageSize, out dataCount, new[]
+                    parentClasses = new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<WuXXInfoEntity>(_tableName, searchValue, null, currentPageIndex, pageSize, out dataCount, new[]
                     {
                         "SBYM",
                     })
                     );
                     break;
                 case LanguageResource.StockIn:
-                    parentClasses = new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<XXCXEntity>(dxx62Sap3BI, searchValue, null, currentPageIndex, pageSize, out dataCount, new[]
+                    parentClasses = new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<XXCXEntity>(_tableName, searchValue, null, currentPageIndex, pageSize, out dataCount, new[]
                     {
                         "SBYM",
                     })
                     );
                     break;
                 case LanguageResource.RealityStockIn:
-                    parentClasses = new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<YqsbEntity>(dxx62Sap3BI, searchValue, null, currentPageIndex, pageSize, out dataCount, new[]
+                    parentClasses = new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<YqsbEntity>(_tableName, searchValue, null, currentPageIndex, pageSize, out dataCount, new[]
                     {
                         "SBYM",
                     })
@@ -135,7 +135,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     // and SC record classes share a name but are different types.
                     if (GlobalSystemParam.CurrentSBVersionType == DeclareSystemType.ShenZhen)
                     {
-                        parentClasses = new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<WM.cksh2_info>(dxx62Sap3BI, searchValue, null, currentPageIndex, pageSize, out dataCount, new[]
+                        parentClasses = new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<WM.cksh2_info>(_tableName, searchValue, null, currentPageIndex, pageSize, out dataCount, new[]
                         {
                             "SBYM",
                         })
@@ -143,7 +143,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     }
                     else
                     {
-                        parentClasses = new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<SC.cksh2_info>(dxx62Sap3BI, searchValue, null, currentPageIndex, pageSize, out dataCount, new[]
+                        parentClasses = new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<SC.cksh2_info>(_tableName, searchValue, null, currentPageIndex, pageSize, out dataCount, new[]
                         {
                             "SBYM",
                         })
@@ -153,7 +153,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 case LanguageResource.RealityProcessing:
                     if (GlobalSystemParam.CurrentSBVersionType == DeclareSystemType.ShenZhen)
                     {
-                        parentClasses = new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<WM.bnsh2_info>(dxx62Sap3BI, searchValue, null, currentPageIndex, pageSize, out dataCount, new[]
+                        parentClasses = new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<WM.bnsh2_info>(_tableName, searchValue, null, currentPageIndex, pageSize, out dataCount, new[]
                         {
                             "SBYM",
                         })
@@ -161,7 +161,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     }
                     else
                     {
-                        parentClasses = new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<SC.bnsh2_info>(dxx62Sap3BI, searchValue, null, currentPageIndex, pageSize, out dataCount, new[]
+                        parentClasses = new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<SC.bnsh2_info>(_tableName, searchValue, null, currentPageIndex, pageSize, out dataCount, new[]
                         {
                             "SBYM",
                         })
@@ -169,14 +169,14 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     }
                     break;
                 case LanguageResource.PreStockOut:
-                    parentClasses = new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<scnlqk_info>(dxx62Sap3BI, searchValue, null, currentPageIndex, pageSize, out dataCount, new[]
+                    parentClasses = new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<scnlqk_info>(_tableName, searchValue, null, currentPageIndex, pageSize, out dataCount, new[]
                     {
                         "SBYM",
                     })
                     );
                     break;
                 case LanguageResource.Inventory:
-                    parentClasses = new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<fktxjs_info>(dxx62Sap3BI, searchValue, null, currentPageIndex, pageSize, out dataCount, new[]
+                    parentClasses = new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<fktxjs_info>(_tableName, searchValue, null, currentPageIndex, pageSize, out dataCount, new[]
                     {
                         "SBYM",
                     })
@@ -185,7 +185,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 case LanguageResource.RealityStockOut:
                     // This is the only detail query that also passes SBPC, so these records are
                     // distinguished by batch as well as declaration month.
-                    parentClasses = new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<fphtsj_info>(dxx62Sap3BI, searchValue, null, currentPageIndex, pageSize, out dataCount, new[]
+                    parentClasses = new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<fphtsj_info>(_tableName, searchValue, null, currentPageIndex, pageSize, out dataCount, new[]
                     {
                         "SBYM",
                         "SBPC"
