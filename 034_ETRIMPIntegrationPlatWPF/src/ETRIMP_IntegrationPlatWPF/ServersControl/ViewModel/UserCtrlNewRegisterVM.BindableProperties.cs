@@ -32,10 +32,10 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         public Visibility NetState
         {
             // Starts Collapsed, so the network indicator is hidden until it is set.
-            get { return lxr6WA6V4i9; }
+            get { return _netState; }
             set
             {
-                lxr6WA6V4i9 = value;
+                _netState = value;
                 RaisePropertyChanged("NetState");
             }
         }
@@ -49,15 +49,15 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             {
                 // When the backing brush is cleared to null, the getter falls back to the shared
                 // default brush, so the binding never receives null.
-                if (eUw6WU1Ay1l == null)
+                if (_circleColor == null)
                 {
-                    return LAi6W8GWohb;
+                    return _defaultCircleColor;
                 }
-                return eUw6WU1Ay1l;
+                return _circleColor;
             }
             set
             {
-                eUw6WU1Ay1l = value;
+                _circleColor = value;
                 RaisePropertyChanged("CircleColor");
             }
         }
@@ -70,15 +70,15 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             {
                 // Same null fallback as CircleColor. CircleColor4 has no fallback and can return
                 // null if it is set to null.
-                if (U1J6WpEeHQv == null)
+                if (_circleColor3 == null)
                 {
-                    return LAi6W8GWohb;
+                    return _defaultCircleColor;
                 }
-                return U1J6WpEeHQv;
+                return _circleColor3;
             }
             set
             {
-                U1J6WpEeHQv = value;
+                _circleColor3 = value;
                 RaisePropertyChanged("CircleColor3");
             }
         }
@@ -89,11 +89,11 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         {
             get
             {
-                return Q0c6WcXGy8k;
+                return _circleColor4;
             }
             set
             {
-                Q0c6WcXGy8k = value;
+                _circleColor4 = value;
                 RaisePropertyChanged("CircleColor4");
             }
         }
@@ -320,10 +320,10 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 
         public SolidColorBrush RadioButtonBorderColorDL
         {
-            get { return jKl6WPu60MN; }
+            get { return _radioButtonBorderColorDL; }
             set
             {
-                jKl6WPu60MN = value;
+                _radioButtonBorderColorDL = value;
                 RaisePropertyChanged("RadioButtonBorderColorDL");
             }
         }
@@ -368,17 +368,17 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             YTr6nJewWDc = Visibility.Collapsed;
             WfS6W9nQqJL = Visibility.Hidden;
             ffh6WqHQskd = Visibility.Collapsed;
-            lxr6WA6V4i9 = Visibility.Collapsed;
+            _netState = Visibility.Collapsed;
             // Initial status text shown while the enterprise is being filed with the declaration
             // platform.
             OPk6WMoZGiN = "正在将您的企业备案至申报平台";
             // The default brush and the three step-dot brushes start as separate instances of the
             // same colour, so changing one dot's brush never recolours the others or the fallback.
-            LAi6W8GWohb = new SolidColorBrush((System.Windows.Media.Color)ColorConverter.ConvertFromString("#FFFF5D4C"));
+            _defaultCircleColor = new SolidColorBrush((System.Windows.Media.Color)ColorConverter.ConvertFromString("#FFFF5D4C"));
             f1s6WaePGDQ = new SolidColorBrush((System.Windows.Media.Color)ColorConverter.ConvertFromString("#FF000000"));
-            eUw6WU1Ay1l = new SolidColorBrush((System.Windows.Media.Color)ColorConverter.ConvertFromString("#FFFF5D4C"));
-            U1J6WpEeHQv = new SolidColorBrush((System.Windows.Media.Color)ColorConverter.ConvertFromString("#FFFF5D4C"));
-            Q0c6WcXGy8k = new SolidColorBrush((System.Windows.Media.Color)ColorConverter.ConvertFromString("#FFFF5D4C"));
+            _circleColor = new SolidColorBrush((System.Windows.Media.Color)ColorConverter.ConvertFromString("#FFFF5D4C"));
+            _circleColor3 = new SolidColorBrush((System.Windows.Media.Color)ColorConverter.ConvertFromString("#FFFF5D4C"));
+            _circleColor4 = new SolidColorBrush((System.Windows.Media.Color)ColorConverter.ConvertFromString("#FFFF5D4C"));
             SYC6Wi8Y5e2 = new EnterpriseInfoEntity();
             YIU6WQGiK1V = string.Empty;
             nMv6W1Mo9Tm = string.Empty;
@@ -391,7 +391,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             // The radio-button borders start transparent so no highlight shows until a validation
             // error sets a visible brush.
             M0L6WKVFWA5 = new SolidColorBrush(Colors.Transparent);
-            jKl6WPu60MN = new SolidColorBrush(Colors.Transparent);
+            _radioButtonBorderColorDL = new SolidColorBrush(Colors.Transparent);
             // InitUI runs last, so it sees every field initialised above.
             InitUI();
         }

@@ -39,9 +39,9 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 switch (Uduq46G3Q14)
                 {
                     case 1:
-                        Irgq49ZQtYT.CircleColor = Irgq49ZQtYT.LAi6W8GWohb;
-                        Irgq49ZQtYT.CircleColor3 = Irgq49ZQtYT.LAi6W8GWohb;
-                        Irgq49ZQtYT.CircleColor4 = Irgq49ZQtYT.LAi6W8GWohb;
+                        Irgq49ZQtYT.CircleColor = Irgq49ZQtYT._defaultCircleColor;
+                        Irgq49ZQtYT.CircleColor3 = Irgq49ZQtYT._defaultCircleColor;
+                        Irgq49ZQtYT.CircleColor4 = Irgq49ZQtYT._defaultCircleColor;
                         Irgq49ZQtYT.IsOpenRegistDL = Visibility.Visible;
                         Irgq49ZQtYT.IsOpenAuthenticationFlyDL = Visibility.Collapsed;
                         // Hidden keeps the authentication area's layout space reserved, while
@@ -59,8 +59,8 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                         Irgq49ZQtYT.CompanyManagerVisibility = Visibility.Collapsed;
                         Irgq49ZQtYT.LoginSettingVisibility = Visibility.Collapsed;
                         Irgq49ZQtYT.UserManagerVisibility = Visibility.Collapsed;
-                        Irgq49ZQtYT.CircleColor3 = Irgq49ZQtYT.LAi6W8GWohb;
-                        Irgq49ZQtYT.CircleColor4 = Irgq49ZQtYT.LAi6W8GWohb;
+                        Irgq49ZQtYT.CircleColor3 = Irgq49ZQtYT._defaultCircleColor;
+                        Irgq49ZQtYT.CircleColor4 = Irgq49ZQtYT._defaultCircleColor;
                         // Login settings are disabled in states 2, 3 and 4 and enabled in 1, 5 and
                         // 6.
                         Irgq49ZQtYT.LoginSettingIsEnabled = false;
@@ -123,9 +123,9 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                         Irgq49ZQtYT.CompanyManagerVisibility = Visibility.Collapsed;
                         Irgq49ZQtYT.LoginSettingVisibility = Visibility.Collapsed;
                         Irgq49ZQtYT.UserManagerVisibility = Visibility.Collapsed;
-                        Irgq49ZQtYT.CircleColor = Irgq49ZQtYT.LAi6W8GWohb;
-                        Irgq49ZQtYT.CircleColor3 = Irgq49ZQtYT.LAi6W8GWohb;
-                        Irgq49ZQtYT.CircleColor4 = Irgq49ZQtYT.LAi6W8GWohb;
+                        Irgq49ZQtYT.CircleColor = Irgq49ZQtYT._defaultCircleColor;
+                        Irgq49ZQtYT.CircleColor3 = Irgq49ZQtYT._defaultCircleColor;
+                        Irgq49ZQtYT.CircleColor4 = Irgq49ZQtYT._defaultCircleColor;
                         Irgq49ZQtYT.LoginSettingIsEnabled = false;
                         break;
                     case 4:
@@ -133,8 +133,8 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                         // at a time. State 4 colours only the first, 5 colours the first two, and
                         // 6 colours all three. States 1 to 3 keep all three at the first colour.
                         Irgq49ZQtYT.CircleColor = Irgq49ZQtYT.f1s6WaePGDQ;
-                        Irgq49ZQtYT.CircleColor3 = Irgq49ZQtYT.LAi6W8GWohb;
-                        Irgq49ZQtYT.CircleColor4 = Irgq49ZQtYT.LAi6W8GWohb;
+                        Irgq49ZQtYT.CircleColor3 = Irgq49ZQtYT._defaultCircleColor;
+                        Irgq49ZQtYT.CircleColor4 = Irgq49ZQtYT._defaultCircleColor;
                         Irgq49ZQtYT.IsOpenRegistDL = Visibility.Collapsed;
                         Irgq49ZQtYT.IsOpenAuthenticationFlyDL = Visibility.Collapsed;
                         Irgq49ZQtYT.AuthenticationShowDL = Visibility.Collapsed;
@@ -152,7 +152,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                     case 5:
                         Irgq49ZQtYT.CircleColor = Irgq49ZQtYT.f1s6WaePGDQ;
                         Irgq49ZQtYT.CircleColor3 = Irgq49ZQtYT.f1s6WaePGDQ;
-                        Irgq49ZQtYT.CircleColor4 = Irgq49ZQtYT.LAi6W8GWohb;
+                        Irgq49ZQtYT.CircleColor4 = Irgq49ZQtYT._defaultCircleColor;
                         Irgq49ZQtYT.IsOpenRegistDL = Visibility.Collapsed;
                         Irgq49ZQtYT.IsOpenAuthenticationFlyDL = Visibility.Collapsed;
                         Irgq49ZQtYT.AuthenticationShowDL = Visibility.Collapsed;

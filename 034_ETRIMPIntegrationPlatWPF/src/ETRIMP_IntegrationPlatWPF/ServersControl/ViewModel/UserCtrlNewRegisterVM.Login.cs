@@ -15,21 +15,21 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 
         // backing fields of the properties of UserCtrlNewRegisterVM.cs
         private string BsG6WZEDcop;
-        private SolidColorBrush LAi6W8GWohb;
+        private SolidColorBrush _defaultCircleColor;
         private SolidColorBrush M0L6WKVFWA5;
         private bool Mbj6WNQ9qt2;
         private string O6Y6WdvM8IA;
         private string OPk6WMoZGiN;
-        private SolidColorBrush Q0c6WcXGy8k;
+        private SolidColorBrush _circleColor4;
         private bool RxU6WR8moq3;
         private string Tv06W73AOrj;
-        private SolidColorBrush U1J6WpEeHQv;
+        private SolidColorBrush _circleColor3;
         private Visibility b3Z6WtJaDO8;
         private string bbQ6Wom5ViU;
-        private SolidColorBrush eUw6WU1Ay1l;
+        private SolidColorBrush _circleColor;
         private bool gPr6WTts4UF;
-        private SolidColorBrush jKl6WPu60MN;
-        private Visibility lxr6WA6V4i9;
+        private SolidColorBrush _radioButtonBorderColorDL;
+        private Visibility _netState;
         private string mac6WOBPvJh;
         private string nMv6W1Mo9Tm;
         private string nQK6WmqLaxR;
