@@ -9,7 +9,7 @@ namespace IntegrationPlat.ViewModels.Network.MqttSpy
 	internal partial class MqttSpyViewModel : ObservableObject
 	{
 		/// <summary>The settings rows the labels read (declared nowhere in the first commit).</summary>
-		private object xpZermitWQ;
+		private object _settingsData;
 
 		/// <summary>
 		/// Maps a field key to its display label; an unlisted key falls to the default branch,
@@ -21,7 +21,7 @@ namespace IntegrationPlat.ViewModels.Network.MqttSpy
     switch (name)
     {
         case "Key0":
-           d = this.xpZermitWQ as DataSet;
+           d = this._settingsData as DataSet;
             try
             {
                 // With no tables the label stays empty.
