@@ -32,13 +32,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private int pageCurrent = 1;
         private int _pageSize = 200;
         private int nMax;
-        private IList<int> rDooqiuTK5 = new List<int>();
+        private IList<int> pageSizeList = new List<int>();
         private DataGridLength btnDataMergeWidth;
         private bool isAllSelectedLeftShow;
 
         /// <summary>实体属性(EntityProperty.xml) and the chosen entity's field definitions</summary>
         private Dictionary<string, Dictionary<string, object>> entityProperties;
-        private Dictionary<string, Dictionary<string, string>> kvIotMelO4;
+        private Dictionary<string, Dictionary<string, string>> entityColumns;
         private Dictionary<string, string> YVro2mcOnT;
         private readonly DetailCollectionBizLogic QpQF5DfNKo = new DetailCollectionBizLogic();
         private readonly DataBizLogic BxXF1raFo2 = new DataBizLogic();
@@ -47,7 +47,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private Dictionary<string, Selected> checkedRows = new Dictionary<string, Selected>();
 
         /// <summary>申报号生成的语句批</summary>
-        private List<string> UeZoeSCQT1 = new List<string>();
+        private List<string> sqlStatements = new List<string>();
 
         /// <summary>查询条件(筛选框的文本)</summary>
         private List<string> filterTexts = new List<string>();
@@ -207,7 +207,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <summary>申报号计数器: the counter table takes the first number of the batch</summary>
         private void UpdateApplicationSql(string firstValue, string counterSql)
         {
-            UeZoeSCQT1.Add(BxXF1raFo2.GetCounterUpdateSql("d_application_counter", "applicationid", firstValue));
+            sqlStatements.Add(BxXF1raFo2.GetCounterUpdateSql("d_application_counter", "applicationid", firstValue));
         }
 
         /// <summary>勾选行可否申报: nothing in the code shows a rule beyond a row being chosen</summary>

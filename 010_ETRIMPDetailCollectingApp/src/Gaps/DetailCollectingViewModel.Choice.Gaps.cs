@@ -127,7 +127,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             if (AsEntity == null)
                 return;
             DeclarationColumns.Clear();
-            foreach (string column in Du5YJKCoHw.GetTableColNames(GetEntityTableName(AsEntity.GetType().Name)))
+            foreach (string column in _dataBizLogic.GetTableColNames(GetEntityTableName(AsEntity.GetType().Name)))
             {
                 DeclarationColumns[column] = column;
             }
@@ -216,7 +216,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private void SetSubtotalFilter(SubtotalViewModel vm, string condition)
         {
             vm.FilterCondition = condition;
-            vm.FilterParameters = Du5YJKCoHw.ConditionParameters; // every value of the condition's ? marks, in their order (the periods', the number search's "bgd_no like ?")
+            vm.FilterParameters = _dataBizLogic.ConditionParameters; // every value of the condition's ? marks, in their order (the periods', the number search's "bgd_no like ?")
         }
 
         private static void SetSubtotalTableName(SubtotalViewModel vm, string tableName)

@@ -301,8 +301,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             if (AsEntity == null)
                 return;
-            MbQx6b9SYb = JwaxXVIb63.Select(lt0hXKWl9F).ToList(); // the filter items' texts, as QueryData takes them
-            ShowDataCurrentNum = Du5YJKCoHw.Get_tab_count(GetEntityTableName(AsEntity.GetType().Name), InputCollection()).ToString();
+            FilterTexts = _listBoxItems.Select(GetShowText).ToList(); // the filter items' texts, as QueryData takes them
+            ShowDataCurrentNum = _dataBizLogic.Get_tab_count(GetEntityTableName(AsEntity.GetType().Name), InputCollection()).ToString();
         }
 
         /// <summary>
@@ -367,7 +367,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 };
                 if (declared && ImportanceCommanCollectionItem != null && !string.IsNullOrEmpty(ImportanceCommanCollectionItem.ColumnDate))
                     values[CommonConst.F_SBYM] = ImportanceCommanCollectionItem.ColumnDate;
-                Du5YJKCoHw.UpdateData(values, GetEntityTableName(row.GetType().Name), row.GetPrimaryKeyName());
+                _dataBizLogic.UpdateData(values, GetEntityTableName(row.GetType().Name), row.GetPrimaryKeyName());
             }
             ClearCheckBox();
             GetDacalreList(IsDeclare);
@@ -379,7 +379,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             foreach (Selected row in SelectedDC.Values)
             {
-                FqixLSHaUT.Add(Du5YJKCoHw.GetValue(GetEntityTableName(row.GetType().Name), row.GetPrimaryKeyName(), row.GetPrimaryKeyValue()));
+                FqixLSHaUT.Add(_dataBizLogic.GetValue(GetEntityTableName(row.GetType().Name), row.GetPrimaryKeyName(), row.GetPrimaryKeyValue()));
             }
         }
         #endregion
@@ -428,13 +428,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         // .SettingAndQuery QueryData (and 小计, 预计算): the filter items' texts, taken before the condition is built; .InputCollectionAndBadData
         // InputCollection reads them as noCols (one field under two names) and empties them when the number's filter applies
-        private List<string> MbQx6b9SYb
+        private List<string> FilterTexts
         {
             get { return noCols; }
             set { noCols = value; }
         }
 
-        private static string lt0hXKWl9F(ListBoxItemClickWPF item)
+        private static string GetShowText(ListBoxItemClickWPF item)
         {
             return item.ShowText;
         }

@@ -44,29 +44,29 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private Visibility _ltTextShow;
 
         // obfuscated fields (backing fields of the properties in .SCQueryAndDelete and others)
-        private TorvoNix.DataBizLogic Du5YJKCoHw;
+        private TorvoNix.DataBizLogic _dataBizLogic;
         private Dictionary<string, string> tableNameMap;
-        private ObservableCollection<ListBoxItemClickWPF> JwaxXVIb63;
-        private ObservableCollection<DataGridColumn> SVLYKSnIst;
+        private ObservableCollection<ListBoxItemClickWPF> _listBoxItems;
+        private ObservableCollection<DataGridColumn> _gridColumnsCollection;
         private ObservableCollection<Selected> allSelectedCollection;
         private ListBoxItemClickWPF qSbxu9tDda;
-        private int L6Ux89C78k;
-        private int kJkxgPpuTs;
+        private int _pageSize;
+        private int _pageCurrent;
         private List<string> FqixLSHaUT = new List<string>();
-        private Visibility AAPxNp7pjQ, AfvxAliSNn, Lh0xHHWVCa, Nq6xSlEuHw, Phbx49itqk, oDcxbbQybq, ynZxd9o3Ai;
-        private DataGridLength KuixMua6Cf;
-        private string LOXxfFJ9FP, Nh5xOS8DyY, _declarationSorting, eBMx2ilcq2, oXjxxIwEKL, yeuxpMCTHH;
+        private Visibility _xtaiGetDataVisibility, _btnDataMergeVisibility, _columnStateVisibility, _emptyFilterVisibility, _wuMessageVisibility, _columnIntVisibility, _searchVis;
+        private DataGridLength _btnDataMergeWidth;
+        private string _copyRight, _queryBgdNo, _declarationSorting, _searchWatermark, _searchItem, _tableName;
         private ObservableCollection<string> searchItemDataSouce = new ObservableCollection<string>();
-        private int Tr9xj6429y;
-        private ColumnTemp fMYYELmrjs;
+        private int _nMax;
+        private ColumnTemp _importanceCommanCollectionItem;
         private Dictionary<string, string> declarationColumns;
-        private IList<int> oSdxU8bE4K;
-        private int oXiYzksXl4;
-        private bool yiexV4fesK;
-        private ObservableCollection<Selected> CsRYyxOOKv = new ObservableCollection<Selected>();
-        private ObservableCollection<ColumnTemp> zTXxe2nZlF;
-        private bool fdxxtuJSEB, jwwxYWbU11;
-        private bool oiTxhwKkBF;
+        private IList<int> _pageSizeList;
+        private int _importanceCommanCollectionIndex;
+        private bool _isAllSelectedLeftShow;
+        private ObservableCollection<Selected> _declarationsCollection = new ObservableCollection<Selected>();
+        private ObservableCollection<ColumnTemp> _columnsDecalre;
+        private bool _isAllSelected, _waitImg;
+        private bool _isDeclare;
         private TalviFen.BizXMLLogic bizXmlLogic = new TalviFen.BizXMLLogic();
         /// <summary>the field map GetTableFields loads: the one EntityXml holds (the archive reads it as dicValueClassDataGrid)</summary>
         private Dictionary<string, Dictionary<string, object>> tableFieldMap
@@ -74,7 +74,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             get { return _entityXml; }
             set { _entityXml = value; }
         }
-        private Dictionary<string, Dictionary<string, string>> vpCYl0Z7xT;
+        private Dictionary<string, Dictionary<string, string>> _entityColumns;
         private StringBuilder zC1x3yHC7v = new StringBuilder(), jrTxZxKLbv = new StringBuilder(),
             PTdxqK1tg8 = new StringBuilder(), Sx1xRySXKQ = new StringBuilder();
         private string tduYZQcmIU;

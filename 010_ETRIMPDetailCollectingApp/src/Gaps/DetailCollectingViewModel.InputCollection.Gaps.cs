@@ -107,11 +107,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <summary>the built condition; its marks' values go to the screen's DataBizLogic, whose queries take them</summary>
         private string ConditionValues(string condition)
         {
-            Du5YJKCoHw.ConditionParameters = conditionValues.ToArray();
+            _dataBizLogic.ConditionParameters = conditionValues.ToArray();
             return condition;
         }
 
-        /// <summary>the texts of the active filters (QueryData takes them from the filter list as MbQx6b9SYb)</summary>
+        /// <summary>the texts of the active filters (QueryData takes them from the filter list as FilterTexts)</summary>
         private List<string> noCols = new List<string>();
 
         /// <summary>the chosen declaration period</summary>
@@ -122,7 +122,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         private TorvoNix.DataBizLogic dataBizLogic
         {
-            get { return Du5YJKCoHw; }
+            get { return _dataBizLogic; }
         }
 
         private DradaZo.DetailCollectionBizLogic systemConfigBizLogic

@@ -64,7 +64,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 };
                 if (!string.IsNullOrEmpty(period.ColumnInt))
                     values["sb_pc"] = period.ColumnInt;
-                if (VgabotJ25E.SelectFromTableName(table, values).Rows.Count > 0)
+                if (_dataBizLogic.SelectFromTableName(table, values).Rows.Count > 0)
                     return true;
             }
             return false;
@@ -90,10 +90,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 List<string> statements = new List<string>();
                 foreach (Selected row in _SelectedDCRightModify.Values)
                 {
-                    statements.Add(VgabotJ25E.GetValue(row.GetType().Name, row.GetPrimaryKeyName(), row.GetPrimaryKeyValue()));
+                    statements.Add(_dataBizLogic.GetValue(row.GetType().Name, row.GetPrimaryKeyName(), row.GetPrimaryKeyValue()));
                 }
                 if (statements.Count > 0)
-                    VgabotJ25E.DeleteDataListEntityName(statements);
+                    _dataBizLogic.DeleteDataListEntityName(statements);
             }
             catch (Exception ex)
             {

@@ -25,29 +25,29 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     public partial class TaxableServicesViewModel
     {
         private ObservableCollection<ListBoxItemClickWPF> listBoxItems;
-        private Visibility CouLXnmyas;
-        private string ScELUaBhLj;
+        private Visibility _emptyFilterVisibility;
+        private string _declarationSorting;
         private int _pageCurrent;
         private int _pageSize;
         private int nMax;
-        private IList<int> P2uL8gePWF;
+        private IList<int> _pageSizeList;
         private Dictionary<string, Dictionary<string, object>> _dataDic;
-        private Dictionary<string, Dictionary<string, string>> t6kblnE6H3;
+        private Dictionary<string, Dictionary<string, string>> _entityColumns;
         private Dictionary<string, string> EwlbEdxaff;
-        private DetailCollectionBizLogic sLQbiJ4O5g;
-        private DataBizLogic VgabotJ25E;
+        private DetailCollectionBizLogic _detailCollectionBizLogic;
+        private DataBizLogic _dataBizLogic;
 
         /// <summary>勾选的行, keyed by the row's unique key</summary>
         private Dictionary<string, Selected> checkedRows = new Dictionary<string, Selected>();
 
         /// <summary>查询条件(筛选框的文本)</summary>
-        private List<string> pXTLSdSNKw = new List<string>();
+        private List<string> filterTexts = new List<string>();
 
         /// <summary>初始化对象: the obfuscated fields take their starting values</summary>
         private void YMroie2bWMwfVI2r2Pv()
         {
             listBoxItems = new ObservableCollection<ListBoxItemClickWPF>();
-            P2uL8gePWF = new List<int>();
+            _pageSizeList = new List<int>();
             EwlbEdxaff = new Dictionary<string, string>();
             _pageCurrent = 1;
             _pageSize = 200;
@@ -56,8 +56,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <summary>the business logic under the names the pieces read (the same objects the constructor made)</summary>
         private static void ShareBizLogics(TaxableServicesViewModel vm)
         {
-            vm.VgabotJ25E = vm.dataBizLogic;
-            vm.sLQbiJ4O5g = vm.detailCollectionBizLogic;
+            vm._dataBizLogic = vm.dataBizLogic;
+            vm._detailCollectionBizLogic = vm.detailCollectionBizLogic;
         }
 
         private static bool HasZeroTaxRate(DataBizLogic logic)
@@ -115,9 +115,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     List<string> periodValues = new List<string>();
                     string condition = ImportanceCommanCollectionItem == null ? string.Empty : ImportanceCommanCollectionItem.ToFilterString(periodValues);
-                    VgabotJ25E.ConditionParameters = periodValues.ToArray(); // the period's values, parameters of its condition
+                    _dataBizLogic.ConditionParameters = periodValues.ToArray(); // the period's values, parameters of its condition
                     object[] arguments = { EntityName.Substring(EntityName.LastIndexOf('.') + 1), condition, null, PageSize, PageCurrent, 0, new string[0] };
-                    System.Collections.IList rows = (System.Collections.IList)typeof(DataBizLogic).GetMethod("QueryAndPagingGroupBy").MakeGenericMethod(entityType).Invoke(VgabotJ25E, arguments);
+                    System.Collections.IList rows = (System.Collections.IList)typeof(DataBizLogic).GetMethod("QueryAndPagingGroupBy").MakeGenericMethod(entityType).Invoke(_dataBizLogic, arguments);
                     NMax = (int)arguments[5];
                     DeclarationsCollection = new ObservableCollection<Selected>(rows.Cast<Selected>());
                 }

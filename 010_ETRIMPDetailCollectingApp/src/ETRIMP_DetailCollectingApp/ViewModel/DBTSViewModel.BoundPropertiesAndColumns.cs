@@ -162,17 +162,17 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             get
             {
                 // The list is filled with the default page sizes on first read if it is empty.
-                if (rDooqiuTK5.Count == 0)
+                if (pageSizeList.Count == 0)
                 {
-                    rDooqiuTK5.Add(50);
-                    rDooqiuTK5.Add(100);
-                    rDooqiuTK5.Add(200);
-                    rDooqiuTK5.Add(300);
-                    rDooqiuTK5.Add(500);
+                    pageSizeList.Add(50);
+                    pageSizeList.Add(100);
+                    pageSizeList.Add(200);
+                    pageSizeList.Add(300);
+                    pageSizeList.Add(500);
                 }
-                return rDooqiuTK5;
+                return pageSizeList;
             }
-            set { rDooqiuTK5 = value; RaisePropertyChanged("PageSizeList"); }
+            set { pageSizeList = value; RaisePropertyChanged("PageSizeList"); }
         }
 
         /// <summary>
@@ -212,17 +212,17 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // The "dbts_info_passt" entity shares its column definitions with "dbts_info", so the
             // lookup is redirected before reading column settings.
             if (String.Equals("dbts_info_passt", entityName)) entityName = "dbts_info";
-            this.kvIotMelO4 = this.QpQF5DfNKo.GetEntityColums(this.entityProperties, entityName);
-            var keys = this.kvIotMelO4.Keys;
+            this.entityColumns = this.QpQF5DfNKo.GetEntityColums(this.entityProperties, entityName);
+            var keys = this.entityColumns.Keys;
             foreach(var item in keys)
             {
                 // Only fields whose flag is "Y" become grid columns; every other field in the
                 // entity definition is skipped.
-                if (!String.Equals(this.kvIotMelO4[item]["FieldISIDtienu5BLgGU"], "Y")) continue;
+                if (!String.Equals(this.entityColumns[item]["FieldISIDtienu5BLgGU"], "Y")) continue;
                 // Dictionary.Add throws on a duplicate key, so two shown fields with the same
                 // field number would abort the load. DeclarationColumns is not cleared here, so
                 // callers must start from an empty collection.
-                this.DeclarationColumns.Add(this.kvIotMelO4[item]["FieldNOaJtx9888"].ToString(), this.kvIotMelO4[item]["FieldCNgq9EGoXG"]);
+                this.DeclarationColumns.Add(this.entityColumns[item]["FieldNOaJtx9888"].ToString(), this.entityColumns[item]["FieldCNgq9EGoXG"]);
             }
         }
 

@@ -228,14 +228,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             try
             {
-                // Runs on the UI thread before the selection list is read, so UeZoeSCQT1 is
+                // Runs on the UI thread before the selection list is read, so sqlStatements is
                 // checked only after that call returns.
                 Application.Current.Dispatcher.Invoke(new Action(qjjQ5jM7Lk));
                 // A null list or an empty list returns without calling the delete, so nothing is
                 // removed.
-                if (UeZoeSCQT1 == null) { return; }
-                if (UeZoeSCQT1.Count == 0) { return; }
-                BxXF1raFo2.DeleteDataListEntityName(UeZoeSCQT1);
+                if (sqlStatements == null) { return; }
+                if (sqlStatements.Count == 0) { return; }
+                BxXF1raFo2.DeleteDataListEntityName(sqlStatements);
                 return;
             }
             catch (Exception ex)

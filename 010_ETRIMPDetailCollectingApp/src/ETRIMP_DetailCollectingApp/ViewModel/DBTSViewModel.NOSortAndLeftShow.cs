@@ -25,7 +25,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             try
             {
                 #region 申报号生成
-                SetQuaIDSql(UeZoeSCQT1);
+                SetQuaIDSql(sqlStatements);
                 string nsql = "SELECT applicationid FROM d_application_counter";
                 string initialFlag = "", sql = "";
                 #endregion
@@ -98,10 +98,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             // the next value after the base. Rows keep the order the paging query
                             // returned.
                             processingDate = CommonFunctions.GetNextSortValue(processingDate);
-                            UeZoeSCQT1.Add(BxXF1raFo2.GetSortUpdateSql(initialFlag, processingDate, objDS.Tables[0].Columns[0].ColumnName, dt[0].ToString()));
+                            sqlStatements.Add(BxXF1raFo2.GetSortUpdateSql(initialFlag, processingDate, objDS.Tables[0].Columns[0].ColumnName, dt[0].ToString()));
                             // Each published-standard row is renumbered in d_applications as well,
                             // with the same value and key, so both tables stay in step.
-                            UeZoeSCQT1.Add(BxXF1raFo2.GetSortUpdateSql("d_applications", processingDate, objDS.Tables[0].Columns[0].ColumnName, dt[0].ToString()));
+                            sqlStatements.Add(BxXF1raFo2.GetSortUpdateSql("d_applications", processingDate, objDS.Tables[0].Columns[0].ColumnName, dt[0].ToString()));
                         }
                     }
                     else
@@ -109,16 +109,16 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         foreach (DataRow dt in objDS.Tables[0].Rows)
                         {
                             processingDate = BxXF1raFo2.GetNextSortValue(processingDate);
-                            UeZoeSCQT1.Add(BxXF1raFo2.GetSortUpdateSql(initialFlag, processingDate, objDS.Tables[0].Columns[0].ColumnName, dt[0].ToString()));
+                            sqlStatements.Add(BxXF1raFo2.GetSortUpdateSql(initialFlag, processingDate, objDS.Tables[0].Columns[0].ColumnName, dt[0].ToString()));
                         }
                     }
                 }
 
                 // The renumbering statements and any statements already in the list run in one
                 // call. Nothing runs when the list is empty.
-                if (UeZoeSCQT1.Count > 0)
+                if (sqlStatements.Count > 0)
                 {
-                    BxXF1raFo2.ExcuteSql(UeZoeSCQT1);
+                    BxXF1raFo2.ExcuteSql(sqlStatements);
                 }
 
                 return true;

@@ -38,14 +38,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // trimmed, so two columns give "[A],[B]". No selection gives an empty string.
             string str = strBuilder.ToString().TrimEnd(',');
 
-            // IsDeclare selects which set of statements is built; both paths append to UeZoeSCQT1
+            // IsDeclare selects which set of statements is built; both paths append to sqlStatements
             // and never clear it, so earlier entries stay in order before the new ones.
             if (IsDeclare)
             {
-                UeZoeSCQT1.Add(BxXF1raFo2.GetSqlByXML("", str));
-                UeZoeSCQT1.Add(BxXF1raFo2.GetSqlByXML("", str));
-                UeZoeSCQT1.Add("" + str + "");
-                UeZoeSCQT1.Add("" + str + "");
+                sqlStatements.Add(BxXF1raFo2.GetSqlByXML("", str));
+                sqlStatements.Add(BxXF1raFo2.GetSqlByXML("", str));
+                sqlStatements.Add("" + str + "");
+                sqlStatements.Add("" + str + "");
 
                 // The invoice list is loaded once and searched per row by HeadGuid, not queried
                 // per row.
@@ -76,7 +76,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                 // insert; the comparison is exact and case-sensitive.
                                 if (singleInvoice.First().InputCode.Equals("H2030-八位数/十位数清单"))
                                 {
-                                    UeZoeSCQT1.Add(BxXF1raFo2.CommDecAnalysisInsertSql(singleInvoice.First().InvoiceNo, singleInvoice.First().Headguid, false));
+                                    sqlStatements.Add(BxXF1raFo2.CommDecAnalysisInsertSql(singleInvoice.First().InvoiceNo, singleInvoice.First().Headguid, false));
                                 }
                             }
                         }
@@ -85,8 +85,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
             else
             {
-                UeZoeSCQT1.Add(BxXF1raFo2.GetSqlByXML("Prc_F_InvoiceCusDecInfo_Query_List", str));
-                UeZoeSCQT1.Add("" + str + "");
+                sqlStatements.Add(BxXF1raFo2.GetSqlByXML("Prc_F_InvoiceCusDecInfo_Query_List", str));
+                sqlStatements.Add("" + str + "");
 
                 IList<Entities.MatchingDocuments.Invoice> listInvoice = BxXF1raFo2.GetTableInfo<Entities.MatchingDocuments.Invoice>("AppInvoiceListTable");
 
@@ -111,7 +111,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             var sum = singleInvoice.First().Amt - Convert.ToDecimal(dr["InvoiceSum"].ToString());
 
                             //小于等于0取0
-                            UeZoeSCQT1.Add(BxXF1raFo2.GetInvoiceSumUpdateSql(sum <= 0 ? 0 : sum, singleInvoice.First().Headguid, singleInvoice.First().InvoiceNo));
+                            sqlStatements.Add(BxXF1raFo2.GetInvoiceSumUpdateSql(sum <= 0 ? 0 : sum, singleInvoice.First().Headguid, singleInvoice.First().InvoiceNo));
 
                             // The in-memory invoice gets the same clamped remaining amount as the
                             // update statement, but only the first match with a non-null Currency;
@@ -124,14 +124,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                             if (singleInvoice.First().InputCode.Equals("H2030-八位数/十位数清单"))
                             {
-                                UeZoeSCQT1.Add(BxXF1raFo2.CommDecAnalysisInsertSql(singleInvoice.First().InvoiceNo, singleInvoice.First().Headguid, false));
+                                sqlStatements.Add(BxXF1raFo2.CommDecAnalysisInsertSql(singleInvoice.First().InvoiceNo, singleInvoice.First().Headguid, false));
                             }
                         }
                     }
                 }
 
                 // The column search statement is added last, after every invoice update.
-                UeZoeSCQT1.Add(BxXF1raFo2.GetSearchSqlByColumns(str));
+                sqlStatements.Add(BxXF1raFo2.GetSearchSqlByColumns(str));
             }
         }
 

@@ -148,7 +148,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     return;
                 }
 
-                if (!oiTxhwKkBF && IsExportDataInvalid(viewExportDta))
+                if (!_isDeclare && IsExportDataInvalid(viewExportDta))
                 {
                     ETRIMP_MessageBoxWPF.Show(null, "请选择数据集合！", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.YesNo);
                     return;

@@ -31,12 +31,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // TableName raises no change notice; it holds the table name the current query uses.
             get
             {
-                return yeuxpMCTHH;
+                return _tableName;
             }
 
             set
             {
-                yeuxpMCTHH = value;
+                _tableName = value;
             }
         }
         #endregion
@@ -58,19 +58,19 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     ObservableCollection<Selected> ss = new ObservableCollection<Selected>();
                     ss.Add(new hwcksb_info());
-                    this.CsRYyxOOKv = ss;
+                    this._declarationsCollection = ss;
                 }
                 else
                 {
                     // A non-empty list is kept as the same instance, so later changes the caller
                     // makes to it show up in the grid without another set.
-                    this.CsRYyxOOKv = value;
+                    this._declarationsCollection = value;
                 }
                 // Raised in both branches, after the backing field changes, so the screen rebinds
                 // to whichever list was stored.
                 base.RaisePropertyChanged("DeclarationsCollection");
             }
-            get { return this.CsRYyxOOKv; }
+            get { return this._declarationsCollection; }
         }
 
         /// <summary>
@@ -90,8 +90,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             // No change notice is raised here either; the grid must be given its columns before
             // binding, or rebuilt, to see a new collection.
-            set { SVLYKSnIst = value; }
-            get { return SVLYKSnIst; }
+            set { _gridColumnsCollection = value; }
+            get { return _gridColumnsCollection; }
         }
 
         /// <summary>
@@ -114,10 +114,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             set
             {
-                this.fMYYELmrjs = value;
+                this._importanceCommanCollectionItem = value;
                 RaisePropertyChanged(nameof(ImportanceCommanCollectionItem));
             }
-            get { return fMYYELmrjs; }
+            get { return _importanceCommanCollectionItem; }
         }
 
         /// <summary>
@@ -127,24 +127,24 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             set
             {
-                this.oXiYzksXl4 = value;
+                this._importanceCommanCollectionIndex = value;
                 RaisePropertyChanged(nameof(ImportanceCommanCollectionIndex));
             }
-            get { return oXiYzksXl4; }
+            get { return _importanceCommanCollectionIndex; }
         }
 
         public ObservableCollection<ColumnTemp> ColumnsDecalre
         {
             set
             {
-                this.zTXxe2nZlF = value;
+                this._columnsDecalre = value;
                 // GroupByCurrentNum is set from the new template count before ColumnsDecalre is
                 // raised; with three templates it becomes "3载". A null value throws here before
                 // the field change is announced.
                 GroupByCurrentNum = string.Format("{0}载", value.Count);
                 base.RaisePropertyChanged("ColumnsDecalre");
             }
-            get { return this.zTXxe2nZlF; }
+            get { return this._columnsDecalre; }
         }
 
         /// <summary>
@@ -189,10 +189,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 }
                 // The field is stored after NsbVisibility, so a listener on NsbVisibility still
                 // reads the old IsDeclare value.
-                this.oiTxhwKkBF = value;
+                this._isDeclare = value;
                 RaisePropertyChanged("IsDeclare");
             }
-            get { return this.oiTxhwKkBF; }
+            get { return this._isDeclare; }
         }
 
         /// <summary>
@@ -202,10 +202,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             set
             {
-                this.fdxxtuJSEB = value;
+                this._isAllSelected = value;
                 RaisePropertyChanged("IsAllSelected");
             }
-            get { return this.fdxxtuJSEB; }
+            get { return this._isAllSelected; }
         }
 
 
@@ -216,10 +216,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             set
             {
-                this.jwwxYWbU11 = value;
+                this._waitImg = value;
                 RaisePropertyChanged("WaitImg");
             }
-            get { return this.jwwxYWbU11; }
+            get { return this._waitImg; }
         }
 
 
@@ -231,10 +231,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             set
             {
-                oXjxxIwEKL = value;
+                _searchItem = value;
                 RaisePropertyChanged("SearchItem");
             }
-            get { return oXjxxIwEKL; }
+            get { return _searchItem; }
         }
 
         /// <summary>
@@ -257,10 +257,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             set
             {
-                eBMx2ilcq2 = value;
+                _searchWatermark = value;
                 RaisePropertyChanged("SearchWatermark");
             }
-            get { return eBMx2ilcq2; }
+            get { return _searchWatermark; }
         }
 
         /// <summary>
@@ -270,10 +270,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             set
             {
-                ynZxd9o3Ai = value;
+                _searchVis = value;
                 RaisePropertyChanged("SearchVis");
             }
-            get { return ynZxd9o3Ai; }
+            get { return _searchVis; }
         }
 
 
@@ -287,10 +287,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             set
             {
-                Nh5xOS8DyY = value;
+                _queryBgdNo = value;
                 RaisePropertyChanged("QueryBgdNo");
             }
-            get { return Nh5xOS8DyY; }
+            get { return _queryBgdNo; }
         }
 
 
@@ -301,10 +301,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             set
             {
-                this.JwaxXVIb63 = value;
+                this._listBoxItems = value;
                 RaisePropertyChanged("ListBoxItems");
             }
-            get { return JwaxXVIb63; }
+            get { return _listBoxItems; }
         }
 
         /// <summary>
@@ -314,10 +314,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             set
             {
-                this.Nq6xSlEuHw = value;
+                this._emptyFilterVisibility = value;
                 RaisePropertyChanged("EmptyFilterVisibility");
             }
-            get { return Nq6xSlEuHw; }
+            get { return _emptyFilterVisibility; }
         }
 
         /// <summary>
@@ -327,10 +327,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             set
             {
-                this.Phbx49itqk = value;
+                this._wuMessageVisibility = value;
                 RaisePropertyChanged("WuMessageVisibility");
             }
-            get { return Phbx49itqk; }
+            get { return _wuMessageVisibility; }
         }
 
         /// <summary>
@@ -356,10 +356,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // other or against PageSizeList.
             set
             {
-                kJkxgPpuTs = value;
+                _pageCurrent = value;
                 RaisePropertyChanged("PageCurrent");
             }
-            get { return kJkxgPpuTs; }
+            get { return _pageCurrent; }
         }
 
         /// <summary>
@@ -369,10 +369,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             set
             {
-                L6Ux89C78k = value;
+                _pageSize = value;
                 RaisePropertyChanged("PageSize");
             }
-            get { return L6Ux89C78k; }
+            get { return _pageSize; }
         }
 
         /// <summary>
@@ -382,10 +382,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             set
             {
-                Tr9xj6429y = value;
+                _nMax = value;
                 RaisePropertyChanged("NMax");
             }
-            get { return Tr9xj6429y; }
+            get { return _nMax; }
         }
 
         /// <summary>
@@ -395,7 +395,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             set
             {
-                oSdxU8bE4K = value;
+                _pageSizeList = value;
                 RaisePropertyChanged("PageSizeList");
             }
             get
@@ -404,17 +404,17 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // 50, 100, 200, 300 and 500. A list set from outside that is empty gets these same
                 // five added to it; a null list throws here, and a fixed-size list such as an
                 // array throws on Add.
-                if (oSdxU8bE4K.Count == 0)
+                if (_pageSizeList.Count == 0)
                 {
-                    oSdxU8bE4K.Add(50);
-                    oSdxU8bE4K.Add(100);
-                    oSdxU8bE4K.Add(200);
-                    oSdxU8bE4K.Add(300);
-                    oSdxU8bE4K.Add(500);
+                    _pageSizeList.Add(50);
+                    _pageSizeList.Add(100);
+                    _pageSizeList.Add(200);
+                    _pageSizeList.Add(300);
+                    _pageSizeList.Add(500);
                 }
                 // The same list instance is returned each time, so callers that add to it change
                 // the choices everyone sees.
-                return oSdxU8bE4K;
+                return _pageSizeList;
             }
         }
 
@@ -425,10 +425,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             set
             {
-                oDcxbbQybq = value;
+                _columnIntVisibility = value;
                 RaisePropertyChanged("ColumnIntVisibility");
             }
-            get { return oDcxbbQybq; }
+            get { return _columnIntVisibility; }
         }
 
         /// <summary>
@@ -438,10 +438,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             set
             {
-                Lh0xHHWVCa = value;
+                _columnStateVisibility = value;
                 RaisePropertyChanged("ColumnStateVisibility");
             }
-            get { return Lh0xHHWVCa; }
+            get { return _columnStateVisibility; }
         }
 
 
@@ -449,10 +449,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             set
             {
-                AfvxAliSNn = value;
+                _btnDataMergeVisibility = value;
                 RaisePropertyChanged("BtnDataMergeVisibility");
             }
-            get { return AfvxAliSNn; }
+            get { return _btnDataMergeVisibility; }
         }
 
 
@@ -464,10 +464,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             set
             {
-                KuixMua6Cf = value;
+                _btnDataMergeWidth = value;
                 RaisePropertyChanged("BtnDataMergeWidth");
             }
-            get { return KuixMua6Cf; }
+            get { return _btnDataMergeWidth; }
         }
 
         /// <summary>
@@ -477,10 +477,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             set
             {
-                yiexV4fesK = value;
+                _isAllSelectedLeftShow = value;
                 RaisePropertyChanged("IsAllSelectedLeftShow");
             }
-            get { return yiexV4fesK; }
+            get { return _isAllSelectedLeftShow; }
         }
         /// <summary>
         /// 显示处理提交
@@ -489,20 +489,20 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             set
             {
-                AAPxNp7pjQ = value;
+                _xtaiGetDataVisibility = value;
                 RaisePropertyChanged("XtaiGetDataVisibility");
             }
-            get { return AAPxNp7pjQ; }
+            get { return _xtaiGetDataVisibility; }
         }
 
         public string CopyRight
         {
             set
             {
-                LOXxfFJ9FP = value;
+                _copyRight = value;
                 RaisePropertyChanged("CopyRight");
             }
-            get { return LOXxfFJ9FP; }
+            get { return _copyRight; }
         }
         #endregion
     }

@@ -62,7 +62,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 { GetString(5022), GetString(5040) }
             };
             _firstTabItemName = GetString(5066);
-            Du5YJKCoHw = new TorvoNix.DataBizLogic();
+            _dataBizLogic = new TorvoNix.DataBizLogic();
             _detailCollectionBizLogic = new DradaZo.DetailCollectionBizLogic();
             _xmlManager = new ETRIMP_Common.CommonXmlManager();
             _entityXml = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, object>>();
@@ -70,10 +70,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // SelectedDC and SelectedDCLeftShow are set through their properties, not fields, so
             // any logic in those setters runs during construction.
             SelectedDC = new System.Collections.Generic.Dictionary<string, DetailEntities.Selected>();
-            SVLYKSnIst = new System.Collections.ObjectModel.ObservableCollection<System.Windows.Controls.DataGridColumn>();
+            _gridColumnsCollection = new System.Collections.ObjectModel.ObservableCollection<System.Windows.Controls.DataGridColumn>();
             declarationColumns = new System.Collections.Generic.Dictionary<string, string>();
-            fMYYELmrjs = new Entities.ColumnTemp();
-            zTXxe2nZlF = new System.Collections.ObjectModel.ObservableCollection<Entities.ColumnTemp>();
+            _importanceCommanCollectionItem = new Entities.ColumnTemp();
+            _columnsDecalre = new System.Collections.ObjectModel.ObservableCollection<Entities.ColumnTemp>();
             // Stays true for the rest of construction and gates the export button check further
             // down.
             _isLoading = true;
@@ -81,7 +81,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             searchItemDataSouce = new System.Collections.ObjectModel.ObservableCollection<string>();
             _sortField = GetString(5094);
             qSbxu9tDda = new ElraDor.WPFControl.ListBoxItemClickWPF(GetString(5112));
-            JwaxXVIb63 = new System.Collections.ObjectModel.ObservableCollection<ElraDor.WPFControl.ListBoxItemClickWPF>();
+            _listBoxItems = new System.Collections.ObjectModel.ObservableCollection<ElraDor.WPFControl.ListBoxItemClickWPF>();
             // Hidden rather than Collapsed, so this part keeps its layout space while invisible,
             // unlike the other parts.
             _partVisibility9 = System.Windows.Visibility.Hidden;
@@ -89,9 +89,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             _selectedColumns = new System.Collections.Generic.List<string>();
             // Paging starts at index 1 with 200 rows per page. For example, index 3 covers rows
             // 401 to 600 if the index counts from 1.
-            kJkxgPpuTs = 1;
-            L6Ux89C78k = 200;
-            oSdxU8bE4K = new System.Collections.Generic.List<int>();
+            _pageCurrent = 1;
+            _pageSize = 200;
+            _pageSizeList = new System.Collections.Generic.List<int>();
             _partVisibility11 = System.Windows.Visibility.Collapsed;
             _fieldNames = new System.Collections.Generic.List<string>();
             _textBuilder1 = new System.Text.StringBuilder();

@@ -68,12 +68,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 // Under FROOM both declaration and inspection lists come from GetDeclare_WM; any
                 // other system type leaves the list empty after the Clear above.
-                ColumnsDecalre = new ObservableCollection<ColumnTemp>(Du5YJKCoHw.GetDeclare_WM<ColumnTemp>(isDec));
+                ColumnsDecalre = new ObservableCollection<ColumnTemp>(_dataBizLogic.GetDeclare_WM<ColumnTemp>(isDec));
             }
             // each period's filing state, as .RefreshAndCommands sets it on the online-filing edition's periods (the revoke reads it)
-            if (!oiTxhwKkBF)
+            if (!_isDeclare)
                 foreach (ColumnTemp colTemp in ColumnsDecalre)
-                    colTemp.ColumnState = Du5YJKCoHw.GetDeclareStatus(colTemp.ColumnDate, colTemp.ColumnInt);
+                    colTemp.ColumnState = _dataBizLogic.GetDeclareStatus(colTemp.ColumnDate, colTemp.ColumnInt);
 
             if (ColumnsDecalre.Count > 0)
             {
@@ -95,12 +95,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         private void LoadInspectList(bool isDec)
         {
-            ColumnsDecalre = new ObservableCollection<ColumnTemp>(Du5YJKCoHw.GetDeclare_SC<ColumnTemp>(isDec));
+            ColumnsDecalre = new ObservableCollection<ColumnTemp>(_dataBizLogic.GetDeclare_SC<ColumnTemp>(isDec));
         }
 
         private void LoadDeclareList(bool isDec)
         {
-            ColumnsDecalre = new ObservableCollection<ColumnTemp>(Du5YJKCoHw.GetDeclare_SC<ColumnTemp>(isDec));
+            ColumnsDecalre = new ObservableCollection<ColumnTemp>(_dataBizLogic.GetDeclare_SC<ColumnTemp>(isDec));
         }
         #endregion
 

@@ -28,7 +28,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.委托企业版)
             {
                 string codeValue = Convert.ToString(e.GetType().GetProperty("nowValue").GetValue(e, null)).Replace("'", "''");
-                if (Du5YJKCoHw.GetCountBySqlStr("DataBizLogicDataHelper1.发货人备案表", string.Format("十位代码='{0}'", codeValue)) > 0)
+                if (_dataBizLogic.GetCountBySqlStr("DataBizLogicDataHelper1.发货人备案表", string.Format("十位代码='{0}'", codeValue)) > 0)
                 {
                     // 提示用户该代码已备案
                     ETRIMP_MessageBoxWPF.Show(null, "该十位代码已备案", ETRIMP_MessageBoxCaption.系统操作提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
@@ -58,7 +58,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
             string nowValue = Convert.ToString(e.GetType().GetProperty("nowValue").GetValue(e, null)).Replace("'", "''");
             object columnName = e.GetType().GetProperty("name").GetValue(e, null);
-            if (Du5YJKCoHw.GetCountBySqlStr(tableName, string.Format("{1}='{0}'", nowValue, columnName)) > 0)
+            if (_dataBizLogic.GetCountBySqlStr(tableName, string.Format("{1}='{0}'", nowValue, columnName)) > 0)
             {
                 // 提示用户该数据已存在
                 ETRIMP_MessageBoxWPF.Show(null, "该数据已存在", ETRIMP_MessageBoxCaption.系统操作提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
@@ -192,7 +192,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             if (entityName.Equals("DataBizLogicDataHelper1.报关单表头表"))
             {
                 #region 报关单表头表备注提示
-                DataTable deElemTable = Du5YJKCoHw.SelectFromTableName("[DataBizLogicDataHelperDEMO].[DataBizLogicDataHelper1].[业务操作码表]", "", "");
+                DataTable deElemTable = _dataBizLogic.SelectFromTableName("[DataBizLogicDataHelperDEMO].[DataBizLogicDataHelper1].[业务操作码表]", "", "");
                 var strNotes = new StringBuilder();
                 foreach (DataRow dr in deElemTable.Rows)
                 {
@@ -206,7 +206,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 #region 进出口征免税证明申请表备注提示
 
-                DataTable deElemTable = Du5YJKCoHw.SelectFromTableName("[DataBizLogicDataHelperDEMO].[DataBizLogicDataHelper1].[监管方式代码表]", "", "");
+                DataTable deElemTable = _dataBizLogic.SelectFromTableName("[DataBizLogicDataHelperDEMO].[DataBizLogicDataHelper1].[监管方式代码表]", "", "");
                 var strNotes = new StringBuilder();
                 foreach (DataRow dr in deElemTable.Rows)
                 {

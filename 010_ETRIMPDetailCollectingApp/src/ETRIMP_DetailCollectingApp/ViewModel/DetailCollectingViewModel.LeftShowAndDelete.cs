@@ -90,7 +90,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     sb.Append(string.Format(",'{0}'", EscapeSqlValue(item.ColumnDate)));
                 }
                 // Any single match in the EMS table is enough to report that the bills exist.
-                if (sb.Length > 0 && Du5YJKCoHw.Get_tab_count(Lookups.TableName.TabHGTEEMS, string.Format("idd in ({0})", sb.Remove(0, 1).ToString())) > 0)
+                if (sb.Length > 0 && _dataBizLogic.Get_tab_count(Lookups.TableName.TabHGTEEMS, string.Format("idd in ({0})", sb.Remove(0, 1).ToString())) > 0)
                 {
                     flag = true;
                 }
@@ -111,7 +111,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     // The loop stops at the first bill found, so a true result only means that at
                     // least one bill exists.
-                    if (Du5YJKCoHw.Get_tab_count(tableName, string.Format("billno='{0}' and ie_flag='{1}'", EscapeSqlValue(item.ColumnDate), EscapeSqlValue(item.ColumnInt))) > 0)
+                    if (_dataBizLogic.Get_tab_count(tableName, string.Format("billno='{0}' and ie_flag='{1}'", EscapeSqlValue(item.ColumnDate), EscapeSqlValue(item.ColumnInt))) > 0)
                     {
                         flag = true;
                         break;
@@ -202,7 +202,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 if (FqixLSHaUT != null && FqixLSHaUT.Count != 0)
                 {
-                    Du5YJKCoHw.DeleteDataListEntityName(FqixLSHaUT);
+                    _dataBizLogic.DeleteDataListEntityName(FqixLSHaUT);
                 }
             }
             catch (Exception ex)
@@ -231,13 +231,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 string eastbillStrs = sb.ToString().Trim(new char[] { ',' });
                 // The bill, application and inventory delete scripts are all built from the same
                 // bill list and passed to the executor together in a single call.
-                FqixLSHaUT.Add(Du5YJKCoHw.GetSqlScriptForDelete(eastbillStrs));
-                FqixLSHaUT.Add(Du5YJKCoHw.GetSqlScriptForDeleteApply(eastbillStrs));
-                FqixLSHaUT.Add(Du5YJKCoHw.GetSqlScriptForDelete4Invent(eastbillStrs));
+                FqixLSHaUT.Add(_dataBizLogic.GetSqlScriptForDelete(eastbillStrs));
+                FqixLSHaUT.Add(_dataBizLogic.GetSqlScriptForDeleteApply(eastbillStrs));
+                FqixLSHaUT.Add(_dataBizLogic.GetSqlScriptForDelete4Invent(eastbillStrs));
 
                 if (FqixLSHaUT != null && FqixLSHaUT.Count != 0)
                 {
-                    Du5YJKCoHw.DeleteDataListEntityName(FqixLSHaUT);
+                    _dataBizLogic.DeleteDataListEntityName(FqixLSHaUT);
                 }
             }
             catch (Exception ex)

@@ -64,7 +64,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             break;
                     }
 
-                    using (DataSet dsSCSBNO = Du5YJKCoHw.GetTableInfoByAnyWhere(eName, where, "", periodValues.ToArray()))
+                    using (DataSet dsSCSBNO = _dataBizLogic.GetTableInfoByAnyWhere(eName, where, "", periodValues.ToArray()))
                     {
                         if (dsSCSBNO != null && dsSCSBNO.Tables.Count > 0 && dsSCSBNO.Tables[0].Rows.Count > 0)
                         {
@@ -85,11 +85,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                 var serialNo = CommonConst.TableNameNew_0;
                                 foreach (DataRow rowSBNO in sbnoTable.Rows)
                                 {
-                                    serialNo = Du5YJKCoHw.GetNextSerialNo(serialNo);
+                                    serialNo = _dataBizLogic.GetNextSerialNo(serialNo);
                                     // Each row is matched back by the value in its first column.
                                     // That column has to identify the row uniquely, or one
                                     // statement updates several rows.
-                                    FqixLSHaUT.Add(Du5YJKCoHw.GetSqlStatementForDeclaration(eName, serialNo, sbnoTable.Columns[0].ColumnName, rowSBNO.ItemArray[0].ToString()));
+                                    FqixLSHaUT.Add(_dataBizLogic.GetSqlStatementForDeclaration(eName, serialNo, sbnoTable.Columns[0].ColumnName, rowSBNO.ItemArray[0].ToString()));
                                 }
                             }
                         }
@@ -97,7 +97,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 }
                 else
                 {
-                    using (DataSet dsSC = Du5YJKCoHw.GetTableInfoByAnyWhere(eName, where, "", periodValues.ToArray()))
+                    using (DataSet dsSC = _dataBizLogic.GetTableInfoByAnyWhere(eName, where, "", periodValues.ToArray()))
                     {
                         if (dsSC != null && dsSC.Tables.Count > 0 && dsSC.Tables[0].Rows.Count > 0)
                         {
@@ -133,8 +133,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                 var serialNo = CommonConst.TableNameNew_0;
                                 foreach (DataRow rowSBNO in sbnoTable.Rows)
                                 {
-                                    serialNo = Du5YJKCoHw.GetNextSerialNo(serialNo);
-                                    FqixLSHaUT.Add(Du5YJKCoHw.GetSqlStatementForDeclaration(eName, serialNo, sbnoTable.Columns[0].ColumnName, rowSBNO.ItemArray[0].ToString()));
+                                    serialNo = _dataBizLogic.GetNextSerialNo(serialNo);
+                                    FqixLSHaUT.Add(_dataBizLogic.GetSqlStatementForDeclaration(eName, serialNo, sbnoTable.Columns[0].ColumnName, rowSBNO.ItemArray[0].ToString()));
                                 }
                             }
                         }
@@ -142,7 +142,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 }
                 // Nothing is sent to the database when no rows matched.
                 if(FqixLSHaUT.Count>0)
-                Du5YJKCoHw.ExcuteSql(FqixLSHaUT);
+                _dataBizLogic.ExcuteSql(FqixLSHaUT);
                 return true;
             }
             catch (Exception exp)
@@ -284,15 +284,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             }
                             // The filing status is looked up only when this flag is false;
                             // otherwise the column is added with no status.
-                            if (!oiTxhwKkBF)
+                            if (!_isDeclare)
                             {
-                                colTemp.ColumnState = Du5YJKCoHw.GetDeclareStatus(sb_ym, sb_pc);
+                                colTemp.ColumnState = _dataBizLogic.GetDeclareStatus(sb_ym, sb_pc);
                             }
                             columnsDecalre.Insert(indesr, colTemp);
                         }
                     }
                 }
-                else if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.纳税大厅申报 && oiTxhwKkBF)
+                else if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.纳税大厅申报 && _isDeclare)
                 {
                     //总局申报按申报年月展示
                     var currentCarryyover = string.Empty;
@@ -363,7 +363,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     // The export button is shown only in online filing, with the flag off, export
                     // enabled, and the income table open. Any other mode hides it.
-                    if (!oiTxhwKkBF && IsDetailGhqyExport && CommonConst.FilePath_IncomeSituationTable == TableName)
+                    if (!_isDeclare && IsDetailGhqyExport && CommonConst.FilePath_IncomeSituationTable == TableName)
                     {
                         BtnGhqyExporteVisibility = Visibility.Visible;
                     }

@@ -40,40 +40,40 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     // The first five cases group by the literal columns "ID" and "IEPORT_FLAG";
                     // the remaining cases pass DeclarationSorting instead, so changing that
                     // property only affects those views.
-                    ds = new ObservableCollection<Selected>(Du5YJKCoHw.QueryAndPagingGroupBy<DetailEntities.SC.hwcksb_info>("V_QUERY_BGD_CKD_HWCKSB_INFO", condition, null, pageSize, currentPage, out displayCount, "ID", "IEPORT_FLAG"));
+                    ds = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.SC.hwcksb_info>("V_QUERY_BGD_CKD_HWCKSB_INFO", condition, null, pageSize, currentPage, out displayCount, "ID", "IEPORT_FLAG"));
                     break;
                 case "cmdy_info"://残损单元
-                    ds = new ObservableCollection<Selected>(Du5YJKCoHw.QueryAndPagingGroupBy<DetailEntities.SC.cmdy_info>("V_QUERY_BGD_CKD_CMDY_INFO", condition, null, pageSize, currentPage, out displayCount, "ID", "IEPORT_FLAG"));
+                    ds = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.SC.cmdy_info>("V_QUERY_BGD_CKD_CMDY_INFO", condition, null, pageSize, currentPage, out displayCount, "ID", "IEPORT_FLAG"));
                     break;
                 case "cysm_info"://抽样说明单
-                    ds = new ObservableCollection<Selected>(Du5YJKCoHw.QueryAndPagingGroupBy<DetailEntities.SC.cysm_info>("V_QUERY_BGD_CKD_CYSM_INFO", condition, null, pageSize, currentPage, out displayCount, "ID", "IEPORT_FLAG"));
+                    ds = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.SC.cysm_info>("V_QUERY_BGD_CKD_CYSM_INFO", condition, null, pageSize, currentPage, out displayCount, "ID", "IEPORT_FLAG"));
                     break;
                 case "cksh_info"://出库审核
-                    ds = new ObservableCollection<Selected>(Du5YJKCoHw.QueryAndPagingGroupBy<DetailEntities.SC.cksh_info>("V_QUERY_BGD_CKD_CKSH_INFO", condition, null, pageSize, currentPage, out displayCount, "ID", "IEPORT_FLAG"));
+                    ds = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.SC.cksh_info>("V_QUERY_BGD_CKD_CKSH_INFO", condition, null, pageSize, currentPage, out displayCount, "ID", "IEPORT_FLAG"));
                     break;
                 case "bnsh_info"://布控审核
-                    ds = new ObservableCollection<Selected>(Du5YJKCoHw.QueryAndPagingGroupBy<DetailEntities.SC.bnsh_info>("V_QUERY_BGD_CKD_BNSH_INFO", condition, null, pageSize, currentPage, out displayCount, "ID", "IEPORT_FLAG"));
+                    ds = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.SC.bnsh_info>("V_QUERY_BGD_CKD_BNSH_INFO", condition, null, pageSize, currentPage, out displayCount, "ID", "IEPORT_FLAG"));
                     break;
                 case "nsb_info"://内审
-                    ds = new ObservableCollection<Selected>(Du5YJKCoHw.QueryAndPagingGroupBy<DetailEntities.SC.nsb_info>("V_QUERY_BGD_CKD_NSB_INFO", condition, null, pageSize, currentPage, out displayCount, DeclarationSorting));
+                    ds = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.SC.nsb_info>("V_QUERY_BGD_CKD_NSB_INFO", condition, null, pageSize, currentPage, out displayCount, DeclarationSorting));
                     break;
                 case "tshz_info"://退税核注
-                    ds = new ObservableCollection<Selected>(Du5YJKCoHw.QueryAndPagingGroupBy<DetailEntities.SC.tshz_info>("V_QUERY_BGD_CKD_TSHZ_INFO", condition, null, pageSize, currentPage, out displayCount, DeclarationSorting));
+                    ds = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.SC.tshz_info>("V_QUERY_BGD_CKD_TSHZ_INFO", condition, null, pageSize, currentPage, out displayCount, DeclarationSorting));
                     break;
                 case "tshz_fb"://核注反馈
-                    ds = new ObservableCollection<Selected>(Du5YJKCoHw.QueryAndPagingGroupBy<DetailEntities.SC.tshz_fb>("V_QUERY_BGD_CKD_TSHZ_FB", condition, null, pageSize, currentPage, out displayCount, DeclarationSorting));
+                    ds = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.SC.tshz_fb>("V_QUERY_BGD_CKD_TSHZ_FB", condition, null, pageSize, currentPage, out displayCount, DeclarationSorting));
                     break;
                 case "tszl_sb"://退税资料
-                    ds = new ObservableCollection<Selected>(Du5YJKCoHw.QueryAndPagingGroupBy<DetailEntities.SC.tszl_sb>("V_QUERY_BGD_CKD_TSZL_SB", condition, null, pageSize, currentPage, out displayCount, DeclarationSorting));
+                    ds = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.SC.tszl_sb>("V_QUERY_BGD_CKD_TSZL_SB", condition, null, pageSize, currentPage, out displayCount, DeclarationSorting));
                     break;
                 case "hwck_ba"://计收
-                    ds = new ObservableCollection<Selected>(Du5YJKCoHw.QueryAndPagingGroupBy<DetailEntities.SC.hwck_ba>("V_QUERY_BGD_JC_HWCK_BA", condition, null, pageSize, currentPage, out displayCount, DeclarationSorting));
+                    ds = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.SC.hwck_ba>("V_QUERY_BGD_JC_HWCK_BA", condition, null, pageSize, currentPage, out displayCount, DeclarationSorting));
                     break;
                 case "jljg_info"://查验记录
-                    ds = new ObservableCollection<Selected>(Du5YJKCoHw.QueryAndPagingGroupBy<DetailEntities.SC.jljg_info>("V_QUERY_BGD_CKD_JLJG_INFO", condition, null, pageSize, currentPage, out displayCount, DeclarationSorting));
+                    ds = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.SC.jljg_info>("V_QUERY_BGD_CKD_JLJG_INFO", condition, null, pageSize, currentPage, out displayCount, DeclarationSorting));
                     break;
                 case "shyd_fk"://收汇凭证
-                    ds = new ObservableCollection<Selected>(Du5YJKCoHw.QueryAndPagingGroupBy<DetailEntities.SC.shyd_fk>("V_BGD_CKD_SHYDJBFK", condition, null, pageSize, currentPage, out displayCount, DeclarationSorting));
+                    ds = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.SC.shyd_fk>("V_BGD_CKD_SHYDJBFK", condition, null, pageSize, currentPage, out displayCount, DeclarationSorting));
                     break;
                 default:
                     break;
@@ -103,7 +103,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // makes no database request.
                 if (FqixLSHaUT != null && FqixLSHaUT.Count > 0)
                 {
-                    Du5YJKCoHw.DeleteDataListEntityName(FqixLSHaUT);
+                    _dataBizLogic.DeleteDataListEntityName(FqixLSHaUT);
                 }
                 #endregion
             }
@@ -143,8 +143,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     {
                         // Two lookups are added for one guid, TSHZ_INFO and TSHZ_FB, both matched
                         // on DOCU_ID; whatever GetValue returns is added unchecked.
-                        FqixLSHaUT.Add(Du5YJKCoHw.GetValue("TSHZ_INFO", "DOCU_ID", guid));
-                        FqixLSHaUT.Add(Du5YJKCoHw.GetValue("TSHZ_FB", "DOCU_ID", guid));
+                        FqixLSHaUT.Add(_dataBizLogic.GetValue("TSHZ_INFO", "DOCU_ID", guid));
+                        FqixLSHaUT.Add(_dataBizLogic.GetValue("TSHZ_FB", "DOCU_ID", guid));
                         // A comma is written only when the builder already has content, so the
                         // list never begins with a separator. For ids a and b the result is
                         // 'a','b'.
@@ -163,8 +163,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     {
                         // The declare branch without export matches on DECLARE_ID rather than
                         // DOCU_ID, adding TSZL_SB and NSB_INFO.
-                        FqixLSHaUT.Add(Du5YJKCoHw.GetValue("TSZL_SB", "DECLARE_ID", guid));
-                        FqixLSHaUT.Add(Du5YJKCoHw.GetValue("NSB_INFO", "DECLARE_ID", guid));
+                        FqixLSHaUT.Add(_dataBizLogic.GetValue("TSZL_SB", "DECLARE_ID", guid));
+                        FqixLSHaUT.Add(_dataBizLogic.GetValue("NSB_INFO", "DECLARE_ID", guid));
                         if (PTdxqK1tg8.Length > 0)
                         {
                             PTdxqK1tg8.Append(",'" + guid + "'");
@@ -181,7 +181,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     {
                         // Outside declare mode, each branch adds only one lookup: HWCKSB_INFO by
                         // DOCU_ID for export and CMDY_INFO by DECLARE_ID otherwise.
-                        FqixLSHaUT.Add(Du5YJKCoHw.GetValue("HWCKSB_INFO", "DOCU_ID", guid));
+                        FqixLSHaUT.Add(_dataBizLogic.GetValue("HWCKSB_INFO", "DOCU_ID", guid));
                         if (jrTxZxKLbv.Length > 0)
                         {
                             jrTxZxKLbv.Append(",'" + guid + "'");
@@ -193,7 +193,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     }
                     else
                     {
-                        FqixLSHaUT.Add(Du5YJKCoHw.GetValue("CMDY_INFO", "DECLARE_ID", guid));
+                        FqixLSHaUT.Add(_dataBizLogic.GetValue("CMDY_INFO", "DECLARE_ID", guid));
                         if (Sx1xRySXKQ.Length > 0)
                         {
                             Sx1xRySXKQ.Append(",'" + guid + "'");

@@ -119,7 +119,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     return;
                 }
 
-                ModifyViewModel modifyViewModel = new ModifyViewModel(SelectedDC.Values.ToList(), IsDeclare, SVLYKSnIst,
+                ModifyViewModel modifyViewModel = new ModifyViewModel(SelectedDC.Values.ToList(), IsDeclare, _gridColumnsCollection,
                     entityName.ToXtHelperString(CommonEnum.XtHelperType.TableName), ShowPartType.SBModify);
                 Modify m = new Modify();
                 m.DataContext = modifyViewModel;
@@ -171,9 +171,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
 
             List<ColumnTemp> list = SelectedDCLeftShow.Select(x => x.Value).ToList();
-            // The content check is applied only while oiTxhwKkBF is false; when it is true the
+            // The content check is applied only while _isDeclare is false; when it is true the
             // selection goes straight to confirmation.
-            if (!oiTxhwKkBF && CheckLeftShowList(list))
+            if (!_isDeclare && CheckLeftShowList(list))
             {
                 ETRIMP_MessageBoxWPF.Show(null, "所选构成数据不符合要求，请检查！",
                     ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);

@@ -94,22 +94,22 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 case "cmdy_info":
                     {
-                        returnValue = new ObservableCollection<Selected>(Du5YJKCoHw.QueryAndPagingGroupBy<cmdy_info>("EntLib.cmdy_info", condition, orderByString: null, pageSize: pageSize, currentPageIndex: currentPage, displayCount: out displayCount, columnNames: new[] { "DBID", "BarCode" }));
+                        returnValue = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<cmdy_info>("EntLib.cmdy_info", condition, orderByString: null, pageSize: pageSize, currentPageIndex: currentPage, displayCount: out displayCount, columnNames: new[] { "DBID", "BarCode" }));
                         break;
                     }
                 case "qksm_info"://清空申请记录表，快速查询
                     {
-                        returnValue = new ObservableCollection<Selected>(Du5YJKCoHw.QueryAndPagingGroupBy<qksm_info>("EntLib.qksm_info", condition, orderByString: null, pageSize: pageSize, currentPageIndex: currentPage, displayCount: out displayCount, columnNames: new[] { "DBID", "RelevancyCode", "BarCode" }));
+                        returnValue = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<qksm_info>("EntLib.qksm_info", condition, orderByString: null, pageSize: pageSize, currentPageIndex: currentPage, displayCount: out displayCount, columnNames: new[] { "DBID", "RelevancyCode", "BarCode" }));
                         break;
                     }
                 case "cksh_info"://入库/出库审核记录表
                     {
-                        returnValue = new ObservableCollection<Selected>(Du5YJKCoHw.QueryAndPagingGroupBy<cksh_info>("EntLib.cksh_info", condition, orderByString: null, pageSize: pageSize, currentPageIndex: currentPage, displayCount: out displayCount, columnNames: new[] { "DBID", "BarCode" }));
+                        returnValue = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<cksh_info>("EntLib.cksh_info", condition, orderByString: null, pageSize: pageSize, currentPageIndex: currentPage, displayCount: out displayCount, columnNames: new[] { "DBID", "BarCode" }));
                         break;
                     }
                 case "bnsh_info":
                     {
-                        var values = new List<bnsh_info>(Du5YJKCoHw.QueryAndPagingGroupBy<bnsh_info>("EntLib.bnsh_info", condition, orderByString: null, pageSize: pageSize, currentPageIndex: currentPage, displayCount: out displayCount, columnNames: new[] { "DBID", "BarCode" }));
+                        var values = new List<bnsh_info>(_dataBizLogic.QueryAndPagingGroupBy<bnsh_info>("EntLib.bnsh_info", condition, orderByString: null, pageSize: pageSize, currentPageIndex: currentPage, displayCount: out displayCount, columnNames: new[] { "DBID", "BarCode" }));
                         returnValue = new ObservableCollection<Selected>(values);
                         break;
                     }
@@ -121,11 +121,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         {
                             // When IsDeclare is false the query goes to the Entlib schema,
                             // otherwise to EntCommon; the grouping columns are the same in both.
-                            returnValue = new ObservableCollection<Selected>(Du5YJKCoHw.QueryAndPagingGroupBy<ExportDetailDeclarationEntity>("Entlib.ExportDetailDeclarationEntity", condition, orderByString: null, pageSize: pageSize, currentPageIndex: currentPage, displayCount: out displayCount, columnNames: new[] { "DBID", "RelevancyCode", "MasterCode" }));
+                            returnValue = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<ExportDetailDeclarationEntity>("Entlib.ExportDetailDeclarationEntity", condition, orderByString: null, pageSize: pageSize, currentPageIndex: currentPage, displayCount: out displayCount, columnNames: new[] { "DBID", "RelevancyCode", "MasterCode" }));
                         }
                         else
                         {
-                            returnValue = new ObservableCollection<Selected>(Du5YJKCoHw.QueryAndPagingGroupBy<ExportDetailDeclarationEntity>("EntCommon.ExportDetailDeclarationEntity", condition, orderByString: null, pageSize: pageSize, currentPageIndex: currentPage, displayCount: out displayCount, columnNames: new[] { "DBID", "RelevancyCode", "MasterCode" }));
+                            returnValue = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<ExportDetailDeclarationEntity>("EntCommon.ExportDetailDeclarationEntity", condition, orderByString: null, pageSize: pageSize, currentPageIndex: currentPage, displayCount: out displayCount, columnNames: new[] { "DBID", "RelevancyCode", "MasterCode" }));
                         }
                         break;
                     }
@@ -133,13 +133,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     {
                         if (IsDeclare == false)
                         {
-                            returnValue = new ObservableCollection<Selected>(Du5YJKCoHw.QueryAndPagingGroupBy<PurchaseDetailDeclarationEntity>("Entlib.PurchaseDetailDeclarationEntity", condition, orderByString: null, pageSize: pageSize, currentPageIndex: currentPage, displayCount: out displayCount, columnNames: new[] { "DBID", "RelevancyCode", "MasterCode" }));
+                            returnValue = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<PurchaseDetailDeclarationEntity>("Entlib.PurchaseDetailDeclarationEntity", condition, orderByString: null, pageSize: pageSize, currentPageIndex: currentPage, displayCount: out displayCount, columnNames: new[] { "DBID", "RelevancyCode", "MasterCode" }));
                         }
                         else
                         {
                             // In the EntCommon table this entity is grouped by MasterDBID rather
                             // than DBID, unlike every other declaration branch.
-                            returnValue = new ObservableCollection<Selected>(Du5YJKCoHw.QueryAndPagingGroupBy<PurchaseDetailDeclarationEntity>("EntCommon.PurchaseDetailDeclarationEntity", condition, orderByString: null, pageSize: pageSize, currentPageIndex: currentPage, displayCount: out displayCount, columnNames: new[] { "MasterDBID", "RelevancyCode", "MasterCode" }));
+                            returnValue = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<PurchaseDetailDeclarationEntity>("EntCommon.PurchaseDetailDeclarationEntity", condition, orderByString: null, pageSize: pageSize, currentPageIndex: currentPage, displayCount: out displayCount, columnNames: new[] { "MasterDBID", "RelevancyCode", "MasterCode" }));
                         }
                         break;
                     }
@@ -147,31 +147,31 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     {
                         // These record kinds group only by the column named in DeclarationSorting,
                         // so that property must hold a valid column name for the table.
-                        var values = Du5YJKCoHw.QueryAndPagingGroupBy<cjsb_info>("EntLib.cjsb_info", condition, null, pageSize, currentPage, out displayCount, columnNames: new[] { DeclarationSorting });
+                        var values = _dataBizLogic.QueryAndPagingGroupBy<cjsb_info>("EntLib.cjsb_info", condition, null, pageSize, currentPage, out displayCount, columnNames: new[] { DeclarationSorting });
                         returnValue = new ObservableCollection<Selected>(values);
                         break;
                     }
                 case "tshzb_info":
                     {
-                        var values = Du5YJKCoHw.QueryAndPagingGroupBy<tshzb_info>("EntLib.tshzb_info", condition, null, pageSize, currentPage, out displayCount, columnNames: new[] { DeclarationSorting });
+                        var values = _dataBizLogic.QueryAndPagingGroupBy<tshzb_info>("EntLib.tshzb_info", condition, null, pageSize, currentPage, out displayCount, columnNames: new[] { DeclarationSorting });
                         returnValue = new ObservableCollection<Selected>(values);
                         break;
                     }
                 case "ckba_info":
                     {
-                        var values = Du5YJKCoHw.QueryAndPagingGroupBy<ckba_info>("EntLib.ckba_info", condition, null, pageSize, currentPage, out displayCount, columnNames: new[] { DeclarationSorting });
+                        var values = _dataBizLogic.QueryAndPagingGroupBy<ckba_info>("EntLib.ckba_info", condition, null, pageSize, currentPage, out displayCount, columnNames: new[] { DeclarationSorting });
                         returnValue = new ObservableCollection<Selected>(values);
                         break;
                     }
                 case "hdqk_info"://核对情况查询操作
                     {
-                        var values = Du5YJKCoHw.QueryAndPagingGroupBy<hdqk_info>("EntLib.hdqk_info", condition, null, pageSize, currentPage, out displayCount, columnNames: new[] { DeclarationSorting });
+                        var values = _dataBizLogic.QueryAndPagingGroupBy<hdqk_info>("EntLib.hdqk_info", condition, null, pageSize, currentPage, out displayCount, columnNames: new[] { DeclarationSorting });
                         returnValue = new ObservableCollection<Selected>(values);
                         break;
                     }
                 case "shyd_fk":
                     {
-                        var values = Du5YJKCoHw.QueryAndPagingGroupBy<DetailEntities.SC.shyd_fk>("EntLib.shyd_fk", condition, null, pageSize, currentPage, out displayCount, columnNames: new[] { DeclarationSorting });
+                        var values = _dataBizLogic.QueryAndPagingGroupBy<DetailEntities.SC.shyd_fk>("EntLib.shyd_fk", condition, null, pageSize, currentPage, out displayCount, columnNames: new[] { DeclarationSorting });
                         returnValue = new ObservableCollection<Selected>(values);
                         break;
                     }

@@ -81,7 +81,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         }
 
                         // Queued for every declaration record, independent of the batching below.
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(460), BMxF6lrv34stJexkUNe(declaration)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(460), BMxF6lrv34stJexkUNe(declaration)));
 
                         // Flushes a batch every 5000 records, or at the last declaration record
                         // in the selection, so keys gathered since the last multiple of 5000 are
@@ -99,56 +99,56 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             {
                                 // These three statements must stay in this order for the same key
                                 // batch.
-                                FqixLSHaUT.Add((string)WnxtilkfCJwmrte4m2c(Du5YJKCoHw, plainKeyText, false));
-                                FqixLSHaUT.Add((string)tQ9DYjkgc9vOnk4wiu1(Du5YJKCoHw, plainKeyText));
+                                FqixLSHaUT.Add((string)WnxtilkfCJwmrte4m2c(_dataBizLogic, plainKeyText, false));
+                                FqixLSHaUT.Add((string)tQ9DYjkgc9vOnk4wiu1(_dataBizLogic, plainKeyText));
                                 // The extra value comes from the declaration being processed at
                                 // flush time, so it applies to every key in the batch.
-                                FqixLSHaUT.Add((string)aA61EvkY1ROdDPKQRBC(Du5YJKCoHw, plainKeyText, rwUKmYkr33OqLv24Kgv(declaration)));
+                                FqixLSHaUT.Add((string)aA61EvkY1ROdDPKQRBC(_dataBizLogic, plainKeyText, rwUKmYkr33OqLv24Kgv(declaration)));
                                 plainKeys = new StringBuilder();
                             }
 
                             if (!vGd6w8rbteyHdBKYDOX(linkedKeyText))
                             {
-                                FqixLSHaUT.Add((string)NtodgJkkXrSOj3i5Sjd(Du5YJKCoHw, linkedKeyText));
-                                FqixLSHaUT.Add((string)vjTNJGkCK8ct2cHeZS1(Du5YJKCoHw, linkedKeyText, rwUKmYkr33OqLv24Kgv(declaration)));
+                                FqixLSHaUT.Add((string)NtodgJkkXrSOj3i5Sjd(_dataBizLogic, linkedKeyText));
+                                FqixLSHaUT.Add((string)vjTNJGkCK8ct2cHeZS1(_dataBizLogic, linkedKeyText, rwUKmYkr33OqLv24Kgv(declaration)));
                                 linkedKeys = new StringBuilder();
                             }
                         }
                     }
                     else if (typeName == (string)HiddenString(486))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(486), qhtROLrstQy9HA1CN5f((DetailEntities.SC.cysm_info)(object)item.Value)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(486), qhtROLrstQy9HA1CN5f((DetailEntities.SC.cysm_info)(object)item.Value)));
                     }
                     else if (typeName == (string)HiddenString(4242))
                     {
                         DetailEntities.SC.cmdy_info commodity = (DetailEntities.SC.cmdy_info)(object)item.Value;
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(4242), JxubohYggVk6pWjWMoi(commodity)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(4242), JxubohYggVk6pWjWMoi(commodity)));
                         // Which commodity field is used, and which statement is queued, depends on
                         // whether the first field is empty.
                         if (hGVVkZYLagJoYltP9Ze(AQg6q7kQF8GvKjsecYX(commodity)))
                         {
-                            FqixLSHaUT.Add((string)a6AAVbk3KnESG6u4hPm(Du5YJKCoHw, ucJbgXgUFFLfQpIhYMs(HiddenString(13010), llG8gukcsmWQ4h2nGCG(commodity))));
+                            FqixLSHaUT.Add((string)a6AAVbk3KnESG6u4hPm(_dataBizLogic, ucJbgXgUFFLfQpIhYMs(HiddenString(13010), llG8gukcsmWQ4h2nGCG(commodity))));
                         }
                         else
                         {
-                            FqixLSHaUT.Add((string)UEZC3UkKAdw9HvQ7jIl(Du5YJKCoHw, ucJbgXgUFFLfQpIhYMs(HiddenString(13010), AQg6q7kQF8GvKjsecYX(commodity))));
+                            FqixLSHaUT.Add((string)UEZC3UkKAdw9HvQ7jIl(_dataBizLogic, ucJbgXgUFFLfQpIhYMs(HiddenString(13010), AQg6q7kQF8GvKjsecYX(commodity))));
                         }
                     }
                     else if (typeName == (string)HiddenString(508))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(508), q6jCB3r08I7X9bZ0uUJ((DetailEntities.SC.cksh_info)(object)item.Value)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(508), q6jCB3r08I7X9bZ0uUJ((DetailEntities.SC.cksh_info)(object)item.Value)));
                     }
                     else if (typeName == (string)HiddenString(530))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(530), PEGUZ0r5PACaAmd2Yyn((DetailEntities.SC.bnsh_info)(object)item.Value)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(530), PEGUZ0r5PACaAmd2Yyn((DetailEntities.SC.bnsh_info)(object)item.Value)));
                     }
                     else if (typeName == (string)HiddenString(4418))
                     {
-                        FqixLSHaUT.Add((string)XnWspKkTa2xKviBRcqP(Du5YJKCoHw, HiddenString(4418), t43hJIkVfiu9SrXaqFV((DetailEntities.SC.hwck_ba)(object)item.Value)));
+                        FqixLSHaUT.Add((string)XnWspKkTa2xKviBRcqP(_dataBizLogic, HiddenString(4418), t43hJIkVfiu9SrXaqFV((DetailEntities.SC.hwck_ba)(object)item.Value)));
                     }
                     else if (typeName == (string)HiddenString(4212))
                     {
-                        FqixLSHaUT.Add((string)XS5EdHkq6FdGpbKLBgm(Du5YJKCoHw, HiddenString(4212), ObrmfjkJGTJDOU1nNOW((DetailEntities.SC.shyd_fk)(object)item.Value)));
+                        FqixLSHaUT.Add((string)XS5EdHkq6FdGpbKLBgm(_dataBizLogic, HiddenString(4212), ObrmfjkJGTJDOU1nNOW((DetailEntities.SC.shyd_fk)(object)item.Value)));
                     }
                 }
                 else if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.WM)
@@ -173,57 +173,57 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     }
                     else if (typeName == (string)HiddenString(4242))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(4242), peEAwKYJMul24U66D6N((DetailEntities.WM.cmdy_info)(object)item.Value)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(4242), peEAwKYJMul24U66D6N((DetailEntities.WM.cmdy_info)(object)item.Value)));
                     }
                     //新增商品信息表
                     else if (typeName == (string)HiddenString(4524))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(4524), P8NQP8YQFqxlA3hFpZG((DetailEntities.WM.qksm_info)(object)item.Value)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(4524), P8NQP8YQFqxlA3hFpZG((DetailEntities.WM.qksm_info)(object)item.Value)));
                     }
                     else if (typeName == (string)HiddenString(508))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(508), otR2juYGuG5ZkHNCnV4((DetailEntities.WM.cksh_info)(object)item.Value)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(508), otR2juYGuG5ZkHNCnV4((DetailEntities.WM.cksh_info)(object)item.Value)));
                     }
                     else if (typeName == (string)HiddenString(530))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(530), uAlBd0YjTGje76jTV8A((DetailEntities.WM.bnsh_info)(object)item.Value)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(530), uAlBd0YjTGje76jTV8A((DetailEntities.WM.bnsh_info)(object)item.Value)));
                     }
                     else if (typeName == (string)HiddenString(4558))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(4558), qCYQvGYkCv3ORVXlm7Y((DetailEntities.WM.cjsb_info)(object)item.Value)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(4558), qCYQvGYkCv3ORVXlm7Y((DetailEntities.WM.cjsb_info)(object)item.Value)));
                     }
                     else if (typeName == (string)HiddenString(4592))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(4592), BybypNkGUWWA6DlOh7o((DetailEntities.WM.ckba_info)(object)item.Value)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(4592), BybypNkGUWWA6DlOh7o((DetailEntities.WM.ckba_info)(object)item.Value)));
                     }
                     else if (typeName == (string)HiddenString(4490))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(4490), IyF5rFYy906l7WPQUDM((DetailEntities.WM.hdqk_info)(object)item.Value)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(4490), IyF5rFYy906l7WPQUDM((DetailEntities.WM.hdqk_info)(object)item.Value)));
                     }
                     else if (typeName == (string)HiddenString(4212))
                     {
                         // The table name passed here differs from the one used in the type
                         // comparison above it.
-                        FqixLSHaUT.Add((string)XS5EdHkq6FdGpbKLBgm(Du5YJKCoHw, HiddenString(4464), ObrmfjkJGTJDOU1nNOW((DetailEntities.SC.shyd_fk)(object)item.Value)));
+                        FqixLSHaUT.Add((string)XS5EdHkq6FdGpbKLBgm(_dataBizLogic, HiddenString(4464), ObrmfjkJGTJDOU1nNOW((DetailEntities.SC.shyd_fk)(object)item.Value)));
                     }
                 }
             }
 
             // Chooses between the two follow-up paths. Each path only acts when the last selected
             // record has one of two specific types.
-            if (oiTxhwKkBF)
+            if (_isDeclare)
             {
                 if (TextEquals(lastTypeName, HiddenString(1850)))
                 {
                     // The DataSet is disposed on leaving the block. Flags are set only when the
                     // first table exists and has at least one row.
-                    using (DataSet flagSet = (DataSet)GN4l3Qk7k8gLHfbpIiI(Du5YJKCoHw, zC1x3yHC7v))
+                    using (DataSet flagSet = (DataSet)GN4l3Qk7k8gLHfbpIiI(_dataBizLogic, zC1x3yHC7v))
                     {
                         if (flagSet != null && oIhxnWYdt38kVouG7QS(W8ieDNYxpdT41TG08tG(flagSet)) > 0
                             && oIhxnWYdt38kVouG7QS(PqqiDiYliowuat4U2D9(Xm8MYhYnkFAfVEE4kOg(W8ieDNYxpdT41TG08tG(flagSet), 0))) > 0)
                         {
                             DataTable flagTable = (DataTable)Xm8MYhYnkFAfVEE4kOg(W8ieDNYxpdT41TG08tG(flagSet), 0);
-                            FqixLSHaUT.Add(Du5YJKCoHw.SetBgdFlag(flagTable.AsEnumerable().Select(BnehZ6eSmg).ToList()));
+                            FqixLSHaUT.Add(_dataBizLogic.SetBgdFlag(flagTable.AsEnumerable().Select(BnehZ6eSmg).ToList()));
                         }
                     }
                 }
@@ -232,14 +232,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     // The invoice lists are loaded once, before the row loop. pairedInvoices stays
                     // null unless IsHaveDZPDFunction is set, and every later use is guarded by
                     // that same flag.
-                    IList<Invoice> orderInvoices = Du5YJKCoHw.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(13976), PTdxqK1tg8));
+                    IList<Invoice> orderInvoices = _dataBizLogic.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(13976), PTdxqK1tg8));
                     IList<Invoice> pairedInvoices = null;
                     if (GlobalSystemParam.IsHaveDZPDFunction)
                     {
-                        pairedInvoices = Du5YJKCoHw.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(14366), PTdxqK1tg8));
+                        pairedInvoices = _dataBizLogic.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(14366), PTdxqK1tg8));
                     }
 
-                    using (DataTable detailTable = (DataTable)Xm8MYhYnkFAfVEE4kOg(W8ieDNYxpdT41TG08tG(cvk9UFkhT6Cf25foxED(Du5YJKCoHw, PTdxqK1tg8)), 0))
+                    using (DataTable detailTable = (DataTable)Xm8MYhYnkFAfVEE4kOg(W8ieDNYxpdT41TG08tG(cvk9UFkhT6Cf25foxED(_dataBizLogic, PTdxqK1tg8)), 0))
                     {
                         if (detailTable != null)
                         {
@@ -256,10 +256,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                 // matching invoice is used.
                                 if (rowInvoices.Count() > 0 && SameText(FJXOOVkRx5uJLyssIeT(rowInvoices.First()), HiddenString(13970)))
                                 {
-                                    FqixLSHaUT.Add((string)fcBA8wkF0KghVjyAEXR(Du5YJKCoHw, hpMdgZkbtd8SY2KI2bp(rowInvoices.First()), RpX32ykNUPJSf9OXq4e(rowInvoices.First()), false));
+                                    FqixLSHaUT.Add((string)fcBA8wkF0KghVjyAEXR(_dataBizLogic, hpMdgZkbtd8SY2KI2bp(rowInvoices.First()), RpX32ykNUPJSf9OXq4e(rowInvoices.First()), false));
                                     if (GlobalSystemParam.FENTALIXCompanyUsing)
                                     {
-                                        FqixLSHaUT.Add((string)aahPWkkUQqr1rvssYhx(Du5YJKCoHw, hpMdgZkbtd8SY2KI2bp(rowInvoices.First()), RpX32ykNUPJSf9OXq4e(rowInvoices.First()), false));
+                                        FqixLSHaUT.Add((string)aahPWkkUQqr1rvssYhx(_dataBizLogic, hpMdgZkbtd8SY2KI2bp(rowInvoices.First()), RpX32ykNUPJSf9OXq4e(rowInvoices.First()), false));
                                     }
                                 }
 
@@ -268,7 +268,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                     IEnumerable<Invoice> rowPaired = pairedInvoices.Where(rowMatch.IPH58Z0sMh);
                                     if (rowPaired.Any() && TextEquals(FJXOOVkRx5uJLyssIeT(rowPaired.First()), HiddenString(13970)))
                                     {
-                                        FqixLSHaUT.Add((string)fl1LE3kd8dYvP1mwuoY(Du5YJKCoHw, ne8u0Yk265WaPc2R0XH(rowPaired.First()), false));
+                                        FqixLSHaUT.Add((string)fl1LE3kd8dYvP1mwuoY(_dataBizLogic, ne8u0Yk265WaPc2R0XH(rowPaired.First()), false));
                                     }
                                 }
                             }
@@ -303,26 +303,26 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     // The table is disposed after its rows are projected into the flag statement.
                     // A null table queues nothing.
-                    using (DataTable flagTable = (DataTable)ijXMIWkDd8YsmV2igA3(Du5YJKCoHw, HiddenString(6722), HiddenString(6554), "", jrTxZxKLbv, HiddenString(7430), "", "", ""))
+                    using (DataTable flagTable = (DataTable)ijXMIWkDd8YsmV2igA3(_dataBizLogic, HiddenString(6722), HiddenString(6554), "", jrTxZxKLbv, HiddenString(7430), "", "", ""))
                     {
                         if (flagTable != null)
                         {
-                            FqixLSHaUT.Add(Du5YJKCoHw.SetBgdFlag(flagTable.AsEnumerable().Select(N5bhLA2NA0).ToList()));
+                            FqixLSHaUT.Add(_dataBizLogic.SetBgdFlag(flagTable.AsEnumerable().Select(N5bhLA2NA0).ToList()));
                         }
                     }
                 }
                 else if (TextEquals(lastTypeName, HiddenString(1912)))
                 {
-                    IList<Invoice> matchedInvoices = Du5YJKCoHw.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(13024), Sx1xRySXKQ));
+                    IList<Invoice> matchedInvoices = _dataBizLogic.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(13024), Sx1xRySXKQ));
                     IList<Invoice> pairedInvoices = null;
                     if (GlobalSystemParam.IsHaveDZPDFunction)
                     {
-                        pairedInvoices = Du5YJKCoHw.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(13312), Sx1xRySXKQ));
+                        pairedInvoices = _dataBizLogic.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(13312), Sx1xRySXKQ));
                     }
 
                     // The same column names used here are read from each row below. The columns
                     // must be present in this query's result.
-                    using (DataTable detailTable = (DataTable)ijXMIWkDd8YsmV2igA3(Du5YJKCoHw, HiddenString(6838), HiddenString(6588), HiddenString(2190), Sx1xRySXKQ, HiddenString(7462), HiddenString(13686), HiddenString(628), ""))
+                    using (DataTable detailTable = (DataTable)ijXMIWkDd8YsmV2igA3(_dataBizLogic, HiddenString(6838), HiddenString(6588), HiddenString(2190), Sx1xRySXKQ, HiddenString(7462), HiddenString(13686), HiddenString(628), ""))
                     {
                         if (detailTable != null)
                         {
@@ -337,7 +337,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                 // carry over to the next row.
                                 if (GlobalSystemParam.FENTALIXCompanyUsing && consumptionInvoices == null)
                                 {
-                                    consumptionInvoices = Du5YJKCoHw.QueryData<ConsumptionTaxInvoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(13704), Sx1xRySXKQ));
+                                    consumptionInvoices = _dataBizLogic.QueryData<ConsumptionTaxInvoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(13704), Sx1xRySXKQ));
                                 }
 
                                 if (rowInvoices.Any())
@@ -352,7 +352,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                     // used instead. The same substitution is applied to every
                                     // amount and tax below, and the queued statement and the
                                     // in-memory value must get the same number.
-                                    FqixLSHaUT.Add((string)QL3yrvkAGWAw51wxCFc(Du5YJKCoHw, wYco6akEJnLo3R1M75C(amount, 0m) ? 0m : amount, RpX32ykNUPJSf9OXq4e(rowInvoices.First()), hpMdgZkbtd8SY2KI2bp(rowInvoices.First())));
+                                    FqixLSHaUT.Add((string)QL3yrvkAGWAw51wxCFc(_dataBizLogic, wYco6akEJnLo3R1M75C(amount, 0m) ? 0m : amount, RpX32ykNUPJSf9OXq4e(rowInvoices.First()), hpMdgZkbtd8SY2KI2bp(rowInvoices.First())));
                                     // This looks the invoice up again with a different predicate
                                     // than rowInvoices, so both predicates must select the same
                                     // invoice.
@@ -362,10 +362,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                     // the Where query on the adjusted list.
                                     if (SameText(FJXOOVkRx5uJLyssIeT(rowInvoices.First()), HiddenString(13970)))
                                     {
-                                        FqixLSHaUT.Add((string)fcBA8wkF0KghVjyAEXR(Du5YJKCoHw, hpMdgZkbtd8SY2KI2bp(rowInvoices.First()), RpX32ykNUPJSf9OXq4e(rowInvoices.First()), false));
+                                        FqixLSHaUT.Add((string)fcBA8wkF0KghVjyAEXR(_dataBizLogic, hpMdgZkbtd8SY2KI2bp(rowInvoices.First()), RpX32ykNUPJSf9OXq4e(rowInvoices.First()), false));
                                         if (GlobalSystemParam.FENTALIXCompanyUsing)
                                         {
-                                            FqixLSHaUT.Add((string)aahPWkkUQqr1rvssYhx(Du5YJKCoHw, hpMdgZkbtd8SY2KI2bp(rowInvoices.First()), RpX32ykNUPJSf9OXq4e(rowInvoices.First()), false));
+                                            FqixLSHaUT.Add((string)aahPWkkUQqr1rvssYhx(_dataBizLogic, hpMdgZkbtd8SY2KI2bp(rowInvoices.First()), RpX32ykNUPJSf9OXq4e(rowInvoices.First()), false));
                                         }
                                     }
 
@@ -383,8 +383,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                             Invoice paired = pairedInvoices.First(rowMatch.TrT5Xfhydu);
                                             decimal pairedAmount = sg5ocwkyEmYnI2OcQDH(V0srw3kj2mTPedtvjol(paired), w8jCIOresPMdEsVlmTU(uNahYmkW6J5urpLmqud(JILUjbYPj0useRaxL4B(row, HiddenString(2190)).ToString()), 2));
                                             decimal pairedTax = sg5ocwkyEmYnI2OcQDH(UaL1hRk1HnigNlSSc3F(paired), w8jCIOresPMdEsVlmTU(uNahYmkW6J5urpLmqud(JILUjbYPj0useRaxL4B(row, HiddenString(628)).ToString()), 2));
-                                            FqixLSHaUT.Add((string)HDOFHnkiJE0PR3i0dt7(Du5YJKCoHw, wYco6akEJnLo3R1M75C(pairedAmount, 0m) ? 0m : pairedAmount, ne8u0Yk265WaPc2R0XH(paired)));
-                                            FqixLSHaUT.Add((string)eUhOvakuJMrWUljA0k2(Du5YJKCoHw, wYco6akEJnLo3R1M75C(pairedTax, 0m) ? 0m : pairedTax, ne8u0Yk265WaPc2R0XH(paired)));
+                                            FqixLSHaUT.Add((string)HDOFHnkiJE0PR3i0dt7(_dataBizLogic, wYco6akEJnLo3R1M75C(pairedAmount, 0m) ? 0m : pairedAmount, ne8u0Yk265WaPc2R0XH(paired)));
+                                            FqixLSHaUT.Add((string)eUhOvakuJMrWUljA0k2(_dataBizLogic, wYco6akEJnLo3R1M75C(pairedTax, 0m) ? 0m : pairedTax, ne8u0Yk265WaPc2R0XH(paired)));
                                             // The paired invoice is kept in step with the queued
                                             // statements, so later rows see the reduced amount and
                                             // tax.
@@ -392,7 +392,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                             rUvYOnkxrFPwTuqdSs4(paired, wYco6akEJnLo3R1M75C(pairedTax, 0m) ? 0m : pairedTax);
                                             if (SameText(FJXOOVkRx5uJLyssIeT(paired), HiddenString(13970)))
                                             {
-                                                FqixLSHaUT.Add((string)fl1LE3kd8dYvP1mwuoY(Du5YJKCoHw, ne8u0Yk265WaPc2R0XH(paired), false));
+                                                FqixLSHaUT.Add((string)fl1LE3kd8dYvP1mwuoY(_dataBizLogic, ne8u0Yk265WaPc2R0XH(paired), false));
                                             }
                                         }
                                     }
@@ -406,7 +406,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                         // Unlike the other amounts, this row value is used without
                                         // the 2-decimal step.
                                         decimal consumptionAmount = sg5ocwkyEmYnI2OcQDH(KUfqcuknHUldMFkfoDG(rowConsumption.First()), uNahYmkW6J5urpLmqud(JILUjbYPj0useRaxL4B(row, HiddenString(2190)).ToString()));
-                                        FqixLSHaUT.Add((string)BCkayukah15pcfgKJHv(Du5YJKCoHw, wYco6akEJnLo3R1M75C(consumptionAmount, 0m) ? 0m : consumptionAmount, aJQUGwklqapqfslMDee(rowConsumption.First())));
+                                        FqixLSHaUT.Add((string)BCkayukah15pcfgKJHv(_dataBizLogic, wYco6akEJnLo3R1M75C(consumptionAmount, 0m) ? 0m : consumptionAmount, aJQUGwklqapqfslMDee(rowConsumption.First())));
                                         XgJUYOk97EmLEn0sMa3(consumptionInvoices.Where(rowMatch.J9Z54Pd4mN).First(), wYco6akEJnLo3R1M75C(consumptionAmount, 0m) ? 0m : consumptionAmount);
                                     }
                                 }

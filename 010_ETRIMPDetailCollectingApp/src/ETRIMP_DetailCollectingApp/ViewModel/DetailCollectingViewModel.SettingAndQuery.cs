@@ -262,7 +262,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 // The list is built before the background work starts, so the query runs on a
                 // fixed copy and not on a collection the UI may change.
-                MbQx6b9SYb = JwaxXVIb63.Select(lt0hXKWl9F).ToList();
+                FilterTexts = _listBoxItems.Select(GetShowText).ToList();
                 System.Action OP = new System.Action(JmLhS9dY3v);
                 // The query runs in the background; the callback is run afterwards with the
                 // result.

@@ -209,15 +209,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 }
             }
 
-            vpCYl0Z7xT = bizXmlLogic.GetEntityColums(tableFieldMap, e);
+            _entityColumns = bizXmlLogic.GetEntityColums(tableFieldMap, e);
 
-            foreach (string field in vpCYl0Z7xT.Keys)
+            foreach (string field in _entityColumns.Keys)
             {
                 // Only decimal properties become columns. The dictionary key is the binding path
                 // and the value is the header text, as BuildGridColumns uses them.
-                if (vpCYl0Z7xT[field]["IsDecimal"] == "True")
+                if (_entityColumns[field]["IsDecimal"] == "True")
                 {
-                    DeclarationColumns.Add(field, vpCYl0Z7xT[field]["DisplayName"].ToString());
+                    DeclarationColumns.Add(field, _entityColumns[field]["DisplayName"].ToString());
                 }
             }
         }

@@ -29,7 +29,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             try {
                 // When this flag is set, list generation is skipped entirely and no dialog opens.
-                if (oiTxhwKkBF) { return; }
+                if (_isDeclare) { return; }
                 WMTaxFreeForm e1 = new WMTaxFreeForm();
                 // The owner is looked up by window type name; if no window matches, Owner is null
                 // and the dialog opens without a parent.
@@ -69,7 +69,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 return;
             }
             // With the flag set, the finished-status check is bypassed.
-            if (!oiTxhwKkBF && "完成" == ImportanceCommanCollectionItem.sbzt)
+            if (!_isDeclare && "完成" == ImportanceCommanCollectionItem.sbzt)
             {
                 ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "当前状态已经完成", ETRIMP_MessageBoxCaption.Infomation, ETRIMP_MessageBoxIcon.Asterisk);
                 return;

@@ -84,7 +84,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     // The match is a substring test against "ldlpno", not equality, so any
                     // non-empty serialId contained in that text takes this branch.
-                    headerDS = (DataSet)Du5YJKCoHw.ReflectReturnValueByName(serialId, reportHeaderStr);
+                    headerDS = (DataSet)_dataBizLogic.ReflectReturnValueByName(serialId, reportHeaderStr);
                     try
                     {
                         // Only Auto_Continuous numbering is finished here. The return inside the
@@ -94,10 +94,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         {
                             // FqixLSHaUT was cleared at entry, so it holds only the statements
                             // built in this call.
-                            FqixLSHaUT.AddRange(Du5YJKCoHw.Order_sbno_ldlpno(serialId, serialNum, headerDS));
+                            FqixLSHaUT.AddRange(_dataBizLogic.Order_sbno_ldlpno(serialId, serialNum, headerDS));
                             if (FqixLSHaUT.Count > 0)
                             {
-                                Du5YJKCoHw.ExcuteSql(FqixLSHaUT);
+                                _dataBizLogic.ExcuteSql(FqixLSHaUT);
                             }
                             flag = true;
                             return flag;
@@ -111,15 +111,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 else if (!string.IsNullOrEmpty(serialId) && "ldlpno_zl_fecshy".Contains(serialId))
                 {
                     // The "_fecshy" suffix asks for the fecshy variant of the detail query.
-                    headerDS = (DataSet)Du5YJKCoHw.ReflectReturnValueByName(serialId, reportHeaderStr, "_fecshy");
+                    headerDS = (DataSet)_dataBizLogic.ReflectReturnValueByName(serialId, reportHeaderStr, "_fecshy");
                     try
                     {
                         if (serialType == ETRIMP_Common.CommonEnum.SerialTypeEnum.Auto_Continuous.ToString())
                         {
-                            FqixLSHaUT.AddRange(Du5YJKCoHw.Order_sbno_ldlpno(serialId, serialNum, headerDS));
+                            FqixLSHaUT.AddRange(_dataBizLogic.Order_sbno_ldlpno(serialId, serialNum, headerDS));
                             if (FqixLSHaUT.Count > 0)
                             {
-                                Du5YJKCoHw.ExcuteSql(FqixLSHaUT);
+                                _dataBizLogic.ExcuteSql(FqixLSHaUT);
                             }
                             flag = true;
                             return flag;
@@ -132,7 +132,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 }
                 else
                 {
-                    headerDS = (DataSet)Du5YJKCoHw.ReflectReturnValueByName(serialId, reportHeaderStr, "");
+                    headerDS = (DataSet)_dataBizLogic.ReflectReturnValueByName(serialId, reportHeaderStr, "");
                 }
 
                 // With no table or no rows, nothing is queued and the method still reports
@@ -183,11 +183,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                 // column. This keeps the two in step.
                                 foreach (DataRow reportRow in rows.Rows)
                                 {
-                                    serialString = Du5YJKCoHw.GetSerialString(serialString);
-                                    FqixLSHaUT.Add(Du5YJKCoHw.UpdateCommonSqlText(
+                                    serialString = _dataBizLogic.GetSerialString(serialString);
+                                    FqixLSHaUT.Add(_dataBizLogic.UpdateCommonSqlText(
                                         serialId, serialString,
                                         headerDS.Tables[0].Columns[0].ColumnName, reportRow[0].ToString()));
-                                    FqixLSHaUT.Add(Du5YJKCoHw.UpdateCommonSqlText(
+                                    FqixLSHaUT.Add(_dataBizLogic.UpdateCommonSqlText(
                                         "zljsdMainxh", serialString,
                                         headerDS.Tables[0].Columns[0].ColumnName, reportRow[0].ToString()));
                                 }
@@ -198,11 +198,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                 // zljsdMain_fecshyxh.
                                 foreach (DataRow reportRow in rows.Rows)
                                 {
-                                    serialString = Du5YJKCoHw.GetSerialString(serialString);
-                                    FqixLSHaUT.Add(Du5YJKCoHw.UpdateCommonSqlText(
+                                    serialString = _dataBizLogic.GetSerialString(serialString);
+                                    FqixLSHaUT.Add(_dataBizLogic.UpdateCommonSqlText(
                                         serialId, serialString,
                                         headerDS.Tables[0].Columns[0].ColumnName, reportRow[0].ToString()));
-                                    FqixLSHaUT.Add(Du5YJKCoHw.UpdateCommonSqlText(
+                                    FqixLSHaUT.Add(_dataBizLogic.UpdateCommonSqlText(
                                         "zljsdMain_fecshyxh", serialString,
                                         headerDS.Tables[0].Columns[0].ColumnName, reportRow[0].ToString()));
                                 }
@@ -211,8 +211,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             {
                                 foreach (DataRow reportRow in rows.Rows)
                                 {
-                                    serialString = Du5YJKCoHw.GetSerialString(serialString);
-                                    FqixLSHaUT.Add(Du5YJKCoHw.UpdateCommonSqlText(
+                                    serialString = _dataBizLogic.GetSerialString(serialString);
+                                    FqixLSHaUT.Add(_dataBizLogic.UpdateCommonSqlText(
                                         serialId, serialString,
                                         headerDS.Tables[0].Columns[0].ColumnName, reportRow[0].ToString()));
                                 }
@@ -235,14 +235,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             if (serialList.Contains(reportRow["Id"].ToString()))
                                 continue;
                             serialList.Add(reportRow["Id"].ToString());
-                            FqixLSHaUT.Add(Du5YJKCoHw.UpdateCommonSqlText(reportRow["Id"].ToString()));
+                            FqixLSHaUT.Add(_dataBizLogic.UpdateCommonSqlText(reportRow["Id"].ToString()));
                         }
                         // The highest sb_no is looked up from the statements queued so far. New
                         // numbers continue from it, and only for rows whose Id was not already
                         // queued.
                         if (serialList.Count > 0)
                         {
-                            var sbNo = Du5YJKCoHw.SelectMaxSb_no(FqixLSHaUT);
+                            var sbNo = _dataBizLogic.SelectMaxSb_no(FqixLSHaUT);
                             // If no maximum is found, only the per-Id updates queued above are
                             // run.
                             if (!string.IsNullOrWhiteSpace(sbNo))
@@ -255,8 +255,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                     {
                                         if (serialList.Contains(reportRow["Id"].ToString()))
                                             continue;
-                                        sbNo = Du5YJKCoHw.GetSerialString(sbNo);
-                                        FqixLSHaUT.Add(Du5YJKCoHw.UpdateSbNoSqlText(
+                                        sbNo = _dataBizLogic.GetSerialString(sbNo);
+                                        FqixLSHaUT.Add(_dataBizLogic.UpdateSbNoSqlText(
                                             serialId, sbNo,
                                             headerDS.Tables[0].Columns[0].ColumnName, reportRow[0].ToString()));
                                     }
@@ -274,7 +274,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // running them is caught below, and the method returns false.
                 if (FqixLSHaUT.Count > 0)
                 {
-                    Du5YJKCoHw.ExcuteSql(FqixLSHaUT);
+                    _dataBizLogic.ExcuteSql(FqixLSHaUT);
                 }
 
                 flag = true;

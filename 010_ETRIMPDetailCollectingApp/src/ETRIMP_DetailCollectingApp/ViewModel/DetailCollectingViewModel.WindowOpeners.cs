@@ -67,9 +67,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // Stays empty when no customs item is chosen, so the query always gets a string and
             // never null.
             customsImportanceCodeValue = "";
-            if (fMYYELmrjs != null)
+            if (_importanceCommanCollectionItem != null)
             {
-                customsImportanceCodeValue = (string)GetPeriodDate(fMYYELmrjs);
+                customsImportanceCodeValue = (string)GetPeriodDate(_importanceCommanCollectionItem);
             }
             isEntInner = true;
             // A merge button column with zero width means that feature is hidden, so the export is
@@ -86,7 +86,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 TableName,
                 dt,
                 SelectedDC?.Values.ToList(),
-                oiTxhwKkBF,
+                _isDeclare,
                 customsImportanceCodeValue,
                 EntityAttribute,
                 instance.GetAutoCalculationField((string)TypeNameOf(AsEntity.GetType())),
@@ -252,7 +252,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
             // Filter input is passed only while the filter area is shown.
             // the filter items' texts again, as QueryData takes them (the grid's query empties them when the number's filter applies)
-            if (EmptyFilterVisibility == Visibility.Visible) { MbQx6b9SYb = JwaxXVIb63.Select(lt0hXKWl9F).ToList(); SetSubtotalFilter(svm, InputCollection()); }
+            if (EmptyFilterVisibility == Visibility.Visible) { FilterTexts = _listBoxItems.Select(GetShowText).ToList(); SetSubtotalFilter(svm, InputCollection()); }
             svm.ColumnsDecalre = ColumnsDecalre;
             SetSubtotalTableName(svm, TypeNameOf(_asEntity.GetType()));
             InitialSubtotal(svm);

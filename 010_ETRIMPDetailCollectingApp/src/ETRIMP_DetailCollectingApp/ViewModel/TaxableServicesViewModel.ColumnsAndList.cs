@@ -24,14 +24,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         public Visibility EmptyFilterVisibility
         {
-            get { return CouLXnmyas; }
-            set { CouLXnmyas = value; NotifyPropertyChanged(this, HiddenString(5848)); }
+            get { return _emptyFilterVisibility; }
+            set { _emptyFilterVisibility = value; NotifyPropertyChanged(this, HiddenString(5848)); }
         }
 
         public string DeclarationSorting
         {
-            get { return ScELUaBhLj; }
-            set { ScELUaBhLj = value; }
+            get { return _declarationSorting; }
+            set { _declarationSorting = value; }
         }
 
         public int PageCurrent
@@ -58,22 +58,22 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 // Default page sizes of 50 to 500 are filled in only while the list is empty, so
                 // assigning an empty list brings the defaults back on the next read.
-                if (P2uL8gePWF.Count == 0)
+                if (_pageSizeList.Count == 0)
                 {
-                    P2uL8gePWF.Add(50);
-                    P2uL8gePWF.Add(100);
-                    P2uL8gePWF.Add(200);
-                    P2uL8gePWF.Add(300);
-                    P2uL8gePWF.Add(500);
+                    _pageSizeList.Add(50);
+                    _pageSizeList.Add(100);
+                    _pageSizeList.Add(200);
+                    _pageSizeList.Add(300);
+                    _pageSizeList.Add(500);
                 }
-                return P2uL8gePWF;
+                return _pageSizeList;
             }
-            set { P2uL8gePWF = value; RaisePropertyChanged(StringResources.HiddenStrings.Get(5994)); }
+            set { _pageSizeList = value; RaisePropertyChanged(StringResources.HiddenStrings.Get(5994)); }
         }
 
         private bool LoadEntityProperty()
         {
-            _dataDic = sLQbiJ4O5g.GetEntityProperty();
+            _dataDic = _detailCollectionBizLogic.GetEntityProperty();
             // A null result makes this return false; any non-null result, even an empty one,
             // returns true.
             if (_dataDic == null)
@@ -96,14 +96,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 EwlbEdxaff = new Dictionary<string, string>();
             }
 
-            t6kblnE6H3 = sLQbiJ4O5g.GetEntityColums(_dataDic, tableName);
+            _entityColumns = _detailCollectionBizLogic.GetEntityColums(_dataDic, tableName);
             // Only metadata rows that pass the check below become columns; the rest are skipped.
-            foreach (var key in t6kblnE6H3.Keys)
+            foreach (var key in _entityColumns.Keys)
             {
-                if (!TextEqualsValue(t6kblnE6H3[key][(string) HiddenString(6412)], HiddenString(6434)))
+                if (!TextEqualsValue(_entityColumns[key][(string) HiddenString(6412)], HiddenString(6434)))
                     continue;
-                DeclarationColumns.Add(t6kblnE6H3[key][(string) HiddenString(6446)].ToString(),
-                    t6kblnE6H3[key][(string) HiddenString(6458)]);
+                DeclarationColumns.Add(_entityColumns[key][(string) HiddenString(6446)].ToString(),
+                    _entityColumns[key][(string) HiddenString(6458)]);
             }
         }
 
@@ -199,7 +199,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // from isDec.
             if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.报关)
             {
-                ColumnsDecalre = new ObservableCollection<ColumnTemp>(VgabotJ25E.GetLsDeclare_WM<ColumnTemp>(isDec));
+                ColumnsDecalre = new ObservableCollection<ColumnTemp>(_dataBizLogic.GetLsDeclare_WM<ColumnTemp>(isDec));
             }
             else if (isDec)
             {
@@ -225,12 +225,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         private void LoadUndeclaredColumns(bool isDec)
         {
-            ColumnsDecalre = new ObservableCollection<ColumnTemp>(VgabotJ25E.GetLSDeclare_SC<ColumnTemp>(isDec));
+            ColumnsDecalre = new ObservableCollection<ColumnTemp>(_dataBizLogic.GetLSDeclare_SC<ColumnTemp>(isDec));
         }
 
         private void LoadDeclaredColumns(bool isDec)
         {
-            ColumnsDecalre = new ObservableCollection<ColumnTemp>(VgabotJ25E.GetLSDeclare_SC<ColumnTemp>(isDec));
+            ColumnsDecalre = new ObservableCollection<ColumnTemp>(_dataBizLogic.GetLSDeclare_SC<ColumnTemp>(isDec));
         }
 
         /// <summary>
@@ -309,7 +309,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 // The list items are projected into a new list at this point, so later changes to
                 // ListBoxItems do not change this query.
-                pXTLSdSNKw =
+                filterTexts =
                     listBoxItems.Select(bxQUP3p4JI).ToList();
 
                 callback = BY1U0Gr4tm;

@@ -24,15 +24,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     // same branch unless it changes during the loop.
                     if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.DeclareSystemType_TAX)//税
                     {
-                        noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB1, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
-                        noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB2, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
-                        noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB3, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
-                        noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB4, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
-                        noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB5, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
-                        noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB6, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
-                        noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB7, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
-                        noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB8, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
-                        noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB9, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
+                        noSortStatements.Add(_dataBizLogic.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB1, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
+                        noSortStatements.Add(_dataBizLogic.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB2, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
+                        noSortStatements.Add(_dataBizLogic.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB3, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
+                        noSortStatements.Add(_dataBizLogic.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB4, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
+                        noSortStatements.Add(_dataBizLogic.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB5, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
+                        noSortStatements.Add(_dataBizLogic.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB6, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
+                        noSortStatements.Add(_dataBizLogic.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB7, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
+                        noSortStatements.Add(_dataBizLogic.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB8, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
+                        noSortStatements.Add(_dataBizLogic.GetDelSqlByTableNameAndWhere(UIConst.YSFWFYMXB.SbymSbbSB9, string.Format(" and \"SKSSQX\"='{0}'", columnDate)));
                     }
                     else //费
                     {
@@ -41,15 +41,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             // ColumnInt goes into the filter unquoted, so it must stay a number;
                             // the same period can appear once per fee type, and each pair is
                             // deleted separately.
-                            noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Fksbmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
-                            noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Ewfkjjfkmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
-                            noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Qbfkjjfkmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
-                            noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Wlfkjjfkmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
+                            noSortStatements.Add(_dataBizLogic.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Fksbmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
+                            noSortStatements.Add(_dataBizLogic.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Ewfkjjfkmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
+                            noSortStatements.Add(_dataBizLogic.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Qbfkjjfkmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
+                            noSortStatements.Add(_dataBizLogic.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Wlfkjjfkmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
                         }
                         else//收入
                         {
-                            noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Fwshmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
-                            noSortStatements.Add(VgabotJ25E.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Fkjjwlfwsrmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
+                            noSortStatements.Add(_dataBizLogic.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Fwshmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
+                            noSortStatements.Add(_dataBizLogic.GetDelSqlByTableNameAndWhere(UIConst.FKSYMXB.Fkjjwlfwsrmx, string.Format(" and \"SFJSYF\"='{0}' and \"YJSJFZL\"={1}", columnDate, item.ColumnInt)));
                         }
                     }
                 }
@@ -58,7 +58,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (noSortStatements != null && noSortStatements.Count != 0)
                 {
                     // Runs only when at least one statement was built.
-                    VgabotJ25E.DeleteDataListEntityName(noSortStatements);
+                    _dataBizLogic.DeleteDataListEntityName(noSortStatements);
                 }
             }
             catch (System.Exception ex)

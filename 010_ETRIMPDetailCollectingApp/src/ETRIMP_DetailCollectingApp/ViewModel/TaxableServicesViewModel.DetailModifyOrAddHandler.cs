@@ -274,7 +274,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     {
                         //获取最新数据库中所有重要程度代码列
                         //IsDeclare:申报表体true 申报清单false
-                        ColumnsDecalre = new ObservableCollection<ColumnTemp>(VgabotJ25E.GetLsDeclare_WM<ColumnTemp>(IsDeclare));
+                        ColumnsDecalre = new ObservableCollection<ColumnTemp>(_dataBizLogic.GetLsDeclare_WM<ColumnTemp>(IsDeclare));
                     }
                 }
             }

@@ -241,7 +241,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 // The entity must expose a property named Xj, read by reflection. Values go
                 // through EscapeSqlValue before being placed inside the quoted condition.
-                if (this.VgabotJ25E.Get_tab_count("KYQSHJLB_MB",
+                if (this._dataBizLogic.Get_tab_count("KYQSHJLB_MB",
                         "XJ = '" + EscapeSqlValue(e.GetType().GetProperty("Xj").GetValue(e, null)) + "'") > 0)
                 {
                     ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "该明细数据已存在！", ETRIMP_MessageBoxCaption.Prompt,
@@ -267,7 +267,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     TableName = "MLJ_A105" + EntityName;
                 }
                 // The entity must also expose a property named Xh.
-                if (this.VgabotJ25E.Get_tab_count(TableName,
+                if (this._dataBizLogic.Get_tab_count(TableName,
                         string.Format("XJ = '{0}' AND XH = '{1}'",
                             EscapeSqlValue(e.GetType().GetProperty("Xj").GetValue(e, null)),
                             EscapeSqlValue(e.GetType().GetProperty("Xh").GetValue(e, null)))) > 0)
@@ -303,7 +303,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 // If the list is empty, no query is run and the result is false.
                 if ((str1.Length > 0)
-                    && this.VgabotJ25E.Get_tab_count("KYQSHJLB_MB",
+                    && this._dataBizLogic.Get_tab_count("KYQSHJLB_MB",
                             string.Format("1 = 0 {0}", str1.Remove(0, 1).ToString())) > 0)
                 {
                     e = true;
@@ -339,7 +339,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 // The list must not be empty here. With no terms, Remove gets a negative start
                 // index and throws.
-                if (this.VgabotJ25E.Get_tab_count(TableName,
+                if (this._dataBizLogic.Get_tab_count(TableName,
                         string.Format("({0})", str2.Remove(str2.Length - 2, 2))) > 0)
                 {
                     e = true;

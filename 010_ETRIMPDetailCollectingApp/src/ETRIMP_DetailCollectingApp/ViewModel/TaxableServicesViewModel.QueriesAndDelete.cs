@@ -90,15 +90,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 case "lsjh_info":
                     //国际空部接客
                     if (IsDeclare)
-                        oc = new ObservableCollection<Selected>(VgabotJ25E.QueryAndPagingGroupBy<DetailEntities.WM.lsjh_info>("lsjh_info_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "申报状态", "货运代理代码" }));
+                        oc = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.WM.lsjh_info>("lsjh_info_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "申报状态", "货运代理代码" }));
                     else
-                        oc = new ObservableCollection<Selected>(VgabotJ25E.QueryAndPagingGroupBy<DetailEntities.WM.lsjh_info>("declarelsjh_info_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "申报状态", "货运代理代码" }));
+                        oc = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.WM.lsjh_info>("declarelsjh_info_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "申报状态", "货运代理代码" }));
                     break;
                 case "lsck_info"://离岛离境免税销售
                     if (IsDeclare)
-                        oc = new ObservableCollection<Selected>(VgabotJ25E.QueryAndPagingGroupBy<DetailEntities.WM.lsck_info>("lsck_info_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "申报状态", "纳税人识别号" }));
+                        oc = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.WM.lsck_info>("lsck_info_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "申报状态", "纳税人识别号" }));
                     else
-                        oc = new ObservableCollection<Selected>(VgabotJ25E.QueryAndPagingGroupBy<DetailEntities.WM.lsck_info>("declarelsck_info_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "申报状态", "纳税人识别号" }));
+                        oc = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.WM.lsck_info>("declarelsck_info_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "申报状态", "纳税人识别号" }));
                     break;
                 default:
                     break;
@@ -118,28 +118,28 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             switch (EntityName)
             {
                 case "kyqd_sb":
-                    oc = new ObservableCollection<Selected>(VgabotJ25E.QueryAndPagingGroupBy<DetailEntities.SC.kyqd_info>("kyqd_sb_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "纳税人识别号" }));
+                    oc = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.SC.kyqd_info>("kyqd_sb_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "纳税人识别号" }));
                     break;
                 case "gjys_sb":
-                    oc = new ObservableCollection<Selected>(VgabotJ25E.QueryAndPagingGroupBy<DetailEntities.SC.gjys_sb>("gjys_sb_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "纳税人识别号" }));
+                    oc = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.SC.gjys_sb>("gjys_sb_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "纳税人识别号" }));
                     break;
                 case "htsk_info"://会议及展览服务收入
-                    oc = new ObservableCollection<Selected>(VgabotJ25E.QueryAndPagingGroupBy<DetailEntities.SC.htsk_info>("htsk_info_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "纳税人识别号" }));
+                    oc = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.SC.htsk_info>("htsk_info_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "纳税人识别号" }));
                     break;
                 case "htys_info"://国际船公司
-                    oc = new ObservableCollection<Selected>(VgabotJ25E.QueryAndPagingGroupBy<DetailEntities.SC.htys_info>("htys_info_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "纳税人识别号" }));
+                    oc = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.SC.htys_info>("htys_info_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "纳税人识别号" }));
                     break;
                 case "hkys_info":
-                    oc = new ObservableCollection<Selected>(VgabotJ25E.QueryAndPagingGroupBy<DetailEntities.SC.hkys_info>("hkys_info_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "纳税人识别号" }));
+                    oc = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.SC.hkys_info>("hkys_info_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "纳税人识别号" }));
                     break;
                 case "yfsj_sb":
-                    oc = new ObservableCollection<Selected>(VgabotJ25E.QueryAndPagingGroupBy<DetailEntities.SC.yfsj_sb>("yfsj_sb_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "纳税人识别号" }));
+                    oc = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.SC.yfsj_sb>("yfsj_sb_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "纳税人识别号" }));
                     break;
                 case "tlhy_info":
-                    oc = new ObservableCollection<Selected>(VgabotJ25E.QueryAndPagingGroupBy<DetailEntities.SC.tlhy_info>("tlhy_info_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "纳税人识别号" }));
+                    oc = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.SC.tlhy_info>("tlhy_info_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "纳税人识别号" }));
                     break;
                 case "syyk_sb":
-                    oc = new ObservableCollection<Selected>(VgabotJ25E.QueryAndPagingGroupBy<DetailEntities.SC.syyk_sb>("syyk_sb_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "纳税人识别号" }));
+                    oc = new ObservableCollection<Selected>(_dataBizLogic.QueryAndPagingGroupBy<DetailEntities.SC.syyk_sb>("syyk_sb_Q", condition, null, pageSize, currentPage, out displayCount, new string[] { "申报年月", "纳税人识别号" }));
                     break;
                 default:
                     break;
@@ -209,7 +209,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // join text is passed only when the filter already has content.
             if (IsKssbFlag && !string.IsNullOrEmpty(KssbWhere))
             {
-                pXTLSdSNKw.Clear();
+                filterTexts.Clear();
                 sb.AppendFormat(SQLHelper.KssbWhereClause, sb.Length > 0 ? SQLHelper.KssbJoinClause : "", KssbWhere);
             }
             return sb.ToString();
@@ -307,7 +307,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // Deletion runs only when at least one entity name was gathered, so an empty
                 // collection makes no data-access call.
                 if (noSortStatements != null && noSortStatements.Count > 0)
-                    VgabotJ25E.DeleteDataListEntityName(noSortStatements);
+                    _dataBizLogic.DeleteDataListEntityName(noSortStatements);
             }
             catch (Exception e)
             {

@@ -142,19 +142,19 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (IsDeclare)
                 {
                     sqlTableString = string.Format("select * from Tb_SBJCSjsbd where {0}='{1}'", ImportanceCommanCollectionItem.ColumnName, EscapeSqlValue(ImportanceCommanCollectionItem.ColumnValue));
-                    ds = VgabotJ25E.Select_Record(sbbh, sqlTableString);
+                    ds = _dataBizLogic.Select_Record(sbbh, sqlTableString);
                 }
                 else
                 {
                     sqlTableString = string.Format("select * from Tb_SBJCSjsbd where {0}='{1}'", ImportanceCommanCollectionItem.ColumnName, EscapeSqlValue(ImportanceCommanCollectionItem.ColumnValue));
-                    ds = VgabotJ25E.Select_Record_Order(sbbh, sqlTableString, "FQTRFDM");
+                    ds = _dataBizLogic.Select_Record_Order(sbbh, sqlTableString, "FQTRFDM");
                 }
                 if (CommonXML.GetXmlEntity(new ElraDor.Model.OptionXmlCommon()).GetSerialType().ToString() == CommonEnum.SerialTypeEnum.WMXX_Tb_WmjySjsbd.ToString())
                 {
-                    noSortStatements.AddRange(VgabotJ25E.Order_sbno_ldlpno(sbbh, ldlpno, ds));
+                    noSortStatements.AddRange(_dataBizLogic.Order_sbno_ldlpno(sbbh, ldlpno, ds));
                     if (noSortStatements.Count > 0)
                     {
-                        VgabotJ25E.ExcuteSql(noSortStatements);
+                        _dataBizLogic.ExcuteSql(noSortStatements);
                     }
                     return true;
                 }
@@ -165,10 +165,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     {
                         foreach (System.Data.DataRow rows in ds.Tables[0].Rows)
                         {
-                            serial = VgabotJ25E.GetSerialno(serial);
-                            noSortStatements.Add(VgabotJ25E.Sql_Update_Record(sbbh, serial
+                            serial = _dataBizLogic.GetSerialno(serial);
+                            noSortStatements.Add(_dataBizLogic.Sql_Update_Record(sbbh, serial
                               , ds.Tables[0].Columns[0].ColumnName, rows[0].ToString()));
-                            noSortStatements.Add(VgabotJ25E.Sql_Update_Record("Tb_CqLog_wmjy", serial
+                            noSortStatements.Add(_dataBizLogic.Sql_Update_Record("Tb_CqLog_wmjy", serial
                               , ds.Tables[0].Columns[0].ColumnName, rows[0].ToString()));
                         }
                     }
@@ -176,10 +176,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     {
                         foreach (System.Data.DataRow rows in ds.Tables[0].Rows)
                         {
-                            serial = VgabotJ25E.GetSerialno(serial);
-                            noSortStatements.Add(VgabotJ25E.Sql_Update_Record(sbbh, serial
+                            serial = _dataBizLogic.GetSerialno(serial);
+                            noSortStatements.Add(_dataBizLogic.Sql_Update_Record(sbbh, serial
                               , ds.Tables[0].Columns[0].ColumnName, rows[0].ToString()));
-                            noSortStatements.Add(VgabotJ25E.Sql_Update_Record("Tb_SBJCLog_zyjrfw", serial
+                            noSortStatements.Add(_dataBizLogic.Sql_Update_Record("Tb_SBJCLog_zyjrfw", serial
                               , ds.Tables[0].Columns[0].ColumnName, rows[0].ToString()));
                         }
                     }
@@ -187,15 +187,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     {
                         foreach (System.Data.DataRow rows in ds.Tables[0].Rows)
                         {
-                            serial = VgabotJ25E.GetSerialno(serial);
-                            noSortStatements.Add(VgabotJ25E.Sql_Update_Record(sbbh, serial
+                            serial = _dataBizLogic.GetSerialno(serial);
+                            noSortStatements.Add(_dataBizLogic.Sql_Update_Record(sbbh, serial
                               , ds.Tables[0].Columns[0].ColumnName, rows[0].ToString()));
                         }
                     }
                 }
                 if (noSortStatements.Count > 0)
                 {
-                    VgabotJ25E.ExcuteSql(noSortStatements);
+                    _dataBizLogic.ExcuteSql(noSortStatements);
                 }
                 return true;
             }
@@ -219,7 +219,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 var sbbh = "SC_" + EntityName;
                 var sortString = "SBNO";
                 sqlTableString = string.Format("select * from Tb_SBJCSjsbd where {0}='{1}'", ImportanceCommanCollectionItem.ColumnName, EscapeSqlValue(ImportanceCommanCollectionItem.ColumnValue));
-                System.Data.DataSet ds = VgabotJ25E.Select_Record_Order(sbbh, sqlTableString, "");
+                System.Data.DataSet ds = _dataBizLogic.Select_Record_Order(sbbh, sqlTableString, "");
                 using (ds)
                 {
                     if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
@@ -285,8 +285,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             string serial = "-1";
                             foreach (System.Data.DataRow row in sortedTable.Rows)
                             {
-                                serial = VgabotJ25E.GetSerialno(serial);
-                                noSortStatements.Add(VgabotJ25E.Sql_Update_Record(sbbh, serial
+                                serial = _dataBizLogic.GetSerialno(serial);
+                                noSortStatements.Add(_dataBizLogic.Sql_Update_Record(sbbh, serial
                                   , sortedTable.Columns[0].ColumnName, row[0].ToString()));
                             }
                         }
@@ -295,7 +295,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 if (noSortStatements.Count > 0)
                 {
-                    VgabotJ25E.ExcuteSql(noSortStatements);
+                    _dataBizLogic.ExcuteSql(noSortStatements);
                 }
                 return true;
             }

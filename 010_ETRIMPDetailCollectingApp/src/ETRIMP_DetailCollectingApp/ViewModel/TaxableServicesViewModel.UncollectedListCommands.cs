@@ -170,35 +170,35 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     if (typeName == typeof(gjys_sb).ToString())
                     {
-                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedSbList(typeName, GetGjysSbHormatParaString((gjys_sb) detail.Value)));
+                        noSortStatements.Add((string) _dataBizLogic.GetDelSelectedSbList(typeName, GetGjysSbHormatParaString((gjys_sb) detail.Value)));
                     }
                     else if (typeName == typeof(hkys_info).ToString())
                     {
-                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedList(typeName, GetHkysSbHormatParaString((hkys_info) detail.Value)));
+                        noSortStatements.Add((string) _dataBizLogic.GetDelSelectedList(typeName, GetHkysSbHormatParaString((hkys_info) detail.Value)));
                     }
                     else if (typeName == typeof(kyqd_info).ToString())
                     {
-                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedList(typeName, GetKyqdHormatParaString((kyqd_info) detail.Value)));
+                        noSortStatements.Add((string) _dataBizLogic.GetDelSelectedList(typeName, GetKyqdHormatParaString((kyqd_info) detail.Value)));
                     }
                     else if (typeName == typeof(tlhy_info).ToString())
                     {
-                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedList(typeName, GetTlhyHormatParaString((tlhy_info) detail.Value)));
+                        noSortStatements.Add((string) _dataBizLogic.GetDelSelectedList(typeName, GetTlhyHormatParaString((tlhy_info) detail.Value)));
                     }
                     else if (typeName == typeof(htys_info).ToString())
                     {
-                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedList(typeName, GetHtysHormatParaString((htys_info) detail.Value)));
+                        noSortStatements.Add((string) _dataBizLogic.GetDelSelectedList(typeName, GetHtysHormatParaString((htys_info) detail.Value)));
                     }
                     else if (typeName == typeof(htsk_info).ToString())
                     {
-                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedList(typeName, GetHtskHormatParaString((htsk_info) detail.Value)));
+                        noSortStatements.Add((string) _dataBizLogic.GetDelSelectedList(typeName, GetHtskHormatParaString((htsk_info) detail.Value)));
                     }
                     else if (typeName == typeof(yfsj_sb).ToString())
                     {
-                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedSbList(typeName, GetYfsjSbHormatParaString((yfsj_sb) detail.Value)));
+                        noSortStatements.Add((string) _dataBizLogic.GetDelSelectedSbList(typeName, GetYfsjSbHormatParaString((yfsj_sb) detail.Value)));
                     }
                     else if (typeName == typeof(syyk_sb).ToString())
                     {
-                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedSbList(typeName, GetSyykSbHormatParaString((syyk_sb) detail.Value)));
+                        noSortStatements.Add((string) _dataBizLogic.GetDelSelectedSbList(typeName, GetSyykSbHormatParaString((syyk_sb) detail.Value)));
                     }
                     // After an SC record is handled, the loop moves on so the WM branches below
                     // never see it.
@@ -211,27 +211,27 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     // them.
                     if (typeName == "DetailEntities.WM.lsck_info")
                     {
-                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedList(typeName, GetLsckHormatParaString((lsck_info) detail.Value)));
+                        noSortStatements.Add((string) _dataBizLogic.GetDelSelectedList(typeName, GetLsckHormatParaString((lsck_info) detail.Value)));
                         // When IsDeclare is set, a WM record adds two entries: one under its own
                         // type name and one under "logsdb_wm", both built from the same parameter
                         // string.
-                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedList("logsdb_wm", GetLsckHormatParaString((lsck_info) detail.Value)));
+                        noSortStatements.Add((string) _dataBizLogic.GetDelSelectedList("logsdb_wm", GetLsckHormatParaString((lsck_info) detail.Value)));
                     }
                     else if (typeName == "DetailEntities.WM.lsjh_info")
                     {
-                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedList(typeName, GetLsjhHormatParaString((lsjh_info) detail.Value)));
-                        noSortStatements.Add((string) VgabotJ25E.GetDelSelectedList("logsdb_wm", GetLsjhHormatParaString((lsjh_info) detail.Value)));
+                        noSortStatements.Add((string) _dataBizLogic.GetDelSelectedList(typeName, GetLsjhHormatParaString((lsjh_info) detail.Value)));
+                        noSortStatements.Add((string) _dataBizLogic.GetDelSelectedList("logsdb_wm", GetLsjhHormatParaString((lsjh_info) detail.Value)));
                     }
                     continue;
                 }
                 // When IsDeclare is not set, a WM record adds only the "logsdb_wm" entry.
                 if (typeName == "DetailEntities.WM.lsck_info")
                 {
-                    noSortStatements.Add((string) VgabotJ25E.GetDelSelectedList("logsdb_wm", GetLsckHormatParaString((lsck_info) detail.Value)));
+                    noSortStatements.Add((string) _dataBizLogic.GetDelSelectedList("logsdb_wm", GetLsckHormatParaString((lsck_info) detail.Value)));
                 }
                 else if (typeName == "DetailEntities.WM.lsjh_info")
                 {
-                    noSortStatements.Add((string) VgabotJ25E.GetDelSelectedList("logsdb_wm", GetLsjhHormatParaString((lsjh_info) detail.Value)));
+                    noSortStatements.Add((string) _dataBizLogic.GetDelSelectedList("logsdb_wm", GetLsjhHormatParaString((lsjh_info) detail.Value)));
                 }
             }
         }
