@@ -25,32 +25,32 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     {
         #region the worker's fields
         /// <summary>the chosen file</summary>
-        private string utG4hJ4yWt { get { return FilePath; } }
+        private string chosenFilePath { get { return FilePath; } }
 
         /// <summary>the import's messages: a run with any is reported as failed (.FilePathAndImport _backgroundWorker_RunWorkerCompleted)</summary>
         private readonly StringBuilder importMessages = new StringBuilder();
 
-        private BackgroundWorker NvCSyCZdn9 { get { return _backgroundWorker; } set { _backgroundWorker = value; } }
+        private BackgroundWorker backgroundWorker { get { return _backgroundWorker; } set { _backgroundWorker = value; } }
 
-        private ImportDBTSViewModel kjF48tpjNn { get { return _importDbtsViewModel; } set { _importDbtsViewModel = value; } }
+        private ImportDBTSViewModel importDbtsViewModel { get { return _importDbtsViewModel; } set { _importDbtsViewModel = value; } }
 
-        private DetailCollectionBizLogic cWlSmQyo9d { get { return _detailCollectionBizLogic; } }
+        private DetailCollectionBizLogic detailCollectionBizLogic { get { return _detailCollectionBizLogic; } }
 
-        private ETRIMP_BusinessLogic.BatchModifying r4TSPcq4yN { get { return _batchModifying; } }
+        private ETRIMP_BusinessLogic.BatchModifying batchModifying { get { return _batchModifying; } }
 
         /// <summary>the entity the opener imports into (EntityName)</summary>
         private string importEntityName;
 
         /// <summary>the entity's fields (LoadEntityFields): by column, the key first; the key's name</summary>
         private Dictionary<string, Dictionary<string, string>> entityFields;
-        private string nPSS5RywA1;
+        private string keyFieldName;
 
         /// <summary>the screen's auto-calculated and not imported fields of the entity</summary>
         private List<string> nonImportFields;
-        private List<string> dtP4ZfsxQy;
+        private List<string> notImportFields;
 
         /// <summary>the fields taken in upper case (none named here)</summary>
-        private readonly List<string> yi0SFPwGfi = new List<string>();
+        private readonly List<string> upperCaseFields = new List<string>();
 
         /// <summary>the entities of the department-number type column (none named here)</summary>
         private readonly string _entitesInSbcm = string.Empty;
@@ -188,20 +188,20 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>the run's counts start anew once its rows are checked (the completion reports them)</summary>
-        private void DvTX7TugB6(string entityName)
+        private void ResetRunCounts(string entityName)
         {
             _skipCount = 0;
             _importRowCount = 0;
         }
 
         /// <summary>验证数据唯一性: a row repeating an earlier row of the sheet (every value but the generated key) is reported</summary>
-        private bool kqgSeTPpSZ(StringBuilder messages, Dictionary<string, Dictionary<string, object>> rows)
+        private bool CheckRowsUnique(StringBuilder messages, Dictionary<string, Dictionary<string, object>> rows)
         {
             Dictionary<string, int> seen = new Dictionary<string, int>();
             int rowIndex = 1;
             foreach (Dictionary<string, object> row in rows.Values)
             {
-                string values = string.Join("\u0001", row.Where(p => p.Key != nPSS5RywA1).Select(p => p.Key + "=" + p.Value));
+                string values = string.Join("\u0001", row.Where(p => p.Key != keyFieldName).Select(p => p.Key + "=" + p.Value));
                 if (seen.ContainsKey(values))
                     messages.AppendLine(string.Format("第{0}行与第{1}行数据重复", ++rowIndex, seen[values]));
                 else
@@ -211,7 +211,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>the field check of the worker's rows (.FieldValidation ValidateFieldValue)</summary>
-        private bool LbaX5MNkgP(string importType, string fieldName, object value, out string message)
+        private bool ValidateRowField(string importType, string fieldName, object value, out string message)
         {
             return ValidateFieldValue(importType, fieldName, value, out message);
         }

@@ -23,14 +23,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     {
         private readonly ScExportData scExportData = new ScExportData();
         private readonly ScExportData yns97NOs5j = new ScExportData();
-        private List<string> ppk9IsW9Eh = new List<string>();
+        private List<string> tableColumnNames = new List<string>();
         private bool ayt9cgVjl4;
-        private Action<BusinessTypeCode> EQE7XmJGRL;
-        private DataRow F079w1PGVG;
+        private Action<BusinessTypeCode> resetBusinessTypeTick;
+        private DataRow cmcodeRow;
         private string EtL9iBZtbr;
         private string dqh7x1NeaG = string.Empty;
-        private BusinessTypeCode i6H7dkH9rP;
-        private List<BusinessTypeCode> BiD72Gp2wj = new List<BusinessTypeCode>();
+        private BusinessTypeCode changedBusinessType;
+        private List<BusinessTypeCode> checkedBusinessTypes = new List<BusinessTypeCode>();
 
         private enum Ic_Type { Business_Type }
 
@@ -45,7 +45,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>初始化业务类型: each code starts unticked</summary>
-        private void UOa9PkC9Ue(BusinessTypeCode code)
+        private void ResetBusinessTypeTick(BusinessTypeCode code)
         {
             code.IsCheck = false;
         }
@@ -59,9 +59,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 DataEntity.businesstype = string.Empty;
             foreach (BusinessTypeCode code in BusinessTypeCodes.ToList())
             {
-                if (code.IsCheck == BiD72Gp2wj.Contains(code))
+                if (code.IsCheck == checkedBusinessTypes.Contains(code))
                     continue;
-                i6H7dkH9rP = code;
+                changedBusinessType = code;
                 RefreshBusinessType();
             }
         }
@@ -106,7 +106,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>the commodity row of the code (second argument), none when the code stands nowhere</summary>
-        private void fFh9RmGOAD(out DataRow row, string relatedCode, string cmcode, string flag, bool isUnion, bool isCheck)
+        private void FindCmcodeRow(out DataRow row, string relatedCode, string cmcode, string flag, bool isUnion, bool isCheck)
         {
             row = null;
             DataTable source = GlobalSystemParam.DTCmcodeInfo;
@@ -116,7 +116,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>the platform rate row of the record's currency</summary>
-        private bool q3W9Q68Wn6(CurrencyType currency)
+        private bool IsRecordCurrency(CurrencyType currency)
         {
             return currency.Bicode == DataEntity.bicode;
         }

@@ -16,8 +16,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     {
         private void LoadBaseData()
         {
-            Ns44d97adP = (DataTable)cWlSmQyo9d.QueryData(_SqlZD_JD_KZXX, string.Empty, string.Empty);
-            KBx4OEheyD = (DataTable)cWlSmQyo9d.QueryData(_SqlZD_JD_ZZJG, string.Empty, string.Empty);
+            Ns44d97adP = (DataTable)detailCollectionBizLogic.QueryData(_SqlZD_JD_KZXX, string.Empty, string.Empty);
+            KBx4OEheyD = (DataTable)detailCollectionBizLogic.QueryData(_SqlZD_JD_ZZJG, string.Empty, string.Empty);
             Igb4SDM1Qi =  GlobalSystemParam.CollectionYwlx;
             // Collection points are loaded only from the second call onwards, because this flag is
             // set true at the end of the method, and then only when the value is in the
@@ -27,11 +27,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 //采集点
                 if (_cjdQuhuamcList.Split(',').Contains(importEntityName))
                 {
-                    is14bVl6kr = cWlSmQyo9d.QueryData<dpcode_info>(_SqlZD_JD_CJD, string.Empty).ToList();
+                    is14bVl6kr = detailCollectionBizLogic.QueryData<dpcode_info>(_SqlZD_JD_CJD, string.Empty).ToList();
                 }
             }
 
-            PPP4Li7iOP = (DataTable)cWlSmQyo9d.QueryBySqlwithParam(_SqlZD_JD_PARAM, new { p_lx = CommonEnum.SysinfoKzlx.DetailControlParam }).Tables[0];
+            PPP4Li7iOP = (DataTable)detailCollectionBizLogic.QueryBySqlwithParam(_SqlZD_JD_PARAM, new { p_lx = CommonEnum.SysinfoKzlx.DetailControlParam }).Tables[0];
             NdH44bB6qD = true;
         }
     }

@@ -30,7 +30,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     // A second run is refused while the background worker is still busy, so the
                     // import cannot start twice at once.
-                    if (NvCSyCZdn9 != null && NvCSyCZdn9.IsBusy)
+                    if (backgroundWorker != null && backgroundWorker.IsBusy)
                     {
                         return;
                     }
@@ -103,11 +103,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // CancelAsync only asks the worker to stop; DoWorkStop is set as well so the
                 // running work can see the request, and the dialog closes straight away without
                 // waiting.
-                if(NvCSyCZdn9!=null)
+                if(backgroundWorker!=null)
                 {
-                   if (NvCSyCZdn9.IsBusy)
+                   if (backgroundWorker.IsBusy)
                     {
-                        NvCSyCZdn9.CancelAsync();
+                        backgroundWorker.CancelAsync();
                         DoWorkStop = true;
                     }
                 }

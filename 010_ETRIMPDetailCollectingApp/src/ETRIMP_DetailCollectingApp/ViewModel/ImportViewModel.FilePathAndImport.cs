@@ -57,20 +57,20 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // The worker is created and its handlers are attached only once, so repeated imports
             // reuse it and each handler runs once per import. RunWorkerAsync throws if the worker
             // is still busy, so a second click during a running import is not accepted.
-            if (NvCSyCZdn9 == null)
+            if (backgroundWorker == null)
             {
-                NvCSyCZdn9 = new BackgroundWorker();
-                this.NvCSyCZdn9.WorkerReportsProgress = true;
-                this.NvCSyCZdn9.WorkerSupportsCancellation = true;
-                NvCSyCZdn9.DoWork += new System.ComponentModel.DoWorkEventHandler(_backgroundWorker_DoWork);
-                NvCSyCZdn9.RunWorkerCompleted += new RunWorkerCompletedEventHandler(_backgroundWorker_RunWorkerCompleted);
+                backgroundWorker = new BackgroundWorker();
+                this.backgroundWorker.WorkerReportsProgress = true;
+                this.backgroundWorker.WorkerSupportsCancellation = true;
+                backgroundWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(_backgroundWorker_DoWork);
+                backgroundWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(_backgroundWorker_RunWorkerCompleted);
             }
             // The error buffer is cleared before each run; the completion handler treats any text
             // left in it as a failed import and shows that text instead of row counts.
             importMessages.Clear();
             this.ErrowText = "";
             ImportErrowVisibility = Visibility.Collapsed;
-            NvCSyCZdn9.RunWorkerAsync();
+            backgroundWorker.RunWorkerAsync();
         }
 
         /// <summary>

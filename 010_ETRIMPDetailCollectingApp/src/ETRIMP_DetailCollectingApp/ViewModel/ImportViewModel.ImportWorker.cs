@@ -25,7 +25,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         [SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling")]
         private void worker_DoWork(object sender, DoWorkEventArgs e)
         {
-            ExcelHelper helper = new ExcelHelper(utG4hJ4yWt);//实例化导入类
+            ExcelHelper helper = new ExcelHelper(chosenFilePath);//实例化导入类
             DataBizLogic _dataBizLogic = new DataBizLogic();
             DataSet dataSet;
 
@@ -52,11 +52,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 //dbts文件单独处理
                 if (SelectedEntityName == "DBTS涉案物品处理情况登记表")
                 {
-                    if (kjF48tpjNn == null)
+                    if (importDbtsViewModel == null)
                     {
-                        kjF48tpjNn = new ImportDBTSViewModel(this);
+                        importDbtsViewModel = new ImportDBTSViewModel(this);
                     }
-                    kjF48tpjNn.ImportDBTSData(dataSet, importMessages, NvCSyCZdn9);
+                    importDbtsViewModel.ImportDBTSData(dataSet, importMessages, backgroundWorker);
                     return;
                 }
 
@@ -168,7 +168,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 LoadEntityFields(importEntityName);
 
-                nPSS5RywA1 = entityFields.First().Key;
+                keyFieldName = entityFields.First().Key;
 
                 Dictionary<string, Dictionary<string, object>> dicDataAdd = new Dictionary<string, Dictionary<string, object>>();
                 var allFieldNames = _dataBizLogic.GetTableColNames(_selectedTableName);
@@ -182,7 +182,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 if (importEntityName == Cyrs_RecoveryUnitInfo || importEntityName == Hyrs_RecoveryUnitInfo)
                 {
-                    isSbcmcode = cWlSmQyo9d.GetIsSbcmcode();
+                    isSbcmcode = detailCollectionBizLogic.GetIsSbcmcode();
                 }
 
                 if (!CheckDataTable(table1, dicDataAdd))
@@ -190,7 +190,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     return;
                 }
                 _dataCount = dicDataAdd.Count();//获取导入数据总数.
-                DvTX7TugB6(importEntityName);
+                ResetRunCounts(importEntityName);
 
                 List<string> sqlStrings = new List<string>();
                 string tableName = _selectedTableName;
@@ -212,7 +212,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // the inserts.
                 if (IsDataImportDelete && updateInvalidFiledValue.Length > 0)
                 {
-                    cWlSmQyo9d.ImportDataDefalutFlag(tableName, updateInvalidFiledValue.ToString(), sqlStrings);
+                    detailCollectionBizLogic.ImportDataDefalutFlag(tableName, updateInvalidFiledValue.ToString(), sqlStrings);
                     sqlStrings.Add(_dataBizLogic.GetImportDeleteSql(isSevenTwo, tableName, updateInvalidFiledValue.ToString()));
                 }
 
@@ -237,7 +237,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // Cancellation is checked only once, after every statement is built, so a cancel
                 // during validation still lets the work run until this point but prevents any
                 // database change.
-                if (!NvCSyCZdn9.CancellationPending)
+                if (!backgroundWorker.CancellationPending)
                 {
                     if (sqlStrings.Count > 0)
                     {
@@ -256,7 +256,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 }
                 else
                 {
-                    NvCSyCZdn9.CancelAsync();
+                    backgroundWorker.CancelAsync();
                     return;
                 }
                 #endregion
@@ -280,7 +280,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private bool CheckDataTable(DataTable dt, Dictionary<string, Dictionary<string, object>> entityValuesDic)
         {
             string tableName = _selectedTableName;
-            dtP4ZfsxQy = DetailCollectingViewModel.instance.IsNotImportField(SelectedEntityName);
+            notImportFields = DetailCollectingViewModel.instance.IsNotImportField(SelectedEntityName);
             #region 1.字段合理性验证,同时字段复制
             if (dt.Rows.Count == 0)
             {
@@ -300,7 +300,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     }
                     #endregion
                     #region 不允许导入的字段
-                    if (dtP4ZfsxQy.Contains(item["AttrCHName"]))
+                    if (notImportFields.Contains(item["AttrCHName"]))
                     {
                         if (dt.Columns.Contains(item["AttrName"]))
                             dt.Columns.Remove(item["AttrName"]);
@@ -398,7 +398,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                         if (!tempDictionary.Keys.Contains(col.ColumnName))
                         {
-                            if (yi0SFPwGfi.Contains(col.ColumnName))
+                            if (upperCaseFields.Contains(col.ColumnName))
                             {
                                 tempDictionary.Add(col.ColumnName, r[col.ColumnName].ToString().ToUpper());
                             }
@@ -426,7 +426,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         if (!col.ColumnName.Equals(HYRS_ENTERPRISEINFO_APCODE) &&
                             !attrType.Contains(NOCHECK_ATTRTYPE) &&
                             !nonImportFields.Contains(col.ColumnName) &&
-                            !r4TSPcq4yN.CheckInputData(EntityAttribute, col.ColumnName, tempDictionary[col.ColumnName].ToString(), out sb1, true, tableName))
+                            !batchModifying.CheckInputData(EntityAttribute, col.ColumnName, tempDictionary[col.ColumnName].ToString(), out sb1, true, tableName))
                         {
                             importMessages.AppendLine(String.Format("第{0}行,{1}校验失败,{2}", rowIndex, EntityAttribute[col.ColumnName]["AttrName"], sb1));
                         }
@@ -440,7 +440,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                 r[CYRS_CPSIN_CODECOLUMN].ToString().Trim().Length < 2 ||
                                 !r[CYRS_CPSIN_CODECOLUMN].ToString().Substring(0, 2).ToUpper().Equals(CYRS_CPSIN_CODEPREFIX))
                             {
-                                if (!LbaX5MNkgP(SelectedEntityName, col.ColumnName, r[col.ColumnName], out checkMessage))
+                                if (!ValidateRowField(SelectedEntityName, col.ColumnName, r[col.ColumnName], out checkMessage))
                                 {
                                     importMessages.AppendLine(String.Format("第{0}行,{1}校验失败,{2}", rowIndex, EntityAttribute[col.ColumnName]["AttrName"], checkMessage));
                                 }
@@ -469,11 +469,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // The primary key is generated here, never read from the sheet, so each row gets a
                 // new GUID and re-importing the same workbook adds new records unless the delete
                 // step runs first.
-                tempDictionary.Add(nPSS5RywA1, Guid.NewGuid().ToString(GUID_FORMAT));//字段主键值以GUID格式生成
+                tempDictionary.Add(keyFieldName, Guid.NewGuid().ToString(GUID_FORMAT));//字段主键值以GUID格式生成
                 // The GUID doubles as the dictionary key, so rows cannot collide in the dictionary
                 // even when their contents are identical; duplicate detection is left to the
                 // uniqueness step.
-                entityValuesDic.Add(tempDictionary[nPSS5RywA1].ToString(), tempDictionary);
+                entityValuesDic.Add(tempDictionary[keyFieldName].ToString(), tempDictionary);
             }
 
             if (importMessages.Length > 0)
@@ -484,7 +484,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             bool isc;
             // Uniqueness is checked only after every row passed the type and length checks, so row
             // errors are reported first.
-            isc = kqgSeTPpSZ(importMessages, entityValuesDic);
+            isc = CheckRowsUnique(importMessages, entityValuesDic);
             if (importMessages.Length > 0 || !isc)
             {
                 return false;

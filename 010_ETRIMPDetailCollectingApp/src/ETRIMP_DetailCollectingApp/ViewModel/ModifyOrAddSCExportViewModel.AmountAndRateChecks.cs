@@ -29,7 +29,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
             else if (string.Equals(e, R.G_ControlCode.ge4306gY3r3bBh6Vyw))
             {
-                fFh9RmGOAD(out F079w1PGVG, DataEntity.spencode, DataEntity.sb_cmcode, DataEntity.IeFlag, true, false);
+                FindCmcodeRow(out cmcodeRow, DataEntity.spencode, DataEntity.sb_cmcode, DataEntity.IeFlag, true, false);
             }
             else if (string.Equals(e, R.G_ControlCode.ge43IcgY3rFMDv0V1Q))
             {
@@ -81,7 +81,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             IEnumerable<Entities.CurrencyType> TempNowCurrency;
             TempNowRat = DataEntity.usdccfzb;
 
-            TempNowCurrency = BottomCollectionBicode.Where(q3W9Q68Wn6);
+            TempNowCurrency = BottomCollectionBicode.Where(IsRecordCurrency);
             if (TempNowCurrency.ToList().Count > 0)
             {
                 // A bound of zero means that side is unchecked; the rate is flagged only when it
@@ -127,17 +127,17 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             string TempCheckNow;
             // The reference row is loaded lazily, once, and reused on later checks; if the lookup
             // still yields null the check is skipped without a message.
-            if (F079w1PGVG == null)
+            if (cmcodeRow == null)
             {
-                fFh9RmGOAD(out F079w1PGVG, DataEntity.spencode, DataEntity.sb_cmcode, DataEntity.IeFlag, false, false);
+                FindCmcodeRow(out cmcodeRow, DataEntity.spencode, DataEntity.sb_cmcode, DataEntity.IeFlag, false, false);
             }
-            if (F079w1PGVG == null)
+            if (cmcodeRow == null)
             {
                 return;
             }
             // Only the text before the first comma is compared, against the rate rounded to a
             // whole number, so a reference value of "13,..." matches a rate of 13.4 but not 13.5.
-            TempCheckNow = F079w1PGVG[R.zssl].ToString().Split(',')[0];
+            TempCheckNow = cmcodeRow[R.zssl].ToString().Split(',')[0];
             string TempCheckS = Math.Round(DataEntity.nsl1, 0).ToString().Trim();
             if (!string.Equals(TempCheckNow, TempCheckS))
             {

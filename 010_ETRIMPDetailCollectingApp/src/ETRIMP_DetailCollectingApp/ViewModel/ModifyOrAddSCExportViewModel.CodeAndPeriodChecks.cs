@@ -166,10 +166,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 cjjbxx = assistantKzData.Tables[0].Rows[0];
                 qyg_gdm = cjjbxx["qyg_gdm"].ToString();
             }
-            // Falls back to F079w1PGVG only when the query returned no row.
-            if (cjjbxx == null && this.F079w1PGVG != null)
+            // Falls back to cmcodeRow only when the query returned no row.
+            if (cjjbxx == null && this.cmcodeRow != null)
             {
-                qyg_gdm = this.F079w1PGVG["qyg_gdm"].ToString();
+                qyg_gdm = this.cmcodeRow["qyg_gdm"].ToString();
             }
             if (qyg_gdm == "FCJYJBG")
             {

@@ -66,7 +66,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 		{
 			try
 			{
-				var paraDic = GetDataDic(DataEntity, ppk9IsW9Eh);
+				var paraDic = GetDataDic(DataEntity, tableColumnNames);
 				// An empty key means a new record whose key comes from vc_code. Otherwise the
 				// existing row is updated by KeyValue.
 				if (string.IsNullOrWhiteSpace(KeyValue))
@@ -204,7 +204,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 			_isGetPopValueCmcode = true;
 			_isGetPopValueSbCmcode = true;
 			CmcodeText = BottomCollectionSelectedItemCmcode["cmcode"].ToString();
-			fFh9RmGOAD(out F079w1PGVG, DataEntity.declarecustomsno, DataEntity.precode, DataEntity.opid, true, false);
+			FindCmcodeRow(out cmcodeRow, DataEntity.declarecustomsno, DataEntity.precode, DataEntity.opid, true, false);
 			IsBottomListOpenCmcode = false;
 			_isGetPopValueSbCmcode = false;
 			_isGetPopValueCmcode = false;
@@ -215,10 +215,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 		/// </summary>
 		private void RefreshBusinessType()
 		{
-			if (i6H7dkH9rP == null) return;
-			if (i6H7dkH9rP.IsChecked)
+			if (changedBusinessType == null) return;
+			if (changedBusinessType.IsChecked)
 			{
-				if (dqh7x1NeaG.Contains(i6H7dkH9rP.Name)) return;
+				if (dqh7x1NeaG.Contains(changedBusinessType.Name)) return;
 				// Names are kept as a comma list. Three parts already means the limit is reached,
 				// so the new box is unchecked again and nothing is added.
 				if (dqh7x1NeaG.IndexOf(',') > 0)
@@ -226,39 +226,39 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 					var parts = dqh7x1NeaG.Split(',');
 					if (parts.Length > 2)
 					{
-						i6H7dkH9rP.IsChecked = false;
+						changedBusinessType.IsChecked = false;
 						return;
 					}
 				}
 				// Names and codes are appended in the same order so the two comma lists stay
 				// aligned item by item.
-				BusinessType = string.IsNullOrEmpty(dqh7x1NeaG) ? i6H7dkH9rP.Name : dqh7x1NeaG + "," + i6H7dkH9rP.Name;
+				BusinessType = string.IsNullOrEmpty(dqh7x1NeaG) ? changedBusinessType.Name : dqh7x1NeaG + "," + changedBusinessType.Name;
 				DataEntity.businesstype = string.IsNullOrEmpty(DataEntity.businesstype)
-					? i6H7dkH9rP.Code
-					: DataEntity.businesstype + "," + i6H7dkH9rP.Code;
-				BiD72Gp2wj.Add(i6H7dkH9rP);
+					? changedBusinessType.Code
+					: DataEntity.businesstype + "," + changedBusinessType.Code;
+				checkedBusinessTypes.Add(changedBusinessType);
 				return;
 			}
 
-			if (dqh7x1NeaG.Contains(i6H7dkH9rP.Name))
+			if (dqh7x1NeaG.Contains(changedBusinessType.Name))
 			{
 				// Removal is tried as the only item, then as "name," (first or middle), then bare
 				// (last item). The bare case leaves a trailing comma, which is trimmed below:
 				// "A,B" minus B gives "A," and then "A".
-				if (dqh7x1NeaG == i6H7dkH9rP.Name)
+				if (dqh7x1NeaG == changedBusinessType.Name)
 				{
 					dqh7x1NeaG = "";
 					DataEntity.businesstype = "";
 				}
-				else if (dqh7x1NeaG.Contains(i6H7dkH9rP.Name + ","))
+				else if (dqh7x1NeaG.Contains(changedBusinessType.Name + ","))
 				{
-					dqh7x1NeaG = dqh7x1NeaG.Replace(i6H7dkH9rP.Name + ",", "");
-					DataEntity.businesstype = DataEntity.businesstype.Replace(i6H7dkH9rP.Code + ",", "");
+					dqh7x1NeaG = dqh7x1NeaG.Replace(changedBusinessType.Name + ",", "");
+					DataEntity.businesstype = DataEntity.businesstype.Replace(changedBusinessType.Code + ",", "");
 				}
 				else
 				{
-					dqh7x1NeaG = dqh7x1NeaG.Replace(i6H7dkH9rP.Name, "");
-					DataEntity.businesstype = DataEntity.businesstype.Replace(i6H7dkH9rP.Code, "");
+					dqh7x1NeaG = dqh7x1NeaG.Replace(changedBusinessType.Name, "");
+					DataEntity.businesstype = DataEntity.businesstype.Replace(changedBusinessType.Code, "");
 				}
 
 				if (dqh7x1NeaG.Length > 0 && dqh7x1NeaG.Substring(dqh7x1NeaG.Length - 1, 1) == ",")
@@ -274,7 +274,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
 				BusinessType = dqh7x1NeaG;
 			}
-			BiD72Gp2wj.Remove(i6H7dkH9rP);
+			checkedBusinessTypes.Remove(changedBusinessType);
 		}
 
 		private static void UncheckBusinessType(object obj)

@@ -38,16 +38,16 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             _keyName = "bussid";
 
             //获取该表所有列的名称
-            ppk9IsW9Eh = scExportData.GetTableColNames(_tableName);
+            tableColumnNames = scExportData.GetTableColNames(_tableName);
             ayt9cgVjl4 = scExportData.jUT992RPF5();
 
             //初始化业务类型
-            if (EQE7XmJGRL == null)
+            if (resetBusinessTypeTick == null)
             {
                 // The handler is created once and reused on later initialisations.
-                EQE7XmJGRL = UOa9PkC9Ue;
+                resetBusinessTypeTick = ResetBusinessTypeTick;
             }
-            GlobalSystemParam.CollectionYwlx.ForEach(EQE7XmJGRL);
+            GlobalSystemParam.CollectionYwlx.ForEach(resetBusinessTypeTick);
 
             if (string.IsNullOrEmpty(KeyValue))
             {
