@@ -456,7 +456,7 @@ namespace ETRIMP_ControlLibrary
         /// 自定义样式的绘制：！不能采用图片来绘制（慎用）（缩放，失真，主要目的：Button）
         /// 把绘制的目标定在自己的手里---》画布
         /// </summary>
-        private void DrawBackgoundCustomerDiy(Graphics a)
+        private void DrawBackgoundCustomerDiy(Graphics g)
         {
             int radius = 4;//圆角半径
             //定义几个自定义的矩形
@@ -468,7 +468,7 @@ namespace ETRIMP_ControlLibrary
                 //绘制边框
                 using (Pen pen = new Pen(Color.FromArgb(156, 165, 177)))
                 {
-                    a.DrawPath(pen, path);
+                    g.DrawPath(pen, path);
                 }
 
                 //里面的圆矩形范围
@@ -481,7 +481,7 @@ namespace ETRIMP_ControlLibrary
                     using (LinearGradientBrush lg = new LinearGradientBrush(FirstRect, Color.FromArgb(247, 252, 254),
                         Color.FromArgb(230, 240, 243), LinearGradientMode.Vertical))
                     {
-                        a.FillPath(lg, frame);
+                        g.FillPath(lg, frame);
                     }
                 }
             }

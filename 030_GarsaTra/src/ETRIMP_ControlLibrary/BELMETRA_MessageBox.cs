@@ -81,20 +81,20 @@ namespace ETRIMP_ControlLibrary
         /// <summary>
         /// 初始化控件
         /// </summary>
-        /// <param name="a">MessageBox显示词</param>       
-        /// <param name="b">窗体标题</param>        
-        /// <param name="e">指示MessageBox上显示的图标</param>
-        /// <param name="g">渲染MessageBox上显示的Button</param>
-        private void MsgTxTInit(string a, ETRIMP_MessageBoxCaption b, ETRIMP_MessageBoxIcon e, ETRIMP_MessageBoxButtons g)
+        /// <param name="msgText">MessageBox显示词</param>       
+        /// <param name="caption">窗体标题</param>        
+        /// <param name="msgBoxIcon">指示MessageBox上显示的图标</param>
+        /// <param name="msgBoxButtons">渲染MessageBox上显示的Button</param>
+        private void MsgTxTInit(string msgText, ETRIMP_MessageBoxCaption caption, ETRIMP_MessageBoxIcon msgBoxIcon, ETRIMP_MessageBoxButtons msgBoxButtons)
         {
             // The enum member name itself becomes the title text, so renaming a
             // ETRIMP_MessageBoxCaption member changes what the user sees.
-            this.lbCaption.Text = b.ToString();
-            this.lbMsgText.Text = a;
+            this.lbCaption.Text = caption.ToString();
+            this.lbMsgText.Text = msgText;
             //设置按钮
-            SetMsgBoxButton(g);
+            SetMsgBoxButton(msgBoxButtons);
             //图片样式
-            SetMsgBoxIcon(e);
+            SetMsgBoxIcon(msgBoxIcon);
         }
         /// <summary>
         /// 显示方法.
@@ -128,14 +128,14 @@ namespace ETRIMP_ControlLibrary
         /// <summary>
         /// 设置图片样式.
         /// </summary>
-        /// <param name="a">指示MessageBox上显示的图标</param>
-        private void SetMsgBoxIcon(ETRIMP_MessageBoxIcon a)
+        /// <param name="msgBoxIcon">指示MessageBox上显示的图标</param>
+        private void SetMsgBoxIcon(ETRIMP_MessageBoxIcon msgBoxIcon)
         {
             // The image comes from the resource loader on each call and is kept by the PictureBox
             // for the dialog's lifetime.
             Image image = null;
             //信息
-            ETRIMP_MessageBoxIcon messageBoxIcon = a;
+            ETRIMP_MessageBoxIcon messageBoxIcon = msgBoxIcon;
             switch (messageBoxIcon)
             {
                 case ETRIMP_MessageBoxIcon.Warning:
@@ -164,10 +164,10 @@ namespace ETRIMP_ControlLibrary
         /// <summary>
         /// 设置显示按钮
         /// </summary>
-        /// <param name="a">渲染MessageBox上显示的Button</param>
-        private void SetMsgBoxButton(ETRIMP_MessageBoxButtons a)
+        /// <param name="msgBoxButtons">渲染MessageBox上显示的Button</param>
+        private void SetMsgBoxButton(ETRIMP_MessageBoxButtons msgBoxButtons)
         {
-            switch (a)
+            switch (msgBoxButtons)
             {
                 case ETRIMP_MessageBoxButtons.OK:
                     this.OkBtnInit();

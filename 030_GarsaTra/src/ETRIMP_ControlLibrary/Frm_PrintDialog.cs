@@ -728,7 +728,7 @@ namespace ETRIMP_ControlLibrary
                 // With a single page the page-range option is turned off, so FromPage and ToPage
                 // are only set when there are two or more pages.
                 if (m_images.Count == 1) {
-                    uRGkDisableSomePages();
+                    DisableSomePages();
                 }
                 else {
                     //设置从第几页到第几页
@@ -778,7 +778,7 @@ namespace ETRIMP_ControlLibrary
         /// <summary>
         /// 只有一页时不允许选择页码范围
         /// </summary>
-        private void uRGkDisableSomePages() {
+        private void DisableSomePages() {
             printDialog.AllowSomePages = false;
         }
 
