@@ -86,19 +86,19 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// 申报期列表的派发工作 (GetDacalreList): the period chosen before the list was reloaded is chosen
         /// again (else the first), then the rows are queried.
         /// </summary>
-        private class TBtMF5s6NTHSaWh1Uaw
+        private class PeriodRestoreState
         {
-            public DBTSViewModel lpRneUHrfU;
-            public ColumnTemp iKMmEACuWa;
-            public int iUYmzqerdK;
+            public DBTSViewModel Owner;
+            public ColumnTemp PreviousPeriod;
+            public int PreviousIndex;
 
-            public void EgkmrhtH9W()
+            public void RestorePeriodAndQuery()
             {
-                ObservableCollection<ColumnTemp> columns = lpRneUHrfU.ColumnsDecalre;
-                ColumnTemp item = DBTSViewModel.ChoosePeriod(columns, iKMmEACuWa);
-                lpRneUHrfU.ImportanceCommanCollectionItem = item;
-                lpRneUHrfU.ImportanceCommanCollectionIndex = columns.IndexOf(item);
-                lpRneUHrfU.QueryData();
+                ObservableCollection<ColumnTemp> columns = Owner.ColumnsDecalre;
+                ColumnTemp item = DBTSViewModel.ChoosePeriod(columns, PreviousPeriod);
+                Owner.ImportanceCommanCollectionItem = item;
+                Owner.ImportanceCommanCollectionIndex = columns.IndexOf(item);
+                Owner.QueryData();
             }
         }
 

@@ -44,7 +44,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private List<string> filterTexts = new List<string>();
 
         /// <summary>初始化对象: the obfuscated fields take their starting values</summary>
-        private void YMroie2bWMwfVI2r2Pv()
+        private void InitializeFields()
         {
             listBoxItems = new ObservableCollection<ListBoxItemClickWPF>();
             _pageSizeList = new List<int>();
@@ -71,7 +71,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>构造时可否初始化: not in the designer</summary>
-        private bool VgdUHk4trk()
+        private bool IsNotInDesignMode()
         {
             return !DesignerProperties.GetIsInDesignMode(new DependencyObject());
         }
@@ -81,19 +81,19 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// is built from hidden template texts, string.Empty here, which XamlReader cannot parse; it is not
         /// called at construction so the screen opens.)
         /// </summary>
-        private void UnUUMygNqf()
+        private void LoadEntityPropertyOnStart()
         {
             LoadEntityProperty();
         }
 
         /// <summary>明细表切换: the new table's columns and rows</summary>
-        private void MwGUWe5JS0()
+        private void ShowNewTableData()
         {
             ShowDataList();
         }
 
         /// <summary>搜索项移除: the removed filter text leaves the filter list and the rows are queried again</summary>
-        private void dFiUTHTUSA(object sender, EventArgs e, ListBoxItemClickWPF item)
+        private void OnRemoveItemClick(object sender, EventArgs e, ListBoxItemClickWPF item)
         {
             ListBoxItems.Remove(item);
             EmptyFilterVisibility = ListBoxItems.Count > 0 ? Visibility.Visible : Visibility.Collapsed;
@@ -106,7 +106,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// periods when none is chosen. (TaxableServicesViewModel.QueriesAndDelete's QueryExecute reads *_Q views
         /// and SQLHelper clauses that stand nowhere; it is not built.)
         /// </summary>
-        private void BY1U0Gr4tm()
+        private void QueryPage()
         {
             try
             {
@@ -129,17 +129,17 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             WaitImg = false;
         }
 
-        private static string bxQUP3p4JI(ListBoxItemClickWPF item)
+        private static string GetListBoxItemText(ListBoxItemClickWPF item)
         {
             return item.ListBoxItemText;
         }
 
-        private static bool A8VUkN9SL3(Selected row)
+        private static bool IsRowUnselected(Selected row)
         {
             return !row.IsModuleSelected;
         }
 
-        private static bool vLUUaXZ70b(Selected row)
+        private static bool IsRowSelected(Selected row)
         {
             return row.IsModuleSelected;
         }
@@ -281,17 +281,17 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             return app.Dispatcher;
         }
 
-        private static object WXbMwb2HmqsdgUk6iZs(Dispatcher dispatcher, Delegate method, object[] args)
+        private static object InvokeOnDispatcher(Dispatcher dispatcher, Delegate method, object[] args)
         {
             return dispatcher.Invoke(method, args);
         }
 
-        private static Dispatcher EicWmN2paBAAOfiapC2()
+        private static Dispatcher GetApplicationDispatcher()
         {
             return Application.Current.Dispatcher;
         }
 
-        private static void I2Pqom2skdLlHhMTOsr(Dispatcher dispatcher, Action callback)
+        private static void InvokeCallback(Dispatcher dispatcher, Action callback)
         {
             dispatcher.Invoke(callback);
         }
@@ -306,19 +306,19 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// 申报期列表的派发工作 (GetDacalreList): the period chosen before the list was reloaded is chosen
         /// again (else the first), then the rows are queried.
         /// </summary>
-        private class yq6JPwsidm95OjKeSkY
+        private class PeriodRestoreState
         {
-            public TaxableServicesViewModel F6ywiIsYyv;
-            public ColumnTemp stwwFGFSBc;
-            public int iaDwombMNW;
+            public TaxableServicesViewModel Owner;
+            public ColumnTemp PreviousPeriod;
+            public int PreviousIndex;
 
-            public void YMiwQpR1sm()
+            public void RestorePeriodAndQuery()
             {
-                ObservableCollection<ColumnTemp> columns = F6ywiIsYyv.ColumnsDecalre;
-                ColumnTemp item = DBTSViewModel.ChoosePeriod(columns, stwwFGFSBc);
-                F6ywiIsYyv.ImportanceCommanCollectionItem = item;
-                F6ywiIsYyv.ImportanceCommanCollectionIndex = columns.IndexOf(item);
-                F6ywiIsYyv.QueryData();
+                ObservableCollection<ColumnTemp> columns = Owner.ColumnsDecalre;
+                ColumnTemp item = DBTSViewModel.ChoosePeriod(columns, PreviousPeriod);
+                Owner.ImportanceCommanCollectionItem = item;
+                Owner.ImportanceCommanCollectionIndex = columns.IndexOf(item);
+                Owner.QueryData();
             }
         }
     }

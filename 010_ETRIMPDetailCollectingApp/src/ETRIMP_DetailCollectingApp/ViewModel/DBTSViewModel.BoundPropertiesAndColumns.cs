@@ -260,10 +260,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         public void GetDacalreList(Boolean isDec)
         {
             Action action = null;
-            TBtMF5s6NTHSaWh1Uaw state = new TBtMF5s6NTHSaWh1Uaw();
-            state.lpRneUHrfU = this;
-            state.iKMmEACuWa = this.ImportanceCommanCollectionItem;
-            state.iUYmzqerdK = this.ImportanceCommanCollectionIndex;
+            PeriodRestoreState state = new PeriodRestoreState();
+            state.Owner = this;
+            state.PreviousPeriod = this.ImportanceCommanCollectionItem;
+            state.PreviousIndex = this.ImportanceCommanCollectionIndex;
             SelectedDCLeftShow.Clear();
             ColumnsDecalre = new ObservableCollection<ColumnTemp>(this.BxXF1raFo2.GetDBTSDeclare_WM<ColumnTemp>(isDec));
             // When declaration column settings exist, the work is passed to the UI dispatcher and
@@ -271,7 +271,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // list is empty.
             if (this.ColumnsDecalre.Count > 0)
             {
-                if (action == null) action = new Action(state.EgkmrhtH9W);
+                if (action == null) action = new Action(state.RestorePeriodAndQuery);
                 // Invoke is synchronous, so the caller waits until the dispatched work finishes on
                 // the UI thread.
                 Application.Current.Dispatcher.Invoke(action, new object[0]);

@@ -189,10 +189,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             // Captures the chosen list item and index before the field lists are reloaded, so the
             // selection can be restored once the new lists exist.
-            var restoreState = new yq6JPwsidm95OjKeSkY();
-            restoreState.F6ywiIsYyv = this;
-            restoreState.stwwFGFSBc = ImportanceCommanCollectionItem;
-            restoreState.iaDwombMNW = ImportanceCommanCollectionIndex;
+            var restoreState = new PeriodRestoreState();
+            restoreState.Owner = this;
+            restoreState.PreviousPeriod = ImportanceCommanCollectionItem;
+            restoreState.PreviousIndex = ImportanceCommanCollectionIndex;
             ClearColumns(ColumnsDecalre);
             ClearColumnMap(SelectedDCLeftShow);
             // Systems other than SC take one loader; SC picks the declared or undeclared loader
@@ -215,7 +215,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             if (CountColumns(ColumnsDecalre) > 0)
             {
                 var dispatcher = GetDispatcher(GetCurrentApplication());
-                WXbMwb2HmqsdgUk6iZs(dispatcher, new Action(restoreState.YMiwQpR1sm), new object[0]);
+                InvokeOnDispatcher(dispatcher, new Action(restoreState.RestorePeriodAndQuery), new object[0]);
             }
             else if (ColumnsDecalre != null)
             {
@@ -248,7 +248,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             // The header box is ticked only when the page has at least one record and none are
             // unticked, so an empty page never counts as all selected.
-            if (DeclarationsCollection.Count(A8VUkN9SL3) == 0 && CountRows(DeclarationsCollection) > 0)
+            if (DeclarationsCollection.Count(IsRowUnselected) == 0 && CountRows(DeclarationsCollection) > 0)
             {
                 IsAllSelected = true;
                 return;
@@ -256,7 +256,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
             // If some records are unticked the header box is cleared; on an empty page it is left
             // unchanged.
-            if (DeclarationsCollection.Count(vLUUaXZ70b) > 0)
+            if (DeclarationsCollection.Count(IsRowSelected) > 0)
             {
                 IsAllSelected = false;
             }
@@ -310,11 +310,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // The list items are projected into a new list at this point, so later changes to
                 // ListBoxItems do not change this query.
                 filterTexts =
-                    listBoxItems.Select(bxQUP3p4JI).ToList();
+                    listBoxItems.Select(GetListBoxItemText).ToList();
 
-                callback = BY1U0Gr4tm;
+                callback = QueryPage;
                 // Results are handled in the callback, not after this call returns.
-                I2Pqom2skdLlHhMTOsr(EicWmN2paBAAOfiapC2(), callback);
+                InvokeCallback(GetApplicationDispatcher(), callback);
             }
             catch (Exception ex)
             {

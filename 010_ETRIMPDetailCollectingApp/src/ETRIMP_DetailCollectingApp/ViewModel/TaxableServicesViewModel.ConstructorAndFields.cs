@@ -34,7 +34,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         public TaxableServicesViewModel()
         {
             #region 初始化对象
-            YMroie2bWMwfVI2r2Pv();
+            InitializeFields();
 
             SelectedDCLeftShow = new Dictionary<string, ColumnTemp>();
             this.dataBizLogic = new DataBizLogic();
@@ -76,16 +76,16 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             isHaveZeroTaxRate = HasZeroTaxRate(dataBizLogic);
             // The remove-click handler is attached before the early return below, so it is in
             // place even when loading stops there.
-            AddRemoveClickHandler(listBoxItemClick, new ListBoxItemClickWPF.RemoveClickHandle(this.dFiUTHTUSA));
+            AddRemoveClickHandler(listBoxItemClick, new ListBoxItemClickWPF.RemoveClickHandle(this.OnRemoveItemClick));
 
             // When this check fails the constructor stops here: no declaration list is loaded,
             // CheckTable, EntityName and TableName keep their initial values, and the static
             // instance is not reassigned, so it still points at whatever model was built before.
-            if (!VgdUHk4trk())
+            if (!IsNotInDesignMode())
             {
                 return;
             }
-            UnUUMygNqf();
+            LoadEntityPropertyOnStart();
             GetDacalreList(IsDeclare);
 
             // Any declaration system type other than the enum's default value takes this branch.
@@ -336,7 +336,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 entityName = value;
-                MwGUWe5JS0();
+                ShowNewTableData();
             }
         }
         //xml文件中的表名
