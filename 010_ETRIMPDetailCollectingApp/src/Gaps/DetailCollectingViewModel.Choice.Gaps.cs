@@ -135,18 +135,18 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>选中表: the table of the key is shown (LoadView)</summary>
-        private void C1UwaDfqg(string tableKey)
+        private void ShowTable(string tableKey)
         {
             LoadView(tableKey);
         }
 
         /// <summary>账套接口开关 (IsAccountBooksInterface): nothing in the built pieces reads it</summary>
-        private static void LL7KJ4tjG(bool isAccountBooksInterface)
+        private static void SetAccountBooksInterface(bool isAccountBooksInterface)
         {
         }
 
         /// <summary>申报状态切换为已申报: the lists are reloaded for the declared rows</summary>
-        private void o6bh2Rgf3M()
+        private void ReloadDeclaredLists()
         {
             FillDataGridState();
         }

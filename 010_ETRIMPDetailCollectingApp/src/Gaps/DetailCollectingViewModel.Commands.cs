@@ -375,11 +375,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         // .SCQueryAndDelete DeleteData: the delete statements of the ticked rows, gathered on the UI thread
-        private void lrRhbxoLo2()
+        private void GatherDeleteStatements()
         {
             foreach (Selected row in SelectedDC.Values)
             {
-                FqixLSHaUT.Add(_dataBizLogic.GetValue(GetEntityTableName(row.GetType().Name), row.GetPrimaryKeyName(), row.GetPrimaryKeyValue()));
+                _sqlStatements.Add(_dataBizLogic.GetValue(GetEntityTableName(row.GetType().Name), row.GetPrimaryKeyName(), row.GetPrimaryKeyValue()));
             }
         }
         #endregion
@@ -440,7 +440,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         // .SettingAndQuery QueryData: the query run in the background (QueryDeclarations)
-        private void JmLhS9dY3v()
+        private void RunQueryDeclarations()
         {
             QueryDeclarations();
         }
@@ -458,18 +458,18 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         // .SettingAndQuery AllSelected: the selection map follows the ticked rows
-        private void qWFEFDUSE()
+        private void UpdateSelectedCustoms()
         {
             SelectedCustomsCollection();
         }
 
-        // .SettingAndQuery Query: the buttons of the chosen entity, then (t7M1jw8Af) its first page
-        private void KsLchPg6Q(string name)
+        // .SettingAndQuery Query: the buttons of the chosen entity, then (GoToFirstPage) its first page
+        private void ShowEntityButtons(string name)
         {
             SetButtonVisibility(name);
         }
 
-        private void t7M1jw8Af()
+        private void GoToFirstPage()
         {
             PageCurrent = 1;
         }

@@ -52,7 +52,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private ListBoxItemClickWPF qSbxu9tDda;
         private int _pageSize;
         private int _pageCurrent;
-        private List<string> FqixLSHaUT = new List<string>();
+        private List<string> _sqlStatements = new List<string>();
         private Visibility _xtaiGetDataVisibility, _btnDataMergeVisibility, _columnStateVisibility, _emptyFilterVisibility, _wuMessageVisibility, _columnIntVisibility, _searchVis;
         private DataGridLength _btnDataMergeWidth;
         private string _copyRight, _queryBgdNo, _declarationSorting, _searchWatermark, _searchItem, _tableName;

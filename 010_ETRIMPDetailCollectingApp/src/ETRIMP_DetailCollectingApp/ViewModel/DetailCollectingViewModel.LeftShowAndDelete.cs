@@ -195,14 +195,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 // The script list is shared, so it is cleared first to avoid running scripts left
                 // over from an earlier call.
-                FqixLSHaUT.Clear();
+                _sqlStatements.Clear();
                 // Dispatcher.Invoke blocks until CollectDeleteScripts has filled the list, so the
                 // count check below sees the finished result.
                 Application.Current.Dispatcher.Invoke(new Action(CollectDeleteScripts));
 
-                if (FqixLSHaUT != null && FqixLSHaUT.Count != 0)
+                if (_sqlStatements != null && _sqlStatements.Count != 0)
                 {
-                    _dataBizLogic.DeleteDataListEntityName(FqixLSHaUT);
+                    _dataBizLogic.DeleteDataListEntityName(_sqlStatements);
                 }
             }
             catch (Exception ex)
@@ -221,7 +221,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             try
             {
-                FqixLSHaUT.Clear();
+                _sqlStatements.Clear();
                 StringBuilder sb = new StringBuilder();
                 foreach (KeyValuePair<string, ColumnTemp> item in SelectedDCLeftShow)
                 {
@@ -231,13 +231,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 string eastbillStrs = sb.ToString().Trim(new char[] { ',' });
                 // The bill, application and inventory delete scripts are all built from the same
                 // bill list and passed to the executor together in a single call.
-                FqixLSHaUT.Add(_dataBizLogic.GetSqlScriptForDelete(eastbillStrs));
-                FqixLSHaUT.Add(_dataBizLogic.GetSqlScriptForDeleteApply(eastbillStrs));
-                FqixLSHaUT.Add(_dataBizLogic.GetSqlScriptForDelete4Invent(eastbillStrs));
+                _sqlStatements.Add(_dataBizLogic.GetSqlScriptForDelete(eastbillStrs));
+                _sqlStatements.Add(_dataBizLogic.GetSqlScriptForDeleteApply(eastbillStrs));
+                _sqlStatements.Add(_dataBizLogic.GetSqlScriptForDelete4Invent(eastbillStrs));
 
-                if (FqixLSHaUT != null && FqixLSHaUT.Count != 0)
+                if (_sqlStatements != null && _sqlStatements.Count != 0)
                 {
-                    _dataBizLogic.DeleteDataListEntityName(FqixLSHaUT);
+                    _dataBizLogic.DeleteDataListEntityName(_sqlStatements);
                 }
             }
             catch (Exception ex)

@@ -31,7 +31,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 // The statement list is shared state, so it is cleared first; otherwise statements
                 // from an earlier run would run again with this batch.
-                FqixLSHaUT.Clear();
+                _sqlStatements.Clear();
                 var tableName = CommonConst.TableName_SC_SCNO;
                 var where = string.Empty;
                 var eName = CommonConst.EntityTablePrefix + AsEntity.GetType().Name;
@@ -89,7 +89,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                     // Each row is matched back by the value in its first column.
                                     // That column has to identify the row uniquely, or one
                                     // statement updates several rows.
-                                    FqixLSHaUT.Add(_dataBizLogic.GetSqlStatementForDeclaration(eName, serialNo, sbnoTable.Columns[0].ColumnName, rowSBNO.ItemArray[0].ToString()));
+                                    _sqlStatements.Add(_dataBizLogic.GetSqlStatementForDeclaration(eName, serialNo, sbnoTable.Columns[0].ColumnName, rowSBNO.ItemArray[0].ToString()));
                                 }
                             }
                         }
@@ -134,15 +134,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                 foreach (DataRow rowSBNO in sbnoTable.Rows)
                                 {
                                     serialNo = _dataBizLogic.GetNextSerialNo(serialNo);
-                                    FqixLSHaUT.Add(_dataBizLogic.GetSqlStatementForDeclaration(eName, serialNo, sbnoTable.Columns[0].ColumnName, rowSBNO.ItemArray[0].ToString()));
+                                    _sqlStatements.Add(_dataBizLogic.GetSqlStatementForDeclaration(eName, serialNo, sbnoTable.Columns[0].ColumnName, rowSBNO.ItemArray[0].ToString()));
                                 }
                             }
                         }
                     }
                 }
                 // Nothing is sent to the database when no rows matched.
-                if(FqixLSHaUT.Count>0)
-                _dataBizLogic.ExcuteSql(FqixLSHaUT);
+                if(_sqlStatements.Count>0)
+                _dataBizLogic.ExcuteSql(_sqlStatements);
                 return true;
             }
             catch (Exception exp)

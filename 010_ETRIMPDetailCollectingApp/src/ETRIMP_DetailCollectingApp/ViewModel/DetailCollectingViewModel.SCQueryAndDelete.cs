@@ -93,17 +93,17 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             try
             {
                 // The id list is emptied before the dispatcher call, so it holds only what
-                // lrRhbxoLo2 gathers in this pass and no ids from an earlier delete.
-                FqixLSHaUT.Clear();
+                // GatherDeleteStatements gathers in this pass and no ids from an earlier delete.
+                _sqlStatements.Clear();
                 // Invoke is synchronous, so the list is filled on the UI thread before the count
                 // check below reads it.
-                Application.Current.Dispatcher.Invoke(new Action(lrRhbxoLo2), new object[0]);
+                Application.Current.Dispatcher.Invoke(new Action(GatherDeleteStatements), new object[0]);
                 #region 删除数据库
                 // The delete call is skipped when nothing was collected, so an empty selection
                 // makes no database request.
-                if (FqixLSHaUT != null && FqixLSHaUT.Count > 0)
+                if (_sqlStatements != null && _sqlStatements.Count > 0)
                 {
-                    _dataBizLogic.DeleteDataListEntityName(FqixLSHaUT);
+                    _dataBizLogic.DeleteDataListEntityName(_sqlStatements);
                 }
                 #endregion
             }
@@ -143,8 +143,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     {
                         // Two lookups are added for one guid, TSHZ_INFO and TSHZ_FB, both matched
                         // on DOCU_ID; whatever GetValue returns is added unchecked.
-                        FqixLSHaUT.Add(_dataBizLogic.GetValue("TSHZ_INFO", "DOCU_ID", guid));
-                        FqixLSHaUT.Add(_dataBizLogic.GetValue("TSHZ_FB", "DOCU_ID", guid));
+                        _sqlStatements.Add(_dataBizLogic.GetValue("TSHZ_INFO", "DOCU_ID", guid));
+                        _sqlStatements.Add(_dataBizLogic.GetValue("TSHZ_FB", "DOCU_ID", guid));
                         // A comma is written only when the builder already has content, so the
                         // list never begins with a separator. For ids a and b the result is
                         // 'a','b'.
@@ -163,8 +163,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     {
                         // The declare branch without export matches on DECLARE_ID rather than
                         // DOCU_ID, adding TSZL_SB and NSB_INFO.
-                        FqixLSHaUT.Add(_dataBizLogic.GetValue("TSZL_SB", "DECLARE_ID", guid));
-                        FqixLSHaUT.Add(_dataBizLogic.GetValue("NSB_INFO", "DECLARE_ID", guid));
+                        _sqlStatements.Add(_dataBizLogic.GetValue("TSZL_SB", "DECLARE_ID", guid));
+                        _sqlStatements.Add(_dataBizLogic.GetValue("NSB_INFO", "DECLARE_ID", guid));
                         if (PTdxqK1tg8.Length > 0)
                         {
                             PTdxqK1tg8.Append(",'" + guid + "'");
@@ -181,7 +181,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     {
                         // Outside declare mode, each branch adds only one lookup: HWCKSB_INFO by
                         // DOCU_ID for export and CMDY_INFO by DECLARE_ID otherwise.
-                        FqixLSHaUT.Add(_dataBizLogic.GetValue("HWCKSB_INFO", "DOCU_ID", guid));
+                        _sqlStatements.Add(_dataBizLogic.GetValue("HWCKSB_INFO", "DOCU_ID", guid));
                         if (jrTxZxKLbv.Length > 0)
                         {
                             jrTxZxKLbv.Append(",'" + guid + "'");
@@ -193,7 +193,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     }
                     else
                     {
-                        FqixLSHaUT.Add(_dataBizLogic.GetValue("CMDY_INFO", "DECLARE_ID", guid));
+                        _sqlStatements.Add(_dataBizLogic.GetValue("CMDY_INFO", "DECLARE_ID", guid));
                         if (Sx1xRySXKQ.Length > 0)
                         {
                             Sx1xRySXKQ.Append(",'" + guid + "'");
@@ -209,7 +209,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 Logger.Error(ex, "删除申报记录失败");
                 // Unlike DeleteData, this throw does not pass the caught exception, so only the
-                // logged entry keeps the cause. Items added before the failure stay in FqixLSHaUT.
+                // logged entry keeps the cause. Items added before the failure stay in _sqlStatements.
                 throw new Exception("删除失败");
             }
 

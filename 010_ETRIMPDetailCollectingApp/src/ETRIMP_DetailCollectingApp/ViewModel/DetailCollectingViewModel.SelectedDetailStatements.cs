@@ -19,7 +19,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     public partial class DetailCollectingViewModel : ObservableObject
     {
         /// <summary>
-        /// Builds the pending statement list FqixLSHaUT from the selected detail records. Nothing
+        /// Builds the pending statement list _sqlStatements from the selected detail records. Nothing
         /// is run against the database here; statements are only queued, and their order in the
         /// list is the order they were added.
         /// </summary>
@@ -81,7 +81,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         }
 
                         // Queued for every declaration record, independent of the batching below.
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(460), BMxF6lrv34stJexkUNe(declaration)));
+                        _sqlStatements.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(460), BMxF6lrv34stJexkUNe(declaration)));
 
                         // Flushes a batch every 5000 records, or at the last declaration record
                         // in the selection, so keys gathered since the last multiple of 5000 are
@@ -99,56 +99,56 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             {
                                 // These three statements must stay in this order for the same key
                                 // batch.
-                                FqixLSHaUT.Add((string)WnxtilkfCJwmrte4m2c(_dataBizLogic, plainKeyText, false));
-                                FqixLSHaUT.Add((string)tQ9DYjkgc9vOnk4wiu1(_dataBizLogic, plainKeyText));
+                                _sqlStatements.Add((string)WnxtilkfCJwmrte4m2c(_dataBizLogic, plainKeyText, false));
+                                _sqlStatements.Add((string)tQ9DYjkgc9vOnk4wiu1(_dataBizLogic, plainKeyText));
                                 // The extra value comes from the declaration being processed at
                                 // flush time, so it applies to every key in the batch.
-                                FqixLSHaUT.Add((string)aA61EvkY1ROdDPKQRBC(_dataBizLogic, plainKeyText, rwUKmYkr33OqLv24Kgv(declaration)));
+                                _sqlStatements.Add((string)aA61EvkY1ROdDPKQRBC(_dataBizLogic, plainKeyText, rwUKmYkr33OqLv24Kgv(declaration)));
                                 plainKeys = new StringBuilder();
                             }
 
                             if (!vGd6w8rbteyHdBKYDOX(linkedKeyText))
                             {
-                                FqixLSHaUT.Add((string)NtodgJkkXrSOj3i5Sjd(_dataBizLogic, linkedKeyText));
-                                FqixLSHaUT.Add((string)vjTNJGkCK8ct2cHeZS1(_dataBizLogic, linkedKeyText, rwUKmYkr33OqLv24Kgv(declaration)));
+                                _sqlStatements.Add((string)NtodgJkkXrSOj3i5Sjd(_dataBizLogic, linkedKeyText));
+                                _sqlStatements.Add((string)vjTNJGkCK8ct2cHeZS1(_dataBizLogic, linkedKeyText, rwUKmYkr33OqLv24Kgv(declaration)));
                                 linkedKeys = new StringBuilder();
                             }
                         }
                     }
                     else if (typeName == (string)HiddenString(486))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(486), qhtROLrstQy9HA1CN5f((DetailEntities.SC.cysm_info)(object)item.Value)));
+                        _sqlStatements.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(486), qhtROLrstQy9HA1CN5f((DetailEntities.SC.cysm_info)(object)item.Value)));
                     }
                     else if (typeName == (string)HiddenString(4242))
                     {
                         DetailEntities.SC.cmdy_info commodity = (DetailEntities.SC.cmdy_info)(object)item.Value;
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(4242), JxubohYggVk6pWjWMoi(commodity)));
+                        _sqlStatements.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(4242), JxubohYggVk6pWjWMoi(commodity)));
                         // Which commodity field is used, and which statement is queued, depends on
                         // whether the first field is empty.
                         if (hGVVkZYLagJoYltP9Ze(AQg6q7kQF8GvKjsecYX(commodity)))
                         {
-                            FqixLSHaUT.Add((string)a6AAVbk3KnESG6u4hPm(_dataBizLogic, ucJbgXgUFFLfQpIhYMs(HiddenString(13010), llG8gukcsmWQ4h2nGCG(commodity))));
+                            _sqlStatements.Add((string)a6AAVbk3KnESG6u4hPm(_dataBizLogic, ucJbgXgUFFLfQpIhYMs(HiddenString(13010), llG8gukcsmWQ4h2nGCG(commodity))));
                         }
                         else
                         {
-                            FqixLSHaUT.Add((string)UEZC3UkKAdw9HvQ7jIl(_dataBizLogic, ucJbgXgUFFLfQpIhYMs(HiddenString(13010), AQg6q7kQF8GvKjsecYX(commodity))));
+                            _sqlStatements.Add((string)UEZC3UkKAdw9HvQ7jIl(_dataBizLogic, ucJbgXgUFFLfQpIhYMs(HiddenString(13010), AQg6q7kQF8GvKjsecYX(commodity))));
                         }
                     }
                     else if (typeName == (string)HiddenString(508))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(508), q6jCB3r08I7X9bZ0uUJ((DetailEntities.SC.cksh_info)(object)item.Value)));
+                        _sqlStatements.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(508), q6jCB3r08I7X9bZ0uUJ((DetailEntities.SC.cksh_info)(object)item.Value)));
                     }
                     else if (typeName == (string)HiddenString(530))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(530), PEGUZ0r5PACaAmd2Yyn((DetailEntities.SC.bnsh_info)(object)item.Value)));
+                        _sqlStatements.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(530), PEGUZ0r5PACaAmd2Yyn((DetailEntities.SC.bnsh_info)(object)item.Value)));
                     }
                     else if (typeName == (string)HiddenString(4418))
                     {
-                        FqixLSHaUT.Add((string)XnWspKkTa2xKviBRcqP(_dataBizLogic, HiddenString(4418), t43hJIkVfiu9SrXaqFV((DetailEntities.SC.hwck_ba)(object)item.Value)));
+                        _sqlStatements.Add((string)XnWspKkTa2xKviBRcqP(_dataBizLogic, HiddenString(4418), t43hJIkVfiu9SrXaqFV((DetailEntities.SC.hwck_ba)(object)item.Value)));
                     }
                     else if (typeName == (string)HiddenString(4212))
                     {
-                        FqixLSHaUT.Add((string)XS5EdHkq6FdGpbKLBgm(_dataBizLogic, HiddenString(4212), ObrmfjkJGTJDOU1nNOW((DetailEntities.SC.shyd_fk)(object)item.Value)));
+                        _sqlStatements.Add((string)XS5EdHkq6FdGpbKLBgm(_dataBizLogic, HiddenString(4212), ObrmfjkJGTJDOU1nNOW((DetailEntities.SC.shyd_fk)(object)item.Value)));
                     }
                 }
                 else if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.WM)
@@ -173,38 +173,38 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     }
                     else if (typeName == (string)HiddenString(4242))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(4242), peEAwKYJMul24U66D6N((DetailEntities.WM.cmdy_info)(object)item.Value)));
+                        _sqlStatements.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(4242), peEAwKYJMul24U66D6N((DetailEntities.WM.cmdy_info)(object)item.Value)));
                     }
                     //新增商品信息表
                     else if (typeName == (string)HiddenString(4524))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(4524), P8NQP8YQFqxlA3hFpZG((DetailEntities.WM.qksm_info)(object)item.Value)));
+                        _sqlStatements.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(4524), P8NQP8YQFqxlA3hFpZG((DetailEntities.WM.qksm_info)(object)item.Value)));
                     }
                     else if (typeName == (string)HiddenString(508))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(508), otR2juYGuG5ZkHNCnV4((DetailEntities.WM.cksh_info)(object)item.Value)));
+                        _sqlStatements.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(508), otR2juYGuG5ZkHNCnV4((DetailEntities.WM.cksh_info)(object)item.Value)));
                     }
                     else if (typeName == (string)HiddenString(530))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(530), uAlBd0YjTGje76jTV8A((DetailEntities.WM.bnsh_info)(object)item.Value)));
+                        _sqlStatements.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(530), uAlBd0YjTGje76jTV8A((DetailEntities.WM.bnsh_info)(object)item.Value)));
                     }
                     else if (typeName == (string)HiddenString(4558))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(4558), qCYQvGYkCv3ORVXlm7Y((DetailEntities.WM.cjsb_info)(object)item.Value)));
+                        _sqlStatements.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(4558), qCYQvGYkCv3ORVXlm7Y((DetailEntities.WM.cjsb_info)(object)item.Value)));
                     }
                     else if (typeName == (string)HiddenString(4592))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(4592), BybypNkGUWWA6DlOh7o((DetailEntities.WM.ckba_info)(object)item.Value)));
+                        _sqlStatements.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(4592), BybypNkGUWWA6DlOh7o((DetailEntities.WM.ckba_info)(object)item.Value)));
                     }
                     else if (typeName == (string)HiddenString(4490))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(4490), IyF5rFYy906l7WPQUDM((DetailEntities.WM.hdqk_info)(object)item.Value)));
+                        _sqlStatements.Add((string)fwS89DYz0qZrnweHxhv(_dataBizLogic, HiddenString(4490), IyF5rFYy906l7WPQUDM((DetailEntities.WM.hdqk_info)(object)item.Value)));
                     }
                     else if (typeName == (string)HiddenString(4212))
                     {
                         // The table name passed here differs from the one used in the type
                         // comparison above it.
-                        FqixLSHaUT.Add((string)XS5EdHkq6FdGpbKLBgm(_dataBizLogic, HiddenString(4464), ObrmfjkJGTJDOU1nNOW((DetailEntities.SC.shyd_fk)(object)item.Value)));
+                        _sqlStatements.Add((string)XS5EdHkq6FdGpbKLBgm(_dataBizLogic, HiddenString(4464), ObrmfjkJGTJDOU1nNOW((DetailEntities.SC.shyd_fk)(object)item.Value)));
                     }
                 }
             }
@@ -223,7 +223,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             && oIhxnWYdt38kVouG7QS(PqqiDiYliowuat4U2D9(Xm8MYhYnkFAfVEE4kOg(W8ieDNYxpdT41TG08tG(flagSet), 0))) > 0)
                         {
                             DataTable flagTable = (DataTable)Xm8MYhYnkFAfVEE4kOg(W8ieDNYxpdT41TG08tG(flagSet), 0);
-                            FqixLSHaUT.Add(_dataBizLogic.SetBgdFlag(flagTable.AsEnumerable().Select(BnehZ6eSmg).ToList()));
+                            _sqlStatements.Add(_dataBizLogic.SetBgdFlag(flagTable.AsEnumerable().Select(BnehZ6eSmg).ToList()));
                         }
                     }
                 }
@@ -256,10 +256,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                 // matching invoice is used.
                                 if (rowInvoices.Count() > 0 && SameText(FJXOOVkRx5uJLyssIeT(rowInvoices.First()), HiddenString(13970)))
                                 {
-                                    FqixLSHaUT.Add((string)fcBA8wkF0KghVjyAEXR(_dataBizLogic, hpMdgZkbtd8SY2KI2bp(rowInvoices.First()), RpX32ykNUPJSf9OXq4e(rowInvoices.First()), false));
+                                    _sqlStatements.Add((string)fcBA8wkF0KghVjyAEXR(_dataBizLogic, hpMdgZkbtd8SY2KI2bp(rowInvoices.First()), RpX32ykNUPJSf9OXq4e(rowInvoices.First()), false));
                                     if (GlobalSystemParam.FENTALIXCompanyUsing)
                                     {
-                                        FqixLSHaUT.Add((string)aahPWkkUQqr1rvssYhx(_dataBizLogic, hpMdgZkbtd8SY2KI2bp(rowInvoices.First()), RpX32ykNUPJSf9OXq4e(rowInvoices.First()), false));
+                                        _sqlStatements.Add((string)aahPWkkUQqr1rvssYhx(_dataBizLogic, hpMdgZkbtd8SY2KI2bp(rowInvoices.First()), RpX32ykNUPJSf9OXq4e(rowInvoices.First()), false));
                                     }
                                 }
 
@@ -268,7 +268,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                     IEnumerable<Invoice> rowPaired = pairedInvoices.Where(rowMatch.IPH58Z0sMh);
                                     if (rowPaired.Any() && TextEquals(FJXOOVkRx5uJLyssIeT(rowPaired.First()), HiddenString(13970)))
                                     {
-                                        FqixLSHaUT.Add((string)fl1LE3kd8dYvP1mwuoY(_dataBizLogic, ne8u0Yk265WaPc2R0XH(rowPaired.First()), false));
+                                        _sqlStatements.Add((string)fl1LE3kd8dYvP1mwuoY(_dataBizLogic, ne8u0Yk265WaPc2R0XH(rowPaired.First()), false));
                                     }
                                 }
                             }
@@ -282,7 +282,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         List<string> list1 = new PlatformProcessing().GetDzfpUpdateAddForJH(false, false, "", "", "", true, PTdxqK1tg8.ToString(), "");
                         if (list1 != null && vXtamjrJLWKUYR6cSPh(list1) > 0)
                         {
-                            FqixLSHaUT.AddRange(list1);
+                            _sqlStatements.AddRange(list1);
                         }
                     }
 
@@ -307,7 +307,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     {
                         if (flagTable != null)
                         {
-                            FqixLSHaUT.Add(_dataBizLogic.SetBgdFlag(flagTable.AsEnumerable().Select(N5bhLA2NA0).ToList()));
+                            _sqlStatements.Add(_dataBizLogic.SetBgdFlag(flagTable.AsEnumerable().Select(N5bhLA2NA0).ToList()));
                         }
                     }
                 }
@@ -352,7 +352,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                     // used instead. The same substitution is applied to every
                                     // amount and tax below, and the queued statement and the
                                     // in-memory value must get the same number.
-                                    FqixLSHaUT.Add((string)QL3yrvkAGWAw51wxCFc(_dataBizLogic, wYco6akEJnLo3R1M75C(amount, 0m) ? 0m : amount, RpX32ykNUPJSf9OXq4e(rowInvoices.First()), hpMdgZkbtd8SY2KI2bp(rowInvoices.First())));
+                                    _sqlStatements.Add((string)QL3yrvkAGWAw51wxCFc(_dataBizLogic, wYco6akEJnLo3R1M75C(amount, 0m) ? 0m : amount, RpX32ykNUPJSf9OXq4e(rowInvoices.First()), hpMdgZkbtd8SY2KI2bp(rowInvoices.First())));
                                     // This looks the invoice up again with a different predicate
                                     // than rowInvoices, so both predicates must select the same
                                     // invoice.
@@ -362,10 +362,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                     // the Where query on the adjusted list.
                                     if (SameText(FJXOOVkRx5uJLyssIeT(rowInvoices.First()), HiddenString(13970)))
                                     {
-                                        FqixLSHaUT.Add((string)fcBA8wkF0KghVjyAEXR(_dataBizLogic, hpMdgZkbtd8SY2KI2bp(rowInvoices.First()), RpX32ykNUPJSf9OXq4e(rowInvoices.First()), false));
+                                        _sqlStatements.Add((string)fcBA8wkF0KghVjyAEXR(_dataBizLogic, hpMdgZkbtd8SY2KI2bp(rowInvoices.First()), RpX32ykNUPJSf9OXq4e(rowInvoices.First()), false));
                                         if (GlobalSystemParam.FENTALIXCompanyUsing)
                                         {
-                                            FqixLSHaUT.Add((string)aahPWkkUQqr1rvssYhx(_dataBizLogic, hpMdgZkbtd8SY2KI2bp(rowInvoices.First()), RpX32ykNUPJSf9OXq4e(rowInvoices.First()), false));
+                                            _sqlStatements.Add((string)aahPWkkUQqr1rvssYhx(_dataBizLogic, hpMdgZkbtd8SY2KI2bp(rowInvoices.First()), RpX32ykNUPJSf9OXq4e(rowInvoices.First()), false));
                                         }
                                     }
 
@@ -383,8 +383,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                             Invoice paired = pairedInvoices.First(rowMatch.TrT5Xfhydu);
                                             decimal pairedAmount = sg5ocwkyEmYnI2OcQDH(V0srw3kj2mTPedtvjol(paired), w8jCIOresPMdEsVlmTU(uNahYmkW6J5urpLmqud(JILUjbYPj0useRaxL4B(row, HiddenString(2190)).ToString()), 2));
                                             decimal pairedTax = sg5ocwkyEmYnI2OcQDH(UaL1hRk1HnigNlSSc3F(paired), w8jCIOresPMdEsVlmTU(uNahYmkW6J5urpLmqud(JILUjbYPj0useRaxL4B(row, HiddenString(628)).ToString()), 2));
-                                            FqixLSHaUT.Add((string)HDOFHnkiJE0PR3i0dt7(_dataBizLogic, wYco6akEJnLo3R1M75C(pairedAmount, 0m) ? 0m : pairedAmount, ne8u0Yk265WaPc2R0XH(paired)));
-                                            FqixLSHaUT.Add((string)eUhOvakuJMrWUljA0k2(_dataBizLogic, wYco6akEJnLo3R1M75C(pairedTax, 0m) ? 0m : pairedTax, ne8u0Yk265WaPc2R0XH(paired)));
+                                            _sqlStatements.Add((string)HDOFHnkiJE0PR3i0dt7(_dataBizLogic, wYco6akEJnLo3R1M75C(pairedAmount, 0m) ? 0m : pairedAmount, ne8u0Yk265WaPc2R0XH(paired)));
+                                            _sqlStatements.Add((string)eUhOvakuJMrWUljA0k2(_dataBizLogic, wYco6akEJnLo3R1M75C(pairedTax, 0m) ? 0m : pairedTax, ne8u0Yk265WaPc2R0XH(paired)));
                                             // The paired invoice is kept in step with the queued
                                             // statements, so later rows see the reduced amount and
                                             // tax.
@@ -392,7 +392,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                             rUvYOnkxrFPwTuqdSs4(paired, wYco6akEJnLo3R1M75C(pairedTax, 0m) ? 0m : pairedTax);
                                             if (SameText(FJXOOVkRx5uJLyssIeT(paired), HiddenString(13970)))
                                             {
-                                                FqixLSHaUT.Add((string)fl1LE3kd8dYvP1mwuoY(_dataBizLogic, ne8u0Yk265WaPc2R0XH(paired), false));
+                                                _sqlStatements.Add((string)fl1LE3kd8dYvP1mwuoY(_dataBizLogic, ne8u0Yk265WaPc2R0XH(paired), false));
                                             }
                                         }
                                     }
@@ -406,7 +406,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                         // Unlike the other amounts, this row value is used without
                                         // the 2-decimal step.
                                         decimal consumptionAmount = sg5ocwkyEmYnI2OcQDH(KUfqcuknHUldMFkfoDG(rowConsumption.First()), uNahYmkW6J5urpLmqud(JILUjbYPj0useRaxL4B(row, HiddenString(2190)).ToString()));
-                                        FqixLSHaUT.Add((string)BCkayukah15pcfgKJHv(_dataBizLogic, wYco6akEJnLo3R1M75C(consumptionAmount, 0m) ? 0m : consumptionAmount, aJQUGwklqapqfslMDee(rowConsumption.First())));
+                                        _sqlStatements.Add((string)BCkayukah15pcfgKJHv(_dataBizLogic, wYco6akEJnLo3R1M75C(consumptionAmount, 0m) ? 0m : consumptionAmount, aJQUGwklqapqfslMDee(rowConsumption.First())));
                                         XgJUYOk97EmLEn0sMa3(consumptionInvoices.Where(rowMatch.J9Z54Pd4mN).First(), wYco6akEJnLo3R1M75C(consumptionAmount, 0m) ? 0m : consumptionAmount);
                                     }
                                 }
@@ -421,7 +421,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             List<string> list1 = new PlatformProcessing().GetDzfpUpdateAddForJH(true, false, (string)HiddenString(6722), (string)HiddenString(6838), "", true, Sx1xRySXKQ.ToString(), "");
                             if (list1 != null && vXtamjrJLWKUYR6cSPh(list1) > 0)
                             {
-                                FqixLSHaUT.AddRange(list1);
+                                _sqlStatements.AddRange(list1);
                             }
                         }
 

@@ -216,7 +216,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     IsAllSelected = false;
                 }
             }
-            qWFEFDUSE();
+            UpdateSelectedCustoms();
         }
         #endregion
 
@@ -238,9 +238,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // Selections are cleared before the search options and buttons are reset so that
                 // checked keys from the earlier entity cannot outlive the new query.
                 ClearCheckBox();
-                KsLchPg6Q(AsEntity.GetType().Name);
+                ShowEntityButtons(AsEntity.GetType().Name);
                 Setting(AsEntity.GetType().Name);
-                t7M1jw8Af();
+                GoToFirstPage();
                 QueryData();
             }
             catch (Exception ex) { 
@@ -263,7 +263,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // The list is built before the background work starts, so the query runs on a
                 // fixed copy and not on a collection the UI may change.
                 FilterTexts = _listBoxItems.Select(GetShowText).ToList();
-                System.Action OP = new System.Action(JmLhS9dY3v);
+                System.Action OP = new System.Action(RunQueryDeclarations);
                 // The query runs in the background; the callback is run afterwards with the
                 // result.
                 DataAsyncBaceWork(AsyncBaceWork(), OP);

@@ -33,12 +33,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 SelectTag.ToString();
                 checktable = string.Empty;
 
-                // Forces declared mode before any tag is parsed. o6bh2Rgf3M runs only on the call
+                // Forces declared mode before any tag is parsed. ReloadDeclaredLists runs only on the call
                 // that turns the flag on.
                 if (!IsDeclare)
                 {
                     IsDeclare = true;
-                    o6bh2Rgf3M();
+                    ReloadDeclaredLists();
                 }
 
                 // A tag without a comma only switches CheckTable and returns. Split always returns
@@ -72,7 +72,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         IsKssbFlag = true;
                         KssbWhere = string.Empty;
                         ClearCheckBox();
-                        LL7KJ4tjG(true);
+                        SetAccountBooksInterface(true);
 
                         listBoxItemClickWPF1 = new ListBoxItemClickWPF();
                         listBoxItemClickWPF1.ShowText = e[4];
@@ -93,13 +93,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                         // The clear-filter control is shown only while at least one chip exists.
                         EmptyFilterVisibility = ListBoxItems.Any() ? Visibility.Visible : Visibility.Hidden;
-                        C1UwaDfqg(CheckTable);
+                        ShowTable(CheckTable);
                     }
                     else if (checktable != CheckTable)
                     {
                         ClearCheckBox();
-                        LL7KJ4tjG(true);
-                        C1UwaDfqg(CheckTable);
+                        SetAccountBooksInterface(true);
+                        ShowTable(CheckTable);
                     }
                 }
                 else if (SelectTag.Equals("Petroleum"))

@@ -19,7 +19,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             var flag = false;
             try
             {
-                FqixLSHaUT.Clear();
+                _sqlStatements.Clear();
                 var errorMsg = "获取明细失败";
                 var reportHeaderStr = string.Empty;
                 var serialId = string.Empty;
@@ -92,12 +92,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         // returns true.
                         if (serialType == ETRIMP_Common.CommonEnum.SerialTypeEnum.Auto_Continuous.ToString())
                         {
-                            // FqixLSHaUT was cleared at entry, so it holds only the statements
+                            // _sqlStatements was cleared at entry, so it holds only the statements
                             // built in this call.
-                            FqixLSHaUT.AddRange(_dataBizLogic.Order_sbno_ldlpno(serialId, serialNum, headerDS));
-                            if (FqixLSHaUT.Count > 0)
+                            _sqlStatements.AddRange(_dataBizLogic.Order_sbno_ldlpno(serialId, serialNum, headerDS));
+                            if (_sqlStatements.Count > 0)
                             {
-                                _dataBizLogic.ExcuteSql(FqixLSHaUT);
+                                _dataBizLogic.ExcuteSql(_sqlStatements);
                             }
                             flag = true;
                             return flag;
@@ -116,10 +116,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     {
                         if (serialType == ETRIMP_Common.CommonEnum.SerialTypeEnum.Auto_Continuous.ToString())
                         {
-                            FqixLSHaUT.AddRange(_dataBizLogic.Order_sbno_ldlpno(serialId, serialNum, headerDS));
-                            if (FqixLSHaUT.Count > 0)
+                            _sqlStatements.AddRange(_dataBizLogic.Order_sbno_ldlpno(serialId, serialNum, headerDS));
+                            if (_sqlStatements.Count > 0)
                             {
-                                _dataBizLogic.ExcuteSql(FqixLSHaUT);
+                                _dataBizLogic.ExcuteSql(_sqlStatements);
                             }
                             flag = true;
                             return flag;
@@ -184,10 +184,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                 foreach (DataRow reportRow in rows.Rows)
                                 {
                                     serialString = _dataBizLogic.GetSerialString(serialString);
-                                    FqixLSHaUT.Add(_dataBizLogic.UpdateCommonSqlText(
+                                    _sqlStatements.Add(_dataBizLogic.UpdateCommonSqlText(
                                         serialId, serialString,
                                         headerDS.Tables[0].Columns[0].ColumnName, reportRow[0].ToString()));
-                                    FqixLSHaUT.Add(_dataBizLogic.UpdateCommonSqlText(
+                                    _sqlStatements.Add(_dataBizLogic.UpdateCommonSqlText(
                                         "zljsdMainxh", serialString,
                                         headerDS.Tables[0].Columns[0].ColumnName, reportRow[0].ToString()));
                                 }
@@ -199,10 +199,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                 foreach (DataRow reportRow in rows.Rows)
                                 {
                                     serialString = _dataBizLogic.GetSerialString(serialString);
-                                    FqixLSHaUT.Add(_dataBizLogic.UpdateCommonSqlText(
+                                    _sqlStatements.Add(_dataBizLogic.UpdateCommonSqlText(
                                         serialId, serialString,
                                         headerDS.Tables[0].Columns[0].ColumnName, reportRow[0].ToString()));
-                                    FqixLSHaUT.Add(_dataBizLogic.UpdateCommonSqlText(
+                                    _sqlStatements.Add(_dataBizLogic.UpdateCommonSqlText(
                                         "zljsdMain_fecshyxh", serialString,
                                         headerDS.Tables[0].Columns[0].ColumnName, reportRow[0].ToString()));
                                 }
@@ -212,7 +212,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                 foreach (DataRow reportRow in rows.Rows)
                                 {
                                     serialString = _dataBizLogic.GetSerialString(serialString);
-                                    FqixLSHaUT.Add(_dataBizLogic.UpdateCommonSqlText(
+                                    _sqlStatements.Add(_dataBizLogic.UpdateCommonSqlText(
                                         serialId, serialString,
                                         headerDS.Tables[0].Columns[0].ColumnName, reportRow[0].ToString()));
                                 }
@@ -235,14 +235,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             if (serialList.Contains(reportRow["Id"].ToString()))
                                 continue;
                             serialList.Add(reportRow["Id"].ToString());
-                            FqixLSHaUT.Add(_dataBizLogic.UpdateCommonSqlText(reportRow["Id"].ToString()));
+                            _sqlStatements.Add(_dataBizLogic.UpdateCommonSqlText(reportRow["Id"].ToString()));
                         }
                         // The highest sb_no is looked up from the statements queued so far. New
                         // numbers continue from it, and only for rows whose Id was not already
                         // queued.
                         if (serialList.Count > 0)
                         {
-                            var sbNo = _dataBizLogic.SelectMaxSb_no(FqixLSHaUT);
+                            var sbNo = _dataBizLogic.SelectMaxSb_no(_sqlStatements);
                             // If no maximum is found, only the per-Id updates queued above are
                             // run.
                             if (!string.IsNullOrWhiteSpace(sbNo))
@@ -256,7 +256,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                         if (serialList.Contains(reportRow["Id"].ToString()))
                                             continue;
                                         sbNo = _dataBizLogic.GetSerialString(sbNo);
-                                        FqixLSHaUT.Add(_dataBizLogic.UpdateSbNoSqlText(
+                                        _sqlStatements.Add(_dataBizLogic.UpdateSbNoSqlText(
                                             serialId, sbNo,
                                             headerDS.Tables[0].Columns[0].ColumnName, reportRow[0].ToString()));
                                     }
@@ -272,9 +272,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 // All queued statements run in one ExcuteSql call. Any exception from building or
                 // running them is caught below, and the method returns false.
-                if (FqixLSHaUT.Count > 0)
+                if (_sqlStatements.Count > 0)
                 {
-                    _dataBizLogic.ExcuteSql(FqixLSHaUT);
+                    _dataBizLogic.ExcuteSql(_sqlStatements);
                 }
 
                 flag = true;

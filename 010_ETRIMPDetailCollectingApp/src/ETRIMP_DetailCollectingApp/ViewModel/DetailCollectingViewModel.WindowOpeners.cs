@@ -166,11 +166,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     IsAccountBooksInterface = false;
                 }
             }
-            LL7KJ4tjG(IsAccountBooksInterface);
+            SetAccountBooksInterface(IsAccountBooksInterface);
             // TableName must be set before the next call, which works with the newly chosen
             // button's value.
             TableName = GetButtonContent(e).ToString();
-            C1UwaDfqg(GetButtonTag(e).ToString());
+            ShowTable(GetButtonTag(e).ToString());
         }
 
         /// <summary>
