@@ -137,7 +137,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>字段来源: the entity's check definitions and table</summary>
-        private void LlSQZVa6Q6(string entityName)
+        private void SetEntityAttribute(string entityName)
         {
             if (entityProperties == null)
             {

@@ -324,7 +324,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // The steps run in order: first the entity's field definitions are loaded, then
                 // the grid columns are rebuilt from DeclarationColumns, and only then is data
                 // queried. Any exception is logged and not rethrown.
-                this.LlSQZVa6Q6(this.EntityName);
+                this.SetEntityAttribute(this.EntityName);
                 this.AddDeclarationColumns();
                 this.QueryData();
             }

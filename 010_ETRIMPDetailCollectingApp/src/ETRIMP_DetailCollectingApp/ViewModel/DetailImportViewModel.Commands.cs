@@ -26,7 +26,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // reads it twice gets two separate objects.
                 return new RelayCommand(() =>
                 {
-                    NIlg2eeG7t();
+                    ChooseExcelFile();
 
                 });
             }
@@ -59,7 +59,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         // starts, so both are already set when it begins.
                         LbViewVisibility = Visibility.Hidden;
                         this.ProgressBarVisibility = Visibility.Visible;
-                        CMMgdj7SWu();
+                        StartDataInput();
                     }
                 });
             }

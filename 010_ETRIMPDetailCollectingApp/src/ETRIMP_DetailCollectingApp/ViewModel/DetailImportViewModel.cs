@@ -27,7 +27,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// 엔티티별 필수 입력열 이름들을 셋팅한다.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void n00gDwg6Sg(string entityName)
+        private void SetRequiredColumns(string entityName)
         {
             //필수 입력열 이름들
             switch (entityName)
@@ -118,7 +118,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// 엑셀 파일 지정하기
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void NIlg2eeG7t()
+        private void ChooseExcelFile()
         {
             ErrowText = "";
 
@@ -147,7 +147,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// 자료 입력 버튼 클릭시 처리 메서드
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void CMMgdj7SWu()
+        private void StartDataInput()
         {
             if (bTj871t6a6 == null)
             {
@@ -155,8 +155,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 bTj871t6a6 = newWorker;
                 newWorker.WorkerReportsProgress = true;
                 newWorker.WorkerSupportsCancellation = true;
-                newWorker.DoWork += new DoWorkEventHandler(DHsguNDKya);
-                newWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(qUlgO5ofss);
+                newWorker.DoWork += new DoWorkEventHandler(DoDataInput);
+                newWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnDataInputCompleted);
             }
 
             ((StringBuilder)EJs8aifyMi).Clear();
@@ -170,7 +170,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// 엑셀 자료 입력 완료시 처리 메서드
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void qUlgO5ofss(object sender, RunWorkerCompletedEventArgs e)
+        private void OnDataInputCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             if (Yyq8IlZ21v)
             {
@@ -196,7 +196,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// 엑셀 자료 입력 처리
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void DHsguNDKya(object sender, DoWorkEventArgs e)
+        private void DoDataInput(object sender, DoWorkEventArgs e)
         {
             ExcelHelper excelHelper;
             DataBizLogic bizLogic;
@@ -227,7 +227,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 //테이블명 셋팅
                 jqXg4gcoSi((string)Tst81DN8tG);
-                n00gDwg6Sg(SelectedEntityName);
+                SetRequiredColumns(SelectedEntityName);
                 NSC8PedPNw = ALF8QFEZti.First().Key;
 
                 //테이블 한 행 기준으로 개인별 자료 처리를 하기 위한

@@ -8,7 +8,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
     public partial class ModifyOrAddSCExportViewModel : AddUpdBaseVM
     {
-        private void G7B9Zcuck0(string e, string o)
+        private void CheckFieldValue(string e, string o)
         {
             if (string.Equals(e, R.G_ControlCode.u54bH9gY3faCX8frM))
             {

@@ -129,7 +129,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
 				if (SetInputText(textBox.Name, textBox.Text.Trim(), false, null, false))
 				{
-					G7B9Zcuck0(textBox.Name, textBox.Text.Trim());
+					CheckFieldValue(textBox.Name, textBox.Text.Trim());
 				}
 			}
 			else if (obj.CommandPara is DatePicker)
@@ -137,7 +137,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 				var dp = (DatePicker)obj.CommandPara;
 				if (SetInputText(dp.Name, dp.Text, false, null, false))
 				{
-					G7B9Zcuck0(dp.Name, dp.Text);
+					CheckFieldValue(dp.Name, dp.Text);
 				}
 			}
 			else if (obj.CommandPara is DefinedComboBox)
@@ -145,14 +145,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 				var comboBox = (DefinedComboBox)obj.CommandPara;
 				if (SetInputText(comboBox.Name, comboBox.Text, false, null, false))
 				{
-					G7B9Zcuck0(comboBox.Name, comboBox.Text);
+					CheckFieldValue(comboBox.Name, comboBox.Text);
 				}
 			}
 			else if (obj.CommandPara is Popup)
 			{
 				// Closing the business type popup validates the code list built from the checked
 				// types.
-				G7B9Zcuck0("businesstype", DataEntity.businesstype);
+				CheckFieldValue("businesstype", DataEntity.businesstype);
 			}
 
 			// Both lookup lists close after every event that reaches the end. The early returns
