@@ -37,7 +37,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private void OnRemoveItemClick(object sender, EventArgs e, ListBoxItemClickWPF item)
         {
             ListBoxItems.Remove(item);
-            if (item == qSbxu9tDda)
+            if (item == _numberFilterItem)
                 ClearNumberCondition();
             EmptyFilterVisibility = ListBoxItems.Count > 0 ? Visibility.Visible : Visibility.Hidden;
             ClearCheckBox();

@@ -49,7 +49,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private ObservableCollection<ListBoxItemClickWPF> _listBoxItems;
         private ObservableCollection<DataGridColumn> _gridColumnsCollection;
         private ObservableCollection<Selected> allSelectedCollection;
-        private ListBoxItemClickWPF qSbxu9tDda;
+        private ListBoxItemClickWPF _numberFilterItem;
         private int _pageSize;
         private int _pageCurrent;
         private List<string> _sqlStatements = new List<string>();

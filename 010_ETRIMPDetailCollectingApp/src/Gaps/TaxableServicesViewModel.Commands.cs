@@ -19,8 +19,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     public partial class TaxableServicesViewModel
     {
         /// <summary>左侧全选/全不选的过滤 (cached delegates of RefreshIsAllSelectedLeftShow)</summary>
-        private Func<ColumnTemp, bool> kY7LWSAUE1;
-        private Func<ColumnTemp, bool> OxoLv9rhim;
+        private Func<ColumnTemp, bool> leftShowSelectAllFilter;
+        private Func<ColumnTemp, bool> leftShowUnselectFilter;
 
         /// <summary>a period row not ticked (none such: all selected)</summary>
         private static bool LeftShowSelectAllFilter(ColumnTemp item)

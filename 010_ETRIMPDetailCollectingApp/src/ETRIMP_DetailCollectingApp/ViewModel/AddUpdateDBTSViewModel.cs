@@ -381,7 +381,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 }
                 // Rebuilds the commodity lists for the loaded declaration month. Without this, the
                 // combo boxes stay empty when a record is edited.
-                KRQ3DiBKPiRefresh(SbYmField);
+                RefreshField(SbYmField);
             }
             else
             {
@@ -420,7 +420,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // Every new record gets a fresh id, including one copied from the last record, so
                 // an insert never reuses the key of the copy.
                 DataEntity.dbts_ID = Guid.NewGuid().ToString(IdFormat);
-                KRQ3DiBKPiRefresh(SbYmField);
+                RefreshField(SbYmField);
             }
 
             // Loading the business type must come after DataEntity is set, and while _isInital is
@@ -531,7 +531,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     if (!CheckValue(textBox.Name, textBox.Text, false, null, false))
                         return;
 
-                    KRQ3DiBKPiRefresh(textBox.Name);
+                    RefreshField(textBox.Name);
                 }
                 else if (e.Sender is DefinedComboBox)
                 {
@@ -540,7 +540,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     if (!CheckValue(comboBox.Name, comboBox.Text, false, null, false))
                         return;
 
-                    KRQ3DiBKPiRefresh(comboBox.Name);
+                    RefreshField(comboBox.Name);
                 }
             }
             catch (Exception ex)
@@ -549,7 +549,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
         }
 
-        void KRQ3DiBKPiRefresh(string itemName)
+        void RefreshField(string itemName)
         {
             switch (itemName)
             {

@@ -80,7 +80,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             _groupByField = GetString(5078);
             searchItemDataSouce = new System.Collections.ObjectModel.ObservableCollection<string>();
             _sortField = GetString(5094);
-            qSbxu9tDda = new ElraDor.WPFControl.ListBoxItemClickWPF(GetString(5112));
+            _numberFilterItem = new ElraDor.WPFControl.ListBoxItemClickWPF(GetString(5112));
             _listBoxItems = new System.Collections.ObjectModel.ObservableCollection<ElraDor.WPFControl.ListBoxItemClickWPF>();
             // Hidden rather than Collapsed, so this part keeps its layout space while invisible,
             // unlike the other parts.
@@ -111,9 +111,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // Commands are created before the remove handler is attached, and both happen before
             // the early return, so they exist in every case.
             InitializeCommands(this);
-            // qSbxu9tDda is created earlier in this constructor with label 5112. Clicking its
+            // _numberFilterItem is created earlier in this constructor with label 5112. Clicking its
             // remove action routes to OnRemoveItemClick.
-            AddRemoveClickHandler(qSbxu9tDda, new ElraDor.WPFControl.ListBoxItemClickWPF.RemoveClickHandle(OnRemoveItemClick));
+            AddRemoveClickHandler(_numberFilterItem, new ElraDor.WPFControl.ListBoxItemClickWPF.RemoveClickHandle(OnRemoveItemClick));
 
             // Every field above is set before this check, so the view model is usable even without
             // the platform. Returning here also skips the feature switches, the assignment to

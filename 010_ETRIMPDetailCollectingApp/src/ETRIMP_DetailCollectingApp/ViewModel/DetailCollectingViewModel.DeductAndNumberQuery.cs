@@ -61,11 +61,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // The same filter object is reused, so a repeated search replaces its text rather
                 // than adding a second condition.
                 // the typed number is a parameter of the paged query, not text of its condition (Gaps NumberCondition)
-                qSbxu9tDda.ShowText = NumberCondition(SearchItem, QueryBgdNo);
+                _numberFilterItem.ShowText = NumberCondition(SearchItem, QueryBgdNo);
 
-                if (!ListBoxItems.Contains(qSbxu9tDda))
+                if (!ListBoxItems.Contains(_numberFilterItem))
                 {
-                    ListBoxItems.Add(qSbxu9tDda);
+                    ListBoxItems.Add(_numberFilterItem);
                 }
 
                 EmptyFilterVisibility = ListBoxItems.Any() ? Visibility.Visible : Visibility.Hidden;

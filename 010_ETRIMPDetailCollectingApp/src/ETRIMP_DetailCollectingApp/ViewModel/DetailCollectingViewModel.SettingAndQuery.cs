@@ -88,7 +88,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // Name argument, and throws if that field is null.
             if (Name == DetailEntities.Constants.Entity_Return
                 || Name == DetailEntities.Constants.Entity_Report
-                || qSbxu9tDda.Equals(DetailEntities.Constants.Entity_Image))
+                || _numberFilterItem.Equals(DetailEntities.Constants.Entity_Image))
             {
                 if (IsDeclare)
                 {

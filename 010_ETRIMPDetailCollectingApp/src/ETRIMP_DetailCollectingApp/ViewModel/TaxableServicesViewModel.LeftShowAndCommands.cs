@@ -81,25 +81,25 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             // The filter delegates are created on first use and cached in these fields for later
             // calls.
-            if (kY7LWSAUE1 == null)
+            if (leftShowSelectAllFilter == null)
             {
-                kY7LWSAUE1 = new Func<ColumnTemp, bool>(LeftShowSelectAllFilter);
+                leftShowSelectAllFilter = new Func<ColumnTemp, bool>(LeftShowSelectAllFilter);
             }
             // The flag becomes true only when the list is non-empty and no row matches the first
             // filter. An empty list never sets it to true.
-            if (ColumnsDecalre.Count(kY7LWSAUE1) == 0 && ColumnsDecalre.Count > 0)
+            if (ColumnsDecalre.Count(leftShowSelectAllFilter) == 0 && ColumnsDecalre.Count > 0)
             {
                 IsAllSelectedLeftShow = true;
                 return;
             }
 
-            if (OxoLv9rhim == null)
+            if (leftShowUnselectFilter == null)
             {
-                OxoLv9rhim = new Func<ColumnTemp, bool>(LeftShowUnselectFilter);
+                leftShowUnselectFilter = new Func<ColumnTemp, bool>(LeftShowUnselectFilter);
             }
             // If neither condition holds, for example with an empty list, the flag keeps its
             // previous value.
-            if (ColumnsDecalre.Count(OxoLv9rhim) > 0)
+            if (ColumnsDecalre.Count(leftShowUnselectFilter) > 0)
             {
                 IsAllSelectedLeftShow = false;
             }
