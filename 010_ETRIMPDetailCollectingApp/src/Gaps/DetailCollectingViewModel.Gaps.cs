@@ -75,8 +75,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set { _entityXml = value; }
         }
         private Dictionary<string, Dictionary<string, string>> _entityColumns;
-        private StringBuilder zC1x3yHC7v = new StringBuilder(), jrTxZxKLbv = new StringBuilder(),
-            PTdxqK1tg8 = new StringBuilder(), Sx1xRySXKQ = new StringBuilder();
+        private StringBuilder _declareExportIds = new StringBuilder(), _exportIds = new StringBuilder(),
+            _declareNonExportIds = new StringBuilder(), _nonExportIds = new StringBuilder();
         private string tduYZQcmIU;
 
         // numbered hidden-string accessors: the empty lookup provider

@@ -118,10 +118,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 // The four quoted id lists are cleared in finally, so they start empty on the next
                 // delete whether this one succeeded or threw.
-                jrTxZxKLbv.Clear();
-                Sx1xRySXKQ.Clear();
-                zC1x3yHC7v.Clear();
-                PTdxqK1tg8.Clear();
+                _exportIds.Clear();
+                _nonExportIds.Clear();
+                _declareExportIds.Clear();
+                _declareNonExportIds.Clear();
             }
 
         }
@@ -148,15 +148,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         // A comma is written only when the builder already has content, so the
                         // list never begins with a separator. For ids a and b the result is
                         // 'a','b'.
-                        if (zC1x3yHC7v.Length > 0)
+                        if (_declareExportIds.Length > 0)
                         {
                             // The guid is wrapped in single quotes as given, with no escaping, so
                             // a guid containing a quote changes the list text.
-                            zC1x3yHC7v.Append(",'" + guid + "'");
+                            _declareExportIds.Append(",'" + guid + "'");
                         }
                         else
                         {
-                            zC1x3yHC7v.Append("'" + guid + "'");
+                            _declareExportIds.Append("'" + guid + "'");
                         }
                     }
                     else
@@ -165,13 +165,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         // DOCU_ID, adding TSZL_SB and NSB_INFO.
                         _sqlStatements.Add(_dataBizLogic.GetValue("TSZL_SB", "DECLARE_ID", guid));
                         _sqlStatements.Add(_dataBizLogic.GetValue("NSB_INFO", "DECLARE_ID", guid));
-                        if (PTdxqK1tg8.Length > 0)
+                        if (_declareNonExportIds.Length > 0)
                         {
-                            PTdxqK1tg8.Append(",'" + guid + "'");
+                            _declareNonExportIds.Append(",'" + guid + "'");
                         }
                         else
                         {
-                            PTdxqK1tg8.Append("'" + guid + "'");
+                            _declareNonExportIds.Append("'" + guid + "'");
                         }
                     }
                 }
@@ -182,25 +182,25 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         // Outside declare mode, each branch adds only one lookup: HWCKSB_INFO by
                         // DOCU_ID for export and CMDY_INFO by DECLARE_ID otherwise.
                         _sqlStatements.Add(_dataBizLogic.GetValue("HWCKSB_INFO", "DOCU_ID", guid));
-                        if (jrTxZxKLbv.Length > 0)
+                        if (_exportIds.Length > 0)
                         {
-                            jrTxZxKLbv.Append(",'" + guid + "'");
+                            _exportIds.Append(",'" + guid + "'");
                         }
                         else
                         {
-                            jrTxZxKLbv.Append("'" + guid + "'");
+                            _exportIds.Append("'" + guid + "'");
                         }
                     }
                     else
                     {
                         _sqlStatements.Add(_dataBizLogic.GetValue("CMDY_INFO", "DECLARE_ID", guid));
-                        if (Sx1xRySXKQ.Length > 0)
+                        if (_nonExportIds.Length > 0)
                         {
-                            Sx1xRySXKQ.Append(",'" + guid + "'");
+                            _nonExportIds.Append(",'" + guid + "'");
                         }
                         else
                         {
-                            Sx1xRySXKQ.Append("'" + guid + "'");
+                            _nonExportIds.Append("'" + guid + "'");
                         }
                     }
                 }

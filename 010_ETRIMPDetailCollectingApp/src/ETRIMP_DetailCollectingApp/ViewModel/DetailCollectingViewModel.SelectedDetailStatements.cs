@@ -217,7 +217,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     // The DataSet is disposed on leaving the block. Flags are set only when the
                     // first table exists and has at least one row.
-                    using (DataSet flagSet = (DataSet)GN4l3Qk7k8gLHfbpIiI(_dataBizLogic, zC1x3yHC7v))
+                    using (DataSet flagSet = (DataSet)GN4l3Qk7k8gLHfbpIiI(_dataBizLogic, _declareExportIds))
                     {
                         if (flagSet != null && oIhxnWYdt38kVouG7QS(W8ieDNYxpdT41TG08tG(flagSet)) > 0
                             && oIhxnWYdt38kVouG7QS(PqqiDiYliowuat4U2D9(Xm8MYhYnkFAfVEE4kOg(W8ieDNYxpdT41TG08tG(flagSet), 0))) > 0)
@@ -232,14 +232,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     // The invoice lists are loaded once, before the row loop. pairedInvoices stays
                     // null unless IsHaveDZPDFunction is set, and every later use is guarded by
                     // that same flag.
-                    IList<Invoice> orderInvoices = _dataBizLogic.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(13976), PTdxqK1tg8));
+                    IList<Invoice> orderInvoices = _dataBizLogic.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(13976), _declareNonExportIds));
                     IList<Invoice> pairedInvoices = null;
                     if (GlobalSystemParam.IsHaveDZPDFunction)
                     {
-                        pairedInvoices = _dataBizLogic.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(14366), PTdxqK1tg8));
+                        pairedInvoices = _dataBizLogic.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(14366), _declareNonExportIds));
                     }
 
-                    using (DataTable detailTable = (DataTable)Xm8MYhYnkFAfVEE4kOg(W8ieDNYxpdT41TG08tG(cvk9UFkhT6Cf25foxED(_dataBizLogic, PTdxqK1tg8)), 0))
+                    using (DataTable detailTable = (DataTable)Xm8MYhYnkFAfVEE4kOg(W8ieDNYxpdT41TG08tG(cvk9UFkhT6Cf25foxED(_dataBizLogic, _declareNonExportIds)), 0))
                     {
                         if (detailTable != null)
                         {
@@ -279,7 +279,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     {
                         // The platform's statements are appended after all per-row statements, so
                         // they run after them.
-                        List<string> list1 = new PlatformProcessing().GetDzfpUpdateAddForJH(false, false, "", "", "", true, PTdxqK1tg8.ToString(), "");
+                        List<string> list1 = new PlatformProcessing().GetDzfpUpdateAddForJH(false, false, "", "", "", true, _declareNonExportIds.ToString(), "");
                         if (list1 != null && vXtamjrJLWKUYR6cSPh(list1) > 0)
                         {
                             _sqlStatements.AddRange(list1);
@@ -303,7 +303,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     // The table is disposed after its rows are projected into the flag statement.
                     // A null table queues nothing.
-                    using (DataTable flagTable = (DataTable)ijXMIWkDd8YsmV2igA3(_dataBizLogic, HiddenString(6722), HiddenString(6554), "", jrTxZxKLbv, HiddenString(7430), "", "", ""))
+                    using (DataTable flagTable = (DataTable)ijXMIWkDd8YsmV2igA3(_dataBizLogic, HiddenString(6722), HiddenString(6554), "", _exportIds, HiddenString(7430), "", "", ""))
                     {
                         if (flagTable != null)
                         {
@@ -313,16 +313,16 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 }
                 else if (TextEquals(lastTypeName, HiddenString(1912)))
                 {
-                    IList<Invoice> matchedInvoices = _dataBizLogic.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(13024), Sx1xRySXKQ));
+                    IList<Invoice> matchedInvoices = _dataBizLogic.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(13024), _nonExportIds));
                     IList<Invoice> pairedInvoices = null;
                     if (GlobalSystemParam.IsHaveDZPDFunction)
                     {
-                        pairedInvoices = _dataBizLogic.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(13312), Sx1xRySXKQ));
+                        pairedInvoices = _dataBizLogic.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(13312), _nonExportIds));
                     }
 
                     // The same column names used here are read from each row below. The columns
                     // must be present in this query's result.
-                    using (DataTable detailTable = (DataTable)ijXMIWkDd8YsmV2igA3(_dataBizLogic, HiddenString(6838), HiddenString(6588), HiddenString(2190), Sx1xRySXKQ, HiddenString(7462), HiddenString(13686), HiddenString(628), ""))
+                    using (DataTable detailTable = (DataTable)ijXMIWkDd8YsmV2igA3(_dataBizLogic, HiddenString(6838), HiddenString(6588), HiddenString(2190), _nonExportIds, HiddenString(7462), HiddenString(13686), HiddenString(628), ""))
                     {
                         if (detailTable != null)
                         {
@@ -337,7 +337,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                 // carry over to the next row.
                                 if (GlobalSystemParam.FENTALIXCompanyUsing && consumptionInvoices == null)
                                 {
-                                    consumptionInvoices = _dataBizLogic.QueryData<ConsumptionTaxInvoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(13704), Sx1xRySXKQ));
+                                    consumptionInvoices = _dataBizLogic.QueryData<ConsumptionTaxInvoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(13704), _nonExportIds));
                                 }
 
                                 if (rowInvoices.Any())
@@ -418,7 +418,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             // As in the other path, platform statements go after the per-row ones.
                             // Here the call is made only when the detail table query did not
                             // throw, because it sits inside the using block.
-                            List<string> list1 = new PlatformProcessing().GetDzfpUpdateAddForJH(true, false, (string)HiddenString(6722), (string)HiddenString(6838), "", true, Sx1xRySXKQ.ToString(), "");
+                            List<string> list1 = new PlatformProcessing().GetDzfpUpdateAddForJH(true, false, (string)HiddenString(6722), (string)HiddenString(6838), "", true, _nonExportIds.ToString(), "");
                             if (list1 != null && vXtamjrJLWKUYR6cSPh(list1) > 0)
                             {
                                 _sqlStatements.AddRange(list1);
