@@ -37,7 +37,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private void OnRemoveItemClick(object sender, EventArgs e, ListBoxItemClickWPF item)
         {
             ListBoxItems.Remove(item);
-            if (item == qSbxu9tDda)
+            if (item == _numberFilterItem)
                 ClearNumberCondition();
             EmptyFilterVisibility = ListBoxItems.Count > 0 ? Visibility.Visible : Visibility.Hidden;
             ClearCheckBox();
@@ -127,7 +127,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             if (AsEntity == null)
                 return;
             DeclarationColumns.Clear();
-            foreach (string column in Du5YJKCoHw.GetTableColNames(GetEntityTableName(AsEntity.GetType().Name)))
+            foreach (string column in _dataBizLogic.GetTableColNames(GetEntityTableName(AsEntity.GetType().Name)))
             {
                 DeclarationColumns[column] = column;
             }
@@ -135,18 +135,18 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>选中表: the table of the key is shown (LoadView)</summary>
-        private void C1UwaDfqg(string tableKey)
+        private void ShowTable(string tableKey)
         {
             LoadView(tableKey);
         }
 
         /// <summary>账套接口开关 (IsAccountBooksInterface): nothing in the built pieces reads it</summary>
-        private static void LL7KJ4tjG(bool isAccountBooksInterface)
+        private static void SetAccountBooksInterface(bool isAccountBooksInterface)
         {
         }
 
         /// <summary>申报状态切换为已申报: the lists are reloaded for the declared rows</summary>
-        private void o6bh2Rgf3M()
+        private void ReloadDeclaredLists()
         {
             FillDataGridState();
         }
@@ -216,7 +216,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private void SetSubtotalFilter(SubtotalViewModel vm, string condition)
         {
             vm.FilterCondition = condition;
-            vm.FilterParameters = Du5YJKCoHw.ConditionParameters; // every value of the condition's ? marks, in their order (the periods', the number search's "bgd_no like ?")
+            vm.FilterParameters = _dataBizLogic.ConditionParameters; // every value of the condition's ? marks, in their order (the periods', the number search's "bgd_no like ?")
         }
 
         private static void SetSubtotalTableName(SubtotalViewModel vm, string tableName)

@@ -301,8 +301,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             if (AsEntity == null)
                 return;
-            MbQx6b9SYb = JwaxXVIb63.Select(lt0hXKWl9F).ToList(); // the filter items' texts, as QueryData takes them
-            ShowDataCurrentNum = Du5YJKCoHw.Get_tab_count(GetEntityTableName(AsEntity.GetType().Name), InputCollection()).ToString();
+            FilterTexts = _listBoxItems.Select(GetShowText).ToList(); // the filter items' texts, as QueryData takes them
+            ShowDataCurrentNum = _dataBizLogic.Get_tab_count(GetEntityTableName(AsEntity.GetType().Name), InputCollection()).ToString();
         }
 
         /// <summary>
@@ -367,7 +367,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 };
                 if (declared && ImportanceCommanCollectionItem != null && !string.IsNullOrEmpty(ImportanceCommanCollectionItem.ColumnDate))
                     values[CommonConst.F_SBYM] = ImportanceCommanCollectionItem.ColumnDate;
-                Du5YJKCoHw.UpdateData(values, GetEntityTableName(row.GetType().Name), row.GetPrimaryKeyName());
+                _dataBizLogic.UpdateData(values, GetEntityTableName(row.GetType().Name), row.GetPrimaryKeyName());
             }
             ClearCheckBox();
             GetDacalreList(IsDeclare);
@@ -375,11 +375,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         // .SCQueryAndDelete DeleteData: the delete statements of the ticked rows, gathered on the UI thread
-        private void lrRhbxoLo2()
+        private void GatherDeleteStatements()
         {
             foreach (Selected row in SelectedDC.Values)
             {
-                FqixLSHaUT.Add(Du5YJKCoHw.GetValue(GetEntityTableName(row.GetType().Name), row.GetPrimaryKeyName(), row.GetPrimaryKeyValue()));
+                _sqlStatements.Add(_dataBizLogic.GetValue(GetEntityTableName(row.GetType().Name), row.GetPrimaryKeyName(), row.GetPrimaryKeyValue()));
             }
         }
         #endregion
@@ -428,19 +428,19 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         // .SettingAndQuery QueryData (and 小计, 预计算): the filter items' texts, taken before the condition is built; .InputCollectionAndBadData
         // InputCollection reads them as noCols (one field under two names) and empties them when the number's filter applies
-        private List<string> MbQx6b9SYb
+        private List<string> FilterTexts
         {
             get { return noCols; }
             set { noCols = value; }
         }
 
-        private static string lt0hXKWl9F(ListBoxItemClickWPF item)
+        private static string GetShowText(ListBoxItemClickWPF item)
         {
             return item.ShowText;
         }
 
         // .SettingAndQuery QueryData: the query run in the background (QueryDeclarations)
-        private void JmLhS9dY3v()
+        private void RunQueryDeclarations()
         {
             QueryDeclarations();
         }
@@ -458,18 +458,18 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         // .SettingAndQuery AllSelected: the selection map follows the ticked rows
-        private void qWFEFDUSE()
+        private void UpdateSelectedCustoms()
         {
             SelectedCustomsCollection();
         }
 
-        // .SettingAndQuery Query: the buttons of the chosen entity, then (t7M1jw8Af) its first page
-        private void KsLchPg6Q(string name)
+        // .SettingAndQuery Query: the buttons of the chosen entity, then (GoToFirstPage) its first page
+        private void ShowEntityButtons(string name)
         {
             SetButtonVisibility(name);
         }
 
-        private void t7M1jw8Af()
+        private void GoToFirstPage()
         {
             PageCurrent = 1;
         }

@@ -162,17 +162,17 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             get
             {
                 // The list is filled with the default page sizes on first read if it is empty.
-                if (rDooqiuTK5.Count == 0)
+                if (pageSizeList.Count == 0)
                 {
-                    rDooqiuTK5.Add(50);
-                    rDooqiuTK5.Add(100);
-                    rDooqiuTK5.Add(200);
-                    rDooqiuTK5.Add(300);
-                    rDooqiuTK5.Add(500);
+                    pageSizeList.Add(50);
+                    pageSizeList.Add(100);
+                    pageSizeList.Add(200);
+                    pageSizeList.Add(300);
+                    pageSizeList.Add(500);
                 }
-                return rDooqiuTK5;
+                return pageSizeList;
             }
-            set { rDooqiuTK5 = value; RaisePropertyChanged("PageSizeList"); }
+            set { pageSizeList = value; RaisePropertyChanged("PageSizeList"); }
         }
 
         /// <summary>
@@ -212,17 +212,17 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // The "dbts_info_passt" entity shares its column definitions with "dbts_info", so the
             // lookup is redirected before reading column settings.
             if (String.Equals("dbts_info_passt", entityName)) entityName = "dbts_info";
-            this.kvIotMelO4 = this.QpQF5DfNKo.GetEntityColums(this.entityProperties, entityName);
-            var keys = this.kvIotMelO4.Keys;
+            this.entityColumns = this.QpQF5DfNKo.GetEntityColums(this.entityProperties, entityName);
+            var keys = this.entityColumns.Keys;
             foreach(var item in keys)
             {
                 // Only fields whose flag is "Y" become grid columns; every other field in the
                 // entity definition is skipped.
-                if (!String.Equals(this.kvIotMelO4[item]["FieldISIDtienu5BLgGU"], "Y")) continue;
+                if (!String.Equals(this.entityColumns[item]["FieldISIDtienu5BLgGU"], "Y")) continue;
                 // Dictionary.Add throws on a duplicate key, so two shown fields with the same
                 // field number would abort the load. DeclarationColumns is not cleared here, so
                 // callers must start from an empty collection.
-                this.DeclarationColumns.Add(this.kvIotMelO4[item]["FieldNOaJtx9888"].ToString(), this.kvIotMelO4[item]["FieldCNgq9EGoXG"]);
+                this.DeclarationColumns.Add(this.entityColumns[item]["FieldNOaJtx9888"].ToString(), this.entityColumns[item]["FieldCNgq9EGoXG"]);
             }
         }
 
@@ -260,10 +260,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         public void GetDacalreList(Boolean isDec)
         {
             Action action = null;
-            TBtMF5s6NTHSaWh1Uaw state = new TBtMF5s6NTHSaWh1Uaw();
-            state.lpRneUHrfU = this;
-            state.iKMmEACuWa = this.ImportanceCommanCollectionItem;
-            state.iUYmzqerdK = this.ImportanceCommanCollectionIndex;
+            PeriodRestoreState state = new PeriodRestoreState();
+            state.Owner = this;
+            state.PreviousPeriod = this.ImportanceCommanCollectionItem;
+            state.PreviousIndex = this.ImportanceCommanCollectionIndex;
             SelectedDCLeftShow.Clear();
             ColumnsDecalre = new ObservableCollection<ColumnTemp>(this.BxXF1raFo2.GetDBTSDeclare_WM<ColumnTemp>(isDec));
             // When declaration column settings exist, the work is passed to the UI dispatcher and
@@ -271,7 +271,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // list is empty.
             if (this.ColumnsDecalre.Count > 0)
             {
-                if (action == null) action = new Action(state.EgkmrhtH9W);
+                if (action == null) action = new Action(state.RestorePeriodAndQuery);
                 // Invoke is synchronous, so the caller waits until the dispatched work finishes on
                 // the UI thread.
                 Application.Current.Dispatcher.Invoke(action, new object[0]);
@@ -324,7 +324,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // The steps run in order: first the entity's field definitions are loaded, then
                 // the grid columns are rebuilt from DeclarationColumns, and only then is data
                 // queried. Any exception is logged and not rethrown.
-                this.LlSQZVa6Q6(this.EntityName);
+                this.SetEntityAttribute(this.EntityName);
                 this.AddDeclarationColumns();
                 this.QueryData();
             }
