@@ -187,44 +187,44 @@ namespace LannoRel.ViewModel
         {
             get
             {
-                return cv3RH7fNZq;
+                return _declarationColumns;
             }
             set
             {
-                cv3RH7fNZq = value;
+                _declarationColumns = value;
             }
         }
         public Dictionary<string, Dictionary<string, object>> EntityXml
         {
             get
             {
-                return mkHRTyM3Lm;
+                return _entityXml;
             }
             set
             {
-                mkHRTyM3Lm = value;
+                _entityXml = value;
             }
         }
         public Dictionary<string, Dictionary<string, string>> EntityAttribute
         {
             get
             {
-                return J7URUAB9jU;
+                return _entityAttribute;
             }
             set
             {
-                J7URUAB9jU = value;
+                _entityAttribute = value;
             }
         }
         public bool IsAllSelected
         {
             get
             {
-                return CLnRwUVuj6;
+                return _isAllSelected;
             }
             set
             {
-                this.CLnRwUVuj6 = value;
+                this._isAllSelected = value;
                 // The change is raised every time the value is set, even when the value is
                 // unchanged.
                 base.OnPropertyChanged("IsAllSelected");

@@ -11,24 +11,24 @@ namespace LannoRel.ViewModel
 {
     /// <summary>
     /// Written for the build: what the VAT-invoice link dialog's pieces (AddedValuetaxKpTzdViewModel) use and none declares:
-    /// the backing fields of its bound properties (UDnRpYFO0Q = ghsName, loRRS8ttkN = ghs_Nsrdj_no, K07RXJUBcC = AddressPhone,
-    /// jtLRZNEX0r = KhhAndNumber, rKfR9Sy003 = XfAddressPhone, N33R6s7bVn = XfKhhAndNumber, cv3RH7fNZq = DeclarationColumns,
-    /// mkHRTyM3Lm = EntityXml, J7URUAB9jU = EntityAttribute, CLnRwUVuj6 = IsAllSelected, SowResrDFb = the cached cancel action),
+    /// the backing fields of its bound properties (_ghsName = ghsName, _ghsNsrdjNo = ghs_Nsrdj_no, _addressPhone = AddressPhone,
+    /// _khhAndNumber = KhhAndNumber, _xfAddressPhone = XfAddressPhone, _xfKhhAndNumber = XfKhhAndNumber, _declarationColumns = DeclarationColumns,
+    /// _entityXml = EntityXml, _entityAttribute = EntityAttribute, _isAllSelected = IsAllSelected, _cancelAction = the cached cancel action),
     /// the error display, the edit checks of the line dialog and the seller line of the red-letter form.
     /// </summary>
     public partial class AddedValuetaxKpTzdViewModel
     {
-        private string UDnRpYFO0Q;
-        private string loRRS8ttkN;
-        private string K07RXJUBcC;
-        private string jtLRZNEX0r;
-        private string rKfR9Sy003;
-        private string N33R6s7bVn;
-        private Action<Window> SowResrDFb;
-        private Dictionary<string, string> cv3RH7fNZq = new Dictionary<string, string>();
-        private Dictionary<string, Dictionary<string, object>> mkHRTyM3Lm = new Dictionary<string, Dictionary<string, object>>();
-        private Dictionary<string, Dictionary<string, string>> J7URUAB9jU = new Dictionary<string, Dictionary<string, string>>();
-        private bool CLnRwUVuj6;
+        private string _ghsName;
+        private string _ghsNsrdjNo;
+        private string _addressPhone;
+        private string _khhAndNumber;
+        private string _xfAddressPhone;
+        private string _xfKhhAndNumber;
+        private Action<Window> _cancelAction;
+        private Dictionary<string, string> _declarationColumns = new Dictionary<string, string>();
+        private Dictionary<string, Dictionary<string, object>> _entityXml = new Dictionary<string, Dictionary<string, object>>();
+        private Dictionary<string, Dictionary<string, string>> _entityAttribute = new Dictionary<string, Dictionary<string, string>>();
+        private bool _isAllSelected;
 
         /// <summary>the caption the dialog's error boxes carry</summary>
         private readonly string _strCaption = "增值税发票";

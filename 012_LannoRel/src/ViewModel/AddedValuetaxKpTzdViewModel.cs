@@ -20,27 +20,27 @@ namespace LannoRel.ViewModel
         /// <summary>
         /// 将购买方信息临时存储下来
         /// </summary>
-        public string ghsName { get { return UDnRpYFO0Q; } set { UDnRpYFO0Q = value; OnPropertyChanged("ghsName"); } }
+        public string ghsName { get { return _ghsName; } set { _ghsName = value; OnPropertyChanged("ghsName"); } }
         /// <summary>
         /// 购买方税号
         /// </summary>
-        public string ghs_Nsrdj_no { get { return loRRS8ttkN; } set { loRRS8ttkN = value; OnPropertyChanged("ghs_Nsrdj_no"); } }
+        public string ghs_Nsrdj_no { get { return _ghsNsrdjNo; } set { _ghsNsrdjNo = value; OnPropertyChanged("ghs_Nsrdj_no"); } }
         /// <summary>
         /// 购买方地址电话
         /// </summary>
-        public string AddressPhone { get { return K07RXJUBcC; } set { K07RXJUBcC = value; OnPropertyChanged("AddressPhone"); } }
+        public string AddressPhone { get { return _addressPhone; } set { _addressPhone = value; OnPropertyChanged("AddressPhone"); } }
         /// <summary>
         /// 购买方银行账号
         /// </summary>
-        public string KhhAndNumber { get { return jtLRZNEX0r; } set { jtLRZNEX0r = value; OnPropertyChanged("KhhAndNumber"); } }
+        public string KhhAndNumber { get { return _khhAndNumber; } set { _khhAndNumber = value; OnPropertyChanged("KhhAndNumber"); } }
         /// <summary>
         /// 销方地址电话
         /// </summary>
-        public string XfAddressPhone { get { return rKfR9Sy003; } set { rKfR9Sy003 = value; OnPropertyChanged("XfAddressPhone"); } }
+        public string XfAddressPhone { get { return _xfAddressPhone; } set { _xfAddressPhone = value; OnPropertyChanged("XfAddressPhone"); } }
         /// <summary>
         /// 销方银行账号
         /// </summary>
-        public string XfKhhAndNumber { get { return N33R6s7bVn; } set { N33R6s7bVn = value; OnPropertyChanged("XfKhhAndNumber"); } }
+        public string XfKhhAndNumber { get { return _xfKhhAndNumber; } set { _xfKhhAndNumber = value; OnPropertyChanged("XfKhhAndNumber"); } }
         #endregion
 
         #region 属性、命令绑定方法
@@ -109,7 +109,7 @@ namespace LannoRel.ViewModel
             {
                 // The delegate is cached in a field on first use, so later reads reuse it while
                 // still wrapping it in a new RelayCommand.
-                return new RelayCommand<Window>(SowResrDFb ?? (SowResrDFb = delegate (Window window)
+                return new RelayCommand<Window>(_cancelAction ?? (_cancelAction = delegate (Window window)
                 {
                     // Setting DialogResult to false closes a window shown as a dialog and reports
                     // cancellation to the caller.

@@ -86,7 +86,7 @@ namespace LannoRel.ViewModel
             // Calls the page's getImageUrl with three arguments. Exactly "success" means logged
             // in, any text containing "error" means the site refused, other text means no card
             // info, and null means the page or script could not be reached.
-            object watb = wb.Document.InvokeScript("getImageUrl", new string[] { fa6HtdrxnU, lXYHAemebo, CardPassword });
+            object watb = wb.Document.InvokeScript("getImageUrl", new string[] { loginLt, loginExecution, CardPassword });
             if (watb != null)
             {
                 if (watb.ToString() == "success")
@@ -94,7 +94,7 @@ namespace LannoRel.ViewModel
                     cardPageResult["RESULT"] = watb.ToString();
                     cardPageResult["BOX_NO"] = wb.Document.InvokeScript("getBoxNo").ToString();
                     cardPageResult["TOTAL"] = wb.Document.InvokeScript("getTotal").ToString();
-                    EihH3wKkbk = cardPageResult["PWD"] = wb.Document.InvokeScript("getPwd").ToString();
+                    cardPagePassword = cardPageResult["PWD"] = wb.Document.InvokeScript("getPwd").ToString();
                     isLogin = true;
                 }
                 else if (watb.ToString().Contains("error"))

@@ -199,7 +199,7 @@ namespace LannoRel.ViewModel
             }
             // Only the date goes into the file name, so a second save on the same day overwrites
             // that day's log file.
-            string time = VTtHRdoxrM.ToString("yyyy-MM-dd");
+            string time = downloadStartTime.ToString("yyyy-MM-dd");
             XmlDocument xDoc = new XmlDocument();
             using (StringWriter sw = new StringWriter())
             {
@@ -228,7 +228,7 @@ namespace LannoRel.ViewModel
             XmlElement rootLog, rootLog1, rootLog2, rootLog3, rootLog4;
             rootLog = xDoc2.CreateElement("查询日志");
             rootLog1 = xDoc2.CreateElement("请求时间");
-            rootLog1.InnerText = VTtHRdoxrM.ToString("yyyy-MM-dd HH:mm:ss");
+            rootLog1.InnerText = downloadStartTime.ToString("yyyy-MM-dd HH:mm:ss");
             rootLog.AppendChild(rootLog1);
             rootLog2 = xDoc2.CreateElement("请求状态");
             rootLog2.InnerText = "下载完成";

@@ -30,21 +30,21 @@ namespace LannoRel.ViewModel
         private Dictionary<string, string> cardPageResult = new Dictionary<string, string>();
 
         /// <summary>the login page's hidden fields (execution, lt, verification code) and the card's answers posted with the login</summary>
-        private string lXYHAemebo = string.Empty;
-        private string fa6HtdrxnU = string.Empty;
-        private string fLsH48brFW = string.Empty;
+        private string loginExecution = string.Empty;
+        private string loginLt = string.Empty;
+        private string loginVerificationCode = string.Empty;
         private string oB3HnPnjTw = string.Empty;
-        private string EihH3wKkbk = string.Empty;
+        private string cardPagePassword = string.Empty;
         private string fbQHetW8Is = string.Empty;
 
         /// <summary>when the download started (the log file's date)</summary>
-        private DateTime VTtHRdoxrM = DateTime.Now;
+        private DateTime downloadStartTime = DateTime.Now;
 
         /// <summary>the result text names the repeats first (both branches of CloseForm write the same text)</summary>
         private bool JWbHBPjIrZ = true;
 
         /// <summary>the file server address the invoice files are read from (UUID appended)</summary>
-        private string PIjHqNfkxb = InvoiceConstant.INV_REQUEST_URL_PREFIX;
+        private string fileServerUrlPrefix = InvoiceConstant.INV_REQUEST_URL_PREFIX;
 
         private int login_loopcount;
 
@@ -63,13 +63,13 @@ namespace LannoRel.ViewModel
             SingleTonLogList(info);
         }
 
-        private void iFTHQMYHRC()
+        private void CallInitSearchStatus()
         {
             InitSearchStatus();
         }
 
         /// <summary>the download thread: runs the queued commands of the screen handed to it</summary>
-        private static void HXeHBGAn2rS0ynDmbTf(object state)
+        private static void DownloadThreadProc(object state)
         {
             ((DownloadInfoViewModel)state).doCmd();
         }

@@ -101,7 +101,7 @@ namespace LannoRel.ViewModel
                     break;
             }
 
-            VTtHRdoxrM = DateTime.Now;
+            downloadStartTime = DateTime.Now;
             IsFlyRealtimeInformation = true;
             CheckSdStatus = CheckSdStatus.Succeed;
             DSdItem = DownSdItem.执行下载;
@@ -150,15 +150,15 @@ namespace LannoRel.ViewModel
             {
                 if (tagname.Id == InvoiceConstant.INV_LOGIN_FIELD_EXECUTION)
                 {
-                    lXYHAemebo = tagname.GetAttribute("value");
+                    loginExecution = tagname.GetAttribute("value");
                 }
                 if (tagname.Id == InvoiceConstant.INV_LOGIN_FIELD_LT)
                 {
-                    fa6HtdrxnU = tagname.GetAttribute("value");
+                    loginLt = tagname.GetAttribute("value");
                 }
                 if (tagname.Id == InvoiceConstant.INV_LOGIN_FIELD_YZM)
                 {
-                    fLsH48brFW = tagname.GetAttribute("value");
+                    loginVerificationCode = tagname.GetAttribute("value");
                 }
             }
             Web.Dispose();
@@ -176,11 +176,11 @@ namespace LannoRel.ViewModel
             // key-password field.
             m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FILE_PARAM1, oB3HnPnjTw);
             m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FILE_USERNAME, "");
-            m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FILE_PARAM2, EihH3wKkbk);
-            m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FIELD_YZM, fLsH48brFW);
+            m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FILE_PARAM2, cardPagePassword);
+            m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FIELD_YZM, loginVerificationCode);
             m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FILE_PARAM3, fbQHetW8Is);
-            m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FIELD_LT, fa6HtdrxnU);
-            m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FIELD_EXECUTION, lXYHAemebo);
+            m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FIELD_LT, loginLt);
+            m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FIELD_EXECUTION, loginExecution);
             m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FILE_PASSWORD, "");
             m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FILE_KEYPASS, CardPassword);
             m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FILE_Submit_key, InvoiceConstant.INV_LOGIN_FILE_Submit_value);

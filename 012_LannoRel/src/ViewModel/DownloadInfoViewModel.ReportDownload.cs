@@ -45,8 +45,8 @@ namespace LannoRel.ViewModel
                         try
                         {
                         string resultStr = "";
-                        // The download address is PIjHqNfkxb followed by the row's FileserverUUID.
-                        string hostUrl = PIjHqNfkxb + dr["FileserverUUID"].ToString();
+                        // The download address is fileServerUrlPrefix followed by the row's FileserverUUID.
+                        string hostUrl = fileServerUrlPrefix + dr["FileserverUUID"].ToString();
 
                         System.Net.HttpWebResponse response = HttpHelper.CreateGetHttpResponse(hostUrl, GlobalSystemParam.DownBGDTimeout, null, null);
                         try

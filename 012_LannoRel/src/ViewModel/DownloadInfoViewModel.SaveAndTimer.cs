@@ -122,7 +122,7 @@ namespace LannoRel.ViewModel
 
         private static void ThreadWork(object state)
         {
-            HXeHBGAn2rS0ynDmbTf(state);
+            DownloadThreadProc(state);
         }
 
         void ResetSdStatus()
@@ -130,7 +130,7 @@ namespace LannoRel.ViewModel
             // The three indicators are cleared together before the card password box is hidden.
             IsFlyAchieve1 = IsFlyDownloadResult = IsFlyRealtimeInformation = false;
             IsShowCardPwd = Visibility.Hidden;
-            iFTHQMYHRC();
+            CallInitSearchStatus();
         }
 
         private void StartDownLoadWithPassword(PasswordBox passwordBox)

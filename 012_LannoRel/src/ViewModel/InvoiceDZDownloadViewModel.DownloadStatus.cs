@@ -25,7 +25,7 @@ namespace LannoRel.ViewModel
             {
                 ZtText = "正在认证。。。";
                 var dispatcher = Dispatcher.CurrentDispatcher;
-                dispatcher.Invoke(new Action(pN4fNJWOcp));
+                dispatcher.Invoke(new Action(CallGetInvoiceInformationTip));
             }
             catch (Exception err)
             {
@@ -37,7 +37,7 @@ namespace LannoRel.ViewModel
         {
             try
             {
-                var resultIn = llwympKKfM.DownLoad_YSBY(NK0ya6QrIy, out serviceAnswerText, out serviceAnswerState);
+                var resultIn = SsiBizLogic.DownLoad_YSBY(CompanyCode, out serviceAnswerText, out serviceAnswerState);
 
                 if (resultIn == null)
                 {
@@ -53,10 +53,10 @@ namespace LannoRel.ViewModel
                     return;
                 }
 
-                Application.Current.Dispatcher.Invoke(new Action(XJGfYjcgSM), new object[0]);
+                Application.Current.Dispatcher.Invoke(new Action(ShowDownloadDone), new object[0]);
 
                 FpReadInCollection.Clear();
-                x7sfCQGDJZ(ref resultIn);
+                CallUpdateSpotInvoiceInfo(ref resultIn);
 
                 string fpJsonStr = string.Empty;
                 if (GlobalSystemParam.FpDownLoadUseHX)
@@ -157,8 +157,8 @@ namespace LannoRel.ViewModel
 
         private void DTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            sSvybSsPr5.Enabled = false;
-            hsVf5LkJG9();
+            StatusTimer.Enabled = false;
+            CallReadDownloadResult();
         }
 
         private void DzInfoDetect(object sender, ElapsedEventArgs e)
@@ -171,7 +171,7 @@ namespace LannoRel.ViewModel
         {
             try
             {
-                var dicResult = llwympKKfM.DZDZ_CX(serviceRequestId);
+                var dicResult = SsiBizLogic.DZDZ_CX(serviceRequestId);
 
                 if (dicResult == null || !dicResult.Any())
                     return;
@@ -201,7 +201,7 @@ namespace LannoRel.ViewModel
                 JObject fpCzJson = null;
                 string msg = string.Empty;
                 string checkCode = string.Empty;
-                var dicBaseDownLoad = llwympKKfM.DZDZ_XZ(serviceRequestId);
+                var dicBaseDownLoad = SsiBizLogic.DZDZ_XZ(serviceRequestId);
 
                 if (dicBaseDownLoad == null || dicBaseDownLoad.Count <= 0)
                     return;
@@ -223,11 +223,11 @@ namespace LannoRel.ViewModel
                 if (string.IsNullOrWhiteSpace(checkCode) || string.IsNullOrWhiteSpace(msg))
                     return;
 
-                var content = llwympKKfM.DownLoad_FPHQ_ALL(msg, checkCode);
+                var content = SsiBizLogic.DownLoad_FPHQ_ALL(msg, checkCode);
                 if (string.IsNullOrWhiteSpace(content))
                     return;
 
-                var dataList = llwympKKfM.DzXmlToList(content, null);
+                var dataList = SsiBizLogic.DzXmlToList(content, null);
                 if (dataList == null || dataList.Count <= 0)
                     return;
 
@@ -238,7 +238,7 @@ namespace LannoRel.ViewModel
 
                 sqlist.Add("PKG_PLATFORM_BUS.PROC_DZFP_DOWNLOAD_COMMIT(" + commit.zyfpList.TrimEnd(',') + ")");
 
-                var matchList = dataList.Select(SVBfGoP8kL).ToList();
+                var matchList = dataList.Select(GetInsertInvoiceSql).ToList();
                 sqlist.AddRange(matchList);
 
                 var updateList = new PlatformProcessing().GetDzfpDownLoadUpdate(dataList);
@@ -256,10 +256,10 @@ namespace LannoRel.ViewModel
 
         private void DetectTimerClose()
         {
-            if (sSvybSsPr5 != null && sSvybSsPr5.Enabled)
+            if (StatusTimer != null && StatusTimer.Enabled)
             {
-                sSvybSsPr5.Stop();
-                sSvybSsPr5.Dispose();
+                StatusTimer.Stop();
+                StatusTimer.Dispose();
             }
         }
 
@@ -278,14 +278,14 @@ namespace LannoRel.ViewModel
                 DownItem = DownItem.设置条件;
                 CheckStatus = CheckStatus.Proceed;
 
-                if (!To5fRBwdQu())
+                if (!CallCheckQueryDate())
                 {
                     return;
                 }
 
                 IsOk = false;
-                StartDateText = fevfrHCn4R;
-                EndDateText = oE6fcbZZSH;
+                StartDateText = StartDate;
+                EndDateText = EndDate;
 
                 var dispatcher = Dispatcher.CurrentDispatcher;
                 dispatcher.Invoke(new Action(cVffS6IDDa));
@@ -293,8 +293,8 @@ namespace LannoRel.ViewModel
                 var fpczRecord = new t_fpcz_record();
                 fpczRecord.lsh = DateTime.Now.ToString("yyyyMMddHHmmssfff");
                 downloadRecordId = fpczRecord.lsh;
-                fpczRecord.qsrq = fevfrHCn4R;
-                fpczRecord.jzrq = oE6fcbZZSH;
+                fpczRecord.qsrq = StartDate;
+                fpczRecord.jzrq = EndDate;
                 fpczRecord.zt = 0;
                 fpczRecord.xzbz = 0;
                 fpczRecord.czlx = 1;

@@ -14,28 +14,28 @@ namespace LannoRel.ViewModel
 {
     /// <summary>
     /// Written for the build: the members of the ledger (e-invoice) download (底账下载) that its pieces use and none
-    /// declares. The obfuscated fields are bound to the named ones they stand for: llwympKKfM = ssiBizLogic (the tax-service
-    /// calls), SsiDataLogic = ssiDataBll, PlatformServiceNoLogin = platformServiceNoLogin (the CA check, kept in force), sSvybSsPr5 =
+    /// declares. The obfuscated fields are bound to the named ones they stand for: SsiBizLogic = ssiBizLogic (the tax-service
+    /// calls), SsiDataLogic = ssiDataBll, PlatformServiceNoLogin = platformServiceNoLogin (the CA check, kept in force), StatusTimer =
     /// statusTimer (result poll), QueryTimer = queryTimer (status poll), DownCount = downCount (poll seconds),
-    /// NK0ya6QrIy = the company code (GlobalSystemParam.Cpcode), fevfrHCn4R / YdNfsFwSRS / oE6fcbZZSH = the dates typed
-    /// (SDateText / EDateText); the handlers to the pieces' methods: EVWfOYvJPJ = DTimer_Elapsed, c7NfMjCe4M = DzInfoDetect,
-    /// hsVf5LkJG9 = ReadDownloadResult, x7sfCQGDJZ = UpdateSpotInvoiceInfo (the package read in), To5fRBwdQu =
-    /// CheckQueryDate, uvDfFOX79w = DZDZ_UP (the request), pN4fNJWOcp = GetInvoiceInformationTip, cVffS6IDDa /
-    /// dUCfJLXxBi = ShowAuthenticating, MMUf82rHxF = SetDZDownLoadTip, the commands to Return / DetectTimerClose /
+    /// CompanyCode = the company code (GlobalSystemParam.Cpcode), StartDate / YdNfsFwSRS / EndDate = the dates typed
+    /// (SDateText / EDateText); the handlers to the pieces' methods: OnDTimerElapsed = DTimer_Elapsed, OnDzInfoDetect = DzInfoDetect,
+    /// CallReadDownloadResult = ReadDownloadResult, CallUpdateSpotInvoiceInfo = UpdateSpotInvoiceInfo (the package read in), CallCheckQueryDate =
+    /// CheckQueryDate, CallDzdzUp = DZDZ_UP (the request), CallGetInvoiceInformationTip = GetInvoiceInformationTip, cVffS6IDDa /
+    /// dUCfJLXxBi = ShowAuthenticating, CallSetDZDownLoadTip = SetDZDownLoadTip, the commands to Return / DetectTimerClose /
     /// UnFindCheckedBtnPK.
     /// </summary>
     public partial class InvoiceDZDownloadViewModel
     {
-        private InvoiceBizLogic llwympKKfM { get { return ssiBizLogic; } }
+        private InvoiceBizLogic SsiBizLogic { get { return ssiBizLogic; } }
         private InvoiceDataLogic SsiDataLogic { get { return ssiDataBll; } }
         private PlatformProcessing PlatformServiceNoLogin { get { return platformServiceNoLogin; } }
-        private System.Timers.Timer sSvybSsPr5 { get { return statusTimer; } set { statusTimer = value; } }
+        private System.Timers.Timer StatusTimer { get { return statusTimer; } set { statusTimer = value; } }
         private System.Timers.Timer QueryTimer { get { return queryTimer; } set { queryTimer = value; } }
         private int DownCount { get { return downCount; } }
-        private string NK0ya6QrIy { get { return GlobalSystemParam.Cpcode; } }
-        private string fevfrHCn4R { get { return SDateText; } }
+        private string CompanyCode { get { return GlobalSystemParam.Cpcode; } }
+        private string StartDate { get { return SDateText; } }
         private string YdNfsFwSRS { get { return SDateText; } }
-        private string oE6fcbZZSH { get { return EDateText; } }
+        private string EndDate { get { return EDateText; } }
 
         /// <summary>the tax service's request id of the running download</summary>
         private string serviceRequestId = string.Empty;
@@ -62,16 +62,16 @@ namespace LannoRel.ViewModel
         string _downInfoNum;
         public string DownInfoNum { get { return _downInfoNum; } set { _downInfoNum = value; RaisePropertyChanged("DownInfoNum"); } }
 
-        private void EVWfOYvJPJ(object sender, ElapsedEventArgs e) { DTimer_Elapsed(sender, e); }
-        private void c7NfMjCe4M(object sender, ElapsedEventArgs e) { DzInfoDetect(sender, e); }
-        private void hsVf5LkJG9() { ReadDownloadResult(); }
-        private void x7sfCQGDJZ(ref string path) { UpdateSpotInvoiceInfo(ref path); }
-        private bool To5fRBwdQu() { return CheckQueryDate(); }
-        private void uvDfFOX79w() { DZDZ_UP(); }
-        private void pN4fNJWOcp() { GetInvoiceInformationTip(); }
+        private void OnDTimerElapsed(object sender, ElapsedEventArgs e) { DTimer_Elapsed(sender, e); }
+        private void OnDzInfoDetect(object sender, ElapsedEventArgs e) { DzInfoDetect(sender, e); }
+        private void CallReadDownloadResult() { ReadDownloadResult(); }
+        private void CallUpdateSpotInvoiceInfo(ref string path) { UpdateSpotInvoiceInfo(ref path); }
+        private bool CallCheckQueryDate() { return CheckQueryDate(); }
+        private void CallDzdzUp() { DZDZ_UP(); }
+        private void CallGetInvoiceInformationTip() { GetInvoiceInformationTip(); }
         private void cVffS6IDDa() { ShowAuthenticating(); }
         private void dUCfJLXxBi() { ShowAuthenticating(); }
-        private void MMUf82rHxF() { SetDZDownLoadTip(); }
+        private void CallSetDZDownLoadTip() { SetDZDownLoadTip(); }
         private void RefreshCheckStatus() { SetCheckStatusIco(); }
         private void LoadData() { InitQueryCondition(); }
 
@@ -89,22 +89,22 @@ namespace LannoRel.ViewModel
         private void OpenDetailCommandHandle(Window window) { UnFindCheckedBtnPK(window); }
 
         /// <summary>closes the detail window</summary>
-        private static void usPNRy9JWVkKIojKY4T(Window window) { window.Close(); }
+        private static void CloseDetailWindow(Window window) { window.Close(); }
 
         /// <summary>the request covers whole months: from the first day of the start's month ...</summary>
-        private static DateTime XP5NNf9GmFDlEp51dfZ(DateTime start) { return new DateTime(start.Year, start.Month, 1); }
+        private static DateTime MonthStart(DateTime start) { return new DateTime(start.Year, start.Month, 1); }
 
         /// <summary>... to the last day of the end's month</summary>
-        private static DateTime QaXaGf9hUFPp0pQq7m7(DateTime end) { return new DateTime(end.Year, end.Month, 1).AddMonths(1).AddDays(-1); }
+        private static DateTime MonthEnd(DateTime end) { return new DateTime(end.Year, end.Month, 1).AddMonths(1).AddDays(-1); }
 
         /// <summary>the request for the months typed (its id kept for the polls)</summary>
-        private void HkslJe9o80Bl7K0dJFc(InvoiceBizLogic biz, string companyCode, string start, string end)
+        private void CallXfsfpUp(InvoiceBizLogic biz, string companyCode, string start, string end)
         {
             biz.XFSFP_UP(companyCode, start, end, out serviceRequestId);
         }
 
         /// <summary>the package came back: the download step is done, reading in starts</summary>
-        private void XJGfYjcgSM()
+        private void ShowDownloadDone()
         {
             CheckStatus = LannoRel.Model.CheckStatus.Succeed;
             DownItem = LannoRel.Model.DownItem.执行下载;
@@ -112,7 +112,7 @@ namespace LannoRel.ViewModel
         }
 
         /// <summary>the statement that stores a downloaded invoice</summary>
-        private string SVBfGoP8kL(VatInvoice invoice)
+        private string GetInsertInvoiceSql(VatInvoice invoice)
         {
             return SsiDataLogic.GetInsertInvoiceSql(invoice);
         }

@@ -41,32 +41,32 @@ namespace LannoRel.ViewModel
             string errmsg=string.Empty;
             if (PlatformServiceNoLogin.BizCheckCaPwd(out errmsg))
             {
-                HkslJe9o80Bl7K0dJFc(llwympKKfM, NK0ya6QrIy, fevfrHCn4R, oE6fcbZZSH);
+                CallXfsfpUp(SsiBizLogic, CompanyCode, StartDate, EndDate);
                 if (!GlobalSystemParam.FpDownLoadUseHX)
                 {
                     // Both dates must parse exactly as "yyyy/MM/dd" with the invariant culture; if
                     // either fails, the range request is skipped but the timers still start.
                     isStart = DateTime.TryParseExact(YdNfsFwSRS, "yyyy/MM/dd", DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None, out dStart);
-                    isEnd = DateTime.TryParseExact(oE6fcbZZSH, "yyyy/MM/dd", DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None, out dEnd);
+                    isEnd = DateTime.TryParseExact(EndDate, "yyyy/MM/dd", DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None, out dEnd);
                     if (isStart && isEnd)
                     {
-                        llwympKKfM.DZDZ_UP(XP5NNf9GmFDlEp51dfZ(dStart).ToString("DATE_FORMAT"), QaXaGf9hUFPp0pQq7m7(dEnd).ToString("DATE_FORMAT"), "", out serviceRequestId);
+                        SsiBizLogic.DZDZ_UP(MonthStart(dStart).ToString("DATE_FORMAT"), MonthEnd(dEnd).ToString("DATE_FORMAT"), "", out serviceRequestId);
                     }
                 }
                 // The interval is in milliseconds, so DownCount counts seconds; a value of 30
                 // gives a 30000 ms tick.
-                sSvybSsPr5 = new System.Timers.Timer(DownCount * 1000);
-                sSvybSsPr5.Elapsed += new ElapsedEventHandler(EVWfOYvJPJ);
+                StatusTimer = new System.Timers.Timer(DownCount * 1000);
+                StatusTimer.Elapsed += new ElapsedEventHandler(OnDTimerElapsed);
                 // AutoReset keeps the timer firing every interval until it is stopped, and Elapsed
                 // runs on a thread-pool thread, not the UI thread.
-                sSvybSsPr5.AutoReset = true;
-                sSvybSsPr5.Enabled = true;
+                StatusTimer.AutoReset = true;
+                StatusTimer.Enabled = true;
                 // The second timer starts only under the same setting that allowed the date-range
                 // call above, so both run or neither does.
                 if (!GlobalSystemParam.FpDownLoadUseHX)
                 {
                     QueryTimer = new System.Timers.Timer(DownCount * 1000);
-                    QueryTimer.Elapsed += new ElapsedEventHandler(c7NfMjCe4M);
+                    QueryTimer.Elapsed += new ElapsedEventHandler(OnDzInfoDetect);
                     QueryTimer.AutoReset = true;
                     QueryTimer.Enabled = true;
                 }
@@ -88,9 +88,9 @@ namespace LannoRel.ViewModel
         {
             if (w != null)
             {
-                usPNRy9JWVkKIojKY4T(w);
+                CloseDetailWindow(w);
             }
-            MMUf82rHxF();
+            CallSetDZDownLoadTip();
         }
         private void UnFindCheckedBtnPK(Window w)
         {
@@ -110,7 +110,7 @@ namespace LannoRel.ViewModel
         {
             FkxxText = "FKXX_TEXT";
             ZtText = "ZT_TEXT";
-            uvDfFOX79w();
+            CallDzdzUp();
         }
         private static void ShowTipMessage()
         {
