@@ -198,7 +198,7 @@ namespace LannoRel.Tests
             // lacks), with the fields the import reads set as the constructor and the hub set them
             var import = (InvoiceImportViewModel)FormatterServices.GetUninitializedObject(typeof(InvoiceImportViewModel));
             var fields = new Dictionary<string, object> { { "_invoiceDataLogic", new InvoiceDataLogic() }, { "_invoiceBizLogic", new InvoiceBizLogic() },
-                { "stringBuilder", new StringBuilder() }, { "fh3aDymGVW", new List<string>() }, { "_importDataErrowString", "" } };
+                { "stringBuilder", new StringBuilder() }, { "_duplicateCheckNumbers", new List<string>() }, { "_importDataErrowString", "" } };
             foreach (var f in fields)
             {
                 typeof(InvoiceImportViewModel).GetField(f.Key, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(import, f.Value);

@@ -43,7 +43,7 @@ namespace LannoRel.Tests
         private static void ReadIn(string file)
         {
             var vm = (InvoiceImportViewModel)FormatterServices.GetUninitializedObject(typeof(InvoiceImportViewModel));
-            var fields = new Dictionary<string, object> { { "ocQPf4a6mL", file }, { "_invoiceBizLogic", new InvoiceBizLogic() }, { "overwriteRepeat", true },
+            var fields = new Dictionary<string, object> { { "_workingFilePath", file }, { "_invoiceBizLogic", new InvoiceBizLogic() }, { "overwriteRepeat", true },
                 { "_importDataList", new List<VatInvoice>() }, { "_importDataCollections", new ObservableCollection<VatInvoice>() }, { "invoiceKeys", new List<string>() } };
             foreach (var f in fields)
             {

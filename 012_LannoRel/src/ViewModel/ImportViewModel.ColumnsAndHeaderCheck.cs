@@ -132,33 +132,33 @@ namespace LannoRel.ViewModel
         private void _backgroundWorker_DoWork()
         {
             // Skips a new import while the worker is still running.
-            if (gNBAjRItt9 != null && gNBAjRItt9.IsBusy)
+            if (BarInitWorker != null && BarInitWorker.IsBusy)
             {
                 return;
             }
-            if (string.IsNullOrEmpty(wEBACLiMAt))
+            if (string.IsNullOrEmpty(ImportFilePath))
             {
                 return;
             }
             this.ErrowDetailVisibility = Visibility.Collapsed;
             // Clears state from the previous import before this one starts.
             L7IA91423s = false;
-            B8DAKbs2xZ.Clear();
-            njoA8ETvow.Clear();
-            ibYAMrXucM = "";
-            uTCAltEviw = "";
-            DataImportPathSheet = wEBACLiMAt;
-            eyYAXwQbNM = nEiAZDj061 = 0;
+            ReadInInvoiceList.Clear();
+            RepeatInvoiceCollection.Clear();
+            _unzipFileName = "";
+            _unzipFolder = "";
+            DataImportPathSheet = ImportFilePath;
+            ImportRowCount = OtherRowCount = 0;
             try
             {
-                if (wEBACLiMAt.Substring(wEBACLiMAt.LastIndexOf(".", StringComparison.Ordinal)).ToLower().Equals(".blink"))
+                if (ImportFilePath.Substring(ImportFilePath.LastIndexOf(".", StringComparison.Ordinal)).ToLower().Equals(".blink"))
                 {
-                    uTCAltEviw = GetBlinkPath.It.GetInModelPath();
+                    _unzipFolder = GetBlinkPath.It.GetInModelPath();
                     try
                     {
                         // Only the first extracted entry is used; any failure, including an empty
                         // result, is reported as the source file missing.
-                        ibYAMrXucM = ETRIMP_Common.FolderZip.unZipFile(DataImportPathSheet, uTCAltEviw, false)[0];
+                        _unzipFileName = ETRIMP_Common.FolderZip.unZipFile(DataImportPathSheet, _unzipFolder, false)[0];
                     }
                     catch (Exception)
                     {
@@ -166,17 +166,17 @@ namespace LannoRel.ViewModel
                         return;
                     }
                     // Joins with "\\" instead of Path.Combine.
-                    DataImportPathSheet = uTCAltEviw + "\\" + ibYAMrXucM;
+                    DataImportPathSheet = _unzipFolder + "\\" + _unzipFileName;
                 }
                 else
                 {
                     // Copies into the working folder under the same file name, overwriting any
                     // earlier copy.
-                    DataImportPathSheet = System.IO.Path.Combine(GetBlinkPath.It.GetInModelPath(), wEBACLiMAt.Substring(wEBACLiMAt.LastIndexOf("\\", StringComparison.Ordinal) + 1));
-                    System.IO.File.Copy(wEBACLiMAt, DataImportPathSheet, true);
+                    DataImportPathSheet = System.IO.Path.Combine(GetBlinkPath.It.GetInModelPath(), ImportFilePath.Substring(ImportFilePath.LastIndexOf("\\", StringComparison.Ordinal) + 1));
+                    System.IO.File.Copy(ImportFilePath, DataImportPathSheet, true);
                 }
 
-                gNBAjRItt9.RunWorkerAsync();//启动另外线程
+                BarInitWorker.RunWorkerAsync();//启动另外线程
             }
             catch (Exception exc)
             {

@@ -129,7 +129,7 @@ namespace LannoRel.ViewModel
                 if (openFileDialog.FilterIndex == 1)
                 {
                     string[] files = openFileDialog.FileNames;
-                    mCYAW6LqqS = true;
+                    _firstFilterChosen = true;
                     // Multiselect is false, so FileNames holds at most one entry and this message
                     // is not reached from this dialog.
                     if (files.Count() > 1)
@@ -143,7 +143,7 @@ namespace LannoRel.ViewModel
                 }
                 else
                 {
-                    mCYAW6LqqS = false;
+                    _firstFilterChosen = false;
                 }
 
                 // The full path: the import (.ColumnsAndHeaderCheck) copies the file from it and reads it.
@@ -173,14 +173,14 @@ namespace LannoRel.ViewModel
         {
             // The extension is taken from the last dot and lowercased, so ".XLS" matches ".xls". A
             // name with no dot makes LastIndexOf return -1 and Substring throw.
-            string extension = wEBACLiMAt.Substring(wEBACLiMAt.LastIndexOf(".", StringComparison.Ordinal)).ToLower();
+            string extension = ImportFilePath.Substring(ImportFilePath.LastIndexOf(".", StringComparison.Ordinal)).ToLower();
             if (extension == ".xls")
             {
                 // For ".xls" the target is built from a folder and a file name and opened only
                 // when the name is not blank; ".xlsx" uses a single stored value.
-                if (ibYAMrXucM.Trim() != "")
+                if (_unzipFileName.Trim() != "")
                 {
-                    ApplicaionSetBox(uTCAltEviw + "\\" + ibYAMrXucM);
+                    ApplicaionSetBox(_unzipFolder + "\\" + _unzipFileName);
                 }
             }
             else if (extension == ".xlsx")
@@ -191,7 +191,7 @@ namespace LannoRel.ViewModel
 
         private void ClearInvoiceList()
         {
-            vOeATob5qH.Clear();
+            FpzzItems.Clear();
         }
     }
 }

@@ -30,34 +30,34 @@ namespace LannoRel.ViewModel
 
         private InvoiceDataLogic DataLogic { get { return _dataLogic; } }
 
-        private ObservableCollection<ckbgd_fpzz> vOeATob5qH { get { return _fpzzCollection; } }
+        private ObservableCollection<ckbgd_fpzz> FpzzItems { get { return _fpzzCollection; } }
 
-        private BackgroundWorker gNBAjRItt9 { get { return _barInitWorker; } }
+        private BackgroundWorker BarInitWorker { get { return _barInitWorker; } }
 
-        private List<VatInvoice> B8DAKbs2xZ { get { return _fpReadInCollection; } }
+        private List<VatInvoice> ReadInInvoiceList { get { return _fpReadInCollection; } }
 
-        private ObservableCollection<VatInvoice> njoA8ETvow { get { return _fpRepeatCollection; } }
+        private ObservableCollection<VatInvoice> RepeatInvoiceCollection { get { return _fpRepeatCollection; } }
 
-        private string wEBACLiMAt { get { return _browseDataImportPathText; } }
+        private string ImportFilePath { get { return _browseDataImportPathText; } }
 
         private string DataImportPathSheet { get { return _dataImportPathSheet; } set { _dataImportPathSheet = value; } }
 
-        private int eyYAXwQbNM { get { return _importRowCount; } set { _importRowCount = value; } }
+        private int ImportRowCount { get { return _importRowCount; } set { _importRowCount = value; } }
 
-        private int nEiAZDj061 { get { return _otherRowCount; } set { _otherRowCount = value; } }
+        private int OtherRowCount { get { return _otherRowCount; } set { _otherRowCount = value; } }
 
         /// <summary>commodity codes looked up for the import (cached per code)</summary>
-        private readonly Dictionary<string, Entities.CommodityCode> FAiAQgilO9 = new Dictionary<string, Entities.CommodityCode>();
+        private readonly Dictionary<string, Entities.CommodityCode> _commodityCodeCache = new Dictionary<string, Entities.CommodityCode>();
 
         /// <summary>the import was cancelled; one file was chosen through the first filter</summary>
         private bool L7IA91423s;
 
-        private bool mCYAW6LqqS;
+        private bool _firstFilterChosen;
 
         /// <summary>the unzip folder and the file name inside it</summary>
-        private string uTCAltEviw = string.Empty;
+        private string _unzipFolder = string.Empty;
 
-        private string ibYAMrXucM = string.Empty;
+        private string _unzipFileName = string.Empty;
 
         private void errowDetailView_BackMouseClickExec()
         {
@@ -144,9 +144,9 @@ namespace LannoRel.ViewModel
             }
             try
             {
-                eyYAXwQbNM = InsertImportRows(DataLogic, ImportDataTable, _importPassColumns, tabName);
-                nEiAZDj061 = ImportDataTable.Rows.Count - eyYAXwQbNM;
-                if (nEiAZDj061 > 0)
+                ImportRowCount = InsertImportRows(DataLogic, ImportDataTable, _importPassColumns, tabName);
+                OtherRowCount = ImportDataTable.Rows.Count - ImportRowCount;
+                if (OtherRowCount > 0)
                 {
                     ErrorBuilder.Append("导入失败：" + tabName + "未写入数据");
                 }
@@ -158,7 +158,7 @@ namespace LannoRel.ViewModel
         }
 
         /// <summary>the table's rows (pass columns skipped) into tabName in one batch through 013's InsertData; how many went in
-        /// (the VAT import's fJdkwCP4Zf writes its rows through it too)</summary>
+        /// (the VAT import's InsertImportRows writes its rows through it too)</summary>
         internal static int InsertImportRows(InvoiceDataLogic store, DataTable table, List<string> passColumns, string tabName)
         {
             var rows = new Dictionary<string, Dictionary<string, object>>();

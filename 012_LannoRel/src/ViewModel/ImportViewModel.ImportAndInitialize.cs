@@ -140,19 +140,19 @@ namespace LannoRel.ViewModel
 
         /// <summary>
         /// Returns the commodity code entry with the latest BeginEffDate for cmcode, cached in
-        /// FAiAQgilO9 after the first lookup.
+        /// _commodityCodeCache after the first lookup.
         /// </summary>
         private Entities.CommodityCode Get4MatchCommodityCode(string cmcode)
         {
-            if (!FAiAQgilO9.Keys.Contains(cmcode))
+            if (!_commodityCodeCache.Keys.Contains(cmcode))
             {
                 // When no entry matches, FirstOrDefault gives null. That null is cached too, so
                 // the missing code is never looked up again.
                 Entities.CommodityCode _tmpCommodityCode = ETRIMP_Common.GlobalSystemParam.CollectionCmcodeInfo.Where(t => t.CmCode == cmcode).OrderByDescending(t => t.BeginEffDate).FirstOrDefault();
                 //添加到词典里面
-                FAiAQgilO9.Add(cmcode, _tmpCommodityCode);
+                _commodityCodeCache.Add(cmcode, _tmpCommodityCode);
             }
-            return FAiAQgilO9[cmcode];
+            return _commodityCodeCache[cmcode];
         }
     }
 }

@@ -164,13 +164,13 @@ namespace LannoRel.ViewModel
                     return;
                 }
 
-                if (vOeATob5qH.Count > 0)
+                if (FpzzItems.Count > 0)
                 {
                     // The message is sent on the UI thread, so that receivers can update bound
                     // collections.
                     Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
-                        Messenger.Default.Send<ObservableCollection<Entities.InvoiceEntities.ckbgd_fpzz>>(vOeATob5qH);
+                        Messenger.Default.Send<ObservableCollection<Entities.InvoiceEntities.ckbgd_fpzz>>(FpzzItems);
                     }), new object[] { });
                 }
 
@@ -221,7 +221,7 @@ namespace LannoRel.ViewModel
                             }
                         }
                         // The editing flyout opens only when there is at least one entry to edit.
-                        if (vOeATob5qH.Count > 0)
+                        if (FpzzItems.Count > 0)
                         {
                             IsOpenFlyFpzz = true;
                         }
@@ -229,7 +229,7 @@ namespace LannoRel.ViewModel
                 }
 
                 // At least one blank entry is always provided, so the editor never starts empty.
-                if (vOeATob5qH.Count < 1)
+                if (FpzzItems.Count < 1)
                 {
                     AddFpzz();
                 }

@@ -26,14 +26,14 @@ namespace LannoRel.ViewModel
                 // the method returns at the empty check below.
                 if (GlobalSystemParam.InvoiceDWType == CommonEnum.InvoiceDownLoadSource.Netinv)
                 {
-                    result = BizLogic.Fp_Sel(F7630DBWAe);
+                    result = BizLogic.Fp_Sel(CompanyCode);
                 }
                 else if (GlobalSystemParam.InvoiceDWType == CommonEnum.InvoiceDownLoadSource.ZZS)
                 {
-                    result = BizLogic.XFSFP_CX(HOr353BPBV);
+                    result = BizLogic.XFSFP_CX(serviceRequestId);
                 }
 
-                // A null or empty result means there is nothing to act on, and sIr3RZk1LM is left
+                // A null or empty result means there is nothing to act on, and BookingTimer is left
                 // unchanged.
                 if (result == null)
                 {
@@ -46,14 +46,14 @@ namespace LannoRel.ViewModel
                 }
 
                 // Only the key of the first entry decides the branch: "-1" books, "1" shows the
-                // result, and any other key re-enables sIr3RZk1LM.
+                // result, and any other key re-enables BookingTimer.
                 if ("-1".Equals(result.First().Key))
                 {
                     PrepareBooking();
                     if (ConfirmBooking())
                     {
-                        // sIr3RZk1LM is disabled before the record is built and booked.
-                        this.sIr3RZk1LM.Enabled = false;
+                        // BookingTimer is disabled before the record is built and booked.
+                        this.BookingTimer.Enabled = false;
                         resultinfo = new t_fpcz_record();
                         resultinfo.OP = downloadRecordId;
                         resultinfo.State = 1;
@@ -76,7 +76,7 @@ namespace LannoRel.ViewModel
                 }
                 else
                 {
-                    this.sIr3RZk1LM.Enabled = true;
+                    this.BookingTimer.Enabled = true;
                 }
             }
             catch (Exception ex)

@@ -24,7 +24,7 @@ namespace LannoRel.ViewModel
             try
             {
                 ZtText = "开始下载！";
-                Task.Factory.StartNew(new Action(NPrewR00Mo));
+                Task.Factory.StartNew(new Action(CallInitializeInvoiceTypeDatasource));
             }
             catch (Exception ex)
             {
@@ -49,7 +49,7 @@ namespace LannoRel.ViewModel
                switch (GlobalSystemParam.InvoiceDWType)
                {
                    case ETRIMP_Common.CommonEnum.InvoiceDownLoadSource.电子发票服务平台:
-                       xmlResult = BizLogic.DownLoad_YSBY(F7630DBWAe, out serviceAnswerText, out serviceAnswerState);
+                       xmlResult = BizLogic.DownLoad_YSBY(CompanyCode, out serviceAnswerText, out serviceAnswerState);
                        break;
                    case ETRIMP_Common.CommonEnum.InvoiceDownLoadSource.国家税务总局密钥服务:
                        xmlResult = XFSFP_XZ();
@@ -69,12 +69,12 @@ namespace LannoRel.ViewModel
                    ResultPic = Visibility.Collapsed;
                    return;
                }
-               Application.Current.Dispatcher.Invoke(new Action(U1revpaKVk), new object[0]);
+               Application.Current.Dispatcher.Invoke(new Action(ShowDownloadDone), new object[0]);
 
                switch (GlobalSystemParam.InvoiceDWType)
                {
                    case ETRIMP_Common.CommonEnum.InvoiceDownLoadSource.电子发票服务平台:
-                       cfFeCkwLkZ(ref xmlResult);
+                       CallGetReadIn(ref xmlResult);
                        break;
                    case ETRIMP_Common.CommonEnum.InvoiceDownLoadSource.国家税务总局密钥服务:
                        if (!string.IsNullOrEmpty(xmlResult))
@@ -118,7 +118,7 @@ namespace LannoRel.ViewModel
                    switch (GlobalSystemParam.InvoiceDWType)
                    {
                        case ETRIMP_Common.CommonEnum.InvoiceDownLoadSource.电子发票服务平台:
-                           ZtText = String.Format("下载完成！共新下载发票总数 {0}张  合计下载发票总数 {1}张", storedEarlier == 0 ? storedThisRun.ToString() : (storedThisRun + storedEarlier).ToString(), pCj3dQufFH);
+                           ZtText = String.Format("下载完成！共新下载发票总数 {0}张  合计下载发票总数 {1}张", storedEarlier == 0 ? storedThisRun.ToString() : (storedThisRun + storedEarlier).ToString(), storedInAll);
                            break;
                        case ETRIMP_Common.CommonEnum.InvoiceDownLoadSource.国家税务总局密钥服务:
                            ZtText = String.Format("下载完成！本次发票总数 {0}张", storedThisRun);
@@ -131,7 +131,7 @@ namespace LannoRel.ViewModel
                    DownInfo = ZtText;
                    IsFlyDownloadResult = true;
                    IsFlyInfoDetect = false;
-                   if (pCj3dQufFH > 0)
+                   if (storedInAll > 0)
                    {
                        IsDisplayDetailsButton = Visibility.Visible;
                    }
@@ -180,13 +180,13 @@ namespace LannoRel.ViewModel
                 string id = string.Empty;
                 string time = string.Empty;
                 //筛选发票
-                Dictionary<string, String> lst = BizLogic.XFSFP_XZ(this.HOr353BPBV);
+                Dictionary<string, String> lst = BizLogic.XFSFP_XZ(this.serviceRequestId);
                 if (lst != null && lst.Count > 0)
                 {
                     KeyValuePair<string, string> first = lst.First();
                     if (string.Equals(first.Key, "0"))
                     {
-                        HOr353BPBV = "";
+                        serviceRequestId = "";
                         first = lst.First();
                         JArray array = JArray.Parse(first.Value);
                         if (array.Count > 0)
@@ -261,17 +261,17 @@ namespace LannoRel.ViewModel
 
         private void _timerHelper_Elapsed(object sender, ElapsedEventArgs e)
         {
-            sIr3RZk1LM.Enabled = false;
-            b2he5TL9II();
+            BookingTimer.Enabled = false;
+            CallBookingFp();
         }
 
         private void TimerCheck()
         {
-            if (sIr3RZk1LM == null) return;
-            if (sIr3RZk1LM.Enabled)
+            if (BookingTimer == null) return;
+            if (BookingTimer.Enabled)
             {
-                sIr3RZk1LM.Stop();
-                sIr3RZk1LM.Dispose();
+                BookingTimer.Stop();
+                BookingTimer.Dispose();
             }
         }
 
@@ -289,21 +289,21 @@ namespace LannoRel.ViewModel
                 SetCheckStatusIco();
                 DownItem = Model.DownItem.设置条件;
                 CheckStatus = CheckStatus.Proceed;
-                if (!hBVeRGU7WU())
+                if (!CallCheckData())
                 {
                     return;
                 }
                 IsOk = false;
                 IsRefresh = true;
-                StartDateText = YDPe2jAp1P;
-                EndDateText = Uxder6YStD;
+                StartDateText = StartDate;
+                EndDateText = EndDate;
                 Task.Factory.StartNew(new Action(OcyeLiAZqt));
 
                 Entities.InvoiceEntities.t_fpcz_record med = new Entities.InvoiceEntities.t_fpcz_record();
                 med.RECORDID = DateTime.Now.ToString("yyyyMMddHHmmss");
                 downloadRecordId = med.RECORDID;
-                med.STARTDATE = YDPe2jAp1P;
-                med.ENDDATE = Uxder6YStD;
+                med.STARTDATE = StartDate;
+                med.ENDDATE = EndDate;
                 med.ZT = 0;
                 med.DWLX = 0;
                 med.FPTYPE = 1;

@@ -15,11 +15,11 @@ namespace LannoRel.ViewModel
     /// <summary>
     /// Written for the build: the members of the invoice download (发票下载) that its pieces use and none declares.
     /// The obfuscated fields are bound to the named ones they stand for: BizLogic = _BizLogic (the tax-service
-    /// calls), NYUeYGfgFP = _platProcessor (the CA check, kept in force), DataLogic = _DataLogic, sIr3RZk1LM =
-    /// _timer (the booking poll), F7630DBWAe = the company code (GlobalSystemParam.Cpcode), YDPe2jAp1P / Uxder6YStD =
-    /// the start/end dates typed (SDateText / EDateText); the handlers to the pieces' methods: NPrewR00Mo =
-    /// InitializeInvoiceTypeDatasource (the download), OcyeLiAZqt = CheckCaAndStartPolling, hBVeRGU7WU = CheckData,
-    /// b2he5TL9II = Booking_FP (one poll), PollcpySend = _timerHelper_Elapsed, cfFeCkwLkZ = GetReadIn (the downloaded
+    /// calls), NYUeYGfgFP = _platProcessor (the CA check, kept in force), DataLogic = _DataLogic, BookingTimer =
+    /// _timer (the booking poll), CompanyCode = the company code (GlobalSystemParam.Cpcode), StartDate / EndDate =
+    /// the start/end dates typed (SDateText / EDateText); the handlers to the pieces' methods: CallInitializeInvoiceTypeDatasource =
+    /// InitializeInvoiceTypeDatasource (the download), OcyeLiAZqt = CheckCaAndStartPolling, CallCheckData = CheckData,
+    /// CallBookingFp = Booking_FP (one poll), PollcpySend = _timerHelper_Elapsed, CallGetReadIn = GetReadIn (the downloaded
     /// package read in).
     /// </summary>
     public partial class InvoiceDownloadViewModel
@@ -27,19 +27,19 @@ namespace LannoRel.ViewModel
         private InvoiceBizLogic BizLogic { get { return _BizLogic; } }
         private PlatformProcessing NYUeYGfgFP { get { return _platProcessor; } }
         private InvoiceDataLogic DataLogic { get { return _DataLogic; } }
-        private System.Timers.Timer sIr3RZk1LM { get { return _timer; } set { _timer = value; } }
-        private string F7630DBWAe { get { return GlobalSystemParam.Cpcode; } }
-        private string YDPe2jAp1P { get { return SDateText; } }
-        private string Uxder6YStD { get { return EDateText; } }
+        private System.Timers.Timer BookingTimer { get { return _timer; } set { _timer = value; } }
+        private string CompanyCode { get { return GlobalSystemParam.Cpcode; } }
+        private string StartDate { get { return SDateText; } }
+        private string EndDate { get { return EDateText; } }
 
         /// <summary>the tax service's request id of the running download</summary>
-        private string HOr353BPBV = string.Empty;
+        private string serviceRequestId = string.Empty;
         /// <summary>the download record's id (t_fpcz_record.RECORDID)</summary>
         private string downloadRecordId = string.Empty;
         /// <summary>invoices stored by this run / by an earlier part of it / in all</summary>
         private int storedThisRun;
         private int storedEarlier;
-        private int pCj3dQufFH;
+        private int storedInAll;
         /// <summary>seconds between two polls of the booking</summary>
         private int pollSeconds = 5;
         /// <summary>the tax service's answer text and state of a download</summary>
@@ -59,15 +59,15 @@ namespace LannoRel.ViewModel
         public ObservableCollection<VatInvoice> ExceptionList = new ObservableCollection<VatInvoice>();
         private ObservableCollection<VatInvoice> fpRepeatCollection { get { return FpRepeatCollection; } }
 
-        private void NPrewR00Mo() { InitializeInvoiceTypeDatasource(); }
+        private void CallInitializeInvoiceTypeDatasource() { InitializeInvoiceTypeDatasource(); }
         private void OcyeLiAZqt() { CheckCaAndStartPolling(); }
-        private bool hBVeRGU7WU() { return CheckData(); }
-        private void b2he5TL9II() { Booking_FP(); }
+        private bool CallCheckData() { return CheckData(); }
+        private void CallBookingFp() { Booking_FP(); }
         private void PollcpySend(object sender, ElapsedEventArgs e) { _timerHelper_Elapsed(sender, e); }
-        private void cfFeCkwLkZ(ref string zipPath) { GetReadIn(ref zipPath); }
+        private void CallGetReadIn(ref string zipPath) { GetReadIn(ref zipPath); }
 
         /// <summary>the package came back: the download step is done, reading in starts</summary>
-        private void U1revpaKVk()
+        private void ShowDownloadDone()
         {
             CheckStatus = LannoRel.Model.CheckStatus.Succeed;
             DownItem = LannoRel.Model.DownItem.执行下载;
@@ -153,9 +153,9 @@ namespace LannoRel.ViewModel
         /// <summary>after booking: the booking is polled again</summary>
         private void Search()
         {
-            if (sIr3RZk1LM != null)
+            if (BookingTimer != null)
             {
-                sIr3RZk1LM.Enabled = true;
+                BookingTimer.Enabled = true;
             }
         }
 

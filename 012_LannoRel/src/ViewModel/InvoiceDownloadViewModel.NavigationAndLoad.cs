@@ -73,7 +73,7 @@ namespace LannoRel.ViewModel
 
             if (GlobalSystemParam.InvoiceDWType == CommonEnum.InvoiceDownLoadSource.FPKJ)
             {
-                BizLogic.XFSFP_UP(F7630DBWAe, YDPe2jAp1P, Uxder6YStD, out HOr353BPBV);
+                BizLogic.XFSFP_UP(CompanyCode, StartDate, EndDate, out serviceRequestId);
             }
             else if (GlobalSystemParam.InvoiceDWType == CommonEnum.InvoiceDownLoadSource.WebService)
             {
@@ -81,15 +81,15 @@ namespace LannoRel.ViewModel
                 // start with a four-digit year and a two-digit month. Adding one month and
                 // subtracting one day moves to that month's last day, and the format keeps only
                 // year and month, so "202403" gives "202403".
-                string rq = Convert.ToDateTime(Uxder6YStD.Substring(0, 4) + "-" + Uxder6YStD.Substring(4, 2) + " ").AddMonths(1).AddDays(-1d).ToString("yyyyMM");
-                BizLogic.XFSFP_UP(F7630DBWAe, YDPe2jAp1P + "=", rq, out HOr353BPBV);
+                string rq = Convert.ToDateTime(EndDate.Substring(0, 4) + "-" + EndDate.Substring(4, 2) + " ").AddMonths(1).AddDays(-1d).ToString("yyyyMM");
+                BizLogic.XFSFP_UP(CompanyCode, StartDate + "=", rq, out serviceRequestId);
             }
 
             // 轮询计时器。用于设置请求频率
-            sIr3RZk1LM = new Timer(pollSeconds * 1000);
-            sIr3RZk1LM.Elapsed += new ElapsedEventHandler(PollcpySend);
-            sIr3RZk1LM.AutoReset = true;
-            sIr3RZk1LM.Enabled = true;
+            BookingTimer = new Timer(pollSeconds * 1000);
+            BookingTimer.Elapsed += new ElapsedEventHandler(PollcpySend);
+            BookingTimer.AutoReset = true;
+            BookingTimer.Enabled = true;
         }
         #endregion
 

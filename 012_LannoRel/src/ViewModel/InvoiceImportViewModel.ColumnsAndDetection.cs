@@ -194,17 +194,17 @@ namespace LannoRel.ViewModel
             IsFlyInfoDetect = true;
             try
             {
-                if (this.fh3aDymGVW.Count > 0)
+                if (this._duplicateCheckNumbers.Count > 0)
                 {
                     //超量飞票分批检测
-                    while (this.fh3aDymGVW.Count > ETRIMP_Common.GlobalSystemParam.FpInfoDetectMaxCount)
+                    while (this._duplicateCheckNumbers.Count > ETRIMP_Common.GlobalSystemParam.FpInfoDetectMaxCount)
                     {
-                        var slice_fpmsList = this.fh3aDymGVW.GetRange(0, ETRIMP_Common.GlobalSystemParam.FpInfoDetectMaxCount);
+                        var slice_fpmsList = this._duplicateCheckNumbers.GetRange(0, ETRIMP_Common.GlobalSystemParam.FpInfoDetectMaxCount);
 
-                        Dictionary<string, string> js_dic = RixaSpSFXN.FpExistQuery(slice_fpmsList);
+                        Dictionary<string, string> js_dic = BizLogic.FpExistQuery(slice_fpmsList);
                         if (js_dic.ContainsKey("ERROR"))
                         {
-                            ygdPgDojhc = js_dic["ERROR"];
+                            FailReason = js_dic["ERROR"];
                             // On a service error the loop is left with the unsent invoices still
                             // in the list; slices already stored stay in the database.
                             return;
@@ -224,15 +224,15 @@ namespace LannoRel.ViewModel
                         DataLogic.ExcuteSql(sqlList);
 
                         //检验过的数据将其移除
-                        this.fh3aDymGVW.RemoveRange(0, ETRIMP_Common.GlobalSystemParam.FpInfoDetectMaxCount);
+                        this._duplicateCheckNumbers.RemoveRange(0, ETRIMP_Common.GlobalSystemParam.FpInfoDetectMaxCount);
                     }
 
                     // The remainder is always sent, even when the loop has just emptied the list
                     // to exactly zero.
-                    var fp_dic = RixaSpSFXN.FpExistQuery(this.fh3aDymGVW);
+                    var fp_dic = BizLogic.FpExistQuery(this._duplicateCheckNumbers);
                     if (fp_dic.ContainsKey("ERROR"))
                     {
-                        ygdPgDojhc = fp_dic["ERROR"];
+                        FailReason = fp_dic["ERROR"];
                     }
                     else
                     {
@@ -257,7 +257,7 @@ namespace LannoRel.ViewModel
                 LogHelper.LogError(ex, "飞票监测异常");
                 // Any failure, including bad JSON or a database error, ends up as this status
                 // message rather than being rethrown.
-                ygdPgDojhc = "飞票检测完成，飞票检测异常。";
+                FailReason = "飞票检测完成，飞票检测异常。";
             }
         }
         /// <summary>
@@ -270,17 +270,17 @@ namespace LannoRel.ViewModel
             {
                 return;
             }
-            if (string.IsNullOrEmpty(this.kveaUj7PI4))
+            if (string.IsNullOrEmpty(this.ImportFilePath))
             {
                 return;
             }
             this.ErrowDetailVisibility = Visibility.Collapsed;
             this.ImportDataList.Clear();
             this.ImportDataCollections.Clear();
-            this.pfFPI49wCU = "";
-            this.qxuPEc99Av = "";
-            this.ocQPf4a6mL = this.kveaUj7PI4;
-            this.PI0aGN6XSJ = this.sjMa78vKnI = 0;
+            this._unzipFileName = "";
+            this._unzipFolder = "";
+            this._workingFilePath = this.ImportFilePath;
+            this._rowsRead = this._rowsRefused = 0;
             // The icons are reset to the waiting image with DownItem.空 first, which sets all three
             // images, before this run's state is set.
             CheckStatus = CheckStatus.Wait;
@@ -291,15 +291,15 @@ namespace LannoRel.ViewModel
 
             try
             {
-                if (Path.GetExtension(this.kveaUj7PI4).ToLowerInvariant() == ".zip")  //zip文件导入
+                if (Path.GetExtension(this.ImportFilePath).ToLowerInvariant() == ".zip")  //zip文件导入
                 {
-                    this.qxuPEc99Av = FileHelper.GetAvailabeImportDirectory();
+                    this._unzipFolder = FileHelper.GetAvailabeImportDirectory();
                     try
                     {
 
                         // Only the first entry returned by the unzip is imported; an empty archive
                         // throws here and is reported as an empty ZIP.
-                        this.pfFPI49wCU = FolderZip.unZipFile(this.ocQPf4a6mL, this.qxuPEc99Av, false)[0];
+                        this._unzipFileName = FolderZip.unZipFile(this._workingFilePath, this._unzipFolder, false)[0];
 
 
                     }
@@ -307,19 +307,19 @@ namespace LannoRel.ViewModel
                     {
                         LogHelper.LogError(ex, "发票导入遇到未预料的错误");
 
-                        this.yjnavxfoFR.Append("选择的ZIP文件为空");
+                        this.ErrorTextBuilder.Append("选择的ZIP文件为空");
                         return;
                     }
-                    // From here ocQPf4a6mL points at the unpacked copy, not the chosen archive.
-                    this.ocQPf4a6mL = Path.Combine(this.qxuPEc99Av, this.pfFPI49wCU);
+                    // From here _workingFilePath points at the unpacked copy, not the chosen archive.
+                    this._workingFilePath = Path.Combine(this._unzipFolder, this._unzipFileName);
 
                 }
                 else //Excel文件导入
                 {
                     // The Excel file is copied into the work folder, overwriting any file of the
                     // same name, so the worker reads the copy and not the user's file.
-                    this.ocQPf4a6mL = Path.Combine(FileHelper.GetAvailabeImportDirectory(), Path.GetFileName(this.kveaUj7PI4));
-                    File.Copy(this.kveaUj7PI4, this.ocQPf4a6mL, true);
+                    this._workingFilePath = Path.Combine(FileHelper.GetAvailabeImportDirectory(), Path.GetFileName(this.ImportFilePath));
+                    File.Copy(this.ImportFilePath, this._workingFilePath, true);
                 }
                 //开始校验
                 this.Worker.RunWorkerAsync();
@@ -328,7 +328,7 @@ namespace LannoRel.ViewModel
             {
                 LogHelper.LogError(ex, "发票导入遇到未预料的错误");
 
-                this.yjnavxfoFR.Append("导入失败：该文件已经损坏或者数据类型不匹配。");
+                this.ErrorTextBuilder.Append("导入失败：该文件已经损坏或者数据类型不匹配。");
                 IsImportSuccess = false;
             }
         }

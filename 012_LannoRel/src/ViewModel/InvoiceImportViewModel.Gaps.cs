@@ -23,63 +23,63 @@ namespace LannoRel.ViewModel
         public Dictionary<string, string> _importCnColumns = new Dictionary<string, string>();
 
         // the piece's own fields under their obfuscated names
-        private StringBuilder yjnavxfoFR { get { return stringBuilder; } }
+        private StringBuilder ErrorTextBuilder { get { return stringBuilder; } }
 
         private BackgroundWorker Worker { get { return _worker; } set { _worker = value; } }
 
-        private string kveaUj7PI4 { get { return _browseDataImportPathText; } }
+        private string ImportFilePath { get { return _browseDataImportPathText; } }
 
         private List<VatInvoice> ImportDataList { get { return _importDataList; } set { _importDataList = value; } }
 
         private System.Collections.ObjectModel.ObservableCollection<VatInvoice> ImportDataCollections { get { return _importDataCollections; } set { _importDataCollections = value; } }
 
-        private InvoiceBizLogic RixaSpSFXN { get { return _invoiceBizLogic; } }
+        private InvoiceBizLogic BizLogic { get { return _invoiceBizLogic; } }
 
         private InvoiceDataLogic DataLogic { get { return _invoiceDataLogic; } }
 
-        private string ygdPgDojhc { get { return _failReason; } set { _failReason = value; } }
+        private string FailReason { get { return _failReason; } set { _failReason = value; } }
 
         /// <summary>working copy of the chosen file, the unzip folder and the file name inside it</summary>
-        private string ocQPf4a6mL = string.Empty;
+        private string _workingFilePath = string.Empty;
 
-        private string qxuPEc99Av = string.Empty;
+        private string _unzipFolder = string.Empty;
 
-        private string pfFPI49wCU = string.Empty;
+        private string _unzipFileName = string.Empty;
 
         /// <summary>rows read and rows refused in the last run</summary>
-        private int PI0aGN6XSJ;
+        private int _rowsRead;
 
-        private int sjMa78vKnI;
+        private int _rowsRefused;
 
         /// <summary>invoice numbers sent to the duplicate check (飞票检测)</summary>
-        private List<string> fh3aDymGVW = new List<string>();
+        private List<string> _duplicateCheckNumbers = new List<string>();
 
         /// <summary>the chosen file is a spreadsheet (the Excel filter was picked)</summary>
-        private bool HXHPdnMInL;
+        private bool _isSpreadsheet;
 
         /// <summary>the rows read from the chosen workbook</summary>
         private System.Data.DataTable ImportDataTable { get { return _importDataTable; } set { _importDataTable = value; } }
 
         // the handlers .ImportOperation binds, under their obfuscated names
-        private void mhoksD8Bnp() { ShowBorderThickness(); }
+        private void CallShowBorderThickness() { ShowBorderThickness(); }
 
-        private void JtMknkutkc() { InfoDetect(); }
+        private void CallInfoDetect() { InfoDetect(); }
 
-        private void meUkBlaO0o() { updateListViewColumnAndSource(); }
+        private void CallUpdateListViewColumnAndSource() { updateListViewColumnAndSource(); }
 
-        private void mmukhTagkK() { UploadPurchaseInvoiceIfWindowOpen(); }
+        private void CallUploadPurchaseInvoiceIfWindowOpen() { UploadPurchaseInvoiceIfWindowOpen(); }
 
-        private void JdYk4wxCXv() { OpenImportDataError(); }
+        private void CallOpenImportDataError() { OpenImportDataError(); }
 
-        private bool rGYkZGTqIZ() { return !string.IsNullOrEmpty(ImportDataErrowString); }
+        private bool HasImportDataError() { return !string.IsNullOrEmpty(ImportDataErrowString); }
 
-        private void Pikk2douwO(Window w) { CancelImport(w); }
+        private void CallCancelImport(Window w) { CancelImport(w); }
 
-        private void VwakrU32H4(Window w) { StartImport(w); }
+        private void CallStartImport(Window w) { StartImport(w); }
 
-        private void P5kkcvcYL5(Window w) { ShowDetectDetail(w); }
+        private void CallShowDetectDetail(Window w) { ShowDetectDetail(w); }
 
-        private void aIskeQwaiF()
+        private void CallBrowseDataImportPath()
         {
             BrowseDataImportPath();
         }
@@ -133,11 +133,11 @@ namespace LannoRel.ViewModel
         /// batch through 013's first-commit insert (pass columns skipped), by the list import's ImportViewModel.InsertImportRows; the VAT invoice
         /// numbers are kept for the duplicate check (InfoDetect) and the counts for the result text
         /// </summary>
-        private void fJdkwCP4Zf()
+        private void InsertImportRows()
         {
             _importRowsThrough = 0;
             _importRowsError = 0;
-            fh3aDymGVW.Clear();
+            _duplicateCheckNumbers.Clear();
             if (ImportDataTable == null || Worker.CancellationPending)
             {
                 return;
@@ -146,13 +146,13 @@ namespace LannoRel.ViewModel
             _importRowsError = ImportDataTable.Rows.Count - _importRowsThrough;
             if (_importRowsThrough > 0 && _theCurrentEntityType == TheCurrentEntityType.增值税发票 && ImportDataTable.Columns.Contains("fp_no"))
             {
-                fh3aDymGVW.AddRange(ImportDataTable.Rows.Cast<System.Data.DataRow>().Select(r => r["fp_no"].ToString()).Where(n => n.Length > 0));
+                _duplicateCheckNumbers.AddRange(ImportDataTable.Rows.Cast<System.Data.DataRow>().Select(r => r["fp_no"].ToString()).Where(n => n.Length > 0));
             }
         }
 
         // the check-detail XML reader (fp_read_cl in .InvoiceReadProcessing): the file read (the working copy), the store it reads and writes
         // (invoiceBizLogic = _invoiceBizLogic), what it counts, and whether invoices already kept are overwritten
-        private string sFileName { get { return ocQPf4a6mL; } }
+        private string sFileName { get { return _workingFilePath; } }
         private InvoiceBizLogic invoiceBizLogic { get { return _invoiceBizLogic; } }
         private System.Collections.ObjectModel.ObservableCollection<VatInvoice> fpRepeatCollection { get { return FpRepeatCollection; } }
         private bool overwriteRepeat = true;

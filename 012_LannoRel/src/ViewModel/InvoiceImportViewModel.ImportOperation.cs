@@ -29,9 +29,9 @@ namespace LannoRel.ViewModel
         {
             get
             {
-                Action action = new Action(JdYk4wxCXv);
+                Action action = new Action(CallOpenImportDataError);
 
-                return new RelayCommand(action, new Func<bool>(rGYkZGTqIZ));
+                return new RelayCommand(action, new Func<bool>(HasImportDataError));
             }
         }
 
@@ -42,7 +42,7 @@ namespace LannoRel.ViewModel
         {
             get
             {
-                return new RelayCommand<Window>(new Action<Window>(Pikk2douwO));
+                return new RelayCommand<Window>(new Action<Window>(CallCancelImport));
             }
         }
 
@@ -53,7 +53,7 @@ namespace LannoRel.ViewModel
         {
             get
             {
-                return new RelayCommand<Window>(new Action<Window>(VwakrU32H4));
+                return new RelayCommand<Window>(new Action<Window>(CallStartImport));
             }
         }
 
@@ -64,7 +64,7 @@ namespace LannoRel.ViewModel
         {
             get
             {
-                return new RelayCommand<Window>(new Action<Window>(P5kkcvcYL5));
+                return new RelayCommand<Window>(new Action<Window>(CallShowDetectDetail));
             }
         }
 
@@ -118,16 +118,16 @@ namespace LannoRel.ViewModel
         {
             // Marshalled to the UI thread because this handler runs on a worker thread and may
             // touch bound UI state.
-            Application.Current.Dispatcher.Invoke(new Action(mhoksD8Bnp), new object[0]);
-            ygdPgDojhc = string.Empty;
-            // With no path stored in kveaUj7PI4, the worker ends without importing anything.
-            if (string.IsNullOrEmpty(kveaUj7PI4))
+            Application.Current.Dispatcher.Invoke(new Action(CallShowBorderThickness), new object[0]);
+            FailReason = string.Empty;
+            // With no path stored in ImportFilePath, the worker ends without importing anything.
+            if (string.IsNullOrEmpty(ImportFilePath))
             {
                 return;
             }
-            // HXHPdnMInL is set in ImportOperation when the spreadsheet filter (FilterIndex 1) was
+            // _isSpreadsheet is set in ImportOperation when the spreadsheet filter (FilterIndex 1) was
             // chosen. Otherwise the file goes through fp_read_cl instead.
-            if (HXHPdnMInL)
+            if (_isSpreadsheet)
             {
                 DataImportFromExcel();
             }
@@ -135,18 +135,18 @@ namespace LannoRel.ViewModel
             {
                 fp_read_cl();
             }
-            // yjnavxfoFR collects the error text. Any content means the read failed, so success is
+            // ErrorTextBuilder collects the error text. Any content means the read failed, so success is
             // cleared and the follow-up steps below are skipped.
-            if (yjnavxfoFR.Length != 0)
+            if (ErrorTextBuilder.Length != 0)
             {
                 IsImportSuccess = false;
             }
             else
             {
-                JtMknkutkc();
-                // A non-empty ygdPgDojhc after JtMknkutkc marks the import as failed even when no
+                CallInfoDetect();
+                // A non-empty FailReason after CallInfoDetect marks the import as failed even when no
                 // rows were rejected.
-                if (!string.IsNullOrEmpty(ygdPgDojhc))
+                if (!string.IsNullOrEmpty(FailReason))
                 {
                     IsImportSuccess = false;
                 }
@@ -155,7 +155,7 @@ namespace LannoRel.ViewModel
                     IsImportSuccess = true;
                 }
             }
-            if (yjnavxfoFR.Length >= 1)
+            if (ErrorTextBuilder.Length >= 1)
             {
                 return;
             }
@@ -165,7 +165,7 @@ namespace LannoRel.ViewModel
             {
                 return;
             }
-            Application.Current.Dispatcher.Invoke(new Action(meUkBlaO0o), new object[0]);
+            Application.Current.Dispatcher.Invoke(new Action(CallUpdateListViewColumnAndSource), new object[0]);
         }
         /// <summary>
         /// 后台处理线程完成所执行的方法
@@ -176,8 +176,8 @@ namespace LannoRel.ViewModel
             ImportIsHaving = false;
             BorderThicknessVisibility = Visibility.Collapsed;
 
-            // Success is recomputed from the error text and ygdPgDojhc here.
-            if (yjnavxfoFR.Length <= 0 && string.IsNullOrEmpty(ygdPgDojhc))
+            // Success is recomputed from the error text and FailReason here.
+            if (ErrorTextBuilder.Length <= 0 && string.IsNullOrEmpty(FailReason))
             {
                 IsImportSuccess = true;
             }
@@ -185,13 +185,13 @@ namespace LannoRel.ViewModel
             {
                 IsImportSuccess = false;
             }
-            // Spreadsheet imports stop here. Only the other path continues with mmukhTagkK on a
+            // Spreadsheet imports stop here. Only the other path continues with CallUploadPurchaseInvoiceIfWindowOpen on a
             // thread-pool task.
-            if (HXHPdnMInL)
+            if (_isSpreadsheet)
             {
                 return;
             }
-            act = new Action(mmukhTagkK);
+            act = new Action(CallUploadPurchaseInvoiceIfWindowOpen);
             Task.Factory.StartNew(act);
         }
         /// <summary>
@@ -200,7 +200,7 @@ namespace LannoRel.ViewModel
         private void ImportOperation()
         {
             // Errors are cleared before the dialog so a cancelled pick leaves no stale messages.
-            yjnavxfoFR.Clear();
+            ErrorTextBuilder.Clear();
             OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Filter = "Excel文件(*.xls;*.xlsx)|*.xls;*.xlsx|所有文件(*.*)|*.*";
             openFileDialog.RestoreDirectory = false;
@@ -215,7 +215,7 @@ namespace LannoRel.ViewModel
             if (openFileDialog.FilterIndex == 1)
             {
                 string[] fileNames = openFileDialog.FileNames;
-                HXHPdnMInL = true;
+                _isSpreadsheet = true;
                 // Selecting several files shows a message, but execution continues to the lines
                 // below, which store FileName and collapse the error panel again.
                 if (fileNames.Count() > 1)
@@ -227,7 +227,7 @@ namespace LannoRel.ViewModel
             }
             else
             {
-                HXHPdnMInL = false;
+                _isSpreadsheet = false;
             }
             BrowseDataImportPathText = openFileDialog.FileName;
             ErrowDetailVisibility = Visibility.Collapsed;
@@ -315,7 +315,7 @@ namespace LannoRel.ViewModel
             try
             {
                 ErrowDetailVisibility = Visibility.Collapsed;
-                yjnavxfoFR.Clear();
+                ErrorTextBuilder.Clear();
 
                 IList<ExcelImportErrorInfo> error_info_lis = new List<ExcelImportErrorInfo>();
                 using (var ds = ExcelHelpers.ReadDataFromExcel())
@@ -324,7 +324,7 @@ namespace LannoRel.ViewModel
                     // import stops before any entity mapping.
                     if (ds == null || ds.Tables.Count <= 0)
                     {
-                        yjnavxfoFR.Append("数据为空，请重试!");
+                        ErrorTextBuilder.Append("数据为空，请重试!");
                         IsImportSuccess = false;
                         return;
                     }
@@ -335,14 +335,14 @@ namespace LannoRel.ViewModel
                         case TheCurrentEntityType.客户信息:
                             this.ImportDataTable = this.DataImport<fkdw_fp>(
                                 ds
-                                , RixaSpSFXN.GetEntityColums(
+                                , BizLogic.GetEntityColums(
                                     InvoiceViewModel.instance.FpEntityAttribute, "fkdw_fp", true)
                                 , ref error_info_lis);
                             break;
                         case TheCurrentEntityType.商品信息:
                             this.ImportDataTable = this.DataImport<cmcode_fp>(
                                 ds
-                                , RixaSpSFXN.GetEntityColums(
+                                , BizLogic.GetEntityColums(
                                     InvoiceViewModel.instance.FpEntityAttribute, "cmcode_fp", true)
                                 , ref error_info_lis);
                             break;
@@ -352,20 +352,20 @@ namespace LannoRel.ViewModel
                                 case TheCurrentEntityType.消费税票:
                                     this.ImportDataTable = DataImport<ConsumptionTaxInvoice>(
                                         ds
-                                        , RixaSpSFXN.GetEntityColums(
+                                        , BizLogic.GetEntityColums(
                                             InvoiceViewModel.instance.FpEntityAttribute, "xfs_fp", true),
                                         ref error_info_lis);
                                     break;
                                 case TheCurrentEntityType.出口发票:
                                     this.ImportDataTable = DataImport<OutwardInvoice>(
                                         ds
-                                        , RixaSpSFXN.GetEntityColums(
+                                        , BizLogic.GetEntityColums(
                                             InvoiceViewModel.instance.FpEntityAttribute, "ck_fp", true),
                                         ref error_info_lis);
                                     break;
                                 case TheCurrentEntityType.增值税发票:
                                     this.ImportDataTable = DataImport<VatInvoice>(
-                                        ds, RixaSpSFXN.GetEntityColums(
+                                        ds, BizLogic.GetEntityColums(
                                             InvoiceViewModel.instance.FpEntityAttribute, "vat_fp", true) //获取字段类型
                                         , ref error_info_lis);
                                     break;
@@ -379,31 +379,31 @@ namespace LannoRel.ViewModel
                 // Failed row indexes are joined with "、". For example, rows 3 and 7 give "3、7".
                 foreach (var error_info in error_info_lis)
                 {
-                    if (yjnavxfoFR.Length > 0)
+                    if (ErrorTextBuilder.Length > 0)
                     {
-                        yjnavxfoFR.Append("、");
+                        ErrorTextBuilder.Append("、");
                     }
-                    yjnavxfoFR.Append(error_info.FpErrorRowIndex);
+                    ErrorTextBuilder.Append(error_info.FpErrorRowIndex);
                 }
-                if (yjnavxfoFR.Length > 0)
+                if (ErrorTextBuilder.Length > 0)
                 {
                     IsImportSuccess = false;
                 }
                 else
                 {
-                    // fJdkwCP4Zf runs only when every row was accepted.
-                    fJdkwCP4Zf();
+                    // InsertImportRows runs only when every row was accepted.
+                    InsertImportRows();
                 }
             }
             catch (Exception ex)
             {
                 // The separator is added only if earlier messages exist, so the exception text
                 // never starts with "、".
-                if (yjnavxfoFR.Length > 0)
+                if (ErrorTextBuilder.Length > 0)
                 {
-                    yjnavxfoFR.Append("、");
+                    ErrorTextBuilder.Append("、");
                 }
-                yjnavxfoFR.Append("操作异常，失败！");
+                ErrorTextBuilder.Append("操作异常，失败！");
                 IsImportSuccess = false;
                 ex.LogError("数据导入失败");
             }

@@ -70,10 +70,10 @@ namespace LannoRel.ViewModel
             {
                 return;
             }
-            // When HXHPdnMInL is false, aIskeQwaiF runs instead and no check starts.
-            if (!HXHPdnMInL)
+            // When _isSpreadsheet is false, CallBrowseDataImportPath runs instead and no check starts.
+            if (!_isSpreadsheet)
             {
-                aIskeQwaiF();
+                CallBrowseDataImportPath();
                 return;
             }
             // The icon is redrawn from the Wait and 空 state before moving to Proceed, so the
@@ -111,17 +111,17 @@ namespace LannoRel.ViewModel
 
         private void OpenInvoiceUrl()
         {
-            string extension = kveaUj7PI4.Substring(kveaUj7PI4.IndexOf("", StringComparison.Ordinal)).ToLower();
+            string extension = ImportFilePath.Substring(ImportFilePath.IndexOf("", StringComparison.Ordinal)).ToLower();
             if (extension == "")
             {
-                if (pfFPI49wCU.Trim() != "")
+                if (_unzipFileName.Trim() != "")
                 {
-                    saveUrl(string.Concat(qxuPEc99Av, "", pfFPI49wCU));
+                    saveUrl(string.Concat(_unzipFolder, "", _unzipFileName));
                 }
             }
             else if (extension == "")
             {
-                saveUrl(ocQPf4a6mL);
+                saveUrl(_workingFilePath);
             }
         }
 
