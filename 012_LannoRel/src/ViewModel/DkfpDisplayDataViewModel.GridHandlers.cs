@@ -195,7 +195,7 @@ namespace LannoRel.ViewModel
                 }
             }
 
-            o19KOaBfpP();
+            CallIfChecked();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

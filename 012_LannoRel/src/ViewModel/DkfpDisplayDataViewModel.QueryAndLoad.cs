@@ -82,7 +82,7 @@ namespace LannoRel.ViewModel
                 var condition = InputCollection();
                 // Blocks until the queued UI action has run, so it finishes before the background
                 // load starts.
-                Application.Current.Dispatcher.BeginInvoke(new Action(vYMK9nLKGN)).Wait();
+                Application.Current.Dispatcher.BeginInvoke(new Action(CallShowWaitImg)).Wait();
                 Thread.Sleep(80);
                 Task.Factory.StartNew(() =>
                 {
@@ -151,7 +151,7 @@ namespace LannoRel.ViewModel
         {
             try
             {
-                Application.Current.Dispatcher.BeginInvoke(new Action(kTgKT5mEw7)).Wait();
+                Application.Current.Dispatcher.BeginInvoke(new Action(CallShowWaitImgAgain)).Wait();
                 if (GuidanceOfInvoiceViewModel.instance != null)
                 {
                     LoadDeclarationData(condition);
@@ -166,14 +166,14 @@ namespace LannoRel.ViewModel
                 LoggerHelper.GetLog().Error("查询首界面开票数据", ex);
                 // On failure, an action is still run on the UI thread, so the screen is not left
                 // in its loading state.
-                Application.Current.Dispatcher.Invoke(new Action(kxtKUjWnye));
+                Application.Current.Dispatcher.Invoke(new Action(CallHideWaitImg));
             }
         }
 
         private void LoadDeclarationData(string condition)
         {
             int ntotal;
-            Application.Current.Dispatcher.Invoke(new Action(gPGKwteN7x));
+            Application.Current.Dispatcher.Invoke(new Action(CallMergeDkfpRows));
             Thread.Sleep(80);
 
             var result = QueryDeclarationExecute(condition, PageSize, PageCurrent, out ntotal);
@@ -190,7 +190,7 @@ namespace LannoRel.ViewModel
                 group.ForEach(item => RefreshGridViewInfinite(item, dtSys, khInfoCollection));
             }
 
-            Application.Current.Dispatcher.Invoke(new Action(V8nKNcNyDo));
+            Application.Current.Dispatcher.Invoke(new Action(CallSelectFirstItem));
 
             #region 恢复已选择的数据
             if (SelectedDC.Count > 0)
@@ -216,7 +216,7 @@ namespace LannoRel.ViewModel
         private void LoadFpzzData(string condition)
         {
             int ntotal;
-            Application.Current.Dispatcher.Invoke(new Action(Bd9KYPSXOB));
+            Application.Current.Dispatcher.Invoke(new Action(CallMergeDkfpRowsAgain));
             Thread.Sleep(80);
 
             var result = QueryDeclarationExecuteFpzz(condition, PageSize, PageCurrent, out ntotal);
@@ -235,7 +235,7 @@ namespace LannoRel.ViewModel
                 group.ForEach(item => RefreshGridViewInfinite(item, drSys));
             }
 
-            Application.Current.Dispatcher.Invoke(new Action(mybK7axsYW));
+            Application.Current.Dispatcher.Invoke(new Action(CallSelectFirstItemAgain));
 
             if (SelectedDC.Count > 0)
             {

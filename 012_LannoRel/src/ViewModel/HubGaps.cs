@@ -317,14 +317,14 @@ namespace LannoRel.ViewModel
     public partial class DkfpDisplayDataViewModel
     {
         // The dispatcher actions of the loads, in the order their twins stand in .GridHandlers.
-        private void vYMK9nLKGN() { ShowWaitImg(); }
-        private void kTgKT5mEw7() { ShowWaitImgAgain(); }
-        private void kxtKUjWnye() { HideWaitImg(); }
-        private void gPGKwteN7x() { MergeDkfpRows(); }
-        private void V8nKNcNyDo() { SelectFirstItem(); }
-        private void Bd9KYPSXOB() { MergeDkfpRowsAgain(); }
-        private void mybK7axsYW() { SelectFirstItemAgain(); }
-        private void o19KOaBfpP() { IfChecked(); }
+        private void CallShowWaitImg() { ShowWaitImg(); }
+        private void CallShowWaitImgAgain() { ShowWaitImgAgain(); }
+        private void CallHideWaitImg() { HideWaitImg(); }
+        private void CallMergeDkfpRows() { MergeDkfpRows(); }
+        private void CallSelectFirstItem() { SelectFirstItem(); }
+        private void CallMergeDkfpRowsAgain() { MergeDkfpRowsAgain(); }
+        private void CallSelectFirstItemAgain() { SelectFirstItemAgain(); }
+        private void CallIfChecked() { IfChecked(); }
 
         /// <summary>One shown invoice per group of declaration rows sharing an invoice (code, number).</summary>
         private void RefreshGridViewInfinite(IGrouping<string, GuidanceInvoiceCkbgd> group, DataTable dtSys, List<fkdw_fp> khInfo)

@@ -7,12 +7,12 @@ namespace LannoRel.ViewModel
     {
         /// <summary>
         /// Takes the saved print document path and falls back to the data export path when
-        /// JAJCFb8sQM is null or empty.
+        /// ExportFolder is null or empty.
         /// </summary>
         public void LoadPath()
         {
             ExportPath = (string)DataLogic.GetVariableValue(VariableLibrary.PrintdocumentSavePath);
-            if (String.IsNullOrEmpty(JAJCFb8sQM))
+            if (String.IsNullOrEmpty(ExportFolder))
             {
                 ExportPath = GetDataExportPath();
             }

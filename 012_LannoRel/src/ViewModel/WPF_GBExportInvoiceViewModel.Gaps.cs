@@ -26,51 +26,51 @@ namespace LannoRel.ViewModel
         // the piece's own members under their obfuscated names
         private InvoiceDataLogic DataLogic { get { return _invoiceDataLogic; } }
 
-        private List<GuidanceInvoiceCkbgdFpModel> DFXCjdZpKD { get { return _dataCollection; } }
+        private List<GuidanceInvoiceCkbgdFpModel> ExportRows { get { return _dataCollection; } }
 
-        private string JAJCFb8sQM { get { return _exportPath; } }
+        private string ExportFolder { get { return _exportPath; } }
 
-        private Window yLKCRcuehM { get { return _windows; } set { _windows = value; } }
+        private Window DialogWindow { get { return _windows; } set { _windows = value; } }
 
         private BackgroundWorker Worker { get { return _worker; } }
 
         /// <summary>The row checks run when the selected rows are exported (not the whole-list way).</summary>
-        private bool h8aCQ9OVkP { get { return !ExportWay; } }
+        private bool CheckSelectedRows { get { return !ExportWay; } }
 
-        private void gZq5pYqurU()
+        private void CallInitBackgroundWorker()
         {
             InitBackgroundWorker();
         }
 
-        private static void OR61lGlBiaaQOkdjKuA(DirectoryInfo directory)
+        private static void CallCreateDir(DirectoryInfo directory)
         {
             CreateDir(directory);
         }
 
-        private static bool iuWRP2l9GRjguYo6bN4(BackgroundWorker worker)
+        private static bool IsWorkerBusy(BackgroundWorker worker)
         {
             return worker.IsBusy;
         }
 
-        private static bool tMtbpWXk2gvHMLdkuGI(string a, string b)
+        private static bool AreEqual(string a, string b)
         {
             return string.Equals(a, b);
         }
 
         /// <summary>A row's shown check flag.</summary>
-        private static string juA2tMlYMETs4FlPsrS(GuidanceInvoiceCkbgdFpModel row)
+        private static string CheckFlagShowOf(GuidanceInvoiceCkbgdFpModel row)
         {
             return row.CheckFlagShow;
         }
 
         /// <summary>The system settings' invoice export folder.</summary>
-        private static object gUvxcJXbtOBSt41tsET(zdkpsysinf_info sys)
+        private static object FpdcPathOf(zdkpsysinf_info sys)
         {
             return sys.fpdc_path;
         }
 
         /// <summary>The saved export folder.</summary>
-        private static object AiYertXOh95FfvTTS2N(InvoiceDataLogic logic)
+        private static object SavedExportPathOf(InvoiceDataLogic logic)
         {
             return logic.SelectFpExportPath();
         }
@@ -144,8 +144,8 @@ namespace LannoRel.ViewModel
             {
                 table.TableName = "GBInvoice";
             }
-            CreateDir(new DirectoryInfo(JAJCFb8sQM));
-            table.WriteXml(Path.Combine(JAJCFb8sQM, "GB_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".xml"), XmlWriteMode.WriteSchema);
+            CreateDir(new DirectoryInfo(ExportFolder));
+            table.WriteXml(Path.Combine(ExportFolder, "GB_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".xml"), XmlWriteMode.WriteSchema);
             return true;
         }
     }

@@ -21,18 +21,18 @@ namespace LannoRel.ViewModel
         {
             try
             {
-                if (string.IsNullOrEmpty(JAJCFb8sQM))
+                if (string.IsNullOrEmpty(ExportFolder))
                     return;
-                if (!Directory.Exists(JAJCFb8sQM))
+                if (!Directory.Exists(ExportFolder))
                 {
                     // Create the folder first so the export never writes into a path that does not
                     // exist.
-                    OR61lGlBiaaQOkdjKuA(new DirectoryInfo(JAJCFb8sQM));
+                    CallCreateDir(new DirectoryInfo(ExportFolder));
                 }
                 // Keep the window before starting, since the export work that follows may refer to
                 // it.
-                yLKCRcuehM = window;
-                gZq5pYqurU();
+                DialogWindow = window;
+                CallInitBackgroundWorker();
             }
             catch (Exception ex)
             {
@@ -42,7 +42,7 @@ namespace LannoRel.ViewModel
 
         private void CancelExport(Window window)
         {
-            if (Worker != null && iuWRP2l9GRjguYo6bN4(Worker))
+            if (Worker != null && IsWorkerBusy(Worker))
             {
                 // Cancels only a running worker; the window still closes with a false result
                 // either way.
@@ -60,14 +60,14 @@ namespace LannoRel.ViewModel
             ShowErrorText = "";
             ExportCountText = "";
             // These checks run only when this flag is set; the export path is set in every case.
-            if (h8aCQ9OVkP)
+            if (CheckSelectedRows)
             {
-                if (DFXCjdZpKD == null || !DFXCjdZpKD.Any())
+                if (ExportRows == null || !ExportRows.Any())
                 {
                     ShowErrorText = HiddenStringTables.HiddenStrings.Get(25732);
                     return;
                 }
-                if (DFXCjdZpKD.Count(db => tMtbpWXk2gvHMLdkuGI(juA2tMlYMETs4FlPsrS(db), "A")) > 0)
+                if (ExportRows.Count(db => AreEqual(CheckFlagShowOf(db), "A")) > 0)
                 {
                     ShowErrorText = HiddenStringTables.HiddenStrings.Get(25764);
                     return;
@@ -75,15 +75,15 @@ namespace LannoRel.ViewModel
                 DkfpExportViewModel.instance.ZdkpSysinf = DataLogic.QueryData<zdkpsysinf_info>("sel_zdkpsysinf", "");
                 // Only the first settings row is read; an empty result throws here.
                 if (!DkfpExportViewModel.instance.ZdkpSysinf.First().xml_flag
-                    && string.IsNullOrEmpty((string)gUvxcJXbtOBSt41tsET(DkfpExportViewModel.instance.ZdkpSysinf.First())))
+                    && string.IsNullOrEmpty((string)FpdcPathOf(DkfpExportViewModel.instance.ZdkpSysinf.First())))
                 {
                     ShowErrorText = "添加功能被禁用！";
                     return;
                 }
             }
-            this.ExportPath = (string)AiYertXOh95FfvTTS2N(DataLogic);
+            this.ExportPath = (string)SavedExportPathOf(DataLogic);
             // Falls back to the default export path when the stored one is empty.
-            if (string.IsNullOrEmpty(JAJCFb8sQM))
+            if (string.IsNullOrEmpty(ExportFolder))
             {
                 this.ExportPath = GetDataExportPath();
             }

@@ -48,14 +48,14 @@ namespace LannoRel.ViewModel
 
                 // Listed rows take priority. BgdNoCollection and NxdNoCollection are read only
                 // when the list is empty.
-                if (DFXCjdZpKD.Count() > 0)
+                if (ExportRows.Count() > 0)
                 {
                     // Only rows with both numbers present, or both missing, are used. Rows with
                     // exactly one number are dropped from both filters.
                     pgGuidanceInvoiceCkbgdFpModels =
-                     DFXCjdZpKD.Where(p => !string.IsNullOrEmpty(p.bgd_no) && !string.IsNullOrEmpty(p.nxd_no)).ToList();
+                     ExportRows.Where(p => !string.IsNullOrEmpty(p.bgd_no) && !string.IsNullOrEmpty(p.nxd_no)).ToList();
                     ngGuidanceInvoiceCkbgdFpModels =
-                     DFXCjdZpKD.Where(p => string.IsNullOrEmpty(p.bgd_no) && string.IsNullOrEmpty(p.nxd_no)).ToList();
+                     ExportRows.Where(p => string.IsNullOrEmpty(p.bgd_no) && string.IsNullOrEmpty(p.nxd_no)).ToList();
 
                     pgGuidanceInvoiceCkbgdFpModels.ForEach(row =>
                     {
