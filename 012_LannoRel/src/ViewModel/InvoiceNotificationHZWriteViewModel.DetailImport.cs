@@ -122,7 +122,7 @@ namespace LannoRel.ViewModel
 
         /// <summary>
         /// Recomputes one declaration line's remaining quantity from the invoice rows still listed
-        /// and stores it in gIgEHECMJo under the line's key. Example: totalQnt 100 and ykQnt 30
+        /// and stores it in openQuantityByLineKey under the line's key. Example: totalQnt 100 and ykQnt 30
         /// give 70.
         /// </summary>
         private void RecalcHzdQnt(kp_tzd_glxx item)
@@ -131,7 +131,7 @@ namespace LannoRel.ViewModel
             decimal totalQnt = 0;
             DeclarationsFpDetailCollection.ToList().ForEach(m => SumHzdQnt(m, item, ref totalQnt, ref ykQnt));
             decimal qnt = totalQnt - ykQnt;
-            gIgEHECMJo[item.GetKey()] = qnt;
+            openQuantityByLineKey[item.GetKey()] = qnt;
         }
 
         private void RestoreDetailQnt(FpDetailInfo detail)
@@ -141,9 +141,9 @@ namespace LannoRel.ViewModel
 
         private void RestoreGlxxQnt(kp_tzd_glxx glxx)
         {
-            if (gIgEHECMJo.ContainsKey(glxx.GetKey()))
+            if (openQuantityByLineKey.ContainsKey(glxx.GetKey()))
             {
-                glxx.qnt = gIgEHECMJo[glxx.GetKey()].ToString();
+                glxx.qnt = openQuantityByLineKey[glxx.GetKey()].ToString();
             }
         }
 

@@ -54,7 +54,7 @@ namespace LannoRel.ViewModel
                 decimal maxAmount;
                 // A negative remainder means the entered quantities together exceed the notice
                 // line. The last such row is returned so the screen can select it.
-                if (gIgEHECMJo.TryGetValue(item.ID, out maxAmount) && maxAmount < 0)
+                if (openQuantityByLineKey.TryGetValue(item.ID, out maxAmount) && maxAmount < 0)
                 {
                     errorFlag = true;
                     selected = item;
@@ -135,7 +135,7 @@ namespace LannoRel.ViewModel
                 // claim 3, entry 4, so 6 remain. A negative result is what CheckDataSave reports
                 // as an over-entry.
                 decimal wkqnt = SelectItemKp_tzd.TZSL - ykQnt - Convert.ToDecimal(setvalue);
-                gIgEHECMJo[SelectItemKp_tzd.ID] = wkqnt;
+                openQuantityByLineKey[SelectItemKp_tzd.ID] = wkqnt;
                 DeclarationsFpDetailCollection.ToList().ForEach(u =>
                 {
                     // Every invoice holding this notice line gets the same remaining figure, so
@@ -187,7 +187,7 @@ namespace LannoRel.ViewModel
         /// </summary>
         private void RunLoadTask()
         {
-            Action action = new Action(v5lIY1e75A);
+            Action action = new Action(CallSelectDataAgian);
             // Loading runs on a thread-pool task, so the action must not touch UI objects
             // directly.
             Task.Factory.StartNew(action);
@@ -254,7 +254,7 @@ namespace LannoRel.ViewModel
                     RoutedEvent = false;
                     return;
                 }
-                FO61OPN5km();
+                ClearCheckBoxAndFirstPage();
                 QueryData();
             }
         }

@@ -20,11 +20,11 @@ namespace LannoRel.ViewModel
     /// none declares: the notice rows (DeclarationsCollection of .BindingProperties), the red-letter lines of the chosen notice
     /// (DeclarationsHzdCollection), the seller-invoice rows (DeclarationsFpDetailCollection), the invoice being
     /// written (DataEntity, a zzsfp) with its error flags (ErrorEntity), the ticked rows, the paging and the filter
-    /// chips. Obfuscated names bound to the named ones: creETFDc4P/BHTEUTm9xB = the backing fields of
-    /// DeclarationsCollectionBgd/IshzdAllSelected, gIgEHECMJo = the quantity still open per line key,
-    /// YKwE9EsL2P = the notice ids gathered for the detail query, TomE68qJYY = the entered invoice is matched,
-    /// entryIdFilterItem/supplierFilterItem/remarkFilterItem = the three filter chips, AVAEixTvSX = ListBoxItems,
-    /// siREa4mUEU = the chips' tags, redLetterQueryArguments = the red-letter query arguments.
+    /// chips. Obfuscated names bound to the named ones: _declarationsCollectionBgd/_ishzdAllSelected = the backing fields of
+    /// DeclarationsCollectionBgd/IshzdAllSelected, openQuantityByLineKey = the quantity still open per line key,
+    /// noticeIdsForDetail = the notice ids gathered for the detail query, TomE68qJYY = the entered invoice is matched,
+    /// entryIdFilterItem/supplierFilterItem/remarkFilterItem = the three filter chips, FilterChipItems = ListBoxItems,
+    /// filterChipTags = the chips' tags, redLetterQueryArguments = the red-letter query arguments.
     /// </summary>
     public partial class InvoiceNotificationHZWriteViewModel
     {
@@ -54,21 +54,21 @@ namespace LannoRel.ViewModel
             RaisePropertyChanged(((System.Linq.Expressions.MemberExpression)property.Body).Member.Name);
         }
 
-        private ObservableCollection<kp_tzd_glxx> creETFDc4P = new ObservableCollection<kp_tzd_glxx>();
-        private bool BHTEUTm9xB;
-        private Dictionary<string, decimal> gIgEHECMJo = new Dictionary<string, decimal>();
-        private string YKwE9EsL2P = string.Empty;
+        private ObservableCollection<kp_tzd_glxx> _declarationsCollectionBgd = new ObservableCollection<kp_tzd_glxx>();
+        private bool _ishzdAllSelected;
+        private Dictionary<string, decimal> openQuantityByLineKey = new Dictionary<string, decimal>();
+        private string noticeIdsForDetail = string.Empty;
         private bool TomE68qJYY;
         private bool RoutedEvent;
         private string sqlWhere = string.Empty;
         private string _ErrorMessage;
         private bool requestSuccess;
         private HzWaitCodeWriteRuleViewModel hzWaitCodeWriteRuleViewModel;
-        private List<string> siREa4mUEU = new List<string>();
+        private List<string> filterChipTags = new List<string>();
         private readonly ListBoxItemClickWPF entryIdFilterItem = new ListBoxItemClickWPF { Tag = "EntryId" };
         private readonly ListBoxItemClickWPF supplierFilterItem = new ListBoxItemClickWPF { Tag = "Supplier" };
         private readonly ListBoxItemClickWPF remarkFilterItem = new ListBoxItemClickWPF { Tag = "Remark" };
-        private IEnumerable<ListBoxItemClickWPF> AVAEixTvSX { get { return ListBoxItems; } }
+        private IEnumerable<ListBoxItemClickWPF> FilterChipItems { get { return ListBoxItems; } }
         /// <summary>red-letter query arguments (column → value)</summary>
         private Dictionary<string, string> redLetterQueryArguments = new Dictionary<string, string>();
         /// <summary>query conditions of the tab (column → value)</summary>
@@ -229,7 +229,7 @@ namespace LannoRel.ViewModel
         }
 
         /// <summary>the list query off the UI thread (QueryData's worker)</summary>
-        private void VHlIoUeXDe()
+        private void QueryPageInBackground()
         {
             int total;
             var page = GetPageCollection(InputCollection(), PageSize, PageCurrent, out total);
@@ -352,20 +352,20 @@ namespace LannoRel.ViewModel
         }
 
         /// <summary>the entity's columns dropped (before another entity is shown)</summary>
-        private void OAj1KdYQ2F(string entityType)
+        private void ClearEntityColumns(string entityType)
         {
             DeclarationColumns.Clear();
             GridColumnsCollection.Clear();
         }
 
-        private void i3r1STSGpa()
+        private void ClearFilterAndQuery()
         {
             FilterClear();
             QueryData();
         }
 
         /// <summary>the list's columns from the entity description</summary>
-        private void rhO1lKpVNK()
+        private void InitDeclarationColumns()
         {
             if (DeclarationColumns.Count > 0)
             {
@@ -377,78 +377,78 @@ namespace LannoRel.ViewModel
             }
         }
 
-        private void XbPIU3sk95(kp_tzd_glxx line)
+        private void CallAddMarkTotal(kp_tzd_glxx line)
         {
             AddMarkTotal(line);
         }
 
-        private void Gwn1vOOnmo()
+        private void CallGroupFPInfo()
         {
             GroupFPInfo();
         }
 
-        private void v5lIY1e75A()
+        private void CallSelectDataAgian()
         {
             SelectDataAgian();
         }
 
-        private void vBb1H56K8J()
+        private void CallInitData()
         {
             InitData();
         }
 
-        private void FO61OPN5km()
+        private void ClearCheckBoxAndFirstPage()
         {
             ClearCheckBox();
             PageCurrent = 1;
         }
 
-        private void AXbIpyva60()
+        private void SelectAllHzdByFlag()
         {
             IfAllhzdSelectMethod(IshzdAllSelected);
         }
 
-        private void TeKISLtNR9(ExCommandParameter param)
+        private void CallUpdateHzdAllSelectedState(ExCommandParameter param)
         {
             UpdateHzdAllSelectedState();
         }
 
-        private void TwNIXuDIAO()
+        private void CallSelectAllHzdByFlag()
         {
-            AXbIpyva60();
+            SelectAllHzdByFlag();
         }
 
-        private static object NJQcTyv4pgUJThplmUK(kp_tzd_glxx b)
+        private static object UkeyOf(kp_tzd_glxx b)
         {
             return b.UKEY ?? string.Empty;
         }
 
-        private static decimal NTgiNaSJoniVKYYiWJT(kp_tzd_glxx b)
+        private static decimal DeclQtyOf(kp_tzd_glxx b)
         {
             return b.Decl_qty;
         }
 
-        private static void cBRGWTvh1bHcggHS06D(kp_tzd_glxx b, decimal value)
+        private static void SetSlglJe(kp_tzd_glxx b, decimal value)
         {
             b.slgl_je = value;
         }
 
-        private static void mRZT17vbPCZnof2d33T(kp_tzd_glxx b, decimal value)
+        private static void SetSlglSe(kp_tzd_glxx b, decimal value)
         {
             b.slgl_se = value;
         }
 
-        private static void Pq9gy5vCP1ZBWX9tdIe(kp_tzd_glxx b, decimal value)
+        private static void SetSlglJshj(kp_tzd_glxx b, decimal value)
         {
             b.slgl_jshj = value;
         }
 
-        private static void oWGMoSSgHOPexyhvhD1(kp_tzd_glxx b, decimal value)
+        private static void SetXmsl(kp_tzd_glxx b, decimal value)
         {
             b.XMSL = value;
         }
 
-        private static object CVaJycSCnd71WJRI82S(object b)
+        private static object XsfpIdOf(object b)
         {
             return ((kp_tzd_glxx)b).XSFPID;
         }

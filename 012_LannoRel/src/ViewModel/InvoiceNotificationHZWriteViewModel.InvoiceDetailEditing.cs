@@ -302,7 +302,7 @@ namespace LannoRel.ViewModel
                     wkqnt = ((kp_tzd_glxx)obj).se - ykQnt;
                     // Keeps the remaining amount per UKEY so that a later pick of the same line
                     // starts from it.
-                    gIgEHECMJo[((kp_tzd_glxx)obj).UKEY] = wkqnt;
+                    openQuantityByLineKey[((kp_tzd_glxx)obj).UKEY] = wkqnt;
                     DeclarationsFpDetailCollection.ToList().ForEach(x =>
                     {
                         // Writes the same remaining value into every copy of this line across the
@@ -330,7 +330,7 @@ namespace LannoRel.ViewModel
                         ykQnt += x.glxxList.Where(p => p.UKEY == ((kp_tzd_glxx)obj).UKEY).Sum(p => p.dkse);
                     });
                     wkqnt = ((kp_tzd_glxx)obj).se - ykQnt;
-                    gIgEHECMJo[((kp_tzd_glxx)obj).UKEY] = wkqnt;
+                    openQuantityByLineKey[((kp_tzd_glxx)obj).UKEY] = wkqnt;
                     DeclarationsFpDetailCollection.ToList().ForEach(x =>
                     {
                         x.glxxList.Where(p => p.UKEY == ((kp_tzd_glxx)obj).UKEY).ToList().ForEach(p => p.wkqnt = wkqnt);

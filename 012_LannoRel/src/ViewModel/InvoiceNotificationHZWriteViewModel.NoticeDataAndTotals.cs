@@ -120,19 +120,19 @@ namespace LannoRel.ViewModel
         /// <summary>
         /// 全选
         /// </summary>
-        public RelayCommand CheckhzdAll => new RelayCommand(AXbIpyva60);
+        public RelayCommand CheckhzdAll => new RelayCommand(SelectAllHzdByFlag);
 
         /// <summary>
         /// 报关单列表数据源更新
         /// </summary>
-        public RelayCommand<ExCommandParameter> DataGridDeclarationSourceUpdatedBgd => new RelayCommand<ExCommandParameter>(TeKISLtNR9);
+        public RelayCommand<ExCommandParameter> DataGridDeclarationSourceUpdatedBgd => new RelayCommand<ExCommandParameter>(CallUpdateHzdAllSelectedState);
 
         /// <summary>
         /// 在界面线程上执行全选
         /// </summary>
         private void InvokeCheckhzdAll()
         {
-            Dispatcher.CurrentDispatcher.BeginInvoke(new Action(TwNIXuDIAO));
+            Dispatcher.CurrentDispatcher.BeginInvoke(new Action(CallSelectAllHzdByFlag));
         }
         #endregion
 
@@ -180,12 +180,12 @@ namespace LannoRel.ViewModel
         {
             DeclarationsHzdCollection = new ObservableCollection<kp_tzd_glxx>(_bizDataLogic.QueryData<kp_tzd_glxx>("",
                 string.Format(CommonSqls.CreateInvoiceWriteHzdSql, sqlWhere, HzdQueryArgument)));
-            DeclarationsHzdCollection.ToList().ForEach(XbPIU3sk95);
+            DeclarationsHzdCollection.ToList().ForEach(CallAddMarkTotal);
             //选择发票明细数据
             if (DeclarationsHzdCollection != null && DeclarationsHzdCollection.Count > 0)
             {
                 SelectItemKp_tzd = DeclarationsHzdCollection[0];
-                Gwn1vOOnmo();
+                CallGroupFPInfo();
                 foreach (var data in DeclarationsHzdCollection)
                 {
                     if (data.slgl_se == new decimal(0) && data.slgl_je != new decimal(0))
@@ -213,7 +213,7 @@ namespace LannoRel.ViewModel
             DeclarationsFpDetailCollection = new ObservableCollection<FpDetailInfo>();
             DataEntity = new zzsfp();
             ErrorEntity = new AddedValueTaxInvoiceEntity();
-            YKwE9EsL2P = string.Empty;
+            noticeIdsForDetail = string.Empty;
         }
         #endregion
         #region 计算发票总额

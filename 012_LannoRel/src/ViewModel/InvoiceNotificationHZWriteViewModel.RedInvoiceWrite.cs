@@ -37,7 +37,7 @@ namespace LannoRel.ViewModel
 
                 FlyoutWriteHzd = true;
 
-                vBb1H56K8J();
+                CallInitData();
                 //获取发票通知书编号  写入发票通知书的红字发票的明细表 红字发票通知单指的是发票通知书编号
                 Kptzs_no = (SelectItem as Entities.WM.RiskControlEntities.kp_tzd).Kptzs_no;
                 Kptzs_id = (SelectItem as Entities.WM.RiskControlEntities.kp_tzd).Kptzs_id;
@@ -92,18 +92,18 @@ namespace LannoRel.ViewModel
                 var fpDetailList = new List<FpDetailInfo>();
 
                 var hzdList = _bizDataLogic.QueryData<Entities.WM.RiskControlEntities.kp_hzd>("", hzdSql);
-                YKwE9EsL2P = "";
+                noticeIdsForDetail = "";
                 if (hzdList != null && hzdList.Count > 0)
                 {
                     hzdList.ToList().ForEach(AppendKptzsId);
 
-                    YKwE9EsL2P = YKwE9EsL2P.TrimEnd(',');
+                    noticeIdsForDetail = noticeIdsForDetail.TrimEnd(',');
 
                     IList<Entities.WM.RiskControlEntities.kp_tzd_glxx> glxxList = new List<Entities.WM.RiskControlEntities.kp_tzd_glxx>();
 
-                    if (!string.IsNullOrEmpty(YKwE9EsL2P))
+                    if (!string.IsNullOrEmpty(noticeIdsForDetail))
                     {
-                        glxxList = _bizDataLogic.QueryData<Entities.WM.RiskControlEntities.kp_tzd_glxx>("", CommonSqls.SelectCreateInvoiceDataDetailsInSql + YKwE9EsL2P);
+                        glxxList = _bizDataLogic.QueryData<Entities.WM.RiskControlEntities.kp_tzd_glxx>("", CommonSqls.SelectCreateInvoiceDataDetailsInSql + noticeIdsForDetail);
                     }
 
                     if(glxxList.Count>0)
@@ -117,9 +117,9 @@ namespace LannoRel.ViewModel
 
                             foreach (var item in tzddic)
                             {
-                                if (!gIgEHECMJo.ContainsKey(item.Mark_no))
+                                if (!openQuantityByLineKey.ContainsKey(item.Mark_no))
                                 {
-                                    gIgEHECMJo.Add(item.Mark_no, Convert.ToDecimal(item.Decl_total) * (1 + (Convert.ToDecimal(hzd.Tzdse) / zfzj)));
+                                    openQuantityByLineKey.Add(item.Mark_no, Convert.ToDecimal(item.Decl_total) * (1 + (Convert.ToDecimal(hzd.Tzdse) / zfzj)));
                                 }
                             }
                         });
@@ -176,28 +176,28 @@ namespace LannoRel.ViewModel
 
         private void AppendKptzsId(Entities.WM.RiskControlEntities.kp_hzd b)
         {
-            this.YKwE9EsL2P = this.YKwE9EsL2P + "'" + b.Kptzs_id + "',";
+            this.noticeIdsForDetail = this.noticeIdsForDetail + "'" + b.Kptzs_id + "',";
         }
 
         private void AddMarkTotal(Entities.WM.RiskControlEntities.kp_tzd_glxx b)
         {
-            if (!gIgEHECMJo.ContainsKey((string)NJQcTyv4pgUJThplmUK(b)))
+            if (!openQuantityByLineKey.ContainsKey((string)UkeyOf(b)))
             {
-                gIgEHECMJo.Add((string)NJQcTyv4pgUJThplmUK(b), NTgiNaSJoniVKYYiWJT(b));
+                openQuantityByLineKey.Add((string)UkeyOf(b), DeclQtyOf(b));
             }
         }
 
         private void ApplyMarkTotal(Entities.WM.RiskControlEntities.kp_tzd_glxx b)
         {
-            cBRGWTvh1bHcggHS06D(b, new decimal(0));
+            SetSlglJe(b, new decimal(0));
 
-            mRZT17vbPCZnof2d33T(b, new decimal(0));
+            SetSlglSe(b, new decimal(0));
 
-            Pq9gy5vCP1ZBWX9tdIe(b, new decimal(0));
+            SetSlglJshj(b, new decimal(0));
 
-            if (gIgEHECMJo.ContainsKey((string)NJQcTyv4pgUJThplmUK(b)))
+            if (openQuantityByLineKey.ContainsKey((string)UkeyOf(b)))
             {
-                oWGMoSSgHOPexyhvhD1(b, gIgEHECMJo[(string)NJQcTyv4pgUJThplmUK(b)]);
+                SetXmsl(b, openQuantityByLineKey[(string)UkeyOf(b)]);
             }
         }
 
@@ -218,7 +218,7 @@ namespace LannoRel.ViewModel
 
         private static string GetItemText(object b)
         {
-            return (string)CVaJycSCnd71WJRI82S(b);
+            return (string)XsfpIdOf(b);
         }
 
         private void WriteHzdDetail()
@@ -231,11 +231,11 @@ namespace LannoRel.ViewModel
 
                 var sqlList = new List<string>();
 
-                if (!string.IsNullOrEmpty(YKwE9EsL2P))
+                if (!string.IsNullOrEmpty(noticeIdsForDetail))
                 {
-                    sqlList.Add(CommonSqls.UpdateKptzderSql + YKwE9EsL2P + CommonSqls.Selectfpsql2);
+                    sqlList.Add(CommonSqls.UpdateKptzderSql + noticeIdsForDetail + CommonSqls.Selectfpsql2);
 
-                    sqlList.Add(CommonSqls.UpdateKptzder1Sql + YKwE9EsL2P + CommonSqls.Selectfpsql2);
+                    sqlList.Add(CommonSqls.UpdateKptzder1Sql + noticeIdsForDetail + CommonSqls.Selectfpsql2);
                 }
 
                 //写入单据体

@@ -30,20 +30,20 @@ namespace LannoRel.ViewModel
     {
         public ObservableCollection<kp_tzd_glxx> DeclarationsCollectionBgd
         {
-            get { return creETFDc4P; }
+            get { return _declarationsCollectionBgd; }
             set
             {
-                creETFDc4P = value;
+                _declarationsCollectionBgd = value;
                 this.RaisePropertyChanged("DeclarationsCollectionBgd");
             }
         }
 
         public bool IshzdAllSelected
         {
-            get { return BHTEUTm9xB; }
+            get { return _ishzdAllSelected; }
             set
             {
-                BHTEUTm9xB = value;
+                _ishzdAllSelected = value;
                 this.RaisePropertyChanged("IshzdAllSelected");
             }
         }
@@ -57,7 +57,7 @@ namespace LannoRel.ViewModel
             DataGridTextColumn dataGridTextColumn;
             DataGridColumn column = null;
             GridColumnsCollection.Clear();
-            rhO1lKpVNK();
+            InitDeclarationColumns();
 
             foreach (KeyValuePair<string, string> train in DeclarationColumns)
             {

@@ -47,9 +47,9 @@ namespace LannoRel.ViewModel
                 return;
             }
             //获取过滤记录
-            siREa4mUEU = AVAEixTvSX.Select(item => item.ListBoxTag.ToString()).ToList();
+            filterChipTags = FilterChipItems.Select(item => item.ListBoxTag.ToString()).ToList();
             //启动线程执行
-            Task.Factory.StartNew(new Action(VHlIoUeXDe));
+            Task.Factory.StartNew(new Action(QueryPageInBackground));
         }
 
         /// <summary>
@@ -130,7 +130,7 @@ namespace LannoRel.ViewModel
         {
             StringBuilder sb = new StringBuilder();
             sb.Append(CommonSqls.CreateOverdueLicensingSearchSql);
-            string condition = AdvancedFilter.GetStrWhereByShowTextAndCols(siREa4mUEU, QueryColumns);
+            string condition = AdvancedFilter.GetStrWhereByShowTextAndCols(filterChipTags, QueryColumns);
             if (condition.Length > 1)
             {
                 sb.Append(string.Format(CommonSqls.CreateCheckGroupSearchSql, condition));
@@ -361,8 +361,8 @@ namespace LannoRel.ViewModel
                     return;
                 }
                 ClearCheckBox();
-                OAj1KdYQ2F(AsEntity.GetType().ToString());
-                i3r1STSGpa();
+                ClearEntityColumns(AsEntity.GetType().ToString());
+                ClearFilterAndQuery();
             }
             catch (Exception ex)
             {
