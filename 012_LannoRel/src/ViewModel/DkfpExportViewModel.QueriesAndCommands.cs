@@ -367,7 +367,7 @@ namespace LannoRel.ViewModel
             try
             {
                 List<ReportParameter> parameters = new List<ReportParameter>();
-                using (DataTable dt = _invoice.QueryTable("select top 1 ywcpname, yhzh from ckbgd where kchbh=", eN80nEOBbc))
+                using (DataTable dt = _invoice.QueryTable("select top 1 ywcpname, yhzh from ckbgd where kchbh=", printingKchbh))
                 {
                     if (dt != null && dt.Rows.Count > 0)
                     {

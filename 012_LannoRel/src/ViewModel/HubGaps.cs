@@ -19,7 +19,7 @@ namespace LannoRel.ViewModel
     public partial class InvoiceViewModel
     {
         /// <summary>The guidance tab's hints: reloads its lists and names its template type.</summary>
-        private readonly GuidanceInvoiceHints MceZ6X09OD = new GuidanceInvoiceHints();
+        private readonly GuidanceInvoiceHints _guidanceHints = new GuidanceInvoiceHints();
 
         /// <summary>An entity-field entry is exported when its IsExport attribute is on.</summary>
         private static bool IsExportColumn(Dictionary<string, string> field)
@@ -57,7 +57,7 @@ namespace LannoRel.ViewModel
         }
     }
 
-    /// <summary>The guidance tab's hint holder the hub calls MceZ6X09OD.</summary>
+    /// <summary>The guidance tab's hint holder the hub calls _guidanceHints.</summary>
     internal sealed class GuidanceInvoiceHints
     {
         internal string TemplateType { get { return DownloadTemplateVMRes.guidanceFP; } }
@@ -161,7 +161,7 @@ namespace LannoRel.ViewModel
         public string DevName { get; set; }
 
         /// <summary>The KCHBH of the certificate invoice being printed.</summary>
-        private string eN80nEOBbc = string.Empty;
+        private string printingKchbh = string.Empty;
 
         public string QueryDateBegin { get; set; }
 

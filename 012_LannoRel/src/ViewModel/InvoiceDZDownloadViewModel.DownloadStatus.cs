@@ -288,7 +288,7 @@ namespace LannoRel.ViewModel
                 EndDateText = EndDate;
 
                 var dispatcher = Dispatcher.CurrentDispatcher;
-                dispatcher.Invoke(new Action(cVffS6IDDa));
+                dispatcher.Invoke(new Action(CallShowAuthenticating));
 
                 var fpczRecord = new t_fpcz_record();
                 fpczRecord.lsh = DateTime.Now.ToString("yyyyMMddHHmmssfff");

@@ -17,11 +17,11 @@ namespace LannoRel.ViewModel
     /// declares. The obfuscated fields are bound to the named ones they stand for: SsiBizLogic = ssiBizLogic (the tax-service
     /// calls), SsiDataLogic = ssiDataBll, PlatformServiceNoLogin = platformServiceNoLogin (the CA check, kept in force), StatusTimer =
     /// statusTimer (result poll), QueryTimer = queryTimer (status poll), DownCount = downCount (poll seconds),
-    /// CompanyCode = the company code (GlobalSystemParam.Cpcode), StartDate / YdNfsFwSRS / EndDate = the dates typed
+    /// CompanyCode = the company code (GlobalSystemParam.Cpcode), StartDate / StartDateTyped / EndDate = the dates typed
     /// (SDateText / EDateText); the handlers to the pieces' methods: OnDTimerElapsed = DTimer_Elapsed, OnDzInfoDetect = DzInfoDetect,
     /// CallReadDownloadResult = ReadDownloadResult, CallUpdateSpotInvoiceInfo = UpdateSpotInvoiceInfo (the package read in), CallCheckQueryDate =
-    /// CheckQueryDate, CallDzdzUp = DZDZ_UP (the request), CallGetInvoiceInformationTip = GetInvoiceInformationTip, cVffS6IDDa /
-    /// dUCfJLXxBi = ShowAuthenticating, CallSetDZDownLoadTip = SetDZDownLoadTip, the commands to Return / DetectTimerClose /
+    /// CheckQueryDate, CallDzdzUp = DZDZ_UP (the request), CallGetInvoiceInformationTip = GetInvoiceInformationTip, CallShowAuthenticating /
+    /// CallShowAuthenticatingAgain = ShowAuthenticating, CallSetDZDownLoadTip = SetDZDownLoadTip, the commands to Return / DetectTimerClose /
     /// UnFindCheckedBtnPK.
     /// </summary>
     public partial class InvoiceDZDownloadViewModel
@@ -34,7 +34,7 @@ namespace LannoRel.ViewModel
         private int DownCount { get { return downCount; } }
         private string CompanyCode { get { return GlobalSystemParam.Cpcode; } }
         private string StartDate { get { return SDateText; } }
-        private string YdNfsFwSRS { get { return SDateText; } }
+        private string StartDateTyped { get { return SDateText; } }
         private string EndDate { get { return EDateText; } }
 
         /// <summary>the tax service's request id of the running download</summary>
@@ -69,8 +69,8 @@ namespace LannoRel.ViewModel
         private bool CallCheckQueryDate() { return CheckQueryDate(); }
         private void CallDzdzUp() { DZDZ_UP(); }
         private void CallGetInvoiceInformationTip() { GetInvoiceInformationTip(); }
-        private void cVffS6IDDa() { ShowAuthenticating(); }
-        private void dUCfJLXxBi() { ShowAuthenticating(); }
+        private void CallShowAuthenticating() { ShowAuthenticating(); }
+        private void CallShowAuthenticatingAgain() { ShowAuthenticating(); }
         private void CallSetDZDownLoadTip() { SetDZDownLoadTip(); }
         private void RefreshCheckStatus() { SetCheckStatusIco(); }
         private void LoadData() { InitQueryCondition(); }

@@ -46,7 +46,7 @@ namespace LannoRel.ViewModel
                 {
                     // Both dates must parse exactly as "yyyy/MM/dd" with the invariant culture; if
                     // either fails, the range request is skipped but the timers still start.
-                    isStart = DateTime.TryParseExact(YdNfsFwSRS, "yyyy/MM/dd", DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None, out dStart);
+                    isStart = DateTime.TryParseExact(StartDateTyped, "yyyy/MM/dd", DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None, out dStart);
                     isEnd = DateTime.TryParseExact(EndDate, "yyyy/MM/dd", DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None, out dEnd);
                     if (isStart && isEnd)
                     {
@@ -118,7 +118,7 @@ namespace LannoRel.ViewModel
         }
         private void RunDispatcherAction()
         {
-            dUCfJLXxBi();
+            CallShowAuthenticatingAgain();
         }
         private string PostInvoiceInformation(Entities.InvoiceEntities.VatInvoice f)
         {

@@ -91,7 +91,7 @@ namespace LannoRel.ViewModel
                    f.zyfpList = "";
                    xfsfp.ForEach(new Action<xfsfp_dz>(f.akt));
                    lstSql.Add(string.Concat("SELECT  dlist.FP_BM, dlist.FP_DM, dlist.FP_HM, dlist.KPR, dlist.CREATE_TIME,dlist.SFZZS,dlist.FPLX, dlist.REG_NUM, dlist.ZFBZ FROM xfsfp_detaillist dlist WHERE dlist.FP_DM + dlist.FP_HM IN(", f.zyfpList.TrimEnd(new char[] { ',' }), ") AND dlist.CREATE_TIME>get_begin_currentyear()"));
-                   List<string> lst = xfsfp.Select(new Func<xfsfp_dz, string>(gFpeNQYcEI)).ToList();
+                   List<string> lst = xfsfp.Select(new Func<xfsfp_dz, string>(GetInsertXfsfpDzSql)).ToList();
                    lstSql.AddRange(lst);
                    if (lstSql.Count > 0)
                    {

@@ -86,7 +86,7 @@ namespace LannoRel.ViewModel
         }
 
         /// <summary>the SQL that stores one downloaded seller-invoice row (its columns, quoted)</summary>
-        private string gFpeNQYcEI(xfsfp_dz row)
+        private string GetInsertXfsfpDzSql(xfsfp_dz row)
         {
             var names = new List<string>();
             var values = new List<string>();

@@ -17,7 +17,7 @@ namespace LannoRel.ViewModel
     /// pieces use and none declares: the notice source rows (kp_tzd_ghs, filtered by the tab's period and filter
     /// chips), the page of detail rows made from them (LoadNoticelData), the ticked rows by key, the rows to
     /// invoice (KpTzdData) and the per-declaration quantity sums. Obfuscated names bound to the named ones:
-    /// GfICBFwNHL = GetPageCollection (the page query), Y10CxqhdBs = RefreshSelectedItems (after a load).
+    /// CallGetPageCollection = GetPageCollection (the page query), CallRefreshSelectedItems = RefreshSelectedItems (after a load).
     /// </summary>
     public partial class InvoiceNotificationCreateViewModel
     {
@@ -133,7 +133,7 @@ namespace LannoRel.ViewModel
             return rows;
         }
 
-        private ObservableCollection<ParentClass> GfICBFwNHL(IList<Kp_Tzd_Ghs> list, int pageSize, int currentPage, out int total)
+        private ObservableCollection<ParentClass> CallGetPageCollection(IList<Kp_Tzd_Ghs> list, int pageSize, int currentPage, out int total)
         {
             return GetPageCollection(list, pageSize, currentPage, out total);
         }
@@ -187,7 +187,7 @@ namespace LannoRel.ViewModel
                 .ToDictionary(g => g.Key, g => g.Sum(r => r.sl));
         }
 
-        private void Y10CxqhdBs()
+        private void CallRefreshSelectedItems()
         {
             RefreshSelectedItems();
         }

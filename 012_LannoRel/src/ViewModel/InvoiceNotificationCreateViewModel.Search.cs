@@ -21,7 +21,7 @@ namespace LannoRel.ViewModel
         {
             int nMax = 0;
             // nMax is the page count returned by the query and goes to NMax on the UI thread.
-            ObservableCollection<ParentClass> tempCollection = GfICBFwNHL(InputCollection(), PageSize, PageCurrent, out nMax);
+            ObservableCollection<ParentClass> tempCollection = CallGetPageCollection(InputCollection(), PageSize, PageCurrent, out nMax);
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
                 ETRIMP_BusinessLogic.DataGridQuickUpdate.CopyCollection(DeclarationsCollection, tempCollection);
@@ -57,7 +57,7 @@ namespace LannoRel.ViewModel
                 #region 分页
                 int count = 0;
                 ObservableCollection<ParentClass> tempCollection = new ObservableCollection<ParentClass>();
-                tempCollection = GfICBFwNHL(InputCollection(), PageSize, PageCurrent, out count);
+                tempCollection = CallGetPageCollection(InputCollection(), PageSize, PageCurrent, out count);
                 // DeclarationsCollection is bound to the view, so it is refilled only on the UI
                 // thread; the query itself runs off it.
                 Application.Current.Dispatcher.Invoke(new Action(() =>
@@ -93,7 +93,7 @@ namespace LannoRel.ViewModel
                 ModifyViewData();
                 #endregion
 
-                Y10CxqhdBs();
+                CallRefreshSelectedItems();
 
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {

@@ -93,7 +93,7 @@ namespace LannoRel.ViewModel
 
         #region 创建excel文件
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool XI1ORv5x15(string savePath)
+        private bool CreateExcelFile(string savePath)
         {
             string filePath;
             bool result = true;
@@ -176,10 +176,10 @@ namespace LannoRel.ViewModel
                     new ReportParameter("nsrdj_no",ghs != null ? ghs.nsrdj_no : string.Empty),
                     new ReportParameter("deadline", DateTime.Now.AddDays(GlobalSystemParam.KpRevortDeadLine).ToString("yyyy-MM-dd"))
                     };
-            LocalReport report = tU4MN7wE1J.GetReportObj("pakh.hz", value, datasetNames, prm, GlobalSystemParam.CurrentSBVersionType.ToString(), null);
+            LocalReport report = HzReportHelper.GetReportObj("pakh.hz", value, datasetNames, prm, GlobalSystemParam.CurrentSBVersionType.ToString(), null);
             // The file name comes from kp_tzd_no, so two notices with the same number target the
             // same path.
-            result = tU4MN7wE1J.ToExcel(report, savePath + "\\" + item.kp_tzd_no + ".xls", "Tzsd");
+            result = HzReportHelper.ToExcel(report, savePath + "\\" + item.kp_tzd_no + ".xls", "Tzsd");
             return result;
         }
         #endregion

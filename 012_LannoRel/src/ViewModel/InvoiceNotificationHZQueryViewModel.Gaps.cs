@@ -47,7 +47,7 @@ namespace LannoRel.ViewModel
         /// <summary>The select-all state kept across pages.</summary>
         private bool isChecked;
 
-        private CylaVio.ReportHelper tU4MN7wE1J { get { return _reportHelper; } }
+        private CylaVio.ReportHelper HzReportHelper { get { return _reportHelper; } }
 
         private void Export(object parameter)
         {

@@ -88,7 +88,7 @@ namespace LannoRel.ViewModel
         }
 
         /// <summary>renders the chosen notices into the folder and fills the mails (DoSend)</summary>
-        private bool OljTRTv2Ly(string dirParent, List<EmailModel> emailModels, System.Text.StringBuilder sb)
+        private bool CallDoSend(string dirParent, List<EmailModel> emailModels, System.Text.StringBuilder sb)
         {
             return DoSend(dirParent, emailModels, sb);
         }
@@ -140,7 +140,7 @@ namespace LannoRel.ViewModel
 
             public void Send()
             {
-                isSuccese = Owner.OljTRTv2Ly(tempFiles, emailModels, Msg);
+                isSuccese = Owner.CallDoSend(tempFiles, emailModels, Msg);
                 if (isSuccese && emailModels.Count > 0)
                 {
                     isSuccese = _sendEmail.Send(emailModels, Msg);
@@ -174,7 +174,7 @@ namespace LannoRel.ViewModel
         }
 
         /// <summary>the report maker of the notice report export (GetReportObj / ToExcel)</summary>
-        private readonly CylaVio.ReportHelper vLjUTId2r7 = new CylaVio.ReportHelper();
+        private readonly CylaVio.ReportHelper _noticeReportHelper = new CylaVio.ReportHelper();
 
         public InvoiceNotificationQueryViewModel()
         {
@@ -194,7 +194,7 @@ namespace LannoRel.ViewModel
         public bool IsAllSelected { get { return _isAllSelected; } set { _isAllSelected = value; RaisePropertyChanged("IsAllSelected"); } }
 
         /// <summary>the list's columns from the entity description</summary>
-        private void rBCTWd0ANO()
+        private void InitDeclarationColumns()
         {
             DeclarationColumns.Clear();
             foreach (var item in EntityAttribute.Values.Where(t => t.ContainsKey("Name") && t.ContainsKey("DisplayName")))

@@ -126,11 +126,11 @@ namespace LannoRel.ViewModel
 
             reportType = ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType.ToString();
 
-            LocalReport rpt = vLjUTId2r7.GetReportObj("通知单查询明细内容", ParmList, _DataSetNameList, param, reportType);
+            LocalReport rpt = _noticeReportHelper.GetReportObj("通知单查询明细内容", ParmList, _DataSetNameList, param, reportType);
 
             // The file name combines type, notice number and a fixed suffix, so each notice gets
             // its own file.
-            string result = vLjUTId2r7.ToExcel(rpt, type + "_" + item.kp_tzd_no + "_异地协查通知单", "A4");
+            string result = _noticeReportHelper.ToExcel(rpt, type + "_" + item.kp_tzd_no + "_异地协查通知单", "A4");
 
             return result;
         }

@@ -39,7 +39,7 @@ namespace LannoRel.ViewModel
             GridColumnsCollection.Clear();
             // Column definitions are rebuilt before DeclarationColumns is read, so the grid
             // reflects the current entity's fields.
-            rBCTWd0ANO();
+            InitDeclarationColumns();
 
             foreach (var NamePair in DeclarationColumns)
             {

@@ -39,7 +39,7 @@ namespace LannoRel.ViewModel
             // read by the continuation only after this task ends.
             Task.Factory.StartNew(() => 
             { 
-                isSuccese = OljTRTv2Ly(tempFiles, emailModels, Msg);
+                isSuccese = CallDoSend(tempFiles, emailModels, Msg);
                 // With no email models, the send is skipped and the export result alone decides
                 // the popup, so an empty selection reports success.
                 if ((isSuccese) && (emailModels.Count > 0))

@@ -96,7 +96,7 @@ namespace LannoRel.ViewModel
         {
             WPF_DownloadTemplate downloadTemplate = new WPF_DownloadTemplate();
             downloadTemplate.Owner = System.Windows.Application.Current.Windows.Cast<Window>().FirstOrDefault(w => w.IsActive);
-            ((DownloadTemplateVM)downloadTemplate.DataContext).Init(this.TheCurrentEntityType.ToString(), MceZ6X09OD.TemplateType.ToString());
+            ((DownloadTemplateVM)downloadTemplate.DataContext).Init(this.TheCurrentEntityType.ToString(), _guidanceHints.TemplateType.ToString());
             // The template choice is keyed by the current invoice type's enum name.
             downloadTemplate.ShowDialog();
         }

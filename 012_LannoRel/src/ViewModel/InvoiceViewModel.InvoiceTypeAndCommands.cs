@@ -78,7 +78,7 @@ namespace LannoRel.ViewModel
                 case "指导开票":
                     TheCurrentEntityType = TheCurrentEntityType.指导开票;
                     // The 指导开票 tab loads hints instead of a list.
-                    MceZ6X09OD.GetMainHintsList();
+                    _guidanceHints.GetMainHintsList();
                     break;
                 case "进口税单":
                     TheCurrentEntityType = TheCurrentEntityType.进口税单;
