@@ -33,9 +33,9 @@ namespace LannoRel.ViewModel
         private string loginExecution = string.Empty;
         private string loginLt = string.Empty;
         private string loginVerificationCode = string.Empty;
-        private string oB3HnPnjTw = string.Empty;
+        private string loginParam1 = string.Empty;
         private string cardPagePassword = string.Empty;
-        private string fbQHetW8Is = string.Empty;
+        private string loginParam3 = string.Empty;
 
         /// <summary>when the download started (the log file's date)</summary>
         private DateTime downloadStartTime = DateTime.Now;

@@ -174,11 +174,11 @@ namespace LannoRel.ViewModel
             Dictionary<string, string> m_Postparameter = new Dictionary<string, string>();
             // The username and password fields are posted empty. The card password goes in the
             // key-password field.
-            m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FILE_PARAM1, oB3HnPnjTw);
+            m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FILE_PARAM1, loginParam1);
             m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FILE_USERNAME, "");
             m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FILE_PARAM2, cardPagePassword);
             m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FIELD_YZM, loginVerificationCode);
-            m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FILE_PARAM3, fbQHetW8Is);
+            m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FILE_PARAM3, loginParam3);
             m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FIELD_LT, loginLt);
             m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FIELD_EXECUTION, loginExecution);
             m_Postparameter.Add(InvoiceConstant.INV_LOGIN_FILE_PASSWORD, "");
