@@ -231,7 +231,7 @@ namespace LannoRel.ViewModel
                 if (dataList == null || dataList.Count <= 0)
                     return;
 
-                var commit = new v();
+                var commit = new QuotedInvoiceKeyList();
                 var sqlist = new List<string>();
                 commit.zyfpList = "";
                 dataList.ForEach(commit.mp);

@@ -129,7 +129,7 @@ namespace LannoRel.ViewModel
     }
 
     /// <summary>the downloaded invoices joined into a quoted code+number list (the decompiled closure of DownLoad)</summary>
-    internal sealed class v
+    internal sealed class QuotedInvoiceKeyList
     {
         public string zyfpList;
 

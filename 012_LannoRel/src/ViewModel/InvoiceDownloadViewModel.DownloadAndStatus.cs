@@ -86,7 +86,7 @@ namespace LannoRel.ViewModel
 
                if (xfsfp != null && xfsfp.Count > 0)
                {
-                   ic f = new ic();
+                   QuotedInvoiceNoList f = new QuotedInvoiceNoList();
                    lstSql = new List<string>();
                    f.zyfpList = "";
                    xfsfp.ForEach(new Action<xfsfp_dz>(f.akt));

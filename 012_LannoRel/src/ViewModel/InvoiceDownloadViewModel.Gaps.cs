@@ -168,7 +168,7 @@ namespace LannoRel.ViewModel
     }
 
     /// <summary>the rows of a download joined into a quoted invoice-number list (the decompiled closure of InitializeInvoiceTypeDatasource)</summary>
-    internal sealed class ic
+    internal sealed class QuotedInvoiceNoList
     {
         public string zyfpList;
 
