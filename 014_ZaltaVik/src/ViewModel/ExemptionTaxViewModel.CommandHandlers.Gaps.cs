@@ -104,30 +104,30 @@ namespace ZaltaVik.ViewModel
         }
 
         /// <summary>海关申报返回的结果 (Cmd_GDQuery)</summary>
-        private sealed class gt50L44JRcBuERmnme9
+        private sealed class DeclareResultClosure
         {
-            public ExemptionTaxViewModel JusZIIAdex;
-            public Dictionary<string, object> bdQZsb0agy;
+            public ExemptionTaxViewModel Owner;
+            public Dictionary<string, object> Result;
 
-            public void PBUZ3h1DDh()
+            public void EndWaitAndShowResult()
             {
-                JusZIIAdex.WaitImg = false;
-                JusZIIAdex.ShowDeclareResult(true);
+                Owner.WaitImg = false;
+                Owner.ShowDeclareResult(true);
             }
         }
 
         /// <summary>截图打印地址 (GetGDUrlPrint)</summary>
-        private sealed class l3MYH34Pv03embecLgr
+        private sealed class PrintUrlClosure
         {
-            public ExemptionTaxViewModel B3yZKoqfnj;
-            public string rV4Zv4n9J3;
+            public ExemptionTaxViewModel Owner;
+            public string Url;
 
-            public void i2RZB0V33f()
+            public void Navigate()
             {
                 // the browser field (ExemptionTaxViewModel.cs) is made here, on the UI thread, on first use
-                if (B3yZKoqfnj.webBrowser1 == null)
-                    B3yZKoqfnj.webBrowser1 = new System.Windows.Forms.WebBrowser();
-                B3yZKoqfnj.NavigateWebPage(rV4Zv4n9J3);
+                if (Owner.webBrowser1 == null)
+                    Owner.webBrowser1 = new System.Windows.Forms.WebBrowser();
+                Owner.NavigateWebPage(Url);
             }
         }
     }

@@ -80,24 +80,24 @@ namespace ZaltaVik.ViewModel
 
             try
             {
-                gt50L44JRcBuERmnme9 queryResult = new gt50L44JRcBuERmnme9();
-                queryResult.JusZIIAdex = this;
-                queryResult.bdQZsb0agy = new Dictionary<string, object>();
+                DeclareResultClosure queryResult = new DeclareResultClosure();
+                queryResult.Owner = this;
+                queryResult.Result = new Dictionary<string, object>();
                 // Only the exact value "changluSp" picks that upload type; every other message
                 // type, including null, falls back to MDTQuery.
                 if (currentRecord.MSG_TYPE == "changluSp")
                 {
-                    queryResult.bdQZsb0agy = _platformProcessing.DQUploadSbData(currentRecord.WDDID.ToString(), CommonEnum.UploadEnum.changluSp.ToString());
+                    queryResult.Result = _platformProcessing.DQUploadSbData(currentRecord.WDDID.ToString(), CommonEnum.UploadEnum.changluSp.ToString());
                 }
                 else
                 {
-                    queryResult.bdQZsb0agy = _platformProcessing.DQUploadSbData(currentRecord.WDDID.ToString(), CommonEnum.UploadEnum.MDTQuery.ToString());
+                    queryResult.Result = _platformProcessing.DQUploadSbData(currentRecord.WDDID.ToString(), CommonEnum.UploadEnum.MDTQuery.ToString());
                 }
 
                 // As above, only the presence of the "result" key decides which action is queued.
-                if (queryResult.bdQZsb0agy.ContainsKey("result"))
+                if (queryResult.Result.ContainsKey("result"))
                 {
-                    App.Current.Dispatcher.BeginInvoke(new Action(queryResult.PBUZ3h1DDh));
+                    App.Current.Dispatcher.BeginInvoke(new Action(queryResult.EndWaitAndShowResult));
                 }
                 else
                 {
@@ -118,13 +118,13 @@ namespace ZaltaVik.ViewModel
 
             try
             {
-                l3MYH34Pv03embecLgr printUrl = new l3MYH34Pv03embecLgr();
-                printUrl.B3yZKoqfnj = this;
-                printUrl.rV4Zv4n9J3 = GlobalSystemParam.GDPrintUrl;
+                PrintUrlClosure printUrl = new PrintUrlClosure();
+                printUrl.Owner = this;
+                printUrl.Url = GlobalSystemParam.GDPrintUrl;
                 // The token fills the {0} slot of the print URL template before the server prefix
                 // is added. Formatting first keeps any braces in the server string from being read
                 // as format items.
-                printUrl.rV4Zv4n9J3 = string.Format(printUrl.rV4Zv4n9J3, GlobalSystemParam.Token)
+                printUrl.Url = string.Format(printUrl.Url, GlobalSystemParam.Token)
                     .Replace("OLD_1", "NEW_1")
                     .Replace("OLD_2", "NEW_2")
                     .Replace("OLD_3", "NEW_3")
@@ -133,11 +133,11 @@ namespace ZaltaVik.ViewModel
                     .Replace("OLD_6", "NEW_6");
                 // The server prefix is joined after formatting and replacements, so the
                 // replacements never touch it.
-                printUrl.rV4Zv4n9J3 = string.Concat(GlobalSystemParam.GDPrintServer, printUrl.rV4Zv4n9J3);
+                printUrl.Url = string.Concat(GlobalSystemParam.GDPrintServer, printUrl.Url);
 
                 // The finished link is handed to the UI thread. Any exception from building it
                 // shows the same message as the declaration return.
-                App.Current.Dispatcher.BeginInvoke(new Action(printUrl.i2RZB0V33f));
+                App.Current.Dispatcher.BeginInvoke(new Action(printUrl.Navigate));
             }
             catch (Exception ex)
             {

@@ -8,12 +8,12 @@ namespace ZaltaVik.ViewModel
     {
         public ElraDor.Helper.RelayCommand QueryCommand
         {
-            get { return pjwONU5uBn ?? (pjwONU5uBn = new ElraDor.Helper.RelayCommand(ExecuteQuery)); }
+            get { return queryCommand ?? (queryCommand = new ElraDor.Helper.RelayCommand(ExecuteQuery)); }
         }
 
         public ElraDor.Helper.RelayCommand RefreshCommand
         {
-            get { return BDKOOGELrw ?? (BDKOOGELrw = new ElraDor.Helper.RelayCommand(ExecuteRefresh)); }
+            get { return refreshCommand ?? (refreshCommand = new ElraDor.Helper.RelayCommand(ExecuteRefresh)); }
         }
 
         /// <summary>
@@ -27,33 +27,33 @@ namespace ZaltaVik.ViewModel
 
         public ElraDor.Helper.RelayCommand YZQCommand
         {
-            get { return CscOEPP2f3 ?? (CscOEPP2f3 = new ElraDor.Helper.RelayCommand(Bw2SkS9QXM)); }
+            get { return yzqCommand ?? (yzqCommand = new ElraDor.Helper.RelayCommand(ExecuteYZQ)); }
         }
 
         public System.Windows.Input.ICommand DetectJQCommand
         {
-            get { return new ElraDor.Helper.RelayCommand(VJPSDInprq); }
+            get { return new ElraDor.Helper.RelayCommand(ExecuteDetectJQ); }
         }
 
         public System.Windows.Input.ICommand SBNoticeCommand
         {
-            get { return new ElraDor.Helper.RelayCommand(OmuS5HUZ1s); }
+            get { return new ElraDor.Helper.RelayCommand(ExecuteSBNotice); }
         }
 
         public System.Windows.Input.ICommand FlowCancelCommand
         {
-            get { return new ElraDor.Helper.RelayCommand(hvgSzK5AWh); }
+            get { return new ElraDor.Helper.RelayCommand(ExecuteFlowCancel); }
         }
 
         public System.Windows.Input.ICommand DQUploadCommand
         {
-            get { return new ElraDor.Helper.RelayCommand(BZ5NduuSEL); }
+            get { return new ElraDor.Helper.RelayCommand(ExecuteDQUpload); }
         }
 
         public System.Windows.Input.ICommand PrintscreenCommand
         {
             // The command receives the window to capture as its parameter.
-            get { return new ElraDor.Helper.RelayCommand<System.Windows.Window>(JqMN20DIbc); }
+            get { return new ElraDor.Helper.RelayCommand<System.Windows.Window>(ExecutePrintscreen); }
         }
 
         private void parameterset()

@@ -16,9 +16,9 @@ namespace ZaltaVik.ViewModel
 {
     public partial class ExemptionTaxViewModel
     {
-        private ElraDor.Helper.RelayCommand pjwONU5uBn;
-        private ElraDor.Helper.RelayCommand BDKOOGELrw;
-        private ElraDor.Helper.RelayCommand CscOEPP2f3;
+        private ElraDor.Helper.RelayCommand queryCommand;
+        private ElraDor.Helper.RelayCommand refreshCommand;
+        private ElraDor.Helper.RelayCommand yzqCommand;
 
         /// <summary>列头查询条件和 Header 对应 (filled by DeclarationProgressColumnsTable)</summary>
         private Dictionary<string, string> columnHeaderConditions;
@@ -27,21 +27,21 @@ namespace ZaltaVik.ViewModel
         private DispatcherTimer searchTimer;
 
         /// <summary>查询倒计时 / 刷新倒计时 (values as ResetSearchBtn / ResetRefreshBtn set them)</summary>
-        private int SGmNceIwFK = 60;
-        private int pscNFdrkrQ = 1;
+        private int searchCountdown = 60;
+        private int refreshCountdown = 1;
 
         private int _statusElapsed;
 
         // Handlers of the commands of their own job left out with .ExemptionDeclarations/.CommandHandlers/.SubmitAndCancel (see ExemptionTaxViewModel.Joins.cs).
-        private Action Bw2SkS9QXM;
-        private Action VJPSDInprq;
-        private Action OmuS5HUZ1s;
-        private Action hvgSzK5AWh;
+        private Action ExecuteYZQ;
+        private Action ExecuteDetectJQ;
+        private Action ExecuteSBNotice;
+        private Action ExecuteFlowCancel;
 
         /// <summary>当前处理的数据 (the row a command works on)</summary>
         private YcsblshInfo currentRecord;
-        private Action BZ5NduuSEL;
-        private Action<System.Windows.Window> JqMN20DIbc;
+        private Action ExecuteDQUpload;
+        private Action<System.Windows.Window> ExecutePrintscreen;
         private Action ExecuteCheckDoubtfulPoint;
         private Action ExecuteToOfficialDeclaration;
 
@@ -52,7 +52,7 @@ namespace ZaltaVik.ViewModel
         }
 
         /// <summary>刷新按钮定时器: the refresh timer the constructor hands RefreshTimer_Tick.</summary>
-        private DispatcherTimer F56N7weGlH
+        private DispatcherTimer refreshTimer
         {
             get { return _refreshTimer; }
         }
@@ -106,7 +106,7 @@ namespace ZaltaVik.ViewModel
             DeclarationProgressColumnsTable();
             DeclarationProgressColumns = columnHeaderConditions;
             parameterset();
-            hvgSzK5AWh = CancelDeclaration;               // FlowCancelCommand: 注销 (.SubmitAndCancel)
+            ExecuteFlowCancel = CancelDeclaration;               // FlowCancelCommand: 注销 (.SubmitAndCancel)
             JoinLeftOutCommands();
         }
 

@@ -8,11 +8,11 @@ namespace ZaltaVik.ViewModel
     {
         partial void JoinLeftOutCommands()
         {
-            Bw2SkS9QXM = Cmd_YZQFK;                       // YZQCommand: 放行指令反馈 (WinYZQFK)
-            VJPSDInprq = ShowDoubtfulPointInfo;           // DetectJQCommand: 申报预检 -> 存疑问题
-            OmuS5HUZ1s = Cmd_ConfirmDeclaration;          // SBNoticeCommand: 申报确认
-            BZ5NduuSEL = () => { if (EnsureCurrentRecord()) System.Threading.Tasks.Task.Factory.StartNew(Cmd_GDQuery); };  // DQUploadCommand: 电子底单上传 (DQUploadSbData; the row it works on, then the blocking call off the UI thread)
-            JqMN20DIbc = window => GetGDUrlPrint();       // PrintscreenCommand: 申报截图打印
+            ExecuteYZQ = Cmd_YZQFK;                       // YZQCommand: 放行指令反馈 (WinYZQFK)
+            ExecuteDetectJQ = ShowDoubtfulPointInfo;           // DetectJQCommand: 申报预检 -> 存疑问题
+            ExecuteSBNotice = Cmd_ConfirmDeclaration;          // SBNoticeCommand: 申报确认
+            ExecuteDQUpload = () => { if (EnsureCurrentRecord()) System.Threading.Tasks.Task.Factory.StartNew(Cmd_GDQuery); };  // DQUploadCommand: 电子底单上传 (DQUploadSbData; the row it works on, then the blocking call off the UI thread)
+            ExecutePrintscreen = window => GetGDUrlPrint();       // PrintscreenCommand: 申报截图打印
             ExecuteCheckDoubtfulPoint = ShowDoubtfulPointInfo;
             ExecuteToOfficialDeclaration = () => { if (EnsureCurrentRecord()) System.Threading.Tasks.Task.Factory.StartNew(DeclareExemptionTax); };  // 转正式申报: the chosen row first, as .SubmitAndCancel's checks take it
         }

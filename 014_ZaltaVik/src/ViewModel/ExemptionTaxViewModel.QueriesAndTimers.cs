@@ -267,13 +267,13 @@ namespace ZaltaVik.ViewModel
 			// The counter reaches 0 after 60 ticks from its reset value, and then the search
 			// button is restored. The label shows the value before it is decremented, so the last
 			// value displayed is 1.
-			if (this.SGmNceIwFK == 0)
+			if (this.searchCountdown == 0)
 			{
 				this.ResetSearchBtn();
 			    return;
 			}
-			this.SearchContent = string.Format("正在从税务平台-查询《{0}》", this.SGmNceIwFK.ToString());
-            this.SGmNceIwFK -= 1;
+			this.SearchContent = string.Format("正在从税务平台-查询《{0}》", this.searchCountdown.ToString());
+            this.searchCountdown -= 1;
         }
 
         /// <summary>
@@ -286,7 +286,7 @@ namespace ZaltaVik.ViewModel
             this.SearchEnable = true;
             // The counter is reset to 60 before the timer stops, so the next StartSearch counts
             // down from the full value.
-            this.SGmNceIwFK = 60;
+            this.searchCountdown = 60;
             this.searchTimer.Stop();
         }
 
@@ -294,7 +294,7 @@ namespace ZaltaVik.ViewModel
 		private void StartRefresh()
         {
             this.RefreshEnable = false;
-            this.F56N7weGlH.Start();
+            this.refreshTimer.Start();
         }
 
         /// <summary>
@@ -305,12 +305,12 @@ namespace ZaltaVik.ViewModel
         {
             // Starting from 1, the refresh button is re-enabled on the second tick after
             // StartRefresh.
-            if (this.pscNFdrkrQ == 0)
+            if (this.refreshCountdown == 0)
 			{
 				this.ResetRefreshBtn();
 				return;
 			}
-			this.pscNFdrkrQ -= 1;
+			this.refreshCountdown -= 1;
         }
 
         /// <summary>
@@ -320,8 +320,8 @@ namespace ZaltaVik.ViewModel
 		public void ResetRefreshBtn()
         {
 			this.RefreshEnable = true;
-	        this.pscNFdrkrQ = 1;
-			this.F56N7weGlH.Stop();
+	        this.refreshCountdown = 1;
+			this.refreshTimer.Stop();
         }
     }
 }

@@ -44,7 +44,7 @@ namespace ZaltaVik.ViewModel
                         // not caught by the surrounding try.
                         Task.Factory.StartNew(() =>
                         {
-                            yCMStjXxbx();
+                            RunSubmit();
                         });
                     }
                 }
@@ -89,7 +89,7 @@ namespace ZaltaVik.ViewModel
                 // try/catch around the prompt or the task start.
                 Task.Factory.StartNew(() =>
                 {
-                    twTSat5QRo();
+                    RunCancelStaging();
                 });
             }
         }
@@ -122,7 +122,7 @@ namespace ZaltaVik.ViewModel
 
         private void RunPendingTask()
         {
-            EY7S9CaR8V();
+            RequeryAfterSubmit();
         }
 
         private void BeginWait1()
@@ -139,7 +139,7 @@ namespace ZaltaVik.ViewModel
 
         private void RunFollowUpTask()
         {
-            LqNS4ymQLJ();
+            RequeryAfterCancel();
         }
 
         private void BeginWait2()
@@ -189,7 +189,7 @@ namespace ZaltaVik.ViewModel
 
         private static bool MatchesItem(object item)
         {
-            return YfkaoOeEiysvkV6wpIo(item);
+            return IsYcsblshInfo(item);
         }
 
         private void BeginWait4()

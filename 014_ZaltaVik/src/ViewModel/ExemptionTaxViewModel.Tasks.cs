@@ -1,5 +1,5 @@
-// The submit and cancel tasks ExemptionTaxViewModel.SubmitAndCancel starts (yCMStjXxbx, twTSat5QRo) and the small
-// members its helpers call (EY7S9CaR8V, LqNS4ymQLJ, YfkaoOeEiysvkV6wpIo): they stood nowhere. Each task
+// The submit and cancel tasks ExemptionTaxViewModel.SubmitAndCancel starts (RunSubmit, RunCancelStaging) and the small
+// members its helpers call (RequeryAfterSubmit, RequeryAfterCancel, IsYcsblshInfo): they stood nowhere. Each task
 // runs the steps .SubmitAndCancel's helpers hold (busy indicator, the platform's "msg" = "1" answer, the notices, the
 // requery). The platform that takes 初审打回 (submit) and 注销暂存 (cancel) is an outside service: its answer
 // comes from its stand-in (stubs/DeclarationPlatform), which refuses, so the tasks report the failure their
@@ -22,7 +22,7 @@ namespace ZaltaVik.ViewModel
         private readonly DeclarationPlatform.DeclarationPlatformClient _declarationPlatform = new DeclarationPlatform.DeclarationPlatformClient();
 
         /// <summary>提交 (started by SubmitDeclaration)</summary>
-        private void yCMStjXxbx()
+        private void RunSubmit()
         {
             Application.Current.Dispatcher.Invoke(new Action(BeginWait1));
             try
@@ -46,7 +46,7 @@ namespace ZaltaVik.ViewModel
         }
 
         /// <summary>注销 (started by CancelDeclaration)</summary>
-        private void twTSat5QRo()
+        private void RunCancelStaging()
         {
             Application.Current.Dispatcher.Invoke(new Action(BeginWait2));
             try
@@ -71,19 +71,19 @@ namespace ZaltaVik.ViewModel
         }
 
         /// <summary>After a submit: re-read the list.</summary>
-        private void EY7S9CaR8V()
+        private void RequeryAfterSubmit()
         {
             MDTQuery();
         }
 
         /// <summary>After a cancel: re-read the list.</summary>
-        private void LqNS4ymQLJ()
+        private void RequeryAfterCancel()
         {
             MDTQuery();
         }
 
         /// <summary>A row of the list.</summary>
-        private static bool YfkaoOeEiysvkV6wpIo(object item)
+        private static bool IsYcsblshInfo(object item)
         {
             return item is YcsblshInfo;
         }
