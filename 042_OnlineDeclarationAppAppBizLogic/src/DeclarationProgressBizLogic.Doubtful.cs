@@ -1,5 +1,5 @@
 // Members of DeclarationProgressBizLogic that 014's doubtful-point screen (DoubtfulPointInfoViewModel,
-// field chtlvuFRio: report printing and the after-query count) calls but that stand nowhere in the
+// field progressBizLogic: report printing and the after-query count) calls but that stand nowhere in the
 // repository, written from those calls. Tables/columns from shyd_fk, xxqr_jcfk and ycsblshInfo.
 using System;
 using System.Collections.Generic;

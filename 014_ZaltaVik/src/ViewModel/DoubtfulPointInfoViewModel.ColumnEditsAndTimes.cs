@@ -100,7 +100,7 @@ namespace ZaltaVik.ViewModel
         {
             // The date comes from the database server clock as text such as 2024-03-05, not from
             // the local machine.
-            return GyRlBMWvns.QueryScalar("SELECT to_char(SYSDATE, 'YYYY-MM-DD')  FROM dual").ToString();
+            return reportDataCheckLogic.QueryScalar("SELECT to_char(SYSDATE, 'YYYY-MM-DD')  FROM dual").ToString();
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace ZaltaVik.ViewModel
                             || KCAla49GXK().Tables[0].Rows[0]["SCJKDW_NAME"].ToString() != WEsGn1tjoP)
                         {
                             //检查经营单位与生产或进口单位是否一致
-                            AyAlIVDquE.UploadData_JYDW_GKDZ(dMaGJ7bRhU, WEsGn1tjoP);
+                            informationCheckScore.UploadData_JYDW_GKDZ(dMaGJ7bRhU, WEsGn1tjoP);
                         }
                     }
                     if (EjWGXPjeUv.Trim() != "")
@@ -129,10 +129,10 @@ namespace ZaltaVik.ViewModel
                         // Single quotes are doubled because both values are spliced into the WHERE
                         // text; yA2GW29Lf2 is prefixed with "" so a null becomes an empty string
                         // rather than failing on Replace.
-                        if (AyAlIVDquE.GetCount("T_SBRSBDW", " WHERE SBRMC = '" + EjWGXPjeUv.Replace("'", "''") + "' AND SBDWDM = '" + ("" + yA2GW29Lf2).Replace("'", "''") + "'") == 0)
+                        if (informationCheckScore.GetCount("T_SBRSBDW", " WHERE SBRMC = '" + EjWGXPjeUv.Replace("'", "''") + "' AND SBDWDM = '" + ("" + yA2GW29Lf2).Replace("'", "''") + "'") == 0)
                         {
                             //检查申报人是否与申报单位名称一致（企业智能排查）
-                            AyAlIVDquE.UploadData_SBRSBDW(yA2GW29Lf2, EjWGXPjeUv, "企业智能排查");
+                            informationCheckScore.UploadData_SBRSBDW(yA2GW29Lf2, EjWGXPjeUv, "企业智能排查");
                         }
                     }
 
@@ -172,13 +172,13 @@ namespace ZaltaVik.ViewModel
                     b = false;
                 }
 
-                ETRIMP_Common.GlobalSystemParam.SysinfKZList = GyRlBMWvns.QueryData<Entities.PlatFormEntities.EnterpriseKZEntity>("select * from T_ENTERPRIZE_KZ ");
+                ETRIMP_Common.GlobalSystemParam.SysinfKZList = reportDataCheckLogic.QueryData<Entities.PlatFormEntities.EnterpriseKZEntity>("select * from T_ENTERPRIZE_KZ ");
 
                 //申报方式柜面申报判断是否有未处理异常单据
-                AyAlIVDquE.AutoProcessCheckDocument(z8JGy2ZUwi, FAVGMFUFZF);
+                informationCheckScore.AutoProcessCheckDocument(z8JGy2ZUwi, FAVGMFUFZF);
                 if (string.IsNullOrEmpty(KCAla49GXK().Tables[0].Rows[0]["SHQY_CODE"].ToString().Trim()))
                 {
-                    AyAlIVDquE.getShEnterprise(i9nGxaanCY);
+                    informationCheckScore.getShEnterprise(i9nGxaanCY);
                 }
 
                 // The declaring-unit code and name are read only on the non-production path and
@@ -189,12 +189,12 @@ namespace ZaltaVik.ViewModel
                     string pa_SBZTNO = OZ5GCFq1An.Tables["Content"].Rows[0]["SBZTNO"].ToString();
                     string pa_SBZTMC = OZ5GCFq1An.Tables["Content"].Rows[0]["SBZTMC"].ToString();
                     //省份代码修改
-                    AyAlIVDquE.UploadData_setENTERPRISETYPECODE(pa_SBZTNO, pa_SBZTMC);
+                    informationCheckScore.UploadData_setENTERPRISETYPECODE(pa_SBZTNO, pa_SBZTMC);
                 }
 
                 // 非生产企业智能申报处理
-                bool platformYesNo = AyAlIVDquE.IsPlatformYesNo();
-                if (b || platformYesNo) yUTl3rJsJR((System.Data.DataSet)AyAlIVDquE.GetPlatformDataSet());
+                bool platformYesNo = informationCheckScore.IsPlatformYesNo();
+                if (b || platformYesNo) yUTl3rJsJR((System.Data.DataSet)informationCheckScore.GetPlatformDataSet());
 
                 ETRIMP_Common.SysInformation.drzt = true;
             }

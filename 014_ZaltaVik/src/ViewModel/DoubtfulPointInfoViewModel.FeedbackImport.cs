@@ -25,7 +25,7 @@ namespace ZaltaVik.ViewModel
             //有效性判断
             if (scanFK || SysInformation.drzt)
             {
-                chtlvuFRio.FK_ScanWTKZSB(ycsblsh_ID);
+                progressBizLogic.FK_ScanWTKZSB(ycsblsh_ID);
             }
         }
 
@@ -45,7 +45,7 @@ namespace ZaltaVik.ViewModel
                 if (SysInformation.ycFKPath != string.Empty)
                 {
                     temp_path = ETRIMP_Common.SysInformation.ycFKPath;
-                    sbPath = (string)chtlvuFRio.GetConfigValue(ETRIMP_Common.ConfigDictionary.DeclarationProgressConfigArg.SBPATH);
+                    sbPath = (string)progressBizLogic.GetConfigValue(ETRIMP_Common.ConfigDictionary.DeclarationProgressConfigArg.SBPATH);
                     //解压申报文件
                     if (!String.IsNullOrEmpty(sbPath))
                     {
@@ -55,7 +55,7 @@ namespace ZaltaVik.ViewModel
                         fromPath = CommonFunctions.Fk_Decry_zip(temp_path, sbPath);
                         // 设置反馈文件目录
                         ETRIMP_Common.SysInformation.SBPath = sbPath;
-                        AyAlIVDquE.SetSBPATH(sbPath);
+                        informationCheckScore.SetSBPATH(sbPath);
                         //新格式读取
                         if (fromPath != null && fromPath.Count > 0)
                         {

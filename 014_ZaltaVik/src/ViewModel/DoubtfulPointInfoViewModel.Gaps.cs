@@ -22,11 +22,11 @@ namespace ZaltaVik.ViewModel
     public partial class DoubtfulPointInfoViewModel
     {
         /// <summary>疑点数据的逻辑 (created in the static constructor, .ListQuery)</summary>
-        private static IntelligentBussinessInformationCheckScore AyAlIVDquE;
+        private static IntelligentBussinessInformationCheckScore informationCheckScore;
         /// <summary>报文规范逻辑 (created in the static constructor, .ListQuery)</summary>
-        private static IntelligentReportDataCheckLogic GyRlBMWvns;
+        private static IntelligentReportDataCheckLogic reportDataCheckLogic;
         /// <summary>审核反馈成果 (property Ds)</summary>
-        private DataSet CVoGpuFM8U;
+        private DataSet _ds;
         /// <summary>省市名称 (CITYNO -> PROVINCENAME)</summary>
         private Dictionary<string, string> provinceNamesByCity;
         /// <summary>全部审核反馈 (the list the query box filters)</summary>
@@ -35,7 +35,7 @@ namespace ZaltaVik.ViewModel
         private ObservableCollection<ExportDetailDeclarationEntity> preDeclaredExportDetails;
 
         /// <summary>打印/查询后 logic (report codes, after-query count)</summary>
-        private DeclarationProgressBizLogic chtlvuFRio
+        private DeclarationProgressBizLogic progressBizLogic
         {
             get { return _progressBizLogic; }
         }

@@ -55,7 +55,7 @@ namespace ZaltaVik.ViewModel
                 if (table == null)
                     return;
 
-                Dictionary<string, string> dic = GyRlBMWvns.Get_NewbzdsDm_List("证明方式", "3");
+                Dictionary<string, string> dic = reportDataCheckLogic.Get_NewbzdsDm_List("证明方式", "3");
                 List<string> list = new List<string>();
                 foreach (System.Xml.XmlNode item in table.ChildNodes)
                 {
@@ -85,7 +85,7 @@ namespace ZaltaVik.ViewModel
                         // When the file is not readable XML as stored, its contents are fetched
                         // through Get_Pw_Xml and parsed instead. Any failure here ends the whole
                         // read.
-                        string xmlContents = chtlvuFRio.Get_Pw_Xml(xml + "\\" + fileName);
+                        string xmlContents = progressBizLogic.Get_Pw_Xml(xml + "\\" + fileName);
                         xmldocument.LoadXml(xmlContents);
                     }
                     // A file whose category has no entry in the mapping is still loaded and

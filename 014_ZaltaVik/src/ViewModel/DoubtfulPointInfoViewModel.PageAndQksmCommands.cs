@@ -249,10 +249,10 @@ namespace ZaltaVik.ViewModel
 				else
 				{
 					ReadYcsblshInfo();
-					chtlvuFRio.DownloadFeedbackFile(ycsblshInfo.Swjgdm, ycsblshInfo.Ssqq, ycsblshInfo.Nsrsbh, ycsblshInfo.Ssqz);
+					progressBizLogic.DownloadFeedbackFile(ycsblshInfo.Swjgdm, ycsblshInfo.Ssqq, ycsblshInfo.Nsrsbh, ycsblshInfo.Ssqz);
 					// When the download returns one of the two error file names, the file is shown
 					// and no import is attempted.
-					if (SysInformation.ycFKPath == chtlvuFRio.Error_File_Name_WM || SysInformation.ycFKPath == chtlvuFRio.Error_File_Name_SC)
+					if (SysInformation.ycFKPath == progressBizLogic.Error_File_Name_WM || SysInformation.ycFKPath == progressBizLogic.Error_File_Name_SC)
 					{
 						ShowErrorFile(SysInformation.ycFKPath);
 					}
@@ -268,9 +268,9 @@ namespace ZaltaVik.ViewModel
 							new OptionXmlCommon().SetFeedbackPath(true, SysInformation.ycFKPath);
 							ReadAuditDataList();
 							LoadRiskList();
-							if (GlobalSystemParam.IsAutoUpload && chtlvuFRio.CheckFeedbackState(ycsblshInfo.Id, ycsblshInfo.Zt))
+							if (GlobalSystemParam.IsAutoUpload && progressBizLogic.CheckFeedbackState(ycsblshInfo.Id, ycsblshInfo.Zt))
 							{
-								chtlvuFRio.UpdateFeedbackState();
+								progressBizLogic.UpdateFeedbackState();
 							}
 							Application.Current.Dispatcher.Invoke(new Action(ShowImportResult));
 						}

@@ -37,7 +37,7 @@ namespace ZaltaVik.ViewModel
             {
                 var strElemName = string.Empty;
 
-                var dic = GyRlBMWvns.Get_NewbzdsDm_List("DM_BGD_BGD", "SELECT_DM_BGD_BGD");
+                var dic = reportDataCheckLogic.Get_NewbzdsDm_List("DM_BGD_BGD", "SELECT_DM_BGD_BGD");
                 if (dic.Keys.Contains(strReportDataId))
                 {
                     strElemName = dic[strReportDataId];
@@ -301,7 +301,7 @@ namespace ZaltaVik.ViewModel
                         DataTable codeTable = null;
                         // The state text is passed to fetch the code table; its first table is
                         // used only when its name equals this table's name.
-                        codeTable = AyAlIVDquE.GetCodeDataSet(strState, "").Tables[0];
+                        codeTable = informationCheckScore.GetCodeDataSet(strState, "").Tables[0];
 
                         //两个表的表名相同
                         if (dataTable.TableName == codeTable.TableName)

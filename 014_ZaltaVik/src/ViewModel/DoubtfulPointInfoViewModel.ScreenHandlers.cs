@@ -38,9 +38,9 @@ namespace ZaltaVik.ViewModel
                 string unitName = string.Empty;
                 string operation = string.Empty;
                 string adress = string.Empty;
-                var code = this.chtlvuFRio.GetYdcodeShydfk();
-                var codeinput = this.chtlvuFRio.GetXxbqFkInfo();
-                string paramname = this.chtlvuFRio.GetBgdno();
+                var code = this.progressBizLogic.GetYdcodeShydfk();
+                var codeinput = this.progressBizLogic.GetXxbqFkInfo();
+                string paramname = this.progressBizLogic.GetBgdno();
                 List<string> pathList = new List<string>();
                 if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.GoodsBase)
                 {
@@ -140,7 +140,7 @@ namespace ZaltaVik.ViewModel
                     var qksmText = string.Empty;
                     // Remarks go on the report only when the info object says code input is on;
                     // otherwise QKSM is empty.
-                    if (this.chtlvuFRio.IsCodeinput())
+                    if (this.progressBizLogic.IsCodeinput())
                     {
                         qksmText = QksmText;
                     }
@@ -282,7 +282,7 @@ namespace ZaltaVik.ViewModel
             catch (Exception ex)
             {
                 LogRecord.ExceptionLog(ex, "质疑打印报表");
-                return this.chtlvuFRio.queryErrorMsg;
+                return this.progressBizLogic.queryErrorMsg;
             }
         }
 
@@ -296,7 +296,7 @@ namespace ZaltaVik.ViewModel
             // Where never returns null, so this check always passes.
             if (resultList != null)
             {
-                this.chtlvuFRio.QueryAfter(resultList.Count().ToString(), ycsblshInfo.ycsblsh_ID);
+                this.progressBizLogic.QueryAfter(resultList.Count().ToString(), ycsblshInfo.ycsblsh_ID);
             }
         }
 

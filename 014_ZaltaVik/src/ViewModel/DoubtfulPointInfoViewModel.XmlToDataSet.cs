@@ -26,7 +26,7 @@ namespace ZaltaVik.ViewModel
                 string bizTableNameNew = string.Empty;
                 // If bizTableName has no mapping, bizTableNameNew stays empty and the path below
                 // is built from "_SB" alone.
-                Dictionary<string, string> dicNewbzdsName = GyRlBMWvns.Get_NewbzdsDm_List(mybzds.Newbzdsdm, mybzds.NewbzdsName);
+                Dictionary<string, string> dicNewbzdsName = reportDataCheckLogic.Get_NewbzdsDm_List(mybzds.Newbzdsdm, mybzds.NewbzdsName);
                 if (dicNewbzdsName.Keys.Contains(bizTableName))
                 {
                     bizTableNameNew = dicNewbzdsName[bizTableName];

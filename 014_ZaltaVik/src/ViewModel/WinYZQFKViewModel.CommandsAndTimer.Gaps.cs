@@ -6,22 +6,22 @@ namespace ZaltaVik.ViewModel
     public partial class WinYZQFKViewModel
     {
         // the request/poll/download commands of the read-in's version (.CommandsAndTimer, .UpdateAndConfirm)
-        private readonly YzqFeedbackRecordLogic LEGY8B6AE = new YzqFeedbackRecordLogic();
-        private readonly ETRIMP_BusinessLogic.PlatformProcessing FkXD1XoGB = new ETRIMP_BusinessLogic.PlatformProcessing();
+        private readonly YzqFeedbackRecordLogic yzqFeedbackRecordLogic = new YzqFeedbackRecordLogic();
+        private readonly ETRIMP_BusinessLogic.PlatformProcessing platformProcessing = new ETRIMP_BusinessLogic.PlatformProcessing();
         private System.Timers.Timer statusTimer;
         /// <summary>poll interval of the status timer, seconds</summary>
-        private int YNrdXmVVQr = 10;
+        private int statusPollSeconds = 10;
         /// <summary>id of the stored request record</summary>
         private string requestRecordId = string.Empty;
-        private string GP0djre1Hu = string.Empty;
-        private string uA9doWYNy6 = string.Empty;
-        private System.Windows.Window JUidgDxOO5;
+        private string feedbackInfo = string.Empty;
+        private string feedbackStatus = string.Empty;
+        private System.Windows.Window confirmWindow;
         /// <summary>the download was abandoned</summary>
-        private bool yTBdnZkr31;
+        private bool downloadAbandoned;
 
-        private string a5Pd2haNRY { get { return SbYm; } }
+        private string currentSbYm { get { return SbYm; } }
 
-        private System.Timers.ElapsedEventHandler WHcmhM8ur { get { return CoStartupTimer_Elapsed; } }
+        private System.Timers.ElapsedEventHandler coStartupTimerElapsed { get { return CoStartupTimer_Elapsed; } }
 
         private bool RunDataStatusChanged()
         {

@@ -38,7 +38,7 @@ namespace ZaltaVik.ViewModel {
                 return false;
             }
 
-            if (string.IsNullOrEmpty(a5Pd2haNRY)) {
+            if (string.IsNullOrEmpty(currentSbYm)) {
                 ETRIMP_MessageBoxWPF.Show(null,
                     Msg.Warning_YouNeedSelectTwo,
                     ETRIMP_MessageBoxCaption.Warning,
@@ -83,7 +83,7 @@ namespace ZaltaVik.ViewModel {
         /// </summary>
         private void QueryCommandExecute() {
             try {
-                var statusList = LEGY8B6AE.QueryStatus(TheYzqFkTypeEnum.ToString());
+                var statusList = yzqFeedbackRecordLogic.QueryStatus(TheYzqFkTypeEnum.ToString());
                 YZQRecordInfo yzqRecordInfo = new YZQRecordInfo();
                 // A null or empty status list returns here without re-enabling the timer, so
                 // polling stops until something else enables it.
@@ -99,7 +99,7 @@ namespace ZaltaVik.ViewModel {
                     yzqRecordInfo.Templet = CommonKeyData.YzqTemplet_Back;
                     yzqRecordInfo.YZQFEEDBACKFLAG = CommonEnum.YZQFeedBackFlag.Success.ToString();
                     yzqRecordInfo.DownFileName = CommonKeyData.YzqFileName_Back;
-                    if (LEGY8B6AE.UpdateTableInfo(yzqRecordInfo)) {
+                    if (yzqFeedbackRecordLogic.UpdateTableInfo(yzqRecordInfo)) {
                         // The timer fires on a worker thread, so the download is marshalled to the
                         // UI thread through the dispatcher.
                         Application.Current.Dispatcher.Invoke(new Action(() => FKDownloadCommandExecute()));
@@ -110,7 +110,7 @@ namespace ZaltaVik.ViewModel {
                     yzqRecordInfo.Templet = CommonKeyData.YzqTemplet_Noback;
                     yzqRecordInfo.YZQFEEDBACKFLAG = CommonEnum.YZQFeedBackFlag.Failed.ToString();
                     yzqRecordInfo.DownFileName = "";
-                    if (LEGY8B6AE.UpdateTableInfo(yzqRecordInfo)) {
+                    if (yzqFeedbackRecordLogic.UpdateTableInfo(yzqRecordInfo)) {
                         // The status text is shown only after the no-back record was stored; only
                         // the first entry of the list is read.
                         Application.Current.Dispatcher.Invoke(new Action(() => ZtText = statusList.First().Value));
@@ -149,14 +149,14 @@ namespace ZaltaVik.ViewModel {
         private void FKDownloadCommandExecute() {
             try {
                 string strerr = string.Empty;
-                FilePath = LEGY8B6AE.DownLoad_FK(TheYzqFkTypeEnum.ToString(), ref GP0djre1Hu, ref uA9doWYNy6, ref strerr);
+                FilePath = yzqFeedbackRecordLogic.DownLoad_FK(TheYzqFkTypeEnum.ToString(), ref feedbackInfo, ref feedbackStatus, ref strerr);
                 Message = Msg.Text_YZQReadingFile;
                 ReadInAuditingFeedbackFile();
 
                 // When this flag is set the download is abandoned here; the failure message
-                // appears only if JUidgDxOO5 is not null, otherwise the return is silent.
-                if (yTBdnZkr31) {
-                    if (JUidgDxOO5 != null) {
+                // appears only if confirmWindow is not null, otherwise the return is silent.
+                if (downloadAbandoned) {
+                    if (confirmWindow != null) {
                         Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
                             ProgressBarVisibility = Visibility.Hidden;
@@ -167,7 +167,7 @@ namespace ZaltaVik.ViewModel {
                     return;
                 }
 
-                if (IsDownLoadFinish == false && JUidgDxOO5 != null) {
+                if (IsDownLoadFinish == false && confirmWindow != null) {
                     Application.Current.Dispatcher.Invoke(new Action(() => ZtVisibility = Visibility.Visible));
                 }
 
@@ -199,7 +199,7 @@ namespace ZaltaVik.ViewModel {
 
                 // If the download record cannot be stored, the screen is left unchanged and not
                 // marked successful.
-                if (LEGY8B6AE.UpdateTableInfo(yzqrecordInfo) == false) {
+                if (yzqFeedbackRecordLogic.UpdateTableInfo(yzqrecordInfo) == false) {
                     return;
                 }
 
@@ -260,7 +260,7 @@ namespace ZaltaVik.ViewModel {
         ///     解压并读取反馈文件
         /// </summary>
         public void ReadInAuditingFeedbackFile() {
-            yTBdnZkr31 = false;
+            downloadAbandoned = false;
             if (string.IsNullOrEmpty(FilePath)) {
                 return;
             }
@@ -296,7 +296,7 @@ namespace ZaltaVik.ViewModel {
                 }
                 catch {
                     // the download is abandoned (FKDownloadCommandExecute stops before its record)
-                    yTBdnZkr31 = true;
+                    downloadAbandoned = true;
                     Application.Current.Dispatcher.Invoke(new Action(() =>
                         ETRIMP_MessageBoxWPF.Show(null, Msg.Warning_OperationFailure, ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK)));
                     deleteFolder = false;

@@ -193,7 +193,7 @@ namespace ZaltaVik.ViewModel
         {
             try
             {
-                JUidgDxOO5 = e;
+                confirmWindow = e;
                 if (!RunDataStatusChanged())
                 {
                     return;
@@ -219,7 +219,7 @@ namespace ZaltaVik.ViewModel
                 }
                 yzqRecordInfo.CHANGETYPE = DzTypeSelectedItem.Key;
 
-                if (LEGY8B6AE.InYZQRecordInfo(yzqRecordInfo))
+                if (yzqFeedbackRecordLogic.InYZQRecordInfo(yzqRecordInfo))
                 {
                     FkxxText = "反馈信息";
                     ZtText = "已确认";
@@ -238,9 +238,9 @@ namespace ZaltaVik.ViewModel
         private void Query()
         {
             string sHtml = string.Empty;
-            if (AppStaticClass.IsCaChecked || FkXD1XoGB.BizCheckCaPwd(false, ref sHtml))
+            if (AppStaticClass.IsCaChecked || platformProcessing.BizCheckCaPwd(false, ref sHtml))
             {
-                sHtml = LEGY8B6AE.GetHtml(TheYzqFkTypeEnum.ToString(), SbYm, DzTypeSelectedItem.Key);
+                sHtml = yzqFeedbackRecordLogic.GetHtml(TheYzqFkTypeEnum.ToString(), SbYm, DzTypeSelectedItem.Key);
                 if (!string.IsNullOrWhiteSpace(sHtml))
                 {
                     Application.Current.Dispatcher.Invoke(new Action(() =>
@@ -249,8 +249,8 @@ namespace ZaltaVik.ViewModel
                     }));
                     return;
                 }
-                statusTimer = new Timer(YNrdXmVVQr * 1000);
-                statusTimer.Elapsed += WHcmhM8ur;
+                statusTimer = new Timer(statusPollSeconds * 1000);
+                statusTimer.Elapsed += coStartupTimerElapsed;
                 statusTimer.AutoReset = true;
                 statusTimer.Enabled = true;
             }

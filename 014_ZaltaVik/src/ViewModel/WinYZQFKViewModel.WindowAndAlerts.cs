@@ -58,17 +58,17 @@ namespace ZaltaVik.ViewModel
         }
 
         /// <summary>
-        /// Both this method and goForward close JUidgDxOO5 with a false result; setting
+        /// Both this method and goForward close confirmWindow with a false result; setting
         /// DialogResult throws if that window was not shown as a dialog.
         /// </summary>
         private void setResultAsFalse()
         {
-            this.JUidgDxOO5.DialogResult = new bool?(false);
+            this.confirmWindow.DialogResult = new bool?(false);
         }
 
         private void goForward()
         {
-            this.JUidgDxOO5.DialogResult = new bool?(false);
+            this.confirmWindow.DialogResult = new bool?(false);
         }
 
         private static void ShowUpLoadOKTip()
