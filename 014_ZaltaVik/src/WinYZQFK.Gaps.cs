@@ -6,7 +6,7 @@ namespace ZaltaVik
     public partial class WinYZQFK
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void VDCKCYPAPG1oLDew4NY(object instance)
+        private static void RuntimeHook(object instance)
         {
         }
     }

@@ -7,7 +7,7 @@ namespace ZaltaVik
 	{
 		public WinYZQFK()
 		{
-			VDCKCYPAPG1oLDew4NY(this);
+			RuntimeHook(this);
 			InitializeComponent();
 		}
 

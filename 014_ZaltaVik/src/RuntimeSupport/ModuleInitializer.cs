@@ -8,7 +8,7 @@ namespace RuntimeSupport
 
 		// Obfuscator runtime hook the constructor calls, declared nowhere: a plain stand-in that does nothing.
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private static void hdbGgxrvf3VugZRORmW(object instance)
+		private static void RuntimeHook(object instance)
 		{
 		}
 
@@ -23,7 +23,7 @@ namespace RuntimeSupport
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ModuleInitializer()
 		{
-			hdbGgxrvf3VugZRORmW(this);
+			RuntimeHook(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
