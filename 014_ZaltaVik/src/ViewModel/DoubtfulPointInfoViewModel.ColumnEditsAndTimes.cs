@@ -111,40 +111,40 @@ namespace ZaltaVik.ViewModel
             try
             {
                 #region 读取完后进行xml文件检查
-                if (m1yGRjiA5u)
+                if (isNewMode)
                 {
-                    if (dMaGJ7bRhU != "" || WEsGn1tjoP != "")
+                    if (manualNo != "" || declareCustomsCode != "")
                     {
                         // Both names are compared against the first row of table 0, so the dataset
                         // must hold at least one row here or an exception goes to the outer catch.
-                        if (KCAla49GXK().Tables[0].Rows[0]["JYJYDW_NAME"].ToString() != dMaGJ7bRhU
-                            || KCAla49GXK().Tables[0].Rows[0]["SCJKDW_NAME"].ToString() != WEsGn1tjoP)
+                        if (KCAla49GXK().Tables[0].Rows[0]["JYJYDW_NAME"].ToString() != manualNo
+                            || KCAla49GXK().Tables[0].Rows[0]["SCJKDW_NAME"].ToString() != declareCustomsCode)
                         {
                             //检查经营单位与生产或进口单位是否一致
-                            informationCheckScore.UploadData_JYDW_GKDZ(dMaGJ7bRhU, WEsGn1tjoP);
+                            informationCheckScore.UploadData_JYDW_GKDZ(manualNo, declareCustomsCode);
                         }
                     }
-                    if (EjWGXPjeUv.Trim() != "")
+                    if (legalCertificateType.Trim() != "")
                     {
                         // Single quotes are doubled because both values are spliced into the WHERE
-                        // text; yA2GW29Lf2 is prefixed with "" so a null becomes an empty string
+                        // text; legalCertificateNumber is prefixed with "" so a null becomes an empty string
                         // rather than failing on Replace.
-                        if (informationCheckScore.GetCount("T_SBRSBDW", " WHERE SBRMC = '" + EjWGXPjeUv.Replace("'", "''") + "' AND SBDWDM = '" + ("" + yA2GW29Lf2).Replace("'", "''") + "'") == 0)
+                        if (informationCheckScore.GetCount("T_SBRSBDW", " WHERE SBRMC = '" + legalCertificateType.Replace("'", "''") + "' AND SBDWDM = '" + ("" + legalCertificateNumber).Replace("'", "''") + "'") == 0)
                         {
                             //检查申报人是否与申报单位名称一致（企业智能排查）
-                            informationCheckScore.UploadData_SBRSBDW(yA2GW29Lf2, EjWGXPjeUv, "企业智能排查");
+                            informationCheckScore.UploadData_SBRSBDW(legalCertificateNumber, legalCertificateType, "企业智能排查");
                         }
                     }
 
                     // Index 3 of the flag array is set before the production-import XML is read;
                     // the other entries are passed through as they are.
-                    Eg0GhTZ4Je[3] = true;
-                    Read_SCNewXML(Eg0GhTZ4Je);
+                    scReadArgs[3] = true;
+                    Read_SCNewXML(scReadArgs);
                 }
                 else
                 {
                     StringBuilder sbErrors = new StringBuilder();
-                    object[] pars = new object[3] { NR9GHRBkN1, sbErrors, z8JGy2ZUwi };
+                    object[] pars = new object[3] { declaresByItem, sbErrors, messageType };
                     Read_WMNewXML(pars);
                 }
                 #endregion
@@ -175,19 +175,19 @@ namespace ZaltaVik.ViewModel
                 ETRIMP_Common.GlobalSystemParam.SysinfKZList = reportDataCheckLogic.QueryData<Entities.PlatFormEntities.EnterpriseKZEntity>("select * from T_ENTERPRIZE_KZ ");
 
                 //申报方式柜面申报判断是否有未处理异常单据
-                informationCheckScore.AutoProcessCheckDocument(z8JGy2ZUwi, FAVGMFUFZF);
+                informationCheckScore.AutoProcessCheckDocument(messageType, fkIntelligent);
                 if (string.IsNullOrEmpty(KCAla49GXK().Tables[0].Rows[0]["SHQY_CODE"].ToString().Trim()))
                 {
-                    informationCheckScore.getShEnterprise(i9nGxaanCY);
+                    informationCheckScore.getShEnterprise(nacReason);
                 }
 
                 // The declaring-unit code and name are read only on the non-production path and
                 // only when the Content table has both columns; row 0 is assumed to exist.
-                if (!m1yGRjiA5u && OZ5GCFq1An.Tables["Content"].Columns.Contains("SBZTNO") && OZ5GCFq1An.Tables["Content"].Columns.Contains("SBZTMC"))
+                if (!isNewMode && ruleData.Tables["Content"].Columns.Contains("SBZTNO") && ruleData.Tables["Content"].Columns.Contains("SBZTMC"))
                 {
                     //申报单位代码
-                    string pa_SBZTNO = OZ5GCFq1An.Tables["Content"].Rows[0]["SBZTNO"].ToString();
-                    string pa_SBZTMC = OZ5GCFq1An.Tables["Content"].Rows[0]["SBZTMC"].ToString();
+                    string pa_SBZTNO = ruleData.Tables["Content"].Rows[0]["SBZTNO"].ToString();
+                    string pa_SBZTMC = ruleData.Tables["Content"].Rows[0]["SBZTMC"].ToString();
                     //省份代码修改
                     informationCheckScore.UploadData_setENTERPRISETYPECODE(pa_SBZTNO, pa_SBZTMC);
                 }

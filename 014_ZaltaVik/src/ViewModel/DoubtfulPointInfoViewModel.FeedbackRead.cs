@@ -33,23 +33,23 @@ namespace ZaltaVik.ViewModel
             // Default message type from the running system type; a "typeStr" column in the rule
             // file's check table overrides it, and the value is then checked against the two
             // accepted type names.
-            z8JGy2ZUwi = GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Inside ? "DeclareOriginalBillEnterpriseInternal" : "DeclareOriginalBill";
+            messageType = GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Inside ? "DeclareOriginalBillEnterpriseInternal" : "DeclareOriginalBill";
             // Reset every value taken from the rule file, so a column missing this run never keeps
             // the value from the last run.
-            FAVGMFUFZF = string.Empty;
-            P2KGq00oso = string.Empty;
-            aSvG6cNxs5 = string.Empty;
-            i9nGxaanCY = string.Empty;
-            CqSGZXFBHh = string.Empty;
-            yA2GW29Lf2 = 0;
-            EjWGXPjeUv = string.Empty;
-            dMaGJ7bRhU = "";
-            WEsGn1tjoP = "";
+            fkIntelligent = string.Empty;
+            enterpriseCode = string.Empty;
+            prinfn = string.Empty;
+            nacReason = string.Empty;
+            acp = string.Empty;
+            legalCertificateNumber = 0;
+            legalCertificateType = string.Empty;
+            manualNo = "";
+            declareCustomsCode = "";
 
             // Start from an empty DataSet, so the check-table tests below never see tables from an
             // earlier load.
             w9bGb0Tnmr = false;
-            OZ5GCFq1An = new DataSet();
+            ruleData = new DataSet();
 
             DialogResult result = DialogResult.None;
             FolderBrowserDialog fbDialog = new FolderBrowserDialog();
@@ -116,13 +116,13 @@ namespace ZaltaVik.ViewModel
                     // check data used below.
                     using (FileStream xsdType = new FileStream(fbDialog.SelectedPath + "/" + "XmlAnalysisRule.xsd", FileMode.Open))
                     {
-                        OZ5GCFq1An.ReadXml(xsdType);
+                        ruleData.ReadXml(xsdType);
                     }
                     // The rule file must give an "XmlCheckResult" table with at least one row;
                     // only row 0 is read after this.
-                    if (OZ5GCFq1An == null || OZ5GCFq1An.Tables.Count == 0 ||
-                        OZ5GCFq1An.Tables["XmlCheckResult"] == null ||
-                        OZ5GCFq1An.Tables["XmlCheckResult"].Rows.Count == 0)
+                    if (ruleData == null || ruleData.Tables.Count == 0 ||
+                        ruleData.Tables["XmlCheckResult"] == null ||
+                        ruleData.Tables["XmlCheckResult"].Rows.Count == 0)
                     {
                         System.Windows.Application.Current.Dispatcher.Invoke(new System.Action(() =>
                         {
@@ -132,26 +132,26 @@ namespace ZaltaVik.ViewModel
                     }
                     // Each optional column is read only if present; a missing column leaves the
                     // value reset above.
-                    if (OZ5GCFq1An.Tables["XmlCheckResult"].Columns.Contains("prinfn"))
+                    if (ruleData.Tables["XmlCheckResult"].Columns.Contains("prinfn"))
                     {
-                        aSvG6cNxs5 = OZ5GCFq1An.Tables["XmlCheckResult"].Rows[0]["prinfn"].ToString();
+                        prinfn = ruleData.Tables["XmlCheckResult"].Rows[0]["prinfn"].ToString();
                     }
-                    if (OZ5GCFq1An.Tables["XmlCheckResult"].Columns.Contains("acp"))
+                    if (ruleData.Tables["XmlCheckResult"].Columns.Contains("acp"))
                     {
-                        CqSGZXFBHh = OZ5GCFq1An.Tables["XmlCheckResult"].Rows[0]["acp"].ToString();
+                        acp = ruleData.Tables["XmlCheckResult"].Rows[0]["acp"].ToString();
                     }
-                    if (OZ5GCFq1An.Tables["XmlCheckResult"].Columns.Contains("nacReason"))
+                    if (ruleData.Tables["XmlCheckResult"].Columns.Contains("nacReason"))
                     {
-                        i9nGxaanCY = OZ5GCFq1An.Tables["XmlCheckResult"].Rows[0]["nacReason"].ToString().Trim();
+                        nacReason = ruleData.Tables["XmlCheckResult"].Rows[0]["nacReason"].ToString().Trim();
                     }
-                    if (OZ5GCFq1An.Tables["XmlCheckResult"].Columns.Contains("typeStr"))
+                    if (ruleData.Tables["XmlCheckResult"].Columns.Contains("typeStr"))
                     {
-                        z8JGy2ZUwi = OZ5GCFq1An.Tables["XmlCheckResult"].Rows[0]["typeStr"].ToString();
+                        messageType = ruleData.Tables["XmlCheckResult"].Rows[0]["typeStr"].ToString();
                     }
 
                     // "Contains" is a substring test on the joined list, so a part of a name such
                     // as "Declare" also passes; only an empty type string is always rejected.
-                    if (z8JGy2ZUwi.Length == 0 || !"DeclareOriginalBill,DeclareOriginalBillEnterpriseInternal".Contains(z8JGy2ZUwi))
+                    if (messageType.Length == 0 || !"DeclareOriginalBill,DeclareOriginalBillEnterpriseInternal".Contains(messageType))
                     {
                         System.Windows.Application.Current.Dispatcher.Invoke(new System.Action(() =>
                         {
@@ -160,31 +160,31 @@ namespace ZaltaVik.ViewModel
                         return;
                     }
                     // The lower-case column name wins when both spellings are present.
-                    if (OZ5GCFq1An.Tables["XmlCheckResult"].Columns.Contains("fk_intelligent"))
+                    if (ruleData.Tables["XmlCheckResult"].Columns.Contains("fk_intelligent"))
                     {
-                        FAVGMFUFZF = OZ5GCFq1An.Tables["XmlCheckResult"].Rows[0]["fk_intelligent"].ToString();
+                        fkIntelligent = ruleData.Tables["XmlCheckResult"].Rows[0]["fk_intelligent"].ToString();
                     }
-                    else if (OZ5GCFq1An.Tables["XmlCheckResult"].Columns.Contains("FK_Intelligent"))
+                    else if (ruleData.Tables["XmlCheckResult"].Columns.Contains("FK_Intelligent"))
                     {
-                        FAVGMFUFZF = OZ5GCFq1An.Tables["XmlCheckResult"].Rows[0]["FK_Intelligent"].ToString();
+                        fkIntelligent = ruleData.Tables["XmlCheckResult"].Rows[0]["FK_Intelligent"].ToString();
                     }
                     // The enterprise code is taken only on the Outside system.
-                    if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Outside && OZ5GCFq1An.Tables["XmlCheckResult"].Columns.Contains("EnterpriseCode"))
+                    if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Outside && ruleData.Tables["XmlCheckResult"].Columns.Contains("EnterpriseCode"))
                     {
-                        P2KGq00oso = OZ5GCFq1An.Tables["XmlCheckResult"].Rows[0]["EnterpriseCode"].ToString();
+                        enterpriseCode = ruleData.Tables["XmlCheckResult"].Rows[0]["EnterpriseCode"].ToString();
                     }
 
                     // Type and number are read only when both columns exist; a number the
                     // conversion cannot read becomes whatever ToDecimal returns for it.
-                    if (OZ5GCFq1An.Tables["XmlCheckResult"].Columns.Contains("EnterpriseOperatorLegalCertificateType") && OZ5GCFq1An.Tables["XmlCheckResult"].Columns.Contains("EnterpriseOperatorLegalCertificateNumber"))
+                    if (ruleData.Tables["XmlCheckResult"].Columns.Contains("EnterpriseOperatorLegalCertificateType") && ruleData.Tables["XmlCheckResult"].Columns.Contains("EnterpriseOperatorLegalCertificateNumber"))
                     {
-                        EjWGXPjeUv = OZ5GCFq1An.Tables["XmlCheckResult"].Rows[0]["EnterpriseOperatorLegalCertificateType"].ToString().Trim();
-                        yA2GW29Lf2 = ETRIMP_Common.CommonFunctions.ToDecimal(OZ5GCFq1An.Tables["XmlCheckResult"].Rows[0]["EnterpriseOperatorLegalCertificateNumber"].ToString().Trim());
+                        legalCertificateType = ruleData.Tables["XmlCheckResult"].Rows[0]["EnterpriseOperatorLegalCertificateType"].ToString().Trim();
+                        legalCertificateNumber = ETRIMP_Common.CommonFunctions.ToDecimal(ruleData.Tables["XmlCheckResult"].Rows[0]["EnterpriseOperatorLegalCertificateNumber"].ToString().Trim());
                     }
-                    if (OZ5GCFq1An.Tables["XmlCheckResult"].Columns.Contains("manualNo") && OZ5GCFq1An.Tables["XmlCheckResult"].Columns.Contains("declareCustomsCode"))
+                    if (ruleData.Tables["XmlCheckResult"].Columns.Contains("manualNo") && ruleData.Tables["XmlCheckResult"].Columns.Contains("declareCustomsCode"))
                     {
-                        dMaGJ7bRhU = OZ5GCFq1An.Tables["XmlCheckResult"].Rows[0]["manualNo"].ToString().Trim();
-                        WEsGn1tjoP = OZ5GCFq1An.Tables["XmlCheckResult"].Rows[0]["declareCustomsCode"].ToString().Trim();
+                        manualNo = ruleData.Tables["XmlCheckResult"].Rows[0]["manualNo"].ToString().Trim();
+                        declareCustomsCode = ruleData.Tables["XmlCheckResult"].Rows[0]["declareCustomsCode"].ToString().Trim();
                     }
                     // IfMatch runs on the UI thread; its result decides whether reading goes on,
                     // and a false result ends the run with no further message here.
@@ -203,13 +203,13 @@ namespace ZaltaVik.ViewModel
 
                     // One entry per part to check, keyed by check-item name; each entry's Num is
                     // its doubtful-point count shown in the summary.
-                    NR9GHRBkN1 = new Dictionary<string, Declare>();
+                    declaresByItem = new Dictionary<string, Declare>();
                     var sb = new StringBuilder();
 
-                    Eg0GhTZ4Je = new Object[7];
+                    scReadArgs = new Object[7];
                     // New mode checks the declaration, main bill and container list; original mode
                     // checks the declaration and original main bill only.
-                    if (m1yGRjiA5u)    //【新模式】（存在完整单证）对比原始单据+导入数据
+                    if (isNewMode)    //【新模式】（存在完整单证）对比原始单据+导入数据
                     {
                         #region 第三个参数：数据要素集合
                         //第2类：本申报单+主单【XMLCheckBillTypeMain】
@@ -223,29 +223,29 @@ namespace ZaltaVik.ViewModel
                         #endregion
 
                         //定义每条数据集的属性
-                        NR9GHRBkN1.Add(
+                        declaresByItem.Add(
                             DoubtfulCheckItem.CHECK_ITEM,
                             new Declare("申报单", DoubtfulCheckItem.CHECK_ITEM, "申报单_DBM_1", xmlCheckItem, DeclareType.NoModule, new[] { "FK_RiseApply" }, BagType.FourBag));
 
-                        NR9GHRBkN1.Add(
+                        declaresByItem.Add(
                             DoubtfulCheckItem.CHECK_BILL_TYPE_MAIN,
                             new Declare("主单", DoubtfulCheckItem.CHECK_BILL_TYPE_MAIN, "主单_DBM_1", xmlCheckBillTypeMain, DeclareType.NoModule, new[] { "FK_Riseapply" }, BagType.FourBag));
 
-                        NR9GHRBkN1.Add(
+                        declaresByItem.Add(
                             "ContainerLogical",
                             new Declare("集装箱装箱单", DoubtfulCheckItem.CHECK_CONTAINER_LOGICAL, "集装箱装箱单_DBM_1", xmlCheckContainerLogical, DeclareType.NoModule, new[] { "BillType", "ContainerNo", "SerialNo" }, BagType.FourBag));
 
                         // Argument array for Read_SCNewXML: 0 folder, 1 loaded message, 2 parts to
                         // check, 3 false flag, 4 shared text buffer, 5 message type, 6 the
                         // fk_intelligent value.
-                        Eg0GhTZ4Je.SetValue(fbDialog.SelectedPath.ToString(), 0);
-                        Eg0GhTZ4Je.SetValue(xmlDoc, 1);
-                        Eg0GhTZ4Je.SetValue(NR9GHRBkN1, 2);
-                        Eg0GhTZ4Je.SetValue(false, 3);
-                        Eg0GhTZ4Je.SetValue(sb, 4);
-                        Eg0GhTZ4Je.SetValue(z8JGy2ZUwi, 5);
-                        Eg0GhTZ4Je.SetValue(FAVGMFUFZF, 6);
-                        Read_SCNewXML(Eg0GhTZ4Je);
+                        scReadArgs.SetValue(fbDialog.SelectedPath.ToString(), 0);
+                        scReadArgs.SetValue(xmlDoc, 1);
+                        scReadArgs.SetValue(declaresByItem, 2);
+                        scReadArgs.SetValue(false, 3);
+                        scReadArgs.SetValue(sb, 4);
+                        scReadArgs.SetValue(messageType, 5);
+                        scReadArgs.SetValue(fkIntelligent, 6);
+                        Read_SCNewXML(scReadArgs);
                     }
                     else //【原始模式】（没有申报信息，只有原始单据报文） 
                     {
@@ -258,21 +258,21 @@ namespace ZaltaVik.ViewModel
                         #endregion
 
                         #region 第三个参数：数据要素集合
-                        NR9GHRBkN1.Add(
+                        declaresByItem.Add(
                             DoubtfulCheckItem.CHECK_ITEM,
                             new Declare("申报单", DoubtfulCheckItem.CHECK_ITEM, "申报单_DBM_1", xmlCheckItem, DeclareType.NoModule, new[] { "FK_RiseApply" }, BagType.FourBag));
 
-                        NR9GHRBkN1.Add(
+                        declaresByItem.Add(
                             "XmlCheckOriginalBillMain",
                             new Declare("原始主单", "XmlCheckOriginalBillMain", "主单_DBM_1", xmlCheckBillTypeMain, DeclareType.NoModule, new[] { "FK_Riseapply" }, BagType.FourBag));
                         #endregion
 
                         // Original mode passes only folder, message and parts to check.
-                        zOuGAxiad8 = new Object[3];
-                        zOuGAxiad8.SetValue(fbDialog.SelectedPath.ToString(), 0);
-                        zOuGAxiad8.SetValue(xmlDoc, 1);
-                        zOuGAxiad8.SetValue(NR9GHRBkN1, 2);
-                        Read_NewXML(zOuGAxiad8);
+                        newReadArgs = new Object[3];
+                        newReadArgs.SetValue(fbDialog.SelectedPath.ToString(), 0);
+                        newReadArgs.SetValue(xmlDoc, 1);
+                        newReadArgs.SetValue(declaresByItem, 2);
+                        Read_NewXML(newReadArgs);
                     }
 
 
@@ -289,10 +289,10 @@ namespace ZaltaVik.ViewModel
                     }
                     // In new mode only the main bill and container list get a summary line, and
                     // only when their count is not zero.
-                    if (m1yGRjiA5u)
+                    if (isNewMode)
                     {
                         StringBuilder sbDoubt = new StringBuilder();
-                        foreach (var item in NR9GHRBkN1.Values)
+                        foreach (var item in declaresByItem.Values)
                         {
                             if (!DoubtfulCheckItem.CHECK_BUT.Equals(item.TabName) &&
                                     item.TabName != DoubtfulCheckItem.CHECK_ITEM &&
@@ -315,13 +315,13 @@ namespace ZaltaVik.ViewModel
                         }
                         // With the empty-rule file present and no doubtful points on the main
                         // bill, a "00" line is still shown for it.
-                        if (System.IO.File.Exists(fbDialog.SelectedPath + "/" + "XmlAnalysisEmptyRule.xsd") && NR9GHRBkN1.ContainsKey(DoubtfulCheckItem.CHECK_BILL_TYPE_MAIN) && NR9GHRBkN1[DoubtfulCheckItem.CHECK_BILL_TYPE_MAIN].Num == 0)
+                        if (System.IO.File.Exists(fbDialog.SelectedPath + "/" + "XmlAnalysisEmptyRule.xsd") && declaresByItem.ContainsKey(DoubtfulCheckItem.CHECK_BILL_TYPE_MAIN) && declaresByItem[DoubtfulCheckItem.CHECK_BILL_TYPE_MAIN].Num == 0)
                         {
-                            sbDoubt.Append(NR9GHRBkN1[DoubtfulCheckItem.CHECK_BILL_TYPE_MAIN].TabMean.PadRight(13, '　') + ": " + "00".PadRight(6, ' ') + " 个疑点\r\n");
+                            sbDoubt.Append(declaresByItem[DoubtfulCheckItem.CHECK_BILL_TYPE_MAIN].TabMean.PadRight(13, '　') + ": " + "00".PadRight(6, ' ') + " 个疑点\r\n");
                         }
                         // Certificate data from the rule file means timing is on, shown as its own
                         // zero-count line.
-                        if (EjWGXPjeUv != "" || yA2GW29Lf2 != 0)
+                        if (legalCertificateType != "" || legalCertificateNumber != 0)
                         {
                             sbDoubt.Append("计时".PadRight(13, '　') + ": " + "0".PadRight(6, ' ') + " 个疑点(已开启计时)\r\n");
                         }
@@ -344,7 +344,7 @@ namespace ZaltaVik.ViewModel
                         // In original mode every part gets a line, zero counts included, so with
                         // any part present the summary always has text.
                         StringBuilder sbDoubt = new StringBuilder();
-                        foreach (var item in NR9GHRBkN1.Values)
+                        foreach (var item in declaresByItem.Values)
                         {
                             sbDoubt.Append(item.TabMean.PadRight(13, '　') + ": " + item.Num.ToString().PadRight(6, ' ') + " 个疑点\r\n");
                         }

@@ -189,8 +189,8 @@ namespace ZaltaVik.ViewModel
                         {
                             row["Id"] = "1111";
 
-                            row["parentBillNo"] = FAVGMFUFZF;
-                            row["cargoTrackCode"] = P2KGq00oso;
+                            row["parentBillNo"] = fkIntelligent;
+                            row["cargoTrackCode"] = enterpriseCode;
                         }
 
                         // row["reportType"] and row["receiptor"] are indexed by name, so the table

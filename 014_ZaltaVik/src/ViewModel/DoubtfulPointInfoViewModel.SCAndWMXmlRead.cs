@@ -315,7 +315,7 @@ namespace ZaltaVik.ViewModel
                 // its own table-name statement.
                 if (string.Equals("kjzc", dc.TableName))
                 {
-                    sps.Add(informationCheckScore.GetSqlByEbprent(dc.TableName, FAVGMFUFZF, P2KGq00oso, w9bGb0Tnmr));
+                    sps.Add(informationCheckScore.GetSqlByEbprent(dc.TableName, fkIntelligent, enterpriseCode, w9bGb0Tnmr));
                 }
                 else
                 {
