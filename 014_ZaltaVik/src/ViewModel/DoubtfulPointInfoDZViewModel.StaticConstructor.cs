@@ -13,8 +13,8 @@ namespace ZaltaVik.ViewModel
         static DoubtfulPointInfoDZViewModel()
         {
             // Both services are shared by every view model instance.
-            tfi2wXBUYY = new IntelligentBussinessInformationCheckScore();
-            meU2lWlsyJ = new IntelligentReportDataCheckLogic();
+            businessInfoCheckScore = new IntelligentBussinessInformationCheckScore();
+            reportDataCheckLogic = new IntelligentReportDataCheckLogic();
         }
     }
 }

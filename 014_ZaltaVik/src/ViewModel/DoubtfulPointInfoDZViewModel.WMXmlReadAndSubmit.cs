@@ -28,14 +28,14 @@ namespace ZaltaVik.ViewModel
                     continue;
                 if (dic.DeclareType == "C01" && _dic["C01"].Count == 0)
                     continue;
-                updateDeclareTypeLst.Add(tfi2wXBUYY.GetDeleteSql(dic.DeclareType));
+                updateDeclareTypeLst.Add(businessInfoCheckScore.GetDeleteSql(dic.DeclareType));
                 if (dic.ds.Tables[0].Rows.Count == 0)
                     continue;
                 yfdInsertCount++;
             }
             if (updateDeclareTypeLst.Count() > 0)
             {
-                tfi2wXBUYY.Get_Sql_Query(updateDeclareTypeLst);
+                businessInfoCheckScore.Get_Sql_Query(updateDeclareTypeLst);
             }
             if (yfdInsertCount == 0)
                 return;
@@ -71,13 +71,13 @@ namespace ZaltaVik.ViewModel
                     }
                 }
             }
-            DataSet doubtfulDs = tfi2wXBUYY.GetDoubtfulData();
+            DataSet doubtfulDs = businessInfoCheckScore.GetDoubtfulData();
             if (doubtfulDs != null && doubtfulDs.Tables.Count != 0 && doubtfulDs.Tables[0].Rows.Count != 0)
             {
                 bool? result = ETRIMP_MessageBoxWPF.Show(null, "申报单填报的计划减免信息序号" + doubtfulDs.Tables[0].Rows.Count + "已经存在,将不在下载！", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesNo);
                 if (result == true)
                 {
-                    tfi2wXBUYY.SaveDoubtfulData(doubtfulDs.Tables[0]);
+                    businessInfoCheckScore.SaveDoubtfulData(doubtfulDs.Tables[0]);
                 }
             }
         }
@@ -89,31 +89,31 @@ namespace ZaltaVik.ViewModel
         {
             try
             {
-                if (IGe2PxI9wJ)
+                if (isNewMode)
                 {
-                    if (LNg2XaX6k6 != "" || Jdi2J8YJg3 != "")
+                    if (loadDate != "" || loadTime != "")
                     {
                         //批次
-                        if (lfWwz2YEi9().Tables[0].Rows[0]["pch"].ToString() != LNg2XaX6k6 ||
-                            lfWwz2YEi9().Tables[0].Rows[0]["jsdw"].ToString() != Jdi2J8YJg3)
+                        if (lfWwz2YEi9().Tables[0].Rows[0]["pch"].ToString() != loadDate ||
+                            lfWwz2YEi9().Tables[0].Rows[0]["jsdw"].ToString() != loadTime)
                         {
-                            tfi2wXBUYY.UpdateBatch(LNg2XaX6k6, Jdi2J8YJg3);
+                            businessInfoCheckScore.UpdateBatch(loadDate, loadTime);
                         }
                     }
-                    if (x5F2WdMSwm.Trim() != "")
+                    if (penaltyResult.Trim() != "")
                     {
-                        if (tfi2wXBUYY.GetRecordCount("kc_xsqk_jhjkbghzb", "qymc='" + x5F2WdMSwm.Replace("'", "''") + "' and cphm=" + doX2ZX3Nyr) == 0)
+                        if (businessInfoCheckScore.GetRecordCount("kc_xsqk_jhjkbghzb", "qymc='" + penaltyResult.Replace("'", "''") + "' and cphm=" + fineAmount) == 0)
                         {
-                            tfi2wXBUYY.SaveReductionInfo(doX2ZX3Nyr, x5F2WdMSwm, "0");
+                            businessInfoCheckScore.SaveReductionInfo(fineAmount, penaltyResult, "0");
                         }
                     }
-                    HZO2A4KMMN[3] = true;
-                    Read_SCNewXML(HZO2A4KMMN);
+                    scReadArgs[3] = true;
+                    Read_SCNewXML(scReadArgs);
                 }
                 else
                 {
                     System.Text.StringBuilder sb = new System.Text.StringBuilder();
-                    Read_WMNewXML(new object[] { Wtq2CsXK5E, sb, Gta2RaVh1t });
+                    Read_WMNewXML(new object[] { declaresByItem, sb, applyCode });
                 }
                 if (!errflag)
                 {
@@ -131,25 +131,25 @@ namespace ZaltaVik.ViewModel
                 {
                     flag = false;
                 }
-                GlobalSystemParam.SysinfKZList = meU2lWlsyJ.QueryData<Entities.PlatFormEntities.EnterpriseKZEntity>("上海ETRIMP平台");
-                tfi2wXBUYY.SaveXml(Gta2RaVh1t, VW12yAh2hA);
+                GlobalSystemParam.SysinfKZList = reportDataCheckLogic.QueryData<Entities.PlatFormEntities.EnterpriseKZEntity>("上海ETRIMP平台");
+                businessInfoCheckScore.SaveXml(applyCode, wyCenter);
 
                 if (string.IsNullOrEmpty(lfWwz2YEi9().Tables[0].Rows[0]["jym"].ToString().Trim()))
                 {
-                    tfi2wXBUYY.UpdateByCode(gXR26KUW61);
+                    businessInfoCheckScore.UpdateByCode(skah);
                 }
-                tfi2wXBUYY.SaveCache(Gta2RaVh1t);
+                businessInfoCheckScore.SaveCache(applyCode);
 
-                if (IGe2PxI9wJ == false && QYy2nGmm4u.Tables["DATA"].Columns.Contains("gl") && QYy2nGmm4u.Tables["DATA"].Columns.Contains("slv"))
+                if (isNewMode == false && summaryData.Tables["DATA"].Columns.Contains("gl") && summaryData.Tables["DATA"].Columns.Contains("slv"))
                 {
-                    string gl = QYy2nGmm4u.Tables["DATA"].Rows[0]["gl"].ToString();
-                    string slv = QYy2nGmm4u.Tables["DATA"].Rows[0]["slv"].ToString();
-                    tfi2wXBUYY.UpdateTaxMode(gl, slv);
+                    string gl = summaryData.Tables["DATA"].Rows[0]["gl"].ToString();
+                    string slv = summaryData.Tables["DATA"].Rows[0]["slv"].ToString();
+                    businessInfoCheckScore.UpdateTaxMode(gl, slv);
                 }
-                bool guaranteeFlag = tfi2wXBUYY.IsGuaranteeBilling();
+                bool guaranteeFlag = businessInfoCheckScore.IsGuaranteeBilling();
                 if (flag || guaranteeFlag)
                 {
-                    cVq2iFANwR(tfi2wXBUYY.GetBillingData());
+                    cVq2iFANwR(businessInfoCheckScore.GetBillingData());
                 }
                 ETRIMP_Common.SysInformation.drzt = true;
             }
