@@ -16,7 +16,7 @@ namespace ZaltaVik.ViewModel
     public partial class WinYZQFKViewModel
     {
         /// <summary>the feedback kind of the file read last (set by Read_NewXML from the sheet code)</summary>
-        private string qBOfDVi04;
+        private string feedbackKind;
 
         private static string DecryptString(int id)
         {

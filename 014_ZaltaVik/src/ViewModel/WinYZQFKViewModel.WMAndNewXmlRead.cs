@@ -281,7 +281,7 @@ namespace ZaltaVik.ViewModel
                         }
                         // The declaration is taken under the original code. The remapping below
                         // changes only the code used for field lookup, the tracking list and the
-                        // qBOfDVi04 settings.
+                        // feedbackKind settings.
                         Declare d = dit[code];
                         if (code == DecryptString(9586))
                         {
@@ -295,21 +295,21 @@ namespace ZaltaVik.ViewModel
                         {
                             if (code == DecryptString(9824))
                             {
-                                qBOfDVi04 = DecryptString(12986);
+                                feedbackKind = DecryptString(12986);
                             }
                             if (code == DecryptString(3032))
                             {
-                                qBOfDVi04 = DecryptString(13018);
+                                feedbackKind = DecryptString(13018);
                             }
                             if (code == DecryptString(9896))
                             {
-                                qBOfDVi04 = DecryptString(13050);
+                                feedbackKind = DecryptString(13050);
                             }
                             if (GlobalSystemParam.IsHaveJyhxFunction)
                             {
                                 if (code == DecryptString(3076))
                                 {
-                                    qBOfDVi04 = DecryptString(13082);
+                                    feedbackKind = DecryptString(13082);
                                 }
                             }
                         }
