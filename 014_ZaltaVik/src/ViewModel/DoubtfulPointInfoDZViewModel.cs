@@ -197,7 +197,7 @@ namespace ZaltaVik.ViewModel
             {
                 // A new command object is built on every read of the property, so bindings must
                 // not rely on getting the same instance back.
-                return new ElraDor.Helper.RelayCommand<System.Windows.Window>(this.CopyDgExcelCommandMethod);
+                return new ElraDor.Helper.RelayCommand<System.Windows.Window>(this.g4CwudbMpa);
             }
         }
 
@@ -205,7 +205,7 @@ namespace ZaltaVik.ViewModel
         {
             get
             {
-                return new ElraDor.Helper.RelayCommand<System.Windows.Window>(this.PrintCommandMethod);
+                return new ElraDor.Helper.RelayCommand<System.Windows.Window>(this.AiJwTuHZhY);
             }
         }
 
@@ -225,7 +225,7 @@ namespace ZaltaVik.ViewModel
         {
             get
             {
-                return new ElraDor.Helper.RelayCommand<ExCommandParameter>(this.Information_Selected);
+                return new ElraDor.Helper.RelayCommand<ExCommandParameter>(this.B3UwUOpavd);
             }
         }
 
@@ -233,7 +233,7 @@ namespace ZaltaVik.ViewModel
         {
             get
             {
-                return new ElraDor.Helper.RelayCommand(this.QueryCommandMethod);
+                return new ElraDor.Helper.RelayCommand(this.CGEwL3bRra);
             }
         }
 
