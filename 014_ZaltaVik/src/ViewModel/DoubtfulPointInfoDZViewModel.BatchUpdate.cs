@@ -68,7 +68,7 @@ namespace ZaltaVik.ViewModel
 
                 if (dr.RowState == DataRowState.Added)
                 {
-                    strSql = "Insert Into " + TabName + " (" + businessInfoCheckScore.GetInsertColumns(dt) + ") Values (" + businessInfoCheckScore.GetInsertValues(dr) + ")";
+                    strSql = "Insert Into " + TabName + " (" + tfi2wXBUYY.GetInsertColumns(dt) + ") Values (" + tfi2wXBUYY.GetInsertValues(dr) + ")";
                     aSQLList.Add(strSql);
                 }
                 else if (dr.RowState == DataRowState.Modified)
@@ -88,7 +88,7 @@ namespace ZaltaVik.ViewModel
             }
 
             //批量执行
-            bTran = businessInfoCheckScore.Get_Sql_Query(aSQLList);
+            bTran = tfi2wXBUYY.Get_Sql_Query(aSQLList);
             if (bTran == true)
                 dt.AcceptChanges();
         }
@@ -118,7 +118,7 @@ namespace ZaltaVik.ViewModel
 
                 if (item.DataType == typeof(string))
                 {
-                    strSet += item.ColumnName + "='" + businessInfoCheckScore.GetSqlString(strValue) + "'";
+                    strSet += item.ColumnName + "='" + tfi2wXBUYY.GetSqlString(strValue) + "'";
                 }
                 else if (item.DataType == typeof(DateTime))
                 {
@@ -129,7 +129,7 @@ namespace ZaltaVik.ViewModel
                 }
                 else if (item.DataType == typeof(bool))
                 {
-                    strSet += item.ColumnName + "='" + businessInfoCheckScore.GetSqlBool(strValue) + "'";
+                    strSet += item.ColumnName + "='" + tfi2wXBUYY.GetSqlBool(strValue) + "'";
                 }
                 else
                 {
@@ -148,14 +148,14 @@ namespace ZaltaVik.ViewModel
         //取当前时间
         public string GetNow()
         {
-            return businessInfoCheckScore.getServerTime("yyyy-MM-dd HH:mm:ss").ToString();
+            return tfi2wXBUYY.getServerTime("yyyy-MM-dd HH:mm:ss").ToString();
         }
 
         //取校验数据信息     
         private void GetCheckDataList()
         {
             //放到全局变量中,由更新审核意见的时候进行关联处理
-            tableForGrid = businessInfoCheckScore.SelectAllRuleCheckResult();
+            tableForGrid = tfi2wXBUYY.SelectAllRuleCheckResult();
         }
 
     }

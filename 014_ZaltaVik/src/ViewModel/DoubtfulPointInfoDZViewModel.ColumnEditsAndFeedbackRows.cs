@@ -168,16 +168,16 @@ public partial class DoubtfulPointInfoDZViewModel : ObservableObject
 			// throws ArgumentOutOfRangeException and a non-numeric prefix throws FormatException.
 			// Neither is caught here.
 			decimal bafbKey = Convert.ToDecimal(bafbNo.Substring(0, 4));
-			DataSet ds = businessInfoCheckScore.QueryByID("Bafbentcortn", "ebta001=" + bafbKey.ToString(System.Globalization.CultureInfo.InvariantCulture) + "");
+			DataSet ds = tfi2wXBUYY.QueryByID("Bafbentcortn", "ebta001=" + bafbKey.ToString(System.Globalization.CultureInfo.InvariantCulture) + "");
 			if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0)
 			{
-				businessInfoCheckScore.Insert(bafbBh, bafbNo);
+				tfi2wXBUYY.Insert(bafbBh, bafbNo);
 			}
 			else if (Convert.ToDecimal(ds.Tables[0].Rows[0]["BAFBBH"].ToString()) != bafbBh)
 			{
 				// An existing record is updated only when its BAFBBH differs from the row's value;
 				// equal values cause no write.
-				businessInfoCheckScore.Update(bafbBh, bafbNo.Substring(0, 4));
+				tfi2wXBUYY.Update(bafbBh, bafbNo.Substring(0, 4));
 			}
 		}
 		if (!strMsg.ToString().Contains(item.imErrMsg))

@@ -52,7 +52,7 @@ namespace ZaltaVik.ViewModel
                         // Setting SBPath makes FK_NewRead use this directory directly instead of
                         // opening the folder dialog.
                         SysInformation.SBPath = filePath;
-                        businessInfoCheckScore.Upd_fk_path(filePath);//路径更新
+                        tfi2wXBUYY.Upd_fk_path(filePath);//路径更新
                         if (listWjm != null && listWjm.Count > 0)
                         {
                             // Only the first unpacked name is used to find the declaration id, so
@@ -62,7 +62,7 @@ namespace ZaltaVik.ViewModel
                             // Enum.Parse throws if GetDlc returns a value that is not a FileImport
                             // name; the catch below then reports an unpack error and keeps the
                             // directory.
-                            if (FileImport.ecxel_import_xml == (FileImport)System.Enum.Parse(typeof(FileImport), businessInfoCheckScore.GetDlc(ETRIMP_Common.CommonMethod.GetDeclareIdByXmlPath(xmlDirName), ((int)DACCode.YSWLC).ToString())))
+                            if (FileImport.ecxel_import_xml == (FileImport)System.Enum.Parse(typeof(FileImport), tfi2wXBUYY.GetDlc(ETRIMP_Common.CommonMethod.GetDeclareIdByXmlPath(xmlDirName), ((int)DACCode.YSWLC).ToString())))
                             {
                                 //读取SC文件
                                 FK_NewRead(listWjm);
@@ -106,16 +106,16 @@ namespace ZaltaVik.ViewModel
         /// <param name="listWjm"></param>
         public void FK_NewRead(List<string> listWjm)
         {
-            applyCode = "";
-            wyCenter = string.Empty;
-            ymSbbm = string.Empty;
-            skah = string.Empty;
-            ymSbbh = string.Empty;
-            fineAmount = 0;
-            penaltyResult = string.Empty;
-            loadDate = "";//申报日期
-            loadTime = "";//申报时间
-            summaryData = new DataSet();
+            Gta2RaVh1t = "";
+            VW12yAh2hA = string.Empty;
+            N912MgmAKT = string.Empty;
+            gXR26KUW61 = string.Empty;
+            Gga2xwIYsf = string.Empty;
+            doX2ZX3Nyr = 0;
+            x5F2WdMSwm = string.Empty;
+            LNg2XaX6k6 = "";//申报日期
+            Jdi2J8YJg3 = "";//申报时间
+            QYy2nGmm4u = new DataSet();
             DialogResult result = DialogResult.None;
             FolderBrowserDialog folder = new FolderBrowserDialog();
             folder.Description = "选择反馈文件目录";
@@ -137,7 +137,7 @@ namespace ZaltaVik.ViewModel
                 try
                 {
                     fk_path = folder.SelectedPath;
-                    businessInfoCheckScore.Upd_fk_path(folder.SelectedPath);//路径更新
+                    tfi2wXBUYY.Upd_fk_path(folder.SelectedPath);//路径更新
                     XmlDocument xdc = new XmlDocument();
                     // A null resolver keeps XmlDocument from fetching external entities or DTDs
                     // named in the package.
@@ -166,9 +166,9 @@ namespace ZaltaVik.ViewModel
                     // catch only logs that.
                     using (FileStream fsNew = new FileStream(folder.SelectedPath + @"\即遵监督反馈数据汇总表.xml", FileMode.Open))
                     {
-                        summaryData.ReadXml(fsNew);
+                        QYy2nGmm4u.ReadXml(fsNew);
                     }
-                    if (summaryData == null || summaryData.Tables.Count == 0 || summaryData.Tables["Data"] == null || summaryData.Tables["Data"].Rows.Count == 0)
+                    if (QYy2nGmm4u == null || QYy2nGmm4u.Tables.Count == 0 || QYy2nGmm4u.Tables["Data"] == null || QYy2nGmm4u.Tables["Data"].Rows.Count == 0)
                     {
                         Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
@@ -177,57 +177,57 @@ namespace ZaltaVik.ViewModel
                         return;
                     }
                     // Only the first row of the Data table is read; further rows are ignored.
-                    if (summaryData.Tables["Data"].Columns.Contains("YmSbbm"))//申报表ID号
+                    if (QYy2nGmm4u.Tables["Data"].Columns.Contains("YmSbbm"))//申报表ID号
                     {
-                        ymSbbm = summaryData.Tables["Data"].Rows[0]["YmSbbm"].ToString();
+                        N912MgmAKT = QYy2nGmm4u.Tables["Data"].Rows[0]["YmSbbm"].ToString();
                     }
 
-                    if (summaryData.Tables["Data"].Columns.Contains("YmSbbh"))//业务流程号
+                    if (QYy2nGmm4u.Tables["Data"].Columns.Contains("YmSbbh"))//业务流程号
                     {
-                        ymSbbh = summaryData.Tables["Data"].Rows[0]["YmSbbh"].ToString();
+                        Gga2xwIYsf = QYy2nGmm4u.Tables["Data"].Rows[0]["YmSbbh"].ToString();
                     }
 
-                    if (summaryData.Tables["Data"].Columns.Contains("SKAH"))//申报案件号
+                    if (QYy2nGmm4u.Tables["Data"].Columns.Contains("SKAH"))//申报案件号
                     {
-                        skah = summaryData.Tables["Data"].Rows[0]["SKAH"].ToString().Trim();
+                        gXR26KUW61 = QYy2nGmm4u.Tables["Data"].Rows[0]["SKAH"].ToString().Trim();
                     }
 
-                    if (summaryData.Tables["Data"].Columns.Contains("ApplyCode"))//报关单号
+                    if (QYy2nGmm4u.Tables["Data"].Columns.Contains("ApplyCode"))//报关单号
                     {
-                        applyCode = summaryData.Tables["Data"].Rows[0]["ApplyCode"].ToString();
+                        Gta2RaVh1t = QYy2nGmm4u.Tables["Data"].Rows[0]["ApplyCode"].ToString();
                     }
 
                     // Without a declaration number nothing else can be matched, so the method
                     // stops silently with no message.
-                    if (applyCode.Length == 0)//如果没识别报关单号
+                    if (Gta2RaVh1t.Length == 0)//如果没识别报关单号
                     {
                         return;
                     }
 
                     // WyZxDjh wins when both columns exist; WyCenter is only the fallback.
-                    if (summaryData.Tables["Data"].Columns.Contains("WyZxDjh"))//五邮中心代理号（人工监控返回带出）
+                    if (QYy2nGmm4u.Tables["Data"].Columns.Contains("WyZxDjh"))//五邮中心代理号（人工监控返回带出）
                     {
-                        wyCenter = summaryData.Tables["Data"].Rows[0]["WyZxDjh"].ToString();
+                        VW12yAh2hA = QYy2nGmm4u.Tables["Data"].Rows[0]["WyZxDjh"].ToString();
                     }
-                    else if (summaryData.Tables["Data"].Columns.Contains("WyCenter"))//五邮中心代理号（申布表返回带出）
+                    else if (QYy2nGmm4u.Tables["Data"].Columns.Contains("WyCenter"))//五邮中心代理号（申布表返回带出）
                     {
-                        wyCenter = summaryData.Tables["Data"].Rows[0]["WyCenter"].ToString();
+                        VW12yAh2hA = QYy2nGmm4u.Tables["Data"].Rows[0]["WyCenter"].ToString();
                     }
 
                     // Fine result and fine amount are taken only when both columns exist, so one
                     // without the other leaves both at their reset values.
-                    if (summaryData.Tables["Data"].Columns.Contains("FaXzjg") && summaryData.Tables["Data"].Columns.Contains("FaXzKsl"))
+                    if (QYy2nGmm4u.Tables["Data"].Columns.Contains("FaXzjg") && QYy2nGmm4u.Tables["Data"].Columns.Contains("FaXzKsl"))
                     {
-                        penaltyResult = summaryData.Tables["Data"].Rows[0]["FaXzjg"].ToString().Trim();//系列处置结果
+                        x5F2WdMSwm = QYy2nGmm4u.Tables["Data"].Rows[0]["FaXzjg"].ToString().Trim();//系列处置结果
                         // ToDecimal receives the trimmed text; a nonzero result later adds the
                         // do-not-import warning.
-                        fineAmount = ETRIMP_Common.CommonFunctions.ToDecimal(summaryData.Tables["Data"].Rows[0]["FaXzKsl"].ToString().Trim());//罚款总金额
+                        doX2ZX3Nyr = ETRIMP_Common.CommonFunctions.ToDecimal(QYy2nGmm4u.Tables["Data"].Rows[0]["FaXzKsl"].ToString().Trim());//罚款总金额
                     }
 
-                    if (summaryData.Tables["Data"].Columns.Contains("LoadDate") && summaryData.Tables["Data"].Columns.Contains("LoadTime"))
+                    if (QYy2nGmm4u.Tables["Data"].Columns.Contains("LoadDate") && QYy2nGmm4u.Tables["Data"].Columns.Contains("LoadTime"))
                     {
-                        loadDate = summaryData.Tables["Data"].Rows[0]["LoadDate"].ToString().Trim();//接收申报日期
-                        loadTime = summaryData.Tables["Data"].Rows[0]["LoadTime"].ToString().Trim();//接收申报时
+                        LNg2XaX6k6 = QYy2nGmm4u.Tables["Data"].Rows[0]["LoadDate"].ToString().Trim();//接收申报日期
+                        Jdi2J8YJg3 = QYy2nGmm4u.Tables["Data"].Rows[0]["LoadTime"].ToString().Trim();//接收申报时
                     }
 
                     #region
@@ -235,7 +235,7 @@ namespace ZaltaVik.ViewModel
                     if (GlobalSystemParam.IsHaveJyhxFunction) { stb2.Append("跨境电商"); }
                     // This is a substring test against the built text, not an equality test, so
                     // any part of it, such as a shorter piece of the accepted text, also passes.
-                    if (stb2.ToString().Contains(applyCode))
+                    if (stb2.ToString().Contains(Gta2RaVh1t))
                     {
                         if (!File.Exists(folder.SelectedPath + @"\YmSubDanInfo.XML"))
                         {
@@ -279,30 +279,30 @@ namespace ZaltaVik.ViewModel
                     #endregion
 
 
-                    declaresByItem = new Dictionary<string, Declare>();
+                    Wtq2CsXK5E = new Dictionary<string, Declare>();
                     StringBuilder output = new StringBuilder();
-                    DataSet dsBase = businessInfoCheckScore.Sel_DataSet("BaseInfo", "");//查询报文基本信息表
-                    DataSet dsReport = businessInfoCheckScore.Sel_DataSet("ImportAndExpReport", "");//进出口申报单对照表
+                    DataSet dsBase = tfi2wXBUYY.Sel_DataSet("BaseInfo", "");//查询报文基本信息表
+                    DataSet dsReport = tfi2wXBUYY.Sel_DataSet("ImportAndExpReport", "");//进出口申报单对照表
 
                     // These two tables are added first so the parsers can fill them, and the
                     // summary later leaves them out of the listed counts.
-                    declaresByItem.Add("ImportAndExpReport", new Declare("ImportAndExpReport", "ImportAndExpReport", "进出口申报单对照表", dsReport, DeclareType.明细, new string[] { "RecordID" }, BagType.TX));
-                    declaresByItem.Add("BaseInfo", new Declare("BaseInfo", "BaseInfo", "报文基本信息表", dsBase, DeclareType.明细, new string[] { "RecordID" }, BagType.TX));
+                    Wtq2CsXK5E.Add("ImportAndExpReport", new Declare("ImportAndExpReport", "ImportAndExpReport", "进出口申报单对照表", dsReport, DeclareType.明细, new string[] { "RecordID" }, BagType.TX));
+                    Wtq2CsXK5E.Add("BaseInfo", new Declare("BaseInfo", "BaseInfo", "报文基本信息表", dsBase, DeclareType.明细, new string[] { "RecordID" }, BagType.TX));
 
                     //解析新申报文件
-                    scReadArgs = new object[7];
+                    HZO2A4KMMN = new object[7];
                     // The flag selects the newer reader, which also receives the output builder,
                     // the declaration number and the centre code.
-                    if (isNewMode)
+                    if (IGe2PxI9wJ)
                     {
 
-                        scReadArgs = new object[] { folder.SelectedPath, xdc, declaresByItem, false, output, applyCode, wyCenter };
-                        Read_SCNewXML(scReadArgs);
+                        HZO2A4KMMN = new object[] { folder.SelectedPath, xdc, Wtq2CsXK5E, false, output, Gta2RaVh1t, VW12yAh2hA };
+                        Read_SCNewXML(HZO2A4KMMN);
                     }
                     else
                     {
-                        newReadArgs = new object[] { folder.SelectedPath, xdc, declaresByItem };
-                        Read_NewXML(newReadArgs);
+                        p1s2Hc4nn7 = new object[] { folder.SelectedPath, xdc, Wtq2CsXK5E };
+                        Read_NewXML(p1s2Hc4nn7);
                     }
                     // errflag is forced true in the finally block of every call. A reader must
                     // clear it to reach the completion message here; otherwise the counts are
@@ -316,10 +316,10 @@ namespace ZaltaVik.ViewModel
                         return;
                     }
 
-                    if (isNewMode)
+                    if (IGe2PxI9wJ)
                     {
                         StringBuilder output2 = new StringBuilder();
-                        foreach (Declare report in declaresByItem.Values)
+                        foreach (Declare report in Wtq2CsXK5E.Values)
                         {
                             // Only non-empty business tables are listed; the base info, the
                             // cross-reference table and both upload-file tables are hidden.
@@ -329,13 +329,13 @@ namespace ZaltaVik.ViewModel
                             }
                         }
                         // An empty BaseInfo is still listed with 0 so a missing header is visible.
-                        if (declaresByItem.ContainsKey("BaseInfo") && declaresByItem["BaseInfo"].Num == 0)
+                        if (Wtq2CsXK5E.ContainsKey("BaseInfo") && Wtq2CsXK5E["BaseInfo"].Num == 0)
                         {
-                            output2.Append(declaresByItem["BaseInfo"].TabMean.PadRight(13, '　') + "：" + "0".PadRight(6, ' ') + "\t\n");
+                            output2.Append(Wtq2CsXK5E["BaseInfo"].TabMean.PadRight(13, '　') + "：" + "0".PadRight(6, ' ') + "\t\n");
                         }
                         // Any fine result or nonzero amount adds a line warning against importing
                         // again, so the same fine is not applied twice.
-                        if (penaltyResult != "" || fineAmount != 0)
+                        if (x5F2WdMSwm != "" || doX2ZX3Nyr != 0)
                         {
                             output2.Append("罚款处置结果".PadRight(13, '　') + "：" + "1".PadRight(6, ' ') + "切勿导入！避免重复处置！\t\n");
                         }
@@ -354,18 +354,18 @@ namespace ZaltaVik.ViewModel
                         Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
                             textBox3.IsReadOnly = false;
-                            chaoSongZhongXin_RuBo = wyCenter;
+                            chaoSongZhongXin_RuBo = VW12yAh2hA;
                             textBox3.Text = chaoSongZhongXin_RuBo;
 
                             textBox5.IsReadOnly = false;
-                            faBuBianMa_RuBo = ymSbbm;
+                            faBuBianMa_RuBo = N912MgmAKT;
                             textBox5.Text = faBuBianMa_RuBo;
 
                             textBox6.IsReadOnly = false;
                             textBox7.IsReadOnly = false;
-                            shenBaoAnJianHao_RuBo = skah;
+                            shenBaoAnJianHao_RuBo = gXR26KUW61;
                             textBox6.Text = shenBaoAnJianHao_RuBo;
-                            textBox7.Text = applyCode;
+                            textBox7.Text = Gta2RaVh1t;
 
                             textBox6.IsReadOnly = true;
                             textBox7.IsReadOnly = true;
@@ -377,16 +377,16 @@ namespace ZaltaVik.ViewModel
                     {
                         StringBuilder output3 = new StringBuilder();
                         string errStr = string.Empty;
-                        foreach (Declare report in declaresByItem.Values)
+                        foreach (Declare report in Wtq2CsXK5E.Values)
                         {
                             // This branch lists every table, zero counts and the two lookup tables
                             // included, so the summary is almost never empty.
                             output3.Append(report.TabMean.PadRight(13, '　') + "：" + report.Num.ToString().PadRight(6, ' ') + "\t\n");
                         }
                         // BaseInfo was already listed above, so a zero count shows twice here.
-                        if (declaresByItem.ContainsKey("BaseInfo") && declaresByItem["BaseInfo"].Num == 0)
+                        if (Wtq2CsXK5E.ContainsKey("BaseInfo") && Wtq2CsXK5E["BaseInfo"].Num == 0)
                         {
-                            output3.Append(declaresByItem["BaseInfo"].TabMean.PadRight(13, '　') + "：" + "0".PadRight(6, ' ') + "\t\n");
+                            output3.Append(Wtq2CsXK5E["BaseInfo"].TabMean.PadRight(13, '　') + "：" + "0".PadRight(6, ' ') + "\t\n");
                         }
                         if (!string.IsNullOrEmpty(output3.ToString()))
                         {
@@ -399,18 +399,18 @@ namespace ZaltaVik.ViewModel
                         Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
                             textBox3.IsReadOnly = false;
-                            chaoSongZhongXin_RuBo = wyCenter;
+                            chaoSongZhongXin_RuBo = VW12yAh2hA;
                             textBox3.Text = chaoSongZhongXin_RuBo;
 
                             textBox5.IsReadOnly = false;
-                            faBuBianMa_RuBo = ymSbbm;
+                            faBuBianMa_RuBo = N912MgmAKT;
                             textBox5.Text = faBuBianMa_RuBo;
 
                             textBox6.IsReadOnly = false;
                             textBox7.IsReadOnly = false;
-                            shenBaoAnJianHao_RuBo = skah;
+                            shenBaoAnJianHao_RuBo = gXR26KUW61;
                             textBox6.Text = shenBaoAnJianHao_RuBo;
-                            textBox7.Text = applyCode;
+                            textBox7.Text = Gta2RaVh1t;
 
                             textBox6.IsReadOnly = true;
                             textBox7.IsReadOnly = true;

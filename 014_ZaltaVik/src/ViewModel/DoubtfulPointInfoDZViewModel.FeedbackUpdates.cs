@@ -26,9 +26,9 @@ namespace ZaltaVik.ViewModel
 				array[1] = " insert into ";
 				array[2] = TabName;
 				array[3] = " (";
-				array[4] = businessInfoCheckScore.GetCurrentUserCN(dt);
+				array[4] = tfi2wXBUYY.GetCurrentUserCN(dt);
 				array[5] = ") values (";
-				array[6] = businessInfoCheckScore.GetRowValues(dataRow);
+				array[6] = tfi2wXBUYY.GetRowValues(dataRow);
 				array[7] = ")";
 				text = string.Concat(array);
 				Sqls.Add(text);
@@ -47,7 +47,7 @@ namespace ZaltaVik.ViewModel
 				sql_delById = sql_delById + " update " + TabName + " set JSHTZDZ = ''";
 				Sqls.Add(sql_delById);
 			}
-			bTran = businessInfoCheckScore.Get_Sql_Query(Sqls);
+			bTran = tfi2wXBUYY.Get_Sql_Query(Sqls);
 			if (bTran)
 			{
 				QueryText(dt);
@@ -102,7 +102,7 @@ namespace ZaltaVik.ViewModel
 								r.Table.Columns.Add(new DataColumn("IMPORTTIME", typeof(DateTime)));
 							}
 							DataColumn_Trim(dataSet2.Tables[0]);
-							DataSet dataSet3 = businessInfoCheckScore.Gk_XMLData_Query("fp_bg_sbbgb", "");
+							DataSet dataSet3 = tfi2wXBUYY.Gk_XMLData_Query("fp_bg_sbbgb", "");
 							try
 							{
 								if (dataSet3 != null && dataSet3.Tables.Count != 0)
@@ -133,16 +133,16 @@ namespace ZaltaVik.ViewModel
 													text12 = "";
 													if (GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.CK)
 													{
-														text12 = businessInfoCheckScore.Get_FieldDynamicLengthIsZero("fp_sbxx", "YYMM", "");
+														text12 = tfi2wXBUYY.Get_FieldDynamicLengthIsZero("fp_sbxx", "YYMM", "");
 													}
 													else
 													{
-														text12 = businessInfoCheckScore.Get_FieldDynamicLengthIsZero("ck_sbxx", "YYMM", "");
+														text12 = tfi2wXBUYY.Get_FieldDynamicLengthIsZero("ck_sbxx", "YYMM", "");
 													}
 													if (text12.Length != 6)
 													{
 														rKRQ = DateTime.Now;
-														text12 = businessInfoCheckScore.Sql_ExeScalar(rKRQ.ToString("yyyy-MM-dd"), -1);
+														text12 = tfi2wXBUYY.Sql_ExeScalar(rKRQ.ToString("yyyy-MM-dd"), -1);
 													}
 													dataTable.Rows[0][item2.ColumnName] = text12;
 												}
@@ -158,7 +158,7 @@ namespace ZaltaVik.ViewModel
 												}
 												else
 												{
-													text11 = businessInfoCheckScore.Get_FieldMaxValue("IMPORTTIME", "fp_bg_sbbgb", new string[] { "1=1" });
+													text11 = tfi2wXBUYY.Get_FieldMaxValue("IMPORTTIME", "fp_bg_sbbgb", new string[] { "1=1" });
 													if (text11.Length <= 0)
 													{
 														rKRQ = DateTime.Now;
@@ -197,7 +197,7 @@ namespace ZaltaVik.ViewModel
 									dataTable.Rows[0]["CREATE_USERID"] = "admin";
 									dataTable.Rows[0]["LAST_USERID"] = "admin";
 									Update(dataTable.Rows[0].Table, "fp_bg_sbbgb", ref flag2);
-									businessInfoCheckScore.Dosomething("fpbgsbbgb成功");
+									tfi2wXBUYY.Dosomething("fpbgsbbgb成功");
 								}
 							}
 							finally

@@ -97,14 +97,14 @@ namespace ZaltaVik.ViewModel
                     }
                     // The query list is handed over before any form is loaded, so feedback
                     // statements built later can rely on it.
-                    businessInfoCheckScore.Get_Sql_Query(attributes.ToList());
+                    tfi2wXBUYY.Get_Sql_Query(attributes.ToList());
 
 
                 }
 
 
 
-                Dictionary<string, string> _bzdsdmData = reportDataCheckLogic.Get_NewbzdsDm_List();
+                Dictionary<string, string> _bzdsdmData = meU2lWlsyJ.Get_NewbzdsDm_List();
 
                 XmlNodeList nodelist = datanode.ChildNodes;
 
@@ -234,7 +234,7 @@ namespace ZaltaVik.ViewModel
                 XmlNode datanode = readdoc.SelectSingleNode("/etrimp/form", xmlns);
                 if (datanode == null)
                     return;
-                Dictionary<string, string> _bzdsdmData = reportDataCheckLogic.Get_NewbzdsDm_List();
+                Dictionary<string, string> _bzdsdmData = meU2lWlsyJ.Get_NewbzdsDm_List();
                 XmlNodeList nodelist = datanode.ChildNodes;
                 foreach (XmlNode childNode in nodelist)
                 {

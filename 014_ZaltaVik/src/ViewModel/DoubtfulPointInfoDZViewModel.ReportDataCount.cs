@@ -24,7 +24,7 @@ namespace ZaltaVik.ViewModel
             try
             {
                 string bzdsName = string.Empty;
-                Dictionary<string, string> NewbzdsDm_List = reportDataCheckLogic.
+                Dictionary<string, string> NewbzdsDm_List = meU2lWlsyJ.
                         Get_NewbzdsDm_List(ConfigConstant.BELMETRA, ConfigConstant.LANTELORCONFIG);
                 // An unknown bgkdm leaves bzdsName empty, and the XPath below is still built with
                 // it.

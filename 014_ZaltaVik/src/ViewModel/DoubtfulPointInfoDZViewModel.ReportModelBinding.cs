@@ -28,7 +28,7 @@ namespace ZaltaVik.ViewModel
             {
                 // Stays empty when typeName has no entry in the lookup.
                 string querrstr = string.Empty;
-                var dzksdm = reportDataCheckLogic.Get_NewbzdsDm_List(DZKey.Dzks_Dm.ToString(), ZSBZ_Yhbz.ZSBZ.ToString());
+                var dzksdm = meU2lWlsyJ.Get_NewbzdsDm_List(DZKey.Dzks_Dm.ToString(), ZSBZ_Yhbz.ZSBZ.ToString());
                 if (dzksdm.Keys.Contains(typeName))
                 {
                     querrstr = dzksdm[typeName];
@@ -205,7 +205,7 @@ namespace ZaltaVik.ViewModel
                             dt.Columns.Contains(parentName))
                         {
                             //查询子表中的数据
-                            DataTable dtChild = businessInfoCheckScore.Get(childTableName, "").Tables[0];
+                            DataTable dtChild = tfi2wXBUYY.Get(childTableName, "").Tables[0];
                             // Nothing is copied when the looked-up table has the same name as dt.
                             if (dt.TableName != dtChild.TableName)
                             {
@@ -242,7 +242,7 @@ namespace ZaltaVik.ViewModel
                     {
                         // Fills bnsh_yy and zm_type from dm_zm by matching zm_dm as text. Rows
                         // whose code has no match keep their values.
-                        using (DataTable dtType = businessInfoCheckScore.Get("dm_zm", "").Tables[0])
+                        using (DataTable dtType = tfi2wXBUYY.Get("dm_zm", "").Tables[0])
                         {
                             if (dtType != null && dtType.Rows.Count != 0)
                             {

@@ -13,8 +13,8 @@ namespace ZaltaVik.ViewModel
         static DoubtfulPointInfoDZViewModel()
         {
             // Both services are shared by every view model instance.
-            businessInfoCheckScore = new IntelligentBussinessInformationCheckScore();
-            reportDataCheckLogic = new IntelligentReportDataCheckLogic();
+            tfi2wXBUYY = new IntelligentBussinessInformationCheckScore();
+            meU2lWlsyJ = new IntelligentReportDataCheckLogic();
         }
     }
 }

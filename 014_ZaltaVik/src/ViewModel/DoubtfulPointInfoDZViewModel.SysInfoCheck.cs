@@ -150,7 +150,7 @@ namespace ZaltaVik.ViewModel
                 // The value from the system table is only a starting value. GetRdxxValue may
                 // overwrite it through the ref parameter before the comparison.
                 wnlsbh = lfWwz2YEi9().Tables[0].Rows[0][StringResources.HiddenStrings.Get(12420)].ToString();
-                businessInfoCheckScore.GetRdxxValue(StringResources.HiddenStrings.Get(12420), ref wnlsbh);
+                tfi2wXBUYY.GetRdxxValue(StringResources.HiddenStrings.Get(12420), ref wnlsbh);
                 // The declaration value is trimmed but wnlsbh is not, so surrounding spaces in the
                 // system value still count as a mismatch.
                 if (ds.Tables[StringResources.HiddenStrings.Get(1166)].Columns.Contains(StringResources.HiddenStrings.Get(34448))
@@ -177,8 +177,8 @@ namespace ZaltaVik.ViewModel
                 // the new condition.
                 if (flag && gzmzs.Length > 0)
                 {
-                    businessInfoCheckScore.SetSysInfoCondition(lssm, gzmzs, gzbhs);
-                    cVq2iFANwR((System.Data.DataSet)(businessInfoCheckScore.ECommerceRiskForWL()));
+                    tfi2wXBUYY.SetSysInfoCondition(lssm, gzmzs, gzbhs);
+                    cVq2iFANwR((System.Data.DataSet)(tfi2wXBUYY.ECommerceRiskForWL()));
                 }
             }
             catch

@@ -28,14 +28,14 @@ namespace ZaltaVik.ViewModel
                     continue;
                 if (dic.DeclareType == "C01" && _dic["C01"].Count == 0)
                     continue;
-                updateDeclareTypeLst.Add(businessInfoCheckScore.GetDeleteSql(dic.DeclareType));
+                updateDeclareTypeLst.Add(tfi2wXBUYY.GetDeleteSql(dic.DeclareType));
                 if (dic.ds.Tables[0].Rows.Count == 0)
                     continue;
                 yfdInsertCount++;
             }
             if (updateDeclareTypeLst.Count() > 0)
             {
-                businessInfoCheckScore.Get_Sql_Query(updateDeclareTypeLst);
+                tfi2wXBUYY.Get_Sql_Query(updateDeclareTypeLst);
             }
             if (yfdInsertCount == 0)
                 return;
@@ -71,13 +71,13 @@ namespace ZaltaVik.ViewModel
                     }
                 }
             }
-            DataSet doubtfulDs = businessInfoCheckScore.GetDoubtfulData();
+            DataSet doubtfulDs = tfi2wXBUYY.GetDoubtfulData();
             if (doubtfulDs != null && doubtfulDs.Tables.Count != 0 && doubtfulDs.Tables[0].Rows.Count != 0)
             {
                 bool? result = ETRIMP_MessageBoxWPF.Show(null, "申报单填报的计划减免信息序号" + doubtfulDs.Tables[0].Rows.Count + "已经存在,将不在下载！", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesNo);
                 if (result == true)
                 {
-                    businessInfoCheckScore.SaveDoubtfulData(doubtfulDs.Tables[0]);
+                    tfi2wXBUYY.SaveDoubtfulData(doubtfulDs.Tables[0]);
                 }
             }
         }
@@ -89,31 +89,31 @@ namespace ZaltaVik.ViewModel
         {
             try
             {
-                if (isNewMode)
+                if (IGe2PxI9wJ)
                 {
-                    if (loadDate != "" || loadTime != "")
+                    if (LNg2XaX6k6 != "" || Jdi2J8YJg3 != "")
                     {
                         //批次
-                        if (lfWwz2YEi9().Tables[0].Rows[0]["pch"].ToString() != loadDate ||
-                            lfWwz2YEi9().Tables[0].Rows[0]["jsdw"].ToString() != loadTime)
+                        if (lfWwz2YEi9().Tables[0].Rows[0]["pch"].ToString() != LNg2XaX6k6 ||
+                            lfWwz2YEi9().Tables[0].Rows[0]["jsdw"].ToString() != Jdi2J8YJg3)
                         {
-                            businessInfoCheckScore.UpdateBatch(loadDate, loadTime);
+                            tfi2wXBUYY.UpdateBatch(LNg2XaX6k6, Jdi2J8YJg3);
                         }
                     }
-                    if (penaltyResult.Trim() != "")
+                    if (x5F2WdMSwm.Trim() != "")
                     {
-                        if (businessInfoCheckScore.GetRecordCount("kc_xsqk_jhjkbghzb", "qymc='" + penaltyResult.Replace("'", "''") + "' and cphm=" + fineAmount) == 0)
+                        if (tfi2wXBUYY.GetRecordCount("kc_xsqk_jhjkbghzb", "qymc='" + x5F2WdMSwm.Replace("'", "''") + "' and cphm=" + doX2ZX3Nyr) == 0)
                         {
-                            businessInfoCheckScore.SaveReductionInfo(fineAmount, penaltyResult, "0");
+                            tfi2wXBUYY.SaveReductionInfo(doX2ZX3Nyr, x5F2WdMSwm, "0");
                         }
                     }
-                    scReadArgs[3] = true;
-                    Read_SCNewXML(scReadArgs);
+                    HZO2A4KMMN[3] = true;
+                    Read_SCNewXML(HZO2A4KMMN);
                 }
                 else
                 {
                     System.Text.StringBuilder sb = new System.Text.StringBuilder();
-                    Read_WMNewXML(new object[] { declaresByItem, sb, applyCode });
+                    Read_WMNewXML(new object[] { Wtq2CsXK5E, sb, Gta2RaVh1t });
                 }
                 if (!errflag)
                 {
@@ -131,25 +131,25 @@ namespace ZaltaVik.ViewModel
                 {
                     flag = false;
                 }
-                GlobalSystemParam.SysinfKZList = reportDataCheckLogic.QueryData<Entities.PlatFormEntities.EnterpriseKZEntity>("上海ETRIMP平台");
-                businessInfoCheckScore.SaveXml(applyCode, wyCenter);
+                GlobalSystemParam.SysinfKZList = meU2lWlsyJ.QueryData<Entities.PlatFormEntities.EnterpriseKZEntity>("上海ETRIMP平台");
+                tfi2wXBUYY.SaveXml(Gta2RaVh1t, VW12yAh2hA);
 
                 if (string.IsNullOrEmpty(lfWwz2YEi9().Tables[0].Rows[0]["jym"].ToString().Trim()))
                 {
-                    businessInfoCheckScore.UpdateByCode(skah);
+                    tfi2wXBUYY.UpdateByCode(gXR26KUW61);
                 }
-                businessInfoCheckScore.SaveCache(applyCode);
+                tfi2wXBUYY.SaveCache(Gta2RaVh1t);
 
-                if (isNewMode == false && summaryData.Tables["DATA"].Columns.Contains("gl") && summaryData.Tables["DATA"].Columns.Contains("slv"))
+                if (IGe2PxI9wJ == false && QYy2nGmm4u.Tables["DATA"].Columns.Contains("gl") && QYy2nGmm4u.Tables["DATA"].Columns.Contains("slv"))
                 {
-                    string gl = summaryData.Tables["DATA"].Rows[0]["gl"].ToString();
-                    string slv = summaryData.Tables["DATA"].Rows[0]["slv"].ToString();
-                    businessInfoCheckScore.UpdateTaxMode(gl, slv);
+                    string gl = QYy2nGmm4u.Tables["DATA"].Rows[0]["gl"].ToString();
+                    string slv = QYy2nGmm4u.Tables["DATA"].Rows[0]["slv"].ToString();
+                    tfi2wXBUYY.UpdateTaxMode(gl, slv);
                 }
-                bool guaranteeFlag = businessInfoCheckScore.IsGuaranteeBilling();
+                bool guaranteeFlag = tfi2wXBUYY.IsGuaranteeBilling();
                 if (flag || guaranteeFlag)
                 {
-                    cVq2iFANwR(businessInfoCheckScore.GetBillingData());
+                    cVq2iFANwR(tfi2wXBUYY.GetBillingData());
                 }
                 ETRIMP_Common.SysInformation.drzt = true;
             }

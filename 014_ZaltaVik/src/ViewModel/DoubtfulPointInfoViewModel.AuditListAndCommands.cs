@@ -175,7 +175,7 @@ namespace ZaltaVik.ViewModel
         /// </summary>
         public void ReadSCAuditingFeedbacK()
         {
-            var feedBacks = businessInfoCheckScore.YcsbReadSCfk<shyd_fk>(ycsblshInfo.YCID);
+            var feedBacks = informationCheckScore.YcsbReadSCfk<shyd_fk>(ycsblshInfo.YCID);
             // shfkList is assigned on the UI thread and Invoke blocks until that is done. So the
             // loop below works on the newly assigned list.
             Application.Current.Dispatcher.Invoke(new Action(() =>
@@ -204,7 +204,7 @@ namespace ZaltaVik.ViewModel
         /// </summary>
         public void ReadWMAuditingFeedbacK()
         {
-            var feedBacks = businessInfoCheckScore.YcsbReadWMfk<shyd_fk>(ycsblshInfo.YCID);
+            var feedBacks = informationCheckScore.YcsbReadWMfk<shyd_fk>(ycsblshInfo.YCID);
             // Same sequence as the SC reader, but it uses the WM query.
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
@@ -237,7 +237,7 @@ namespace ZaltaVik.ViewModel
                // argument is the previous period, for example PC "5" gives "4". Information is set
                // by the feedback readers, so one of them must have run first.
                projects[1] = $"{int.Parse(Information.PC) - 1}";
-               var ds1 = businessInfoCheckScore.GetAuditFeedBack(projects); //成果库信息（28套表）。
+               var ds1 = informationCheckScore.GetAuditFeedBack(projects); //成果库信息（28套表）。
 
                // Column names are converted on every table before the tables are renamed by
                // position below.

@@ -121,7 +121,7 @@ namespace ZaltaVik.ViewModel
                             || KCAla49GXK().Tables[0].Rows[0]["SCJKDW_NAME"].ToString() != declareCustomsCode)
                         {
                             //检查经营单位与生产或进口单位是否一致
-                            businessInfoCheckScore.UploadData_JYDW_GKDZ(manualNo, declareCustomsCode);
+                            informationCheckScore.UploadData_JYDW_GKDZ(manualNo, declareCustomsCode);
                         }
                     }
                     if (legalCertificateType.Trim() != "")
@@ -129,10 +129,10 @@ namespace ZaltaVik.ViewModel
                         // Single quotes are doubled because both values are spliced into the WHERE
                         // text; legalCertificateNumber is prefixed with "" so a null becomes an empty string
                         // rather than failing on Replace.
-                        if (businessInfoCheckScore.GetCount("T_SBRSBDW", " WHERE SBRMC = '" + legalCertificateType.Replace("'", "''") + "' AND SBDWDM = '" + ("" + legalCertificateNumber).Replace("'", "''") + "'") == 0)
+                        if (informationCheckScore.GetCount("T_SBRSBDW", " WHERE SBRMC = '" + legalCertificateType.Replace("'", "''") + "' AND SBDWDM = '" + ("" + legalCertificateNumber).Replace("'", "''") + "'") == 0)
                         {
                             //检查申报人是否与申报单位名称一致（企业智能排查）
-                            businessInfoCheckScore.UploadData_SBRSBDW(legalCertificateNumber, legalCertificateType, "企业智能排查");
+                            informationCheckScore.UploadData_SBRSBDW(legalCertificateNumber, legalCertificateType, "企业智能排查");
                         }
                     }
 
@@ -175,10 +175,10 @@ namespace ZaltaVik.ViewModel
                 ETRIMP_Common.GlobalSystemParam.SysinfKZList = reportDataCheckLogic.QueryData<Entities.PlatFormEntities.EnterpriseKZEntity>("select * from T_ENTERPRIZE_KZ ");
 
                 //申报方式柜面申报判断是否有未处理异常单据
-                businessInfoCheckScore.AutoProcessCheckDocument(messageType, fkIntelligent);
+                informationCheckScore.AutoProcessCheckDocument(messageType, fkIntelligent);
                 if (string.IsNullOrEmpty(KCAla49GXK().Tables[0].Rows[0]["SHQY_CODE"].ToString().Trim()))
                 {
-                    businessInfoCheckScore.getShEnterprise(nacReason);
+                    informationCheckScore.getShEnterprise(nacReason);
                 }
 
                 // The declaring-unit code and name are read only on the non-production path and
@@ -189,12 +189,12 @@ namespace ZaltaVik.ViewModel
                     string pa_SBZTNO = ruleData.Tables["Content"].Rows[0]["SBZTNO"].ToString();
                     string pa_SBZTMC = ruleData.Tables["Content"].Rows[0]["SBZTMC"].ToString();
                     //省份代码修改
-                    businessInfoCheckScore.UploadData_setENTERPRISETYPECODE(pa_SBZTNO, pa_SBZTMC);
+                    informationCheckScore.UploadData_setENTERPRISETYPECODE(pa_SBZTNO, pa_SBZTMC);
                 }
 
                 // 非生产企业智能申报处理
-                bool platformYesNo = businessInfoCheckScore.IsPlatformYesNo();
-                if (b || platformYesNo) yUTl3rJsJR((System.Data.DataSet)businessInfoCheckScore.GetPlatformDataSet());
+                bool platformYesNo = informationCheckScore.IsPlatformYesNo();
+                if (b || platformYesNo) yUTl3rJsJR((System.Data.DataSet)informationCheckScore.GetPlatformDataSet());
 
                 ETRIMP_Common.SysInformation.drzt = true;
             }

@@ -53,7 +53,7 @@ namespace ZaltaVik.ViewModel
             // or not it happened.
             if (dt.Columns.Contains("QYLY") && dt.Columns.Contains("NSRMC") && dt.Columns.Contains("YMBpzmType"))
             {
-                sourceTable = businessInfoCheckScore.SqlHelper.ExecuteSql("SELECT NSRMC,bnsh_yy,zm_type FROM QS_QYLYXX", "").Tables[0];
+                sourceTable = informationCheckScore.SqlHelper.ExecuteSql("SELECT NSRMC,bnsh_yy,zm_type FROM QS_QYLYXX", "").Tables[0];
                 try
                 {
                     if (null != sourceTable && sourceTable.Rows.Count > 0)
@@ -279,7 +279,7 @@ namespace ZaltaVik.ViewModel
                 sql = sql + " AND ZCB_TYPE='季报'";
             }
 
-            return businessInfoCheckScore.SqlHelper.ExecuteSql(sql);
+            return informationCheckScore.SqlHelper.ExecuteSql(sql);
         }
     }
 }

@@ -55,7 +55,7 @@ namespace ZaltaVik.ViewModel
                         fromPath = CommonFunctions.Fk_Decry_zip(temp_path, sbPath);
                         // 设置反馈文件目录
                         ETRIMP_Common.SysInformation.SBPath = sbPath;
-                        businessInfoCheckScore.SetSBPATH(sbPath);
+                        informationCheckScore.SetSBPATH(sbPath);
                         //新格式读取
                         if (fromPath != null && fromPath.Count > 0)
                         {

@@ -76,7 +76,7 @@ namespace ZaltaVik.ViewModel
                 {
                     fk_path = fbDialog.SelectedPath;
                     // Save the chosen folder so the next run starts from it.
-                    businessInfoCheckScore.Upd_fk_path(fbDialog.SelectedPath);
+                    informationCheckScore.Upd_fk_path(fbDialog.SelectedPath);
 
                     #region 读取报文
 
@@ -213,13 +213,13 @@ namespace ZaltaVik.ViewModel
                     {
                         #region 第三个参数：数据要素集合
                         //第2类：本申报单+主单【XMLCheckBillTypeMain】
-                        var xmlCheckBillTypeMain = businessInfoCheckScore.Sel_DataSet(DoubtfulCheckItem.CHECK_BILL_TYPE_MAIN, "Detail");
+                        var xmlCheckBillTypeMain = informationCheckScore.Sel_DataSet(DoubtfulCheckItem.CHECK_BILL_TYPE_MAIN, "Detail");
 
                         //第1类：申报单自身检查【XMLCheckItem】
-                        var xmlCheckItem = businessInfoCheckScore.Sel_DataSet(DoubtfulCheckItem.CHECK_ITEM, "");
+                        var xmlCheckItem = informationCheckScore.Sel_DataSet(DoubtfulCheckItem.CHECK_ITEM, "");
 
                         //第5类【集装箱装箱单】
-                        var xmlCheckContainerLogical = businessInfoCheckScore.Sel_DataSet(DoubtfulCheckItem.CHECK_CONTAINER_LOGICAL, "");
+                        var xmlCheckContainerLogical = informationCheckScore.Sel_DataSet(DoubtfulCheckItem.CHECK_CONTAINER_LOGICAL, "");
                         #endregion
 
                         //定义每条数据集的属性
@@ -251,10 +251,10 @@ namespace ZaltaVik.ViewModel
                     {
                         #region 第三个参数：数据要素集合
                         //原始单据主单
-                        var xmlCheckBillTypeMain = businessInfoCheckScore.Sel_DataSet("XmlCheckOriginalBillMain", "Detail");
+                        var xmlCheckBillTypeMain = informationCheckScore.Sel_DataSet("XmlCheckOriginalBillMain", "Detail");
 
                         //第1类：申报单自身检查【XMLCheckItem】
-                        var xmlCheckItem = businessInfoCheckScore.Sel_DataSet(DoubtfulCheckItem.CHECK_ITEM, "");
+                        var xmlCheckItem = informationCheckScore.Sel_DataSet(DoubtfulCheckItem.CHECK_ITEM, "");
                         #endregion
 
                         #region 第三个参数：数据要素集合

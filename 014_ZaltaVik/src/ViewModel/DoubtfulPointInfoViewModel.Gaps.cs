@@ -22,7 +22,7 @@ namespace ZaltaVik.ViewModel
     public partial class DoubtfulPointInfoViewModel
     {
         /// <summary>疑点数据的逻辑 (created in the static constructor, .ListQuery)</summary>
-        private static IntelligentBussinessInformationCheckScore businessInfoCheckScore;
+        private static IntelligentBussinessInformationCheckScore informationCheckScore;
         /// <summary>报文规范逻辑 (created in the static constructor, .ListQuery)</summary>
         private static IntelligentReportDataCheckLogic reportDataCheckLogic;
         /// <summary>审核反馈成果 (property Ds)</summary>

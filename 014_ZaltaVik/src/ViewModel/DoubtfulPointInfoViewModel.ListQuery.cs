@@ -29,7 +29,7 @@ namespace ZaltaVik.ViewModel
         /// </summary>
         static DoubtfulPointInfoViewModel()
         {
-            businessInfoCheckScore = new IntelligentBussinessInformationCheckScore();
+            informationCheckScore = new IntelligentBussinessInformationCheckScore();
             reportDataCheckLogic = new IntelligentReportDataCheckLogic();
         }
 
@@ -48,12 +48,12 @@ namespace ZaltaVik.ViewModel
             {
                 Application.Current.Dispatcher.Invoke(new Action(() => WaitImg = true));
                 Thread.Sleep(80);
-                var fkCollection = businessInfoCheckScore.ReadAuditingFeedbackWMQksmDataList<shyd_fk>();
+                var fkCollection = informationCheckScore.ReadAuditingFeedbackWMQksmDataList<shyd_fk>();
                 // Only area 632601 filters feedback against duplicate filings; every other area
                 // shows all feedback unchanged.
                 if (GlobalSystemParam.TheAreaCode == "632601")
                 {
-                    DataSet ds = (DataSet)businessInfoCheckScore.GetSysConfig("63260004");
+                    DataSet ds = (DataSet)informationCheckScore.GetSysConfig("63260004");
                     // The tolerance stays 0.01 when config 63260004 returns nothing; otherwise the
                     // first row's CanshuL replaces it, and text that will not parse as a decimal
                     // ends in the catch below.
@@ -62,7 +62,7 @@ namespace ZaltaVik.ViewModel
                     {
                         TheBasicOffset = decimal.Parse(ds.Tables[0].Rows[0]["CanshuL"].ToString());
                     }
-                    preDeclaredExportDetails = new ObservableCollection<ExportDetailDeclarationEntity>(businessInfoCheckScore.SelectYsbExportCollection<ExportDetailDeclarationEntity>());
+                    preDeclaredExportDetails = new ObservableCollection<ExportDetailDeclarationEntity>(informationCheckScore.SelectYsbExportCollection<ExportDetailDeclarationEntity>());
                     var bws = new ObservableCollection<shyd_fk>();
                     var zts = new ObservableCollection<shyd_fk>();
                     if (preDeclaredExportDetails.Count() > 0)

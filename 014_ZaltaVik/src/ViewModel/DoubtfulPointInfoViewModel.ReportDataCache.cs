@@ -301,7 +301,7 @@ namespace ZaltaVik.ViewModel
                         DataTable codeTable = null;
                         // The state text is passed to fetch the code table; its first table is
                         // used only when its name equals this table's name.
-                        codeTable = businessInfoCheckScore.GetCodeDataSet(strState, "").Tables[0];
+                        codeTable = informationCheckScore.GetCodeDataSet(strState, "").Tables[0];
 
                         //两个表的表名相同
                         if (dataTable.TableName == codeTable.TableName)

@@ -113,7 +113,7 @@ namespace ZaltaVik.ViewModel
                             sqllist[i] = (string)progressBizLogic.Get_Sql(dmlist[i]);
                         }
                     }
-                    businessInfoCheckScore.Get_Sql_Query(sqllist.ToList());
+                    informationCheckScore.Get_Sql_Query(sqllist.ToList());
                 }
                 ///将要修改的字段提前取出
                 Dictionary<string, string> bzdDcwdlist = reportDataCheckLogic.Get_NewbzdsDm_List("0", "1");
@@ -212,7 +212,7 @@ namespace ZaltaVik.ViewModel
                 if (isRead && allTableName.Contains("mmkmk"))
                 {
                     /// 附表信息
-                    DataSet ds = businessInfoCheckScore.GetData_BySql("mmkmk", "select top 5 * from mmkmk order by lrrq desc");
+                    DataSet ds = informationCheckScore.GetData_BySql("mmkmk", "select top 5 * from mmkmk order by lrrq desc");
                     // A null result, no tables or no rows leaves this step without running any
                     // update.
                     if (ds != null && ds.Tables.Count != 0 && ds.Tables[0].Rows.Count != 0)
@@ -221,9 +221,9 @@ namespace ZaltaVik.ViewModel
                         List<string> sps = new List<string>();
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
-                            sps.Add(businessInfoCheckScore.GetSqlById("mmkmk", dr["xh"].ToString(), dr["lrrq"].ToString(), "lrrq"));
+                            sps.Add(informationCheckScore.GetSqlById("mmkmk", dr["xh"].ToString(), dr["lrrq"].ToString(), "lrrq"));
                         }
-                        businessInfoCheckScore.UpdateNsbData(sps);
+                        informationCheckScore.UpdateNsbData(sps);
                     }
                 }
             }
@@ -315,11 +315,11 @@ namespace ZaltaVik.ViewModel
                 // its own table-name statement.
                 if (string.Equals("kjzc", dc.TableName))
                 {
-                    sps.Add(businessInfoCheckScore.GetSqlByEbprent(dc.TableName, fkIntelligent, enterpriseCode, w9bGb0Tnmr));
+                    sps.Add(informationCheckScore.GetSqlByEbprent(dc.TableName, fkIntelligent, enterpriseCode, w9bGb0Tnmr));
                 }
                 else
                 {
-                    sps.Add(businessInfoCheckScore.GetSqlByTabName(dc.TableName));
+                    sps.Add(informationCheckScore.GetSqlByTabName(dc.TableName));
                 }
                 // rows counts the tables that hold data. If every table is empty, nothing is
                 // written and nothing is shown.
@@ -330,7 +330,7 @@ namespace ZaltaVik.ViewModel
             }
             if (sps.Count != 0)
             {
-                businessInfoCheckScore.Get_Sql_Query(sps);
+                informationCheckScore.Get_Sql_Query(sps);
             }
             if (rows != 0)
             {
@@ -372,7 +372,7 @@ namespace ZaltaVik.ViewModel
                     }
                 }
                 ///获取该表数据
-                DataSet doubtfulDataSet = (DataSet)businessInfoCheckScore.GetQueryDataSet();
+                DataSet doubtfulDataSet = (DataSet)informationCheckScore.GetQueryDataSet();
                 if (doubtfulDataSet != null && doubtfulDataSet.Tables.Count != 0 && doubtfulDataSet.Tables[0].Rows.Count != 0)
                 {
                     // The check result is shown on the UI thread, because this method may run off

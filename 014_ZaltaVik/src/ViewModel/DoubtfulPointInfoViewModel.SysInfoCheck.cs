@@ -110,7 +110,7 @@ namespace ZaltaVik.ViewModel
                 // Takes the stored IE_PORT as the default, which the lookup by reference may
                 // overwrite.
                 lastBtnD = sysRow["IE_PORT"].ToString();
-                businessInfoCheckScore.GetRdxxValue("IE_PORT", ref lastBtnD);
+                informationCheckScore.GetRdxxValue("IE_PORT", ref lastBtnD);
 
                 if (table.Columns.Contains("API_SEQ_NO")
                     && row["API_SEQ_NO"].ToString().Trim() != lastBtnD)
@@ -130,8 +130,8 @@ namespace ZaltaVik.ViewModel
                 // reloads only after a save.
                 if (isRight && lastBtnN.Length > 0)
                 {
-                    businessInfoCheckScore.UpdateSysInfo(lastBtnT, lastBtnN, lastBtnC);
-                    RefreshSysInfo(businessInfoCheckScore.QuerySysInfo());
+                    informationCheckScore.UpdateSysInfo(lastBtnT, lastBtnN, lastBtnC);
+                    RefreshSysInfo(informationCheckScore.QuerySysInfo());
                 }
             }
             catch (Exception)

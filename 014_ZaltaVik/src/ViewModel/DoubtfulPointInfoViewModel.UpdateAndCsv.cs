@@ -49,9 +49,9 @@ namespace ZaltaVik.ViewModel
                     cols[0] = (string)HiddenString(14510);
                     cols[1] = TabName;
                     cols[2] = (string)HiddenString(14538);
-                    cols[3] = (string)fLCECU2srLQpF6kO0KZ(businessInfoCheckScore, dt);
+                    cols[3] = (string)fLCECU2srLQpF6kO0KZ(informationCheckScore, dt);
                     cols[4] = (string)HiddenString(14356);
-                    cols[5] = (string)EBr2Cp2ONMqbKL9J0nY(businessInfoCheckScore, dr);
+                    cols[5] = (string)EBr2Cp2ONMqbKL9J0nY(informationCheckScore, dr);
                     cols[6] = (string)HiddenString(14098);
 
                     sSql = string.Concat(cols);
@@ -108,7 +108,7 @@ namespace ZaltaVik.ViewModel
                 #endregion
             }
 
-            bTran = businessInfoCheckScore.Get_Sql_Query(sqlist);
+            bTran = informationCheckScore.Get_Sql_Query(sqlist);
 
             if (bTran)
             {
@@ -146,7 +146,7 @@ namespace ZaltaVik.ViewModel
 
                 if (postxt.DataType == typeof(string))
                 {
-                    msg += postxt.ColumnName + HiddenString(30900) + B5jISqG6OLMnNpiuv8a(businessInfoCheckScore, value) + HiddenString(13782);
+                    msg += postxt.ColumnName + HiddenString(30900) + B5jISqG6OLMnNpiuv8a(informationCheckScore, value) + HiddenString(13782);
                 }
                 else if (postxt.DataType == typeof(DateTime))
                 {
@@ -157,7 +157,7 @@ namespace ZaltaVik.ViewModel
                 }
                 else if (postxt.DataType == typeof(bool))
                 {
-                    msg += postxt.ColumnName + HiddenString(30900) + eRZbjlGLllXRna0qapj(businessInfoCheckScore, value) + HiddenString(13782);
+                    msg += postxt.ColumnName + HiddenString(30900) + eRZbjlGLllXRna0qapj(informationCheckScore, value) + HiddenString(13782);
                 }
                 else
                 {
@@ -177,7 +177,7 @@ namespace ZaltaVik.ViewModel
 
         private void RefreshData()
         {
-            yUTl3rJsJR((DataSet)myr9ICETsDmr8m1tFj5(businessInfoCheckScore));
+            yUTl3rJsJR((DataSet)myr9ICETsDmr8m1tFj5(informationCheckScore));
         }
 
         private static string EscapeSql(object value)

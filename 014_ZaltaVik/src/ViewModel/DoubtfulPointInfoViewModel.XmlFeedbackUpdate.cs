@@ -84,7 +84,7 @@ namespace ZaltaVik.ViewModel
                             this.DataColumn_Trim(datasn1000header.Tables[0]);
                             // An empty parameter gives the stored record to update; if it has no
                             // rows, a new row is made so the header can be written into Rows[0].
-                            DataSet dt = businessInfoCheckScore.GetDoubtfulPointInfoByParam(ETRIMP_Common.Constants.PUTONG_DATASET_PUTONG_BGDH, "");
+                            DataSet dt = informationCheckScore.GetDoubtfulPointInfoByParam(ETRIMP_Common.Constants.PUTONG_DATASET_PUTONG_BGDH, "");
                             try
                             {
                                 if (dt != null && dt.Tables.Count != 0)
@@ -134,16 +134,16 @@ namespace ZaltaVik.ViewModel
                                                     // every other system reads the delivery setting.
                                                     if (GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.SCBSSystem)
                                                     {
-                                                        doubtfulpointno = businessInfoCheckScore.GetDoubtfulPointSettingByTypeAndKey(ETRIMP_Common.Constants.DOUBTFUL_POINT_SET_TYPE_DELIVERY, ETRIMP_Common.Constants.DOUBTFULPOINTCOLUMNNAME, "");
+                                                        doubtfulpointno = informationCheckScore.GetDoubtfulPointSettingByTypeAndKey(ETRIMP_Common.Constants.DOUBTFUL_POINT_SET_TYPE_DELIVERY, ETRIMP_Common.Constants.DOUBTFULPOINTCOLUMNNAME, "");
                                                     }
                                                     else
                                                     {
-                                                        doubtfulpointno = businessInfoCheckScore.GetDoubtfulPointSettingByTypeAndKey(ETRIMP_Common.Constants.DOUBTFUL_POINT_SET_TYPE_INTERVENED, ETRIMP_Common.Constants.DOUBTFULPOINTCOLUMNNAME, "");
+                                                        doubtfulpointno = informationCheckScore.GetDoubtfulPointSettingByTypeAndKey(ETRIMP_Common.Constants.DOUBTFUL_POINT_SET_TYPE_INTERVENED, ETRIMP_Common.Constants.DOUBTFULPOINTCOLUMNNAME, "");
                                                     }
                                                     if (doubtfulpointno.Length != 6)
                                                     {
                                                         currentdate = System.DateTime.Now;
-                                                        doubtfulpointno = businessInfoCheckScore.GetDoubtfulPointNOByPrefix(currentdate.ToString("yyMMdd"), -1);
+                                                        doubtfulpointno = informationCheckScore.GetDoubtfulPointNOByPrefix(currentdate.ToString("yyMMdd"), -1);
                                                     }
                                                     tableRdxx.Rows[0][dc.ColumnName] = doubtfulpointno;
                                                 }
@@ -160,7 +160,7 @@ namespace ZaltaVik.ViewModel
                                                 }
                                                 else
                                                 {
-                                                    operatetime = businessInfoCheckScore.GetDoubtfulPointSBSetByKeyAndVersion(ETRIMP_Common.Constants.DOUBTFULPOINTCOLUMNOPERATETIME, ETRIMP_Common.Constants.PUTONG_DATASET_PUTONG_BGDH, new string[] { ETRIMP_Common.Constants.DOUBTFUL_POINT_SET_TYPE });
+                                                    operatetime = informationCheckScore.GetDoubtfulPointSBSetByKeyAndVersion(ETRIMP_Common.Constants.DOUBTFULPOINTCOLUMNOPERATETIME, ETRIMP_Common.Constants.PUTONG_DATASET_PUTONG_BGDH, new string[] { ETRIMP_Common.Constants.DOUBTFUL_POINT_SET_TYPE });
                                                     // Falls back to today's date only, as "yyyy-MM-dd",
                                                     // with no time part.
                                                     if (operatetime.Length <= 0)
