@@ -1,5 +1,5 @@
 // Members of IntelligentBussinessInformationCheckScore that 014's doubtful-point screen
-// (DoubtfulPointInfoViewModel, field businessInfoCheckScore) calls but that stand nowhere in the repository,
+// (DoubtfulPointInfoViewModel, field informationCheckScore) calls but that stand nowhere in the repository,
 // written from those calls. Tables and columns come from the entities the callers read
 // (shyd_fk, ycsblshInfo); values go in as conditions/parameters.
 using System;
