@@ -8,7 +8,7 @@ namespace DalraRex.Tests
 {
     /// <summary>
     /// The collected-data adjustment (016 AdjustCollectBgdDataViemModel, WPF_AdjustmentTwo): 确定 (ConfirmCommand) saves the
-    /// month rates of the list into data_HL_code (.5 InsertHLData) and closes the window; a failed save keeps it open and says so.
+    /// month rates of the list into data_HL_code (.RatesAndCommands InsertHLData) and closes the window; a failed save keeps it open and says so.
     /// </summary>
     public class AdjustCollectRatesTests
     {

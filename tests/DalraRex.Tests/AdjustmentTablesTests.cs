@@ -7,7 +7,7 @@ namespace DalraRex.Tests
 {
     /// <summary>
     /// 调整 and 采集调整 (016 PIMVerificationViewModel.CommandMethods AdjustmentMethod / AdjustCollectDataMethod, also the next-stage
-    /// step .7 ChangeTag) open their screen by 037 BizLogic.ModifyAndCalculate's counts: the collected rows (load_j3_data), then the open
+    /// step .PageAndTags ChangeTag) open their screen by 037 BizLogic.ModifyAndCalculate's counts: the collected rows (load_j3_data), then the open
     /// szchx_info rows (the detail adjustment when there are some, else the collection screen, whose loader reads the
     /// collected rows as AdjustEntity); 小计 reads szchx_info as SubTatolEntity. On a database made from the shipped files.
     /// </summary>

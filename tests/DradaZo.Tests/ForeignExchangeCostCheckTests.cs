@@ -11,7 +11,7 @@ using Xunit;
 namespace DradaZo.Tests
 {
     /// <summary>
-    /// The foreign-exchange-cost check (汇核验, ball 7 of the self-run check page: ForeignTradeAutotrophyViewModel .5 ->
+    /// The foreign-exchange-cost check (汇核验, ball 7 of the self-run check page: ForeignTradeAutotrophyViewModel.QuantityAndExchangeChecks ->
     /// IntelligentReportDataCheckLogic.SummarizeRateRows): the batch's rows above and below the configured bound
     /// (WM_SJCJ_HHCBJC_EL), on a temporary local SQLite database.
     /// </summary>

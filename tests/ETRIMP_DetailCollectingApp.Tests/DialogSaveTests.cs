@@ -159,7 +159,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         [Fact]
         public void TwoRowsSavedInOnePeriodAreListedAsTwo() => OnUiThread(() =>
         {
-            // two receipts saved by the SC receipt dialog into cksh_info, whose SC list (ObraRen .3 QueryExecute_SC) groups
+            // two receipts saved by the SC receipt dialog into cksh_info, whose SC list (.SCQueryAndDelete QueryExecute_SC) groups
             // by ID, IEPORT_FLAG (the dialog writes neither), then listed by the screen for their period
             Edition(CommonEnum.DeclareSystemType.报关);
             string period = null;

@@ -18,8 +18,8 @@ using Xunit;
 namespace ETRIMP_DetailCollectingApp.Tests
 {
     /// <summary>
-    /// The main screen's jobs in windows of their own, whose openers (ETRIMP .12 ShowSubtotal, ObraRen .4
-    /// SaveBadzDataExcel, the taxable tab's .8 BatchModify) show a WPF window: each view model gets what the test hands it
+    /// The main screen's jobs in windows of their own, whose openers (.WindowOpeners ShowSubtotal, .InputCollectionAndBadData
+    /// SaveBadzDataExcel, the taxable tab's .BatchModifyImportExport BatchModify) show a WPF window: each view model gets what the test hands it
     /// (as its opener would, except where a test says otherwise), then the window's command runs on the local SQLite database.
     /// </summary>
     public class ScreenJobTests : LocalScreen
@@ -150,7 +150,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         [Fact]
         public void NumberSortRenumbersThePeriodsRowsInOneBatch() => OnUiThread(() =>
         {
-            // 序号整理 (BtnNOSortCommand, ETRIMP .8 SCNOSort) on the SC export table: the chosen period's rows, by their
+            // 序号整理 (BtnNOSortCommand, .RefreshAndCommands SCNOSort) on the SC export table: the chosen period's rows, by their
             // in the order the serial option asks (none set here: as read), numbered from 1 in one batch whose values are
             // parameters; the other period keeps its serials
             db.ExecuteSql("insert into hwcksb_info (hwcksb_ID, ID, IEPORT_FLAG, sb_ym, sb_no) values ('C1','1','E','202403','7')");
@@ -186,7 +186,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
             foreach (DetailEntities.Selected row in screen.QueryExecute_SC(screen.InputCollection(), screen.PageSize, screen.PageCurrent, out count))
                 screen.DeclarationsCollection.Add(row);
 
-            // 撤回明细单号 (DataCancellationCommand, .15 ExCutRevokeBtn) refuses it with its notice
+            // 撤回明细单号 (DataCancellationCommand, .TabSwitchAndRevoke ExCutRevokeBtn) refuses it with its notice
             Assert.Equal(new[] { "仅有外贸总署可以进行撤回操作" }, MessageBoxes.ShownDuring(() => Run(screen, "DataCancellationCommand", null)));
         });
 
@@ -197,8 +197,8 @@ namespace ETRIMP_DetailCollectingApp.Tests
             DetailCollectingViewModel screen = new DetailCollectingViewModel();
             TaxableServicesViewModel tab = screen.TaxableServicesViewModel;
             Run(tab, "CheckTableCommand", Radio("hkys_info", "SC.hkys_info"));
-            // 导入 (BtnImportCommand, .8 Import) shows the Import window with its ImportBack: the file is typed, 导入 runs
-            // the import worker (ObraRen ImportViewModel .2 worker_DoWork), 确定 closes the window
+            // 导入 (BtnImportCommand, .BatchModifyImportExport Import) shows the Import window with its ImportBack: the file is typed, 导入 runs
+            // the import worker (ImportViewModel.ImportWorker worker_DoWork), 确定 closes the window
             ImportViewModel import = null;
             EventInfo showing = Wpf("System.Windows.Window").GetEvent("Showing");
             EventHandler user = (window, e) =>
@@ -232,7 +232,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         [Fact]
         public void FieldMapHoldsTheTablesTheChoiceOffers()
         {
-            // 导出 (.12 ShowExport) and 不达标存档 (ObraRen .4 SaveBadzDataExcel) start by looking the chosen table up in its
+            // 导出 (.WindowOpeners ShowExport) and 不达标存档 (.InputCollectionAndBadData SaveBadzDataExcel) start by looking the chosen table up in its
             // edition's section of the field map (037 EntityInfo.xml, loaded as the screen's GetTableFields loads it); their
             // windows cannot be made from the test-run stand-ins, so that lookup is run here: the SC choice's tshz_fb and
             // jljg_info (entities of no fields) and the WM choice's SC shyd_fk
@@ -246,15 +246,15 @@ namespace ETRIMP_DetailCollectingApp.Tests
         }
 
         /// <summary>
-        /// 导入 into the table its radio chooses: .11 ImportCom, which Mono cannot compile (its reload calls
+        /// 导入 into the table its radio chooses: .SearchAndImport ImportCom, which Mono cannot compile (its reload calls
         /// Dispatcher.Invoke(Action), which Mono's WindowsBase lacks), so the Import window is made and handed what ImportCom
-        /// hands it; the file is chosen, 导入 runs the worker (ObraRen .2 worker_DoWork) and its result's 确定 closes the window
+        /// hands it; the file is chosen, 导入 runs the worker (.ImportWorker worker_DoWork) and its result's 确定 closes the window
         /// </summary>
         private static void ImportThroughTheWindow(string caption, string tag, string path)
         {
             DetailCollectingViewModel screen = new DetailCollectingViewModel();
             Run(screen, "CheckTableCommand", Radio(caption, tag));
-            // past hwcksb_info, the posted ApplyEntity stops under Mono in ObraRen .2 Query once the grid's columns stand (its
+            // past hwcksb_info, the posted ApplyEntity stops under Mono in .SettingAndQuery Query once the grid's columns stand (its
             // button setup compares by DependencyObject.Equals, not in Mono's WindowsBase, whose error box the stand-ins lack)
             try { Pump(() => screen.DeclarationColumns.Count > 0); } catch (TargetInvocationException e) when (e.InnerException is TypeLoadException) { }
 
@@ -306,7 +306,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         [Fact]
         public void BatchModifySetsTheChosenColumnOfTheTickedRows() => OnUiThread(() =>
         {
-            // the batch modify window's view model (SDeclarationsMissData), whose one opener is the taxable tab's .8
+            // the batch modify window's view model (SDeclarationsMissData), whose one opener is the taxable tab's .BatchModifyImportExport
             // BatchModify (修改 with several rows ticked): the test hands the view model itself one row and the shown columns
             // read by the main screen's query (not the tab's rows); the changed row is written to the table of its type
             db.ExecuteSql("insert into hwcksb_info (hwcksb_ID, ID, IEPORT_FLAG, sb_ym, bgd_no, cusfee) values ('H1','1','E','202403','530120240001',12.5)");

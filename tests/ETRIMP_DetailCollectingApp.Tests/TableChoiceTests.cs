@@ -35,7 +35,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
 
             Assert.IsType<DetailEntities.SC.hwcksb_info>(vm.AsEntity);
             Pump(() => vm.DeclarationColumns.Count > 0);
-            // ObraRen .2 Query's search items: the fields the field map's attribute groups name (GetTableFields)
+            // .SettingAndQuery Query's search items: the fields the field map's attribute groups name (GetTableFields)
             Assert.Equal(new[] { "bgd_no", "sb_no" }, vm.SearchItemDataSouce);
             Assert.Contains("cusfee", vm.DeclarationColumns.Keys);
             ICollection gridColumns = (ICollection)typeof(DetailCollectingViewModel).GetProperty("GridColumnsCollection").GetValue(vm);
@@ -52,8 +52,8 @@ namespace ETRIMP_DetailCollectingApp.Tests
         [Fact]
         public void EverySCTableChoiceReadsItsView() => OnUiThread(() =>
         {
-            // the SC edition's other table choices (their radios' Tags, ETRIMP .5 LoadView), each with a row of the period in
-            // its table: the list's query (ObraRen .3 QueryExecute_SC) reads it through the table's view
+            // the SC edition's other table choices (their radios' Tags, .LoadView LoadView), each with a row of the period in
+            // its table: the list's query (.SCQueryAndDelete QueryExecute_SC) reads it through the table's view
             string[] tables = { "cysm_info", "cmdy_info", "cksh_info", "bnsh_info", "tshz_info", "nsb_info", "tshz_fb", "tszl_sb", "hwck_ba", "jljg_info", "shyd_fk" };
             object[] tags = { GlobalSystemParam.DelEntryType.CYSM, GlobalSystemParam.BaseType.GoodsDetail_Base, GlobalSystemParam.DelEntryType.CKSB,
                 GlobalSystemParam.DelEntryType.BNSH, GlobalSystemParam.DelEntryType.TSHZ, GlobalSystemParam.DelEntryType.NSB, GlobalSystemParam.BaseType.TSHZ_FB,
@@ -65,7 +65,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
                 db.ExecuteSql("insert into " + tables[i] + " (sb_ym) values ('202403')");
                 ((ICommand)typeof(DetailCollectingViewModel).GetProperty("CheckTableCommand").GetValue(vm)).Execute(Radio(tables[i], tags[i].ToString()));
                 Assert.Equal(tables[i], vm.AsEntity.GetType().Name);
-                // its posted ApplyEntity stops under Mono in ObraRen .2 Query, before its query: the button setup compares the
+                // its posted ApplyEntity stops under Mono in .SettingAndQuery Query, before its query: the button setup compares the
                 // number filter by DependencyObject.Equals (not in Mono's WindowsBase), whose error box the stand-ins lack
                 try { Pump(() => true); } catch (System.Reflection.TargetInvocationException e) when (e.InnerException is TypeLoadException) { }
                 vm.ImportanceCommanCollectionItem = new Entities.ColumnTemp { ColumnDate = "202403" };
@@ -86,7 +86,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
             ICommand emptyFilters = (ICommand)typeof(DetailCollectingViewModel).GetProperty("EmptyFilter_OnMouseLeftButtonDown").GetValue(vm);
             int count;
 
-            // the search (.13 QueryByBgdNo): its filter is shown, and its condition read as the background query reads it
+            // the search (.DeductAndNumberQuery QueryByBgdNo): its filter is shown, and its condition read as the background query reads it
             vm.QueryBgdNo = "0002";
             search.Execute(null);
             Assert.EndsWith(" = 0002", vm.ListBoxItems.Single().ShowText);

@@ -12,7 +12,7 @@ using Xunit;
 namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
-    /// The FTCS agency page's delete (委托代办, DBTSViewModel): the page's 删除 handler (the other half's .2 OperateDelete)
+    /// The FTCS agency page's delete (委托代办, DBTSViewModel): the page's 删除 handler (the other half's .Operations OperateDelete)
     /// asks for a confirmation, which a test cannot give, and then runs the page's DeleteData, here called from a
     /// subclass: the rows ticked in the list (SelectedCustomsCollection) leave wtdb_info on the local SQLite database.
     /// </summary>

@@ -13,7 +13,7 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
     /// The customer page's 委托代办 list (tree tag "3"): its add and modify open AddUpdDBTSViewModel (CustomerViewModel.AddView
-    /// MenuTag10, .5 MenuTag15); the add opens the dialog, whose save (check, then submit) writes the record to wtdb_info
+    /// MenuTag10, .UpdateView MenuTag15); the add opens the dialog, whose save (check, then submit) writes the record to wtdb_info
     /// and hands it to the page, and returns the dialog's record; its 撤销申报 checks the ticked records.
     /// </summary>
     [Collection("platform files")]

@@ -10,8 +10,8 @@ using Xunit;
 namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
-    /// The self-run foreign trade check page (ForeignTradeAutotrophyViewModel): its ledger step (.2 LedgerCheck)
-    /// over an empty ledger, and its purchase-invoice count step (.3 PurchaseInvoiceCheck_Part2) when a count
+    /// The self-run foreign trade check page (ForeignTradeAutotrophyViewModel): its ledger step (.StartChecking LedgerCheck)
+    /// over an empty ledger, and its purchase-invoice count step (.PurchaseInvoiceCheck PurchaseInvoiceCheck_Part2) when a count
     /// query fails. On a temporary local SQLite database.
     /// </summary>
     [Collection("platform files")]

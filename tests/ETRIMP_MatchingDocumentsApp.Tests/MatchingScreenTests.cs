@@ -79,7 +79,7 @@ namespace ETRIMP_MatchingDocumentsApp.Tests
         }
 
         /// <summary>
-        /// The submit numbers each export and import row with the next sb_no (Calculation_sbno, .41): a serial whose
+        /// The submit numbers each export and import row with the next sb_no (Calculation_sbno, .PopulateDocumentDetails): a serial whose
         /// digits are all nines gets a new number, carried into the leading letter, not one already given.
         /// </summary>
         [Fact]

@@ -17,8 +17,8 @@ namespace LannoRel.Tests
 {
     /// <summary>
     /// The hub's data import (WPF_Import's ImportViewModel) as its import button's worker runs it: the chosen template is read
-    /// and its Chinese headers mapped to the list's columns (.2 LoadImportData, .3 DataImport, by the settings 013's
-    /// EntityField.xml holds), then its rows are written (.4 Import) into the local database.
+    /// and its Chinese headers mapped to the list's columns (.ReadData LoadImportData, .DataImport DataImport, by the settings 013's
+    /// EntityField.xml holds), then its rows are written (.ImportAndInitialize Import) into the local database.
     /// </summary>
     [Collection("local database")]
     public class DataImportTests : IDisposable
@@ -113,7 +113,7 @@ namespace LannoRel.Tests
         }
 
         /// <summary>The export-invoice list's import as the hub's BatchImportData sets it up: ReadData takes the first complete
-        /// row as the header (底帐编码 read as InvoiceAmount), .3 computes each row's 报关数量 from 报检金额 and 内销金额, and the
+        /// row as the header (底帐编码 read as InvoiceAmount), .DataImport computes each row's 报关数量 from 报检金额 and 内销金额, and the
         /// rows land in the export-invoice tab's table; a row whose 报检金额 is not below its 内销金额 stops the import.</summary>
         [Fact]
         public void AnExportInvoiceSheetImportsWithItsDeclaredQuantityAndIsListed()
@@ -184,7 +184,7 @@ namespace LannoRel.Tests
         }
 
         /// <summary>The VAT dialog's workbook import (WPF_InvoiceImport's InvoiceImportViewModel, as the hub's BatchImportData sets it up
-        /// for electronic declaration; .2 DataImportFromExcel, .3 DataImport by the settings vat_fp) takes dates as a sheet holds
+        /// for electronic declaration; .ImportOperation DataImportFromExcel, .DataImport DataImport by the settings vat_fp) takes dates as a sheet holds
         /// them: with slashes and a one-digit month and day, or as Excel's day number.</summary>
         [Fact]
         public void InvoiceDatesWithSlashesOrAsExcelDayNumbersAreImported()

@@ -6,7 +6,7 @@ using Xunit;
 namespace MiroMex.Tests
 {
     /// <summary>
-    /// The write step of 006's data check (DataCheckVM.BgdInfoCheck/.12): for the declarations the declaration-exists
+    /// The write step of 006's data check (DataCheckVM.BgdInfoCheck/.ETaxBgdInfo): for the declarations the declaration-exists
     /// service reports, the check builds CustomsDeclarationDownloadDiSanFang's XXJC_FLAG update and runs the
     /// batch through ExecuteNonQueryDataList, on a temporary encrypted local database holding the shipped
     /// schema (MiroMex.sql). A reported declaration is marked; the others keep their flag.

@@ -9,7 +9,7 @@ namespace TelriRix.Tests
 {
     /// <summary>
     /// The agent-proof confirmation's exchange rates (ExportAgentProveConfirmVM.HlEntries InsertHLData, which the rate check
-    /// .12 CheckHlCodes runs): one statement a rate (007 CUSTOMSDECALRATIONHL_Query), collected as text and run by
+    /// .UnpricedJoinAndHandlers CheckHlCodes runs): one statement a rate (007 CUSTOMSDECALRATIONHL_Query), collected as text and run by
     /// UserDefineExecute, with its values as parameters, on a temporary local database.
     /// </summary>
     public class AgentProveRatesTests : IDisposable

@@ -7,7 +7,7 @@ using Xunit;
 namespace TelriRix.Tests
 {
     /// <summary>
-    /// The data check's source-less detail totals (DataCheckVM.HlDeal deal_hl, which the check .14 runs on the
+    /// The data check's source-less detail totals (DataCheckVM.HlDeal deal_hl, which the check .NetUsdAmount runs on the
     /// declarations it lists): the lines of the given declaration numbers (007 SelectCkbgdListAll, the numbers as
     /// parameters) whose source of goods is empty are summed per declaration, on a temporary local database.
     /// </summary>

@@ -12,7 +12,7 @@ namespace TelriRix.Tests
 {
     /// <summary>
     /// 数据确认 (CustomsDeclarationVM.Commands GetCheckData(false) hands the chosen lines to WPF_DataCheck's DataCheckVM, whose
-    /// worker runs .17 DataDataConfirmation) on a temporary local database made from the shipped schema files. Mono's
+    /// worker runs .DataConfirmation DataDataConfirmation) on a temporary local database made from the shipped schema files. Mono's
     /// dispatcher lacks Invoke(Action) and refuses Invoke/BeginInvoke(Delegate, object[]), which the stages call on their
     /// way (the rate check CheckRatesing, the state mark SetItemState), so each test runs the stages up to there.
     /// </summary>
@@ -32,7 +32,7 @@ namespace TelriRix.Tests
         }
 
         /// <summary>
-        /// The first stage (.17 CheckFlag) reads the lines of the chosen lines' waybills through the shipped view
+        /// The first stage (.DataConfirmation CheckFlag) reads the lines of the chosen lines' waybills through the shipped view
         /// f_CustomsDeclarationForExport_Stat and passes its type and tip checks (the two types it lets pass are hidden
         /// strings, empty here, so the lines carry an empty DBF code); its rate check is where Mono stops it.
         /// </summary>

@@ -11,7 +11,7 @@ namespace TelriRix.Tests
 {
     /// <summary>
     /// The import tab's confirm (CustomsDeclarationImportVM.RefreshAndDialogs ConfirmSelectedDeclarations -> RunBackgroundRefresh ->
-    /// .4 QueryBySelectedKeys): the selected declarations' numbers, as the first commit lists them for 007's
+    /// .Commands QueryBySelectedKeys): the selected declarations' numbers, as the first commit lists them for 007's
     /// UpdateImpHeadForEdlBygbdnos, get edl_flag in t_jkbgd_info, on a temporary local database holding the shipped
     /// schema (CustomsDeclaration.sql).
     /// </summary>

@@ -12,7 +12,7 @@ namespace ZaltaVik.Tests
 {
     /// <summary>
     /// The feedback window (WinYZQFK, opened by the exemption list's 放行指令反馈 as ExemptionTaxViewModel.CommandHandlers Cmd_YZQFK
-    /// sets it up): its 查询 runs the first commit's .19 Confirm, whose request record carries the month and the
+    /// sets it up): its 查询 runs the first commit's .UpdateAndConfirm Confirm, whose request record carries the month and the
     /// document type typed in (042 YZQFeedbackLogic.InsertRecord, on the local SQLite database).
     /// </summary>
     public class FeedbackQueryTests
