@@ -11,7 +11,7 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
     /// The audit-feedback page (AuditingFeedbackViewModel, shown in UserAuditingFeedback): when the company's local
-    /// database is there, the page's constructor (MilaVik .cs) lists the feedback rows stored in it (shyd_fk), and the
+    /// database is there, the page's constructor (.FieldsAndConstructor) lists the feedback rows stored in it (shyd_fk), and the
     /// page's query button (btnBgdQuery_Click -> FilterFeedBackList, .WindowActions) narrows the list to the rows whose check
     /// result id holds the typed text (the combo index stays at its first value, 1); an empty query shows them all again.
     /// </summary>
