@@ -13,7 +13,7 @@ namespace SeldaLix
     /// (vatinvoice), the invoices kept aside (vatinvoice_backups), the invoice batches (fppc_info: FPPCBM, FPPCMC)
     /// and the download record (t_fpcz_record). The statement builders give their values as parameters: their callers add
     /// the texts onto one for ExecuteSqlText (InvoiceDZDownloadViewModel.SpotInvoiceUpdate), which takes the statements back from
-    /// ledgerStatements, or list them with a data-server procedure (.4).
+    /// ledgerStatements, or list them with a data-server procedure (.DownloadStatus).
     /// </summary>
     public partial class InvoiceDataLogic
     {

@@ -251,9 +251,9 @@ namespace TorvoNix
 
         /// <summary>
         /// the values of the ? marks of the paged query's condition, in their order; null: the condition holds no mark.
-        /// Who sets it: the detail screen's condition (010 DetailCollectingViewModel, ObraRen .4 InputCollection) hands
+        /// Who sets it: the detail screen's condition (010 DetailCollectingViewModel.InputCollectionAndBadData InputCollection) hands
         /// the values of its marks here (the periods', the number search's) on the screen's own DataBizLogic each time it
-        /// is built; the taxable tab its period's on its own. The screen's 小计 (.12 ShowSubtotal) hands it on with the
+        /// is built; the taxable tab its period's on its own. The screen's 小计 (.WindowOpeners ShowSubtotal) hands it on with the
         /// filter to the subtotal's own DataBizLogic, whose sums (GetSum) take it likewise; the row count likewise.
         /// </summary>
         public string[] ConditionParameters { get; set; }

@@ -1,4 +1,4 @@
-// The period feedback of 014's read-in (WinYZQFKViewModel.CollectionPeriodFeedback Zs_dyfk_cl) and its inspection feedback (.15) call these members, which stand nowhere
+// The period feedback of 014's read-in (WinYZQFKViewModel.CollectionPeriodFeedback Zs_dyfk_cl) and its inspection feedback (.WMFeedbackProcessing) call these members, which stand nowhere
 // in the repository; written from that caller. The results it hands over are the update statements that
 // UpdateTshzFkData built (Upd_lj / Upd_lj_tshz_fbfk); FeedBackData adds the statement flagging a table's rows as
 // fed back (flag '1', the column Upd_flag_fk resets); SendFeedBack runs them together.

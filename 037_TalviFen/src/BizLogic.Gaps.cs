@@ -156,7 +156,7 @@ namespace TalviFen
                 System.Guid.NewGuid().ToString(), bicode, biname, sb_ym, hl);
         }
 
-        // Members the feedback read-in (016 ReadInFeedBackViewModel .5/.8/.9) calls.
+        // Members the feedback read-in (016 ReadInFeedBackViewModel.TableControls/.ReadInfoXml/.ColumnsAndUpdate) calls.
 
         /// <summary>Rows the statement returns.</summary>
         public object Get_Table_By_Key_WithOutColumn(string sql)
@@ -228,7 +228,7 @@ namespace TalviFen
             return (bool.TryParse(value, out b) && b) || value == "1" ? "1" : "0";
         }
 
-        // Members the trade feedback (016 TradeFeedbackViewModel .9/.12/.13/.14) calls.
+        // Members the trade feedback (016 TradeFeedbackViewModel.CommodityInfo/.ReadInfoXmlAndColumns/.UpdateAndQuery/.WindowHandlers) calls.
 
         /// <summary>Rows of the table (or view) meeting the filter (empty: all rows).</summary>
         public System.Data.DataSet GetTableByFilter(string tableName, string filter)

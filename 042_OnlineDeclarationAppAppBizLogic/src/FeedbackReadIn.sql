@@ -20,7 +20,7 @@ create table if not exists TB_SCORE (Ent_name text, Score text, Day_Result text)
 create table if not exists xxbq_check (cmcode text, flag text);
 create table if not exists mdt_sysinf_yd (msgtype text, content text, addtime text, kjdwsbbm text);
 -- What the feedback window's reply write-back (011 IntelligentBussinessInformationCheckScore.FeedbackReadIn.cs, from
--- WinYZQFKViewModel .4 / .18) writes or reads, columns as those members name them: the registered system row, the SC
+-- WinYZQFKViewModel.SCXmlAndDecrypt / .XmlFeedbackUpdate) writes or reads, columns as those members name them: the registered system row, the SC
 -- packing ratios and empty waybills, where the reply's files are, the feedback list, and the business-document XML
 -- import's stored record and number pointers (CommonGlobal's table and column names).
 create table if not exists Sysinf (YDLX text, YDH text, LicenceNo text, LicenceStatus text, DeviceId text, CardNo text, Ver text);
@@ -44,8 +44,8 @@ create table if not exists t_tycode (dic_id text, code text, name text, v text, 
 create table if not exists xxqr_jcfk (yhid text);
 create table if not exists tshz_jljg (id text, sb_ym text, shzt text, sbdwmc text);
 -- What 014's customs-document upload (海关单证上传, WinSignUploadViewModel) reaches in 042's DeclarationProgressBizLogic:
--- the signed-document business types its list reads (.7 GetSingedEnableYcsbIDList, from QueryWebSingedData) and, once the
--- upload service answers, the serial rows DeclareData (.8) writes, columns as .7's first-commit SQL names them.
+-- the signed-document business types its list reads (.CloudAndSigning GetSingedEnableYcsbIDList, from QueryWebSingedData) and, once the
+-- upload service answers, the serial rows DeclareData (.DeclareAndSync) writes, columns as .CloudAndSigning's first-commit SQL names them.
 create table if not exists YCSB_SelectSingedType (ywlx text, zsfs text, IsWebEnable integer);
 create table if not exists YCSBLSH (YCSBLSH_ID text, A0_287_1 text, ADDTIME text);
 create table if not exists YCSB_BKTGYDGL (YCSBLSH_ID text, ZLZT text);

@@ -23,7 +23,7 @@ namespace Entities
         public string ColumnDate { get; set; }
         public string ColumnInt { get; set; }
         public string ColumnState { get; set; }
-        /// <summary>The self-run check's finding row (034 ForeignTradeAutotrophyViewModel .6): row number (ColumnInt),
+        /// <summary>The self-run check's finding row (034 ForeignTradeAutotrophyViewModel.DataCheck): row number (ColumnInt),
         /// contract/kind (ColumnT), detail code (ColumnDate), check item (ColumnState), the fields 011's CheckMultikzlx_Wm fills.</summary>
         public string rowid { get { return ColumnInt; } set { ColumnInt = value; } }
         public string MainId { get { return ColumnT; } set { ColumnT = value; } }

@@ -1,4 +1,4 @@
-// Written for the build: ETRIMP_BusinessLogic.ExceptionHelper, which 034's audit-feedback read (AuditingFeedbackViewModel M .6)
+// Written for the build: ETRIMP_BusinessLogic.ExceptionHelper, which 034's audit-feedback read (AuditingFeedbackViewModel.FeedbackXmlUpdate)
 // calls with an exception and an error code; it writes both to the exception log.
 using System;
 

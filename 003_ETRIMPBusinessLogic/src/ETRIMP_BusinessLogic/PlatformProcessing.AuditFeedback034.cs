@@ -1,4 +1,4 @@
-// Written for the build: the PlatformProcessing step 034's audit-feedback read (AuditingFeedbackViewModel E .2) runs after a
+// Written for the build: the PlatformProcessing step 034's audit-feedback read (AuditingFeedbackViewModel.ProcessAuditFeedback) runs after a
 // result was stored; it stands nowhere. Written over the existing updates of this class.
 namespace ETRIMP_BusinessLogic
 {

@@ -1,4 +1,4 @@
-// PlatformProcessing members the cloud backup/restore of 011 (CloudBackupLogic .10/.18) calls and
+// PlatformProcessing members the cloud backup/restore of 011 (CloudBackupLogic.DownloadBackup/.SilentBackup) calls and
 // that stand nowhere; written from those callers over the existing updates of this class.
 using System.IO;
 

@@ -1,4 +1,4 @@
-// What 034's registration view model (UserCtrlNewRegisterVM.Registration/.4) calls and no file declares, written from those calls.
+// What 034's registration view model (UserCtrlNewRegisterVM.Registration/.Buttons) calls and no file declares, written from those calls.
 using ETRIMP_Common;
 
 namespace ETRIMP_BusinessLogic

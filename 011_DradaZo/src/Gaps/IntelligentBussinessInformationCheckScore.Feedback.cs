@@ -1,6 +1,6 @@
 // Readers the feedback comparisons of IntelligentBussinessInformationCheckScore.DzFkdit/.TabFkdit call, declared
 // nowhere. Which Declare member each reads is shown by the twin of these pieces in 042
-// (FeedBackClassLibrary .3/.4: TabName, DbfName, TabMean, Ds in the same order); MergeTable,
+// (FeedBackClassLibrary.DzFeedback/.TabFeedback: TabName, DbfName, TabMean, Ds in the same order); MergeTable,
 // FilterTable and Set_Column_Format as the twin does the same steps (Merge, Select, Caption).
 using System.Data;
 using ETRIMP_BusinessLogic;

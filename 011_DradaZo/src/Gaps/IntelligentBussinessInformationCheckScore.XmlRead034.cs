@@ -1,4 +1,4 @@
-// Written for the build: what 034's audit-feedback XML read (AuditingFeedbackViewModel E .3-.8, M .3/.6, through its field
+// Written for the build: what 034's audit-feedback XML read (AuditingFeedbackViewModel.ReceiptXmlReread/.JsonAndPriceChecks/.CommodityInfo/.DeleteAndSysInfo, .StatusUpdates/.FeedbackXmlUpdate, through its field
 // LICSzjNSqt) calls and no file holds. Each works on the table the caller names (or the one its name names); values go in as
 // parameters, except in Get_Delete_Sql, whose statements the caller runs as a batch of plain SQL texts (Get_Sql_Query).
 using System;
@@ -173,7 +173,7 @@ namespace DradaZo
 
 namespace DradaZo
 {
-    // the root of the XML read (AuditingFeedbackViewModel E .2 ProcessAuditFeedback, M .2 Read_SCNewXML): declarer, mail text,
+    // the root of the XML read (AuditingFeedbackViewModel.ProcessAuditFeedback, .ReadProduceXml Read_SCNewXML): declarer, mail text,
     // subscription, intelligent result, case counts and the per-kind checks after a result was stored. Tables named plainly:
     // sbrxx (declarer: gddh phone, dzyx e-mail), fk_mailtxt (code, mailtxt, lx), tb_kz (kzlx/flag switches, as the class
     // uses it), fk_result (result text), sc_count (case counts), fk_eventcache (the day's cache), and the bill tables the caller names.

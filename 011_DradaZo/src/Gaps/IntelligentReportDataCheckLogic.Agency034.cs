@@ -1,4 +1,4 @@
-// What the agency check page (034 ForeignTradeAgencyViewModel .2, its first two balls) asks of the report-data
+// What the agency check page (034 ForeignTradeAgencyViewModel.StartChecking, its first two balls) asks of the report-data
 // check logic and no piece declares; written from the callers, over the declaration table the neighbouring
 // agency statements use (tblCJTSSBSJ: sb_ym, cpgsbpc, jkzt '1' = declared, '0' = not yet declared).
 using System.Data;

@@ -1,5 +1,5 @@
 // The intelligence-item update of 014's feedback read-in (WinYZQFKViewModel.CmInfoAndXxbq UpdateXxbqCheck) and its time stamp
-// (.16 GetNow) call these members, which stand nowhere in the repository; written from that caller. The item table xxbq_check marks each
+// (.CollectionPeriodFeedback GetNow) call these members, which stand nowhere in the repository; written from that caller. The item table xxbq_check marks each
 // item the read added (flag 'I') or changed (flag 'U'); the notice goes to the system notices (mdt_sysinf_yd,
 // which ReadSystemMessageData shows). Table and column names chosen plainly: nothing in the code reveals them.
 using System;

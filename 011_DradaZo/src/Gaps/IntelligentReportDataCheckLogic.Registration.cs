@@ -1,4 +1,4 @@
-// The enterprise/registration readers and writer that 034's registration view model (UserCtrlNewRegisterVM .2, .Obpwf)
+// The enterprise/registration readers and writer that 034's registration view model (UserCtrlNewRegisterVM.InitAndCountdown, .Obpwf)
 // calls on IntelligentReportDataCheckLogic but that stand in no piece. Written from their uses:
 // - GetEnterpriseBaseInfo: the own-company record (first row of EntbaseInfo, as 034 AddedValueTaxInvoiceVM reads it),
 //   its columns named as the caller reads them (Name, DutyParagraph, CustomsCode, LegalCode) from the

@@ -1,4 +1,4 @@
-// Written for the build: the server-time read that 034's audit-feedback page (AuditingFeedbackViewModel M .5 GetNow, through
+// Written for the build: the server-time read that 034's audit-feedback page (AuditingFeedbackViewModel.ColumnHelpers GetNow, through
 // its field KShA9d31Gu) calls with the server method name "getSysTime"; the local database's clock answers it.
 namespace DradaZo
 {
@@ -13,7 +13,7 @@ namespace DradaZo
 
 namespace DradaZo
 {
-    // the check-result summary of 034's UpdateXxbqCheck (AuditingFeedbackViewModel M .3): table hz_jcjgxxbq (lx: the check kind,
+    // the check-result summary of 034's UpdateXxbqCheck (AuditingFeedbackViewModel.StatusUpdates): table hz_jcjgxxbq (lx: the check kind,
     // jcjg: its result, "ok" when passed)
     public partial class IntelligentReportDataCheckLogic
     {

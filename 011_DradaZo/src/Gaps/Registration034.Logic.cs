@@ -1,4 +1,4 @@
-// Logic members 034's registration view model (UserCtrlNewRegisterVM.Registration/.4) calls and no file declares, written from those calls.
+// Logic members 034's registration view model (UserCtrlNewRegisterVM.Registration/.Buttons) calls and no file declares, written from those calls.
 // CheckUserPassword is a sign-in check: plain stand-in that REFUSES (false). LocalServicesGO (restart of the
 // local services on a port) has no body anywhere: it answers false, so the caller reports the failure.
 using System.Data;

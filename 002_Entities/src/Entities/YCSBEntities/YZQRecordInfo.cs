@@ -86,7 +86,7 @@ namespace Entities.YCSBEntities
         }
         #endregion
 
-        #region 其他版本的名称 (014 WinYZQFKViewModel .2/.19): the same columns
+        #region 其他版本的名称 (014 WinYZQFKViewModel.CommandsAndTimer/.UpdateAndConfirm): the same columns
         public string ID { get { return yzqfk_record_ID; } set { yzqfk_record_ID = value; } }
         public string Ctype { get { return yzqfk_record_ID; } set { yzqfk_record_ID = value; } }
         public string SBYM { get { return sb_ym; } set { sb_ym = value; } }

@@ -1,4 +1,4 @@
-// Written for the build: DradaZo.Helper.Logger, which 034's audit-feedback XML read (AuditingFeedbackViewModel M .2) calls on an
+// Written for the build: DradaZo.Helper.Logger, which 034's audit-feedback XML read (AuditingFeedbackViewModel.ReadProduceXml) calls on an
 // XML error; it writes to the exception log.
 using System;
 

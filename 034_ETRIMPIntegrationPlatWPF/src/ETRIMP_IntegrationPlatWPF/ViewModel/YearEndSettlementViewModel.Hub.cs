@@ -8,7 +8,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class YearEndSettlementViewModel : ElraDor.ViewModel.ViewModelBase
     {
-        /// <summary>the shared instance (first commit: M piece .3's static constructor; .3 stays out, another product's year-end)</summary>
+        /// <summary>the shared instance (first commit: .CheckActions's static constructor; .CheckActions stays out, another product's year-end)</summary>
         static YearEndSettlementViewModel()
         {
             instance = new YearEndSettlementViewModel();

@@ -1,6 +1,6 @@
 // Members of the agency page (委托代办) that its pieces call and that stand nowhere: the obfuscated
 // fields of the column set-up and filter chips, the hidden-string lookup, the obfuscated command
-// handlers of .CommandsAndColumns that hand on to .FilterAndDeclare's steps, the small members the other half's .2 handlers and .SingleWindowDeclare
+// handlers of .CommandsAndColumns that hand on to .FilterAndDeclare's steps, the small members the other half's .Operations handlers and .SingleWindowDeclare
 // call (log title, header tick, chosen row, record extension, list choice), the list query, and the
 // steps the constructor runs. Written from their callers. The page's add/modify/delete/import,
 // refresh, extract, tick and select-all handlers are the other half's .Operations; cancel and print are .SingleWindowDeclare.
@@ -65,7 +65,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                 ETRIMP_MessageBoxWPF.Show((MetroWindow)null, message, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
         }
 
-        /// <summary>申请表缓存 (piece .3 of the other half)</summary>
+        /// <summary>申请表缓存 (the other half's .ReportCache)</summary>
         private List<ParentClass> dbtsList = new List<ParentClass>();
 
         /// <summary>读取: the current page of the table on the filter chips' condition</summary>
@@ -190,7 +190,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         #endregion
 
         #region members the handlers of the other half's .Operations and of .SingleWindowDeclare call
-        /// <summary>the page's title in its exception log (.SingleWindowDeclare UnComHandMsg, .2 currtTitle)</summary>
+        /// <summary>the page's title in its exception log (.SingleWindowDeclare UnComHandMsg, .Operations currtTitle)</summary>
         private const string UnComHandMsg = "委托代办";
 
         private string currtTitle = UnComHandMsg;

@@ -407,7 +407,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 
 namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 {
-    /// <summary>IntelligentReportDataCheckLogic members of its left-out piece .34 that the overdue page's call proxies name</summary>
+    /// <summary>IntelligentReportDataCheckLogic members of its left-out piece .OrderSbno that the overdue page's call proxies name</summary>
     internal static class OverdueCheckLogicExtensions
     {
         /// <summary>加密外综企业 query: its statement is a hidden string (id 641654), looked up and run; none (empty) runs nothing</summary>
