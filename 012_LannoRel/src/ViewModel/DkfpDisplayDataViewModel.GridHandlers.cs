@@ -19,7 +19,7 @@ namespace LannoRel.ViewModel
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static bool IsMatchingEntry(Dictionary<string, string> b)
         {
-            return b[HiddenStringTables.HiddenStrings.Get(618)].Equals(HiddenStringTables.HiddenStrings.Get(640));
+            return b[StringResourceHelper.Get(618)].Equals(StringResourceHelper.Get(640));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

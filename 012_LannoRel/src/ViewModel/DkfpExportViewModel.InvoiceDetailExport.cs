@@ -24,7 +24,7 @@ namespace LannoRel.ViewModel
                 {
                     // Group key joins bgd_no, nx_no, a separator and cf_no, so split documents of
                     // the same declaration become separate invoices.
-                    var groups = guidanceInvoiceCkbgd.GroupBy(s => (s.bgd_no + s.nx_no + HiddenStringTables.HiddenStrings.Get(13140) + s.cf_no));
+                    var groups = guidanceInvoiceCkbgd.GroupBy(s => (s.bgd_no + s.nx_no + StringResourceHelper.Get(13140) + s.cf_no));
                     foreach (var group in groups)
                     {
                         GuidanceInvoiceCkbgdFpModel fpModel = new GuidanceInvoiceCkbgdFpModel();
@@ -37,9 +37,9 @@ namespace LannoRel.ViewModel
                         fpModel.KhNameShow = group.First().khname;
                         // Only rows whose flag equals the same constant passed to SelectCfNoCount
                         // get a check mark; any other flag leaves it blank.
-                        fpModel.CheckFlagShow = group.First().flag == HiddenStringTables.HiddenStrings.Get(27180) ? HiddenStringTables.HiddenStrings.Get(2386) : "";
-                        fpModel.Fp_DwShow = string.IsNullOrEmpty(group.First().fp_dm) ? HiddenStringTables.HiddenStrings.Get(35552) : group.First().fp_dm;
-                        fpModel.Fp_NoShow = string.IsNullOrEmpty(group.First().fp_no) ? HiddenStringTables.HiddenStrings.Get(35580) : group.First().fp_no;
+                        fpModel.CheckFlagShow = group.First().flag == StringResourceHelper.Get(27180) ? StringResourceHelper.Get(2386) : "";
+                        fpModel.Fp_DwShow = string.IsNullOrEmpty(group.First().fp_dm) ? StringResourceHelper.Get(35552) : group.First().fp_dm;
+                        fpModel.Fp_NoShow = string.IsNullOrEmpty(group.First().fp_no) ? StringResourceHelper.Get(35580) : group.First().fp_no;
                         fpModel.KprqShow = group.First().KprqText;
                         fpModel.JymShow = group.First().jym;
                         // Each signer falls back to the first ZdkpSysinf entry when the line has
@@ -51,16 +51,16 @@ namespace LannoRel.ViewModel
                         // table leaves all four seller fields empty rather than failing.
                         if (dtSysinf != null && dtSysinf.Rows.Count > 0)
                         {
-                            fpModel.Cpname = dtSysinf.Rows[0][HiddenStringTables.HiddenStrings.Get(19598)].ToString();
-                            fpModel.Nsrdj_no = dtSysinf.Rows[0][HiddenStringTables.HiddenStrings.Get(1906)].ToString();
+                            fpModel.Cpname = dtSysinf.Rows[0][StringResourceHelper.Get(19598)].ToString();
+                            fpModel.Nsrdj_no = dtSysinf.Rows[0][StringResourceHelper.Get(1906)].ToString();
                             // A non-empty value in the second column replaces the registration
                             // number read on the line above.
-                            if (!string.IsNullOrEmpty(dtSysinf.Rows[0][HiddenStringTables.HiddenStrings.Get(1926)].ToString()))
+                            if (!string.IsNullOrEmpty(dtSysinf.Rows[0][StringResourceHelper.Get(1926)].ToString()))
                             {
-                                fpModel.Nsrdj_no = dtSysinf.Rows[0][HiddenStringTables.HiddenStrings.Get(1926)].ToString();
+                                fpModel.Nsrdj_no = dtSysinf.Rows[0][StringResourceHelper.Get(1926)].ToString();
                             }
-                            fpModel.AddressAndtel = dtSysinf.Rows[0][HiddenStringTables.HiddenStrings.Get(22988)].ToString() + HiddenStringTables.HiddenStrings.Get(35600) + dtSysinf.Rows[0][HiddenStringTables.HiddenStrings.Get(22978)].ToString();
-                            fpModel.BankAndbank_no = dtSysinf.Rows[0][HiddenStringTables.HiddenStrings.Get(23022)].ToString() + HiddenStringTables.HiddenStrings.Get(35600) + dtSysinf.Rows[0][HiddenStringTables.HiddenStrings.Get(23004)].ToString();
+                            fpModel.AddressAndtel = dtSysinf.Rows[0][StringResourceHelper.Get(22988)].ToString() + StringResourceHelper.Get(35600) + dtSysinf.Rows[0][StringResourceHelper.Get(22978)].ToString();
+                            fpModel.BankAndbank_no = dtSysinf.Rows[0][StringResourceHelper.Get(23022)].ToString() + StringResourceHelper.Get(35600) + dtSysinf.Rows[0][StringResourceHelper.Get(23004)].ToString();
                         }
                         else
                         {
@@ -76,8 +76,8 @@ namespace LannoRel.ViewModel
                         {
                             fpModel.Gf_khname = group.First().khname;
                             fpModel.Gf_nsrdj_no = khInfo.First().nsrdj_no;
-                            fpModel.Gf_addressAndtel = khInfo.First().address + HiddenStringTables.HiddenStrings.Get(13240) + khInfo.First().tel;
-                            fpModel.Gf_bankAndbank_no = khInfo.First().bank + HiddenStringTables.HiddenStrings.Get(13240) + khInfo.First().bank_no;
+                            fpModel.Gf_addressAndtel = khInfo.First().address + StringResourceHelper.Get(13240) + khInfo.First().tel;
+                            fpModel.Gf_bankAndbank_no = khInfo.First().bank + StringResourceHelper.Get(13240) + khInfo.First().bank_no;
                         }
                         else
                         {
@@ -92,7 +92,7 @@ namespace LannoRel.ViewModel
                         // The totals row is appended to the same list shown as line items, so the
                         // list always ends with one summary row.
                         GuidanceInvoiceCkbgd totalRow = new GuidanceInvoiceCkbgd();
-                        totalRow.cmname = HiddenStringTables.HiddenStrings.Get(35608);
+                        totalRow.cmname = StringResourceHelper.Get(35608);
                         // Example: lines with rmb_amt 100 and 50 and se 13 and 6.5 give a totals
                         // row of 150 and 19.5, and a JsheToLower of 169.5.
                         totalRow.rmb_amt = items.Sum(g => g.rmb_amt);
@@ -117,24 +117,24 @@ namespace LannoRel.ViewModel
                         }
 
 
-                        string sb = string.IsNullOrEmpty(group.First().yb_bz) ? HiddenStringTables.HiddenStrings.Get(24508) : HiddenStringTables.HiddenStrings.Get(24508) + group.First().yb_bz.ToUpper();
-                        string ob = group.First().yb_hl == 0 ? HiddenStringTables.HiddenStrings.Get(24536) : HiddenStringTables.HiddenStrings.Get(24536) + group.First().yb_hl;
+                        string sb = string.IsNullOrEmpty(group.First().yb_bz) ? StringResourceHelper.Get(24508) : StringResourceHelper.Get(24508) + group.First().yb_bz.ToUpper();
+                        string ob = group.First().yb_hl == 0 ? StringResourceHelper.Get(24536) : StringResourceHelper.Get(24536) + group.First().yb_hl;
                         // This groups only the current group's lines, so ybAmtText takes its sum
                         // from this declaration; if the filter removes every key the sum is zero.
-                        var ybAmtGroups = group.GroupBy(c => c.bgd_no + HiddenStringTables.HiddenStrings.Get(13140) + c.nx_no).Where(x => x.Key.TrimStart(HiddenStringTables.HiddenStrings.Get(24591).ToCharArray()) != HiddenStringTables.HiddenStrings.Get(24465)).Select(x => new
+                        var ybAmtGroups = group.GroupBy(c => c.bgd_no + StringResourceHelper.Get(13140) + c.nx_no).Where(x => x.Key.TrimStart(StringResourceHelper.Get(24591).ToCharArray()) != StringResourceHelper.Get(24465)).Select(x => new
                         {
                             yb_amt = x.Sum(s => s.yb_amt)
                         });
                         var ybAmt = ybAmtGroups.Select(x => x.yb_amt).FirstOrDefault();
-                        string ybAmtText = ybAmt == 0 ? HiddenStringTables.HiddenStrings.Get(24562) : HiddenStringTables.HiddenStrings.Get(24562) + ybAmt.ToString(HiddenStringTables.HiddenStrings.Get(66206));//外币合计金额
-                        string yb_bz = string.IsNullOrEmpty(group.First().note) ? "" : HiddenStringTables.HiddenStrings.Get(24590) + group.First().note;
-                        string note = string.IsNullOrEmpty(group.First().note1) ? "" : group.First().note1 + HiddenStringTables.HiddenStrings.Get(33236);
+                        string ybAmtText = ybAmt == 0 ? StringResourceHelper.Get(24562) : StringResourceHelper.Get(24562) + ybAmt.ToString(StringResourceHelper.Get(66206));//外币合计金额
+                        string yb_bz = string.IsNullOrEmpty(group.First().note) ? "" : StringResourceHelper.Get(24590) + group.First().note;
+                        string note = string.IsNullOrEmpty(group.First().note1) ? "" : group.First().note1 + StringResourceHelper.Get(33236);
                         fpModel.NoteText1 = string.IsNullOrEmpty(group.First().note1) ? "" : group.First().note1;
                         // sb, ob and ybAmtText always start with their label texts, so the remark
                         // is built whenever those labels are non-empty.
                         if ((sb + ybAmtText + ob) != "")
                         {
-                            sb = sb + HiddenStringTables.HiddenStrings.Get(35600) + ob + HiddenStringTables.HiddenStrings.Get(35600) + ybAmtText + HiddenStringTables.HiddenStrings.Get(33236);
+                            sb = sb + StringResourceHelper.Get(35600) + ob + StringResourceHelper.Get(35600) + ybAmtText + StringResourceHelper.Get(33236);
                         }
                         else
                         {
@@ -146,18 +146,18 @@ namespace LannoRel.ViewModel
                         // count is looked up per bgd_no plus nx_no.
                         if (!string.IsNullOrEmpty(group.First().cf_no))
                         {
-                            cf_no = HiddenStringTables.HiddenStrings.Get(24280) + _invoice.SelectCfNoCount(group.First().bgd_no + group.First().nx_no, HiddenStringTables.HiddenStrings.Get(27180)) + HiddenStringTables.HiddenStrings.Get(24298) + group.First().cf_no + HiddenStringTables.HiddenStrings.Get(66214);
+                            cf_no = StringResourceHelper.Get(24280) + _invoice.SelectCfNoCount(group.First().bgd_no + group.First().nx_no, StringResourceHelper.Get(27180)) + StringResourceHelper.Get(24298) + group.First().cf_no + StringResourceHelper.Get(66214);
                         }
 
                         // Lines with a bgd_no get the currency, rate and foreign-amount remark;
                         // lines with only nx_no get just the notes.
                         if (!string.IsNullOrEmpty(group.First().bgd_no))
                         {
-                            fpModel.NoteText = "" + HiddenStringTables.HiddenStrings.Get(13086) + group.First().bgd_no + cf_no + HiddenStringTables.HiddenStrings.Get(33236) + sb + note + yb_bz;
+                            fpModel.NoteText = "" + StringResourceHelper.Get(13086) + group.First().bgd_no + cf_no + StringResourceHelper.Get(33236) + sb + note + yb_bz;
                         }
                         else
                         {
-                            fpModel.NoteText = "" + HiddenStringTables.HiddenStrings.Get(13100) + group.First().nx_no + cf_no + HiddenStringTables.HiddenStrings.Get(33236) + note + group.First().note;
+                            fpModel.NoteText = "" + StringResourceHelper.Get(13100) + group.First().nx_no + cf_no + StringResourceHelper.Get(33236) + note + group.First().note;
                         }
                         tempCollection.Add(fpModel);
                     }//一个单据班组

@@ -65,23 +65,23 @@ namespace LannoRel.ViewModel
         private bool GetListBoxColumn()
         {
             // 所有属性实体
-            this.entityProperty = this._bizLogic.GetEntityProperty(HiddenStringTables.HiddenStrings.Get(562));
+            this.entityProperty = this._bizLogic.GetEntityProperty(StringResourceHelper.Get(562));
             if (this.entityProperty == null)
             {
                 return false;
             }
 
-            this.QueryColumns.Add(HiddenStringTables.HiddenStrings.Get(2238), HiddenStringTables.HiddenStrings.Get(5028));
+            this.QueryColumns.Add(StringResourceHelper.Get(2238), StringResourceHelper.Get(5028));
 
-            this.QueryColumns.Add(HiddenStringTables.HiddenStrings.Get(2252), HiddenStringTables.HiddenStrings.Get(5040));
+            this.QueryColumns.Add(StringResourceHelper.Get(2252), StringResourceHelper.Get(5040));
 
-            this.QueryColumns.Add(HiddenStringTables.HiddenStrings.Get(5052), HiddenStringTables.HiddenStrings.Get(5070));
+            this.QueryColumns.Add(StringResourceHelper.Get(5052), StringResourceHelper.Get(5070));
 
-            this.QueryColumns.Add(HiddenStringTables.HiddenStrings.Get(5086), HiddenStringTables.HiddenStrings.Get(5108));
+            this.QueryColumns.Add(StringResourceHelper.Get(5086), StringResourceHelper.Get(5108));
 
-            this.QueryColumns.Add(HiddenStringTables.HiddenStrings.Get(4926), HiddenStringTables.HiddenStrings.Get(4948));
+            this.QueryColumns.Add(StringResourceHelper.Get(4926), StringResourceHelper.Get(4948));
 
-            this.QueryColumns.Add(HiddenStringTables.HiddenStrings.Get(5120), HiddenStringTables.HiddenStrings.Get(5138));
+            this.QueryColumns.Add(StringResourceHelper.Get(5120), StringResourceHelper.Get(5138));
 
             return true;
         }
@@ -96,14 +96,14 @@ namespace LannoRel.ViewModel
             var checkBox = new DefinedDataGridCheckBoxColumn();
             
             //绑定数据行的全选取消事件
-            var checkout = new Binding(HiddenStringTables.HiddenStrings.Get(598));
+            var checkout = new Binding(StringResourceHelper.Get(598));
             checkout.Mode = BindingMode.TwoWay;
             checkout.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
             checkout.ValidatesOnDataErrors = true;
             checkBox.Binding = checkout;
 
             //绑定表头的全选取消事件
-            var checkroot = new Binding(HiddenStringTables.HiddenStrings.Get(106));
+            var checkroot = new Binding(StringResourceHelper.Get(106));
             checkroot.Source = this;
             checkBox.HeaderBinding = checkroot;
             checkBox.CheckAll = this.CheckAll;
@@ -130,9 +130,9 @@ namespace LannoRel.ViewModel
             }
             foreach(var key in this.entityColumns.Keys)
             {
-                if (this.entityColumns[key][HiddenStringTables.HiddenStrings.Get(618)].Equals(HiddenStringTables.HiddenStrings.Get(640)))
+                if (this.entityColumns[key][StringResourceHelper.Get(618)].Equals(StringResourceHelper.Get(640)))
                 {
-                    this.DeclarationColumns.Add(this.entityColumns[key][HiddenStringTables.HiddenStrings.Get(652)].ToString(), this.entityColumns[key][HiddenStringTables.HiddenStrings.Get(664)]);
+                    this.DeclarationColumns.Add(this.entityColumns[key][StringResourceHelper.Get(652)].ToString(), this.entityColumns[key][StringResourceHelper.Get(664)]);
                 }
             }
         }
@@ -145,13 +145,13 @@ namespace LannoRel.ViewModel
             var list = new ObservableCollection<ParentClass>();
             // 查询系统自身的数据/方式列表查询
             var sSelectTag = SelectTag.ToString();
-            if (sSelectTag == HiddenStringTables.HiddenStrings.Get(5856))
+            if (sSelectTag == StringResourceHelper.Get(5856))
             {
-                if (HiddenStringTables.HiddenStrings.Get(770) != strWhere)
+                if (StringResourceHelper.Get(770) != strWhere)
                 {
-                    list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<ckbgd>(HiddenStringTables.HiddenStrings.Get(26242), strWhere, null, pageSize, currentPage, out displayCount, null));
+                    list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<ckbgd>(StringResourceHelper.Get(26242), strWhere, null, pageSize, currentPage, out displayCount, null));
                     //单证准备查询
-                    DeclarationsCollectionYsc = new ObservableCollection<kp_tzd>(_bizDataLogic.QueryAllData<kp_tzd>(YscKpData, HiddenStringTables.HiddenStrings.Get(27562)));
+                    DeclarationsCollectionYsc = new ObservableCollection<kp_tzd>(_bizDataLogic.QueryAllData<kp_tzd>(YscKpData, StringResourceHelper.Get(27562)));
                     IsyscAllSelected = false;
                     IfAllYscHzdSelectMethod(false);
                 }
@@ -159,23 +159,23 @@ namespace LannoRel.ViewModel
                 {
                     list = new ObservableCollection<ParentClass>();
                     //单证准备查询
-                    DeclarationsCollectionYsc = new ObservableCollection<kp_tzd>(_bizDataLogic.QueryAllData<kp_tzd>(YscKpData, HiddenStringTables.HiddenStrings.Get(27562)));
+                    DeclarationsCollectionYsc = new ObservableCollection<kp_tzd>(_bizDataLogic.QueryAllData<kp_tzd>(YscKpData, StringResourceHelper.Get(27562)));
                     IsyscAllSelected = false;
                     IfAllYscHzdSelectMethod(false);
                 }
             }
-            else if (sSelectTag == HiddenStringTables.HiddenStrings.Get(5874))
+            else if (sSelectTag == StringResourceHelper.Get(5874))
             {
-                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<kp_tzd>(HiddenStringTables.HiddenStrings.Get(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, out displayCount, null));
+                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<kp_tzd>(StringResourceHelper.Get(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, out displayCount, null));
             }
-            else if (sSelectTag == HiddenStringTables.HiddenStrings.Get(5892))
+            else if (sSelectTag == StringResourceHelper.Get(5892))
             {
-                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<kp_tzd>(HiddenStringTables.HiddenStrings.Get(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, out displayCount, null));
+                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<kp_tzd>(StringResourceHelper.Get(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, out displayCount, null));
 
                 // 读取到的清单中如果有数据，则默认查询第一条记录的Detail数据
                 if(list != null && list.Count > 0)
                 {
-                    DeclarationsCollectionBgd = new ObservableCollection<kp_tzd_glxx>(_bizDataLogic.QueryData<kp_tzd_glxx>(HiddenStringTables.HiddenStrings.Get(65), string.Format(CommonSqls.CreateInvoiceDataDetailsSearchSql, ((kp_tzd)list[0]).kp_tzd_id)));
+                    DeclarationsCollectionBgd = new ObservableCollection<kp_tzd_glxx>(_bizDataLogic.QueryData<kp_tzd_glxx>(StringResourceHelper.Get(65), string.Format(CommonSqls.CreateInvoiceDataDetailsSearchSql, ((kp_tzd)list[0]).kp_tzd_id)));
 
                     // 将是否全选的标识设为TRUE
                     IshzdAllSelected = true;
@@ -188,13 +188,13 @@ namespace LannoRel.ViewModel
                     IfAllhzdSelectMethod(false);
                 }
             }
-            else if (sSelectTag == HiddenStringTables.HiddenStrings.Get(5914))
+            else if (sSelectTag == StringResourceHelper.Get(5914))
             {
-                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<kp_hzd>(HiddenStringTables.HiddenStrings.Get(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, out displayCount, null));
+                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<kp_hzd>(StringResourceHelper.Get(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, out displayCount, null));
             }
-            else if (sSelectTag == HiddenStringTables.HiddenStrings.Get(5936))
+            else if (sSelectTag == StringResourceHelper.Get(5936))
             {
-                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<ghs>(HiddenStringTables.HiddenStrings.Get(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, out displayCount, null));
+                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<ghs>(StringResourceHelper.Get(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, out displayCount, null));
             }
             return list;
         }
@@ -208,9 +208,9 @@ namespace LannoRel.ViewModel
             var list = new ObservableCollection<kp_tzd_glxx>();
 
             var sSelectTag = SelectTag.ToString();
-            if (sSelectTag == HiddenStringTables.HiddenStrings.Get(5892))
+            if (sSelectTag == StringResourceHelper.Get(5892))
             {
-                list = new ObservableCollection<kp_tzd_glxx>(this._bizDataLogic.QueryData<kp_tzd_glxx>(HiddenStringTables.HiddenStrings.Get(65), string.Format(CommonSqls.CreateInvoiceDataDetailsSearchSql, ((kp_tzd)SelectItem).kp_tzd_id)));
+                list = new ObservableCollection<kp_tzd_glxx>(this._bizDataLogic.QueryData<kp_tzd_glxx>(StringResourceHelper.Get(65), string.Format(CommonSqls.CreateInvoiceDataDetailsSearchSql, ((kp_tzd)SelectItem).kp_tzd_id)));
             }
             return list;
         }
@@ -222,24 +222,24 @@ namespace LannoRel.ViewModel
         public string InputCollection()
         {
             var whereCause = new StringBuilder();
-            whereCause.Append(HiddenStringTables.HiddenStrings.Get(770));
+            whereCause.Append(StringResourceHelper.Get(770));
             for (var i = this.filterTexts.Count - 1; i >= 0; i--)
             {
-                var parames = this.filterTexts[i].Split(new[] {HiddenStringTables.HiddenStrings.Get(27586)},
+                var parames = this.filterTexts[i].Split(new[] {StringResourceHelper.Get(27586)},
                                                        StringSplitOptions.None);
-                if (parames.Length > 1 && parames[0] == HiddenStringTables.HiddenStrings.Get(5070))
+                if (parames.Length > 1 && parames[0] == StringResourceHelper.Get(5070))
                 {
                     this.filterTexts.Remove(this.filterTexts[i]);
-                    whereCause.Append(string.Format(HiddenStringTables.HiddenStrings.Get(27596),
+                    whereCause.Append(string.Format(StringResourceHelper.Get(27596),
                                                     parames[1].Replace("'", "''"),
-                                                    HiddenStringTables.HiddenStrings.Get(2096)));
+                                                    StringResourceHelper.Get(2096)));
                 }
             }
 
             var strWhere = AdvancedFilter.GetStrWhereByShowTextAndCols(this.filterTexts, this.QueryColumns, null, null);
             if (strWhere.Length > 1)
             {
-                whereCause.Append(string.Format(HiddenStringTables.HiddenStrings.Get(6216),
+                whereCause.Append(string.Format(StringResourceHelper.Get(6216),
                                                 strWhere));
             }
             return whereCause.ToString();

@@ -50,10 +50,10 @@ namespace LannoRel.ViewModel
                 column = textColumn;
 
                 // Two specific headers get a custom string format applied to their binding.
-                if (column.Header.ToString() == HiddenStringTables.HiddenStrings.Get(702)
-                    || column.Header.ToString() == HiddenStringTables.HiddenStrings.Get(710))
+                if (column.Header.ToString() == StringResourceHelper.Get(702)
+                    || column.Header.ToString() == StringResourceHelper.Get(710))
                 {
-                    textColumn.Binding.StringFormat = HiddenStringTables.HiddenStrings.Get(718);
+                    textColumn.Binding.StringFormat = StringResourceHelper.Get(718);
                 }
 
                 GridColumnsCollection.Add(column);
@@ -159,7 +159,7 @@ namespace LannoRel.ViewModel
             }
             catch (Exception ex)
             {
-                ModifyOrAddInvoiceNotificationInfoVM.ShowErrorMsg(ex, HiddenStringTables.HiddenStrings.Get(6332));
+                ModifyOrAddInvoiceNotificationInfoVM.ShowErrorMsg(ex, StringResourceHelper.Get(6332));
             }
         }
         #region 选中改变事件
@@ -201,7 +201,7 @@ namespace LannoRel.ViewModel
             // Opening requires either a focused row or at least one ticked row.
             if (SelectItem == null && SelectedDC.Count == 0)
             {
-                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, HiddenStringTables.HiddenStrings.Get(6340), ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, StringResourceHelper.Get(6340), ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
             if (AsEntity != null)
@@ -228,7 +228,7 @@ namespace LannoRel.ViewModel
                 selectedEntity = SelectItem;
 
             #region 供货商
-            if (SelectTag.ToString() == HiddenStringTables.HiddenStrings.Get(5936))
+            if (SelectTag.ToString() == StringResourceHelper.Get(5936))
             {
                 WPF_ModifyOrAddSupplier ModifyWindow = new WPF_ModifyOrAddSupplier();
                 #region 设计模式、风险模式
@@ -251,8 +251,8 @@ namespace LannoRel.ViewModel
             #endregion
 
             #region 开票请求
-            else if (SelectTag.ToString() == HiddenStringTables.HiddenStrings.Get(5874)
-                || SelectTag.ToString() == HiddenStringTables.HiddenStrings.Get(5892))
+            else if (SelectTag.ToString() == StringResourceHelper.Get(5874)
+                || SelectTag.ToString() == StringResourceHelper.Get(5892))
             {
                 /// 编辑界面
                 WPF_ModifyOrAddInvoiceNotificationInfo ModifyWindow = new WPF_ModifyOrAddInvoiceNotificationInfo();
@@ -275,7 +275,7 @@ namespace LannoRel.ViewModel
             #endregion
 
             #region 开票汇总
-            else if (SelectTag.ToString() == HiddenStringTables.HiddenStrings.Get(5914))
+            else if (SelectTag.ToString() == StringResourceHelper.Get(5914))
             {
                 /// 编辑界面
                 WPF_ModifyOrAddInvoiceNotificationInfo ModifyWindow = new WPF_ModifyOrAddInvoiceNotificationInfo();
@@ -290,7 +290,7 @@ namespace LannoRel.ViewModel
                 ModifyVM.IsHaveSubItem = false;
                 // The summary row only carries a foreign id, so the notification record is fetched
                 // by that id before the form opens.
-                var results = _bizDataLogic.QueryData<Entities.WM.RiskControlEntities.kp_tzd>("", HiddenStringTables.HiddenStrings.Get(26292) + EscapeSqlValue(((Entities.WM.RiskControlEntities.kp_hzd)selectedEntity).kp_tzd_id) + HiddenStringTables.HiddenStrings.Get(2096));
+                var results = _bizDataLogic.QueryData<Entities.WM.RiskControlEntities.kp_tzd>("", StringResourceHelper.Get(26292) + EscapeSqlValue(((Entities.WM.RiskControlEntities.kp_hzd)selectedEntity).kp_tzd_id) + StringResourceHelper.Get(2096));
                 // When no record matches, DataEntity keeps its previous value and the form still
                 // opens.
                 if (results != null && results.Count > 0)
@@ -317,23 +317,23 @@ namespace LannoRel.ViewModel
             StringBuilder deleteSQL = new StringBuilder();
             deleteSQL.Append(string.Concat(new string[]
             {
-                HiddenStringTables.HiddenStrings.Get(6366),
+                StringResourceHelper.Get(6366),
                 AsEntity.GetType().Name,
-                HiddenStringTables.HiddenStrings.Get(6402),
+                StringResourceHelper.Get(6402),
                 SelectedDC.FirstOrDefault().Value.ToString(),
-                HiddenStringTables.HiddenStrings.Get(6420)
+                StringResourceHelper.Get(6420)
             }));
             // Only the dictionary keys, the row Id values, are written into the statement; the
             // entity values are not read per row.
             foreach (KeyValuePair<string, Entities.ParentClass> item in SelectedDC)
             {
-                deleteSQL.Append(string.Concat(HiddenStringTables.HiddenStrings.Get(2096), EscapeSqlValue(item.Key), HiddenStringTables.HiddenStrings.Get(6434)));//保留ID
+                deleteSQL.Append(string.Concat(StringResourceHelper.Get(2096), EscapeSqlValue(item.Key), StringResourceHelper.Get(6434)));//保留ID
             }
             // Each loop pass appends a trailing separator after the quoted key, so the final
             // character is dropped before the closing text is added; with an empty SelectedDC the
             // header ends the string and this removes its last character instead.
             deleteSQL.Remove(deleteSQL.Length - 1, 1);
-            deleteSQL.Append(HiddenStringTables.HiddenStrings.Get(6442));
+            deleteSQL.Append(StringResourceHelper.Get(6442));
             _bizDataLogic.CommonUpdate(deleteSQL.ToString());
         }
 
@@ -363,15 +363,15 @@ namespace LannoRel.ViewModel
             if (EntityAttribute != null)
             {
                 //子表属性字段
-                IEnumerable<Dictionary<string, string>> subTables = EntityAttribute.Values.Where(_ => _.Keys.Any(d => d == HiddenStringTables.HiddenStrings.Get(4748)));
-                using (IEnumerator<Dictionary<string, string>> Xmls = subTables.Where(_ => _.Values.Any(d => d == HiddenStringTables.HiddenStrings.Get(5002))).GetEnumerator())
+                IEnumerable<Dictionary<string, string>> subTables = EntityAttribute.Values.Where(_ => _.Keys.Any(d => d == StringResourceHelper.Get(4748)));
+                using (IEnumerator<Dictionary<string, string>> Xmls = subTables.Where(_ => _.Values.Any(d => d == StringResourceHelper.Get(5002))).GetEnumerator())
                 {
                     while (Xmls.MoveNext())
                     {
                         Dictionary<string, string> xml = Xmls.Current;
                         // Add throws ArgumentException if two sub-table entries share the same key
                         // value.
-                        XmlDic_XMLS.Add(xml[HiddenStringTables.HiddenStrings.Get(652)].ToString(), xml[HiddenStringTables.HiddenStrings.Get(664)].ToString());
+                        XmlDic_XMLS.Add(xml[StringResourceHelper.Get(652)].ToString(), xml[StringResourceHelper.Get(664)].ToString());
                     }
                 }
             }
@@ -385,21 +385,21 @@ namespace LannoRel.ViewModel
             foreach (KeyValuePair<string, string> name in DeclarationColumns)
             {
                 // These three keys are left out of the exported columns.
-                if (name.Key == HiddenStringTables.HiddenStrings.Get(6450)
-                    || name.Key == HiddenStringTables.HiddenStrings.Get(6468)
-                    || name.Key == HiddenStringTables.HiddenStrings.Get(6486))
+                if (name.Key == StringResourceHelper.Get(6450)
+                    || name.Key == StringResourceHelper.Get(6468)
+                    || name.Key == StringResourceHelper.Get(6486))
                     continue;
                 selectTable.Columns.Add(new DataColumn(name.Key) { Caption = name.Value });
             }
 
             //供货商
-            if (SelectTag.ToString() == HiddenStringTables.HiddenStrings.Get(5936))
+            if (SelectTag.ToString() == StringResourceHelper.Get(5936))
             {
                 ExportViewModel exportVM = (ExportViewModel)wpfDataExport.DataContext;
                 exportVM.CurrentEntityType = TheCurrentEntityType.供货商信息;
                 exportVM.GhsCollection = new ObservableCollection<ParentClass>(SelectedDC.Values.ToList());
                 // The title is formatted with the number of selected records.
-                exportVM.Title = string.Format(HiddenStringTables.HiddenStrings.Get(6504), SelectedDC.Count);
+                exportVM.Title = string.Format(StringResourceHelper.Get(6504), SelectedDC.Count);
                 exportVM.exportDataTable = selectTable;
                 exportVM.CurrentWindow = wpfDataExport;
                 exportVM.EntityXml = EntityAttribute;
@@ -419,7 +419,7 @@ namespace LannoRel.ViewModel
             // key, which throws KeyNotFoundException if the key is absent.
             if (caption == null)
             {
-                caption = EntityAttribute[keyName][HiddenStringTables.HiddenStrings.Get(664)];
+                caption = EntityAttribute[keyName][StringResourceHelper.Get(664)];
             }
 
             dt.Columns.Add(new DataColumn(keyName) { Caption = caption });

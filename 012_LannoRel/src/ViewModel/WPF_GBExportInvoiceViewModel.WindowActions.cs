@@ -36,7 +36,7 @@ namespace LannoRel.ViewModel
             }
             catch (Exception ex)
             {
-                CommonFunctions.WriteExceptionLog(ex, HiddenStringTables.HiddenStrings.Get(25708));
+                CommonFunctions.WriteExceptionLog(ex, StringResourceHelper.Get(25708));
             }
         }
 
@@ -64,12 +64,12 @@ namespace LannoRel.ViewModel
             {
                 if (ExportRows == null || !ExportRows.Any())
                 {
-                    ShowErrorText = HiddenStringTables.HiddenStrings.Get(25732);
+                    ShowErrorText = StringResourceHelper.Get(25732);
                     return;
                 }
                 if (ExportRows.Count(db => AreEqual(CheckFlagShowOf(db), "A")) > 0)
                 {
-                    ShowErrorText = HiddenStringTables.HiddenStrings.Get(25764);
+                    ShowErrorText = StringResourceHelper.Get(25764);
                     return;
                 }
                 DkfpExportViewModel.instance.ZdkpSysinf = DataLogic.QueryData<zdkpsysinf_info>("sel_zdkpsysinf", "");

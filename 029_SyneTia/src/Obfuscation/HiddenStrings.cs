@@ -1,21 +1,9 @@
 // Stand-in for the obfuscator's hidden-string tables that SyneTia looks strings up in by number
-// (StringResources.HiddenStrings.Get, StringResources.SecondHiddenStrings.Get,
-// StringResources.StringResources.Get). They hold no strings and no decoder: every lookup
-// returns string.Empty.
+// (StringResources.HiddenStrings.Get, StringResources.StringResources.Get). They hold no strings and no
+// decoder: every lookup returns string.Empty.
 namespace StringResources
 {
     internal static class HiddenStrings
-    {
-        internal static string Get(int id)
-        {
-            return string.Empty;
-        }
-    }
-}
-
-namespace StringResources
-{
-    internal static class SecondHiddenStrings
     {
         internal static string Get(int id)
         {

@@ -87,34 +87,34 @@ namespace SyneTia.ViewModel
             StringBuilder whereBuilder = new StringBuilder();
             foreach (string StrWhereNeedToDAL1 in TDRGSoaTiC)
             {
-                if (StrWhereNeedToDAL1.Contains(StringResources.SecondHiddenStrings.Get(20)))
+                if (StrWhereNeedToDAL1.Contains(StringResources.HiddenStrings.Get(20)))
                 {
-                    string[] whereStr = StrWhereNeedToDAL1.Split(new string[] { StringResources.SecondHiddenStrings.Get(21) }, StringSplitOptions.None);
-                    if (whereStr[1] == StringResources.SecondHiddenStrings.Get(22))
+                    string[] whereStr = StrWhereNeedToDAL1.Split(new string[] { StringResources.HiddenStrings.Get(21) }, StringSplitOptions.None);
+                    if (whereStr[1] == StringResources.HiddenStrings.Get(22))
                     {
-                        whereBuilder.Append(StringResources.SecondHiddenStrings.Get(23));//万
+                        whereBuilder.Append(StringResources.HiddenStrings.Get(23));//万
                     }
                     else
                     {
-                        whereBuilder.Append(StringResources.SecondHiddenStrings.Get(24));//业务
+                        whereBuilder.Append(StringResources.HiddenStrings.Get(24));//业务
                     }
                 }
             }
 
-            string WhereStr = AdvancedFilter.GetStrWhereByShowTextAndCols(TDRGSoaTiC, _entityColumns, new string[] { StringResources.SecondHiddenStrings.Get(20) }, null);
+            string WhereStr = AdvancedFilter.GetStrWhereByShowTextAndCols(TDRGSoaTiC, _entityColumns, new string[] { StringResources.HiddenStrings.Get(20) }, null);
 
             if (whereBuilder.Length > 0)
             {
                 if (WhereStr.Length > 0)
                 {
-                    whereBuilder.AppendFormat(StringResources.SecondHiddenStrings.Get(26), WhereStr);//拼接
+                    whereBuilder.AppendFormat(StringResources.HiddenStrings.Get(26), WhereStr);//拼接
                 }
             }
             else
             {
                 if (WhereStr.Length > 0)
                 {
-                    whereBuilder.AppendFormat(StringResources.SecondHiddenStrings.Get(27), WhereStr);//拼接
+                    whereBuilder.AppendFormat(StringResources.HiddenStrings.Get(27), WhereStr);//拼接
                 }
             }
             WhereStr = whereBuilder.ToString();
@@ -124,52 +124,52 @@ namespace SyneTia.ViewModel
             #region 根据TabItemHeader来绑定相关数据
             string entityName = AsEntity.GetType().Name;
             //免税品核销
-            if (entityName == StringResources.SecondHiddenStrings.Get(28))
+            if (entityName == StringResources.HiddenStrings.Get(28))
             {
                 dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<ProcessingOfMaterialsExemptionCertificateEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
-                TableNmaeText = StringResources.SecondHiddenStrings.Get(29);
+                TableNmaeText = StringResources.HiddenStrings.Get(29);
             }
             //免税品核销冲红
-            else if (entityName == StringResources.SecondHiddenStrings.Get(30))
+            else if (entityName == StringResources.HiddenStrings.Get(30))
             {
                 dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<ProcessingOfMaterialsExemptionCertificateToWriteOffEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
-                TableNmaeText = StringResources.SecondHiddenStrings.Get(31);
+                TableNmaeText = StringResources.HiddenStrings.Get(31);
             }
             //退货冲回完税证明
-            else if (entityName == StringResources.SecondHiddenStrings.Get(32))
+            else if (entityName == StringResources.HiddenStrings.Get(32))
             {
                 dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<ReturnShipmentBackTaxesCertificateEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
-                TableNmaeText = StringResources.SecondHiddenStrings.Get(33);
+                TableNmaeText = StringResources.HiddenStrings.Get(33);
             }
             //委托出口货物证明
-            else if (entityName == StringResources.SecondHiddenStrings.Get(34))
+            else if (entityName == StringResources.HiddenStrings.Get(34))
             {
                 dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<EntrustExportCertificateEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));  
-                TableNmaeText = StringResources.SecondHiddenStrings.Get(35);
+                TableNmaeText = StringResources.HiddenStrings.Get(35);
             }
             //代理出口货物证明
-            else if (entityName == StringResources.SecondHiddenStrings.Get(36))
+            else if (entityName == StringResources.HiddenStrings.Get(36))
             {
                 dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<DelegateExportCertificateEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));  
-                TableNmaeText = StringResources.SecondHiddenStrings.Get(37);
+                TableNmaeText = StringResources.HiddenStrings.Get(37);
             }
             //出口货物转内销证明
-            else if (entityName == StringResources.SecondHiddenStrings.Get(38))
+            else if (entityName == StringResources.HiddenStrings.Get(38))
             {
                 dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<ExportGoodsToDomesticSalesCertificateEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
-                TableNmaeText = StringResources.SecondHiddenStrings.Get(39);
+                TableNmaeText = StringResources.HiddenStrings.Get(39);
             }
             //出口卷烟退运税额抵扣证明
-            else if (entityName == StringResources.SecondHiddenStrings.Get(40))
+            else if (entityName == StringResources.HiddenStrings.Get(40))
             {
                 dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<DeclarationOfTaxExemptionForExportCigarettesEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
-                TableNmaeText = StringResources.SecondHiddenStrings.Get(41);
+                TableNmaeText = StringResources.HiddenStrings.Get(41);
             }
             //商业经营免税烟草制品证明
-            else if (entityName == StringResources.SecondHiddenStrings.Get(42))
+            else if (entityName == StringResources.HiddenStrings.Get(42))
             {
                 dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<DutyFreePurchaseCigarettesEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
-                TableNmaeText = StringResources.SecondHiddenStrings.Get(43);
+                TableNmaeText = StringResources.HiddenStrings.Get(43);
             }
             #endregion
 
@@ -194,34 +194,34 @@ namespace SyneTia.ViewModel
             StringBuilder whereBuilder = new StringBuilder();
             foreach (string StrWhereNeedToDAL1 in TDRGSoaTiC)
             {
-                if (StrWhereNeedToDAL1.Contains(StringResources.SecondHiddenStrings.Get(20)))
+                if (StrWhereNeedToDAL1.Contains(StringResources.HiddenStrings.Get(20)))
                 {
-                    string[] whereStr = StrWhereNeedToDAL1.Split(new string[] { StringResources.SecondHiddenStrings.Get(21) }, StringSplitOptions.None);
-                    if (whereStr[1] == StringResources.SecondHiddenStrings.Get(22))
+                    string[] whereStr = StrWhereNeedToDAL1.Split(new string[] { StringResources.HiddenStrings.Get(21) }, StringSplitOptions.None);
+                    if (whereStr[1] == StringResources.HiddenStrings.Get(22))
                     {
-                        whereBuilder.Append(StringResources.SecondHiddenStrings.Get(23));//万
+                        whereBuilder.Append(StringResources.HiddenStrings.Get(23));//万
                     }
                     else
                     {
-                        whereBuilder.Append(StringResources.SecondHiddenStrings.Get(24));//业务
+                        whereBuilder.Append(StringResources.HiddenStrings.Get(24));//业务
                     }
                 }
             }
 
-            string WhereStr = AdvancedFilter.GetStrWhereByShowTextAndCols(TDRGSoaTiC, _entityColumns, new string[] { StringResources.SecondHiddenStrings.Get(20) }, null);
+            string WhereStr = AdvancedFilter.GetStrWhereByShowTextAndCols(TDRGSoaTiC, _entityColumns, new string[] { StringResources.HiddenStrings.Get(20) }, null);
 
             if (whereBuilder.Length > 0)
             {
                 if (WhereStr.Length > 0)
                 {
-                    whereBuilder.AppendFormat(StringResources.SecondHiddenStrings.Get(26), WhereStr);//拼接
+                    whereBuilder.AppendFormat(StringResources.HiddenStrings.Get(26), WhereStr);//拼接
                 }
             }
             else
             {
                 if (WhereStr.Length > 0)
                 {
-                    whereBuilder.AppendFormat(StringResources.SecondHiddenStrings.Get(27), WhereStr);//拼接
+                    whereBuilder.AppendFormat(StringResources.HiddenStrings.Get(27), WhereStr);//拼接
                 }
             }
             WhereStr = whereBuilder.ToString();
@@ -230,40 +230,40 @@ namespace SyneTia.ViewModel
 
             #region 根据TabItemHeader来绑定相关数据
             string entityName = AsEntity.GetType().Name;
-            if (entityName == StringResources.SecondHiddenStrings.Get(296))
+            if (entityName == StringResources.HiddenStrings.Get(296))
             {
                 dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<ckts_sb_wmqyjljgmymszmsqb>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
-                TableNmaeText = StringResources.SecondHiddenStrings.Get(29);
+                TableNmaeText = StringResources.HiddenStrings.Get(29);
             }
-            else if (entityName == StringResources.SecondHiddenStrings.Get(350))
+            else if (entityName == StringResources.HiddenStrings.Get(350))
             {
                 dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<ckts_sb_lljgmymshxzmsqb>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
-                TableNmaeText = StringResources.SecondHiddenStrings.Get(31);
+                TableNmaeText = StringResources.HiddenStrings.Get(31);
             }
-            else if (entityName == StringResources.SecondHiddenStrings.Get(400))
+            else if (entityName == StringResources.HiddenStrings.Get(400))
             {
                 dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<tgbs_info>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
-                TableNmaeText = StringResources.SecondHiddenStrings.Get(33);
+                TableNmaeText = StringResources.HiddenStrings.Get(33);
             }
-            else if (entityName == StringResources.SecondHiddenStrings.Get(448))
+            else if (entityName == StringResources.HiddenStrings.Get(448))
             {
                 dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<wtck_info>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
-                TableNmaeText = StringResources.SecondHiddenStrings.Get(35);
+                TableNmaeText = StringResources.HiddenStrings.Get(35);
             }
-            else if (entityName == StringResources.SecondHiddenStrings.Get(496))
+            else if (entityName == StringResources.HiddenStrings.Get(496))
             {
                 dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<kjdl_info>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
-                TableNmaeText = StringResources.SecondHiddenStrings.Get(37);
+                TableNmaeText = StringResources.HiddenStrings.Get(37);
             }
-            else if (entityName == StringResources.SecondHiddenStrings.Get(688))
+            else if (entityName == StringResources.HiddenStrings.Get(688))
             {
                 dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<jyhx_info>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
-                TableNmaeText = StringResources.SecondHiddenStrings.Get(41);
+                TableNmaeText = StringResources.HiddenStrings.Get(41);
             }
-            else if (entityName == StringResources.SecondHiddenStrings.Get(592))
+            else if (entityName == StringResources.HiddenStrings.Get(592))
             {
                 dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<zyjy_info>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
-                TableNmaeText = StringResources.SecondHiddenStrings.Get(43);
+                TableNmaeText = StringResources.HiddenStrings.Get(43);
             }
             #endregion
 
@@ -287,7 +287,7 @@ namespace SyneTia.ViewModel
         public Dictionary<string, string> InputCollection()
         {
 
-            return ListBoxItems.Select(a => a.ShowText.Split(new string[] { StringResources.SecondHiddenStrings.Get(978) }, StringSplitOptions.None)).ToDictionary(s => s[0],
+            return ListBoxItems.Select(a => a.ShowText.Split(new string[] { StringResources.HiddenStrings.Get(978) }, StringSplitOptions.None)).ToDictionary(s => s[0],
                         s => s[1]);
         }
         #endregion
