@@ -111,11 +111,11 @@ namespace DradaZo
                 colName = "tab_goodscode";
             string[] sql = new string[7];
             sql[0] = "Update ";
-            sql[1] = colName;
+            sql[1] = "[" + colName.Replace("]", "]]") + "]";
             sql[2] = " Set ";
-            sql[3] = colValue;
+            sql[3] = "'" + EscapeSqlValue(colValue) + "'";
             sql[4] = " Where";
-            sql[5] = hgdjc_no;
+            sql[5] = "'" + EscapeSqlValue(hgdjc_no) + "'";
             sql[6] = "; ";
             string sReturn = string.Concat(sql);
             return sReturn;
