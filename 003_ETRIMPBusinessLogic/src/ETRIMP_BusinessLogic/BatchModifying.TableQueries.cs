@@ -131,7 +131,7 @@ namespace ETRIMP_BusinessLogic
                 dtColumns = dataOperate.QueryData(strSelect).Tables[0];
                 dtColumns.TableName = TableName;
             }
-            return dtColumns.Select(string.Format("ColumnName='{0}'", ColumnName)).Length > 0;
+            return dtColumns.Columns.Contains(ColumnName);
         }
         /// <summary>
         /// 更新表中指定字段的值
