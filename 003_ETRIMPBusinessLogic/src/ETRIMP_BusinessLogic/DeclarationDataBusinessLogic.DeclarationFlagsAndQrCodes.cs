@@ -300,36 +300,34 @@ namespace ETRIMP_BusinessLogic
                     // reader receives four result sets in this order: company, department,
                     // company, department.
                     sSql += "\n";
-                    // Each element is concatenated by explicit index. An element added to an array
-                    // is silently left out unless it is also added here.
-                    sSql += GS_WHERE22[0] + GS_WHERE22[1] + GS_WHERE22[2] + GS_WHERE22[3] + GS_WHERE22[4] + GS_WHERE22[5] + GS_WHERE22[6] + GS_WHERE22[7] + GS_WHERE22[8] + GS_WHERE22[9] + GS_WHERE22[10] + GS_WHERE22[11];
+                    // Each array is joined whole, in element order.
+                    sSql += string.Concat(GS_WHERE22);
                     sSql += "\n";
 
-                    sSql += BM_WHERE22[0] + BM_WHERE22[1] + BM_WHERE22[2] + BM_WHERE22[3] + BM_WHERE22[4] + BM_WHERE22[5] + BM_WHERE22[6] + BM_WHERE22[7] + BM_WHERE22[8] + BM_WHERE22[9] + BM_WHERE22[10] + BM_WHERE22[11];
+                    sSql += string.Concat(BM_WHERE22);
                     sSql += "\n";
 
-                    sSql += GS_WHERE222[0] + GS_WHERE222[1] + GS_WHERE222[2] + GS_WHERE222[3] + GS_WHERE222[4] + GS_WHERE222[5] + GS_WHERE222[6] + GS_WHERE222[7] + GS_WHERE222[8] + GS_WHERE222[9] + GS_WHERE222[10] + GS_WHERE222[11];
+                    sSql += string.Concat(GS_WHERE222);
                     sSql += "\n";
 
-                    sSql += BM_WHERE222[0] + BM_WHERE222[1] + BM_WHERE222[2] + BM_WHERE222[3] + BM_WHERE222[4] + BM_WHERE222[5] + BM_WHERE222[6] + BM_WHERE222[7] + BM_WHERE222[8] + BM_WHERE222[9] + BM_WHERE222[10] + BM_WHERE222[11];
+                    sSql += string.Concat(BM_WHERE222);
                 }
                 else
                 {
                     // All four queries here use the variants without PSENDER. The second pair adds
                     // the amount limit.
                     sSql += "\n";
-                    // GS_WHERE is concatenated through index 12, while the other arrays stop at
-                    // 11. Keep each index list in step with its array's length.
-                    sSql += GS_WHERE[0] + GS_WHERE[1] + GS_WHERE[2] + GS_WHERE[3] + GS_WHERE[4] + GS_WHERE[5] + GS_WHERE[6] + GS_WHERE[7] + GS_WHERE[8] + GS_WHERE[9] + GS_WHERE[10] + GS_WHERE[11] + GS_WHERE[12];
+                    // Each array is joined whole, in element order.
+                    sSql += string.Concat(GS_WHERE);
                     sSql += "\n";
 
-                    sSql += BM_WHERE[0] + BM_WHERE[1] + BM_WHERE[2] + BM_WHERE[3] + BM_WHERE[4] + BM_WHERE[5] + BM_WHERE[6] + BM_WHERE[7] + BM_WHERE[8] + BM_WHERE[9] + BM_WHERE[10] + BM_WHERE[11];
+                    sSql += string.Concat(BM_WHERE);
                     sSql += "\n";
 
-                    sSql += GS_WHERE2[0] + GS_WHERE2[1] + GS_WHERE2[2] + GS_WHERE2[3] + GS_WHERE2[4] + GS_WHERE2[5] + GS_WHERE2[6] + GS_WHERE2[7] + GS_WHERE2[8] + GS_WHERE2[9] + GS_WHERE2[10] + GS_WHERE2[11];
+                    sSql += string.Concat(GS_WHERE2);
                     sSql += "\n";
 
-                    sSql += BM_WHERE2[0] + BM_WHERE2[1] + BM_WHERE2[2] + BM_WHERE2[3] + BM_WHERE2[4] + BM_WHERE2[5] + BM_WHERE2[6] + BM_WHERE2[7] + BM_WHERE2[8] + BM_WHERE2[9] + BM_WHERE2[10] + BM_WHERE2[11];
+                    sSql += string.Concat(BM_WHERE2);
                 }
             }
 
