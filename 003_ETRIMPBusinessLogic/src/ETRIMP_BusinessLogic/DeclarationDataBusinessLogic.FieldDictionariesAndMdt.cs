@@ -289,8 +289,7 @@ namespace ETRIMP_BusinessLogic
             // This uses the SbYm and SbPc properties, so it is only meaningful after
             // Declaration_MDT or another caller has set them.
             string sql = "select count(1) from sb_mx_bas_declareZero where sb_ym = '" + EscapeSqlValue(SbYm) + "' and sb_pc ='" + EscapeSqlValue(SbPc) + "' and msg_type = '302'";
-            // The count is read by calling ToString on what Select returns and parsing that text,
-            // so the call expects Select to give back a scalar for a count query.
+            // The count is read with ExecuteScalar and parsed from its text.
             return (Convert.ToInt32(declarationDataOperate.ExecuteScalar(sql).ToString()) > 0);
         }
 
