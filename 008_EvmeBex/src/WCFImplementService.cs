@@ -651,9 +651,10 @@ namespace EvmeBex
                 {
                     userName = OperationContext.Current.IncomingMessageHeaders.GetHeader<string>(GetResourceString(3050), GetResourceString(3070));
                 }
-                if (Directory.Exists(filePath))
+                string fullPath = ResolveUnderBaseDirectory(filePath);
+                if (Directory.Exists(fullPath))
                 {
-                    Directory.Delete(filePath, true);
+                    Directory.Delete(fullPath, true);
                 }
                 else
                 {
