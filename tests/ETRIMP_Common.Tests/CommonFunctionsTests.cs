@@ -72,6 +72,13 @@ namespace ETRIMP_Common.Tests
             Assert.Equal(string.Empty, CommonFunctions.SerialNumberVerification(Path.Combine(Path.GetTempPath(), "no-such-serial.lic")));
         }
 
+        [Fact]
+        public void SbType_ZssbAndTxfsKeepTheirOwnNames()
+        {
+            Assert.Equal("ZSSB", CommonEnum.SbType.ZSSB.ToString());
+            Assert.Equal("TXFS", CommonEnum.SbType.TXFS.ToString());
+        }
+
         private static CertificateResult Serial(DateTime endDate)
         {
             return new CertificateResult { yx_info_json = "{\"end_date\":\"" + endDate.ToString("yyyy-MM-dd HH:mm:ss") + "\"}" };

@@ -392,12 +392,7 @@ namespace ETRIMP_Common
             JL = 5,
             SH = 6,
             ZGRD = 7,
-            /// <summary>
-            /// ZSSB and TXFS both have the value 9, and no member takes 8. Converting 9 back to a
-            /// name yields only one of the two, so switch labels on both of them cannot be in the
-            /// same switch statement.
-            /// </summary>
-            ZSSB = 9,
+            ZSSB = 8,
             TXFS = 9,
             ZYHW = 10,
             YGSB = 11,
