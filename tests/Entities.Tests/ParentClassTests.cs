@@ -47,5 +47,19 @@ namespace Entities.Tests
             // no property is marked as key: the value lookup is refused for the missing key name
             Assert.Throws<ArgumentNullException>(() => row.GetPrimaryKeyValue());
         }
+
+        [Fact]
+        public void ExportVerificationRowNotifiesUnderItsPropertyNames()
+        {
+            var row = new Entities.SC.PIMVerificationEntities.jlck_info();
+            var changed = new List<string>();
+            row.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+
+            row.DeclarationMonth = "202403";
+            row.ReportQuantity = 12m;
+            row.CustomsCode = "5300";
+
+            Assert.Equal(new[] { "DeclarationMonth", "ReportQuantity", "CustomsCode" }, changed);
+        }
     }
 }

@@ -37,8 +37,7 @@ namespace Entities.SC.PIMVerificationEntities
         private string sb_ym_field;
         /// <summary>
         /// From here on, each setter stores the value and then raises a change notice carrying the
-        /// column name (sb_ym here), not the property name (DeclarationMonth). Anything listening
-        /// for a change must match on the column name.
+        /// property's own name (DeclarationMonth here), which is what bound screens listen for.
         /// </summary>
         public string DeclarationMonth
         {
@@ -53,7 +52,7 @@ namespace Entities.SC.PIMVerificationEntities
                 sb_ym_field = value;
                 // The notice is raised even when the new value equals the old one, so assigning
                 // the same value still refreshes bound screens.
-                NotifyPropertyChanged("sb_ym");
+                NotifyPropertyChanged("DeclarationMonth");
             }
         }
 
@@ -69,9 +68,8 @@ namespace Entities.SC.PIMVerificationEntities
             }
             set
             {
-                // The notice name is sb_no, not DeclarationNo.
                 sb_no_field = value;
-                NotifyPropertyChanged("sb_no");
+                NotifyPropertyChanged("DeclarationNo");
             }
         }
 
@@ -87,9 +85,8 @@ namespace Entities.SC.PIMVerificationEntities
             }
             set
             {
-                // The notice name is hgdjc_no, not CustomsRegistrationNo.
                 hgdjc_no_field = value;
-                NotifyPropertyChanged("hgdjc_no");
+                NotifyPropertyChanged("CustomsRegistrationNo");
             }
         }
 
@@ -105,9 +102,8 @@ namespace Entities.SC.PIMVerificationEntities
             }
             set
             {
-                // The notice name is jckbz, not ImportExportType.
                 jckbz_field = value;
-                NotifyPropertyChanged("jckbz");
+                NotifyPropertyChanged("ImportExportType");
             }
         }
 
@@ -169,8 +165,7 @@ namespace Entities.SC.PIMVerificationEntities
             set
             {
                 sbrq_field = value;
-                // The notice name is sbrq, not DeclarationDate.
-                NotifyPropertyChanged("sbrq");
+                NotifyPropertyChanged("DeclarationDate");
             }
         }
 
@@ -186,9 +181,8 @@ namespace Entities.SC.PIMVerificationEntities
             }
             set
             {
-                // The notice name is bgd_no, not ReportNo.
                 bgd_no_field = value;
-                NotifyPropertyChanged("bgd_no");
+                NotifyPropertyChanged("ReportNo");
             }
         }
 
@@ -204,9 +198,8 @@ namespace Entities.SC.PIMVerificationEntities
             }
             set
             {
-                // The notice name is dlzm_no, not AgentCode.
                 dlzm_no_field = value;
-                NotifyPropertyChanged("dlzm_no");
+                NotifyPropertyChanged("AgentCode");
             }
         }
 
@@ -277,9 +270,8 @@ namespace Entities.SC.PIMVerificationEntities
             }
             set
             {
-                // The notice name is bg_qnt, not ReportQuantity.
                 bg_qnt_field = value;
-                NotifyPropertyChanged("bg_qnt");
+                NotifyPropertyChanged("ReportQuantity");
             }
         }
 
@@ -299,9 +291,8 @@ namespace Entities.SC.PIMVerificationEntities
             }
             set
             {
-                // The notice name is daj_usd_amt, not DeclaredUsdAmount.
                 daj_usd_amt_field = value;
-                NotifyPropertyChanged("daj_usd_amt");
+                NotifyPropertyChanged("DeclaredUsdAmount");
             }
         }
 
@@ -317,9 +308,8 @@ namespace Entities.SC.PIMVerificationEntities
             }
             set
             {
-                // The notice name is daj_rmb_amt, not DeclaredRmbAmount.
                 daj_rmb_amt_field = value;
-                NotifyPropertyChanged("daj_rmb_amt");
+                NotifyPropertyChanged("DeclaredRmbAmount");
             }
         }
 
@@ -328,8 +318,7 @@ namespace Entities.SC.PIMVerificationEntities
         ///<summary>
         private decimal szgsxfs_field;
         /// <summary>
-        /// Although the name suggests a method, the value is held as a decimal, and its notice name
-        /// is szgsxfs.
+        /// Although the name suggests a method, the value is held as a decimal.
         /// </summary>
         public decimal TaxPaymentMethod
         {
@@ -339,9 +328,8 @@ namespace Entities.SC.PIMVerificationEntities
             }
             set
             {
-                // The notice name is szgsxfs, not TaxPaymentMethod.
                 szgsxfs_field = value;
-                NotifyPropertyChanged("szgsxfs");
+                NotifyPropertyChanged("TaxPaymentMethod");
             }
         }
 
@@ -357,9 +345,8 @@ namespace Entities.SC.PIMVerificationEntities
             }
             set
             {
-                // The notice name is usd_amt, not UsdAmount.
                 usd_amt_field = value;
-                NotifyPropertyChanged("usd_amt");
+                NotifyPropertyChanged("UsdAmount");
             }
         }
 
@@ -375,9 +362,8 @@ namespace Entities.SC.PIMVerificationEntities
             }
             set
             {
-                // The notice name is rmb_amt, not RmbAmount.
                 rmb_amt_field = value;
-                NotifyPropertyChanged("rmb_amt");
+                NotifyPropertyChanged("RmbAmount");
             }
         }
 
@@ -393,9 +379,8 @@ namespace Entities.SC.PIMVerificationEntities
             }
             set
             {
-                // The notice name is zssl, not ConvertedQuantity.
                 zssl_field = value;
-                NotifyPropertyChanged("zssl");
+                NotifyPropertyChanged("ConvertedQuantity");
             }
         }
 
@@ -411,9 +396,8 @@ namespace Entities.SC.PIMVerificationEntities
             }
             set
             {
-                // The notice name is tsl, not UnitQuantity.
                 tsl_field = value;
-                NotifyPropertyChanged("tsl");
+                NotifyPropertyChanged("UnitQuantity");
             }
         }
 
@@ -603,9 +587,8 @@ namespace Entities.SC.PIMVerificationEntities
             }
             set
             {
-                // The notice name is bsy, not Submitter.
                 bsy_field = value;
-                NotifyPropertyChanged("bsy");
+                NotifyPropertyChanged("Submitter");
             }
         }
 
@@ -659,9 +642,8 @@ namespace Entities.SC.PIMVerificationEntities
             }
             set
             {
-                // The notice name is hgDm, not CustomsCode.
                 hgDm_field = value;
-                NotifyPropertyChanged("hgDm");
+                NotifyPropertyChanged("CustomsCode");
             }
         }
 
