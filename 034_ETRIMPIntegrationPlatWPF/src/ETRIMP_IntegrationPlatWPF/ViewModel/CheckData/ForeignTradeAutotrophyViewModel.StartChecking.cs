@@ -274,7 +274,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     // straight into an IN (...) list. For example, numbers A1 and B2 become
                     // 'A1','B2' once the trailing comma is removed below.
                     ledgerNumBuilder.Append("'" + EscapeSqlValue(item.Num) + "',");
-                    declarationNoBuilder.Append("'" + item.DeclarationNo + "',");
+                    declarationNoBuilder.Append("'" + EscapeSqlValue(item.DeclarationNo) + "',");
                 }
                 if (ledgerNumBuilder.Length > 0)
                 {
