@@ -44,13 +44,20 @@ namespace ElraDor.Tests
 
             vm.StartExportFile(null);
 
-            // The export runs on a worker task; its continuation needs WPF, so the file is awaited.
+            // The export runs on a worker task; its continuation needs WPF, so the file is awaited. It is
+            // opened only once it has bytes: the export has opened it by then, so the test's read never
+            // meets the export's create (under Mono that meeting makes the export fail).
             HSSFWorkbook workbook = null;
             var watch = Stopwatch.StartNew();
-            while (workbook == null && watch.ElapsedMilliseconds < 15000)
+            while (workbook == null && watch.ElapsedMilliseconds < 60000)
             {
-                try { using (var stream = File.OpenRead(dir + "Res.xls")) workbook = new HSSFWorkbook(stream); }
-                catch (Exception) { Thread.Sleep(100); }
+                try
+                {
+                    if (File.Exists(dir + "Res.xls") && new FileInfo(dir + "Res.xls").Length > 0)
+                        using (var stream = File.OpenRead(dir + "Res.xls")) workbook = new HSSFWorkbook(stream);
+                }
+                catch (Exception) { }
+                if (workbook == null) Thread.Sleep(100);
             }
             Assert.NotNull(workbook);
             var sheet = workbook.GetSheet("Res");
