@@ -160,9 +160,9 @@ namespace DradaZo
             string sql = "";
             string[] whereStrArr = new string[5];
             whereStrArr[0] = " sbym='";
-            whereStrArr[1] = sbYm;
+            whereStrArr[1] = EscapeSqlText(sbYm);
             whereStrArr[2] = "' and sbpc='";
-            whereStrArr[3] = sbPc;
+            whereStrArr[3] = EscapeSqlText(sbPc);
             whereStrArr[4] = "' and sbzt='1'";
 
             sql = string.Concat(whereStrArr);
