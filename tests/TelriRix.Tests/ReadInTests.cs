@@ -59,7 +59,7 @@ namespace TelriRix.Tests
         /// <summary>
         /// The import declarations' read-in (JkReadInViewModel): the sheet's columns are found by the shipped 导入报关申报单
         /// settings, its rows are checked against pub_customsdeclare_head (order number upper-cased, warehouse code padded
-        /// to two digits) and the matching heads are taken out of the table by the read-in's statements; a row whose
+        /// to two digits) and each row is saved in the table in place of the head stored under its keys; a row whose
         /// booking number and warehouse code stand nowhere is refused with its row number.
         /// </summary>
         [Fact]
@@ -75,15 +75,15 @@ namespace TelriRix.Tests
 
             Assert.True(vm.FlyImportResultIsOpen, vm.ErrowText);
             Assert.Equal("成功导入数据 1 行", vm.ImportDataRowsMsg);
-            DataTable heads = local.Db.QueryData("select 订单编号 from pub_customsdeclare_head").Tables[0];
-            Assert.Equal(new[] { "SO2" }, heads.Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray());
+            DataTable heads = local.Db.QueryData("select 订单编号 || '/' || 订仓号 || '/' || 仓库代码 from pub_customsdeclare_head order by 订单编号").Tables[0];
+            Assert.Equal(new[] { "SO1/BK1/05", "SO2/BK2/07" }, heads.Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray());
 
             vm.FilePath = WriteSheet("读入2.xls", new[] { "SO2", "BK9", "07" });
             vm.DataImportCommand.Execute(null);
             WaitForResult(() => vm.ImportErrowVisibility == Visibility.Visible);
 
             Assert.Contains("第2行订仓号和仓库代码不存在", vm.ErrowText);
-            Assert.Equal(1, local.Db.QueryData("select * from pub_customsdeclare_head").Tables[0].Rows.Count);
+            Assert.Equal(2, local.Db.QueryData("select * from pub_customsdeclare_head").Tables[0].Rows.Count);
         }
 
         private string WriteSheet(string name, string[] row)

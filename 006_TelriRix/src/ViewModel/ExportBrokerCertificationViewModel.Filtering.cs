@@ -124,6 +124,14 @@ namespace TelriRix.ViewModel
                         // appended to the current chip as part of the same group.
                         b = filter.FLogicalRelation.Contains("and");
                     }
+                    // The chips are shown once the loop ends, each removable like the other chips,
+                    // and InputCollection below reads them into the query.
+                    foreach (ListBoxItemClickWPF item in lbic)
+                    {
+                        item.RemoveClick += new ListBoxItemClickWPF.RemoveClickHandle(OnRemoveClick);
+                        ListBoxItems.Add(item);
+                    }
+                    EmptyFilterVisibility = ListBoxItems.Count > 0 ? Visibility.Visible : Visibility.Hidden;
                 }
             }
 

@@ -364,10 +364,12 @@ namespace TelriRix.ViewModel
                     List<string> insertSql = new List<string>();
                     foreach (Dictionary<string, string> item in existData.Values)
                     {
-                        // One statement is built per row, keyed by order number, booking number
-                        // and warehouse code. Single quotes are doubled so a value containing '
-                        // stays inside its SQL literal.
+                        // Two statements are built per row, keyed by order number, booking number
+                        // and warehouse code: the head already stored under them is deleted, then the
+                        // row is inserted. Single quotes are doubled so a value containing ' stays
+                        // inside its SQL literal; the insert takes the values as parameters.
                         insertSql.Add(string.Format("DELETE FROM pub_customsdeclare_head WHERE 订单编号='{0}' AND 订仓号='{1}' AND 仓库代码='{2}'", item["订单编号"].Replace("'", "''"), item["订仓号"].Replace("'", "''"), item["仓库代码"].Replace("'", "''")));
+                        insertSql.Add(EvmeBex.DataOperationFunctions.WithValues("INSERT INTO pub_customsdeclare_head (订单编号, 订仓号, 仓库代码) VALUES (?, ?, ?)", item["订单编号"], item["订仓号"], item["仓库代码"]));
                     }
                     // Cancellation is checked only here, so a cancel that arrives after this point
                     // still lets the statements run.
@@ -507,7 +509,7 @@ namespace TelriRix.ViewModel
                 {
                     // Warehouse codes are left-padded to two characters, for example "5" becomes
                     // "05" while "123" is unchanged. The padded value is written back into the
-                    // row, so the later DELETE statements use it as well.
+                    // row, so the later DELETE and INSERT statements use it as well.
                     newData["仓库代码"] = newData["仓库代码"].PadLeft(2, '0');
                     // Quotes are doubled because DataTable.Select parses the filter as an
                     // expression with quoted string literals.
