@@ -247,7 +247,7 @@ namespace MiroMex
         public string Get_tmp_table_sc(string ID, string sb_ym, string tabName)
         {
             string sql = "";
-            sql = "Select * From (Select s.SBNO,s.BGDH,s.ServerName,t.DLBS,k.DBNAME,r.SBNL As SBNO_1,r.BGDH As BGDH_1 ";
+            sql = "Select * From (Select s.SBNO,s.BGDH,s.ServerName,r.DLBS,k.DBNAME,r.SBNL As SBNO_1,r.BGDH As BGDH_1 ";
             string strSql1 = "From TB_CD_SBZT s, TMP_DB_CONNECT k, " + tabName + " r Where SBNO = '" + SqlLiteralText(ID) + "' And SBYM = '" + SqlLiteralText(sb_ym) + "'";
             sql += (strSql1);
             strSql1 = "And k.DLTM = '" + SqlLiteralText(tabName) + "') Where SBNO_1 is Not null Or BGDH_1 is Not null";
