@@ -222,7 +222,8 @@ namespace EvmeBex
             string strConn = "Data Source=" + Path.Combine(dbPath, dbName);  //获取连接字符串
             if (GlobalSystemParam.isNotServers)
             {
-                result = SqliteHelper.ExecuteNonQueryWithType(strConn, sqlStr, CommandType.Text);
+                // the caller's values (pam) go in as the statement's parameters (the data server's call takes the text only)
+                result = SqliteHelper.ExecuteNonQueryWithParams(strConn, sqlStr, CommandType.Text, pam.Select(p => new SQLiteParameter { Value = p }).ToArray());
             }
             else
             {
@@ -264,7 +265,7 @@ namespace EvmeBex
             string strConn = "Data Source=" + Path.Combine(dbPath, dbName);  //获取连接字符串
             if (GlobalSystemParam.isNotServers)
             {
-                ds = SqliteHelper.FillNamedDataSet(strConn, sqlStr, CommandType.Text, TabName, new SQLiteParameter[0]);
+                ds = SqliteHelper.FillNamedDataSet(strConn, sqlStr, CommandType.Text, TabName, pam.Select(p => new SQLiteParameter { Value = p }).ToArray());
             }
             else
             {

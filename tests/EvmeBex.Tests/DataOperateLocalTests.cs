@@ -122,6 +122,14 @@ namespace EvmeBex.Tests
         }
 
         [Fact]
+        public void StatementOnANamedDatabaseTakesTheCallersValues()
+        {
+            Assert.Equal(1, dataOperate.ExecuteNonQuery(local.Dir, GlobalSystemParam.LocalBaseName, "update user_info set User_Name = ? where User_ID = ?", "Wang", "2"));
+
+            Assert.Equal("Wang", dataOperate.GetDataSet(local.Dir, GlobalSystemParam.LocalBaseName, "select User_Name from user_info where User_ID = ?", "t", "2").Tables["t"].Rows[0][0]);
+        }
+
+        [Fact]
         public void DatabaseIsEncryptedAndWrongPasswordIsRefused()
         {
             byte[] head = File.ReadAllBytes(Path.Combine(local.Dir, GlobalSystemParam.LocalBaseName)).Take(15).ToArray();
