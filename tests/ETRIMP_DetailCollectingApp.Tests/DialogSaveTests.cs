@@ -265,6 +265,27 @@ namespace ETRIMP_DetailCollectingApp.Tests
         });
 
         [Fact]
+        public void SituationNoteSavedAgainAfterItsWarningIsWarnedAgain() => OnUiThread(() =>
+        {
+            Edition(CommonEnum.DeclareSystemType.普通报关);
+            // the note of the list number, month and batch, registered with customs
+            db.ExecuteSql("insert into qksm_info (qksm_ID, sb_ym, sb_pc, ldlp_no, sb_flag) values ('Q1','202403','04','LD-1','海关报关登记')");
+            // the declared list's dialog: 保存 with the same number warns and saves nothing; the warning's 取消, then 保存 again
+            InsertQksmViewModel vm = OpenFromTaxableTab(new InsertQksmViewModel(), true);
+            vm.DataEntity.sb_ym = "202403";
+            vm.DataEntity.sb_pc = "04";
+            vm.DataEntity.ldlp_no = "LD-1";
+            ICommand save = (ICommand)vm.GetType().GetProperty("SaveCommand").GetValue(vm);
+            save.Execute(null);
+            Assert.Equal(new[] { "报关申报的单号已存在" }, vm.DataGridTwoItemsSource);
+            ((ICommand)vm.GetType().GetProperty("CancelTwoCommand").GetValue(vm)).Execute(null);
+            save.Execute(null);
+
+            Assert.Equal(new[] { "报关申报的单号已存在" }, vm.DataGridTwoItemsSource);
+            Assert.Equal("Q1", OnlyRow("qksm_info")["qksm_ID"]);
+        });
+
+        [Fact]
         public void AirLiquidationDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);

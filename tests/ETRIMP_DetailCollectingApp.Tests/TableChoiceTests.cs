@@ -76,6 +76,36 @@ namespace ETRIMP_DetailCollectingApp.Tests
         });
 
         [Fact]
+        public void ATableChosenAgainAfterAnotherGetsItsColumnsBack() => OnUiThread(() =>
+        {
+            DetailCollectingViewModel vm = new DetailCollectingViewModel();
+            object exportDetail = new DetailEntities.SC.hwcksb_info();
+            vm.AsEntity = exportDetail;
+            Pump(() => vm.DeclarationColumns.ContainsKey("cusfee"));
+            // another table, then the first one again: each posts its ApplyEntity (which stops under Mono in .SettingAndQuery
+            // Query once the columns stand, as in EverySCTableChoiceReadsItsView)
+            vm.AsEntity = new DetailEntities.SC.jljg_info();
+            try { Pump(() => !vm.DeclarationColumns.ContainsKey("cusfee")); } catch (System.Reflection.TargetInvocationException e) when (e.InnerException is TypeLoadException) { }
+            Assert.DoesNotContain("cusfee", vm.DeclarationColumns.Keys);
+            vm.AsEntity = exportDetail;
+            try { Pump(() => vm.DeclarationColumns.ContainsKey("cusfee")); } catch (System.Reflection.TargetInvocationException e) when (e.InnerException is TypeLoadException) { }
+
+            Assert.Contains("cusfee", vm.DeclarationColumns.Keys);
+        });
+
+        [Fact]
+        public void ReadingTheDeclarationTabsColumnsKeepsItsRows() => OnUiThread(() =>
+        {
+            // the 统计表申报 tab's view model, as the screen makes it; its rows as its query sets them (.Gaps RestoreScrollChangedAfterQuery)
+            DBTSViewModel tab = new DetailCollectingViewModel().DBTSViewModel;
+            tab.DeclarationsCollection = new System.Collections.ObjectModel.ObservableCollection<DetailEntities.Selected> { new DetailEntities.WM.dbts_info() };
+            // the grid's binding reads the columns
+            Assert.NotEmpty(tab.GridColumnsCollection);
+
+            Assert.Single(tab.DeclarationsCollection);
+        });
+
+        [Fact]
         public void NumberSearchTakesTheTypedNumberAsAValue() => OnUiThread(() =>
         {
             DetailCollectingViewModel vm = new DetailCollectingViewModel();

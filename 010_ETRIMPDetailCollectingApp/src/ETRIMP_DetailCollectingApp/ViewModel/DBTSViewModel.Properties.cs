@@ -496,10 +496,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             get
             {
-                // Reading the column collection empties the bound declaration rows first, so every
-                // access of this getter, including by a binding, leaves DeclarationsCollection
-                // with no items.
-                DeclarationsCollection.Clear();
                 return _mGridColumnsCollection;
             }
             set { _mGridColumnsCollection = value; }

@@ -339,13 +339,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
-                // _lastEntity is captured only while it is still null, so it keeps the first
-                // non-null prior value rather than following every assignment. If the property was
-                // null before the first set, any later non-null value counts as a change.
-                if (_lastEntity == null)
-                {
-                    _lastEntity = _asEntity;
-                }
+                // _lastEntity takes the prior value on every assignment, so each set is compared
+                // with the one just before it.
+                _lastEntity = _asEntity;
                 _asEntity = value;
                 // Compares references, not contents. Assigning a new object that holds the same
                 // data still triggers ApplyEntity.

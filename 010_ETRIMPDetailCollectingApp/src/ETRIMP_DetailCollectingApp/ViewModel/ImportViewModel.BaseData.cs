@@ -19,10 +19,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             Ns44d97adP = (DataTable)detailCollectionBizLogic.QueryData(_SqlZD_JD_KZXX, string.Empty, string.Empty);
             KBx4OEheyD = (DataTable)detailCollectionBizLogic.QueryData(_SqlZD_JD_ZZJG, string.Empty, string.Empty);
             Igb4SDM1Qi =  GlobalSystemParam.CollectionYwlx;
-            // Collection points are loaded only from the second call onwards, because this flag is
-            // set true at the end of the method, and then only when the value is in the
-            // comma-separated list.
-            if (NdH44bB6qD)
+            // Collection points are loaded on the first call, before this flag is set true at the
+            // end of the method, and then only when the value is in the comma-separated list.
+            if (!NdH44bB6qD)
             {    
                 //采集点
                 if (_cjdQuhuamcList.Split(',').Contains(importEntityName))

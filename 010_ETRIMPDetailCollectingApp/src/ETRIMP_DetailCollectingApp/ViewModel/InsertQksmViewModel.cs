@@ -229,8 +229,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // isSaved is set only after a successful save, so Cancel later returns true once
                 // any save succeeded.
                 // Declare mode saves an empty sb_flag; otherwise the record is marked as
-                // registered. IsDeclare may already have been flipped by CheckFlag during
-                // CheckAll.
+                // registered.
                 if (isDeclare)
                 {
                     this.DataEntity.sb_flag = "";
@@ -335,10 +334,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     base.DataGridTwoItemsSource.Add("该单号尚未进行海关报关登记");
                 }
             }
-            // IsDeclare is overwritten from the database row after the comparison, so the mode
-            // that SetPropertyValue later writes to sb_flag follows the stored record, not the
-            // value the dialog opened with.
-            IsDeclare = !dtRes.Rows[0]["sb_flag"].Equals("海关报关登记");
             return true;
         }
 
