@@ -143,15 +143,15 @@ namespace DradaZo
             Stream configStream = null;
             try
             {
-                // The GDBA system type loads the GDBH file and every other type loads the GDBA
+                // The GDBA system type loads the GDBA file and every other type loads the GDBH
                 // file.
                 if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.GDBA)
                 {
-                    configStream = GetStreamByEmbeddedResource(Assembly.GetExecutingAssembly(), "CloudBackupRestoreConfig_GDBH.xml");
+                    configStream = GetStreamByEmbeddedResource(Assembly.GetExecutingAssembly(), "CloudBackupRestoreConfig_GDBA.xml");
                 }
                 else
                 {
-                    configStream = GetStreamByEmbeddedResource(Assembly.GetExecutingAssembly(), "CloudBackupRestoreConfig_GDBA.xml");
+                    configStream = GetStreamByEmbeddedResource(Assembly.GetExecutingAssembly(), "CloudBackupRestoreConfig_GDBH.xml");
                 }
             }
             catch (System.Exception e)

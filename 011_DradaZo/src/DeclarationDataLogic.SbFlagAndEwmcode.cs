@@ -23,11 +23,11 @@ namespace DradaZo
             // Clears sbflag for flow ids 0004 and 0005 whose sbsj starts with the given month
             // prefix, so a prefix like "202401" matches every timestamp in that month. Quotes in
             // the prefix are doubled before it is embedded.
-            sql.Append("update sb_hz set sbflag='0' where (ywlcId='0004' or ywlcId='0005') and sbsj like '" + EscapeSqlLiteral(sb_ym) + "%'");
-            sql.Append("update sb_hz set sbflag='0' where (ywlcId='0004' or ywlcId='0005') and sbsj like '" + EscapeSqlLiteral(sb_ym) + "%'");
-            sql.Append("update sb_hz set sbflag='0' where (ywlcId='0004' or ywlcId='0005') and sbsj like '" + EscapeSqlLiteral(sb_ym) + "%'");
-            sql.Append("update sb_hz set sbflag='0' where (ywlcId='0004' or ywlcId='0005') and sbsj like '" + EscapeSqlLiteral(sb_ym) + "%'");
-            sql.Append("update sb_hz set sbflag='0' where (ywlcId='0004' or ywlcId='0005') and sbsj like '" + EscapeSqlLiteral(sb_ym) + "%'");
+            sql.Append("update sb_hz set sbflag='0' where (ywlcId='0004' or ywlcId='0005') and sbsj like '" + EscapeSqlLiteral(sb_ym) + "%';");
+            sql.Append("update sb_hz set sbflag='0' where (ywlcId='0004' or ywlcId='0005') and sbsj like '" + EscapeSqlLiteral(sb_ym) + "%';");
+            sql.Append("update sb_hz set sbflag='0' where (ywlcId='0004' or ywlcId='0005') and sbsj like '" + EscapeSqlLiteral(sb_ym) + "%';");
+            sql.Append("update sb_hz set sbflag='0' where (ywlcId='0004' or ywlcId='0005') and sbsj like '" + EscapeSqlLiteral(sb_ym) + "%';");
+            sql.Append("update sb_hz set sbflag='0' where (ywlcId='0004' or ywlcId='0005') and sbsj like '" + EscapeSqlLiteral(sb_ym) + "%';");
             dataOperate.DbUpdate(sql.ToString());
 
         }
@@ -187,7 +187,7 @@ namespace DradaZo
             int num = 0;
             string keyValue = string.Empty;
             string defaultValue = string.Empty;
-            string sql = "select keyValue from keyList where keyMc='erCode' and keyTypeFlag='01'";
+            string sql = "select keyValue, defaultValue from keyList where keyMc='erCode' and keyTypeFlag='01'";
             DataSet ds = (DataSet)this.dataOperate.DbLookupDataSet(sql);
             // The DataSet is disposed even if reading a row throws.
             try

@@ -70,7 +70,7 @@ create table if not exists tb_sysm_syrqarr (sblx text, bgrq text, endrq text, en
 -- UpdSysinfEwmcode's bgdSysInfo), reached by 034's foreign-trade service 申报 (FTCSDataDeclareViewModel ->
 -- DeclarationDataLogic.DeclareBusinessZgrd DeclareBusinessLogic_ZGRD): the columns their statements name.
 create table if not exists sb_hz (ywlcid text, tabname text, sbsj text, sbzt text, sbflag text, ColumnName text, ewmcode text);
-create table if not exists keyList (keyMc text, keyTypeFlag text, keyValue text);
+create table if not exists keyList (keyMc text, keyTypeFlag text, keyValue text, defaultValue text);
 create table if not exists bgdSysInfo (MsgOut text);
 -- Tables of IntelligentReportDataCheckLogic that 034's check pages read: the ledger the self-run page's first
 -- ball reads (.CancelBgdDeclaration QueryLedger, from ForeignTradeAutotrophyViewModel.StartChecking LedgerCheck; the columns .CancelBgdDeclaration's SQL names and those the

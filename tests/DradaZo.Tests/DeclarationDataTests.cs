@@ -91,6 +91,30 @@ namespace DradaZo.Tests
         }
 
         [Fact]
+        public void QrCodeIsSavedMarkedAtTheKeyRowsPosition()
+        {
+            DataOperate db = new DataOperate();
+            db.ExecuteSql("insert into keyList (keyMc, keyTypeFlag, keyValue) values ('erCode', '01', 'erCode3')");
+            db.ExecuteSql("insert into bgdSysInfo (MsgOut) values ('old')");
+
+            Create(db).UpdSysinfEwmcode("ABCDEF");
+
+            Assert.Equal("ABC#DEF", db.ExecuteScalar("select MsgOut from bgdSysInfo").ToString());
+        }
+
+        [Fact]
+        public void MonthsDeclareFlagsAreCleared()
+        {
+            DataOperate db = new DataOperate();
+            db.ExecuteSql("insert into sb_hz (ywlcid, sbsj, sbflag) values ('0004', '20240315', '1'), ('0005', '20240420', '1')");
+
+            Create(db).Upd_hz_sbflag("202403");
+
+            Assert.Equal("0", db.ExecuteScalar("select sbflag from sb_hz where ywlcid='0004'").ToString());
+            Assert.Equal("1", db.ExecuteScalar("select sbflag from sb_hz where ywlcid='0005'").ToString());
+        }
+
+        [Fact]
         public void ContinuityCheckNamesTheMonthsWithoutAReturn()
         {
             DataOperate db = new DataOperate();

@@ -48,9 +48,6 @@ namespace DradaZo.Bgd
                     GetbgdurlHelper();
                     if (parseSucceeded)
                     {
-                        // A successful parse resets the retry counter, so the outer catch's limit
-                        // of more than 5 counts consecutive failures only.
-                        retryCount = 0;
                         string getToken = LookupString(219486) + ResponseFields[LookupString(219554)].Replace(LookupString(44404), LookupString(219564));
                         dic.Add(LookupString(219574), ResponseFields[LookupString(219574)].Replace(LookupString(219600), ""));
                         using (var token_response = HttpHelpers.CreatePostHttpResponse(getToken, dic, timeoutMs, null, null, Encoding.UTF8))
@@ -105,7 +102,6 @@ namespace DradaZo.Bgd
                 else
                 {
                     string MyUrl = "";
-                    retryCount = 0;
                     // The URL is cut from just after the first "<img src=" to just before the
                     // second, so the page must contain at least two such tags or no request is
                     // made.
@@ -268,8 +264,11 @@ namespace DradaZo.Bgd
                                 }
 
                                 // The head row is consumed only after its data is stored; an empty
-                                // queue then yields the final success summary.
+                                // queue then yields the final success summary. A consumed row resets
+                                // the retry counter, so the outer catch's limit of more than 5 counts
+                                // consecutive failures only.
                                 ResultRows.RemoveAt(0);
+                                retryCount = 0;
                                 if (ResultRows.Count <= 0)
                                 {
                                     GdDownloadInfo gdDownloadInfo = new GdDownloadInfo();
@@ -328,6 +327,7 @@ namespace DradaZo.Bgd
                                 // This response moves on to the next row without storing anything
                                 // in BgdDictionary.
                                 ResultRows.RemoveAt(0);
+                                retryCount = 0;
                                 if (ResultRows.Count <= 0)
                                 {
                                     Thread.Sleep(1000);

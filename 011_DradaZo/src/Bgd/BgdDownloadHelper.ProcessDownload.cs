@@ -45,9 +45,6 @@ namespace DradaZo.Bgd
                     ScheduleDocumentLoad();
                     if (parseSucceeded)
                     {
-                        // Reaching the authorization data counts as progress, so the retry counter
-                        // of the outer catch starts over.
-                        retryCount = 0;
                         string url = LookupString(219486) + ResponseFields[LookupString(219554)].Replace(LookupString(44404), LookupString(219564));
                         param.Add("token", ResponseFields["token"].Replace(LookupString(219600), ""));
                         HttpWebResponse httpWebResponse2 = HttpHelpers.CreatePostHttpResponse(url, param, timeoutMs, null, null, Encoding.UTF8);
@@ -111,7 +108,6 @@ namespace DradaZo.Bgd
                 else
                 {
                     string url = "";
-                    retryCount = 0;
                     // The URL is the text between the first two double quotes. If there are fewer
                     // than two quotes, nothing below runs and the method returns quietly.
                     int i1 = tokenRes.IndexOf("\"");
@@ -392,6 +388,9 @@ namespace DradaZo.Bgd
                             // reported finished.
                             if (ResultRows.Count > 1 && (ResultRows[0]["specificGateOrgCode"] == ResultRows[1]["specificGateOrgCode"])) IsDeviceChecked = false;
                             ResultRows.RemoveAt(0);
+                            // A finished entry is the only progress, so the retry counter of the
+                            // outer catch starts over here.
+                            retryCount = 0;
                             if (ResultRows.Count <= 0)
                             {
                                 var di = new GdDownloadInfo();
@@ -413,7 +412,7 @@ namespace DradaZo.Bgd
             {
                 LogException(ex, LookupString(221732));
                 // Values 0 through 5 only log and increment, so six failures are absorbed and the
-                // seventh ends the run as failed. Success paths above set the counter back to 0.
+                // seventh ends the run as failed. Only a finished entry above sets the counter back to 0.
                 if (retryCount <= 5)
                 {
                     var di = new GdDownloadInfo();

@@ -43,9 +43,6 @@ namespace DradaZo.Bgd
                     FetchTokens();
                     if (IsInitialized)//重新间接访问口岸卡成功：动态获取口岸卡地址
                     {
-                        // Re-establishing the session counts as reaching the service, so the
-                        // failure counter starts over.
-                        RetryLimit = 0;
                         string reqCookieUrl = CryptoHelpers.DecryptString(219486) + ParameterMap[CryptoHelpers.DecryptString(219554)].Replace(CryptoHelpers.DecryptString(44404), CryptoHelpers.DecryptString(219564));
                         requestMap.Clear();
                         requestMap.Add(CryptoHelpers.DecryptString(219574), ParameterMap[CryptoHelpers.DecryptString(219574)].Replace(CryptoHelpers.DecryptString(219600), ""));
@@ -105,7 +102,6 @@ namespace DradaZo.Bgd
                 else
                 {
                     string getReportList_URL = "";
-                    RetryLimit = 0;
 
                     // The list address sits between two occurrences of the same marker. The second
                     // search starts one character after the first, so the two markers are always
@@ -256,8 +252,10 @@ namespace DradaZo.Bgd
                             }//end i 服务端请求次数End
                             // The head record is removed only after every page has been handed on.
                             // An empty RecordList makes this throw, and the outer catch then
-                            // counts it as a failed attempt.
+                            // counts it as a failed attempt. A removed record restarts the failure
+                            // counter.
                             RecordList.RemoveAt(0);
+                            RetryLimit = 0;
                             #region 服务端回执与采集端口岸卡读取状态比较分析
                             // Records remaining after the removal mean more work is pending. Only
                             // an empty list marks the run as finished.
@@ -280,7 +278,7 @@ namespace DradaZo.Bgd
             catch (Exception e)
             {
                 LogException(e, CryptoHelpers.DecryptString(225250));
-                // RetryLimit is reset to 0 whenever the service is reached, so this counts
+                // RetryLimit is reset to 0 whenever a record is finished, so this counts
                 // consecutive failures. Values 0 to 5 retry, which allows six logged retries. The
                 // seventh consecutive failure gives up.
                 if (RetryLimit <= 5)//当次请求失败重试

@@ -92,8 +92,8 @@ namespace DradaZo.Bgd
                 {
                     // The signature is kept in a static, so every instance shares it.
                     BgdDownloadHelper.SharedSecret = signResult.ToString();
+                    this.IsInitialized = true;
                 }
-                this.IsInitialized = true;
             }
             else if (loginResult.ToString().Contains(LookupString(222872)))
             {

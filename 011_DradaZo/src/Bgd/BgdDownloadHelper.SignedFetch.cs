@@ -68,11 +68,10 @@ namespace DradaZo.Bgd
                 else
                 {
                     SharedKey = cardKey.ToString();
+                    // parseSucceeded is set only once the card key is read too, so a run the
+                    // checks above marked as finished is not taken for parsed.
+                    parseSucceeded = true;
                 }
-
-                // parseSucceeded is set whenever the first key had the expected prefix, even if
-                // the card key check above marked the run as finished.
-                parseSucceeded = true;
             }
             else if (key.ToString().Contains(LookupString(222872)))
             {
