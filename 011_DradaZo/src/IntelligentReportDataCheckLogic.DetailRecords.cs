@@ -39,7 +39,7 @@ namespace DradaZo
             //检测入账发票是否已填开
             //增加所属期限制，所属月应该匹配
             StringBuilder updateSql = new StringBuilder();
-            updateSql.Append("update A set A.SB_XH='1',A.SB_INFO='该发票未开具' ");
+            updateSql.Append("update A set A.SB_XH='1',A.SB_INFO='该发票未开具' output inserted.* ");
             updateSql.Append("from WM_SJGX_SLGL_SLSB_FPCG A ");
             updateSql.Append("where A.SB_YM ='{0}' and A.SB_PC = '{1}' ");
             updateSql.Append("and A.XSJYLX = '真票' ");
@@ -63,7 +63,7 @@ namespace DradaZo
             //检测入账发票是否已填开
             //增加所属期限制，所属月应该匹配
             updateSql = new StringBuilder();
-            updateSql.Append("update A set A.SB_XH='2',A.SB_INFO='该发票未开具' ");
+            updateSql.Append("update A set A.SB_XH='2',A.SB_INFO='该发票未开具' output inserted.* ");
             updateSql.Append("from WM_SJGX_SLGL_SLSB_FPCT A ");
             updateSql.Append("where A.SB_YM ='{0}' and A.SB_PC = '{1}' ");
             updateSql.Append("and UPPER(A.FP_ZTAI) is null ");
@@ -84,7 +84,7 @@ namespace DradaZo
             }
             //发票抬头（发票存根）检测发票购方名称检测
             updateSql = new StringBuilder();
-            updateSql.Append("update A set A.SB_XH='3',A.SB_INFO='发票购方单位与电子相关资料不符' ");
+            updateSql.Append("update A set A.SB_XH='3',A.SB_INFO='发票购方单位与电子相关资料不符' output inserted.* ");
             updateSql.Append("from WM_SJGX_SLGL_SLSB_FPCT A ");
             updateSql.Append("left join SWGL.JHSK_GXDZFP_XXB_FPXX B ");
             updateSql.Append("on B.GF_NSRSBH = A.FP_GFSH ");
@@ -105,7 +105,7 @@ namespace DradaZo
             }
             //发票抬头（发票存根）信息全部判断
             updateSql = new StringBuilder();
-            updateSql.Append("update A set A.SB_XH='3',A.SB_INFO='发票信息与电子相关不符' ");
+            updateSql.Append("update A set A.SB_XH='3',A.SB_INFO='发票信息与电子相关不符' output inserted.* ");
             updateSql.Append("from WM_SJGX_SLGL_SLSB_FPCT A ");
             updateSql.Append("left join SWGL.JHSK_GXDZFP_XXB_FPXX B ");
             updateSql.Append("on B.GF_NSRSBH = A.FP_GFSH ");
@@ -126,7 +126,7 @@ namespace DradaZo
             }
             //发票抬头（发票存根）超warning发票购方公司名低于9个字
             updateSql = new StringBuilder();
-            updateSql.Append("update A set A.SB_XH='3',A.SB_INFO='发票购方单位名称低于9个字' ");
+            updateSql.Append("update A set A.SB_XH='3',A.SB_INFO='发票购方单位名称低于9个字' output inserted.* ");
             updateSql.Append("from WM_SJGX_SLGL_SLSB_FPCT A ");
             updateSql.Append("where A.SB_YM ='{0}' and A.SB_PC = '{1}'  ");
             updateSql.Append("and A.XSJYLX = '真票' ");

@@ -162,17 +162,17 @@ namespace DradaZo
             string jsrq = string.Empty;//结束日期
 
             string sqlHd = @"select csnr from SYS_CONFIG where csid='aefa1409-cc3d-4945-8938-818c99a5b9f2' and copid='31'";
-            string sql = @" select csnr from SYS_CONFIG where CSID='9fb8e8e8-4ef9-4a19-b676-b0ff036f2336' and copid='31' and kjlx='YCSB_KZ_Date' and conValue='" + ToSqlLiteral(kzlx) + "'";
+            string sql = @" select kzkg,ksrq,jsrq from SYS_CONFIG where CSID='9fb8e8e8-4ef9-4a19-b676-b0ff036f2336' and copid='31' and kjlx='YCSB_KZ_Date' and conValue='" + ToSqlLiteral(kzlx) + "'";
             // The "cy" and "bt" kinds share one config entry and ignore the conValue filter used
             // for the other kinds.
             if (kzlx == "cy" || kzlx == "bt")
-                sql = @"select csnr from SYS_CONFIG where CSID='bd6ef7c9-cdf4-4528-aa97-649bcfec8eb1' and copid='31'";
+                sql = @"select kzkg,ksrq,jsrq from SYS_CONFIG where CSID='bd6ef7c9-cdf4-4528-aa97-649bcfec8eb1' and copid='31'";
 
             // For "out", the query filters on today's date in yyyyMMdd form.
             if (kzlx == "out")
             {
                 string nowdate = DateTime.Now.ToString("yyyyMMdd");
-                sql = @"select csnr from SYS_CONFIG where CSID='fc92d258-6456-4b67-9189-39e681150cac' and copid='31'
+                sql = @"select kzkg,ksrq,jsrq from SYS_CONFIG where CSID='fc92d258-6456-4b67-9189-39e681150cac' and copid='31'
                         and '" + nowdate + "' between csnr and '" + nowdate + "'";
             }
 

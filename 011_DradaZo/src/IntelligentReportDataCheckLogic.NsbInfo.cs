@@ -97,13 +97,13 @@ namespace DradaZo
                 foreach (var msg in msgList)
                 {
                     StringBuilder sb = new StringBuilder();
-                    sb.Append(@"insert into tshzinfo_sb");
-                    sb.Append(@"(guid");
-                    sb.Append(@",msgNo");
+                    sb.Append(@"insert into push_msg");
+                    sb.Append(@"(msg_ID");
+                    sb.Append(@",msg_no");
                     sb.Append(@",title");
                     sb.Append(@",content");
                     sb.Append(@",address");
-                    sb.Append(@",areaCode");
+                    sb.Append(@",area_code");
                     sb.Append(@",level");
                     sb.Append(@",AddTime");
 

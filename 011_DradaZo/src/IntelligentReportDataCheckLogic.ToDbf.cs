@@ -261,7 +261,7 @@ namespace DradaZo
             {
                 DataRow dr = dt.Rows[i];
                 dr.EndEdit();
-                strSql = "update " + TabName + " set " + BuildColumnList(dt, TabName, usage) + " where " + FormatRow(dr, TabName, usage) + ")";
+                strSql = "insert into " + TabName + " (" + BuildColumnList(dt, TabName, usage) + ") values (" + FormatRow(dr, TabName, usage) + ")";
                 sqllist.Add(strSql);
             }
             VFPDBHelper vfp = new VFPDBHelper(path);

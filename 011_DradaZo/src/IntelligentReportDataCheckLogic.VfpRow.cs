@@ -1,8 +1,9 @@
-// The where part of the VFP update that piece .ToDbf's Update_vfp builds
-// ("update T set <columns> where " + FormatRow(row, T, usage) + ")"), declared nowhere in the first
-// commit. Written from that caller: the condition opens the parenthesis the caller closes and keys
-// the row by the table's first column (the column BuildColumnList treats apart for point reports).
+// The values part of the DBF insert that piece .ToDbf's Update_vfp builds
+// ("insert into T (<columns>) values (" + FormatRow(row, T, usage) + ")"), declared nowhere in the first
+// commit. Written from that caller: the row's values for the columns BuildColumnList names, in its order,
+// each written as the data layer writes a value into SQL text (DataOperate.FormatFieldContent).
 using System.Data;
+using System.Linq;
 
 namespace DradaZo
 {
@@ -10,9 +11,7 @@ namespace DradaZo
     {
         private string FormatRow(DataRow dr, string tabName, string usage = "")
         {
-            DataColumn key = dr.Table.Columns[0];
-            string value = dr.IsNull(key) ? string.Empty : dr[key].ToString();
-            return "(" + key.ColumnName + " = '" + value.Replace("'", "''") + "'";
+            return string.Join(",", BuildColumnList(dr.Table, tabName, usage).Split(',').Select(c => dataOperate.FormatFieldContent(dr[c])));
         }
     }
 }
