@@ -470,7 +470,7 @@ declare_state='报关单录入中' AND declare_type='出口'";
         }
         public string UpdateBgdnoSbzt(string bgdNo)
         {
-            return "UPDATE  bgd_info SET  declare_state='已经报送海关' where  declare_no ={0}".FormatString(bgdNo);
+            return "UPDATE  bgd_info SET  declare_state='已经报送海关' where  declare_no ='{0}'".FormatString(bgdNo);
         }
 
         /// <summary>
@@ -481,9 +481,9 @@ declare_state='报关单录入中' AND declare_type='出口'";
         {
             return "UPDATE  bgd_info SET  declare_flag='Y',declare_state = '海关接受申报',sbr_zh='{1}',sbr_rid =(select dec_emp from user_info Where ymw_usr='{1}') Where declare_no='{0}'" ;
         }
-        public string UpdateBgdFlagY(string bgdNo)
+        public string UpdateBgdFlagY(string bgdNo, string sbrZh)
         {
-            return "UPDATE  bgd_info SET  declare_flag='Y',declare_state = '海关接受申报',sbr_zh='{1}',sbr_rid =(select dec_emp from user_info Where ymw_usr='{1}') Where declare_no='{0}'".FormatString(bgdNo);
+            return "UPDATE  bgd_info SET  declare_flag='Y',declare_state = '海关接受申报',sbr_zh='{1}',sbr_rid =(select dec_emp from user_info Where ymw_usr='{1}') Where declare_no='{0}'".FormatString(bgdNo, sbrZh);
         }
         /// <summary>
         /// 生成报关单号

@@ -42,5 +42,17 @@ namespace DradaZo.Tests
             Assert.Equal("M001", rows[0]["msg_no"]);
             Assert.Equal("3100", rows[0]["area_code"]);
         }
+
+        [Fact]
+        public void DeclarationStatementsNameTheNumberAndTheAccount()
+        {
+            IntelligentReportDataCheckLogic logic = new IntelligentReportDataCheckLogic();
+
+            string accepted = logic.UpdateBgdFlagY("010120240000012345", "U1");
+
+            Assert.Contains("sbr_zh='U1'", accepted);
+            Assert.EndsWith("declare_no='010120240000012345'", accepted);
+            Assert.EndsWith("declare_no ='010120240000012345'", logic.UpdateBgdnoSbzt("010120240000012345"));
+        }
     }
 }

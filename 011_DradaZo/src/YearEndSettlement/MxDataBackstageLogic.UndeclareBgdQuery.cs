@@ -176,9 +176,9 @@ namespace DradaZo.YearEndSettlement
             }
             else
             {
-                // This branch runs only when bgdNo is null or empty, so the escaped value compared
-                // against t.bgdno is empty or null here.
-                sql = "select '" + (DateTime.Now.Year - 1).ToString() + "' YEAR,t.bgdno,t.bgdstatus  from(select t.* from T_BASE_EMPLOYER t where t.employerstatus = 'Y' AND upper(t.istemp) != 'Y'  and '" + EscapeSqlValue(bgdNo) + "' = t.bgdno and t.bgdstatus NOT IN ('C','00','10','20','21','33','34') order by t.operatedate desc) t where rownum = 1";
+                // This branch runs only when bgdNo is null or empty, so no guarantee number filters
+                // the rows.
+                sql = "select '" + (DateTime.Now.Year - 1).ToString() + "' YEAR,t.bgdno,t.bgdstatus  from(select t.* from T_BASE_EMPLOYER t where t.employerstatus = 'Y' AND upper(t.istemp) != 'Y'  and t.bgdstatus NOT IN ('C','00','10','20','21','33','34') order by t.operatedate desc) t where rownum = 1";
             }
             return sql;
         }
