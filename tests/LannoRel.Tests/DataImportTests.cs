@@ -135,6 +135,18 @@ namespace LannoRel.Tests
             Assert.Equal(2, Convert.ToInt32(local.Db.ExecuteScalar("select count(*) from outwardinvoice")));
         }
 
+        /// <summary>A row with no 报检金额 takes it from 底帐编码 (InvoiceAmount) times 报检总金额比例 / 100, and its 报关数量 is computed from
+        /// that amount.</summary>
+        [Fact]
+        public void AnExportInvoiceRowWithoutInspectedAmountTakesItFromTheRatio()
+        {
+            string[] headers = { "发票号码", "备注", "报检金额", "报检总金额比例", "底帐编码", "内销金额" };
+            ImportViewModel import = RunExportImport(Template(new[] { "出口发票" }, headers, new[] { "CK004", "", "", "25", "120", "120" }));
+
+            Assert.True(import.IsOpenFlyImportDataResult, import.ImportDataErrowString);
+            Assert.Equal(25m, Convert.ToDecimal(local.Db.ExecuteScalar("select InvoiceDecQuantity from outwardinvoice where zyfp_no = 'CK004'")));
+        }
+
         private static ImportViewModel RunExportImport(string file)
         {
             var import = new ImportViewModel();

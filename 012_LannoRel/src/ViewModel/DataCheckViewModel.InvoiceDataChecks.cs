@@ -98,9 +98,9 @@ namespace LannoRel.ViewModel
                         // not reported. If FirstOrDefault finds no row, updateckbgd is null and
                         // the exception ends the whole check.
                         if (Encoding.Default.GetByteCount(updateckbgd.spbm) == 19) continue;
-                        // Unlike the equal-to-3 branch, this one reports a line only when the
-                        // ckbgd row's spbm and qyspbm both equal the cmcode row's values.
-                        if (updateckbgd.spbm != i.spbm || updateckbgd.qyspbm != i.qyspbm ) continue;
+                        // Unlike the equal-to-3 branch, this one skips a line whose ckbgd row
+                        // already holds the cmcode row's spbm and qyspbm.
+                        if (updateckbgd.spbm == i.spbm && updateckbgd.qyspbm == i.qyspbm ) continue;
 
                         ObservableCollection<LannoRel.Model.DataCheckShowDataModel> InfoCollections = this.InfoCollections;
                         InfoCollections.Add(new LannoRel.Model.DataCheckShowDataModel

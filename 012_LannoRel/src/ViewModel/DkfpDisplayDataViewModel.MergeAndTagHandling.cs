@@ -218,8 +218,8 @@ namespace LannoRel.ViewModel
 
         public void KHandleTag()
         {
-            // The count is of items whose text is not "KHandle", so a single item of any other
-            // text is enough to stop the add.
+            // The count is of items whose text is "KHandle", so an existing KHandle item stops
+            // the add.
             int cnt = ListBoxItems.Count(
                 b =>
                 {
@@ -227,14 +227,13 @@ namespace LannoRel.ViewModel
                     string tmps = b.ShowText;
                     if (string.Equals(tmps, "KHandle"))
                     {
-                        return false;
+                        return true;
                     }
 
-                    return true;
+                    return false;
                 }
                 );
-            // The KHandle item is added only when the list is empty or holds nothing but KHandle
-            // items.
+            // The KHandle item is added only when the list holds no KHandle item yet.
             if (cnt == 0)
             {
                 ListBoxItems.Add(

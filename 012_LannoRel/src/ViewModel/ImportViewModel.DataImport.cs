@@ -600,13 +600,16 @@ namespace LannoRel.ViewModel
                 //计算报关数量
                 if (_theCurrentEntityType == TheCurrentEntityType.出口发票)
                 {
+                    // The inspected amount is read from its typed _temp copy where there is one: an
+                    // amount derived from InvoiceAmount and the ratio stands only there.
+                    string inspected = oleDsExcle.Tables[0].Columns.Contains(GlobalConstants.InvoiceAmountInspected + "_temp") ? GlobalConstants.InvoiceAmountInspected + "_temp" : GlobalConstants.InvoiceAmountInspected;
                     for (int i = 0; i < oleDsExcle.Tables[0].Rows.Count; i++)
                     {
                         DataRow row = oleDsExcle.Tables[0].Rows[i];
                         // The inspected amount must be positive and InvoiceInAmount must be
                         // strictly greater than it. Otherwise the row is reported and
                         // InvoiceDecQuantity stays empty.
-                        if (ETRIMP_Common.CommonFunctions.ToDecimal(row[GlobalConstants.InvoiceAmountInspected].ToString()) <= 0 ||ETRIMP_Common.CommonFunctions.ToDecimal(row["InvoiceInAmount"].ToString()) <= ETRIMP_Common.CommonFunctions.ToDecimal(row[GlobalConstants.InvoiceAmountInspected].ToString()))
+                        if (ETRIMP_Common.CommonFunctions.ToDecimal(row[inspected].ToString()) <= 0 ||ETRIMP_Common.CommonFunctions.ToDecimal(row["InvoiceInAmount"].ToString()) <= ETRIMP_Common.CommonFunctions.ToDecimal(row[inspected].ToString()))
                         {
                             errItems.Add(new ExcelImportErrorInfo
                             {
@@ -620,7 +623,7 @@ namespace LannoRel.ViewModel
                             // InvoiceDecQuantity is the inspected amount as a whole percentage of
                             // InvoiceInAmount, with halves rounded away from zero. For example, 30
                             // / 120 × 100 = 25.
-                            row["InvoiceDecQuantity"] = Math.Round((ETRIMP_Common.CommonFunctions.ToDecimal(row[GlobalConstants.InvoiceAmountInspected].ToString()) / ETRIMP_Common.CommonFunctions.ToDecimal(row["InvoiceInAmount"].ToString()) * 100), 0, MidpointRounding.AwayFromZero);
+                            row["InvoiceDecQuantity"] = Math.Round((ETRIMP_Common.CommonFunctions.ToDecimal(row[inspected].ToString()) / ETRIMP_Common.CommonFunctions.ToDecimal(row["InvoiceInAmount"].ToString()) * 100), 0, MidpointRounding.AwayFromZero);
                         }
                     }
                 }
