@@ -137,10 +137,10 @@ namespace LannoRel.ViewModel
                                         {
                                             DataRow dr = tmpDt.NewRow();
                                             // Copying ItemArray also copies the original key
-                                            // column, so each split row takes a key of its own
-                                            // in column 0, which becomes the primary key below.
+                                            // column. Each split row therefore carries the same
+                                            // value in column 0, which becomes the primary key
+                                            // below.
                                             dr.ItemArray = r.ItemArray; // 复制原行数据
-                                            dr[0] = Guid.NewGuid().ToString();
                                             dr.SetField("SJCZ", "是");
                                             sb_no = Calculation_sbno(sb_no);
                                             dr.SetField("SBNO", sb_no);   //自增开票单号
