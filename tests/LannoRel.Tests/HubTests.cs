@@ -93,6 +93,23 @@ namespace LannoRel.Tests
             Assert.Equal("old", lines[1]["kp_cmsxmc"]);
         }
 
+        /// <summary>The download's check detail (OpenDetailCommand) numbers its rows and keeps each buyer's tax number.</summary>
+        [Fact]
+        public void DownloadCheckDetailNumbersItsRowsAndKeepsTheBuyerTaxNumbers()
+        {
+            var download = new InvoiceDownloadViewModel();
+            download.FpBQCollection = new System.Collections.ObjectModel.ObservableCollection<LannoRel.Model.FpInfoDetectEntity>
+            {
+                new LannoRel.Model.FpInfoDetectEntity { gfname = "甲公司", gfsbh = "91330000A" },
+                new LannoRel.Model.FpInfoDetectEntity { gfname = "乙公司", gfsbh = "91330000B" }
+            };
+
+            download.OpenDetailCommand.Execute(null);
+
+            Assert.Equal(new[] { "91330000A", "91330000B" }, download.FpBQCollection.Select(r => r.gfsbh));
+            Assert.Equal(new[] { "01", "02" }, download.FpBQCollection.Select(r => r.No));
+        }
+
         private static void Save(string supplier, string notice, string line, string item, decimal je, decimal se)
         {
             var dialog = new AddedValuetaxKpTzdViewModel { CurrentStatus = SeldaLix.CurrentStatus.Update };

@@ -39,9 +39,10 @@ namespace LannoRel.ViewModel
         private void FpxxckGfmx(Window window)
         {
             // The pad width is the digit count of the row count, with a minimum of two. For
-            // example, 7 rows give width 2 and 120 rows give width 3.
+            // example, 7 rows give width 2 and 120 rows give width 3. Rows are numbered from 1.
             int padLeftLength = FpBQCollection.Count().ToString().Length < 2 ? 2 : FpBQCollection.Count().ToString().Length;
-            FpBQCollection.ToList().ForEach(u => u.gfsbh = ETRIMP_Common.CommonFunctions.Padleft(u.gfname, padLeftLength, 0));
+            int no = 0;
+            FpBQCollection.ToList().ForEach(u => u.No = ETRIMP_Common.CommonFunctions.Padleft((++no).ToString(), padLeftLength, 0));
             IsFlyDetail = true;
         }
         #endregion

@@ -78,6 +78,7 @@ namespace LannoRel.ViewModel
                     sqlList.Add(dataLogic.GetUpdSbytSql(item.ZYFP_NO, item.SBYT_DM.Trim()));
                 }
             });
+            dataLogic.ExcuteSql(sqlList);
         }
 
         #endregion

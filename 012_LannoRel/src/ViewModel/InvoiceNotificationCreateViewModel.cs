@@ -44,9 +44,9 @@ namespace LannoRel.ViewModel
                 "选取的报关单有已经开具通知单生成数据的，点击是升级为通知单开具理赔发票，点击否维持之前的通知单，若有投资指标不符的刷新指标再开具理赔发票？", ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.信息,
                 ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Question, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.YesNo);
 
-            // The Yes/No answer is checked only on the "2" path; on "1" the work runs whatever the
-            // user picked.
-            if (SelectTag.ToString().Equals("1"))
+            // On both the "1" and the "2" path the work runs only when the user answered Yes; No
+            // keeps the previous notice.
+            if (SelectTag.ToString().Equals("1") && result == true)
             {
                 Dispatcher.CurrentDispatcher.Invoke(new Action(() =>
                 {

@@ -225,7 +225,7 @@ namespace LannoRel.ViewModel
                             // indicator before the blocking work starts.
                             Thread.Sleep(80);
 
-                            DeleteData();
+                            Application.Current.Dispatcher.Invoke(new Action(() => CommonExport(Owner)));
 
                             Application.Current.Dispatcher.Invoke(new Action(delegate ()
                             {
