@@ -39,5 +39,20 @@ namespace ZaltaVik.Tests
                 Assert.Equal("已确认", vm.ZtText);
             }
         }
+
+        /// <summary>A customs reply that changed intelligence items (.SCNewXmlRead's step .CmInfoAndXxbq UpdateXxbqCheck) posts the notice.</summary>
+        [Fact]
+        public void ChangedItemsOfAReplyPostTheNotice()
+        {
+            using (LocalDatabase local = new LocalDatabase("zaltavik-xxbq"))
+            {
+                local.CreateTables("FeedbackReadIn.sql");
+                local.Db.ExecuteSql("insert into xxbq_check (cmcode, flag) values ('110000', 'U')");
+
+                new WinYZQFKViewModel().UpdateXxbqCheck();
+
+                Assert.Single(local.Db.ExcuteData("select content from mdt_sysinf_yd where msgtype = 'notice'").Tables[0].Rows);
+            }
+        }
     }
 }

@@ -63,10 +63,10 @@ namespace ZaltaVik.ViewModel
                     pathList.Add("SHYD_FK_ter.rdlc");
                 }              
                 List<object> datasource = new List<object>();
-                // The order of data sources must match pathList: the record list, then the YDcode
-                // data, then the XXBQ feedback data.
-                datasource.Add(shfkList.ToList());
+                // The order of data sources must match pathList: the YDcode data, then the record
+                // list (SHYD_FK), then the XXBQ feedback data.
                 datasource.Add(code);
+                datasource.Add(shfkList.ToList());
 
             
 

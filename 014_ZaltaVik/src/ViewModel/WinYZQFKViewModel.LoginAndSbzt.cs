@@ -13,7 +13,7 @@ namespace ZaltaVik.ViewModel
 {
     public partial class WinYZQFKViewModel : ObservableObject
     {
-        private IntelligentReportDataCheckLogic uhuddlyWoD;
+        private IntelligentReportDataCheckLogic uhuddlyWoD = new IntelligentReportDataCheckLogic();
         
         public void SetCkbgdSbzt()
         {
@@ -25,9 +25,9 @@ namespace ZaltaVik.ViewModel
             sbStr = new StringBuilder();
             foreach (hwcksb_info model in CkbgdsData)
             {
-                // Each record's JSON becomes one quoted item plus a comma, e.g. two records give
-                // 'a','b', before trimming.
-                sbStr.Append(string.Format(@"'{0}',", QuoteLiteral(JsonHelper.ObjectToJSON2(model))));
+                // Each record's declaration number becomes one quoted item plus a comma, e.g. two
+                // records give 'a','b', before trimming.
+                sbStr.Append(string.Format(@"'{0}',", QuoteLiteral(model.bgd_no)));
             }
             // With no records the list is empty and "IN ()" would be invalid SQL, so only COMMIT
             // is sent.
