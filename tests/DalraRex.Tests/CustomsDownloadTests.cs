@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -85,6 +86,53 @@ namespace DalraRex.Tests
             var stored = db.GetDataSet("select bgd_no, spxh from t_ckbgd_info order by spxh").Tables[0].Rows.Cast<System.Data.DataRow>()
                 .Select(r => r["bgd_no"] + "/" + r["spxh"]).ToList();
             Assert.Equal(new[] { "530120240001/1", "530120240001/2" }, stored);
+        }
+
+        [Fact]
+        public void ImportDownloadFollowsTheAddressBetweenTheTwoMarkers()
+        {
+            // a proxy on this machine stands for the customs site: its first page names the address between two markers
+            List<string> asked = new List<string>();
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            service.Prefixes.Add("http://*:" + port + "/");
+            service.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        HttpListenerContext context = service.GetContext();
+                        lock (asked) asked.Add(context.Request.HttpMethod + " " + context.Request.RawUrl);
+                        byte[] body = Encoding.UTF8.GetBytes(asked.Count == 1 ? "登录失败次数已达http://bgsj.hzpc.customs.gov.cn/relogin.do登录失败次数已达" : "{}");
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
+                    }
+                }
+                catch (Exception) { }
+            }) { IsBackground = true }.Start();
+            CustomsDownloadViewModel vm = new CustomsDownloadViewModel();
+            vm.GdDownInfoItems.Add(new GdDownloadInfo("开始下载", ""));
+            Dictionary<string, string> map = new Dictionary<string, string>();
+            IWebProxy before = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port + "/");
+            try
+            {
+                vm.cmd_downloadImportBgd(ref map);
+            }
+            catch (MissingMethodException)
+            {
+                // the failure note after the fetches goes through Dispatcher.Invoke(Action), which Mono's dispatcher lacks
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = before;
+            }
+
+            lock (asked) Assert.Contains("GET http://bgsj.hzpc.customs.gov.cn/relogin.do", asked);
         }
     }
 }

@@ -159,16 +159,16 @@ namespace DalraRex.ViewModel
                 }
                 else
                 {
-                    // The text between the first character after the first marker and the second
-                    // marker is used as a URL. This only happens when the marker occurs twice;
-                    // otherwise nothing further in this branch runs.
+                    // The text between the first marker and the second marker is used as a URL.
+                    // This only happens when the marker occurs twice; otherwise nothing further
+                    // in this branch runs.
                     int start = responseString.IndexOf(@"登录失败次数已达");
                     if (start >= 0 && responseString.Length >= start + 1)
                     {
                         int end = responseString.IndexOf(@"登录失败次数已达", start + 1);
                         if (end >= 0)
                         {
-                            string retCode = responseString.Substring(start + 1, end - start - 1);
+                            string retCode = responseString.Substring(start + @"登录失败次数已达".Length, end - start - @"登录失败次数已达".Length);
 
                             using (var response = DradaZo.HttpHelpers.CreateGetHttpResponse(retCode, GlobalSystemParam.DownBGDTimeout, null, null))
                             {
