@@ -232,14 +232,14 @@ namespace DalraRex.ViewModel
                     }
                     if (!string.IsNullOrWhiteSpace(hlc.cost) && hlc.cost.Length > 7)
                     {
-                        if (double.TryParse(hlc.cost.Substring(0, hlc.cost.Length - 7), out TryStringToDouble))
+                        if (double.TryParse(hlc.quantity.Substring(0, hlc.quantity.Length - 7), out TryStringToDouble))
                         {
                             double sdfsd = TryStringToDouble;
-                            hlc.showCost = sdfsd.ToString() + hlc.cost.Substring(hlc.cost.Length - 7, 7);
+                            hlc.showQuantity = sdfsd.ToString() + hlc.quantity.Substring(hlc.quantity.Length - 7, 7);
                         }
                         else
                         {
-                            hlc.showCost = hlc.cost;
+                            hlc.showQuantity = hlc.quantity;
                         }
                     }
                     usdHl.Add(hlc);
