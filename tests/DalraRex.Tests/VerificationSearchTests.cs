@@ -106,5 +106,23 @@ namespace DalraRex.Tests
             Assert.Same(declaration, vm.DeclarationsCollection[0]);
             Assert.Same(edited, vm.SelectItemFeedBack);
         }
+
+        /// <summary>
+        /// The 核销申报 grid binds its rows (DeclarationsCollection) and its columns (GridColumnsCollection): reading the
+        /// columns, as the grid's binding does, keeps the rows loaded.
+        /// </summary>
+        [Fact]
+        public void ReadingTheGridColumnsKeepsTheLoadedRows()
+        {
+            Type application = Type.GetType("System.Windows.Application, PresentationFramework", true);
+            if (application.GetProperty("Current").GetValue(null) == null) Activator.CreateInstance(application);
+            ETRIMP_Common.GlobalSystemParam.ModulePermissions = "MODULE_PRIMARY";
+            PIMVerificationViewModel vm = new WPF_ProcessingIMViewModel().VerificationVM;
+            vm.DeclarationsCollection = new ObservableCollection<ParentClass> { Row("K1") };
+
+            Assert.NotNull(vm.GridColumnsCollection);
+
+            Assert.Single(vm.DeclarationsCollection);
+        }
     }
 }

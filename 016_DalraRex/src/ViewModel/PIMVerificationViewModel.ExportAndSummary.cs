@@ -136,14 +136,14 @@ namespace DalraRex.ViewModel
                         (WPF_DownloadTemplate.DataContext as DownloadTemplateViewModel).DownloadTemplate(table, false, "出口报表", EntityAttribute, GetAutoCalculationField("ModifyOrAddVerificationExportAdjust"), fedExpress);
                         break;
                     case "ModifyOrAddVerificationImportAdjust":
-                        (WPF_DownloadTemplate.DataContext as DownloadTemplateViewModel).DownloadTemplate(table, false, "进口报表", EntityAttribute, GetAutoCalculationField("ModifyOrAddVerificationExportAdjust"));
+                        (WPF_DownloadTemplate.DataContext as DownloadTemplateViewModel).DownloadTemplate(table, false, "进口报表", EntityAttribute, GetAutoCalculationField("ModifyOrAddVerificationImportAdjust"));
                         break;
                     case "ProcessingData":
                         if (table.Columns.Contains("EntityAdjustMode"))
                         {
                             table.Columns.Remove("EntityAdjustMode");
                         }
-                        (WPF_DownloadTemplate.DataContext as DownloadTemplateViewModel).DownloadTemplate(table, false, "加工贸易报表", EntityAttribute, GetAutoCalculationField("ModifyOrAddVerificationImportAdjust"), fedExpress);
+                        (WPF_DownloadTemplate.DataContext as DownloadTemplateViewModel).DownloadTemplate(table, false, "加工贸易报表", EntityAttribute, GetAutoCalculationField("ProcessingData"), fedExpress);
                         break;
                 }
                 WPF_DownloadTemplate.ShowDialog();

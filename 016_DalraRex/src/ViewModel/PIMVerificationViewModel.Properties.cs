@@ -124,9 +124,6 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                // Every read of this property empties DeclarationsCollection, so adding columns
-                // through it also clears the rows; reading it after loading data would wipe them.
-                DeclarationsCollection.Clear();
                 return _gridColumnsCollection;
             }
             set

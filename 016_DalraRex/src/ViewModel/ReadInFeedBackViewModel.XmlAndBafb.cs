@@ -65,7 +65,7 @@ namespace DalraRex.ViewModel
 
             StringBuilder stringBuilder = new StringBuilder();
 
-            strM = strM.Replace("☆", ""); //B003
+            strM = strM.Replace("\r\n", "☆"); //B003
 
             string[] AorA = strM.Split('☆');
 
@@ -106,7 +106,7 @@ namespace DalraRex.ViewModel
                 InputCellStr = ReplaceXml(InputCellStr);
                 if (!isAppend)
                 {
-                    stringBuilder.Append(HeadStr + InputCellStr + "☆");
+                    stringBuilder.Append(HeadStr + InputCellStr + "\r\n");
                 }
                 else
                 {
