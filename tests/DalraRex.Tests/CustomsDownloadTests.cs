@@ -42,29 +42,36 @@ namespace DalraRex.Tests
             local.Dispose();
         }
 
-        /// <summary>Answers every request with the declaration (head CBODYMAP, lines DATA) and keeps the query asked.</summary>
-        private string Serve(string answer, Action<string> asked)
+        /// <summary>Starts the listener on a free port of this machine; each request is answered with the text answer gives.</summary>
+        private int Listen(Func<HttpListenerContext, string> answer)
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            string prefix = "http://127.0.0.1:" + port + "/";
-            service.Prefixes.Add(prefix);
+            service.Prefixes.Add("http://*:" + port + "/");
             service.Start();
             new Thread(() =>
             {
                 try
                 {
-                    HttpListenerContext context = service.GetContext();
-                    asked(context.Request.Url.Query);
-                    byte[] body = Encoding.UTF8.GetBytes(answer);
-                    context.Response.OutputStream.Write(body, 0, body.Length);
-                    context.Response.Close();
+                    while (true)
+                    {
+                        HttpListenerContext context = service.GetContext();
+                        byte[] body = Encoding.UTF8.GetBytes(answer(context));
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
+                    }
                 }
-                catch (HttpListenerException) { }
+                catch (Exception) { }
             }) { IsBackground = true }.Start();
-            return prefix + "bgd?";
+            return port;
+        }
+
+        /// <summary>Answers every request with the declaration (head CBODYMAP, lines DATA) and keeps the query asked.</summary>
+        private string Serve(string answer, Action<string> asked)
+        {
+            return "http://127.0.0.1:" + Listen(context => { asked(context.Request.Url.Query); return answer; }) + "/bgd?";
         }
 
         [Fact]
@@ -93,27 +100,14 @@ namespace DalraRex.Tests
         {
             // a proxy on this machine stands for the customs site: its first page names the address between two markers
             List<string> asked = new List<string>();
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            service.Prefixes.Add("http://*:" + port + "/");
-            service.Start();
-            new Thread(() =>
+            int port = Listen(context =>
             {
-                try
+                lock (asked)
                 {
-                    while (true)
-                    {
-                        HttpListenerContext context = service.GetContext();
-                        lock (asked) asked.Add(context.Request.HttpMethod + " " + context.Request.RawUrl);
-                        byte[] body = Encoding.UTF8.GetBytes(asked.Count == 1 ? "登录失败次数已达http://bgsj.hzpc.customs.gov.cn/relogin.do登录失败次数已达" : "{}");
-                        context.Response.OutputStream.Write(body, 0, body.Length);
-                        context.Response.Close();
-                    }
+                    asked.Add(context.Request.HttpMethod + " " + context.Request.RawUrl);
+                    return asked.Count == 1 ? "登录失败次数已达http://bgsj.hzpc.customs.gov.cn/relogin.do登录失败次数已达" : "{}";
                 }
-                catch (Exception) { }
-            }) { IsBackground = true }.Start();
+            });
             CustomsDownloadViewModel vm = new CustomsDownloadViewModel();
             vm.GdDownInfoItems.Add(new GdDownloadInfo("开始下载", ""));
             Dictionary<string, string> map = new Dictionary<string, string>();
