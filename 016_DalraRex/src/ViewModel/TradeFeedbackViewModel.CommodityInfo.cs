@@ -246,12 +246,12 @@ namespace DalraRex.ViewModel
                 }
             }
 
-            // Last pass: it matches on cmcode alone, whatever cmName is, and takes the first filed
-            // row per cmno. It runs unconditionally, so it overwrites the earlier passes for every
-            // row it matches.
+            // Last pass: it matches on the key column cmName alone and takes the first filed row
+            // per cmno. It runs unconditionally; which rows it sees (and so may overwrite after the
+            // earlier passes) is decided by filter.
             var ieGroup = from dt1 in dt.Select(filter).AsEnumerable()
                           join g in ds.Tables[0].AsEnumerable().GroupBy(dt2 => dt2.Field<string>("cmno"))
-                          on dt1.Field<string>("cmcode") equals g.Key
+                          on dt1.Field<string>(cmName) equals g.Key
                           select new
                           {
                               dt1 = dt1,
@@ -271,8 +271,6 @@ namespace DalraRex.ViewModel
                 }
                 else if (dt.Columns.Contains("hscode"))
                 {
-                    // Here the key column is cmcode even when cmName is cpcode, so hscode gets the
-                    // name filed under cmcode.
                     ie.dt1["hscode"] = ie.cmname;
                 }
             }
