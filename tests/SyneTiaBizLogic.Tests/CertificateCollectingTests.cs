@@ -210,7 +210,7 @@ namespace SyneTiaBizLogic.Tests
         /// sheet's template), read as WPF_DataImport runs it (cover: 覆盖 ticked); the rows of its table after the run</summary>
         private System.Data.DataRow[] Import(string entity, string table, string period, string result, bool cover = false)
         {
-            // the dialog's type list reads StartupPath + @"\Language\chinese.set" (and english.set), StartupPath being the
+            // the dialog's type list reads StartupPath + @"\Language\chinese.set" (english.set ships beside it), StartupPath being the
             // test host's folder here: the shipped files are put there for the test (where none stands) and exactly those
             // copies are taken away after it, with the folder if the test made it
             string languages = Path.Combine(System.Windows.Forms.Application.StartupPath, "Language");
@@ -260,7 +260,8 @@ namespace SyneTiaBizLogic.Tests
             // as WPF_DataImport runs it: the type chosen in its list (SelectionChangedCommand), the file, 导入
             var dialog = new DataImportViewModel();
             var choice = dialog.ComboxCollection.First(c => c.ID == entity);
-            Assert.Equal(2, dialog.ComboxCollection.Count(c => c.ID == choice.ID));
+            // each type once, from the program's language only (english.set stands beside it)
+            Assert.Single(dialog.ComboxCollection, c => c.ID == choice.ID);
             dialog.SelectionChangedCommand.Execute(choice);
             dialog.IsConver = cover;
             // the browse (an open-file dialog) sets the path and hides the error details

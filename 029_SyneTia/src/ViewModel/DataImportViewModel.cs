@@ -185,10 +185,9 @@ namespace SyneTia.ViewModel
                     Task.Factory.StartNew(() =>
                     {
                         ObservableCollection<ComboxModel> comboxModels = new ObservableCollection<ComboxModel>();
-                        // Both language files are read in sequence, so every UI_TableName key
-                        // appears once per language; with the 15 certificate types in each file the
-                        // list holds 30 entries.
-                        List<string> languagelist = new List<string> { "chinese", "english" };
+                        // Only the file of the program's language (Chinese, as all its screens) is
+                        // read, so every UI_TableName key appears once: the 15 certificate types.
+                        List<string> languagelist = new List<string> { "chinese" };
                         for (int i = 0; i < languagelist.Count; i++)
                         {
                             // The path is StartupPath plus \Language\{name}.set; a missing file
@@ -216,7 +215,7 @@ namespace SyneTia.ViewModel
                                 }
                             }
                         }
-                        // Assigned only after both files are read, so a partially filled list is
+                        // Assigned only after the file is read, so a partially filled list is
                         // never published.
                         _comboxCollection = comboxModels;
                     }).Wait();
