@@ -75,7 +75,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                             if (tempList.Count > 1)
                             {
                                 //记录可以允许的最小额度
-                                decimal lowestAmount = Convert.ToDecimal(tempList.First().chinesename) * Convert.ToDecimal(tempList.First().maxsinglenum) / 100;
+                                decimal lowestAmount = Convert.ToDecimal(tempList.First().price) * Convert.ToDecimal(tempList.First().maxsinglenum) / 100;
                                 // The allowed amount is divided by the summed prices of all
                                 // matched records; a zero sum throws DivideByZeroException, which
                                 // lands in the catch below.
