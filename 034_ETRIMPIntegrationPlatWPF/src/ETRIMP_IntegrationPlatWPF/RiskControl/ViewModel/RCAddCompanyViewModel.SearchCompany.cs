@@ -121,6 +121,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 				{
 					App.Current.Dispatcher.Invoke(new Action(() =>
 					{
+						IsSearching = false;
 						WinLowerRightMsg wM = new WinLowerRightMsg(true);
 						LowerRightMsgViewModel vM = new LowerRightMsgViewModel();
 						vM.ShowState = ShowState.Hint;
@@ -138,6 +139,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 					// assigned.
 					App.Current.Dispatcher.BeginInvoke(new Action(() =>
 					{
+						IsSearching = false;
 						ghs company = boss[SearchText];
 						string StatesValue = company.bljdStates;
 						// An empty state value leaves the current bljd unchanged.

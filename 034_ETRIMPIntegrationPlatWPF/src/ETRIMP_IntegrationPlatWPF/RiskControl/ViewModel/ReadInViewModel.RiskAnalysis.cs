@@ -668,20 +668,18 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     MainView.datacheckbarcontorl.IsSelected = true;
                 }
 
-
-                resetUIControlParameter();
-                ListAreaEnable = false;
-                ContentsAreaEnable = false;
-
                 // If a run is still active, this click only asks it to cancel and does not start a
-                // new run. DoWork never checks CancellationPending, so the active run still
-                // finishes.
+                // new run; the parameters and lists that run reads are left as they are. DoWork
+                // never checks CancellationPending, so the active run still finishes.
                 if (backgroundWorker.IsBusy)
                 {
                     backgroundWorker.CancelAsync();
                 }
                 else
                 {
+                    resetUIControlParameter();
+                    ListAreaEnable = false;
+                    ContentsAreaEnable = false;
                     backgroundWorker.RunWorkerAsync();
                 }
             }

@@ -524,14 +524,15 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
                 // The prefix is the year plus a two-digit month, so March 2024 gives "202403".
                 // Months below 10 are left-padded with '0'.
                 kptzdNotes = year.ToString() + (DateTime.Now.Month.ToString().Length < 2 ? DateTime.Now.Month.ToString().PadLeft(2, '0').ToString() : DateTime.Now.Month.ToString());
-                // Takes the largest trailing four-digit serial among notices whose number starts
-                // with the prefix, plus one. The prefix is built from the date alone, so only
-                // digits reach this SQL text.
-                var id = _bizLogic.GetSclareData("select MAX(Convert(int,Right(kptzd_no,4)))+1 as max from kp_tzd_gl where left(kptzd_no,7)='" + kptzdNotes + "'");
+                // Takes the largest number among notices whose number starts with "KPT-" and the
+                // prefix, as the numbers are built below. The prefix is built from the date alone,
+                // so only digits reach this SQL text.
+                var id = _bizLogic.GetSclareData("select MAX(kptzd_no) as max from kp_tzd_gl where left(kptzd_no,10)='KPT-" + kptzdNotes + "'");
                 if (id != null)
                 {
                     // Only results longer than four characters keep their last four characters:
-                    // 12345 becomes "2345". Any shorter result, such as 7, falls to "0001".
+                    // "KPT-2024030005" becomes "0005". A month with no notice yet gives an empty
+                    // result, which falls to "0001".
                     if (id.ToString().Length > 4)
                     {
                         new_kptzd_no = id.ToString().Substring(id.ToString().Length - 4, 4).ToString();
