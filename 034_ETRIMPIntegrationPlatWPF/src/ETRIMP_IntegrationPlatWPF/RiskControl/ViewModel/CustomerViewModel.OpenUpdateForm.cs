@@ -57,6 +57,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     // shown.
                     return;
                 }
+                // A confirmed edit puts the changed record into the list.
+                if (edr != null && edr.IsEdit)
+                    UpdateEditData(edr);
             
         }
     }

@@ -78,7 +78,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 
                     Action<gou_ghs_cpxx> act = (item) =>
                     {
-                        productList.Add(item.ghsbh);
+                        if (item.cmcode != null && !"".Equals(item.cmcode))
+                        {
+                            productList.Add(item.cmcode);
+                        }
                     };
                     GouGhsInfoList.ToList().ForEach(act);
 

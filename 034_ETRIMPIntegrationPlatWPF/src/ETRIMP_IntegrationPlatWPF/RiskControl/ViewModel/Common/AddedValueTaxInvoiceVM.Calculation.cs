@@ -190,7 +190,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
             // A new dictionary replaces the old one instead of clearing it, so any holder of the
             // old reference keeps its entries.
             SelectedDC = new Dictionary<string, kp_tzd_glxx>();
-            IfAllSelectMethod(false);
+            // The rows are unticked here. IfAllSelectMethod(false) calls this method, so calling
+            // it from here would recurse without end.
+            DeclarationsCollection.ForEach(o => o.Zj = false);
         }
         #endregion
         public Dictionary<string, string> DeclarationColumns

@@ -190,14 +190,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
                 {
                     // Only the listed columns are read. Any other property of zzsfp keeps its
                     // default value on the loaded entity.
-                    IList<zzsfp> fp_query = this._bizLogic.QueryData<zzsfp>("select zzsfp.org_combin_code,zzsfp.kp_no,zzsfp.jylsh,zzsfp.kp_id,zzsfp.pid,zzsfp.split_num,zzsfp.serial_no,zzsfp.customer_id,zzsfp.gov_org_combin_code,zzsfp.inputer,zzsfp.input_date,zzsfp.modifier,zzsfp.modified_time,zzsfp.state,zzsfp.deleter,zzsfp.deleted_time from zzsfp where org_combin_code = '" + EscapeSqlValue(this.KphzdInfo.cust_org_combin_code) + "'" + " and kp_no = '" + EscapeSqlValue(this.KphzdInfo.kp_no) + "'");
+                    IList<zzsfp> fp_query = this._bizLogic.QueryData<zzsfp>("select zzsfp.org_combin_code,zzsfp.cust_org_combin_code,zzsfp.kp_no,zzsfp.jylsh,zzsfp.kp_id,zzsfp.pid,zzsfp.split_num,zzsfp.serial_no,zzsfp.customer_id,zzsfp.gov_org_combin_code,zzsfp.inputer,zzsfp.input_date,zzsfp.modifier,zzsfp.modified_time,zzsfp.state,zzsfp.deleter,zzsfp.deleted_time from zzsfp where org_combin_code = '" + EscapeSqlValue(this.KphzdInfo.cust_org_combin_code) + "'" + " and kp_no = '" + EscapeSqlValue(this.KphzdInfo.kp_no) + "'");
                     if (fp_query != null && fp_query.Count() > 0)
                     {
                         this.DataEntity = fp_query[0];
-                        // The summary record is looked up by the invoice's own org code and
-                        // number. Everything below depends on that record being found; if it is
-                        // missing, the seller details and lines stay empty.
-                        IList<kp_hzd> hz_query = this._bizLogic.QueryData<kp_hzd>("select kp_hzd.org_combin_code,kp_hzd.kp_no,kp_hzd.jylsh,kp_hzd.kp_id,kp_hzd.pid,kp_hzd.split_num,kp_hzd.serial_no,kp_hzd.customer_id,kp_hzd.gov_org_combin_code,kp_hzd.inputer,kp_hzd.input_date,kp_hzd.modifier,kp_hzd.modified_time,kp_hzd.state,kp_hzd.deleter,kp_hzd.deleted_time from kp_hzd where org_combin_code = '" + EscapeSqlValue(this.DataEntity.cust_org_combin_code) + "'" + " and kp_no = '" + EscapeSqlValue(this.DataEntity.kp_no) + "';");
+                        // The summary record is looked up by the invoice's customer org code and
+                        // number, both read above. Everything below depends on that record being
+                        // found; if it is missing, the seller details and lines stay empty.
+                        IList<kp_hzd> hz_query = this._bizLogic.QueryData<kp_hzd>("select kp_hzd.org_combin_code,kp_hzd.kp_no,kp_hzd.buyer_addr_phone,kp_hzd.buyer_khh_account,kp_hzd.gxht_no,kp_hzd.org_combin_key,kp_hzd.jylsh,kp_hzd.kp_id,kp_hzd.pid,kp_hzd.split_num,kp_hzd.serial_no,kp_hzd.customer_id,kp_hzd.gov_org_combin_code,kp_hzd.inputer,kp_hzd.input_date,kp_hzd.modifier,kp_hzd.modified_time,kp_hzd.state,kp_hzd.deleter,kp_hzd.deleted_time from kp_hzd where org_combin_code = '" + EscapeSqlValue(this.DataEntity.cust_org_combin_code) + "'" + " and kp_no = '" + EscapeSqlValue(this.DataEntity.kp_no) + "';");
                         if (hz_query != null && hz_query.Count() > 0)
                         {
                             this.KphzdInfo = hz_query[0];
