@@ -404,10 +404,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     ((TMSImportedMaterialViewModel)TMSImportedMaterialViewModel.instance).LoadData();
                     break;
 
-                  // This entry opens the DBTS page for 自营转口 while using the TMS page for 进料加工. The
-                  // two mixed entries below each keep to their own page family.
+                  // This entry keeps to the TMS page family, as its 进料加工 case does. The TMS and
+                  // DBTS entries below each keep to their own page family.
                   case CommonEnum.EnterpriseExportType.自营转口:
-                      QuickDeclarationChild = DBTSSelfRunTransitViewModel.instance;
+                      QuickDeclarationChild = TMSSelfRunTransitViewModel.instance;
                     break;
 
                 case CommonEnum.EnterpriseExportType.专为出口:

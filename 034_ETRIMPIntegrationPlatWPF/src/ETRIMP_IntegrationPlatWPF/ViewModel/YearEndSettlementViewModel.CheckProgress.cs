@@ -321,10 +321,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                                     OperationsAuditPDFWindow winWUXXViewDetails = new OperationsAuditPDFWindow();
                                     winWUXXViewDetails.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(x => x.Equals(Application.Current.MainWindow));
                                     // The paths shown so far are collected in viewModel across all
-                                    // records. The window itself is given only the current
+                                    // records (a later record of the same form takes its place). The
+                                    // window, the audit file viewer, is given only the current
                                     // record's entry.
-                                    viewModel.wuxxFilePath.Add(dic.Keys.FirstOrDefault(), dic.Values.FirstOrDefault());
-                                    ((WUXXViewModel)winWUXXViewDetails.DataContext).WuxxInfos = new ObservableCollection<Dictionary<string, string>>() { dic };
+                                    viewModel.wuxxFilePath[dic.Keys.FirstOrDefault()] = dic.Values.FirstOrDefault();
+                                    ((OperationsAuditPDFViewModel)winWUXXViewDetails.DataContext).OperationsAuditPaths = new ObservableCollection<Dictionary<string, string>>() { dic };
                                     winWUXXViewDetails.ShowDialog();
                                 }));
                             });

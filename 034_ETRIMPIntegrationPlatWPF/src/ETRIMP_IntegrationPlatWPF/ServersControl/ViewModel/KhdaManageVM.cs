@@ -775,8 +775,10 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 CountKhda = queryObject.Count;
             }
 
-
-            return queryObject;
+            // The platform answers with every row: their count is the pager's total, and the page
+            // asked for is cut from them here.
+            displayCount = queryObject.Count;
+            return new ObservableCollection<ParentClass>(queryObject.Skip((currentPage - 1) * pageSize).Take(pageSize));
         }
         /// <summary>
         /// 获取查询条件
